@@ -1,0 +1,37 @@
+using System;
+using ObroVik.AddIns.Controllers;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Drawing;
+using Color = System.Drawing.Color;
+using System.ComponentModel;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using ObroVik.AddIns.XL;
+using Clipboard = System.Windows.Forms.Clipboard;
+using DataObject = System.Windows.Forms.DataObject;
+using DataUtils = ObroVik.AddIns.MultiMergeTables.CombineSheets_old.DataUtils;
+using Environment=System.Environment;
+using Excel = Microsoft.Office.Interop.Excel;
+using Missing = System.Type;
+
+namespace ObroVik.AddIns.MultiMergeTables
+{
+/// <summary>
+/// Opt-in serialization writes only Name, so NumberInOrder is 0 after loading from JSON.
+/// </summary>
+[JsonObject(MemberSerialization.OptIn)]
+[ComVisible(false)]
+public class Column
+{
+    [JsonProperty("name")]
+    public string Name;
+
+    public int NumberInOrder;
+    public Column() { }
+
+}
+
+}

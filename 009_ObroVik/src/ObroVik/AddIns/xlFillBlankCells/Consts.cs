@@ -1,0 +1,24 @@
+using System;
+using System.Reflection;
+using ObroVik.AddIns.Common;
+using ObroVik.AddIns.xlFillBlankCells.Localization;
+
+namespace ObroVik.AddIns.xlFillBlankCells
+{
+    [System.Runtime.InteropServices.ComVisible(false)]    
+    public static class Consts {
+        /// <summary>
+        /// Builds fresh licence and thread-info properties on every call; startForm calls it once
+        /// per click.
+        /// </summary>
+        public static AdxThreadInfoProperties GetThreadInfoProperties() {
+            AdxThreadInfoProperties prop = new AdxThreadInfoProperties();
+            Type addinType = typeof(AdxProColThread.ProColPersonalThread25Class);
+
+            // Combines this add-in's resources with the collection's resources, the suite image
+            // and the Excel buy-now code.
+            prop.Init(addinType, strings.ResourceManager, _TalraRen.Localization.strings.ResourceManager, Assembly.GetExecutingAssembly(), _TalraRen.AddinImages.xl_suite, IxnenexAddinBuyNowUrlCode.Excel );
+            return prop;
+        }
+    }
+}

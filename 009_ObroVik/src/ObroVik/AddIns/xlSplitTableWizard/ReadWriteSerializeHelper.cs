@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Xml.Serialization;
+
+namespace ObroVik.AddIns.xlSplitTableWizard
+{
+  /// <summary>
+  /// Provides methods for reading/writing to/from existing file
+  /// </summary>
+  [ComVisible(false)]
+  public class ReadWriteSerializeHelper
+  {
+    internal static void     SaveToFile(string filePath, bool overwrite, object sender) 
+    {
+      // Without overwrite an existing file is not deleted, and the StreamWriter below still
+      // replaces its content.
+      if (File.Exists(filePath) & overwrite)
+        File.Delete(filePath);
+      var ns = new XmlSerializerNamespaces();
+      // An empty prefix and namespace keep the xsi and xsd declarations out of the root element.
+      ns.Add(string.Empty, string.Empty);
+      var serializer = new XmlSerializer(sender.GetType());
+      using (System.IO.TextWriter writer = new StreamWriter(filePath))
+      {
+        serializer.Serialize(writer, sender, ns);
+      }
+    }
+
+    internal static Object GetFromFile(string filePath, Type type)
+    {
+      // A missing file yields a new default instance of the type instead of an error.
+      if (!File.Exists(filePath))
+        return Activator.CreateInstance(type);
+
+      var serializer = new XmlSerializer(type);
+      var file = new StreamReader(filePath);
+      try
+      {
+        return serializer.Deserialize(file);
+      }
+      finally
+      {
+        file.Close();
+      }
+    }
+      
+    public static void CheckForDeserializationCallbacks(object deserializedObject)
+    {
+      if (deserializedObject == null)
+        return;
+
+      if (deserializedObject is System.Runtime.Serialization.IDeserializationCallback deserializationCallback)
+        deserializationCallback.OnDeserialization(deserializedObject);
+
+      // The walk goes through every public property not marked XmlIgnore; a cycle among such
+      // properties would recurse without end.
+      foreach (var prop in deserializedObject.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
+        .Where(prop => !Attribute.IsDefined(prop, typeof(XmlIgnoreAttribute))))
+      {
+        // Collections are walked item by item, so each element gets its own callback check.
+        if (prop.PropertyType.GetInterface(typeof(System.Collections.Generic.IEnumerable<>).FullName) != null)
+        {
+          if (prop.GetValue(deserializedObject, null) is System.Collections.IEnumerable collection)
+            foreach (var item in collection)
+              CheckForDeserializationCallbacks(item);
+        }
+        else
+          CheckForDeserializationCallbacks(prop.GetValue(deserializedObject, null));
+      }
+    }
+  
+    public static object GetFromString(string xmlData, Type type)
+    {
+      var serializer = new XmlSerializer(type);
+      object result;
+      using (TextReader reader = new StringReader(xmlData))
+      {
+        result = serializer.Deserialize(reader);
+      }
+      return result;
+    }
+  }
+}
