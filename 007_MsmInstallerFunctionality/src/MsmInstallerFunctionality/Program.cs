@@ -27,7 +27,8 @@ namespace MsmInstallerFunctionality
                 }
                 foreach (String s in args)
                 {
-                    Trace.WriteLine("@@@  MsmInstaller: " + s);
+                    // From 006: with three arguments the registration key is traced as "***".
+                    Trace.WriteLine("@@@  MsmInstaller: " + (args.Length == 3 && s == args[2] ? "***" : s));
                 }
                 if (args.Length == 1)
                 {
