@@ -461,18 +461,18 @@ namespace AddInsUninstallClearReg {
 		{
 			try
 			{
-				// The path is split on the directory separator, which is '\' on Windows and so
-				// matches the registry separator. Each rebuilt prefix keeps a trailing separator.
-				string[] aSourceRegistryPath = sourceRegistryPath.Split(System.IO.Path.DirectorySeparatorChar);
+				// The path is split on the registry separator '\'. Each rebuilt prefix keeps a
+				// trailing separator.
+				string[] aSourceRegistryPath = sourceRegistryPath.Split('\\');
 				for (int i = aSourceRegistryPath.Length - 1; i >= 0; i--)
 				{
 					string ss = string.Empty;
 					for (int j = 0; j <= i; j++)
 					{
-						ss += aSourceRegistryPath[j] + System.IO.Path.DirectorySeparatorChar;
+						ss += aSourceRegistryPath[j] + '\\';
 					}
 					// The comparison is upper-cased, so "software\" also stops the walk.
-					if (ss.ToUpper().CompareTo("SOFTWARE" + System.IO.Path.DirectorySeparatorChar) == 0)
+					if (ss.ToUpper().CompareTo("SOFTWARE\\") == 0)
 					{
 						break;
 					}

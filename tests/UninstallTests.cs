@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests
+{
+	public class UninstallTests
+	{
+		const string Addins = "Software\\Microsoft\\Office\\Excel\\Addins";
+
+		[Fact]
+		public void UninstallSurveyOpensThePageOfTheAddinAndVersion()
+		{
+			// Mono logs the target it is asked to open; no browser is started here.
+			var (_, output) = Run.Exe("UnInstallConsoleApplication.exe", i => { i.EnvironmentVariables["MONO_LOG_LEVEL"] = "debug"; i.EnvironmentVariables["MONO_LOG_MASK"] = "all"; }, "CellTools", "2.5");
+			Assert.Contains("http://www.addin-vendor.example/uninstall.php?addin=CellTools&version='2.5'", output);
+		}
+
+		[Fact]
+		public void UninstallSurveyWithoutVersionFails()
+		{
+			var (code, output) = Run.Exe("UnInstallConsoleApplication.exe", "CellTools");
+			Assert.NotEqual(0, code);
+			Assert.Contains("IndexOutOfRangeException", output);
+		}
+
+		[Fact]
+		public void PerUserHostRegistrationIsAddedAndRemoved()
+		{
+			string name = "test.addinmodule." + Guid.NewGuid().ToString("N");
+			Registry.CurrentUser.CreateSubKey(Addins).Close();
+			Run.Exe("AddInsUninstallClearReg.exe", "/AddPerUserHostRegistration:" + name);
+			using (var key = Registry.CurrentUser.OpenSubKey(Addins + "\\" + name))
+			{
+				Assert.Equal("FIRSTSTART", key.GetValue("ADXStartMode"));
+				Assert.Equal(3, key.GetValue("LoadBehavior"));
+			}
+			Run.Exe("AddInsUninstallClearReg.exe", "/RemovePerUserHostRegistration:" + name);
+			Assert.Null(Registry.CurrentUser.OpenSubKey(Addins + "\\" + name));
+		}
+
+		[Fact]
+		public void PerMachineHostRegistrationIsRemoved()
+		{
+			string name = "test.addinmodule." + Guid.NewGuid().ToString("N");
+			Registry.LocalMachine.CreateSubKey(Addins + "\\" + name).Close();
+			Run.Exe("AddInsUninstallClearReg.exe", "/RemovePerMachineHostRegistration:" + name);
+			Assert.Null(Registry.LocalMachine.OpenSubKey(Addins + "\\" + name));
+		}
+
+		[Fact]
+		public void SettingsKeyIsClearedUpToTheFirstParentThatIsNotEmpty()
+		{
+			string root = "Software\\clearregtest" + Guid.NewGuid().ToString("N");
+			using (var k = Registry.CurrentUser.CreateSubKey(root + "\\Keep")) k.SetValue("v", 1);
+			Registry.CurrentUser.CreateSubKey(root + "\\Settings\\Tool").Close();
+			string folder = Path.Combine(Path.GetTempPath(), "clearreg" + Guid.NewGuid().ToString("N"), "Tool");
+			Directory.CreateDirectory(Path.Combine(folder, "sub"));
+
+			Run.Exe("AddInsUninstallClearReg.exe", root + "\\Settings\\Tool", folder);
+
+			Assert.Null(Registry.CurrentUser.OpenSubKey(root + "\\Settings"));
+			Assert.NotNull(Registry.CurrentUser.OpenSubKey(root + "\\Keep"));
+			Assert.False(Directory.Exists(Path.GetDirectoryName(folder)));
+			Registry.CurrentUser.DeleteSubKeyTree(root);
+		}
+
+		[Fact]
+		public void WithoutArgumentsNothingIsCleared()
+		{
+			string key = "Software\\Ixnenex\\UserSettings\\Workbook Manager";
+			Registry.CurrentUser.CreateSubKey(key).Close();
+			Run.Exe("AddInsUninstallClearReg.exe");
+			Assert.NotNull(Registry.CurrentUser.OpenSubKey(key));
+			Registry.CurrentUser.DeleteSubKeyTree(key);
+		}
+	}
+}
