@@ -27,7 +27,10 @@ namespace MakeDiffs
     {
         BottomBorder,
         FontColor,
-        CellBackColor
+        CellBackColor,
+        mdtMarkBorders = BottomBorder,
+        mdtMarkCellTextColor = FontColor,
+        mdtMarkCell = CellBackColor
     }
 
     /// <summary>

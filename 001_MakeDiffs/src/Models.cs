@@ -8,7 +8,8 @@ namespace MakeDiffs
         Themed = 0, // Style uses only theme color
         DirectColor = 1, // Style uses explicit solid color
         DefaultStyle = 2, // Style carries no manual color style
-        Gradient = 3 // Style uses gradient type
+        Gradient = 3, // Style uses gradient type
+        ThemedColor = Themed
     }
 
     /// <summary>
@@ -75,7 +76,28 @@ namespace MakeDiffs
         Modified = 4,
         Formula = 64, // bit for formula change, may be added to 1..4
         Format = 128, // bit for format change, may be added to 1..4
-        ConditionalFormating = 32 // bit for CF change, may be added to 1..4
+        ConditionalFormating = 32, // bit for CF change, may be added to 1..4
+        // The names the compare tool of the suite reads.
+        Same = Unchanged,
+        None = Unchanged,
+        DeletedLow = Deleted,
+        Left = Deleted,
+        Added = Inserted,
+        AddedLow = Inserted,
+        Insert = Inserted,
+        Right = Inserted,
+        Update = Modified,
+        updated = Modified,
+        Replace = Modified,
+        ChangeCount = 5, // the status line row that holds the counts
+        exists = 6,
+        DiffMask = 7, // the low bits that hold the 1..4 value
+        Mask = DiffMask,
+        PartiallyDifference = 8,
+        Non_Null = PartiallyDifference,
+        SheetUniqueRow = 16,
+        SheetUniqueColumn = SheetUniqueRow,
+        Undefined = 255 // ends the row and cell lists of the status stream
     }
 
     internal enum CellGradientStyleType
