@@ -100,6 +100,28 @@ public class MakeDiffsTests
 			Assert.Equal("", wb.Worksheet("S").Cell(5, 2).GetString());
 	}
 
+	[Fact]
+	public void BatchComparesEachFileWithTheMasterAndLeavesTheMaster()
+	{
+		string master = Book(Head, new[] { "1", "apple", "5" });
+		string same = Book(Head, new[] { "1", "apple", "5" });
+		string changed = Book(Head, new[] { "1", "apple", "6" });
+		byte[] before = File.ReadAllBytes(master);
+		string output = master + ".out";
+		Assert.Equal(0, RunMakeDiffs($"/mode=Batch /file1=\"{master}\" /file2=\"{same}|{changed}\" /out=\"{output}\""));
+
+		Assert.Equal(before, File.ReadAllBytes(master));
+		using (var r = new BinaryReader(File.OpenRead(output)))
+		{
+			ReadBlock(r);
+			Assert.Empty(ReadBlock(r).cells);
+			ReadBlock(r);
+			var second = ReadBlock(r);
+			Assert.Equal(changed, second.path);
+			Assert.Equal(((byte)CellDiffStatus.Modified, (short)2), second.cells[(1, 2)]);
+		}
+	}
+
 	static List<(ChangeType, int, ChangeType, int)> Align(MatchModes mode, string[][] rows1, string[][] rows2, int[] keys = null)
 	{
 		var options = new Options { MatchMode = mode, KeyColumns1 = keys, KeyColumns2 = keys };
