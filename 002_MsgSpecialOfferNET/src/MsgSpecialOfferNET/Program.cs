@@ -176,7 +176,7 @@ namespace MsgSpecialOfferNET
                     // UI level "2" suppresses opening the browser.
                     if (UiLevel != "2")
                     {
-                        // The template has five slots but only the first is filled; GetParams
+                        // The template has one slot; GetParams
                         // returns the whole query text for it.
                         url = Uri.EscapeUriString(url);
                         Process process = new Process();

@@ -1,0 +1,8 @@
+namespace MsgSpecialOfferNET
+{
+    internal enum Edition
+    {
+        personal,
+        business
+    }
+}

@@ -1,0 +1,8 @@
+namespace SyteRen
+{
+    public enum AddinCommandName
+    {
+        UltimateSuite,
+        UltimateSuiteBusiness
+    }
+}
