@@ -6,14 +6,14 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Starts SyteRen.exe under mono as the README does, with HOME and MONO_REGISTRY_PATH in a temp
-    /// folder so that HKCU and HKLM are the try's own.
+    /// Starts a program under mono as the README does, with HOME, XDG_CONFIG_HOME and
+    /// MONO_REGISTRY_PATH in a temp folder so that HKCU, HKLM and the app data are the try's own.
     /// </summary>
-    public class SyteRenTests : IDisposable
+    public abstract class MonoTry : IDisposable
     {
-        internal readonly string Home = Path.Combine(Path.GetTempPath(), "syteren-" + Guid.NewGuid().ToString("N"));
+        internal readonly string Home = Path.Combine(Path.GetTempPath(), "monotry-" + Guid.NewGuid().ToString("N"));
 
-        public SyteRenTests()
+        protected MonoTry()
         {
             Directory.CreateDirectory(Home);
         }
@@ -38,6 +38,10 @@ namespace Tests
                 return p.ExitCode;
             }
         }
+    }
+
+    public class SyteRenTests : MonoTry
+    {
 
         private string ClassesDir(string root)
         {
