@@ -71,7 +71,7 @@ namespace Tests
         {
             string page = Start("uninstall", "UlitmateSuite", "/opt/suite");
 
-            Assert.Equal("http://localhost/ultimate-suite/uninstall?operation=uninstall&statistics=yes&edition=personal:activated&version=0.0.0&event_details=crt:n", page);
+            Assert.Equal("http://localhost/ultimate-suite/uninstall?operation=uninstall&statistics=yes&edition=personal:activated&version=1.0.0&event_details=crt:n", page);
             Assert.DoesNotContain("MergeCells", File.ReadAllText(statFile));
             Assert.Equal(new[] { "/x/Last.xla", "/x/Other.xlam" }, Values(Excel + "Options").Where(v => v.Key.StartsWith("OPEN")).Select(v => v.Value).OrderBy(v => v));
             Assert.Equal(new[] { "OPEN", "OPEN1" }, Values(Excel + "Options").Keys.OrderBy(k => k));
@@ -84,7 +84,7 @@ namespace Tests
         {
             string page = Start("install", "UlitmateSuite", "/opt/suite");
 
-            Assert.Equal("http://localhost/ultimate-suite/offer?culture=en-US&entry_point=accuse&operation=install&edition=personal:unknown&version=0.0.0&event_details=crt:n", page);
+            Assert.Equal("http://localhost/ultimate-suite/offer?culture=en-US&entry_point=accuse&operation=install&edition=personal:unknown&version=1.0.0&event_details=crt:n", page);
             Assert.Equal(new[] { "/x/IxnenexUDF.xlam", "/x/Last.xla", "/x/Other.xlam" }, Values(Excel + "Options").Values.OrderBy(v => v));
             Assert.Contains("MergeCells", File.ReadAllText(statFile));
         }
@@ -114,7 +114,7 @@ namespace Tests
 
             string page = Start("uninstall_without_statistic", "UlitmateSuite", "/opt/suite");
 
-            Assert.Contains("statistics=no&edition=personal:non-activated&version=0.0.0&event_details=crt:u", page);
+            Assert.Contains("statistics=no&edition=personal:non-activated&version=1.0.0&event_details=crt:u", page);
             Assert.DoesNotContain("MergeCells", File.ReadAllText(statFile));
         }
 
@@ -129,7 +129,7 @@ namespace Tests
         {
             Directory.Delete(KeyDir(Suite + @"Performance\Options"), true);
 
-            Assert.Contains("statistics=yes&edition=personal:unknown&version=0.0.0&event_details=crt:u", Start("UlitmateSuite", "{/opt/suite}"));
+            Assert.Contains("statistics=yes&edition=personal:unknown&version=1.0.0&event_details=crt:u", Start("UlitmateSuite", "{/opt/suite}"));
             Assert.Contains("input dir: /opt/suite" + Environment.NewLine, Log());
         }
 

@@ -25,18 +25,15 @@ namespace Tests
 
         internal static int Run(string home, string exe, out string output, params string[] args)
         {
-            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe) + "\" " + string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")))
-            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            psi.EnvironmentVariables["HOME"] = home;
-            psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
-            psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(home, "machine");
-            psi.EnvironmentVariables["BROWSER"] = Path.Combine(home, "browser.sh");
-            using (var p = Process.Start(psi))
+            int code;
+            (code, output) = Tests.Run.Exe(exe, psi =>
             {
-                output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
-                p.WaitForExit();
-                return p.ExitCode;
-            }
+                psi.EnvironmentVariables["HOME"] = home;
+                psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
+                psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(home, "machine");
+                psi.EnvironmentVariables["BROWSER"] = Path.Combine(home, "browser.sh");
+            }, args);
+            return code;
         }
     }
 

@@ -12,10 +12,18 @@ namespace Tests
 		[Fact]
 		public void UninstallSurveyOpensThePageOfTheAddinAndVersion()
 		{
-			// Mono logs the target it is asked to open; no browser is started here.
-			var (_, output) = Run.Exe("UnInstallConsoleApplication.exe", i => { i.EnvironmentVariables["MONO_LOG_LEVEL"] = "debug"; i.EnvironmentVariables["MONO_LOG_MASK"] = "all"; }, "CellTools", "2.5");
-			Assert.Contains("http://www.addin-vendor.example/uninstall.php?addin=CellTools&version='2.5'", output);
+			using (var home = new Home())
+			{
+				File.WriteAllText(Path.Combine(home.Home, "browser.sh"), "#!/bin/sh\necho \"$1\" >> \"$HOME/pages.txt\"\n");
+				System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(home.Home, "browser.sh") + "\"").WaitForExit();
+				MonoTry.Run(home.Home, "UnInstallConsoleApplication.exe", out _, "CellTools", "2.5");
+				string pages = Path.Combine(home.Home, "pages.txt");
+				for (int i = 0; i < 50 && !File.Exists(pages); i++) System.Threading.Thread.Sleep(100);
+				Assert.Equal("http://www.addin-vendor.example/uninstall.php?addin=CellTools&version='2.5'", File.ReadAllText(pages).Trim());
+			}
 		}
+
+		class Home : MonoTry { }
 
 		[Fact]
 		public void UninstallSurveyWithoutVersionFails()
