@@ -267,6 +267,7 @@ namespace ObroVik.AddIns.AdxControls
 				}
 				return style;
 			}
+			set { style = value; Invalidate(); }
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -308,9 +309,14 @@ namespace ObroVik.AddIns.AdxControls
 
 		public void SetTooltip(string text)
 		{
-			Utils.SetTooltip(this, text);
+			SetTooltip(null, text, null, 5000);
+		}
+
+		public void SetTooltip(string title, string text, Image image, int duration)
+		{
+			Utils.SetTooltip(this, title, text, image, duration);
 			if (BindControl != null)
-				Utils.SetTooltip(BindControl, text);
+				Utils.SetTooltip(BindControl, title, text, image, duration);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

@@ -23,7 +23,7 @@ namespace ObroVik.AddIns.AdxControls
 		private TableColumn editorColumn;
 
 		public List<TableColumn> Columns { get; } = new List<TableColumn>();
-		public List<TableNode> SelectedNodes { get; } = new List<TableNode>();
+		private readonly List<TableNode> selectedNodes = new List<TableNode>();
 		public TableRowStyle StyleRow { get; } = new TableRowStyle();
 		public bool AutoCheckChildNodes { get; set; } = true;
 		public bool AutoHeight { get; set; }
@@ -67,6 +67,14 @@ namespace ObroVik.AddIns.AdxControls
 		public event NodeEditorTextChangedEventHandler NodeEditorTextChanged;
 		public event TableValueChangingEventHandler NodeValueChanging;
 		public event TableValueChangedEventHandler NodeValueChanged;
+		public event TableSelectionChangedEventHandler SelectionChanged;
+		public event TableNodesDragDropEventHandler NodesDragStart;
+		public event TableNodesDragDropEventHandler NodesDragOver;
+		public event TableNodesDragDropEventHandler NodesDragDrop;
+		public event TableNodesDragIntoEventHandler NodesDragInto;
+		public bool EnableDragDrop { get; set; }
+		private Point dragFrom;
+		private List<TableNode> dragNodes;
 
 		public Table()
 		{
@@ -77,6 +85,19 @@ namespace ObroVik.AddIns.AdxControls
 		}
 
 		public TableNodesList Nodes { get { return nodes; } }
+
+		/// <summary>Setting null (or a list) replaces the selection.</summary>
+		public List<TableNode> SelectedNodes
+		{
+			get { return selectedNodes; }
+			set
+			{
+				selectedNodes.Clear();
+				if (value != null)
+					selectedNodes.AddRange(value);
+				OnSelectionChanged();
+			}
+		}
 		public TableNodesIterator NodesIterator { get { return new TableNodesIterator(this); } }
 		public Control InnerView { get { return this; } }
 		public TableNode FirstNode { get { return nodes.Count > 0 ? nodes[0] : null; } }
@@ -106,8 +127,9 @@ namespace ObroVik.AddIns.AdxControls
 				focusedNode = value;
 				if (value != null && !DisableSelectedState)
 				{
-					SelectedNodes.Clear();
-					SelectedNodes.Add(value);
+					selectedNodes.Clear();
+					selectedNodes.Add(value);
+					OnSelectionChanged();
 				}
 				Invalidate();
 				if (FocusedNodeChanged != null)
@@ -149,20 +171,21 @@ namespace ObroVik.AddIns.AdxControls
 				}
 		}
 
-		internal bool SetNodeChecked(TableNode node, bool value)
+		internal bool SetNodeChecked(TableNode node, bool value, bool fromHeader = false)
 		{
 			if (node.isChecked == value && node.checkState != CheckState.Indeterminate)
 				return true;
 			TableCheckedChangingEventArgs e = new TableCheckedChangingEventArgs(node, value);
 			if (NodeCheckedChanging != null)
 				NodeCheckedChanging(this, e);
-			if (e.Cancel)
+			if (e.Cancel || (e.NewValue != value && node.isChecked == e.NewValue))
 				return false;
+			value = e.NewValue;
 			node.isChecked = value;
 			node.checkState = value ? CheckState.Checked : CheckState.Unchecked;
 			if (AutoCheckChildNodes && node.HasChilds)
 				foreach (TableNode child in node.Nodes.ToArray())
-					SetNodeChecked(child, value);
+					SetNodeChecked(child, value, fromHeader);
 			if (AutoCheckChildNodes && node.ParentNode != null)
 				node.ParentNode.UpdateCheckState();
 			if (SelectNodeOnCheck && value)
@@ -170,7 +193,7 @@ namespace ObroVik.AddIns.AdxControls
 			UpdateHeaderCheckState();
 			Invalidate();
 			if (NodeCheckedChanged != null)
-				NodeCheckedChanged(this, new TableCheckedChangedEventArgs(node));
+				NodeCheckedChanged(this, new TableCheckedChangedEventArgs(node, value, fromHeader));
 			return true;
 		}
 
@@ -189,12 +212,11 @@ namespace ObroVik.AddIns.AdxControls
 				HeaderCheckedChanging(this, e);
 			if (e.Cancel)
 				return;
-			if (value)
-				CheckAllNodes();
-			else
-				UncheckAllNodes();
+			foreach (TableNode n in nodes.ToArray())
+				SetNodeChecked(n, e.NewValue, true);
+			UpdateHeaderCheckState();
 			if (HeaderCheckedChanged != null)
-				HeaderCheckedChanged(this, new TableCheckedChangedEventArgs(null));
+				HeaderCheckedChanged(this, new TableCheckedChangedEventArgs(null, e.NewValue, true));
 		}
 
 		public void CheckAllNodes()
@@ -216,10 +238,17 @@ namespace ObroVik.AddIns.AdxControls
 			else if (!SelectedNodes.Contains(node))
 			{
 				if (!MultiSelect)
-					SelectedNodes.Clear();
-				SelectedNodes.Add(node);
+					selectedNodes.Clear();
+				selectedNodes.Add(node);
 			}
+			OnSelectionChanged();
+		}
+
+		private void OnSelectionChanged()
+		{
 			Invalidate();
+			if (SelectionChanged != null)
+				SelectionChanged(this, new TableSelectionChangedEventArgs());
 		}
 
 		public void SelectNode(TableNode node)
@@ -231,8 +260,8 @@ namespace ObroVik.AddIns.AdxControls
 
 		public void ClearSelection()
 		{
-			SelectedNodes.Clear();
-			Invalidate();
+			selectedNodes.Clear();
+			OnSelectionChanged();
 		}
 
 		public void ExpandAll()
@@ -251,11 +280,14 @@ namespace ObroVik.AddIns.AdxControls
 			return index >= 0 && index < list.Count ? list[index] : null;
 		}
 
-		internal void OnNodeExpandedChanged(TableNode node)
+		/// <summary>A handler of NodeExpandedChanged may set Expanded back.</summary>
+		internal bool OnNodeExpandedChanged(TableNode node)
 		{
-			OnNodesChanged();
+			TableExpandedChangedEventArgs e = new TableExpandedChangedEventArgs(node);
 			if (NodeExpandedChanged != null)
-				NodeExpandedChanged(this, new TableExpandedChangedEventArgs(node));
+				NodeExpandedChanged(this, e);
+			OnNodesChanged();
+			return e.Expanded;
 		}
 
 		internal void OnNodeRemoved(TableNode node)
@@ -296,7 +328,7 @@ namespace ObroVik.AddIns.AdxControls
 				height += RowHeight(n);
 			AutoScrollMinSize = new Size(0, height);
 			if (AutoHeight)
-				Height = Math.Min(height + (ShowBorder ? 2 : 0), AutoHeightMaxValue);
+				Height = Math.Min(height + (ShowBorder ? 2 : 0), AutoHeightMaxValue > 0 ? AutoHeightMaxValue : int.MaxValue);
 			Invalidate();
 		}
 
@@ -428,6 +460,7 @@ namespace ObroVik.AddIns.AdxControls
 				SetNodeSelected(node, !SelectedNodes.Contains(node));
 			else
 				FocusedNode = node;
+			dragFrom = e.Location;
 			if (e.Button == MouseButtons.Left && hit.Column != null && ShowButtonsFor(node, hit.Column) && ColumnButtonClick != null)
 			{
 				int colRight = 0;
@@ -445,13 +478,66 @@ namespace ObroVik.AddIns.AdxControls
 					return;
 				}
 			}
-			TableNodeClickEventArgs args = new TableNodeClickEventArgs(node, hit.Column);
+			TableNodeClickEventArgs args = new TableNodeClickEventArgs(node, hit.Column) { Location = PointToScreen(e.Location) };
 			if (e.Button == MouseButtons.Right && NodeRightClick != null)
 				NodeRightClick(this, args);
 			else if (e.Button == MouseButtons.Left && NodeClick != null)
 				NodeClick(this, args);
 			if (e.Button == MouseButtons.Left && hit.Column != null && (EditorBehavior == TableEditorBehavior.EditOnClick || EditorBehavior == TableEditorBehavior.OneClick))
 				StartEditor(node, hit.Column);
+		}
+
+		/// <summary>Dragging the selected nodes: NodesDragStart may refuse, NodesDragOver may refuse a target, NodesDragDrop does the move.</summary>
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			if (!EnableDragDrop || e.Button != MouseButtons.Left || selectedNodes.Count == 0 || IsEditorActive
+				|| Math.Abs(e.X - dragFrom.X) + Math.Abs(e.Y - dragFrom.Y) < SystemInformation.DragSize.Width)
+				return;
+			TableNodesDragDropEventArgs args = new TableNodesDragDropEventArgs(new List<TableNode>(selectedNodes)) { Copy = (ModifierKeys & Keys.Control) != 0 };
+			if (NodesDragStart != null)
+				NodesDragStart(this, args);
+			if (args.Cancel)
+				return;
+			dragNodes = args.Nodes;
+			AllowDrop = true;
+			DoDragDrop(this, DragDropEffects.Move | DragDropEffects.Copy);
+			dragNodes = null;
+		}
+
+		private TableNodesDragDropEventArgs DragArgs(DragEventArgs e)
+		{
+			Point p = PointToClient(new Point(e.X, e.Y));
+			TableNode target = HitTest(p).Node;
+			if (dragNodes == null || target == null)
+				return null;
+			Rectangle r = RowBounds(target);
+			TableNodesDragDropEventArgs args = new TableNodesDragDropEventArgs(dragNodes) { TargetNode = target, Copy = (e.KeyState & 8) != 0 };
+			args.Position = p.X < Indent(target) ? DragPosition.AtLeft : p.Y < r.Top + r.Height / 4 || p.Y > r.Bottom - r.Height / 4 ? DragPosition.Between : DragPosition.Inside;
+			return args;
+		}
+
+		protected override void OnDragOver(DragEventArgs drgevent)
+		{
+			base.OnDragOver(drgevent);
+			TableNodesDragDropEventArgs args = DragArgs(drgevent);
+			if (args != null && NodesDragOver != null)
+				NodesDragOver(this, args);
+			drgevent.Effect = args == null || args.Cancel ? DragDropEffects.None : args.Copy ? DragDropEffects.Copy : DragDropEffects.Move;
+		}
+
+		protected override void OnDragDrop(DragEventArgs drgevent)
+		{
+			base.OnDragDrop(drgevent);
+			TableNodesDragDropEventArgs args = DragArgs(drgevent);
+			if (args == null)
+				return;
+			if (NodesDragOver != null)
+				NodesDragOver(this, args);
+			if (!args.Cancel && NodesDragDrop != null)
+				NodesDragDrop(this, args);
+			if (!args.Cancel && args.Position == DragPosition.Inside && NodesDragInto != null)
+				NodesDragInto(this, new TableNodesDragIntoEventArgs(args.Nodes) { TargetNode = args.TargetNode, Position = args.Position, Copy = args.Copy });
 		}
 
 		protected override void OnMouseDoubleClick(MouseEventArgs e)
@@ -461,7 +547,7 @@ namespace ObroVik.AddIns.AdxControls
 			if (hit.Node == null)
 				return;
 			if (NodeDoubleClick != null)
-				NodeDoubleClick(this, new TableNodeClickEventArgs(hit.Node, hit.Column));
+				NodeDoubleClick(this, new TableNodeClickEventArgs(hit.Node, hit.Column) { Location = PointToScreen(e.Location) });
 			if (hit.Column != null && EditorBehavior != TableEditorBehavior.None)
 				StartEditor(hit.Node, hit.Column);
 		}
@@ -502,11 +588,6 @@ namespace ObroVik.AddIns.AdxControls
 			if (node == null || EditorBehavior == TableEditorBehavior.None || column.ColumnType == TableColumnType.Static || column.ColumnType == TableColumnType.Image)
 				return;
 			HideEditor(true, false);
-			TableEditorEventArgs e = new TableEditorEventArgs(node, column);
-			if (BeforeEditorShown != null)
-				BeforeEditorShown(this, e);
-			if (e.Cancel)
-				return;
 			Rectangle row = RowBounds(node);
 			int x = 0;
 			foreach (TableColumn c in Columns)
@@ -514,9 +595,18 @@ namespace ObroVik.AddIns.AdxControls
 					x += c.Width;
 				else if (c == column)
 					break;
+			System.Windows.Forms.TextBox box = new System.Windows.Forms.TextBox { BorderStyle = BorderStyle.FixedSingle, Text = node.GetText(column), Bounds = new Rectangle(x, row.Y, column.Width, row.Height) };
+			TableEditorEventArgs e = new TableEditorEventArgs(node, column) { EditControl = box };
+			if (BeforeEditorShown != null)
+				BeforeEditorShown(this, e);
+			if (e.Cancel)
+			{
+				box.Dispose();
+				return;
+			}
 			editorNode = node;
 			editorColumn = column;
-			editor = new System.Windows.Forms.TextBox { BorderStyle = BorderStyle.FixedSingle, Text = node.GetText(column), Bounds = new Rectangle(x, row.Y, column.Width, row.Height) };
+			editor = box;
 			editor.TextChanged += delegate
 			{
 				if (NodeEditorTextChanged != null && editor != null)
@@ -554,14 +644,14 @@ namespace ObroVik.AddIns.AdxControls
 		/// <summary>Sets a cell as the user does: NodeValueChanging may cancel or change the value, NodeValueChanged follows.</summary>
 		public bool SetNodeValue(TableNode node, TableColumn column, object value)
 		{
-			TableValueChangingEventArgs e = new TableValueChangingEventArgs(node, column, value);
+			TableValueChangingEventArgs e = new TableValueChangingEventArgs(node, column, node.GetValue(column), value);
 			if (NodeValueChanging != null)
 				NodeValueChanging(this, e);
 			if (e.Cancel)
 				return false;
 			node.SetValue(column, e.NewValue);
 			if (NodeValueChanged != null)
-				NodeValueChanged(this, new TableValueChangedEventArgs(node, column));
+				NodeValueChanged(this, new TableValueChangedEventArgs(node, column, e.NewValue));
 			return true;
 		}
 
@@ -606,27 +696,39 @@ namespace ObroVik.AddIns.AdxControls
 			return state == CheckState.Checked ? ButtonState.Checked | ButtonState.Flat : state == CheckState.Indeterminate ? ButtonState.Checked | ButtonState.Inactive | ButtonState.Flat : ButtonState.Flat;
 		}
 
+		/// <summary>Draws a row in the style that BeforeDrawNode/DrawNode leave in the event args.</summary>
 		private void PaintNode(Graphics g, TableNode node, Rectangle bounds)
 		{
-			TableDrawNodeEventArgs args = new TableDrawNodeEventArgs(node, null, g, bounds);
-			if (BeforeDrawNode != null)
-				BeforeDrawNode(this, args);
-			if (DrawNode != null)
-				DrawNode(this, args);
-			if (args.Handled)
-				return;
-			bool selected = !DisableSelectedState && (node == focusedNode || SelectedNodes.Contains(node));
-			if (selected)
-				g.FillRectangle(Focused ? SystemBrushes.Highlight : SystemBrushes.ControlLight, bounds);
-			else if (HighlightCheckedNode && node.isChecked)
-				g.FillRectangle(Brushes.LightYellow, bounds);
-			Color fore = selected && Focused ? SystemColors.HighlightText : ForeColor;
+			bool selected = !DisableSelectedState && (node == focusedNode || selectedNodes.Contains(node));
+			Color back = selected ? (Focused ? SystemColors.Highlight : SystemColors.ControlLight) : HighlightCheckedNode && node.isChecked ? Color.LightYellow : BackColor;
+			bool rowBorder = ShowRowBorders;
 			int x = 0;
 			bool first = true;
 			foreach (TableColumn c in Columns)
 			{
 				if (!c.Visible)
 					continue;
+				Rectangle cell = new Rectangle(x, bounds.Y, c.Width, bounds.Height);
+				TableDrawNodeEventArgs args = new TableDrawNodeEventArgs(node, c, g, cell, new ControlStyle(Font, selected && Focused ? SystemColors.HighlightText : ForeColor, back), node.State);
+				if (BeforeDrawNode != null)
+					BeforeDrawNode(this, args);
+				if (DrawNode != null)
+					DrawNode(this, args);
+				rowBorder |= args.DrawRowBorders;
+				if (args.Handled)
+				{
+					x += c.Width;
+					first = false;
+					continue;
+				}
+				StateStyle look = args.Style.GetState(node.State);
+				using (SolidBrush b = new SolidBrush(look.BackColor.IsEmpty ? back : look.BackColor))
+					g.FillRectangle(b, cell);
+				if (args.CellBackgroundImage != null)
+					using (TextureBrush tb = new TextureBrush(args.CellBackgroundImage))
+						g.FillRectangle(tb, cell);
+				Font font = look.Font ?? Font;
+				Color fore = look.ForeColor.IsEmpty ? ForeColor : look.ForeColor;
 				int left = x;
 				if (first)
 				{
@@ -639,7 +741,7 @@ namespace ObroVik.AddIns.AdxControls
 						left += CheckSize + 4;
 					}
 					SpriteSet sprite = node.ImageSprite;
-					if (sprite != null)
+					if (sprite != null && args.DrawImage)
 					{
 						g.DrawImage(sprite.GetImage(96), left, bounds.Y + (bounds.Height - 16) / 2, 16, 16);
 						left += 18;
@@ -647,7 +749,7 @@ namespace ObroVik.AddIns.AdxControls
 					first = false;
 				}
 				SpriteSet cellSprite = node.GetImageSprite(c);
-				if (cellSprite != null)
+				if (cellSprite != null && args.DrawImage)
 				{
 					g.DrawImage(cellSprite.GetImage(96), left, bounds.Y + (bounds.Height - 16) / 2, 16, 16);
 					left += 18;
@@ -663,10 +765,11 @@ namespace ObroVik.AddIns.AdxControls
 						else
 							ControlPaint.DrawButton(g, br, ButtonState.Flat);
 					}
-				TextRenderer.DrawText(g, node.GetText(c), Font, new Rectangle(left + 2, bounds.Y, Math.Max(0, right - left - 4), bounds.Height), fore, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+				if (args.DrawText)
+					TextRenderer.DrawText(g, node.GetText(c), font, new Rectangle(left + 2, bounds.Y, Math.Max(0, right - left - 4), bounds.Height), fore, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
 				x += c.Width;
 			}
-			if (ShowRowBorders)
+			if (rowBorder)
 				g.DrawLine(SystemPens.ControlLight, bounds.Left, bounds.Bottom - 1, bounds.Right, bounds.Bottom - 1);
 		}
 	}

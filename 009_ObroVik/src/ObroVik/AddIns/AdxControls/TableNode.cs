@@ -122,7 +122,7 @@ namespace ObroVik.AddIns.AdxControls
 					return;
 				expanded = value;
 				if (ParentTable != null)
-					ParentTable.OnNodeExpandedChanged(this);
+					expanded = ParentTable.OnNodeExpandedChanged(this);
 			}
 		}
 
@@ -223,9 +223,17 @@ namespace ObroVik.AddIns.AdxControls
 			return value == null ? string.Empty : value.ToString();
 		}
 
-		public void SetTooltip(string fieldName, string text)
+		/// <summary>The tooltip of a cell; the column is given as a TableColumn or its field name.</summary>
+		public void SetTooltip(object column, string text)
 		{
-			tooltips[fieldName ?? string.Empty] = text;
+			TableColumn col = column as TableColumn;
+			tooltips[(col != null ? col.FieldName : column as string) ?? string.Empty] = text;
+		}
+
+		/// <summary>True when this node or one of its descendants is checked.</summary>
+		public bool IsAnyChecked()
+		{
+			return isChecked || (nodes != null && nodes.Exists(n => n.IsAnyChecked()));
 		}
 
 		public string GetTooltip(string fieldName)

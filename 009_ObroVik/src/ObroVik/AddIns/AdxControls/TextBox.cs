@@ -156,6 +156,47 @@ namespace ObroVik.AddIns.AdxControls
 		public event TextChangingEventHandler TextChanging;
 		public event EventHandler ValueChanged;
 
+		private List<object> items = new List<object>();
+
+		/// <summary>The list items; the drop-down shows them from the next time it opens or an item is selected.</summary>
+		public new List<object> Items
+		{
+			get { return items; }
+			set
+			{
+				items = value ?? new List<object>();
+				SyncItems();
+			}
+		}
+
+		public new int SelectedIndex
+		{
+			get { SyncItems(); return base.SelectedIndex; }
+			set { SyncItems(); base.SelectedIndex = value; }
+		}
+
+		public new object SelectedItem
+		{
+			get { SyncItems(); return base.SelectedItem; }
+			set { SyncItems(); base.SelectedItem = value; }
+		}
+
+		private void SyncItems()
+		{
+			bool same = base.Items.Count == items.Count;
+			for (int i = 0; same && i < items.Count; i++)
+				same = Equals(base.Items[i], items[i]);
+			if (same)
+				return;
+			string text = Text;
+			BeginUpdate();
+			base.Items.Clear();
+			base.Items.AddRange(items.ToArray());
+			EndUpdate();
+			if (DropDownStyle != ComboBoxStyle.DropDownList)
+				Text = text;
+		}
+
 		public ComboBoxTextBox InnerTextBox
 		{
 			get { return innerTextBox ?? (innerTextBox = new ComboBoxTextBox(this)); }
@@ -179,7 +220,7 @@ namespace ObroVik.AddIns.AdxControls
 			get { return SelectedItem ?? Text; }
 			set
 			{
-				if (value != null && Items.Contains(value))
+				if (value != null && items.Contains(value))
 					SelectedItem = value;
 				else
 					Text = value == null ? string.Empty : value.ToString();
@@ -234,14 +275,15 @@ namespace ObroVik.AddIns.AdxControls
 
 		protected override void OnDropDown(EventArgs e)
 		{
+			SyncItems();
 			if (FilterItem != null)
 			{
-				foreach (object item in new List<object>(Items.Cast()))
+				foreach (object item in items)
 				{
 					FitlerItemEventArgs args = new FitlerItemEventArgs(item);
 					FilterItem(this, args);
 					if (!args.Accept)
-						Items.Remove(item);
+						base.Items.Remove(item);
 				}
 			}
 			base.OnDropDown(e);
@@ -256,7 +298,7 @@ namespace ObroVik.AddIns.AdxControls
 			int x = e.Bounds.X;
 			if (ShowImages && GetImage != null)
 			{
-				GetImageEventArgs args = new GetImageEventArgs(Items[e.Index], e.Index);
+				GetImageEventArgs args = new GetImageEventArgs(base.Items[e.Index], e.Index);
 				GetImage(this, args);
 				if (args.Image != null)
 				{
@@ -264,21 +306,12 @@ namespace ObroVik.AddIns.AdxControls
 					x += e.Bounds.Height + 2;
 				}
 			}
-			TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), e.Font, new Point(x, e.Bounds.Y), e.ForeColor);
+			TextRenderer.DrawText(e.Graphics, GetItemText(base.Items[e.Index]), e.Font, new Point(x, e.Bounds.Y), e.ForeColor);
 		}
 
 		public void SetTooltip(string text)
 		{
 			Utils.SetTooltip(this, text);
-		}
-	}
-
-	internal static class ItemsExtensions
-	{
-		internal static IEnumerable<object> Cast(this System.Windows.Forms.ComboBox.ObjectCollection items)
-		{
-			foreach (object o in items)
-				yield return o;
 		}
 	}
 
@@ -319,7 +352,7 @@ namespace ObroVik.AddIns.AdxControls
 			{
 				if (value == base.Value)
 					return;
-				ValueChangingEventArgs e = new ValueChangingEventArgs(value);
+				ValueChangingEventArgs e = new ValueChangingEventArgs(base.Value, value);
 				if (ValueChanging != null)
 					ValueChanging(this, e);
 				if (!e.Cancel)

@@ -17,21 +17,32 @@ namespace ObroVik.AddIns.AdxControls
 			toolTip.SetToolTip(control, text);
 		}
 
+		/// <summary>The tooltip with a title line above the text; the image is not shown by the shared ToolTip.</summary>
+		public static void SetTooltip(Control control, string title, string text, Image image, int duration)
+		{
+			SetTooltip(control, string.IsNullOrEmpty(title) ? text : title + Environment.NewLine + text);
+			toolTip.AutoPopDelay = duration;
+		}
+
 		public static Size MeasureText(string text, Font font)
 		{
 			return TextRenderer.MeasureText(text ?? string.Empty, font);
 		}
 
-		/// <summary>A copy of the image with every pixel of color <paramref name="from"/> painted <paramref name="to"/>.</summary>
-		public static Image CloneImage(Image image, Color from, Color to)
+		/// <summary>A copy of the image with the colors recolored: pairs of (template color, new color).</summary>
+		public static Image CloneImage(Image image, params Color[] fromTo)
 		{
 			if (image == null)
 				return null;
 			Bitmap bmp = new Bitmap(image);
 			for (int y = 0; y < bmp.Height; y++)
 				for (int x = 0; x < bmp.Width; x++)
-					if (bmp.GetPixel(x, y).ToArgb() == from.ToArgb())
-						bmp.SetPixel(x, y, to);
+					for (int i = 0; i + 1 < fromTo.Length; i += 2)
+						if (bmp.GetPixel(x, y).ToArgb() == fromTo[i].ToArgb())
+						{
+							bmp.SetPixel(x, y, fromTo[i + 1]);
+							break;
+						}
 			return bmp;
 		}
 
@@ -69,7 +80,7 @@ namespace ObroVik.AddIns.AdxControls
 	public static class ControlDPIExtensions
 	{
 		/// <summary>Gives the DPI to the control (and its children when <paramref name="recursive"/>) that keep one.</summary>
-		public static void ResetDPI(this Control control, int dpi, float dpiFactor, bool recursive, bool layout = false)
+		public static void ResetDPI(this Control control, int dpi, float dpiFactor, bool recursive = true, bool layout = false)
 		{
 			IDpiControl c = control as IDpiControl;
 			if (c != null)

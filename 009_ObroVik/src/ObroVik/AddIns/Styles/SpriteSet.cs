@@ -1,4 +1,5 @@
 using System.Drawing;
+using ObroVik.AddIns.Styles.Resources;
 
 namespace ObroVik.AddIns.Styles
 {
@@ -31,8 +32,7 @@ namespace ObroVik.AddIns.Styles
 			for (int i = best + 1; i < sprites.Length; i++)
 				if (sprites[i] != null)
 					return sprites[i];
-			int size = 16 * scales[best] / 100;
-			return new Bitmap(size, size);
+			return Placeholders.Blank(16 * scales[best] / 100);
 		}
 	}
 }

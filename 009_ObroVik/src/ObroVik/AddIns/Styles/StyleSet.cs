@@ -33,17 +33,18 @@ namespace ObroVik.AddIns.Styles
 
 	public class ControlStyle
 	{
-		public StateStyle Normal { get; } = new StateStyle();
-		public StateStyle Hover { get; } = new StateStyle();
-		public StateStyle Pushed { get; } = new StateStyle();
-		public StateStyle Disabled { get; } = new StateStyle();
+		public StateStyle Normal { get; set; } = new StateStyle();
+		public StateStyle Hover { get; set; } = new StateStyle();
+		public StateStyle Pressed { get; set; } = new StateStyle();
+		public StateStyle Disabled { get; set; } = new StateStyle();
+		public StateStyle SelectedUnfocused { get; set; } = new StateStyle();
 		public Padding ArrowPaddings { get; set; }
 
 		public ControlStyle() { }
 
 		public ControlStyle(Font font, Color foreColor, Color backColor)
 		{
-			foreach (StateStyle s in new[] { Normal, Hover, Pushed, Disabled })
+			foreach (StateStyle s in States)
 			{
 				s.Font = font;
 				s.ForeColor = foreColor;
@@ -52,12 +53,17 @@ namespace ObroVik.AddIns.Styles
 			Disabled.ForeColor = SystemColors.GrayText;
 		}
 
+		private StateStyle[] States
+		{
+			get { return new[] { Normal, Hover, Pressed, Disabled, SelectedUnfocused }; }
+		}
+
 		public StateStyle GetState(ControlState state)
 		{
 			switch (state)
 			{
 				case ControlState.Hover: return Hover;
-				case ControlState.Pushed: return Pushed;
+				case ControlState.Pushed: return Pressed;
 				case ControlState.Disabled: return Disabled;
 				default: return Normal;
 			}
@@ -77,8 +83,28 @@ namespace ObroVik.AddIns.Styles
 
 		public void ChangeBackColor(Color color)
 		{
-			foreach (StateStyle s in new[] { Normal, Hover, Pushed, Disabled })
+			foreach (StateStyle s in States)
 				s.BackColor = color;
+		}
+
+		public void ChangeForeColor(Color color)
+		{
+			foreach (StateStyle s in States)
+				s.ForeColor = color;
+		}
+
+		public void ChangeFontStyle(FontStyle style)
+		{
+			foreach (StateStyle s in States)
+				if (s.Font != null)
+					s.Font = new Font(s.Font, style);
+		}
+
+		public void ChangeFontSize(float size)
+		{
+			foreach (StateStyle s in States)
+				if (s.Font != null)
+					s.Font = new Font(s.Font.FontFamily, size, s.Font.Style);
 		}
 	}
 
