@@ -197,10 +197,10 @@ namespace ObroVik.AddIns.AdxControls
 			return true;
 		}
 
-		private void UpdateHeaderCheckState()
+		internal void UpdateHeaderCheckState()
 		{
-			int count = nodes.FindAll(n => n.isChecked).Count;
-			headerCheckState = count == 0 ? CheckState.Unchecked : count == nodes.Count ? CheckState.Checked : CheckState.Indeterminate;
+			int count = nodes.FindAll(n => n.checkState == CheckState.Checked).Count;
+			headerCheckState = count == nodes.Count && count > 0 ? CheckState.Checked : nodes.Exists(n => n.isChecked) ? CheckState.Indeterminate : CheckState.Unchecked;
 		}
 
 		/// <summary>A click on the header check box: asks HeaderCheckedChanging, then checks or unchecks every top node.</summary>
@@ -675,7 +675,7 @@ namespace ObroVik.AddIns.AdxControls
 				g.FillRectangle(SystemBrushes.Control, header);
 				if (ShowHeaderCheckBox)
 				{
-					ControlPaint.DrawCheckBox(g, new Rectangle(3, (rowH - CheckSize) / 2, CheckSize, CheckSize), StateOf(headerCheckState));
+					DrawCheck(g, new Rectangle(3, (rowH - CheckSize) / 2, CheckSize, CheckSize), headerCheckState);
 					x = CheckSize + 6;
 				}
 				foreach (TableColumn c in Columns)
@@ -691,9 +691,12 @@ namespace ObroVik.AddIns.AdxControls
 				g.DrawRectangle(SystemPens.ControlDark, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
 		}
 
-		private static ButtonState StateOf(CheckState state)
+		private static void DrawCheck(Graphics g, Rectangle r, CheckState state)
 		{
-			return state == CheckState.Checked ? ButtonState.Checked | ButtonState.Flat : state == CheckState.Indeterminate ? ButtonState.Checked | ButtonState.Inactive | ButtonState.Flat : ButtonState.Flat;
+			if (state == CheckState.Indeterminate)
+				ControlPaint.DrawMixedCheckBox(g, r, ButtonState.Checked | ButtonState.Flat);
+			else
+				ControlPaint.DrawCheckBox(g, r, state == CheckState.Checked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
 		}
 
 		/// <summary>Draws a row in the style that BeforeDrawNode/DrawNode leave in the event args.</summary>
@@ -737,7 +740,7 @@ namespace ObroVik.AddIns.AdxControls
 						TextRenderer.DrawText(g, node.Expanded ? "\u25BE" : "\u25B8", Font, new Rectangle(left - StyleRow.ChildNodeIndent, bounds.Y, StyleRow.ChildNodeIndent, bounds.Height), fore, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 					if (ShowCheckBoxFor(node))
 					{
-						ControlPaint.DrawCheckBox(g, new Rectangle(left, bounds.Y + (bounds.Height - CheckSize) / 2, CheckSize, CheckSize), StateOf(node.checkState));
+						DrawCheck(g, new Rectangle(left, bounds.Y + (bounds.Height - CheckSize) / 2, CheckSize, CheckSize), node.checkState);
 						left += CheckSize + 4;
 					}
 					SpriteSet sprite = node.ImageSprite;

@@ -109,8 +109,11 @@ namespace ObroVik.AddIns.AdxControls
 				checkState = isChecked ? CheckState.Checked : CheckState.Unchecked;
 			if (ParentNode != null)
 				ParentNode.UpdateCheckState();
-			if (ParentTable != null)
+			else if (ParentTable != null)
+			{
+				ParentTable.UpdateHeaderCheckState();
 				ParentTable.Invalidate();
+			}
 		}
 
 		public bool Expanded
