@@ -27,7 +27,7 @@ namespace ObroVik.AddIns.AdxControls
 						Font = new Font(Font, FontStyle.Bold);
 						break;
 					case LabelType.Title: case LabelType.BoldTitle: case LabelType.BlueTitle: case LabelType.Large:
-						Font = new Font(Font.FontFamily, Font.Size * 4 / 3, value == LabelType.Title || value == LabelType.Large ? FontStyle.Regular : FontStyle.Bold);
+						Font = new Font(Font.FontFamily, 12f, value == LabelType.Title || value == LabelType.Large ? FontStyle.Regular : FontStyle.Bold);
 						break;
 				}
 			}

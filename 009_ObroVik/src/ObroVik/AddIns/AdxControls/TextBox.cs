@@ -360,6 +360,16 @@ namespace ObroVik.AddIns.AdxControls
 			}
 		}
 
+		public override void UpButton()
+		{
+			Value = Value > Maximum - Increment ? Maximum : Value + Increment;
+		}
+
+		public override void DownButton()
+		{
+			Value = Value < Minimum + Increment ? Minimum : Value - Increment;
+		}
+
 		protected override void OnGotFocus(EventArgs e)
 		{
 			base.OnGotFocus(e);
