@@ -1,0 +1,27 @@
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace ObroVik.AddIns.Common
+{
+	/// <summary>
+	/// The suite's message boxes: a tool's icon, the text and the tool's name as the caption.
+	/// </summary>
+	[ComVisible(false)]
+	public static class Messages
+	{
+		static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon kind)
+		{
+			return MessageBox.Show(owner, text, caption, buttons, kind);
+		}
+
+		public static DialogResult ShowWarning(Image icon, string text, string caption, MessageBoxButtons buttons = MessageBoxButtons.OK, string help = null) { return Show(null, text, caption, buttons, MessageBoxIcon.Warning); }
+		public static DialogResult ShowWarning(IWin32Window owner, Image icon, string text, string caption, MessageBoxButtons buttons = MessageBoxButtons.OK, string help = null) { return Show(owner, text, caption, buttons, MessageBoxIcon.Warning); }
+		public static DialogResult ShowInformation(Image icon, string text, string caption, MessageBoxButtons buttons = MessageBoxButtons.OK, string help = null) { return Show(null, text, caption, buttons, MessageBoxIcon.Information); }
+		public static DialogResult ShowInformation(IWin32Window owner, Image icon, string text, string caption, string help = null) { return Show(owner, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Information); }
+		public static DialogResult ShowError(Image icon, string text, string caption, MessageBoxButtons buttons = MessageBoxButtons.OK, string help = null) { return Show(null, text, caption, buttons, MessageBoxIcon.Error); }
+		public static DialogResult ShowError(IWin32Window owner, Image icon, string text, string caption, string help = null) { return Show(owner, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+		public static DialogResult ShowQuestion(Image icon, string text, string caption, MessageBoxButtons buttons = MessageBoxButtons.YesNo, string help = null) { return Show(null, text, caption, buttons, MessageBoxIcon.Question); }
+		public static DialogResult ShowMessage(Image icon, string text, string caption, MessageBoxButtons buttons = MessageBoxButtons.OK, string help = null) { return Show(null, text, caption, buttons, MessageBoxIcon.None); }
+	}
+}
