@@ -1,0 +1,790 @@
+' Stands in for Excel's object model (Microsoft.Office.Interop.Excel): the in-memory Application, its Workbooks (new, open from and save to CSV) and the application events.
+Imports System.Collections
+Imports System.Collections.Generic
+Imports System.Globalization
+Imports System.IO
+Imports System.Linq
+Imports System.Runtime.InteropServices
+Imports System.Text
+Imports D = System.Runtime.CompilerServices.DynamicAttribute
+
+Namespace Microsoft.Office.Interop.Excel
+	Public Delegate Sub AppEvents_NewWorkbookEventHandler(Wb As Workbook)
+	Public Delegate Sub AppEvents_SheetSelectionChangeEventHandler(Sh As Object, Target As Range)
+	Public Delegate Sub AppEvents_SheetBeforeDoubleClickEventHandler(Sh As Object, Target As Range, ByRef Cancel As Boolean)
+	Public Delegate Sub AppEvents_SheetBeforeRightClickEventHandler(Sh As Object, Target As Range, ByRef Cancel As Boolean)
+	Public Delegate Sub AppEvents_SheetActivateEventHandler(Sh As Object)
+	Public Delegate Sub AppEvents_SheetDeactivateEventHandler(Sh As Object)
+	Public Delegate Sub AppEvents_SheetCalculateEventHandler(Sh As Object)
+	Public Delegate Sub AppEvents_SheetChangeEventHandler(Sh As Object, Target As Range)
+	Public Delegate Sub AppEvents_WorkbookOpenEventHandler(Wb As Workbook)
+	Public Delegate Sub AppEvents_WorkbookActivateEventHandler(Wb As Workbook)
+	Public Delegate Sub AppEvents_WorkbookDeactivateEventHandler(Wb As Workbook)
+	Public Delegate Sub AppEvents_WorkbookBeforeCloseEventHandler(Wb As Workbook, ByRef Cancel As Boolean)
+	Public Delegate Sub AppEvents_WorkbookBeforeSaveEventHandler(Wb As Workbook, SaveAsUI As Boolean, ByRef Cancel As Boolean)
+	Public Delegate Sub AppEvents_WorkbookNewSheetEventHandler(Wb As Workbook, Sh As Object)
+	Public Delegate Sub AppEvents_WindowActivateEventHandler(Wb As Workbook, Wn As Window)
+	Public Delegate Sub AppEvents_WindowDeactivateEventHandler(Wb As Workbook, Wn As Window)
+
+	<ComImport, Guid("00024413-0000-0000-C000-000000000046")>
+	Public Interface AppEvents_Event
+		Event NewWorkbook As AppEvents_NewWorkbookEventHandler
+		Event SheetSelectionChange As AppEvents_SheetSelectionChangeEventHandler
+		Event SheetBeforeDoubleClick As AppEvents_SheetBeforeDoubleClickEventHandler
+		Event SheetBeforeRightClick As AppEvents_SheetBeforeRightClickEventHandler
+		Event SheetActivate As AppEvents_SheetActivateEventHandler
+		Event SheetDeactivate As AppEvents_SheetDeactivateEventHandler
+		Event SheetCalculate As AppEvents_SheetCalculateEventHandler
+		Event SheetChange As AppEvents_SheetChangeEventHandler
+		Event WorkbookOpen As AppEvents_WorkbookOpenEventHandler
+		Event WorkbookActivate As AppEvents_WorkbookActivateEventHandler
+		Event WorkbookDeactivate As AppEvents_WorkbookDeactivateEventHandler
+		Event WorkbookBeforeClose As AppEvents_WorkbookBeforeCloseEventHandler
+		Event WorkbookBeforeSave As AppEvents_WorkbookBeforeSaveEventHandler
+		Event WorkbookNewSheet As AppEvents_WorkbookNewSheetEventHandler
+		Event WindowActivate As AppEvents_WindowActivateEventHandler
+		Event WindowDeactivate As AppEvents_WindowDeactivateEventHandler
+	End Interface
+
+	<ComImport, Guid("000208D5-0000-0000-C000-000000000046")>
+	Public Interface _Application
+		ReadOnly Property Application As Application
+		<D> ReadOnly Property Parent As <D> Object
+		ReadOnly Property Workbooks As Workbooks
+		ReadOnly Property ActiveWorkbook As Workbook
+		<D> ReadOnly Property ActiveSheet As <D> Object
+		ReadOnly Property ActiveCell As Range
+		<D> ReadOnly Property Selection As <D> Object
+		ReadOnly Property ActiveWindow As Window
+		ReadOnly Property Windows As Windows
+		ReadOnly Property Sheets As Sheets
+		ReadOnly Property Worksheets As Sheets
+		ReadOnly Property Cells As Range
+		ReadOnly Property Rows As Range
+		ReadOnly Property Columns As Range
+		ReadOnly Property Names As Names
+		ReadOnly Property Range(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range
+		Property ScreenUpdating As Boolean
+		Property DisplayAlerts As Boolean
+		Property EnableEvents As Boolean
+		Property Interactive As Boolean
+		Property Visible As Boolean
+		Property UserControl As Boolean
+		Property Calculation As XlCalculation
+		Property Cursor As XlMousePointer
+		Property ReferenceStyle As XlReferenceStyle
+		<D> Property StatusBar As <D> Object
+		Property DecimalSeparator As String
+		Property ThousandsSeparator As String
+		Property UseSystemSeparators As Boolean
+		ReadOnly Property Version As String
+		ReadOnly Property Build As Integer
+		ReadOnly Property Name As String
+		<D> Property Caption As <D> Object
+		ReadOnly Property Hwnd As Integer
+		<D> ReadOnly Property International(Optional Index As Object = Nothing) As <D> Object
+		Function Intersect(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing) As Range
+		Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing) As Range
+		Sub Quit()
+	End Interface
+
+	<ComImport, Guid("000208D5-0000-0000-C000-000000000047"), CoClass(GetType(ApplicationClass))>
+	Public Interface Application
+		Inherits _Application, AppEvents_Event
+	End Interface
+
+	''' <summary>The in-memory Excel application. The host raises its events through the Raise... methods.</summary>
+	Public Class ApplicationClass
+		Implements Application
+		Public ReadOnly Books As New List(Of Workbook)
+		Public ActiveBook As Workbook
+		Private ReadOnly _wbs As WorkbooksObj
+
+		Public Sub New()
+			_wbs = New WorkbooksObj(Me)
+		End Sub
+
+		Public Event NewWorkbook As AppEvents_NewWorkbookEventHandler Implements AppEvents_Event.NewWorkbook
+		Public Event SheetSelectionChange As AppEvents_SheetSelectionChangeEventHandler Implements AppEvents_Event.SheetSelectionChange
+		Public Event SheetBeforeDoubleClick As AppEvents_SheetBeforeDoubleClickEventHandler Implements AppEvents_Event.SheetBeforeDoubleClick
+		Public Event SheetBeforeRightClick As AppEvents_SheetBeforeRightClickEventHandler Implements AppEvents_Event.SheetBeforeRightClick
+		Public Event SheetActivate As AppEvents_SheetActivateEventHandler Implements AppEvents_Event.SheetActivate
+		Public Event SheetDeactivate As AppEvents_SheetDeactivateEventHandler Implements AppEvents_Event.SheetDeactivate
+		Public Event SheetCalculate As AppEvents_SheetCalculateEventHandler Implements AppEvents_Event.SheetCalculate
+		Public Event SheetChange As AppEvents_SheetChangeEventHandler Implements AppEvents_Event.SheetChange
+		Public Event WorkbookOpen As AppEvents_WorkbookOpenEventHandler Implements AppEvents_Event.WorkbookOpen
+		Public Event WorkbookActivate As AppEvents_WorkbookActivateEventHandler Implements AppEvents_Event.WorkbookActivate
+		Public Event WorkbookDeactivate As AppEvents_WorkbookDeactivateEventHandler Implements AppEvents_Event.WorkbookDeactivate
+		Public Event WorkbookBeforeClose As AppEvents_WorkbookBeforeCloseEventHandler Implements AppEvents_Event.WorkbookBeforeClose
+		Public Event WorkbookBeforeSave As AppEvents_WorkbookBeforeSaveEventHandler Implements AppEvents_Event.WorkbookBeforeSave
+		Public Event WorkbookNewSheet As AppEvents_WorkbookNewSheetEventHandler Implements AppEvents_Event.WorkbookNewSheet
+		Public Event WindowActivate As AppEvents_WindowActivateEventHandler Implements AppEvents_Event.WindowActivate
+		Public Event WindowDeactivate As AppEvents_WindowDeactivateEventHandler Implements AppEvents_Event.WindowDeactivate
+
+		Public Sub RaiseNewWorkbook(wb As Workbook)
+			If EnableEvents Then RaiseEvent NewWorkbook(wb)
+		End Sub
+		Public Sub RaiseSheetSelectionChange(sh As Object, target As Range)
+			If EnableEvents Then RaiseEvent SheetSelectionChange(sh, target)
+		End Sub
+		Public Function RaiseSheetBeforeDoubleClick(sh As Object, target As Range) As Boolean
+			Dim cancel = False
+			If EnableEvents Then RaiseEvent SheetBeforeDoubleClick(sh, target, cancel)
+			Return cancel
+		End Function
+		Public Function RaiseSheetBeforeRightClick(sh As Object, target As Range) As Boolean
+			Dim cancel = False
+			If EnableEvents Then RaiseEvent SheetBeforeRightClick(sh, target, cancel)
+			Return cancel
+		End Function
+		Public Sub RaiseSheetActivate(sh As Object)
+			If EnableEvents Then RaiseEvent SheetActivate(sh)
+		End Sub
+		Public Sub RaiseSheetDeactivate(sh As Object)
+			If EnableEvents Then RaiseEvent SheetDeactivate(sh)
+		End Sub
+		Public Sub RaiseSheetCalculate(sh As Object)
+			If EnableEvents Then RaiseEvent SheetCalculate(sh)
+		End Sub
+		Public Sub RaiseSheetChange(sh As Object, target As Range)
+			If EnableEvents Then RaiseEvent SheetChange(sh, target)
+		End Sub
+		Public Sub RaiseWorkbookOpen(wb As Workbook)
+			If EnableEvents Then RaiseEvent WorkbookOpen(wb)
+		End Sub
+		Public Sub RaiseWorkbookActivate(wb As Workbook)
+			If EnableEvents Then RaiseEvent WorkbookActivate(wb)
+			If EnableEvents Then RaiseEvent WindowActivate(wb, wb.Windows(1))
+		End Sub
+		Public Sub RaiseWorkbookDeactivate(wb As Workbook)
+			If EnableEvents Then RaiseEvent WindowDeactivate(wb, wb.Windows(1))
+			If EnableEvents Then RaiseEvent WorkbookDeactivate(wb)
+		End Sub
+		Public Function RaiseWorkbookBeforeClose(wb As Workbook) As Boolean
+			Dim cancel = False
+			If EnableEvents Then RaiseEvent WorkbookBeforeClose(wb, cancel)
+			Return cancel
+		End Function
+		Public Function RaiseWorkbookBeforeSave(wb As Workbook, saveAsUI As Boolean) As Boolean
+			Dim cancel = False
+			If EnableEvents Then RaiseEvent WorkbookBeforeSave(wb, saveAsUI, cancel)
+			Return cancel
+		End Function
+		Public Sub RaiseWorkbookNewSheet(wb As _Workbook, sh As Object)
+			If EnableEvents Then RaiseEvent WorkbookNewSheet(wb, sh)
+		End Sub
+
+		Private ReadOnly Property Sheet As WorksheetObj
+			Get
+				If ActiveBook Is Nothing Then Throw New COMException("No workbook is open.")
+				Return ActiveBook.ActiveSheetObj
+			End Get
+		End Property
+
+		Public ReadOnly Property Application As Application Implements _Application.Application
+			Get
+				Return Me
+			End Get
+		End Property
+		Public ReadOnly Property Parent As Object Implements _Application.Parent
+			Get
+				Return Me
+			End Get
+		End Property
+		Public ReadOnly Property Workbooks As Workbooks Implements _Application.Workbooks
+			Get
+				Return _wbs
+			End Get
+		End Property
+		Public ReadOnly Property ActiveWorkbook As Workbook Implements _Application.ActiveWorkbook
+			Get
+				Return ActiveBook
+			End Get
+		End Property
+		Public ReadOnly Property ActiveSheet As Object Implements _Application.ActiveSheet
+			Get
+				Return If(ActiveBook Is Nothing, Nothing, ActiveBook.ActiveSheetObj)
+			End Get
+		End Property
+		Public ReadOnly Property ActiveCell As Range Implements _Application.ActiveCell
+			Get
+				If ActiveBook Is Nothing Then Return Nothing
+				Return New RangeObj(Sheet, New Area(Sheet.ActiveCellPos(0), Sheet.ActiveCellPos(1), Sheet.ActiveCellPos(0), Sheet.ActiveCellPos(1)))
+			End Get
+		End Property
+		Public ReadOnly Property Selection As Object Implements _Application.Selection
+			Get
+				Return If(ActiveBook Is Nothing, Nothing, Sheet.Selection)
+			End Get
+		End Property
+		Public ReadOnly Property ActiveWindow As Window Implements _Application.ActiveWindow
+			Get
+				Return If(ActiveBook Is Nothing, Nothing, ActiveBook.Windows(1))
+			End Get
+		End Property
+		Public ReadOnly Property Windows As Windows Implements _Application.Windows
+			Get
+				Return New Windows(Books.Select(Function(b) b.Windows(1)).ToList())
+			End Get
+		End Property
+		Public ReadOnly Property Sheets As Sheets Implements _Application.Sheets
+			Get
+				Return ActiveBook?.Sheets
+			End Get
+		End Property
+		Public ReadOnly Property Worksheets As Sheets Implements _Application.Worksheets
+			Get
+				Return ActiveBook?.Worksheets
+			End Get
+		End Property
+		Public ReadOnly Property Cells As Range Implements _Application.Cells
+			Get
+				Return Sheet.Cells
+			End Get
+		End Property
+		Public ReadOnly Property Rows As Range Implements _Application.Rows
+			Get
+				Return Sheet.Rows
+			End Get
+		End Property
+		Public ReadOnly Property Columns As Range Implements _Application.Columns
+			Get
+				Return Sheet.Columns
+			End Get
+		End Property
+		Public ReadOnly Property Names As Names Implements _Application.Names
+			Get
+				Return ActiveBook?.Names
+			End Get
+		End Property
+		''' <summary>A range of the active sheet, or of the sheet (and open workbook) that the address names.</summary>
+		Public ReadOnly Property Range(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range Implements _Application.Range
+			Get
+				Dim s = TryCast(Cell1, String)
+				If s IsNot Nothing AndAlso s.Contains("]") Then
+					Dim b = s.TrimStart("'"c, "="c)
+					b = b.Substring(1, b.IndexOf("]"c) - 1)
+					Dim wb = Books.FirstOrDefault(Function(x) String.Equals(x.Name, b, StringComparison.OrdinalIgnoreCase))
+					If wb Is Nothing Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
+					Return wb.ActiveSheetObj.Range(s.TrimStart("="c), Cell2)
+				End If
+				Return Sheet.Range(If(s IsNot Nothing, s.TrimStart("="c), Cell1), Cell2)
+			End Get
+		End Property
+		Public Property ScreenUpdating As Boolean = True Implements _Application.ScreenUpdating
+		Public Property DisplayAlerts As Boolean = True Implements _Application.DisplayAlerts
+		Public Property EnableEvents As Boolean = True Implements _Application.EnableEvents
+		Public Property Interactive As Boolean = True Implements _Application.Interactive
+		Public Property Visible As Boolean = True Implements _Application.Visible
+		Public Property UserControl As Boolean = True Implements _Application.UserControl
+		Public Property Calculation As XlCalculation = XlCalculation.xlCalculationAutomatic Implements _Application.Calculation
+		Public Property Cursor As XlMousePointer = XlMousePointer.xlDefault Implements _Application.Cursor
+		Public Property ReferenceStyle As XlReferenceStyle = XlReferenceStyle.xlA1 Implements _Application.ReferenceStyle
+		Public Property StatusBar As Object = False Implements _Application.StatusBar
+		Public Property DecimalSeparator As String = "." Implements _Application.DecimalSeparator
+		Public Property ThousandsSeparator As String = "," Implements _Application.ThousandsSeparator
+		Public Property UseSystemSeparators As Boolean = True Implements _Application.UseSystemSeparators
+		Public ReadOnly Property Version As String = "16.0" Implements _Application.Version
+		Public ReadOnly Property Build As Integer = 16026 Implements _Application.Build
+		Public ReadOnly Property Name As String = "Microsoft Excel" Implements _Application.Name
+		Public Property Caption As Object = "Excel" Implements _Application.Caption
+		Public ReadOnly Property Hwnd As Integer Implements _Application.Hwnd
+		''' <summary>The regional settings Excel reports (XlApplicationInternational), from the current culture.</summary>
+		Public ReadOnly Property International(Optional Index As Object = Nothing) As Object Implements _Application.International
+			Get
+				Dim c = CultureInfo.CurrentCulture
+				Select Case CType(CInt(Index), XlApplicationInternational)
+					Case XlApplicationInternational.xlDecimalSeparator : Return DecimalSeparator
+					Case XlApplicationInternational.xlThousandsSeparator : Return ThousandsSeparator
+					Case XlApplicationInternational.xlListSeparator : Return c.TextInfo.ListSeparator
+					Case XlApplicationInternational.xlDateSeparator : Return c.DateTimeFormat.DateSeparator
+					Case XlApplicationInternational.xlTimeSeparator : Return c.DateTimeFormat.TimeSeparator
+					Case XlApplicationInternational.xlColumnSeparator : Return ","
+					Case XlApplicationInternational.xlRowSeparator : Return ";"
+					Case XlApplicationInternational.xlDayCode : Return "d"
+					Case XlApplicationInternational.xlMonthCode : Return "m"
+					Case XlApplicationInternational.xlYearCode : Return "y"
+					Case XlApplicationInternational.xlHourCode : Return "h"
+					Case XlApplicationInternational.xlMinuteCode : Return "m"
+					Case XlApplicationInternational.xlSecondCode : Return "s"
+					Case XlApplicationInternational.xlCountryCode, XlApplicationInternational.xlCountrySetting : Return 1
+					Case XlApplicationInternational.xl24HourClock : Return Not c.DateTimeFormat.ShortTimePattern.Contains("t")
+					Case XlApplicationInternational.xlDateOrder : Return If(c.DateTimeFormat.ShortDatePattern.StartsWith("M"), 0, If(c.DateTimeFormat.ShortDatePattern.StartsWith("d"), 1, 2))
+					Case Else : Return Nothing
+				End Select
+			End Get
+		End Property
+		Public Function Intersect(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing) As Range Implements _Application.Intersect
+			Dim res As RangeObj = CType(Arg1, RangeObj)
+			For Each o In New Object() {Arg2, Arg3, Arg4}
+				Dim b = TryCast(o, RangeObj)
+				If b Is Nothing Then Continue For
+				If b.S IsNot res.S Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
+				Dim l As New List(Of Area)
+				For Each x In res.A
+					For Each y In b.A
+						Dim z As Area
+						If x.Intersect(y, z) Then l.Add(z)
+					Next
+				Next
+				If l.Count = 0 Then Return Nothing
+				res = New RangeObj(res.S, l)
+			Next
+			Return res
+		End Function
+		Public Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing) As Range Implements _Application.Union
+			Dim rs = New Object() {Arg1, Arg2, Arg3, Arg4}.OfType(Of RangeObj)().ToList()
+			If rs.Any(Function(r) r.S IsNot rs(0).S) Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
+			Return New RangeObj(rs(0).S, rs.SelectMany(Function(r) r.A))
+		End Function
+		Public Sub Quit() Implements _Application.Quit
+			Books.Clear() : ActiveBook = Nothing
+		End Sub
+	End Class
+
+	<ComImport, Guid("000208DB-0000-0000-C000-000000000046")>
+	Public Interface Workbooks
+		Inherits IEnumerable
+		Default ReadOnly Property _Default(Index As Object) As Workbook
+		ReadOnly Property Item(Index As Object) As Workbook
+		ReadOnly Property Count As Integer
+		ReadOnly Property Application As Application
+		<D> ReadOnly Property Parent As <D> Object
+		Function Add(Optional Template As Object = Nothing) As Workbook
+		Function Open(Filename As String, Optional UpdateLinks As Object = Nothing, Optional [ReadOnly] As Object = Nothing, Optional Format As Object = Nothing, Optional Password As Object = Nothing, Optional WriteResPassword As Object = Nothing, Optional IgnoreReadOnlyRecommended As Object = Nothing, Optional Origin As Object = Nothing, Optional Delimiter As Object = Nothing, Optional Editable As Object = Nothing, Optional Notify As Object = Nothing, Optional Converter As Object = Nothing, Optional AddToMru As Object = Nothing, Optional Local As Object = Nothing, Optional CorruptLoad As Object = Nothing) As Workbook
+		Sub Close()
+	End Interface
+
+	Public Class WorkbooksObj
+		Implements Workbooks
+		Private ReadOnly App As ApplicationClass
+		Public Sub New(app As ApplicationClass)
+			Me.App = app
+		End Sub
+		Public ReadOnly Property _Default(Index As Object) As Workbook Implements Workbooks._Default
+			Get
+				Return Item(Index)
+			End Get
+		End Property
+		Public ReadOnly Property Item(Index As Object) As Workbook Implements Workbooks.Item
+			Get
+				Dim b = If(TypeOf Index Is String, App.Books.FirstOrDefault(Function(x) String.Equals(x.Name, CStr(Index), StringComparison.OrdinalIgnoreCase) OrElse String.Equals(Path.GetFileNameWithoutExtension(x.Name), CStr(Index), StringComparison.OrdinalIgnoreCase)),
+					If(CInt(Index) >= 1 AndAlso CInt(Index) <= App.Books.Count, App.Books(CInt(Index) - 1), Nothing))
+				If b Is Nothing Then Throw New COMException("Invalid index. (Exception from HRESULT: 0x8002000B (DISP_E_BADINDEX))")
+				Return b
+			End Get
+		End Property
+		Public ReadOnly Property Count As Integer Implements Workbooks.Count
+			Get
+				Return App.Books.Count
+			End Get
+		End Property
+		Public ReadOnly Property Application As Application Implements Workbooks.Application
+			Get
+				Return App
+			End Get
+		End Property
+		Public ReadOnly Property Parent As Object Implements Workbooks.Parent
+			Get
+				Return App
+			End Get
+		End Property
+		Private Sub Join(b As Workbook)
+			App.Books.Add(b)
+			b.Activate()
+		End Sub
+		''' <summary>A new workbook: one empty sheet, or the sheets of the template file.</summary>
+		Public Function Add(Optional Template As Object = Nothing) As Workbook Implements Workbooks.Add
+			Dim n = 1
+			While App.Books.Any(Function(x) x.Name = "Book" & n) : n += 1 : End While
+			Dim b As New Workbook(App, "Book" & n)
+			If TypeOf Template Is String AndAlso File.Exists(CStr(Template)) Then b.Load(CStr(Template)) : b.FullName = "Book" & n Else b.SheetList.Add(New WorksheetObj(b, "Sheet1"))
+			b.ActiveSheetObj = b.SheetList(0)
+			Join(b)
+			App.RaiseNewWorkbook(b)
+			Return b
+		End Function
+		''' <summary>Opens a file that the stand-in wrote, or any CSV file.</summary>
+		Public Function Open(Filename As String, Optional UpdateLinks As Object = Nothing, Optional [ReadOnly] As Object = Nothing, Optional Format As Object = Nothing, Optional Password As Object = Nothing, Optional WriteResPassword As Object = Nothing, Optional IgnoreReadOnlyRecommended As Object = Nothing, Optional Origin As Object = Nothing, Optional Delimiter As Object = Nothing, Optional Editable As Object = Nothing, Optional Notify As Object = Nothing, Optional Converter As Object = Nothing, Optional AddToMru As Object = Nothing, Optional Local As Object = Nothing, Optional CorruptLoad As Object = Nothing) As Workbook Implements Workbooks.Open
+			Dim full = Path.GetFullPath(Filename)
+			Dim already = App.Books.FirstOrDefault(Function(x) String.Equals(x.FullName, full, StringComparison.OrdinalIgnoreCase))
+			If already IsNot Nothing Then already.Activate() : Return already
+			If Not File.Exists(full) Then Throw New COMException("Sorry, we couldn't find " & Filename & ". Is it possible it was moved, renamed or deleted?")
+			Dim b As New Workbook(App, Path.GetFileName(full))
+			b.Load(full, If(Opt(Delimiter), CStr(Delimiter), Nothing))
+			b.FullName = full : b.IsReadOnly = Opt([ReadOnly]) AndAlso CBool([ReadOnly])
+			b.ActiveSheetObj = b.SheetList(0)
+			Join(b)
+			App.RaiseWorkbookOpen(b)
+			Return b
+		End Function
+		Public Sub Close() Implements Workbooks.Close
+			For Each b In App.Books.ToList() : b.Close() : Next
+		End Sub
+		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
+			Return App.Books.ToList().GetEnumerator()
+		End Function
+	End Class
+
+	''' <summary>What a workbook is: its sheets, names and file. The members live here so that both _Workbook and Workbook offer them.</summary>
+	Public MustInherit Class _Workbook
+		Public ReadOnly App As ApplicationClass, SheetList As New List(Of WorksheetObj)
+		Public ActiveSheetObj As WorksheetObj, IsReadOnly As Boolean
+		Private ReadOnly _names As Names, _window As Window
+		Private _name As String, _full As String
+
+		Protected Sub New(app As ApplicationClass, name As String)
+			Me.App = app : _name = name : _full = name
+			_names = New Names(Me) : _window = New Window(Me)
+		End Sub
+
+		Public ReadOnly Property Application As Application
+			Get
+				Return App
+			End Get
+		End Property
+		Public ReadOnly Property Parent As Object
+			Get
+				Return App
+			End Get
+		End Property
+		Public ReadOnly Property Name As String
+			Get
+				Return _name
+			End Get
+		End Property
+		Public Property FullName As String
+			Get
+				Return _full
+			End Get
+			Friend Set(v As String)
+				_full = v : _name = IO.Path.GetFileName(v)
+			End Set
+		End Property
+		Public ReadOnly Property Path As String
+			Get
+				Return If(IO.Path.IsPathRooted(_full), IO.Path.GetDirectoryName(_full), "")
+			End Get
+		End Property
+		Public ReadOnly Property [ReadOnly] As Boolean
+			Get
+				Return IsReadOnly
+			End Get
+		End Property
+		Public Property Saved As Boolean = True
+		Public ReadOnly Property Worksheets As Sheets
+			Get
+				Return New SheetsObj(Me)
+			End Get
+		End Property
+		Public ReadOnly Property Sheets As Sheets
+			Get
+				Return New SheetsObj(Me)
+			End Get
+		End Property
+		<D> Public ReadOnly Property ActiveSheet As <D> Object
+			Get
+				Return ActiveSheetObj
+			End Get
+		End Property
+		Public ReadOnly Property Names As Names
+			Get
+				Return _names
+			End Get
+		End Property
+		Public ReadOnly Property Windows As Windows
+			Get
+				Return New Windows(New List(Of Window) From {_window})
+			End Get
+		End Property
+		Public Property FileFormat As XlFileFormat = XlFileFormat.xlOpenXMLWorkbook
+		Public ReadOnly Property ProtectStructure As Boolean
+
+		Public Sub Activate()
+			If App.ActiveBook Is Me Then Return
+			Dim old = App.ActiveBook
+			App.ActiveBook = CType(Me, Workbook)
+			If old IsNot Nothing Then App.RaiseWorkbookDeactivate(old)
+			App.RaiseWorkbookActivate(CType(Me, Workbook))
+		End Sub
+		Public Sub Close(Optional SaveChanges As Object = Nothing, Optional Filename As Object = Nothing, Optional RouteWorkbook As Object = Nothing)
+			If App.RaiseWorkbookBeforeClose(CType(Me, Workbook)) Then Return
+			If Opt(SaveChanges) AndAlso CBool(SaveChanges) Then
+				If Opt(Filename) Then SaveAs(Filename) Else Save()
+			End If
+			Dim i = App.Books.IndexOf(CType(Me, Workbook))
+			App.Books.Remove(CType(Me, Workbook))
+			If App.ActiveBook Is Me Then
+				App.ActiveBook = If(App.Books.Count = 0, Nothing, App.Books(Math.Min(i, App.Books.Count - 1)))
+				If App.ActiveBook IsNot Nothing Then App.RaiseWorkbookActivate(App.ActiveBook)
+			End If
+		End Sub
+		Public Sub Save()
+			If App.RaiseWorkbookBeforeSave(CType(Me, Workbook), False) Then Return
+			If IO.Path.IsPathRooted(_full) Then Write(_full, FileFormat)
+			Saved = True
+		End Sub
+		Public Sub SaveAs(Optional Filename As Object = Nothing, Optional FileFormat As Object = Nothing, Optional Password As Object = Nothing, Optional WriteResPassword As Object = Nothing, Optional ReadOnlyRecommended As Object = Nothing, Optional CreateBackup As Object = Nothing, Optional AccessMode As XlSaveAsAccessMode = XlSaveAsAccessMode.xlNoChange, Optional ConflictResolution As Object = Nothing, Optional AddToMru As Object = Nothing, Optional TextCodepage As Object = Nothing, Optional TextVisualLayout As Object = Nothing, Optional Local As Object = Nothing)
+			If App.RaiseWorkbookBeforeSave(CType(Me, Workbook), True) Then Return
+			Dim f = IO.Path.GetFullPath(CStr(Filename))
+			If Opt(FileFormat) Then Me.FileFormat = CType(CInt(FileFormat), XlFileFormat)
+			Write(f, Me.FileFormat)
+			FullName = f : Saved = True
+		End Sub
+		Public Sub SaveCopyAs(Optional Filename As Object = Nothing)
+			Write(IO.Path.GetFullPath(CStr(Filename)), FileFormat)
+		End Sub
+
+		''' <summary>CSV formats hold the active sheet; every other format is the stand-in's own text: each sheet as "#sheet Name" and its CSV rows.</summary>
+		Friend Sub Write(file As String, fmt As XlFileFormat)
+			Dim csv = fmt = XlFileFormat.xlCSV OrElse fmt = XlFileFormat.xlCSVMSDOS OrElse fmt = XlFileFormat.xlCSVMac OrElse fmt = XlFileFormat.xlCSVWindows OrElse fmt = XlFileFormat.xlCSVUTF8
+			Dim sb As New StringBuilder
+			For Each s In If(csv, {ActiveSheetObj}, SheetList.ToArray())
+				If Not csv Then sb.Append("#sheet ").AppendLine(s.Name)
+				If s.CellStore.Count = 0 Then Continue For
+				Dim u = s.UsedArea
+				For r = 1 To u.R2
+					Dim cells As New List(Of String)
+					For c = 1 To u.C2
+						Dim d = s.Peek(r, c)
+						cells.Add(Quote(If(d Is Nothing, "", If(d.F, Raw(d.V)))))
+					Next
+					sb.AppendLine(String.Join(",", cells))
+				Next
+			Next
+			IO.File.WriteAllText(file, sb.ToString())
+		End Sub
+		Private Shared Function Raw(v As Object) As String
+			If TypeOf v Is Double Then Return CDbl(v).ToString("R", CultureInfo.InvariantCulture)
+			If TypeOf v Is DateTime Then Return CDate(v).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)
+			Return XlAddr.Text(v)
+		End Function
+		Private Shared Function Quote(s As String) As String
+			Return If(s.IndexOfAny({","c, """"c, ControlChars.Cr, ControlChars.Lf}) >= 0, """" & s.Replace("""", """""") & """", s)
+		End Function
+
+		Friend Sub Load(file As String, Optional delimiter As String = Nothing)
+			Dim text = IO.File.ReadAllText(file), sep = If(String.IsNullOrEmpty(delimiter), ","c, delimiter(0))
+			Dim sheet As WorksheetObj = Nothing, row = 0
+			For Each line In CsvRows(text, sep)
+				If line.Count = 1 AndAlso line(0).StartsWith("#sheet ") Then
+					sheet = New WorksheetObj(Me, line(0).Substring(7)) : SheetList.Add(sheet) : row = 0 : Continue For
+				End If
+				If sheet Is Nothing Then sheet = New WorksheetObj(Me, IO.Path.GetFileNameWithoutExtension(file)) : SheetList.Add(sheet)
+				row += 1
+				For c = 0 To line.Count - 1
+					If line(c) = "" Then Continue For
+					Dim d As Double, t As DateTime, v As Object = line(c)
+					If line(c).StartsWith("=") AndAlso line(c).Length > 1 Then
+						sheet.Cell(row, c + 1).F = line(c) : Continue For
+					ElseIf Double.TryParse(line(c), NumberStyles.Float, CultureInfo.InvariantCulture, d) Then
+						v = d
+					ElseIf DateTime.TryParseExact(line(c), {"yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd"}, CultureInfo.InvariantCulture, DateTimeStyles.None, t) Then
+						v = t
+					ElseIf line(c) = "TRUE" OrElse line(c) = "FALSE" Then
+						v = line(c) = "TRUE"
+					End If
+					sheet.Cell(row, c + 1).V = v
+				Next
+			Next
+			If SheetList.Count = 0 Then SheetList.Add(New WorksheetObj(Me, IO.Path.GetFileNameWithoutExtension(file)))
+		End Sub
+		Private Shared Iterator Function CsvRows(text As String, sep As Char) As IEnumerable(Of List(Of String))
+			Dim row As New List(Of String), cell As New StringBuilder, q = False, i = 0
+			While i < text.Length
+				Dim ch = text(i)
+				If q Then
+					If ch = """"c AndAlso i + 1 < text.Length AndAlso text(i + 1) = """"c Then
+						cell.Append(""""c) : i += 1
+					ElseIf ch = """"c Then
+						q = False
+					Else
+						cell.Append(ch)
+					End If
+				ElseIf ch = """"c Then
+					q = True
+				ElseIf ch = sep Then
+					row.Add(cell.ToString()) : cell.Clear()
+				ElseIf ch = ControlChars.Lf OrElse ch = ControlChars.Cr Then
+					If ch = ControlChars.Cr AndAlso i + 1 < text.Length AndAlso text(i + 1) = ControlChars.Lf Then i += 1
+					row.Add(cell.ToString()) : cell.Clear()
+					Yield row
+					row = New List(Of String)
+				Else
+					cell.Append(ch)
+				End If
+				i += 1
+			End While
+			If cell.Length > 0 OrElse row.Count > 0 Then row.Add(cell.ToString()) : Yield row
+		End Function
+
+		Friend Function UniqueName(baseName As String) As String
+			Dim stem = If(baseName Is Nothing, "Sheet", baseName & " ("), n = If(baseName Is Nothing, 1, 2)
+			Dim cand = Function(i As Integer) If(baseName Is Nothing, stem & i, stem & i & ")")
+			If baseName IsNot Nothing AndAlso Not SheetList.Any(Function(s) String.Equals(s.Name, baseName, StringComparison.OrdinalIgnoreCase)) Then Return baseName
+			While SheetList.Any(Function(s) String.Equals(s.Name, cand(n), StringComparison.OrdinalIgnoreCase)) : n += 1 : End While
+			Return cand(n)
+		End Function
+		Friend Sub Insert(s As WorksheetObj, before As Object, after As Object, atEnd As Boolean)
+			Dim i = If(Opt(before), SheetList.IndexOf(CType(before, WorksheetObj)), If(Opt(after), SheetList.IndexOf(CType(after, WorksheetObj)) + 1, If(atEnd OrElse ActiveSheetObj Is Nothing, SheetList.Count, SheetList.IndexOf(ActiveSheetObj))))
+			SheetList.Insert(Math.Max(0, Math.Min(i, SheetList.Count)), s)
+		End Sub
+		Friend Function FindName(n As String, sheet As WorksheetObj) As Name
+			Return If(sheet?.Names.Find(n), _names.Find(n))
+		End Function
+	End Class
+
+	Public Class Workbook
+		Inherits _Workbook
+		Public Sub New(app As ApplicationClass, name As String)
+			MyBase.New(app, name)
+		End Sub
+	End Class
+
+	''' <summary>Defined names of a workbook or a sheet.</summary>
+	Public Class Names
+		Implements IEnumerable
+		Private ReadOnly B As _Workbook, L As New List(Of Name)
+		Public Sub New(b As _Workbook)
+			Me.B = b
+		End Sub
+		Default Public ReadOnly Property Item(Index As Object) As Name
+			Get
+				Dim n = If(TypeOf Index Is String, Find(CStr(Index)), L(CInt(Index) - 1))
+				If n Is Nothing Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
+				Return n
+			End Get
+		End Property
+		Public ReadOnly Property Count As Integer
+			Get
+				Return L.Count
+			End Get
+		End Property
+		Friend Function Find(n As String) As Name
+			Return L.FirstOrDefault(Function(x) String.Equals(x.Name, n, StringComparison.OrdinalIgnoreCase))
+		End Function
+		Public Function Add(Optional Name As Object = Nothing, Optional RefersTo As Object = Nothing, Optional Visible As Object = Nothing, Optional MacroType As Object = Nothing, Optional ShortcutKey As Object = Nothing, Optional Category As Object = Nothing, Optional NameLocal As Object = Nothing, Optional RefersToLocal As Object = Nothing, Optional CategoryLocal As Object = Nothing, Optional RefersToR1C1 As Object = Nothing, Optional RefersToR1C1Local As Object = Nothing) As Name
+			Dim old = Find(CStr(Name))
+			If old IsNot Nothing Then L.Remove(old)
+			Dim refers = If(Opt(RefersTo), RefersTo, If(Opt(RefersToLocal), RefersToLocal, If(Opt(RefersToR1C1), RefersToR1C1, RefersToR1C1Local)))
+			Dim r = TryCast(refers, RangeObj)
+			Dim n As New Name(Me, CStr(Name), If(r IsNot Nothing, "=" & QuoteSheet(r.S.Name) & "!" & r.Address(), CStr(refers)), B) With {.Visible = Not Opt(Visible) OrElse CBool(Visible)}
+			L.Add(n)
+			Return n
+		End Function
+		Friend Sub Remove(n As Name)
+			L.Remove(n)
+		End Sub
+		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
+			Return L.ToList().GetEnumerator()
+		End Function
+	End Class
+
+	Public Class Name
+		Private ReadOnly Owner As Names, B As _Workbook
+		Public Sub New(owner As Names, n As String, refersTo As String, b As _Workbook)
+			Me.Owner = owner : Name = n : Me.RefersTo = refersTo : Me.B = b
+		End Sub
+		Public Property Name As String
+		Public Property NameLocal As String
+			Get
+				Return Name
+			End Get
+			Set(v As String)
+				Name = v
+			End Set
+		End Property
+		Public Property RefersTo As Object
+		Public Property RefersToLocal As Object
+			Get
+				Return RefersTo
+			End Get
+			Set(v As Object)
+				RefersTo = v
+			End Set
+		End Property
+		Public Property Visible As Boolean = True
+		Public ReadOnly Property Value As String
+			Get
+				Return CStr(RefersTo)
+			End Get
+		End Property
+		Public ReadOnly Property RefersToRange As Range
+			Get
+				Dim s = CStr(RefersTo).TrimStart("="c), sheet As String = Nothing, cells = SplitSheet(s, sheet)
+				Dim wb = If(B, CType(Nothing, _Workbook))
+				If wb Is Nothing OrElse sheet Is Nothing Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
+				Return CType(wb.Worksheets(sheet), WorksheetObj).Range(cells)
+			End Get
+		End Property
+		Public Sub Delete()
+			Owner.Remove(Me)
+		End Sub
+	End Class
+
+	''' <summary>The one window of a workbook.</summary>
+	Public Class Window
+		Private ReadOnly B As _Workbook
+		Public Sub New(b As _Workbook)
+			Me.B = b
+		End Sub
+		Public ReadOnly Property ActiveSheet As Object
+			Get
+				Return B.ActiveSheetObj
+			End Get
+		End Property
+		Public ReadOnly Property ActiveCell As Range
+			Get
+				Dim s = B.ActiveSheetObj
+				Return New RangeObj(s, New Area(s.ActiveCellPos(0), s.ActiveCellPos(1), s.ActiveCellPos(0), s.ActiveCellPos(1)))
+			End Get
+		End Property
+		<D> Public ReadOnly Property Selection As <D> Object
+			Get
+				Return B.ActiveSheetObj.Selection
+			End Get
+		End Property
+		Public ReadOnly Property RangeSelection As Range
+			Get
+				Return B.ActiveSheetObj.Selection
+			End Get
+		End Property
+		Public ReadOnly Property Caption As Object
+			Get
+				Return B.Name
+			End Get
+		End Property
+		Public Property Visible As Boolean = True
+		Public Property WindowState As XlWindowState = XlWindowState.xlMaximized
+		Public Property ScrollRow As Integer = 1
+		Public Property ScrollColumn As Integer = 1
+		Public Property Zoom As Object = 100
+		Public Property FreezePanes As Boolean
+		Public Property DisplayGridlines As Boolean = True
+		Public ReadOnly Property Hwnd As Integer
+		Public Sub Activate()
+			B.Activate()
+		End Sub
+	End Class
+
+	Public Class Windows
+		Implements IEnumerable
+		Private ReadOnly L As List(Of Window)
+		Public Sub New(l As List(Of Window))
+			Me.L = l
+		End Sub
+		Default Public ReadOnly Property Item(Index As Object) As Window
+			Get
+				Return L(CInt(Index) - 1)
+			End Get
+		End Property
+		Public ReadOnly Property Count As Integer
+			Get
+				Return L.Count
+			End Get
+		End Property
+		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
+			Return L.GetEnumerator()
+		End Function
+	End Class
+End Namespace
