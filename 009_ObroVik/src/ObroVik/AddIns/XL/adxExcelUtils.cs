@@ -80,7 +80,6 @@ namespace ObroVik.AddIns.XL
 		public Excel.Window ActiveWindow { get { return excelApp.ActiveWindow; } }
 		public object Selection { get { return excelApp.Selection; } }
 		public Excel.Workbooks Workbooks { get { return excelApp.Workbooks; } }
-		public Excel.WorksheetFunction WorksheetFunction { get { return excelApp.WorksheetFunction; } }
 		public bool ScreenUpdating { get { return excelApp.ScreenUpdating; } set { excelApp.ScreenUpdating = value; } }
 		public bool DisplayAlerts { get { return excelApp.DisplayAlerts; } set { excelApp.DisplayAlerts = value; } }
 		public bool EnableEvents { get { return excelApp.EnableEvents; } set { excelApp.EnableEvents = value; } }
@@ -88,7 +87,6 @@ namespace ObroVik.AddIns.XL
 		public object StatusBar { get { return excelApp.StatusBar; } set { excelApp.StatusBar = value; } }
 		public Excel.XlReferenceStyle ReferenceStyle { get { return excelApp.ReferenceStyle; } set { excelApp.ReferenceStyle = value; } }
 		public Excel.XlCalculation Calculation { get { return excelApp.Calculation; } set { excelApp.Calculation = value; } }
-		public Excel.XlCutCopyMode CutCopyMode { get { return excelApp.CutCopyMode; } set { excelApp.CutCopyMode = value; } }
 		public Excel.XlMousePointer Cursor { get { return excelApp.Cursor; } set { excelApp.Cursor = value; } }
 
 		public Excel.Range Intersect(Excel.Range a, Excel.Range b) { return excelApp.Intersect(a, b); }

@@ -217,10 +217,6 @@ namespace ObroVik.AddIns.XL
 		public static Excel.Range AutoExpandRange_DataManager(Excel.Range range) { return IsSingleCellRange(range) ? range.CurrentRegion : GetUsedDataRange(range, false); }
 		public static Excel.Range AutoExpandRange_DR(Excel.Range range) { return AutoExpandRange_DataManager(range); }
 
-		public static Excel.ListObject GetListObject(Excel.Range range) { return range.ListObject; }
-		public static bool HasListObject(Excel.Range range) { return GetListObject(GetFirstCell(range)) != null; }
-		public static bool HasTableStyle(Excel.Range range) { return HasListObject(range); }
-		public static Excel.Range GetTableRange(Excel.Range range) { return HasListObject(range) ? GetListObject(GetFirstCell(range)).Range : GetUsedDataRange(range); }
 
 		public static bool HasQueryTable(Excel.Range range)
 		{
