@@ -1,0 +1,142 @@
+// Stands in for DevExpress.Utils (appearances, tool tips, shortcuts) and DevExpress.Utils.Drawing, as part 009 calls them.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+	public enum DefaultBoolean { True, False, Default }
+	public enum WordWrap { Default, Wrap, NoWrap }
+	public enum VertAlignment { Default, Top, Center, Bottom }
+	public enum HorzAlignment { Default, Near, Center, Far }
+	public enum ToolTipType { Default, Standard, SuperTip, Flyout }
+	public enum ToolTipStyle { Default, WindowsXP, Windows7 }
+
+	public class TextOptions
+	{
+		public WordWrap WordWrap { get; set; }
+		public VertAlignment VAlignment { get; set; }
+		public HorzAlignment HAlignment { get; set; }
+	}
+
+	public class AppearanceOptions
+	{
+		public bool UseBackColor { get; set; }
+		public bool UseForeColor { get; set; }
+		public bool UseFont { get; set; }
+		public bool UseImage { get; set; }
+		public bool UseTextOptions { get; set; }
+		public bool UseBorderColor { get; set; }
+	}
+
+	/// <summary>Colours, font and text layout of a control or of a part of one.</summary>
+	public class AppearanceObject
+	{
+		Color backColor = Color.Empty, foreColor = Color.Empty, borderColor = Color.Empty;
+		Font font;
+		public event EventHandler Changed;
+		public AppearanceOptions Options { get; } = new AppearanceOptions();
+		public TextOptions TextOptions { get; } = new TextOptions();
+		public Color BackColor { get { return backColor; } set { backColor = value; Options.UseBackColor = true; OnChanged(); } }
+		public Color ForeColor { get { return foreColor; } set { foreColor = value; Options.UseForeColor = true; OnChanged(); } }
+		public Color BorderColor { get { return borderColor; } set { borderColor = value; Options.UseBorderColor = true; OnChanged(); } }
+		public Font Font { get { return font; } set { font = value; Options.UseFont = value != null; OnChanged(); } }
+		public Image Image { get; set; }
+		void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
+		public Color GetBackColor(Color fallback) { return Options.UseBackColor && !backColor.IsEmpty ? backColor : fallback; }
+		public Color GetForeColor(Color fallback) { return Options.UseForeColor && !foreColor.IsEmpty ? foreColor : fallback; }
+	}
+
+	public class SerializableAppearanceObject : AppearanceObject { }
+
+	public struct KeyShortcut
+	{
+		public KeyShortcut(Keys key) { Key = key; }
+		public Keys Key { get; }
+		public static readonly KeyShortcut Empty = new KeyShortcut(Keys.None);
+	}
+
+	public class ToolTipItem
+	{
+		public string Text { get; set; }
+		public Image Image { get; set; }
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+	}
+
+	public class SuperToolTip
+	{
+		public List<ToolTipItem> Items { get; } = new List<ToolTipItem>();
+	}
+
+	public class ToolTipControlInfo
+	{
+		public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
+		public object Object { get; }
+		public string Text { get; }
+	}
+
+	public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
+	{
+		public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point pos) { SelectedControl = control; ControlMousePosition = pos; }
+		public Control SelectedControl { get; }
+		public Point ControlMousePosition { get; }
+		public ToolTipControlInfo Info { get; set; }
+	}
+
+	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
+
+	/// <summary>Shows tool tips for the controls that name it, asking its GetActiveObjectInfo handlers for the text.</summary>
+	public class ToolTipController : Component
+	{
+		readonly ToolTip tip = new ToolTip();
+		public ToolTipController() { }
+		public ToolTipController(IContainer container) { container?.Add(this); }
+		public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+		public int InitialDelay { get { return tip.InitialDelay; } set { tip.InitialDelay = value; } }
+		public int ReshowDelay { get { return tip.ReshowDelay; } set { tip.ReshowDelay = value; } }
+		public int AutoPopDelay { get { return tip.AutoPopDelay; } set { tip.AutoPopDelay = value; } }
+		public ToolTipType ToolTipType { get; set; }
+		public ToolTipStyle ToolTipStyle { get; set; }
+		public bool AllowHtmlText { get; set; }
+		internal void Attach(Control c) { c.MouseMove += OnMouseMove; }
+		internal void SetText(Control c, string text) { tip.SetToolTip(c, text); }
+		void OnMouseMove(object sender, MouseEventArgs e)
+		{
+			if (GetActiveObjectInfo == null) return;
+			var args = new ToolTipControllerGetActiveObjectInfoEventArgs((Control)sender, e.Location);
+			GetActiveObjectInfo(this, args);
+			string text = args.Info?.Text;
+			if (tip.GetToolTip((Control)sender) != (text ?? "")) tip.SetToolTip((Control)sender, text);
+		}
+		protected override void Dispose(bool disposing) { if (disposing) tip.Dispose(); base.Dispose(disposing); }
+	}
+}
+
+namespace DevExpress.Utils.Drawing
+{
+	/// <summary>Wraps the Graphics a painter draws on.</summary>
+	public class GraphicsCache : IDisposable
+	{
+		public GraphicsCache(Graphics g) { Graphics = g; }
+		public GraphicsCache(PaintEventArgs e) { Graphics = e.Graphics; }
+		public Graphics Graphics { get; }
+		public void Dispose() { }
+	}
+
+	public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
+
+	public class ObjectInfoArgs
+	{
+		public Rectangle Bounds { get; set; }
+		public ObjectState State { get; set; }
+		public GraphicsCache Cache { get; set; }
+		public Graphics Graphics => Cache?.Graphics;
+	}
+
+	public class ObjectPainter
+	{
+		public virtual void DrawObject(ObjectInfoArgs e) { }
+	}
+}
