@@ -100,8 +100,8 @@ namespace DevExpress.XtraBars
 	/// <summary>A strip that holds the buttons of the bars docked in it.</summary>
 	public class BarDockControl : Control
 	{
-		readonly ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Fill, RenderMode = ToolStripRenderMode.System, BackColor = Color.Transparent };
-		public BarDockControl() { Controls.Add(strip); Appearance.Changed += (s, e) => { if (Appearance.Options.UseBackColor) BackColor = Appearance.BackColor; }; SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
+		readonly ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Fill, RenderMode = ToolStripRenderMode.System };
+		public BarDockControl() { Controls.Add(strip); Appearance.Changed += (s, e) => { if (Appearance.Options.UseBackColor && Appearance.BackColor.A == 255) strip.BackColor = BackColor = Appearance.BackColor; }; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public BarManager Manager { get; set; }
 		internal void Show(IEnumerable<Bar> bars)

@@ -55,9 +55,9 @@ namespace DevExpress.XtraEditors
 
 	public class LabelControl : Label
 	{
-		public LabelControl() { Appearance.Changed += (s, e) => Look.Apply(this, Appearance); }
+		public LabelControl() { AutoSize = true; Appearance.Changed += (s, e) => Look.Apply(this, Appearance); }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public LabelAutoSizeMode AutoSizeMode { get { return AutoSize ? LabelAutoSizeMode.Default : LabelAutoSizeMode.None; } set { AutoSize = value != LabelAutoSizeMode.None; } }
+		public LabelAutoSizeMode AutoSizeMode { get { return AutoSize ? LabelAutoSizeMode.Default : LabelAutoSizeMode.None; } set { AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal; } }
 		public new BorderStyles BorderStyle { get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default; } set { base.BorderStyle = Look.Border(value); } }
 		public bool AllowHtmlString { get; set; }
 		public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
@@ -129,24 +129,40 @@ namespace DevExpress.XtraEditors
 	}
 
 	/// <summary>A text box whose EditValue is its text.</summary>
-	public class TextEdit : TextBox, IOwnerEdit
+	public class TextEdit : Control, IOwnerEdit
 	{
+		protected readonly TextBox box = new TextBox { Dock = DockStyle.Fill, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
 		public TextEdit() : this(new RepositoryItemTextEdit()) { }
-		internal TextEdit(RepositoryItemTextEdit properties) { PropertiesCore = properties; properties.OwnerEdit = this; properties.Appearance.Changed += (s, e) => Look.Apply(this, properties.Appearance); }
+		internal TextEdit(RepositoryItemTextEdit properties)
+		{
+			PropertiesCore = properties; properties.OwnerEdit = this;
+			properties.Appearance.Changed += (s, e) => Look.Apply(this, properties.Appearance);
+			box.TextChanged += (s, e) => OnTextChanged(e);
+			box.KeyDown += (s, e) => OnKeyDown(e);
+			box.KeyUp += (s, e) => OnKeyUp(e);
+			box.KeyPress += (s, e) => OnKeyPress(e);
+			box.GotFocus += (s, e) => OnGotFocus(e);
+			box.LostFocus += (s, e) => OnLostFocus(e);
+			Controls.Add(box);
+			Size = new Size(100, box.PreferredHeight);
+		}
 		internal RepositoryItemTextEdit PropertiesCore;
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public RepositoryItemTextEdit Properties => PropertiesCore;
 		public event EventHandler EditValueChanged;
+		public override string Text { get { return box.Text; } set { box.Text = value; } }
 		public object EditValue { get { return Text; } set { Text = value?.ToString() ?? ""; } }
 		public object MenuManager { get; set; }
 		public SuperToolTip SuperTip { get; set; }
 		public ToolTipController ToolTipController { get; set; }
 		static readonly ToolTip tips = new ToolTip();
-		public string ToolTip { get { return tips.GetToolTip(this); } set { tips.SetToolTip(this, value); } }
-		public new BorderStyles BorderStyle { get { return Properties.BorderStyle; } set { Properties.BorderStyle = value; } }
+		public string ToolTip { get { return tips.GetToolTip(box); } set { tips.SetToolTip(box, value); } }
+		public BorderStyles BorderStyle { get { return Properties.BorderStyle; } set { Properties.BorderStyle = value; } }
+		public void SelectAll() { box.SelectAll(); }
+		protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (!box.Focused) box.Focus(); }
 		protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); EditValueChanged?.Invoke(this, e); Properties.RaiseEditValueChanged(this); }
 		void IOwnerEdit.PropertiesChanged() { OnPropertiesChanged(); }
-		protected virtual void OnPropertiesChanged() { ReadOnly = PropertiesCore.ReadOnly; base.BorderStyle = Look.Border(PropertiesCore.BorderStyle); }
+		protected virtual void OnPropertiesChanged() { box.ReadOnly = PropertiesCore.ReadOnly; box.BorderStyle = Look.Border(PropertiesCore.BorderStyle == BorderStyles.Default ? BorderStyles.Simple : PropertiesCore.BorderStyle); }
 	}
 
 	/// <summary>A text edit with buttons on its right; a click on one raises ButtonClick.</summary>
@@ -164,7 +180,7 @@ namespace DevExpress.XtraEditors
 			ButtonPressed?.Invoke(this, e);
 			ButtonClick?.Invoke(this, e);
 		}
-		protected override void OnPropertiesChanged() { base.OnPropertiesChanged(); base.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle == TextEditStyles.DisableTextEditor; }
+		protected override void OnPropertiesChanged() { base.OnPropertiesChanged(); box.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle == TextEditStyles.DisableTextEditor; }
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
@@ -177,11 +193,11 @@ namespace DevExpress.XtraEditors
 			foreach (EditorButton b in Properties.Buttons)
 			{
 				if (!b.Visible) continue;
-				var btn = new Button { Tag = b, Dock = b.IsLeft ? DockStyle.Left : DockStyle.Right, Width = b.Width > 0 ? b.Width + 6 : 18, Enabled = b.Enabled, Image = b.Image, Text = b.Image == null ? (b.Kind == ButtonPredefines.Combo ? "v" : b.Kind == ButtonPredefines.Ellipsis ? "..." : b.Caption) : "", FlatStyle = FlatStyle.Flat, Cursor = Cursors.Default, TabStop = false };
-				btn.FlatAppearance.BorderSize = 0;
+				var btn = new Button { Tag = b, Dock = b.IsLeft ? DockStyle.Left : DockStyle.Right, Width = b.Width > 0 ? b.Width + 8 : 20, Enabled = b.Enabled, Image = b.Image, Text = b.Image != null ? "" : b.Kind == ButtonPredefines.Combo || b.Kind == ButtonPredefines.DropDown ? "v" : b.Caption == "" ? "..." : b.Caption, Cursor = Cursors.Default, TabStop = false };
 				btn.Click += (s, e) => OnClickButton((EditorButton)((Control)s).Tag);
 				Controls.Add(btn);
 			}
+			box.BringToFront();
 		}
 	}
 

@@ -215,8 +215,8 @@ namespace DevExpress.XtraTreeList
 		{
 			for (var p = node.ParentNode; p != null; p = p.ParentNode) p.Expanded = true;
 			var rows = VisibleNodes();
-			int i = rows.IndexOf(node), per = Math.Max(1, ViewInfo.VisibleRowCount);
-			if (i < 0) return;
+			int i = rows.IndexOf(node), per = ViewInfo.VisibleRowCount;
+			if (i < 0 || per == 0) return;
 			if (i < topIndex) topIndex = i;
 			else if (i >= topIndex + per) topIndex = i - per + 1;
 			Invalidate();
@@ -258,7 +258,7 @@ namespace DevExpress.XtraTreeList
 			return list;
 		}
 
-		internal int TopIndex => topIndex;
+		internal int TopIndex { get { return topIndex; } set { topIndex = value; } }
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
@@ -576,6 +576,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
 			}
 			RowsInfo.Clear();
 			var rows = tree.VisibleNodes();
+			tree.TopIndex = Math.Max(0, Math.Min(tree.TopIndex, rows.Count - VisibleRowCount));
 			int top = ColumnPanelHeight;
 			for (int i = tree.TopIndex; i < rows.Count && top < tree.ClientSize.Height; i++, top += RowHeight)
 			{
