@@ -5,15 +5,13 @@ using System.Reflection;
 
 namespace DevExpress.LookAndFeel
 {
-	public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
-
 	public class UserLookAndFeel
 	{
 		string skinName = "DevExpress Style";
+		internal UserLookAndFeel() { }
 		public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
 		public event EventHandler StyleChanged;
 		public bool UseDefaultLookAndFeel { get; set; } = true;
-		public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
 		public string SkinName
 		{
 			get { return UseDefaultLookAndFeel && this != Default ? Default.SkinName : skinName; }
@@ -25,7 +23,6 @@ namespace DevExpress.LookAndFeel
 	/// <summary>Sets the skin of every control that keeps to the default look.</summary>
 	public class DefaultLookAndFeel : Component
 	{
-		public DefaultLookAndFeel() { }
 		public DefaultLookAndFeel(IContainer container) { container?.Add(this); }
 		public UserLookAndFeel LookAndFeel => UserLookAndFeel.Default;
 	}
@@ -35,8 +32,8 @@ namespace DevExpress.Skins
 {
 	public class Skin
 	{
-		public Skin(string name) { Name = name; }
-		public string Name { get; }
+		internal Skin(string name) { Name = name; }
+		internal string Name { get; }
 	}
 
 	public class SkinManager

@@ -10,51 +10,45 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraTab
 {
 	public enum TabOrientation { Default, Horizontal, Vertical }
-	public enum TabHeaderLocation { Top, Bottom, Left, Right }
 
 	public class XtraTabPage : Panel
 	{
 		bool pageVisible = true;
-		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public bool PageVisible { get { return pageVisible; } set { pageVisible = value; (Parent as XtraTabControl)?.Invalidate(); } }
-		public bool PageEnabled { get; set; } = true;
-		public Image Image { get; set; }
-		public string Tooltip { get; set; }
+		public bool PageVisible { get { return pageVisible; } set { pageVisible = value; Parent?.Invalidate(); } }
 	}
 
 	public class TabPageChangingEventArgs : CancelEventArgs
 	{
-		public TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
+		internal TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
 		public XtraTabPage PrevPage { get; }
 		public XtraTabPage Page { get; }
 	}
 
 	public class TabPageChangedEventArgs : EventArgs
 	{
-		public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
-		public XtraTabPage PrevPage { get; }
-		public XtraTabPage Page { get; }
+		internal TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
+		internal XtraTabPage PrevPage { get; }
+		internal XtraTabPage Page { get; }
 	}
 
 	public delegate void TabPageChangingEventHandler(object sender, TabPageChangingEventArgs e);
 	public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
 
+	/// <summary>The pages of a tab control; a page's TabIndex is its place in the list.</summary>
 	public class XtraTabPageCollection : Collection<XtraTabPage>
 	{
 		readonly XtraTabControl owner;
 		internal XtraTabPageCollection(XtraTabControl owner) { this.owner = owner; }
 		public void AddRange(XtraTabPage[] pages) { foreach (var p in pages) Add(p); }
-		public XtraTabPage Add(string text) { var p = new XtraTabPage { Text = text }; Add(p); return p; }
 		protected override void InsertItem(int index, XtraTabPage item) { base.InsertItem(index, item); owner.PagesChanged(); }
-		protected override void RemoveItem(int index) { owner.Controls.Remove(this[index]); base.RemoveItem(index); owner.PagesChanged(); }
 	}
 
 	/// <summary>Holds pages, one shown at a time; a page change can be cancelled in SelectedPageChanging.</summary>
 	public class XtraTabControl : Control, ISupportInitialize
 	{
+		const int HeaderHeight = 24, HeaderWidth = 100;
 		XtraTabPage selected;
 		DefaultBoolean showTabHeader = DefaultBoolean.Default;
-		TabOrientation headerOrientation;
 		public XtraTabControl() { TabPages = new XtraTabPageCollection(this); SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint, true); }
 		public XtraTabPageCollection TabPages { get; }
 		public event TabPageChangingEventHandler SelectedPageChanging;
@@ -62,11 +56,8 @@ namespace DevExpress.XtraTab
 		public BorderStyles BorderStyle { get; set; }
 		public BorderStyles BorderStylePage { get; set; }
 		public DefaultBoolean MultiLine { get; set; }
-		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public TabHeaderLocation HeaderLocation { get; set; }
-		public TabOrientation HeaderOrientation { get { return headerOrientation; } set { headerOrientation = value; PerformLayout(); } }
+		public TabOrientation HeaderOrientation { get; set; }
 		public DefaultBoolean ShowTabHeader { get { return showTabHeader; } set { showTabHeader = value; PerformLayout(); Invalidate(); } }
-		public int SelectedTabPageIndex { get { return selected == null ? -1 : TabPages.IndexOf(selected); } set { SelectedTabPage = value < 0 ? null : TabPages[value]; } }
 		public XtraTabPage SelectedTabPage
 		{
 			get { return selected; }
@@ -87,15 +78,14 @@ namespace DevExpress.XtraTab
 			}
 		}
 		bool HeaderShown => showTabHeader != DefaultBoolean.False;
-		bool Vertical => headerOrientation == TabOrientation.Vertical || HeaderLocation == TabHeaderLocation.Left || HeaderLocation == TabHeaderLocation.Right;
-		const int HeaderSize = 24;
+		bool Vertical => HeaderOrientation == TabOrientation.Vertical;
 		public override Rectangle DisplayRectangle
 		{
 			get
 			{
 				var r = ClientRectangle;
 				if (!HeaderShown) return r;
-				return Vertical ? new Rectangle(r.X + 100, r.Y, Math.Max(0, r.Width - 100), r.Height) : new Rectangle(r.X, r.Y + HeaderSize, r.Width, Math.Max(0, r.Height - HeaderSize));
+				return Vertical ? new Rectangle(r.X + HeaderWidth, r.Y, Math.Max(0, r.Width - HeaderWidth), r.Height) : new Rectangle(r.X, r.Y + HeaderHeight, r.Width, Math.Max(0, r.Height - HeaderHeight));
 			}
 		}
 		internal void PagesChanged()
@@ -111,10 +101,7 @@ namespace DevExpress.XtraTab
 			if (selected == null && TabPages.Count > 0) SelectedTabPage = TabPages[0];
 			Invalidate();
 		}
-		Rectangle HeaderBounds(int visibleIndex)
-		{
-			return Vertical ? new Rectangle(0, visibleIndex * HeaderSize, 100, HeaderSize) : new Rectangle(visibleIndex * 100, 0, 100, HeaderSize);
-		}
+		Rectangle HeaderBounds(int n) { return Vertical ? new Rectangle(0, n * HeaderHeight, HeaderWidth, HeaderHeight) : new Rectangle(n * HeaderWidth, 0, HeaderWidth, HeaderHeight); }
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
@@ -126,7 +113,7 @@ namespace DevExpress.XtraTab
 				var r = HeaderBounds(n++);
 				if (p == selected) e.Graphics.FillRectangle(SystemBrushes.Window, r);
 				e.Graphics.DrawRectangle(SystemPens.ControlDark, r.X, r.Y, r.Width - 1, r.Height - 1);
-				TextRenderer.DrawText(e.Graphics, p.Text, Font, r, p.PageEnabled ? ForeColor : SystemColors.GrayText);
+				TextRenderer.DrawText(e.Graphics, p.Text, Font, r, ForeColor);
 			}
 		}
 		protected override void OnMouseDown(MouseEventArgs e)
@@ -135,10 +122,7 @@ namespace DevExpress.XtraTab
 			if (!HeaderShown) return;
 			int n = 0;
 			foreach (var p in TabPages)
-			{
-				if (!p.PageVisible) continue;
-				if (HeaderBounds(n++).Contains(e.Location) && p.PageEnabled) { SelectedTabPage = p; return; }
-			}
+				if (p.PageVisible && HeaderBounds(n++).Contains(e.Location)) { SelectedTabPage = p; return; }
 		}
 		public void BeginInit() { }
 		public void EndInit() { PagesChanged(); }

@@ -1,4 +1,4 @@
-// Stands in for DevExpress.XtraTreeList (tree list, columns, nodes, operations, view info and hit info): a Windows Forms control that holds its nodes, columns, values, checked and focused state, draws them and raises the events part 009 handles.
+// Stands in for DevExpress.XtraTreeList (tree list, columns, nodes, operations, view info and hit info): a Windows Forms control that holds its nodes, columns, values and focused state, draws them and raises the events part 009 handles.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,35 +17,28 @@ using DevExpress.XtraTreeList.ViewInfo;
 
 namespace DevExpress.XtraTreeList
 {
-	public enum HitInfoType { None, Empty, Column, ColumnEdge, Cell, Button, StateImage, SelectImage, NodeCheckBox, Row, RowIndent }
-	public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
-	public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+	public enum HitInfoType { None, Column, Cell, Row, RowIndent }
+	public enum ShowButtonModeEnum { Default, ShowForFocusedRow }
+	public enum DrawFocusRectStyle { None, CellFocus }
 
 	public class TreeListOptionsView
 	{
-		public bool ShowColumns { get; set; } = true;
 		public bool ShowRoot { get; set; } = true;
 		public bool ShowIndicator { get; set; } = true;
 		public bool ShowButtons { get; set; } = true;
-		public bool ShowHorzLines { get; set; } = true;
-		public bool ShowVertLines { get; set; } = true;
-		public bool ShowCheckBoxes { get; set; }
 		public bool ShowIndentAsRowStyle { get; set; }
 		public bool EnableAppearanceEvenRow { get; set; }
-		public bool AutoWidth { get; set; } = true;
 		public DrawFocusRectStyle FocusRectStyle { get; set; } = DrawFocusRectStyle.CellFocus;
 	}
 
 	public class TreeListOptionsBehavior
 	{
-		public bool Editable { get; set; } = true;
 		public bool PopulateServiceColumns { get; set; }
 	}
 
 	public class TreeListOptionsSelection
 	{
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
-		public bool MultiSelect { get; set; }
 	}
 
 	public class TreeListOptionsMenu
@@ -57,12 +50,10 @@ namespace DevExpress.XtraTreeList
 	public class TreeListAppearanceCollection
 	{
 		public AppearanceObject Row { get; } = new AppearanceObject();
-		public AppearanceObject EvenRow { get; } = new AppearanceObject();
 		public AppearanceObject FocusedRow { get; } = new AppearanceObject();
 		public AppearanceObject FocusedCell { get; } = new AppearanceObject();
 		public AppearanceObject SelectedRow { get; } = new AppearanceObject();
 		public AppearanceObject HideSelectionRow { get; } = new AppearanceObject();
-		public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
 	}
 
 	public class TreeListHitInfo
@@ -74,25 +65,21 @@ namespace DevExpress.XtraTreeList
 
 	public class TreeListCellToolTipInfo
 	{
-		public TreeListCellToolTipInfo(TreeListNode node, TreeListColumn column, object obj) { Node = node; Column = column; Object = obj; }
-		public TreeListNode Node { get; }
-		public TreeListColumn Column { get; }
-		public object Object { get; }
+		public TreeListCellToolTipInfo(TreeListNode node, TreeListColumn column, object obj) { }
 	}
 
 	public class CellValueChangedEventArgs : EventArgs
 	{
-		public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) { Column = column; Node = node; Value = value; }
+		internal CellValueChangedEventArgs(TreeListColumn column, TreeListNode node) { Column = column; Node = node; }
 		public TreeListColumn Column { get; }
 		public TreeListNode Node { get; }
-		public object Value { get; }
 	}
 
 	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 
 	public class CustomDrawColumnHeaderEventArgs : EventArgs
 	{
-		public CustomDrawColumnHeaderEventArgs(Graphics g, ColumnInfo info, ObjectPainter painter) { Graphics = g; ObjectArgs = info; Painter = painter; }
+		internal CustomDrawColumnHeaderEventArgs(Graphics g, ColumnInfo info, ObjectPainter painter) { Graphics = g; ObjectArgs = info; Painter = painter; }
 		public Graphics Graphics { get; }
 		public ObjectInfoArgs ObjectArgs { get; }
 		public ObjectPainter Painter { get; }
@@ -103,14 +90,14 @@ namespace DevExpress.XtraTreeList
 
 	public delegate void CustomDrawColumnHeaderEventHandler(object sender, CustomDrawColumnHeaderEventArgs e);
 
-	/// <summary>A tree of nodes in columns. Nodes hold one value per column; a click on a boolean cell of an editable column changes it through CellValueChanging.</summary>
+	/// <summary>A tree of nodes in columns. Nodes hold one value per column; a click on a boolean cell of a column that is not read-only changes it through CellValueChanging.</summary>
 	public class TreeList : Control, ISupportInitialize
 	{
 		internal readonly List<TreeListNode> allNodes = new List<TreeListNode>();
 		TreeListNode focusedNode;
 		TreeListViewInfo viewInfo;
 		ToolTipController toolTipController;
-		int topIndex, updates;
+		int updates;
 		readonly VScrollBar scroll = new VScrollBar { Dock = DockStyle.Right, Visible = false };
 		object pendingValue;
 		TreeListNode pendingNode;
@@ -122,7 +109,7 @@ namespace DevExpress.XtraTreeList
 			Nodes = new TreeListNodes(this, null);
 			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.Selectable, true);
 			BackColor = SystemColors.Window;
-			scroll.Scroll += (s, e) => { topIndex = scroll.Value; Invalidate(); };
+			scroll.Scroll += (s, e) => { TopIndex = scroll.Value; Invalidate(); };
 			Controls.Add(scroll);
 		}
 
@@ -136,10 +123,9 @@ namespace DevExpress.XtraTreeList
 		public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
 		public BorderStyles BorderStyle { get; set; }
 		public ShowButtonModeEnum ShowButtonMode { get; set; }
-		public ImageList StateImageList { get; set; }
 		public event CustomDrawColumnHeaderEventHandler CustomDrawColumnHeader;
 		public event CellValueChangedEventHandler CellValueChanging;
-		public event CellValueChangedEventHandler CellValueChanged;
+		internal int TopIndex { get; set; }
 
 		public ToolTipController ToolTipController
 		{
@@ -171,41 +157,27 @@ namespace DevExpress.XtraTreeList
 			}
 		}
 
-		public TreeListNode FirstNode => Nodes.FirstNode;
-
 		/// <summary>Adds a node under the node with the given Id (-1: at the root); nodeData is its values by column.</summary>
 		public TreeListNode AppendNode(object nodeData, int parentNodeId)
 		{
-			return AppendNode(nodeData, parentNodeId < 0 ? null : FindNodeByID(parentNodeId));
-		}
-
-		public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
-		{
-			var node = new TreeListNode(allNodes.Count, this, parentNode);
+			var parent = parentNodeId < 0 ? null : allNodes[parentNodeId];
+			var node = new TreeListNode(allNodes.Count, this, parent);
 			if (nodeData is object[] values) node.values.AddRange(values);
 			allNodes.Add(node);
-			(parentNode == null ? Nodes : parentNode.Nodes).Add(node);
+			(parent == null ? Nodes : parent.Nodes).Add(node);
 			return node;
 		}
 
-		public TreeListNode FindNodeByID(int id) { return id >= 0 && id < allNodes.Count ? allNodes[id] : null; }
+		public void BeginUnboundLoad() { updates++; }
+		public void EndUnboundLoad() { if (updates > 0 && --updates == 0) LayoutChanged(); }
+		public void BeginInit() { BeginUnboundLoad(); }
+		public void EndInit() { EndUnboundLoad(); }
 
-		public void BeginUpdate() { updates++; }
-		public void EndUpdate() { if (updates > 0 && --updates == 0) LayoutChanged(); }
-		public void BeginUnboundLoad() { BeginUpdate(); }
-		public void EndUnboundLoad() { EndUpdate(); }
-		public void BeginInit() { BeginUpdate(); }
-		public void EndInit() { EndUpdate(); }
-
-		internal void LayoutChanged()
-		{
-			if (updates > 0) return;
-			if (focusedNode != null && (focusedNode.TreeList != this || !allNodes.Contains(focusedNode))) focusedNode = null;
-			Invalidate();
-		}
+		internal void LayoutChanged() { if (updates == 0) Invalidate(); }
 
 		internal void NodesCleared(TreeListNodes nodes)
 		{
+			// Ids start again from 0 once the tree is emptied.
 			if (nodes == Nodes) allNodes.Clear();
 			if (focusedNode != null && focusedNode.TreeList == null) focusedNode = null;
 			LayoutChanged();
@@ -214,11 +186,10 @@ namespace DevExpress.XtraTreeList
 		public void MakeNodeVisible(TreeListNode node)
 		{
 			for (var p = node.ParentNode; p != null; p = p.ParentNode) p.Expanded = true;
-			var rows = VisibleNodes();
-			int i = rows.IndexOf(node), per = ViewInfo.VisibleRowCount;
+			int i = VisibleNodes().IndexOf(node), per = ViewInfo.VisibleRowCount;
 			if (i < 0 || per == 0) return;
-			if (i < topIndex) topIndex = i;
-			else if (i >= topIndex + per) topIndex = i - per + 1;
+			if (i < TopIndex) TopIndex = i;
+			else if (i >= TopIndex + per) TopIndex = i - per + 1;
 			Invalidate();
 		}
 
@@ -233,19 +204,18 @@ namespace DevExpress.XtraTreeList
 		public TreeListHitInfo CalcHitInfo(Point pt)
 		{
 			var vi = ViewInfo;
-			var hit = new TreeListHitInfo { HitInfoType = HitInfoType.Empty };
+			var hit = new TreeListHitInfo();
 			foreach (var ci in vi.ColumnsInfo.Items)
 				if (ci.Bounds.Contains(pt)) { hit.Column = ci.Column; hit.HitInfoType = HitInfoType.Column; return hit; }
 			foreach (var ri in vi.RowsInfo)
 			{
 				if (!ri.Bounds.Contains(pt)) continue;
 				hit.Node = ri.Node;
-				hit.HitInfoType = HitInfoType.Row;
-				if (OptionsView.ShowCheckBoxes && ri.CheckBounds.Contains(pt)) { hit.HitInfoType = HitInfoType.NodeCheckBox; return hit; }
-				if (pt.X < ri.DataBounds.X) { hit.HitInfoType = HitInfoType.RowIndent; return hit; }
-				foreach (var ci in vi.ColumnsInfo.Items)
-					if (pt.X >= ci.Bounds.Left && pt.X < ci.Bounds.Right) { hit.Column = ci.Column; hit.HitInfoType = HitInfoType.Cell; }
-				return hit;
+				hit.HitInfoType = pt.X < ri.DataBounds.X ? HitInfoType.RowIndent : HitInfoType.Row;
+				if (hit.HitInfoType == HitInfoType.Row)
+					foreach (var ci in vi.ColumnsInfo.Items)
+						if (pt.X >= ci.Bounds.Left && pt.X < ci.Bounds.Right) { hit.Column = ci.Column; hit.HitInfoType = HitInfoType.Cell; }
+				break;
 			}
 			return hit;
 		}
@@ -253,12 +223,10 @@ namespace DevExpress.XtraTreeList
 		internal List<TreeListNode> VisibleNodes()
 		{
 			var list = new List<TreeListNode>();
-			void Walk(TreeListNodes nodes) { foreach (TreeListNode n in nodes) { if (!n.Visible) continue; list.Add(n); if (n.Expanded) Walk(n.Nodes); } }
+			void Walk(TreeListNodes nodes) { foreach (var n in nodes) { list.Add(n); if (n.Expanded) Walk(n.Nodes); } }
 			Walk(Nodes);
 			return list;
 		}
-
-		internal int TopIndex { get { return topIndex; } set { topIndex = value; } }
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
@@ -268,15 +236,15 @@ namespace DevExpress.XtraTreeList
 			var hit = CalcHitInfo(e.Location);
 			if (hit.Node == null) return;
 			FocusedNode = hit.Node;
-			if (hit.HitInfoType == HitInfoType.NodeCheckBox) hit.Node.Checked = !hit.Node.Checked;
-			else if (hit.HitInfoType == HitInfoType.Cell && hit.Column != null && hit.Node.GetValue(hit.Column) is bool old && CanEdit(hit.Column))
+			if (hit.HitInfoType == HitInfoType.Cell && hit.Node.GetValue(hit.Column) is bool old && !hit.Column.OptionsColumn.ReadOnly)
 				EditCell(hit.Node, hit.Column, !old);
 		}
 
 		protected override void OnMouseWheel(MouseEventArgs e)
 		{
 			base.OnMouseWheel(e);
-			ScrollTo(topIndex - Math.Sign(e.Delta) * 3);
+			TopIndex = Math.Max(0, TopIndex - Math.Sign(e.Delta) * 3);
+			Invalidate();
 		}
 
 		protected override void OnKeyDown(KeyEventArgs e)
@@ -288,12 +256,8 @@ namespace DevExpress.XtraTreeList
 			else if (e.KeyCode == Keys.Up && i > 0) FocusedNode = rows[i - 1];
 			else if (e.KeyCode == Keys.Space && focusedNode != null)
 			{
-				if (OptionsView.ShowCheckBoxes) focusedNode.Checked = !focusedNode.Checked;
-				else
-				{
-					var col = Columns.FirstOrDefault(c => c.Visible && CanEdit(c) && focusedNode.GetValue(c) is bool);
-					if (col != null) EditCell(focusedNode, col, !(bool)focusedNode.GetValue(col));
-				}
+				var col = Columns.FirstOrDefault(c => c.Visible && !c.OptionsColumn.ReadOnly && focusedNode.GetValue(c) is bool);
+				if (col != null) EditCell(focusedNode, col, !(bool)focusedNode.GetValue(col));
 			}
 			else return;
 			e.Handled = true;
@@ -301,21 +265,12 @@ namespace DevExpress.XtraTreeList
 
 		protected override bool IsInputKey(Keys keyData) { return keyData == Keys.Up || keyData == Keys.Down || base.IsInputKey(keyData); }
 
-		bool CanEdit(TreeListColumn c) { return OptionsBehavior.Editable && c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly; }
-
 		void EditCell(TreeListNode node, TreeListColumn column, object value)
 		{
 			pendingNode = node; pendingColumn = column; pendingValue = value;
-			CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(column, node, value));
+			CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(column, node));
 			column.ColumnEdit?.RaiseEditValueChanged(this);
 			PostEditor();
-			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(column, node, value));
-		}
-
-		void ScrollTo(int index)
-		{
-			topIndex = Math.Max(0, Math.Min(index, VisibleNodes().Count - Math.Max(1, ViewInfo.VisibleRowCount)));
-			Invalidate();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -325,7 +280,7 @@ namespace DevExpress.XtraTreeList
 			var g = e.Graphics;
 			int rowCount = VisibleNodes().Count;
 			scroll.Visible = rowCount > vi.VisibleRowCount;
-			if (scroll.Visible) { scroll.Maximum = rowCount - 1; scroll.LargeChange = Math.Max(1, vi.VisibleRowCount); scroll.Value = Math.Min(topIndex, scroll.Maximum); }
+			if (scroll.Visible) { scroll.Maximum = rowCount - 1; scroll.LargeChange = Math.Max(1, vi.VisibleRowCount); scroll.Value = Math.Min(TopIndex, scroll.Maximum); }
 			var painter = new HeaderPainter(this);
 			foreach (var ci in vi.ColumnsInfo.Items)
 			{
@@ -334,19 +289,14 @@ namespace DevExpress.XtraTreeList
 				CustomDrawColumnHeader?.Invoke(this, args);
 				if (!args.Handled) painter.DrawObject(ci);
 			}
-			int n = topIndex;
 			foreach (var ri in vi.RowsInfo)
 			{
 				var node = ri.Node;
-				bool focused = node == focusedNode, selected = node.Selected;
-				var a = focused && Focused ? Appearance.FocusedRow : focused || selected ? (Focused ? Appearance.SelectedRow : Appearance.HideSelectionRow) : OptionsView.EnableAppearanceEvenRow && n % 2 == 1 ? Appearance.EvenRow : Appearance.Row;
-				Color back = focused || selected ? a.GetBackColor(SystemColors.Highlight) : a.GetBackColor(BackColor);
-				Color fore = focused || selected ? a.GetForeColor(SystemColors.HighlightText) : a.GetForeColor(ForeColor);
-				n++;
+				bool focused = node == focusedNode, selected = focused || node.Selected;
+				var a = focused && Focused ? Appearance.FocusedRow : selected ? (Focused ? Appearance.SelectedRow : Appearance.HideSelectionRow) : Appearance.Row;
+				Color back = selected ? a.GetBackColor(SystemColors.Highlight) : a.GetBackColor(BackColor);
+				Color fore = selected ? a.GetForeColor(SystemColors.HighlightText) : a.GetForeColor(ForeColor);
 				using (var b = new SolidBrush(back)) g.FillRectangle(b, OptionsView.ShowIndentAsRowStyle ? ri.Bounds : Rectangle.FromLTRB(ri.DataBounds.X, ri.Bounds.Top, ri.Bounds.Right, ri.Bounds.Bottom));
-				if (OptionsView.ShowCheckBoxes) ControlPaint.DrawCheckBox(g, ri.CheckBounds, node.Checked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
-				if (StateImageList != null && node.StateImageIndex >= 0 && node.StateImageIndex < StateImageList.Images.Count)
-					g.DrawImage(StateImageList.Images[node.StateImageIndex], ri.StateImageLocation);
 				foreach (var ci in vi.ColumnsInfo.Items)
 				{
 					var cell = Rectangle.FromLTRB(Math.Max(ci.Bounds.Left, ri.DataBounds.Left), ri.Bounds.Top, ci.Bounds.Right, ri.Bounds.Bottom);
@@ -368,10 +318,10 @@ namespace DevExpress.XtraTreeList
 			public override void DrawObject(ObjectInfoArgs e)
 			{
 				var ci = (ColumnInfo)e;
-				var g = e.Graphics;
+				var g = e.Cache.Graphics;
 				g.FillRectangle(SystemBrushes.Control, ci.Bounds);
 				g.DrawRectangle(SystemPens.ControlDark, ci.Bounds.X, ci.Bounds.Y, ci.Bounds.Width - 1, ci.Bounds.Height - 1);
-				TextRenderer.DrawText(g, ci.Caption, tree.Font, ci.CaptionRect, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+				TextRenderer.DrawText(g, ci.Column.Caption, tree.Font, ci.CaptionRect, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
 			}
 		}
 	}
@@ -379,14 +329,13 @@ namespace DevExpress.XtraTreeList
 
 namespace DevExpress.XtraTreeList.Data
 {
-	public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+	public enum UnboundColumnType { Bound, String, Boolean }
 }
 
 namespace DevExpress.XtraTreeList.Columns
 {
 	public class OptionsColumn
 	{
-		public bool AllowEdit { get; set; } = true;
 		public bool AllowFocus { get; set; } = true;
 		public bool AllowMove { get; set; } = true;
 		public bool AllowSize { get; set; } = true;
@@ -397,23 +346,18 @@ namespace DevExpress.XtraTreeList.Columns
 
 	public class TreeListColumn
 	{
-		int width = 75;
 		public string Name { get; set; }
 		public string Caption { get; set; } = "";
 		public string FieldName { get; set; } = "";
 		public int MinWidth { get; set; } = 20;
-		public int Width { get { return width; } set { width = Math.Max(value, MinWidth); TreeList?.LayoutChanged(); } }
+		public int Width { get; set; } = 75;
 		public bool Visible { get; set; }
 		public int VisibleIndex { get; set; } = -1;
 		public bool AllowIncrementalSearch { get; set; } = true;
 		public RepositoryItem ColumnEdit { get; set; }
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 		public Data.UnboundColumnType UnboundType { get; set; }
-		public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-		public TreeList TreeList { get; internal set; }
-		public int AbsoluteIndex => TreeList == null ? -1 : TreeList.Columns.IndexOf(this);
-		public override string ToString() { return Caption; }
+		internal TreeList TreeList { get; set; }
 	}
 
 	public class TreeListColumnCollection : Collection<TreeListColumn>
@@ -421,37 +365,28 @@ namespace DevExpress.XtraTreeList.Columns
 		readonly TreeList tree;
 		internal TreeListColumnCollection(TreeList tree) { this.tree = tree; }
 		public void AddRange(TreeListColumn[] columns) { foreach (var c in columns) Add(c); }
-		public TreeListColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
-		public TreeListColumn ColumnByFieldName(string fieldName) { return this[fieldName]; }
 		protected override void InsertItem(int index, TreeListColumn item) { item.TreeList = tree; base.InsertItem(index, item); tree.LayoutChanged(); }
-		protected override void RemoveItem(int index) { this[index].TreeList = null; base.RemoveItem(index); tree.LayoutChanged(); }
 	}
 }
 
 namespace DevExpress.XtraTreeList.Nodes
 {
-	/// <summary>A row of the tree: its values by column, its child nodes and its checked, selected and expanded state.</summary>
+	/// <summary>A row of the tree: its values by column, its child nodes and its selected and expanded state.</summary>
 	public class TreeListNode
 	{
 		internal readonly List<object> values = new List<object>();
-		bool isChecked, selected, expanded = true;
+		bool selected, expanded = true;
 		internal TreeListNode(int id, TreeList tree, TreeListNode parent) { Id = id; TreeList = tree; ParentNode = parent; Nodes = new TreeListNodes(tree, this); }
 		public int Id { get; }
 		public TreeList TreeList { get; internal set; }
 		public TreeListNode ParentNode { get; }
-		public TreeListNodes Nodes { get; }
-		public object Tag { get; set; }
+		internal TreeListNodes Nodes { get; }
 		public int StateImageIndex { get; set; } = -1;
-		public int ImageIndex { get; set; } = -1;
-		public bool Visible { get; set; } = true;
-		public bool HasChildren => Nodes.Count > 0;
 		public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
-		public bool Checked { get { return isChecked; } set { isChecked = value; TreeList?.Invalidate(); } }
-		public CheckState CheckState { get { return isChecked ? CheckState.Checked : CheckState.Unchecked; } set { Checked = value != CheckState.Unchecked; } }
 		public bool Selected { get { return selected; } set { selected = value; TreeList?.Invalidate(); } }
-		public bool Expanded { get { return expanded; } set { expanded = value; TreeList?.LayoutChanged(); } }
-		public void ExpandAll() { Expanded = true; foreach (TreeListNode n in Nodes) n.ExpandAll(); }
-		/// <summary>The value in a column given as a TreeListColumn, its absolute index or its field name.</summary>
+		internal bool Expanded { get { return expanded; } set { expanded = value; TreeList?.LayoutChanged(); } }
+		public void ExpandAll() { Expanded = true; foreach (var n in Nodes) n.ExpandAll(); }
+		/// <summary>The value in a column given as a TreeListColumn or as its index.</summary>
 		public object GetValue(object column)
 		{
 			int i = Index(column);
@@ -465,28 +400,18 @@ namespace DevExpress.XtraTreeList.Nodes
 			values[i] = value;
 			TreeList?.Invalidate();
 		}
-		int Index(object column)
-		{
-			if (column is TreeListColumn c) return c.AbsoluteIndex;
-			if (column is int n) return n;
-			if (column is string s && TreeList != null) return TreeList.Columns.IndexOf(TreeList.Columns[s]);
-			return -1;
-		}
+		int Index(object column) { return column is TreeListColumn c ? c.TreeList?.Columns.IndexOf(c) ?? -1 : column is int n ? n : -1; }
 	}
 
 	public class TreeListNodes : IEnumerable<TreeListNode>
 	{
 		readonly List<TreeListNode> list = new List<TreeListNode>();
 		readonly TreeList tree;
-		internal TreeListNodes(TreeList tree, TreeListNode parent) { this.tree = tree; ParentNode = parent; }
-		public TreeListNode ParentNode { get; }
-		public TreeList TreeList => tree;
+		internal TreeListNodes(TreeList tree, TreeListNode parent) { this.tree = tree; }
 		public int Count => list.Count;
 		public TreeListNode this[int index] => list[index];
 		public TreeListNode FirstNode => list.Count > 0 ? list[0] : null;
-		public TreeListNode LastNode => list.Count > 0 ? list[list.Count - 1] : null;
 		internal void Add(TreeListNode node) { list.Add(node); tree.LayoutChanged(); }
-		public int IndexOf(TreeListNode node) { return list.IndexOf(node); }
 		public void Clear()
 		{
 			foreach (var n in list) n.TreeList = null;
@@ -516,8 +441,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
 
 	public class ColumnInfo : ObjectInfoArgs
 	{
-		public TreeListColumn Column { get; internal set; }
-		public string Caption { get; set; }
+		internal TreeListColumn Column { get; set; }
 		public Rectangle CaptionRect { get; set; }
 	}
 
@@ -525,42 +449,37 @@ namespace DevExpress.XtraTreeList.ViewInfo
 	{
 		internal readonly List<ColumnInfo> Items = new List<ColumnInfo>();
 		public ColumnInfo this[TreeListColumn column] => Items.FirstOrDefault(i => i.Column == column);
-		public int Count => Items.Count;
 	}
 
 	/// <summary>The layout of one shown node. Fields, so that a view info may move them.</summary>
 	public class RowInfo
 	{
 		public TreeListNode Node;
-		public Rectangle Bounds;
+		internal Rectangle Bounds, DataBounds;
 		public Rectangle CheckBounds;
-		public Rectangle DataBounds;
 		public Point StateImageLocation;
 	}
 
 	public class ResourceCache
 	{
-		readonly TreeList tree;
-		internal ResourceCache(TreeList tree) { this.tree = tree; }
-		public Size StateImageSize => tree.StateImageList?.ImageSize ?? Size.Empty;
+		/// <summary>The tree shows no state images, so their slot takes no room.</summary>
+		public Size StateImageSize => Size.Empty;
 	}
 
-	/// <summary>Lays out the headers and the shown rows; a derived view info may move the data and the state image.</summary>
+	/// <summary>Lays out the headers and the shown rows; a derived view info may move the data, the check box and the state image.</summary>
 	public class TreeListViewInfo
 	{
-		public TreeListViewInfo(TreeList treeList) { TreeList = treeList; RC = new ResourceCache(treeList); }
-		public TreeList TreeList { get; }
-		public ResourceCache RC { get; }
+		readonly TreeList tree;
+		public TreeListViewInfo(TreeList treeList) { tree = treeList; }
+		public ResourceCache RC { get; } = new ResourceCache();
 		public ColumnInfoCollection ColumnsInfo { get; } = new ColumnInfoCollection();
-		public List<RowInfo> RowsInfo { get; } = new List<RowInfo>();
-		public int RowHeight => TreeList.Font.Height + 6;
-		public int ColumnPanelHeight => TreeList.OptionsView.ShowColumns ? TreeList.Font.Height + 8 : 0;
-		public int IndentWidth => 18;
-		public int VisibleRowCount => Math.Max(0, (TreeList.ClientSize.Height - ColumnPanelHeight) / RowHeight);
+		internal List<RowInfo> RowsInfo { get; } = new List<RowInfo>();
+		int RowHeight => tree.Font.Height + 6;
+		int ColumnPanelHeight => tree.Font.Height + 8;
+		internal int VisibleRowCount => Math.Max(0, (tree.ClientSize.Height - ColumnPanelHeight) / RowHeight);
 
 		internal void Calc()
 		{
-			var tree = TreeList;
 			int width = tree.ClientSize.Width - (tree.Controls.Count > 0 && tree.Controls[0].Visible ? tree.Controls[0].Width : 0);
 			ColumnsInfo.Items.Clear();
 			var cols = tree.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
@@ -568,10 +487,10 @@ namespace DevExpress.XtraTreeList.ViewInfo
 			int x = 0;
 			foreach (var c in cols)
 			{
-				int w = c.Width;
-				if (tree.OptionsView.AutoWidth && !c.OptionsColumn.FixedWidth && flexWidth > 0) w = Math.Max(c.MinWidth, (width - fixedWidth) * c.Width / flexWidth);
+				// Columns that are not of fixed width share what the fixed ones leave.
+				int w = c.OptionsColumn.FixedWidth || flexWidth == 0 ? c.Width : Math.Max(c.MinWidth, (width - fixedWidth) * c.Width / flexWidth);
 				var r = new Rectangle(x, 0, w, ColumnPanelHeight);
-				if (tree.OptionsView.ShowColumns) ColumnsInfo.Items.Add(new ColumnInfo { Column = c, Caption = c.Caption, Bounds = r, CaptionRect = Rectangle.Inflate(r, -3, 0) });
+				ColumnsInfo.Items.Add(new ColumnInfo { Column = c, Bounds = r, CaptionRect = Rectangle.Inflate(r, -3, 0) });
 				x += w;
 			}
 			RowsInfo.Clear();
@@ -589,22 +508,13 @@ namespace DevExpress.XtraTreeList.ViewInfo
 			}
 		}
 
-		int Indent(TreeListNode node) { return (node.Level + (TreeList.OptionsView.ShowRoot ? 1 : 0)) * IndentWidth; }
+		int Indent(TreeListNode node) { return (node.Level + (tree.OptionsView.ShowRoot ? 1 : 0)) * 18; }
 
-		protected virtual void CalcRowIndentInfo(RowInfo ri)
-		{
-			ri.CheckBounds = TreeList.OptionsView.ShowCheckBoxes ? new Rectangle(Indent(ri.Node) + 2, ri.Bounds.Top + (RowHeight - 13) / 2, 13, 13) : Rectangle.Empty;
-		}
+		/// <summary>The tree shows no node check boxes: their bounds are empty, at the end of the indent.</summary>
+		protected virtual void CalcRowIndentInfo(RowInfo ri) { ri.CheckBounds = new Rectangle(Indent(ri.Node), ri.Bounds.Top, 0, 0); }
 
-		protected virtual void CalcStateImage(RowInfo ri)
-		{
-			int x = Indent(ri.Node) + (TreeList.OptionsView.ShowCheckBoxes ? 18 : 0);
-			ri.StateImageLocation = new Point(x, ri.Bounds.Top + (RowHeight - RC.StateImageSize.Height) / 2);
-		}
+		protected virtual void CalcStateImage(RowInfo ri) { ri.StateImageLocation = new Point(Indent(ri.Node), ri.Bounds.Top); }
 
-		protected virtual Point GetDataBoundsLocation(TreeListNode node, int top)
-		{
-			return new Point(Indent(node) + (TreeList.OptionsView.ShowCheckBoxes ? 18 : 0) + RC.StateImageSize.Width, top);
-		}
+		protected virtual Point GetDataBoundsLocation(TreeListNode node, int top) { return new Point(Indent(node) + RC.StateImageSize.Width, top); }
 	}
 }

@@ -25,28 +25,24 @@ namespace DevExpress.Utils
 	{
 		public bool UseBackColor { get; set; }
 		public bool UseForeColor { get; set; }
-		public bool UseFont { get; set; }
 		public bool UseImage { get; set; }
-		public bool UseTextOptions { get; set; }
-		public bool UseBorderColor { get; set; }
 	}
 
-	/// <summary>Colours, font and text layout of a control or of a part of one.</summary>
+	/// <summary>Colours, font and text layout of a control or of a part of one; a change is passed on to the control that shows it.</summary>
 	public class AppearanceObject
 	{
-		Color backColor = Color.Empty, foreColor = Color.Empty, borderColor = Color.Empty;
+		Color backColor = Color.Empty, foreColor = Color.Empty;
 		Font font;
-		public event EventHandler Changed;
+		internal event EventHandler Changed;
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
 		public TextOptions TextOptions { get; } = new TextOptions();
 		public Color BackColor { get { return backColor; } set { backColor = value; Options.UseBackColor = true; OnChanged(); } }
 		public Color ForeColor { get { return foreColor; } set { foreColor = value; Options.UseForeColor = true; OnChanged(); } }
-		public Color BorderColor { get { return borderColor; } set { borderColor = value; Options.UseBorderColor = true; OnChanged(); } }
-		public Font Font { get { return font; } set { font = value; Options.UseFont = value != null; OnChanged(); } }
+		public Font Font { get { return font; } set { font = value; OnChanged(); } }
 		public Image Image { get; set; }
 		void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
-		public Color GetBackColor(Color fallback) { return Options.UseBackColor && !backColor.IsEmpty ? backColor : fallback; }
-		public Color GetForeColor(Color fallback) { return Options.UseForeColor && !foreColor.IsEmpty ? foreColor : fallback; }
+		internal Color GetBackColor(Color fallback) { return Options.UseBackColor && !backColor.IsEmpty ? backColor : fallback; }
+		internal Color GetForeColor(Color fallback) { return Options.UseForeColor && !foreColor.IsEmpty ? foreColor : fallback; }
 	}
 
 	public class SerializableAppearanceObject : AppearanceObject { }
@@ -54,13 +50,11 @@ namespace DevExpress.Utils
 	public struct KeyShortcut
 	{
 		public KeyShortcut(Keys key) { Key = key; }
-		public Keys Key { get; }
-		public static readonly KeyShortcut Empty = new KeyShortcut(Keys.None);
+		internal Keys Key { get; }
 	}
 
 	public class ToolTipItem
 	{
-		public string Text { get; set; }
 		public Image Image { get; set; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 	}
@@ -73,13 +67,13 @@ namespace DevExpress.Utils
 	public class ToolTipControlInfo
 	{
 		public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
-		public object Object { get; }
-		public string Text { get; }
+		internal object Object { get; }
+		internal string Text { get; }
 	}
 
 	public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
 	{
-		public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point pos) { SelectedControl = control; ControlMousePosition = pos; }
+		internal ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point pos) { SelectedControl = control; ControlMousePosition = pos; }
 		public Control SelectedControl { get; }
 		public Point ControlMousePosition { get; }
 		public ToolTipControlInfo Info { get; set; }
@@ -87,21 +81,36 @@ namespace DevExpress.Utils
 
 	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
 
-	/// <summary>Shows tool tips for the controls that name it, asking its GetActiveObjectInfo handlers for the text.</summary>
+	/// <summary>Shows tool tips for the controls that name it: the text its GetActiveObjectInfo handlers give, or the image of a control's super tip.</summary>
 	public class ToolTipController : Component
 	{
 		readonly ToolTip tip = new ToolTip();
-		public ToolTipController() { }
-		public ToolTipController(IContainer container) { container?.Add(this); }
+		readonly Dictionary<Control, SuperToolTip> superTips = new Dictionary<Control, SuperToolTip>();
+		public ToolTipController(IContainer container)
+		{
+			container?.Add(this);
+			tip.Popup += (s, e) => { if (Image(e.AssociatedControl) is Image i) e.ToolTipSize = i.Size + new Size(8, 8); };
+			tip.Draw += (s, e) =>
+			{
+				e.DrawBackground(); e.DrawBorder();
+				if (Image(e.AssociatedControl) is Image i) e.Graphics.DrawImage(i, 4, 4, i.Width, i.Height); else e.DrawText();
+			};
+		}
 		public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
 		public int InitialDelay { get { return tip.InitialDelay; } set { tip.InitialDelay = value; } }
 		public int ReshowDelay { get { return tip.ReshowDelay; } set { tip.ReshowDelay = value; } }
 		public int AutoPopDelay { get { return tip.AutoPopDelay; } set { tip.AutoPopDelay = value; } }
 		public ToolTipType ToolTipType { get; set; }
 		public ToolTipStyle ToolTipStyle { get; set; }
-		public bool AllowHtmlText { get; set; }
+		Image Image(Control c) { return superTips.TryGetValue(c, out var t) && t.Items.Count > 0 ? t.Items[0].Image : null; }
 		internal void Attach(Control c) { c.MouseMove += OnMouseMove; }
-		internal void SetText(Control c, string text) { tip.SetToolTip(c, text); }
+		internal void SetSuperTip(Control c, SuperToolTip superTip)
+		{
+			if (superTip == null) return;
+			superTips[c] = superTip;
+			tip.OwnerDraw = true;
+			tip.SetToolTip(c, " ");
+		}
 		void OnMouseMove(object sender, MouseEventArgs e)
 		{
 			if (GetActiveObjectInfo == null) return;
@@ -120,19 +129,14 @@ namespace DevExpress.Utils.Drawing
 	public class GraphicsCache : IDisposable
 	{
 		public GraphicsCache(Graphics g) { Graphics = g; }
-		public GraphicsCache(PaintEventArgs e) { Graphics = e.Graphics; }
-		public Graphics Graphics { get; }
+		internal Graphics Graphics { get; }
 		public void Dispose() { }
 	}
-
-	public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
 
 	public class ObjectInfoArgs
 	{
 		public Rectangle Bounds { get; set; }
-		public ObjectState State { get; set; }
-		public GraphicsCache Cache { get; set; }
-		public Graphics Graphics => Cache?.Graphics;
+		internal GraphicsCache Cache { get; set; }
 	}
 
 	public class ObjectPainter
