@@ -11,4 +11,3 @@ namespace DevExpress.XtraTreeList.Painter { class NamespaceMarker { } }
 namespace DevExpress.XtraTreeList.ScrollHelpers { class NamespaceMarker { } }
 namespace DevExpress.XtraTreeList.StyleFormatConditions { class NamespaceMarker { } }
 namespace DevExpress.XtraBars.Commands { class NamespaceMarker { } }
-namespace DevExpress { class NamespaceMarker { } }
