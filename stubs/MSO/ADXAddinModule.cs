@@ -1,0 +1,189 @@
+// Stand-in for the add-in framework's module (ObroVik.MSO.ADXAddinModule): the component that ties
+// an add-in to its Office host. The host calls ConnectToHost / Disconnect; the module raises its
+// start-up and shut-down events, and passes SendMessage / PostMessage on to OnSendMessage.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace ObroVik.MSO
+{
+	public delegate void ADXEvents_EventHandler(object sender, EventArgs e);
+	public delegate void ADXError_EventHandler(ADXErrorEventArgs e);
+	public delegate void ADXSendMessage_EventHandler(object sender, ADXSendMessageEventArgs e);
+	public delegate void ADXRibbonBeforeLoad_EventHandler(object sender, ADXRibbonBeforeLoadEventArgs e);
+	public delegate void ADXRibbonBeforeCreate_EventHandler(object sender, string ribbonId);
+	public delegate void ADXRibbonLoaded_EventHandler(object sender, IRibbonUI ribbon);
+	public delegate void ADXKeyDown_EventHandler(object sender, ADXKeyDownEventArgs e);
+	public delegate void ADXUpdaterInstallationCancelled_EventHandler(object sender, ADXUpdateInstallationCancelledEventArgs e);
+	public delegate void OfficeColorSchemeChanged_EventHandler(object sender, OfficeColorScheme theme);
+
+	public class ADXAddinModule : Component, IRibbonUI
+	{
+		/// <summary>The module the host created last.</summary>
+		public static ADXAddinModule CurrentInstance { get; private set; }
+
+		readonly Control messageWindow = new Control();
+
+		public ADXAddinModule() { CurrentInstance = this; }
+
+		public object HostApplication { get; private set; }
+		public int HostMajorVersion { get; set; } = 16;
+		public string HostVersion { get { return HostMajorVersion + ".0"; } }
+		public IntPtr NativeWindowHandle { get; set; }
+		public string AddinName { get; set; }
+		public string Description { get; set; }
+		public bool DisplayAlerts { get; set; }
+		public bool HandleShortcuts { get; set; }
+		public string Namespace { get; set; }
+		public ADXOfficeHostApp SupportedApps { get; set; }
+		public bool UnmanagedHooks { get; set; }
+		public bool UseVBA { get; set; }
+		public string RegistryKey { get; set; }
+		public ADXStartMode StartMode { get; set; }
+		public IRibbonUI RibbonUI { get { return this; } }
+		public OfficeColorScheme OfficeColorScheme { get; private set; }
+
+		public event ADXEvents_EventHandler AddinInitialize, AddinStartupComplete, AddinBeginShutdown, AddinFinalize;
+		public event ADXError_EventHandler OnError;
+		public event ADXSendMessage_EventHandler OnSendMessage;
+		public event ADXRibbonBeforeLoad_EventHandler OnRibbonBeforeLoad;
+		public event ADXRibbonBeforeCreate_EventHandler OnRibbonBeforeCreate;
+		public event ADXRibbonLoaded_EventHandler OnRibbonLoaded;
+		public event ADXKeyDown_EventHandler OnKeyDown;
+		public event ADXUpdaterInstallationCancelled_EventHandler OnUpdaterInstallationCancelled;
+		public event OfficeColorSchemeChanged_EventHandler OfficeColorSchemeChanged;
+
+		/// <summary>The container of the module's components (the designer's "components" field).</summary>
+		public virtual IContainer GetContainer()
+		{
+			FieldInfo f = null;
+			for (Type t = GetType(); f == null && t != null; t = t.BaseType)
+				f = t.GetField("components", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+			if (f == null) return null;
+			if (f.GetValue(this) == null) f.SetValue(this, new Container());
+			return (IContainer)f.GetValue(this);
+		}
+
+		/// <summary>The ribbon tabs of the module, for the host to walk.</summary>
+		public IEnumerable<ADXRibbonTab> RibbonTabs
+		{
+			get
+			{
+				IContainer c = GetContainer();
+				if (c == null) yield break;
+				foreach (IComponent item in c.Components)
+					if (item is ADXRibbonTab tab) yield return tab;
+			}
+		}
+
+		/// <summary>The host loads the add-in: start-up events in the order Office raises them.</summary>
+		public void ConnectToHost(object hostApplication)
+		{
+			HostApplication = hostApplication;
+			try
+			{
+				AddinInitialize?.Invoke(this, EventArgs.Empty);
+				OnRibbonBeforeCreate?.Invoke(this, "Microsoft.Excel.Workbook");
+				OnRibbonBeforeLoad?.Invoke(this, new ADXRibbonBeforeLoadEventArgs("Microsoft.Excel.Workbook", string.Empty));
+				OnRibbonLoaded?.Invoke(this, this);
+				AddinStartupComplete?.Invoke(this, EventArgs.Empty);
+			}
+			catch (Exception ex) { if (!RaiseError(ex)) throw; }
+		}
+
+		/// <summary>The host unloads the add-in.</summary>
+		public void Disconnect()
+		{
+			try
+			{
+				AddinBeginShutdown?.Invoke(this, EventArgs.Empty);
+				AddinFinalize?.Invoke(this, EventArgs.Empty);
+			}
+			catch (Exception ex) { if (!RaiseError(ex)) throw; }
+			HostApplication = null;
+		}
+
+		/// <summary>Raises OnError; true when a handler took the error.</summary>
+		public bool RaiseError(Exception ex)
+		{
+			if (OnError == null) return false;
+			var e = new ADXErrorEventArgs(ex);
+			OnError(e);
+			return e.Handled;
+		}
+
+		public void RaiseKeyDown(ADXKeyDownEventArgs e) { OnKeyDown?.Invoke(this, e); }
+		public void RaiseOfficeColorSchemeChanged(OfficeColorScheme theme) { OfficeColorScheme = theme; OfficeColorSchemeChanged?.Invoke(this, theme); }
+		public void RaiseUpdaterInstallationCancelled(ADXUpdateInstallationCancelledEventArgs e) { OnUpdaterInstallationCancelled?.Invoke(this, e); }
+
+		/// <summary>Delivers a message to OnSendMessage at once.</summary>
+		public void SendMessage(int message, IntPtr wParam, IntPtr lParam)
+		{
+			OnSendMessage?.Invoke(this, new ADXSendMessageEventArgs(message, wParam, lParam));
+		}
+
+		public void SendMessage(int message) { SendMessage(message, IntPtr.Zero, IntPtr.Zero); }
+
+		/// <summary>Queues a message for OnSendMessage on the UI thread (at once when there is no message loop).</summary>
+		public void PostMessage(int message, IntPtr wParam, IntPtr lParam)
+		{
+			if (Application.MessageLoop)
+			{
+				if (!messageWindow.IsHandleCreated) messageWindow.CreateControl();
+				messageWindow.BeginInvoke(new Action(() => SendMessage(message, wParam, lParam)));
+			}
+			else SendMessage(message, wParam, lParam);
+		}
+
+		public void PostMessage(int message) { PostMessage(message, IntPtr.Zero, IntPtr.Zero); }
+
+		void IRibbonUI.Invalidate() { }
+		void IRibbonUI.InvalidateControl(string controlId) { }
+
+		public virtual void UninstallControls() { }
+		public static void ADXRegister(Type t) { }
+		public static void ADXUnregister(Type t) { }
+
+		protected override void Dispose(bool disposing) { if (disposing) messageWindow.Dispose(); base.Dispose(disposing); }
+	}
+
+	public class ADXErrorEventArgs : EventArgs
+	{
+		public ADXErrorEventArgs(Exception exception) { ADXError = exception; }
+		public Exception ADXError { get; }
+		public bool Handled { get; set; }
+	}
+
+	public class ADXSendMessageEventArgs : EventArgs
+	{
+		public ADXSendMessageEventArgs(int message, IntPtr wParam, IntPtr lParam) { Message = message; WParam = wParam; LParam = lParam; }
+		public int Message { get; }
+		public IntPtr WParam { get; }
+		public IntPtr LParam { get; }
+	}
+
+	public class ADXRibbonBeforeLoadEventArgs : EventArgs
+	{
+		public ADXRibbonBeforeLoadEventArgs(string ribbonId, string xml) { RibbonId = ribbonId; Xml = xml; }
+		public string RibbonId { get; }
+		public string Xml { get; set; }
+	}
+
+	public class ADXKeyDownEventArgs : EventArgs
+	{
+		public ADXKeyDownEventArgs(int virtualKey, bool shift, bool ctrl, bool alt) { VirtualKey = virtualKey; Shift = shift; Ctrl = ctrl; Alt = alt; }
+		public int VirtualKey { get; }
+		public bool Shift { get; }
+		public bool Ctrl { get; }
+		public bool Alt { get; }
+		public bool Handled { get; set; }
+	}
+
+	public class ADXUpdateInstallationCancelledEventArgs : EventArgs
+	{
+		public ADXUpdateInstallationCancelledEventArgs(ADXClickTwiceUpdateCancelledReasons reason) { Reason = reason; }
+		public ADXClickTwiceUpdateCancelledReasons Reason { get; }
+	}
+}
