@@ -142,12 +142,39 @@ namespace ObroVik.MSO
 		void IRibbonUI.Invalidate() { }
 		void IRibbonUI.InvalidateControl(string controlId) { }
 
+		/// <summary>Additional modules of the add-in; the stand-in host loads none.</summary>
+		public System.Collections.IList Modules { get; } = new System.Collections.ArrayList();
+
+		/// <summary>The ribbon control with the given Id among the module's components.</summary>
+		public ADXRibbonCustomControl FindRibbonControl(string id)
+		{
+			IContainer c = GetContainer();
+			if (c != null)
+				foreach (IComponent item in c.Components)
+					if (item is ADXRibbonCustomControl control && control.Id == id) return control;
+			return null;
+		}
+
+		// The update service: the stand-in install is not network-deployed and finds no update.
+		public bool IsMSINetworkDeployed() { return false; }
+		public bool IsMSIUpdatable() { return false; }
+		public string CheckForMSIUpdates() { return string.Empty; }
+		public string CheckForMSIUpdates(string url, string currentVersion, string minVersion, out ADXClickTwiceVersionInfo newVersionInfo) { newVersionInfo = null; return string.Empty; }
+		public void SendDataToUpdater(System.Collections.Hashtable data, out object result) { result = null; }
+		public void LaunchMSIUpdates(string url) { throw new InvalidOperationException("No update service: " + url); }
+		public void LaunchMSIUpdates(string url, string tempPath, System.Net.IWebProxy proxy, bool silent, ADXMsiInstallerUILevels uiLevel, bool runAsAdministrator) { LaunchMSIUpdates(url); }
+		public void LaunchAutomaticUpdate(string url, ADXClickTwiceVersionInfo versionInfo) { LaunchMSIUpdates(url); }
+		public void DisableAutomaticUpdates() { }
+		public void CreateProcess(string commandLine) { System.Diagnostics.Process.Start(commandLine); }
+
 		public virtual void UninstallControls() { }
 		public static void ADXRegister(Type t) { }
 		public static void ADXUnregister(Type t) { }
 
 		protected override void Dispose(bool disposing) { if (disposing) messageWindow.Dispose(); base.Dispose(disposing); }
 	}
+
+	public class ADXClickTwiceVersionInfo { public string InstallationUrl { get; set; } public string Version { get; set; } }
 
 	public class ADXErrorEventArgs : EventArgs
 	{

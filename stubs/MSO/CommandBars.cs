@@ -17,6 +17,8 @@ namespace ObroVik.MSO
 		public ADXCommandBarControl() { }
 		public ADXCommandBarControl(IContainer container) { container?.Add(this); }
 		public string Caption { get; set; }
+		public int UpdateCounter { get; set; }
+		public int AfterID { get; set; }
 		public string Tag { get; set; }
 		public string DescriptionText { get; set; }
 		public string TooltipText { get; set; }
@@ -69,7 +71,7 @@ namespace ObroVik.MSO
 		public ADXCommandBarComboBox(IContainer container) : base(container) { }
 		public System.Collections.Specialized.StringCollection Items { get; } = new System.Collections.Specialized.StringCollection();
 		public int ListIndex { get; set; }
-		public ADXMsoComboStyle ComboStyle { get; set; }
+		public new ADXMsoComboStyle Style { get; set; }
 		public int DropDownLines { get; set; }
 		public int DropDownWidth { get; set; }
 	}
@@ -86,6 +88,9 @@ namespace ObroVik.MSO
 		public ADXCommandBar() { }
 		public ADXCommandBar(IContainer container) { container?.Add(this); }
 		public string CommandBarName { get; set; }
+		public int UpdateCounter { get; set; }
+		public ADXOfficeHostApp SupportedApp { get; set; }
+		public bool UseForRibbon { get; set; }
 		public string CommandBarTag { get; set; }
 		public bool Temporary { get; set; }
 		public bool Visible { get; set; } = true;
@@ -111,6 +116,7 @@ namespace ObroVik.MSO
 		public ADXKeyboardShortcut() { }
 		public ADXKeyboardShortcut(IContainer container) { container?.Add(this); }
 		public string ShortcutText { get; set; }
+		public ADXOfficeHostApp SupportedApps { get; set; }
 		public bool Enabled { get; set; } = true;
 		public event ADXAction_EventHandler Action;
 		/// <summary>The host's key press.</summary>

@@ -39,6 +39,7 @@ namespace ObroVik.MSO
 
 	public enum ADXRibbonControlPropertyType { Visible, rcptVisible = Visible, Enabled, Caption, Pressed }
 
+	[System.Flags]
 	public enum ADXMsiInstallerUILevels { msiUILevelBasic = 3, msiUILevelHideCancel = 32, msiUILevelEndDialog = 128 }
 
 	public enum ADXClickTwiceUpdateCancelledReasons { UserClicked }

@@ -38,8 +38,8 @@ namespace ObroVik.XL
 {
 	public class ADXBeforeTaskPaneInstanceCreateEventArgs : EventArgs
 	{
-		public ADXBeforeTaskPaneInstanceCreateEventArgs(ADXExcelTaskPane pane) { TaskPane = pane; }
-		public ADXExcelTaskPane TaskPane { get; }
+		public ADXBeforeTaskPaneInstanceCreateEventArgs(ADXExcelTaskPanesCollectionItem item) { Item = item; }
+		public ADXExcelTaskPanesCollectionItem Item { get; }
 		public bool Cancel { get; set; }
 	}
 
@@ -48,7 +48,7 @@ namespace ObroVik.XL
 	/// <summary>The container that holds a task pane inside the host window.</summary>
 	public class ADXContainerControlXL : UserControl
 	{
-		public Control Owner { get; set; }
+		public Form Owner { get; set; }
 		void BeginUpdate() { SuspendLayout(); }
 		void CanvasChanged() { PerformLayout(); }
 		void EndUpdate() { ResumeLayout(); }

@@ -21,7 +21,7 @@ namespace ObroVik.MSO
 		void InvalidateControl(string controlId);
 	}
 
-	public interface IADXRibbonComponent { }
+	public interface IADXRibbonComponent { bool Enabled { get; set; } }
 
 	public delegate void ADXRibbonOnAction_EventHandler(object sender, IRibbonControl control, bool pressed);
 	public delegate void ADXRibbonOnActionChange_EventHandler(object sender, IRibbonControl Control, string text);
@@ -29,28 +29,30 @@ namespace ObroVik.MSO
 	public delegate void ADXRibbonPropertyChanging_EventHandler(object sender, ADXRibbonPropertyChangingEventArgs e);
 	public delegate void ADXRibbonCreateMenu_EventHandler(object sender, ADXRibbonCreateMenuEventArgs e);
 
-	public class ADXRibbonControlCollection : Collection<ADXRibbonItem>
+	public class ADXRibbonControlCollection : Collection<ADXRibbonCustomControl>
 	{
-		readonly ADXRibbonItem owner;
-		public ADXRibbonControlCollection(ADXRibbonItem owner) { this.owner = owner; }
-		protected override void InsertItem(int index, ADXRibbonItem item) { item.Parent = owner; base.InsertItem(index, item); }
+		readonly ADXRibbonCustomControl owner;
+		public ADXRibbonControlCollection(ADXRibbonCustomControl owner) { this.owner = owner; }
+		protected override void InsertItem(int index, ADXRibbonCustomControl item) { item.Parent = owner; base.InsertItem(index, item); }
 	}
 
 	/// <summary>Base of every ribbon control.</summary>
-	public class ADXRibbonItem : Component, IRibbonControl, IADXRibbonComponent
+	public class ADXRibbonCustomControl : Component, IRibbonControl, IADXRibbonComponent
 	{
 		ADXRibbonControlCollection controls;
 		bool visible = true, enabled = true, pressed;
 		string caption;
 
-		public ADXRibbonItem() { }
-		public ADXRibbonItem(IContainer container) { container?.Add(this); }
+		public ADXRibbonCustomControl() { }
+		public ADXRibbonCustomControl(IContainer container) { container?.Add(this); }
 
 		public string Id { get; set; }
+		public bool Shared { get; set; }
+		public int Image { get; set; } = -1;
 		public string IdMso { get; set; }
 		public string Tag { get; set; }
 		public object Context { get; set; }
-		public ADXRibbonItem Parent { get; internal set; }
+		public ADXRibbonCustomControl Parent { get; internal set; }
 		public ADXRibbons Ribbons { get; set; }
 		public string KeyTip { get; set; }
 		public string ScreenTip { get; set; }
@@ -93,25 +95,28 @@ namespace ObroVik.MSO
 		}
 	}
 
-	public class ADXRibbonTab : ADXRibbonItem { public ADXRibbonTab() { } public ADXRibbonTab(IContainer c) : base(c) { } }
-	public class ADXRibbonGroup : ADXRibbonItem
+	/// <summary>An item of a drop-down, combo box or gallery.</summary>
+	public class ADXRibbonItem : ADXRibbonCustomControl { public ADXRibbonItem() { } public ADXRibbonItem(IContainer c) : base(c) { } }
+
+	public class ADXRibbonTab : ADXRibbonCustomControl { public ADXRibbonTab() { } public ADXRibbonTab(IContainer c) : base(c) { } }
+	public class ADXRibbonGroup : ADXRibbonCustomControl
 	{
 		public ADXRibbonGroup() { } public ADXRibbonGroup(IContainer c) : base(c) { }
 		public bool AutoScaling { get; set; }
 		public ADXRibbonXItemSize ItemSize { get; set; }
 	}
-	public class ADXRibbonBox : ADXRibbonItem
+	public class ADXRibbonBox : ADXRibbonCustomControl
 	{
 		public ADXRibbonBox() { } public ADXRibbonBox(IContainer c) : base(c) { }
 		public ADXRibbonXBoxStyle BoxStyle { get; set; }
 	}
-	public class ADXRibbonButton : ADXRibbonItem
+	public class ADXRibbonButton : ADXRibbonCustomControl
 	{
 		public ADXRibbonButton() { } public ADXRibbonButton(IContainer c) : base(c) { }
 		public bool ToggleButton { get; set; }
 	}
 	public class ADXRibbonSplitButton : ADXRibbonButton { public ADXRibbonSplitButton() { } public ADXRibbonSplitButton(IContainer c) : base(c) { } }
-	public class ADXRibbonMenu : ADXRibbonItem
+	public class ADXRibbonMenu : ADXRibbonCustomControl
 	{
 		public ADXRibbonMenu() { } public ADXRibbonMenu(IContainer c) : base(c) { }
 		public bool Dynamic { get; set; }
@@ -120,20 +125,24 @@ namespace ObroVik.MSO
 		public event ADXRibbonCreateMenu_EventHandler OnCreate;
 		public void DoCreate() { OnCreate?.Invoke(this, new ADXRibbonCreateMenuEventArgs(this)); }
 	}
-	public class ADXRibbonCheckBox : ADXRibbonItem { public ADXRibbonCheckBox() { } public ADXRibbonCheckBox(IContainer c) : base(c) { } }
-	public class ADXRibbonLabel : ADXRibbonItem { public ADXRibbonLabel() { } public ADXRibbonLabel(IContainer c) : base(c) { } }
-	public class ADXRibbonSeparator : ADXRibbonItem { public ADXRibbonSeparator() { } public ADXRibbonSeparator(IContainer c) : base(c) { } }
-	public class ADXRibbonMenuSeparator : ADXRibbonItem { public ADXRibbonMenuSeparator() { } public ADXRibbonMenuSeparator(IContainer c) : base(c) { } }
-	public class ADXRibbonGallery : ADXRibbonItem { public ADXRibbonGallery() { } public ADXRibbonGallery(IContainer c) : base(c) { } }
-	public class ADXRibbonCustomControl : ADXRibbonItem { public ADXRibbonCustomControl() { } public ADXRibbonCustomControl(IContainer c) : base(c) { } }
-	public class ADXRibbonEditBox : ADXRibbonItem
+	public class ADXRibbonCheckBox : ADXRibbonCustomControl { public ADXRibbonCheckBox() { } public ADXRibbonCheckBox(IContainer c) : base(c) { } }
+	public class ADXRibbonLabel : ADXRibbonCustomControl { public ADXRibbonLabel() { } public ADXRibbonLabel(IContainer c) : base(c) { } }
+	public class ADXRibbonSeparator : ADXRibbonCustomControl { public ADXRibbonSeparator() { } public ADXRibbonSeparator(IContainer c) : base(c) { } }
+	public class ADXRibbonMenuSeparator : ADXRibbonCustomControl { public ADXRibbonMenuSeparator() { } public ADXRibbonMenuSeparator(IContainer c) : base(c) { } }
+	public class ADXRibbonGallery : ADXRibbonCustomControl { public ADXRibbonGallery() { } public ADXRibbonGallery(IContainer c) : base(c) { } }
+	public class ADXRibbonEditBox : ADXRibbonCustomControl
 	{
 		public ADXRibbonEditBox() { } public ADXRibbonEditBox(IContainer c) : base(c) { }
+		public int MaxLength { get; set; }
 		public event ADXRibbonOnActionChange_EventHandler OnChange;
 		public void DoChange(string text) { Text = text; OnChange?.Invoke(this, this, text); }
 	}
-	public class ADXRibbonComboBox : ADXRibbonEditBox { public ADXRibbonComboBox() { } public ADXRibbonComboBox(IContainer c) : base(c) { } }
-	public class ADXRibbonDropDown : ADXRibbonItem
+	public class ADXRibbonComboBox : ADXRibbonEditBox
+	{
+		public ADXRibbonComboBox() { } public ADXRibbonComboBox(IContainer c) : base(c) { }
+		public ADXRibbonControlCollection Items { get { return Controls; } }
+	}
+	public class ADXRibbonDropDown : ADXRibbonCustomControl
 	{
 		public ADXRibbonDropDown() { } public ADXRibbonDropDown(IContainer c) : base(c) { }
 		public int SelectedItemIndex { get; set; }
@@ -147,14 +156,14 @@ namespace ObroVik.MSO
 		}
 		public ADXRibbonControlCollection Items { get { return Controls; } }
 	}
-	public class ADXRibbonContextMenu : ADXRibbonItem
+	public class ADXRibbonContextMenu : ADXRibbonCustomControl
 	{
 		public ADXRibbonContextMenu() { } public ADXRibbonContextMenu(IContainer c) : base(c) { }
 		public System.Collections.Specialized.StringCollection ContextMenuNames { get; } = new System.Collections.Specialized.StringCollection();
 	}
 	public delegate void ADXRibbonCommand_EventHandler(object sender, IRibbonControl control, bool pressed, ADXCancelEventArgs e);
 	/// <summary>Repurposes a built-in command; OnAction may cancel it.</summary>
-	public class ADXRibbonCommand : ADXRibbonItem
+	public class ADXRibbonCommand : ADXRibbonCustomControl
 	{
 		public ADXRibbonCommand() { } public ADXRibbonCommand(IContainer c) : base(c) { }
 		public event ADXRibbonCommand_EventHandler OnAction;

@@ -24,8 +24,9 @@ namespace ObroVik.XL
 
 		public class ADXSplitterMoveEventArgs : EventArgs
 		{
-			public ADXSplitterMoveEventArgs(int newRegionSize) { NewRegionSize = newRegionSize; }
-			public int NewRegionSize { get; }
+			public ADXSplitterMoveEventArgs(Size newRegionSize) { NewRegionSize = newRegionSize; }
+			public Size NewRegionSize { get; }
+			public bool Cancel { get; set; }
 		}
 
 		public ADXExcelTaskPane() { TopLevel = true; ShowInTaskbar = false; FormBorderStyle = FormBorderStyle.SizableToolWindow; }
@@ -33,7 +34,35 @@ namespace ObroVik.XL
 		public ADXExcelTaskPanesCollectionItem Item { get; internal set; }
 		public object ExcelAppObj { get; internal set; }
 		public object WindowObj { get; internal set; }
+		/// <summary>The host window the pane belongs to.</summary>
+		protected internal IntPtr HostHandle { get; internal set; }
 		public ADXRegionState RegionState { get; set; } = ADXRegionState.Hidden;
+		/// <summary>The control that holds the pane in the host window (of GetContainerControlType()).</summary>
+		public ADXContainerControlXL ContainerControl { get; private set; }
+		public int DPI { get { return ScreenDpi; } }
+		public float DPIFactor { get { return DPI / 96f; } }
+
+		static int screenDpi;
+		static int ScreenDpi
+		{
+			get
+			{
+				if (screenDpi == 0)
+					try { using (var g = Graphics.FromHwnd(IntPtr.Zero)) screenDpi = (int)Math.Round(g.DpiX); }
+					catch (Exception) { screenDpi = 96; }
+				return screenDpi;
+			}
+		}
+
+		protected virtual Type GetContainerControlType() { return typeof(ADXContainerControlXL); }
+		protected virtual void OnADXBeforeDPIChanged() { }
+		protected virtual void OnADXDPIChanged(int dpi, float dpiFactor) { }
+		protected virtual void OnADXBeforeDrag() { }
+
+		/// <summary>The host's DPI change.</summary>
+		public void ChangeDPI(int dpi) { OnADXBeforeDPIChanged(); screenDpi = dpi; OnADXDPIChanged(dpi, DPIFactor); }
+		/// <summary>The host starts dragging the pane.</summary>
+		public void BeginDrag() { OnADXBeforeDrag(); }
 		public ADXExcelTaskPanePosition Position { get { return Item?.Position ?? ADXExcelTaskPanePosition.Right; } }
 
 		public event ADXBeforeTaskPaneShowEventHandler ADXBeforeTaskPaneShow;
@@ -60,6 +89,11 @@ namespace ObroVik.XL
 			var before = new ADXBeforeTaskPaneShowEventArgs();
 			ADXBeforeTaskPaneShow?.Invoke(this, before);
 			if (!before.Visible) return;
+			if (ContainerControl == null)
+			{
+				ContainerControl = (ADXContainerControlXL)Activator.CreateInstance(GetContainerControlType(), true);
+				ContainerControl.Owner = this;
+			}
 			Show();
 			RegionState = ADXRegionState.Visible;
 			ADXAfterTaskPaneShow?.Invoke(this, new ADXAfterTaskPaneShowEventArgs());
@@ -82,7 +116,14 @@ namespace ObroVik.XL
 
 		public void RaiseCellEdit(bool before) { if (before) ADXBeforeCellEdit?.Invoke(this, new ADXBeforeCellEditEventArgs()); else ADXAfterCellEdit?.Invoke(this, new ADXAfterCellEditEventArgs()); }
 		public void RaiseKeyFilter(ADXKeyFilterEventArgs e) { ADXKeyFilter?.Invoke(this, e); }
-		public void RaiseSplitterMove(int newRegionSize) { ADXSplitterMove?.Invoke(this, new ADXSplitterMoveEventArgs(newRegionSize)); }
+		/// <summary>The host's splitter drag; true when the pane took the new size.</summary>
+		public bool MoveSplitter(Size newRegionSize)
+		{
+			var e = new ADXSplitterMoveEventArgs(newRegionSize);
+			ADXSplitterMove?.Invoke(this, e);
+			if (!e.Cancel) Size = newRegionSize;
+			return !e.Cancel;
+		}
 	}
 
 	/// <summary>One task pane class of the add-in, and its instances (one per host window).</summary>
@@ -113,14 +154,20 @@ namespace ObroVik.XL
 		public IList<ADXExcelTaskPane> TaskPaneInstances { get { return instances.AsReadOnly(); } }
 
 		/// <summary>Creates the pane for a host window.</summary>
-		public ADXExcelTaskPane CreateTaskPaneInstance(object excelApp = null, object window = null)
+		public ADXExcelTaskPanesManager Manager { get; internal set; }
+
+		/// <summary>Creates the pane for a host window, unless the manager's BeforeTaskPaneInstanceCreate cancels it.</summary>
+		public ADXExcelTaskPane CreateTaskPaneInstance(object excelApp = null, object window = null, IntPtr hostHandle = default(IntPtr))
 		{
+			var before = new ADXBeforeTaskPaneInstanceCreateEventArgs(this);
+			Manager?.RaiseBeforeTaskPaneInstanceCreate(before);
+			if (before.Cancel) return null;
 			Type t = TaskPaneType ?? Type.GetType(TaskPaneClassName, false);
 			if (t == null)
 				foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
 					if ((t = a.GetType(TaskPaneClassName, false)) != null) break;
 			var pane = (ADXExcelTaskPane)Activator.CreateInstance(t, true);
-			pane.Item = this; pane.ExcelAppObj = excelApp; pane.WindowObj = window;
+			pane.Item = this; pane.ExcelAppObj = excelApp; pane.WindowObj = window; pane.HostHandle = hostHandle;
 			instances.Add(pane);
 			return pane;
 		}
@@ -128,7 +175,7 @@ namespace ObroVik.XL
 		/// <summary>Shows (creating it first) or hides the pane of the active window.</summary>
 		public void ShowTaskPane(bool show = true)
 		{
-			if (show) { if (Enabled) (TaskPaneInstance ?? CreateTaskPaneInstance()).ShowPane(); }
+			if (show) { if (Enabled) (TaskPaneInstance ?? CreateTaskPaneInstance())?.ShowPane(); }
 			else TaskPaneInstance?.HidePane();
 		}
 
@@ -142,11 +189,21 @@ namespace ObroVik.XL
 	/// <summary>The task pane classes of an add-in module.</summary>
 	public class ADXExcelTaskPanesManager : Component
 	{
-		public ADXExcelTaskPanesManager() { }
-		public ADXExcelTaskPanesManager(IContainer container) { container?.Add(this); }
-		public List<ADXExcelTaskPanesCollectionItem> Items { get; } = new List<ADXExcelTaskPanesCollectionItem>();
+		public ADXExcelTaskPanesManager() { Items = new ADXExcelTaskPanesCollection(this); }
+		public ADXExcelTaskPanesManager(IContainer container) : this() { container?.Add(this); }
+		public ADXExcelTaskPanesCollection Items { get; }
 		public object AddinModule { get; set; }
+		public event EventHandler<ADXBeforeTaskPaneInstanceCreateEventArgs> ADXBeforeTaskPaneInstanceCreate;
+		internal void RaiseBeforeTaskPaneInstanceCreate(ADXBeforeTaskPaneInstanceCreateEventArgs e) { ADXBeforeTaskPaneInstanceCreate?.Invoke(this, e); }
 		protected override void Dispose(bool disposing) { if (disposing) foreach (var i in Items) i.Dispose(); base.Dispose(disposing); }
+	}
+
+	public class ADXExcelTaskPanesCollection : System.Collections.ObjectModel.Collection<ADXExcelTaskPanesCollectionItem>
+	{
+		readonly ADXExcelTaskPanesManager owner;
+		public ADXExcelTaskPanesCollection(ADXExcelTaskPanesManager owner) { this.owner = owner; }
+		public ADXExcelTaskPanesCollectionItem Add() { var i = new ADXExcelTaskPanesCollectionItem(); Add(i); return i; }
+		protected override void InsertItem(int index, ADXExcelTaskPanesCollectionItem item) { item.Manager = owner; base.InsertItem(index, item); }
 	}
 
 	public class ADXBeforeTaskPaneShowEventArgs : EventArgs { public bool Visible { get; set; } = true; }
@@ -165,9 +222,11 @@ namespace ObroVik.XL
 
 	public class ADXKeyFilterEventArgs : EventArgs
 	{
-		public ADXKeyFilterEventArgs(Keys keyCode) { KeyCode = keyCode; }
+		public ADXKeyFilterEventArgs(Keys keyData) { KeyCode = keyData & Keys.KeyCode; Alt = (keyData & Keys.Alt) != 0; Control = (keyData & Keys.Control) != 0; Shift = (keyData & Keys.Shift) != 0; }
 		public Keys KeyCode { get; }
-		public bool Alt { get { return (Control.ModifierKeys & Keys.Alt) != 0; } }
+		public bool Alt { get; }
+		public bool Control { get; }
+		public bool Shift { get; }
 		public ADXKeyFilterAction Action { get; set; }
 	}
 }
