@@ -24,7 +24,7 @@ namespace ObroVik.MSO
 		/// <summary>The module the host created last.</summary>
 		public static ADXAddinModule CurrentInstance { get; private set; }
 
-		readonly Control messageWindow = new Control();
+		Control messageWindow; // created on the UI thread at ConnectToHost
 
 		public ADXAddinModule() { CurrentInstance = this; }
 
@@ -82,6 +82,13 @@ namespace ObroVik.MSO
 		public void ConnectToHost(object hostApplication)
 		{
 			HostApplication = hostApplication;
+			int major;
+			string version = HostProperty("Version") as string;
+			if (version != null && int.TryParse(version.Split('.')[0], out major)) HostMajorVersion = major;
+			object hwnd = HostProperty("Hwnd");
+			if (hwnd != null) NativeWindowHandle = new IntPtr(Convert.ToInt64(hwnd));
+			try { messageWindow = new Control(); IntPtr h = messageWindow.Handle; }
+			catch (Exception) { messageWindow = null; } // no window system: messages are delivered at once
 			try
 			{
 				AddinInitialize?.Invoke(this, EventArgs.Empty);
@@ -91,6 +98,12 @@ namespace ObroVik.MSO
 				AddinStartupComplete?.Invoke(this, EventArgs.Empty);
 			}
 			catch (Exception ex) { if (!RaiseError(ex)) throw; }
+		}
+
+		object HostProperty(string name)
+		{
+			try { return HostApplication?.GetType().GetProperty(name)?.GetValue(HostApplication, null); }
+			catch (Exception) { return null; }
 		}
 
 		/// <summary>The host unloads the add-in.</summary>
@@ -118,24 +131,20 @@ namespace ObroVik.MSO
 		public void RaiseOfficeColorSchemeChanged(OfficeColorScheme theme) { OfficeColorScheme = theme; OfficeColorSchemeChanged?.Invoke(this, theme); }
 		public void RaiseUpdaterInstallationCancelled(ADXUpdateInstallationCancelledEventArgs e) { OnUpdaterInstallationCancelled?.Invoke(this, e); }
 
-		/// <summary>Delivers a message to OnSendMessage at once.</summary>
-		public void SendMessage(int message, IntPtr wParam, IntPtr lParam)
+		/// <summary>Delivers a message to OnSendMessage, on the add-in's UI thread when called from another thread.</summary>
+		public void SendMessage(int message, IntPtr wParam, IntPtr lParam) { Deliver(message, wParam, lParam, false); }
+
+		void Deliver(int message, IntPtr wParam, IntPtr lParam, bool post)
 		{
-			OnSendMessage?.Invoke(this, new ADXSendMessageEventArgs(message, wParam, lParam));
+			Action deliver = () => OnSendMessage?.Invoke(this, new ADXSendMessageEventArgs(message, wParam, lParam));
+			if (messageWindow != null && messageWindow.IsHandleCreated && (post || messageWindow.InvokeRequired)) messageWindow.BeginInvoke(deliver);
+			else deliver();
 		}
 
 		public void SendMessage(int message) { SendMessage(message, IntPtr.Zero, IntPtr.Zero); }
 
-		/// <summary>Queues a message for OnSendMessage on the UI thread (at once when there is no message loop).</summary>
-		public void PostMessage(int message, IntPtr wParam, IntPtr lParam)
-		{
-			if (Application.MessageLoop)
-			{
-				if (!messageWindow.IsHandleCreated) messageWindow.CreateControl();
-				messageWindow.BeginInvoke(new Action(() => SendMessage(message, wParam, lParam)));
-			}
-			else SendMessage(message, wParam, lParam);
-		}
+		/// <summary>Queues a message for OnSendMessage; it arrives when the UI thread pumps messages.</summary>
+		public void PostMessage(int message, IntPtr wParam, IntPtr lParam) { Deliver(message, wParam, lParam, true); }
 
 		public void PostMessage(int message) { PostMessage(message, IntPtr.Zero, IntPtr.Zero); }
 
@@ -171,7 +180,7 @@ namespace ObroVik.MSO
 		public static void ADXRegister(Type t) { }
 		public static void ADXUnregister(Type t) { }
 
-		protected override void Dispose(bool disposing) { if (disposing) messageWindow.Dispose(); base.Dispose(disposing); }
+		protected override void Dispose(bool disposing) { if (disposing) messageWindow?.Dispose(); base.Dispose(disposing); }
 	}
 
 	public class ADXClickTwiceVersionInfo { public string InstallationUrl { get; set; } public string Version { get; set; } }
