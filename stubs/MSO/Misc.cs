@@ -1,5 +1,6 @@
 // Stand-in for the rest of the add-in framework that the files name: the worksheet-function
-// module (ADXExcelAddinModule), the message hook, the Office colour scheme and small event args.
+// module (ADXExcelAddinModule), the message hook, the Office colour scheme, small event args, and the
+// framework's Excel helpers (ObroVik.MSO.XL: hooks, window styles).
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -30,8 +31,30 @@ namespace ObroVik.MSO
 
 namespace ObroVik.MSO.XL
 {
-	/// <summary>Excel host version numbers of the framework.</summary>
-	public static class ExcelVersions { public const int Excel2013 = 15, Excel2016 = 16; }
+	public enum CustomHookType { KeyboardLL = 13 }
+
+	public delegate int CustomHookExHandler(int code, IntPtr wParam, IntPtr lParam, ref bool handled);
+
+	/// <summary>A system hook of the given type; the host has no hooks, so it calls Raise for an input event.</summary>
+	public class CustomHookEx : IDisposable
+	{
+		public CustomHookEx(CustomHookType type) { Type = type; }
+		public CustomHookType Type { get; }
+		public event CustomHookExHandler OnCallback;
+
+		/// <summary>Offers an input event to the handlers; true when one of them swallowed it.</summary>
+		public bool Raise(int code, IntPtr wParam, IntPtr lParam)
+		{
+			bool handled = false;
+			if (OnCallback != null) OnCallback(code, wParam, lParam, ref handled);
+			return handled;
+		}
+
+		public void Dispose() { OnCallback = null; }
+	}
+
+	/// <summary>Window style bits.</summary>
+	public enum WinStyles : uint { WS_MAXIMIZE = 0x01000000, WS_MINIMIZE = 0x20000000 }
 }
 
 namespace ObroVik.XL
