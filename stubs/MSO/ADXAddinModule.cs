@@ -30,7 +30,6 @@ namespace ObroVik.MSO
 
 		public object HostApplication { get; private set; }
 		public int HostMajorVersion { get; set; } = 16;
-		public string HostVersion { get { return HostMajorVersion + ".0"; } }
 		public IntPtr NativeWindowHandle { get; set; }
 		public string AddinName { get; set; }
 		public string Description { get; set; }
@@ -42,7 +41,6 @@ namespace ObroVik.MSO
 		public bool UseVBA { get; set; }
 		public string RegistryKey { get; set; }
 		public ADXStartMode StartMode { get; set; }
-		public IRibbonUI RibbonUI { get { return this; } }
 		public OfficeColorScheme OfficeColorScheme { get; private set; }
 
 		public event ADXEvents_EventHandler AddinInitialize, AddinStartupComplete, AddinBeginShutdown, AddinFinalize;
@@ -93,7 +91,7 @@ namespace ObroVik.MSO
 			{
 				AddinInitialize?.Invoke(this, EventArgs.Empty);
 				OnRibbonBeforeCreate?.Invoke(this, "Microsoft.Excel.Workbook");
-				OnRibbonBeforeLoad?.Invoke(this, new ADXRibbonBeforeLoadEventArgs("Microsoft.Excel.Workbook", string.Empty));
+				OnRibbonBeforeLoad?.Invoke(this, new ADXRibbonBeforeLoadEventArgs(string.Empty));
 				OnRibbonLoaded?.Invoke(this, this);
 				AddinStartupComplete?.Invoke(this, EventArgs.Empty);
 			}
@@ -202,8 +200,7 @@ namespace ObroVik.MSO
 
 	public class ADXRibbonBeforeLoadEventArgs : EventArgs
 	{
-		public ADXRibbonBeforeLoadEventArgs(string ribbonId, string xml) { RibbonId = ribbonId; Xml = xml; }
-		public string RibbonId { get; }
+		public ADXRibbonBeforeLoadEventArgs(string xml) { Xml = xml; }
 		public string Xml { get; set; }
 	}
 

@@ -60,8 +60,7 @@ namespace ObroVik.MSO
 
 	public class ADXHostBeforeSaveEventArgs : ADXHostBeforeActionEventArgs
 	{
-		public ADXHostBeforeSaveEventArgs(object hostObject, bool saveAsUI) : base(hostObject) { SaveAsUI = saveAsUI; }
-		public bool SaveAsUI { get; }
+		public ADXHostBeforeSaveEventArgs(object hostObject) : base(hostObject) { }
 	}
 
 	public class ADXExcelProtectedViewWindowBeforeCloseEventArgs : EventArgs

@@ -70,10 +70,7 @@ namespace ObroVik.MSO
 		public ADXCommandBarComboBox() { }
 		public ADXCommandBarComboBox(IContainer container) : base(container) { }
 		public System.Collections.Specialized.StringCollection Items { get; } = new System.Collections.Specialized.StringCollection();
-		public int ListIndex { get; set; }
 		public new ADXMsoComboStyle Style { get; set; }
-		public int DropDownLines { get; set; }
-		public int DropDownWidth { get; set; }
 	}
 
 	public class ADXCommandBarDropDownList : ADXCommandBarComboBox

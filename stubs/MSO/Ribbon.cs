@@ -66,8 +66,6 @@ namespace ObroVik.MSO
 		public ADXRibbonXControlSize Size { get; set; }
 		public string SizeString { get; set; }
 		public bool ShowCaption { get; set; } = true;
-		public bool ShowImage { get; set; } = true;
-		public bool ShowLabel { get; set; } = true;
 		public string Caption { get { return caption; } set { caption = Changing(ADXRibbonControlPropertyType.Caption, value); } }
 		public bool Visible { get { return visible; } set { visible = Changing(ADXRibbonControlPropertyType.Visible, value); } }
 		public bool Enabled { get { return enabled; } set { enabled = Changing(ADXRibbonControlPropertyType.Enabled, value); } }
@@ -102,7 +100,6 @@ namespace ObroVik.MSO
 	public class ADXRibbonGroup : ADXRibbonCustomControl
 	{
 		public ADXRibbonGroup() { } public ADXRibbonGroup(IContainer c) : base(c) { }
-		public bool AutoScaling { get; set; }
 		public ADXRibbonXItemSize ItemSize { get; set; }
 	}
 	public class ADXRibbonBox : ADXRibbonCustomControl
@@ -119,7 +116,6 @@ namespace ObroVik.MSO
 	public class ADXRibbonMenu : ADXRibbonCustomControl
 	{
 		public ADXRibbonMenu() { } public ADXRibbonMenu(IContainer c) : base(c) { }
-		public bool Dynamic { get; set; }
 		public ADXRibbonXItemSize ItemSize { get; set; }
 		/// <summary>Raised when a dynamic menu is opened.</summary>
 		public event ADXRibbonCreateMenu_EventHandler OnCreate;

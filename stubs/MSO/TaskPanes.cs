@@ -33,7 +33,6 @@ namespace ObroVik.XL
 
 		public ADXExcelTaskPanesCollectionItem Item { get; internal set; }
 		public object ExcelAppObj { get; internal set; }
-		public object WindowObj { get; internal set; }
 		/// <summary>The host window the pane belongs to.</summary>
 		protected internal IntPtr HostHandle { get; internal set; }
 		public ADXRegionState RegionState { get; set; } = ADXRegionState.Hidden;
@@ -135,11 +134,9 @@ namespace ObroVik.XL
 		public ADXExcelTaskPanesCollectionItem(IContainer container) { container?.Add(this); }
 
 		public string TaskPaneClassName { get; set; }
-		public Type TaskPaneType { get; set; }
 		public ADXExcelTaskPanePosition Position { get; set; }
 		public ADXExcelAllowedDropPositions AllowedDropPositions { get; set; }
 		public ADXRegionBorderStyle RegionBorder { get; set; }
-		public bool AlwaysInFront { get; set; }
 		public bool CloseButton { get; set; }
 		public bool Enabled { get; set; } = true;
 		public bool IsDragDropAllowed { get; set; }
@@ -157,17 +154,17 @@ namespace ObroVik.XL
 		public ADXExcelTaskPanesManager Manager { get; internal set; }
 
 		/// <summary>Creates the pane for a host window, unless the manager's BeforeTaskPaneInstanceCreate cancels it.</summary>
-		public ADXExcelTaskPane CreateTaskPaneInstance(object excelApp = null, object window = null, IntPtr hostHandle = default(IntPtr))
+		public ADXExcelTaskPane CreateTaskPaneInstance(object excelApp = null, IntPtr hostHandle = default(IntPtr))
 		{
 			var before = new ADXBeforeTaskPaneInstanceCreateEventArgs(this);
 			Manager?.RaiseBeforeTaskPaneInstanceCreate(before);
 			if (before.Cancel) return null;
-			Type t = TaskPaneType ?? Type.GetType(TaskPaneClassName, false);
+			Type t = Type.GetType(TaskPaneClassName, false);
 			if (t == null)
 				foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
 					if ((t = a.GetType(TaskPaneClassName, false)) != null) break;
 			var pane = (ADXExcelTaskPane)Activator.CreateInstance(t, true);
-			pane.Item = this; pane.ExcelAppObj = excelApp; pane.WindowObj = window; pane.HostHandle = hostHandle;
+			pane.Item = this; pane.ExcelAppObj = excelApp; pane.HostHandle = hostHandle;
 			instances.Add(pane);
 			return pane;
 		}
