@@ -26,7 +26,7 @@ namespace ObroVik.MSO
 
 		Control messageWindow; // created on the UI thread at ConnectToHost
 
-		public ADXAddinModule() { CurrentInstance = this; }
+		public ADXAddinModule() { if (!(this is ADXExcelAddinModule)) CurrentInstance = this; }
 
 		public object HostApplication { get; private set; }
 		public int HostMajorVersion { get; set; } = 16;
@@ -38,7 +38,7 @@ namespace ObroVik.MSO
 		public string Namespace { get; set; }
 		public ADXOfficeHostApp SupportedApps { get; set; }
 		public bool UnmanagedHooks { get; set; }
-		public bool UseVBA { get; set; }
+		public bool RegisterForAllUsers { get; set; }
 		public string RegistryKey { get; set; }
 		public ADXStartMode StartMode { get; set; }
 		public OfficeColorScheme OfficeColorScheme { get; private set; }

@@ -11,11 +11,9 @@ namespace ObroVik.MSO
 
 	public class ADXCancelEventArgs : EventArgs { public bool Cancel { get; set; } }
 
-	/// <summary>Module of worksheet functions (an Excel automation add-in).</summary>
-	public class ADXExcelAddinModule : Component
+	/// <summary>Module of worksheet functions (an Excel automation add-in); the host connects it like the add-in module.</summary>
+	public class ADXExcelAddinModule : ADXAddinModule
 	{
-		public ADXExcelAddinModule() { }
-		public object HostApplication { get; set; }
 		public static void ADXExcelAddinRegister(Type t) { }
 		public static void ADXExcelAddinUnregister(Type t) { }
 	}

@@ -85,11 +85,13 @@ namespace ObroVik.MSO
 			return (T)e.Value;
 		}
 
-		/// <summary>The host's click: toggles a toggle control, then raises OnClick.</summary>
-		public virtual void DoAction()
+		/// <summary>The host's click on an enabled control: toggles a toggle control, then raises OnClick.</summary>
+		public bool DoAction()
 		{
+			if (!Enabled) return false;
 			if (this is ADXRibbonCheckBox || (this as ADXRibbonButton)?.ToggleButton == true) Pressed = !Pressed;
 			OnClick?.Invoke(this, this, Pressed);
+			return true;
 		}
 	}
 
