@@ -50,7 +50,7 @@ namespace ObroVik.MSO
 		public bool Shared { get; set; }
 		public int Image { get; set; } = -1;
 		public string IdMso { get; set; }
-		public string Tag { get; set; }
+		public string Tag { get; set; } = string.Empty;
 		public object Context { get; set; }
 		public ADXRibbonCustomControl Parent { get; internal set; }
 		public ADXRibbons Ribbons { get; set; }
