@@ -62,7 +62,6 @@ namespace ObroVik.XL
 		public void ChangeDPI(int dpi) { OnADXBeforeDPIChanged(); screenDpi = dpi; OnADXDPIChanged(dpi, DPIFactor); }
 		/// <summary>The host starts dragging the pane.</summary>
 		public void BeginDrag() { OnADXBeforeDrag(); }
-		public ADXExcelTaskPanePosition Position { get { return Item?.Position ?? ADXExcelTaskPanePosition.Right; } }
 
 		public event ADXBeforeTaskPaneShowEventHandler ADXBeforeTaskPaneShow;
 		public event ADXAfterTaskPaneShowEventHandler ADXAfterTaskPaneShow;
@@ -82,18 +81,17 @@ namespace ObroVik.XL
 			else ADXPostMessageReceived?.Invoke(this, e);
 		}
 
-		/// <summary>Shows the pane: BeforeShow may keep it hidden.</summary>
+		/// <summary>Shows the pane; an ADXBeforeTaskPaneShow handler that sets Visible to false keeps it hidden.</summary>
 		public void ShowPane()
 		{
-			var before = new ADXBeforeTaskPaneShowEventArgs();
-			ADXBeforeTaskPaneShow?.Invoke(this, before);
-			if (!before.Visible) return;
 			if (ContainerControl == null)
 			{
 				ContainerControl = (ADXContainerControlXL)Activator.CreateInstance(GetContainerControlType(), true);
 				ContainerControl.Owner = this;
 			}
 			Show();
+			ADXBeforeTaskPaneShow?.Invoke(this, new ADXBeforeTaskPaneShowEventArgs());
+			if (!Visible) return;
 			RegionState = ADXRegionState.Visible;
 			ADXAfterTaskPaneShow?.Invoke(this, new ADXAfterTaskPaneShowEventArgs());
 		}
@@ -203,7 +201,7 @@ namespace ObroVik.XL
 		protected override void InsertItem(int index, ADXExcelTaskPanesCollectionItem item) { item.Manager = owner; base.InsertItem(index, item); }
 	}
 
-	public class ADXBeforeTaskPaneShowEventArgs : EventArgs { public bool Visible { get; set; } = true; }
+	public class ADXBeforeTaskPaneShowEventArgs : EventArgs { }
 	public class ADXAfterTaskPaneShowEventArgs : EventArgs { }
 	public class ADXAfterTaskPaneHideEventArgs : EventArgs { }
 	public class ADXBeforeCellEditEventArgs : EventArgs { public bool Cancel { get; set; } }
