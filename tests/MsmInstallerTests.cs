@@ -1,3 +1,4 @@
+extern alias corlib;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -44,7 +45,7 @@ namespace Tests
 					XQueryTree(d, XDefaultRootWindow(d), out _, out _, out IntPtr children, out int n);
 					for (int i = 0; i < n; i++)
 					{
-						var e = new XClientMessageEvent { type = 33, window = Marshal.ReadIntPtr(children, i * IntPtr.Size), format = 32,
+						var e = new XClientMessageEvent { type = 33, window = corlib::System.Runtime.InteropServices.Marshal.ReadIntPtr(children, i * IntPtr.Size), format = 32,
 							message_type = XInternAtom(d, "WM_PROTOCOLS", false), l0 = XInternAtom(d, "WM_DELETE_WINDOW", false) };
 						XSendEvent(d, e.window, false, IntPtr.Zero, ref e);
 						seen.Add(e.window);
