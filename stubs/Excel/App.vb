@@ -1,5 +1,6 @@
 ' Stands in for Excel's object model (Microsoft.Office.Interop.Excel): the in-memory Application, its Workbooks (new, open from and save to CSV) and the application events.
 Imports System.Collections
+Imports Microsoft.Office.Interop.Excel.StandIn
 Imports System.Collections.Generic
 Imports System.Globalization
 Imports System.IO
@@ -83,9 +84,19 @@ Namespace Microsoft.Office.Interop.Excel
 		<D> Property Caption As <D> Object
 		ReadOnly Property Hwnd As Integer
 		<D> ReadOnly Property International(Optional Index As Object = Nothing) As <D> Object
-		Function Intersect(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing) As Range
-		Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing) As Range
+		Function Intersect(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing, Optional Arg6 As Object = Nothing, Optional Arg7 As Object = Nothing, Optional Arg8 As Object = Nothing, Optional Arg9 As Object = Nothing, Optional Arg10 As Object = Nothing, Optional Arg11 As Object = Nothing, Optional Arg12 As Object = Nothing, Optional Arg13 As Object = Nothing, Optional Arg14 As Object = Nothing, Optional Arg15 As Object = Nothing, Optional Arg16 As Object = Nothing, Optional Arg17 As Object = Nothing, Optional Arg18 As Object = Nothing, Optional Arg19 As Object = Nothing, Optional Arg20 As Object = Nothing, Optional Arg21 As Object = Nothing, Optional Arg22 As Object = Nothing, Optional Arg23 As Object = Nothing, Optional Arg24 As Object = Nothing, Optional Arg25 As Object = Nothing, Optional Arg26 As Object = Nothing, Optional Arg27 As Object = Nothing, Optional Arg28 As Object = Nothing, Optional Arg29 As Object = Nothing, Optional Arg30 As Object = Nothing) As Range
+		Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing, Optional Arg6 As Object = Nothing, Optional Arg7 As Object = Nothing, Optional Arg8 As Object = Nothing, Optional Arg9 As Object = Nothing, Optional Arg10 As Object = Nothing, Optional Arg11 As Object = Nothing, Optional Arg12 As Object = Nothing, Optional Arg13 As Object = Nothing, Optional Arg14 As Object = Nothing, Optional Arg15 As Object = Nothing, Optional Arg16 As Object = Nothing, Optional Arg17 As Object = Nothing, Optional Arg18 As Object = Nothing, Optional Arg19 As Object = Nothing, Optional Arg20 As Object = Nothing, Optional Arg21 As Object = Nothing, Optional Arg22 As Object = Nothing, Optional Arg23 As Object = Nothing, Optional Arg24 As Object = Nothing, Optional Arg25 As Object = Nothing, Optional Arg26 As Object = Nothing, Optional Arg27 As Object = Nothing, Optional Arg28 As Object = Nothing, Optional Arg29 As Object = Nothing, Optional Arg30 As Object = Nothing) As Range
 		Sub Quit()
+		<D> Property CutCopyMode As <D> Object
+		ReadOnly Property CommandBars As Microsoft.Office.Core.CommandBars
+		ReadOnly Property Dialogs As Dialogs
+		ReadOnly Property WorksheetFunction As WorksheetFunction
+		ReadOnly Property LanguageSettings As Microsoft.Office.Core.LanguageSettings
+		ReadOnly Property FileDialog(fileDialogType As Microsoft.Office.Core.MsoFileDialogType) As Microsoft.Office.Core.FileDialog
+		Function ConvertFormula(Formula As Object, FromReferenceStyle As XlReferenceStyle, Optional ToReferenceStyle As Object = Nothing, Optional ToAbsolute As Object = Nothing, Optional RelativeTo As Object = Nothing) As <D> Object
+		Function Evaluate(Name As Object) As <D> Object
+		Function InputBox(Prompt As String, Optional Title As Object = Nothing, Optional [Default] As Object = Nothing, Optional Left As Object = Nothing, Optional Top As Object = Nothing, Optional HelpFile As Object = Nothing, Optional HelpContextID As Object = Nothing, Optional Type As Object = Nothing) As <D> Object
+		Function Run(Optional Macro As Object = Nothing, Optional Arg1 As Object = Nothing, Optional Arg2 As Object = Nothing, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing) As <D> Object
 	End Interface
 
 	<ComImport, Guid("000208D5-0000-0000-C000-000000000047"), CoClass(GetType(ApplicationClass))>
@@ -314,9 +325,9 @@ Namespace Microsoft.Office.Interop.Excel
 				End Select
 			End Get
 		End Property
-		Public Function Intersect(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing) As Range Implements _Application.Intersect
+		Public Function Intersect(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing, Optional Arg6 As Object = Nothing, Optional Arg7 As Object = Nothing, Optional Arg8 As Object = Nothing, Optional Arg9 As Object = Nothing, Optional Arg10 As Object = Nothing, Optional Arg11 As Object = Nothing, Optional Arg12 As Object = Nothing, Optional Arg13 As Object = Nothing, Optional Arg14 As Object = Nothing, Optional Arg15 As Object = Nothing, Optional Arg16 As Object = Nothing, Optional Arg17 As Object = Nothing, Optional Arg18 As Object = Nothing, Optional Arg19 As Object = Nothing, Optional Arg20 As Object = Nothing, Optional Arg21 As Object = Nothing, Optional Arg22 As Object = Nothing, Optional Arg23 As Object = Nothing, Optional Arg24 As Object = Nothing, Optional Arg25 As Object = Nothing, Optional Arg26 As Object = Nothing, Optional Arg27 As Object = Nothing, Optional Arg28 As Object = Nothing, Optional Arg29 As Object = Nothing, Optional Arg30 As Object = Nothing) As Range Implements _Application.Intersect
 			Dim res As RangeObj = CType(Arg1, RangeObj)
-			For Each o In New Object() {Arg2, Arg3, Arg4}
+			For Each o In New Object() {Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15, Arg16, Arg17, Arg18, Arg19, Arg20, Arg21, Arg22, Arg23, Arg24, Arg25, Arg26, Arg27, Arg28, Arg29, Arg30}
 				Dim b = TryCast(o, RangeObj)
 				If b Is Nothing Then Continue For
 				If b.S IsNot res.S Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
@@ -332,10 +343,61 @@ Namespace Microsoft.Office.Interop.Excel
 			Next
 			Return res
 		End Function
-		Public Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing) As Range Implements _Application.Union
-			Dim rs = New Object() {Arg1, Arg2, Arg3, Arg4}.OfType(Of RangeObj)().ToList()
+		Public Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing, Optional Arg6 As Object = Nothing, Optional Arg7 As Object = Nothing, Optional Arg8 As Object = Nothing, Optional Arg9 As Object = Nothing, Optional Arg10 As Object = Nothing, Optional Arg11 As Object = Nothing, Optional Arg12 As Object = Nothing, Optional Arg13 As Object = Nothing, Optional Arg14 As Object = Nothing, Optional Arg15 As Object = Nothing, Optional Arg16 As Object = Nothing, Optional Arg17 As Object = Nothing, Optional Arg18 As Object = Nothing, Optional Arg19 As Object = Nothing, Optional Arg20 As Object = Nothing, Optional Arg21 As Object = Nothing, Optional Arg22 As Object = Nothing, Optional Arg23 As Object = Nothing, Optional Arg24 As Object = Nothing, Optional Arg25 As Object = Nothing, Optional Arg26 As Object = Nothing, Optional Arg27 As Object = Nothing, Optional Arg28 As Object = Nothing, Optional Arg29 As Object = Nothing, Optional Arg30 As Object = Nothing) As Range Implements _Application.Union
+			Dim rs = New Object() {Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15, Arg16, Arg17, Arg18, Arg19, Arg20, Arg21, Arg22, Arg23, Arg24, Arg25, Arg26, Arg27, Arg28, Arg29, Arg30}.OfType(Of RangeObj)().ToList()
 			If rs.Any(Function(r) r.S IsNot rs(0).S) Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
 			Return New RangeObj(rs(0).S, rs.SelectMany(Function(r) r.A))
+		End Function
+		Public Clipboard As RangeObj, Macros As New Dictionary(Of String, Func(Of Object(), Object))(StringComparer.OrdinalIgnoreCase)
+		Private _cut As Object = False
+		Public Property CutCopyMode As Object Implements _Application.CutCopyMode
+			Get
+				Return _cut
+			End Get
+			Set(v As Object)
+				_cut = v
+				If TypeOf v Is Boolean AndAlso Not CBool(v) OrElse Not TypeOf v Is Boolean AndAlso CInt(v) = 0 Then Clipboard = Nothing
+			End Set
+		End Property
+		Public ReadOnly Property CommandBars As New Microsoft.Office.Core.CommandBars Implements _Application.CommandBars
+		Public ReadOnly Property Dialogs As New Dialogs Implements _Application.Dialogs
+		Public ReadOnly Property WorksheetFunction As New WorksheetFunction Implements _Application.WorksheetFunction
+		Public ReadOnly Property LanguageSettings As Microsoft.Office.Core.LanguageSettings = New Microsoft.Office.Core.LanguageSettingsObj Implements _Application.LanguageSettings
+		Public ReadOnly Property FileDialog(fileDialogType As Microsoft.Office.Core.MsoFileDialogType) As Microsoft.Office.Core.FileDialog Implements _Application.FileDialog
+			Get
+				Return New Microsoft.Office.Core.FileDialog With {.Type = fileDialogType}
+			End Get
+		End Property
+		''' <summary>Rewrites the cell references of a formula between A1 and R1C1.</summary>
+		Public Function ConvertFormula(Formula As Object, FromReferenceStyle As XlReferenceStyle, Optional ToReferenceStyle As Object = Nothing, Optional ToAbsolute As Object = Nothing, Optional RelativeTo As Object = Nothing) As Object Implements _Application.ConvertFormula
+			Dim toStyle = If(Opt(ToReferenceStyle), ToReferenceStyle, FromReferenceStyle)
+			Dim rel = TryCast(RelativeTo, Range), absMode = If(Opt(ToAbsolute), CInt(ToAbsolute), 0)
+			Dim pat = If(FromReferenceStyle = XlReferenceStyle.xlR1C1, "R(\[-?\d+\]|\d+)?C(\[-?\d+\]|\d+)?(?![A-Za-z(])", "(?<![A-Za-z_])\$?[A-Za-z]{1,3}\$?\d+(?![\d(])")
+			Return System.Text.RegularExpressions.Regex.Replace(CStr(Formula), pat, Function(m)
+																						  Dim a As Area, br = If(rel Is Nothing, 1, rel.Row), bc = If(rel Is Nothing, 1, rel.Column)
+																						  If Not TryParse(m.Value, a, br, bc) Then Return m.Value
+																						  Dim absR = If(absMode = 0, m.Value.Contains("$") AndAlso m.Value.IndexOf("$"c, 1) > 0 OrElse (FromReferenceStyle = XlReferenceStyle.xlR1C1 AndAlso Not m.Value.Contains("R[") AndAlso m.Value.Length > 1 AndAlso Char.IsDigit(m.Value(1))), absMode = XlReferenceType.xlAbsolute OrElse absMode = XlReferenceType.xlAbsRowRelColumn)
+																						  Dim absC = If(absMode = 0, m.Value.StartsWith("$") OrElse (FromReferenceStyle = XlReferenceStyle.xlR1C1 AndAlso Not m.Value.Contains("C[") AndAlso Not m.Value.EndsWith("C")), absMode = XlReferenceType.xlAbsolute OrElse absMode = XlReferenceType.xlRelRowAbsColumn)
+																						  Return CellRef(a.R1, a.C1, absR, absC, toStyle, rel)
+																					  End Function)
+		End Function
+		''' <summary>No formula engine: a reference evaluates to its range, anything else to #NAME?.</summary>
+		Public Function Evaluate(Name As Object) As Object Implements _Application.Evaluate
+			Try
+				Return Range(CStr(Name).TrimStart("="c))
+			Catch ex As COMException
+				Return -2146826259
+			End Try
+		End Function
+		''' <summary>Nobody answers an input box here: it returns False, as when cancelled.</summary>
+		Public Function InputBox(Prompt As String, Optional Title As Object = Nothing, Optional [Default] As Object = Nothing, Optional Left As Object = Nothing, Optional Top As Object = Nothing, Optional HelpFile As Object = Nothing, Optional HelpContextID As Object = Nothing, Optional Type As Object = Nothing) As Object Implements _Application.InputBox
+			Return False
+		End Function
+		''' <summary>Runs a macro that the host registered in Macros.</summary>
+		Public Function Run(Optional Macro As Object = Nothing, Optional Arg1 As Object = Nothing, Optional Arg2 As Object = Nothing, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing) As Object Implements _Application.Run
+			Dim m As Func(Of Object(), Object) = Nothing
+			If Not Macros.TryGetValue(CStr(Macro), m) Then Throw New COMException("Cannot run the macro '" & CStr(Macro) & "'. The macro may not be available in this workbook or all macros may be disabled.")
+			Return m({Arg1, Arg2, Arg3, Arg4, Arg5})
 		End Function
 		Public Sub Quit() Implements _Application.Quit
 			Books.Clear() : ActiveBook = Nothing
@@ -352,9 +414,13 @@ Namespace Microsoft.Office.Interop.Excel
 		<D> ReadOnly Property Parent As <D> Object
 		Function Add(Optional Template As Object = Nothing) As Workbook
 		Function Open(Filename As String, Optional UpdateLinks As Object = Nothing, Optional [ReadOnly] As Object = Nothing, Optional Format As Object = Nothing, Optional Password As Object = Nothing, Optional WriteResPassword As Object = Nothing, Optional IgnoreReadOnlyRecommended As Object = Nothing, Optional Origin As Object = Nothing, Optional Delimiter As Object = Nothing, Optional Editable As Object = Nothing, Optional Notify As Object = Nothing, Optional Converter As Object = Nothing, Optional AddToMru As Object = Nothing, Optional Local As Object = Nothing, Optional CorruptLoad As Object = Nothing) As Workbook
+		Function CanCheckOut(Filename As String) As Boolean
 		Sub Close()
 	End Interface
 
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel.StandIn
 	Public Class WorkbooksObj
 		Implements Workbooks
 		Private ReadOnly App As ApplicationClass
@@ -418,6 +484,9 @@ Namespace Microsoft.Office.Interop.Excel
 			App.RaiseWorkbookOpen(b)
 			Return b
 		End Function
+		Public Function CanCheckOut(Filename As String) As Boolean Implements Workbooks.CanCheckOut
+			Return False
+		End Function
 		Public Sub Close() Implements Workbooks.Close
 			For Each b In App.Books.ToList() : b.Close() : Next
 		End Sub
@@ -426,6 +495,9 @@ Namespace Microsoft.Office.Interop.Excel
 		End Function
 	End Class
 
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel
 	''' <summary>What a workbook is: its sheets, names and file. The members live here so that both _Workbook and Workbook offer them.</summary>
 	Public MustInherit Class _Workbook
 		Public ReadOnly App As ApplicationClass, SheetList As New List(Of WorksheetObj)
@@ -500,6 +572,14 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Property FileFormat As XlFileFormat = XlFileFormat.xlOpenXMLWorkbook
 		Public ReadOnly Property ProtectStructure As Boolean
 
+		Public Property Final As Boolean
+		Public Property ProtectWindows As Boolean
+		Public Property Date1904 As Boolean
+		Public ReadOnly Property Styles As New Dictionary(Of String, Object)
+		<D> Public ReadOnly Property BuiltinDocumentProperties As <D> Object = New DocumentProperties
+		Public Function NewWindow() As Window
+			Return _window
+		End Function
 		Public Sub Activate()
 			If App.ActiveBook Is Me Then Return
 			Dim old = App.ActiveBook
@@ -648,13 +728,17 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Sub New(b As _Workbook)
 			Me.B = b
 		End Sub
-		Default Public ReadOnly Property Item(Index As Object) As Name
+		Default Public ReadOnly Property _Default(Index As Object) As Name
 			Get
-				Dim n = If(TypeOf Index Is String, Find(CStr(Index)), L(CInt(Index) - 1))
-				If n Is Nothing Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
-				Return n
+				Return Item(Index)
 			End Get
 		End Property
+		Public Function Item(Optional Index As Object = Nothing, Optional IndexLocal As Object = Nothing, Optional RefersTo As Object = Nothing) As Name
+			Dim key = If(Opt(Index), Index, IndexLocal)
+			Dim n = If(Opt(RefersTo), L.FirstOrDefault(Function(x) Object.Equals(x.RefersTo, RefersTo)), If(TypeOf key Is String, Find(CStr(key)), L(CInt(key) - 1)))
+			If n Is Nothing Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
+			Return n
+		End Function
 		Public ReadOnly Property Count As Integer
 			Get
 				Return L.Count
@@ -704,6 +788,7 @@ Namespace Microsoft.Office.Interop.Excel
 			End Set
 		End Property
 		Public Property Visible As Boolean = True
+		Public Property Comment As String = ""
 		Public ReadOnly Property Value As String
 			Get
 				Return CStr(RefersTo)
@@ -762,6 +847,49 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Property FreezePanes As Boolean
 		Public Property DisplayGridlines As Boolean = True
 		Public ReadOnly Property Hwnd As Integer
+		Public Property DisplayHeadings As Boolean = True
+		Public Property DisplayHorizontalScrollBar As Boolean = True
+		Public Property DisplayVerticalScrollBar As Boolean = True
+		Public Property View As XlWindowView = XlWindowView.xlNormalView
+		Public ReadOnly Property Panes As Panes
+			Get
+				Return New Panes(New List(Of Pane) From {ActivePane})
+			End Get
+		End Property
+		Public ReadOnly Property ActivePane As Pane
+			Get
+				Return New Pane(Me, 1)
+			End Get
+		End Property
+		Public ReadOnly Property SelectedSheets As Sheets
+			Get
+				Return B.Sheets
+			End Get
+		End Property
+		''' <summary>The cells in view: 30 rows and 12 columns from the scroll position.</summary>
+		Public ReadOnly Property VisibleRange As Range
+			Get
+				Return New RangeObj(B.ActiveSheetObj, New Area(ScrollRow, ScrollColumn, ScrollRow + 29, ScrollColumn + 11))
+			End Get
+		End Property
+		Public Function PointsToScreenPixelsX(Points As Integer) As Integer
+			Return CInt(Points * 96 / 72)
+		End Function
+		Public Function PointsToScreenPixelsY(Points As Integer) As Integer
+			Return CInt(Points * 96 / 72)
+		End Function
+		Public Function RangeFromPoint(x As Integer, y As Integer) As <D> Object
+			Return Nothing
+		End Function
+		Public Function SmallScroll(Optional Down As Object = Nothing, Optional Up As Object = Nothing, Optional ToRight As Object = Nothing, Optional ToLeft As Object = Nothing) As Object
+			ScrollRow = Math.Max(1, ScrollRow + If(Opt(Down), CInt(Down), 0) - If(Opt(Up), CInt(Up), 0))
+			ScrollColumn = Math.Max(1, ScrollColumn + If(Opt(ToRight), CInt(ToRight), 0) - If(Opt(ToLeft), CInt(ToLeft), 0))
+			Return True
+		End Function
+		Public Function Close(Optional SaveChanges As Object = Nothing, Optional Filename As Object = Nothing, Optional RouteWorkbook As Object = Nothing) As Boolean
+			B.Close(SaveChanges, Filename, RouteWorkbook)
+			Return True
+		End Function
 		Public Sub Activate()
 			B.Activate()
 		End Sub
@@ -783,6 +911,16 @@ Namespace Microsoft.Office.Interop.Excel
 				Return L.Count
 			End Get
 		End Property
+		Public Property SyncScrollingSideBySide As Boolean
+		Public Function Arrange(Optional ArrangeStyle As XlArrangeStyle = XlArrangeStyle.xlArrangeStyleTiled, Optional ActiveWorkbook As Object = Nothing, Optional SyncHorizontal As Object = Nothing, Optional SyncVertical As Object = Nothing) As Object
+			Return True
+		End Function
+		Public Function CompareSideBySideWith(WindowName As Object) As Boolean
+			Return L.Any(Function(w) Object.Equals(w.Caption, WindowName))
+		End Function
+		Public Function ResetPositionsSideBySide() As Boolean
+			Return True
+		End Function
 		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
 			Return L.GetEnumerator()
 		End Function

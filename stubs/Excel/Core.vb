@@ -3,11 +3,21 @@ Imports System.Collections.Generic
 Imports System.Globalization
 Imports System.Text.RegularExpressions
 
-Namespace Microsoft.Office.Interop.Excel
+Namespace Microsoft.Office.Interop.Excel.StandIn
 	''' <summary>What one cell holds.</summary>
 	Public Class CellData
 		Public V As Object, F As String, NF As Object = "General", IC As Object = &HFFFFFF, FC As Object = 0, Bold As Object = False, Italic As Object = False
 		Public Cm As Comment, Locked As Object = True, HAlign As Object = 1, WrapText As Object = False, Pattern As Object = -4142, FontName As Object = "Calibri", FontSize As Object = 11
+		Public Extra As Dictionary(Of String, Object)
+		Public Function X(key As String) As Object
+			Dim v As Object = Nothing
+			If Extra IsNot Nothing Then Extra.TryGetValue(key, v)
+			Return v
+		End Function
+		Public Sub SetX(key As String, v As Object)
+			If Extra Is Nothing Then Extra = New Dictionary(Of String, Object)
+			Extra(key) = v
+		End Sub
 		Public Function Clone() As CellData
 			Return CType(MemberwiseClone(), CellData)
 		End Function

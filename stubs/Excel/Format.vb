@@ -1,9 +1,10 @@
 ' Stands in for Excel's object model (Microsoft.Office.Interop.Excel): interior and font colours, comments, hyperlinks, shapes and pictures, kept as plain records; nothing is drawn.
 Imports System.Collections
+Imports Microsoft.Office.Interop.Excel.StandIn
 Imports System.Collections.Generic
 Imports System.Linq
 
-Namespace Microsoft.Office.Interop.Excel
+Namespace Microsoft.Office.Interop.Excel.StandIn
 	''' <summary>Reads and writes one format field of every cell of a range.</summary>
 	Public MustInherit Class CellFormat
 		Protected ReadOnly R As RangeObj
@@ -38,6 +39,9 @@ Namespace Microsoft.Office.Interop.Excel
 		End Sub
 	End Class
 
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel
 	Public Class Interior
 		Inherits CellFormat
 		Public Sub New(r As RangeObj)
@@ -63,6 +67,62 @@ Namespace Microsoft.Office.Interop.Excel
 					 End Sub)
 			End Set
 		End Property
+		Public Property Gradient As Object
+			Get
+				Return GetF(Function(c) c.X("Interior.Gradient"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Interior.Gradient", v))
+			End Set
+		End Property
+		Public Property PatternColor As Object
+			Get
+				Return GetF(Function(c) c.X("Interior.PatternColor"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Interior.PatternColor", v))
+			End Set
+		End Property
+		Public Property PatternColorIndex As Object
+			Get
+				Return GetF(Function(c) c.X("Interior.PatternColorIndex"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Interior.PatternColorIndex", v))
+			End Set
+		End Property
+		Public Property PatternThemeColor As Object
+			Get
+				Return GetF(Function(c) c.X("Interior.PatternThemeColor"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Interior.PatternThemeColor", v))
+			End Set
+		End Property
+		Public Property PatternTintAndShade As Object
+			Get
+				Return GetF(Function(c) c.X("Interior.PatternTintAndShade"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Interior.PatternTintAndShade", v))
+			End Set
+		End Property
+		Public Property ThemeColor As Object
+			Get
+				Return GetF(Function(c) c.X("Interior.ThemeColor"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Interior.ThemeColor", v))
+			End Set
+		End Property
+		Public Property TintAndShade As Object
+			Get
+				Return GetF(Function(c) c.X("Interior.TintAndShade"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Interior.TintAndShade", v))
+			End Set
+		End Property
 		Public Property Pattern As Object
 			Get
 				Return GetF(Function(c) c.Pattern)
@@ -84,6 +144,30 @@ Namespace Microsoft.Office.Interop.Excel
 			End Get
 			Set(v As Object)
 				SetF(Sub(c) c.FC = Convert.ToDouble(v))
+			End Set
+		End Property
+		Public Property ColorIndex As Object
+			Get
+				Return GetF(Function(c) c.X("Font.ColorIndex"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Font.ColorIndex", v))
+			End Set
+		End Property
+		Public Property ThemeColor As Object
+			Get
+				Return GetF(Function(c) c.X("Font.ThemeColor"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Font.ThemeColor", v))
+			End Set
+		End Property
+		Public Property TintAndShade As Object
+			Get
+				Return GetF(Function(c) c.X("Font.TintAndShade"))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Font.TintAndShade", v))
 			End Set
 		End Property
 		Public Property Bold As Object
@@ -132,6 +216,11 @@ Namespace Microsoft.Office.Interop.Excel
 			End Get
 		End Property
 		Public Property Author As String = Environment.UserName
+		Public ReadOnly Property Shape As Shape
+			Get
+				Return New Shape(CType(R, RangeObj).S) With {.Name = "Comment " & R.Address(False, False), .Type = Microsoft.Office.Core.MsoShapeType.msoComment}
+			End Get
+		End Property
 		Public Property Visible As Boolean
 		Public Function Text(Optional Text_ As Object = Nothing, Optional Start As Object = Nothing, Optional Overwrite As Object = Nothing) As String
 			If XlAddr.Opt(Text_) Then
@@ -250,6 +339,7 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Property AlternativeText As String = ""
 		Public Property FileName As String
 		Public Property Placement As Object = XlPlacement.xlMoveAndSize
+		Public ReadOnly Property Fill As New FillFormat
 		Public ReadOnly Property TopLeftCell As Range
 			Get
 				Return New RangeObj(S, New Area(Math.Max(1, CInt(Top / 15) + 1), Math.Max(1, CInt(Left / 48) + 1), Math.Max(1, CInt(Top / 15) + 1), Math.Max(1, CInt(Left / 48) + 1)))
@@ -273,11 +363,14 @@ Namespace Microsoft.Office.Interop.Excel
 				Return S.ShapeList
 			End Get
 		End Property
-		Default Public ReadOnly Property Item(Index As Object) As Shape
+		Default Public ReadOnly Property _Default(Index As Object) As Shape
 			Get
-				Return If(TypeOf Index Is String, L.First(Function(x) x.Name = CStr(Index)), L(CInt(Index) - 1))
+				Return Item(Index)
 			End Get
 		End Property
+		Public Function Item(Index As Object) As Shape
+			Return If(TypeOf Index Is String, L.First(Function(x) x.Name = CStr(Index)), L(CInt(Index) - 1))
+		End Function
 		Public ReadOnly Property Count As Integer
 			Get
 				Return L.Count
@@ -294,6 +387,11 @@ Namespace Microsoft.Office.Interop.Excel
 		End Function
 		Public Function AddShape(Type As Microsoft.Office.Core.MsoAutoShapeType, Left As Single, Top As Single, Width As Single, Height As Single) As Shape
 			Return Put(Microsoft.Office.Core.MsoShapeType.msoAutoShape, Nothing, Left, Top, Width, Height)
+		End Function
+		Public Function AddTextEffect(PresetTextEffect As Microsoft.Office.Core.MsoPresetTextEffect, Text As String, FontName As String, FontSize As Single, FontBold As Microsoft.Office.Core.MsoTriState, FontItalic As Microsoft.Office.Core.MsoTriState, Left As Single, Top As Single) As Shape
+			Dim sh = Put(Microsoft.Office.Core.MsoShapeType.msoTextEffect, Nothing, Left, Top, Text.Length * FontSize * 0.6F, FontSize * 1.2F)
+			sh.AlternativeText = Text
+			Return sh
 		End Function
 		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
 			Return L.ToList().GetEnumerator()

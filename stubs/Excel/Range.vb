@@ -1,5 +1,6 @@
 ' Stands in for Excel's object model (Microsoft.Office.Interop.Excel): Range and Areas, kept in memory; no formula engine.
 Imports System.Collections
+Imports Microsoft.Office.Interop.Excel.StandIn
 Imports System.Collections.Generic
 Imports System.Linq
 Imports System.Runtime.InteropServices
@@ -8,7 +9,7 @@ Imports D = System.Runtime.CompilerServices.DynamicAttribute
 Namespace Microsoft.Office.Interop.Excel
 	<ComImport, Guid("00020846-0000-0000-C000-000000000046")>
 	Public Interface Range
-		Inherits IEnumerable
+		Inherits IEnumerable, StandIn.IRangeSetters
 		<D> Default Property _Default(RowIndex As Object, Optional ColumnIndex As Object = Nothing) As <D> Object
 		<D> Property Item(RowIndex As Object, Optional ColumnIndex As Object = Nothing) As <D> Object
 		ReadOnly Property Application As Application
@@ -63,6 +64,38 @@ Namespace Microsoft.Office.Interop.Excel
 		Sub Merge(Optional Across As Object = Nothing)
 		Sub UnMerge()
 		Function SpecialCells(Type As XlCellType, Optional Value As Object = Nothing) As Range
+		<D> ReadOnly Property Width As <D> Object
+		<D> ReadOnly Property Height As <D> Object
+		<D> ReadOnly Property Left As <D> Object
+		<D> ReadOnly Property Top As <D> Object
+		ReadOnly Property ListHeaderRows As Integer
+		ReadOnly Property ListObject As ListObject
+		<D> ReadOnly Property HasArray As <D> Object
+		<D> ReadOnly Property PrefixCharacter As <D> Object
+		ReadOnly Property FormatConditions As FormatConditions
+		ReadOnly Property Errors As Errors
+		ReadOnly Property PivotTable As PivotTable
+		ReadOnly Property DisplayFormat As DisplayFormat
+		ReadOnly Property Dependents As Range
+		ReadOnly Property Borders As Borders
+		Function PasteSpecial(Optional Paste As XlPasteType = XlPasteType.xlPasteAll, Optional Operation As XlPasteSpecialOperation = XlPasteSpecialOperation.xlPasteSpecialOperationNone, Optional SkipBlanks As Object = Nothing, Optional Transpose As Object = Nothing) As <D> Object
+		Function Copy(Optional Destination As Object = Nothing) As <D> Object
+		Function Find(What As Object, Optional After As Object = Nothing, Optional LookIn As Object = Nothing, Optional LookAt As Object = Nothing, Optional SearchOrder As Object = Nothing, Optional SearchDirection As XlSearchDirection = XlSearchDirection.xlNext, Optional MatchCase As Object = Nothing, Optional MatchByte As Object = Nothing, Optional SearchFormat As Object = Nothing) As Range
+		Function FindNext(Optional After As Object = Nothing) As Range
+		Function FindPrevious(Optional After As Object = Nothing) As Range
+		Function Insert(Optional Shift As Object = Nothing, Optional CopyOrigin As Object = Nothing) As <D> Object
+		Function Sort(Optional Key1 As Object = Nothing, Optional Order1 As XlSortOrder = XlSortOrder.xlAscending, Optional Key2 As Object = Nothing, Optional Type As Object = Nothing, Optional Order2 As XlSortOrder = XlSortOrder.xlAscending, Optional Key3 As Object = Nothing, Optional Order3 As XlSortOrder = XlSortOrder.xlAscending, Optional Header As XlYesNoGuess = XlYesNoGuess.xlNo, Optional OrderCustom As Object = Nothing, Optional MatchCase As Object = Nothing, Optional Orientation As XlSortOrientation = XlSortOrientation.xlSortRows, Optional SortMethod As XlSortMethod = XlSortMethod.xlPinYin, Optional DataOption1 As XlSortDataOption = XlSortDataOption.xlSortNormal, Optional DataOption2 As XlSortDataOption = XlSortDataOption.xlSortNormal, Optional DataOption3 As XlSortDataOption = XlSortDataOption.xlSortNormal) As <D> Object
+		Function AutoFit() As <D> Object
+		Function AutoFilter(Optional Field As Object = Nothing, Optional Criteria1 As Object = Nothing, Optional [Operator] As XlAutoFilterOperator = XlAutoFilterOperator.xlAnd, Optional Criteria2 As Object = Nothing, Optional VisibleDropDown As Object = Nothing) As <D> Object
+		Function AutoFill(Destination As Range, Optional Type As XlAutoFillType = XlAutoFillType.xlFillDefault) As <D> Object
+	End Interface
+
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel.StandIn
+	''' <summary>The suite calls this setter by its accessor name, which VB cannot declare beside the property.</summary>
+	Public Interface IRangeSetters
+		Sub set_FormulaR1C1(RHS As Object)
 	End Interface
 
 	''' <summary>A Range of the stand-in: a sheet and one or more rectangles; Mode 1 lists rows, 2 lists columns.</summary>
@@ -335,6 +368,9 @@ Namespace Microsoft.Office.Interop.Excel
 				Formula = v
 			End Set
 		End Property
+		Public Sub SetFormulaR1C1(RHS As Object) Implements StandIn.IRangeSetters.set_FormulaR1C1
+			FormulaR1C1 = RHS
+		End Sub
 		Public ReadOnly Property Text As Object Implements Range.Text
 			Get
 				Dim c = S.Peek(F.R1, F.C1)
@@ -557,6 +593,242 @@ Namespace Microsoft.Office.Interop.Excel
 			If found.Count = 0 Then Throw New COMException("No cells were found.")
 			Return New RangeObj(S, Join(found))
 		End Function
+		Private Function Points(fromIdx As Integer, toIdx As Integer, cols As Boolean) As Double
+			Dim sum = 0.0
+			For i = fromIdx To toIdx - 1
+				If If(cols, S.HiddenCols, S.HiddenRows).Contains(i) Then Continue For
+				Dim w As Double
+				sum += If(cols, If(S.ColWidths.TryGetValue(i, w), w * 48 / 8.43, 48.0), If(S.RowHeights.TryGetValue(i, w), w, 15.0))
+				If i > 20000 Then sum += If(cols, 48.0, 15.0) * (toIdx - 1 - i) : Exit For
+			Next
+			Return sum
+		End Function
+		Public ReadOnly Property Width As Object Implements Range.Width
+			Get
+				Return Points(F.C1, F.C2 + 1, True)
+			End Get
+		End Property
+		Public ReadOnly Property Height As Object Implements Range.Height
+			Get
+				Return Points(F.R1, F.R2 + 1, False)
+			End Get
+		End Property
+		Public ReadOnly Property Left As Object Implements Range.Left
+			Get
+				Return Points(1, F.C1, True)
+			End Get
+		End Property
+		Public ReadOnly Property Top As Object Implements Range.Top
+			Get
+				Return Points(1, F.R1, False)
+			End Get
+		End Property
+		Public ReadOnly Property ListHeaderRows As Integer Implements Range.ListHeaderRows
+			Get
+				Dim t = ListObject
+				Return If(t IsNot Nothing AndAlso t.ShowHeaders AndAlso t.At.R1 = F.R1, 1, 0)
+			End Get
+		End Property
+		Public ReadOnly Property ListObject As ListObject Implements Range.ListObject
+			Get
+				Return S.Tables.FirstOrDefault(Function(t) t.At.Contains(F.R1, F.C1))
+			End Get
+		End Property
+		Public ReadOnly Property HasArray As Object Implements Range.HasArray
+			Get
+				Return False
+			End Get
+		End Property
+		Public ReadOnly Property PrefixCharacter As Object Implements Range.PrefixCharacter
+			Get
+				Return ""
+			End Get
+		End Property
+		Public ReadOnly Property FormatConditions As FormatConditions Implements Range.FormatConditions
+			Get
+				Dim c = S.Cell(F.R1, F.C1), l = TryCast(c.X("FormatConditions"), List(Of FormatCondition))
+				If l Is Nothing Then l = New List(Of FormatCondition) : c.SetX("FormatConditions", l)
+				Return New FormatConditions(l)
+			End Get
+		End Property
+		Public ReadOnly Property Errors As Errors Implements Range.Errors
+			Get
+				Return New Errors(S.Cell(F.R1, F.C1))
+			End Get
+		End Property
+		Public ReadOnly Property PivotTable As PivotTable Implements Range.PivotTable
+			Get
+				Throw New COMException("Unable to get the PivotTable property of the Range class")
+			End Get
+		End Property
+		Public ReadOnly Property DisplayFormat As DisplayFormat Implements Range.DisplayFormat
+			Get
+				Return New DisplayFormat(Me)
+			End Get
+		End Property
+		Public ReadOnly Property Dependents As Range Implements Range.Dependents
+			Get
+				Throw New COMException("No cells were found.")
+			End Get
+		End Property
+		Public ReadOnly Property Borders As Borders Implements Range.Borders
+			Get
+				Return New Borders(S.Cell(F.R1, F.C1))
+			End Get
+		End Property
+
+		''' <summary>Copies to the destination, or onto the application's clipboard for PasteSpecial.</summary>
+		Public Function Copy(Optional Destination As Object = Nothing) As Object Implements Range.Copy
+			If Opt(Destination) Then
+				CType(Destination, RangeObj).PasteFrom(Me, XlPasteType.xlPasteAll, False, False)
+			Else
+				S.App.Clipboard = Me : S.App.CutCopyMode = XlCutCopyMode.xlCopy
+			End If
+			Return True
+		End Function
+		Public Function PasteSpecial(Optional Paste As XlPasteType = XlPasteType.xlPasteAll, Optional Operation As XlPasteSpecialOperation = XlPasteSpecialOperation.xlPasteSpecialOperationNone, Optional SkipBlanks As Object = Nothing, Optional Transpose As Object = Nothing) As Object Implements Range.PasteSpecial
+			If S.App.Clipboard Is Nothing Then Throw New COMException("PasteSpecial method of Range class failed")
+			PasteFrom(S.App.Clipboard, Paste, Opt(SkipBlanks) AndAlso CBool(SkipBlanks), Opt(Transpose) AndAlso CBool(Transpose))
+			Return True
+		End Function
+		Friend Sub PasteFrom(src As RangeObj, what As XlPasteType, skipBlanks As Boolean, transpose As Boolean)
+			Dim a = src.A(0), cells As New List(Of Tuple(Of Integer, Integer, CellData))
+			For r1 = a.R1 To a.R2
+				For c1 = a.C1 To a.C2
+					Dim c = src.S.Peek(r1, c1)
+					cells.Add(Tuple.Create(If(transpose, c1 - a.C1, r1 - a.R1), If(transpose, r1 - a.R1, c1 - a.C1), If(c Is Nothing, Nothing, c.Clone())))
+				Next
+			Next
+			Dim vals = what = XlPasteType.xlPasteAll OrElse what = XlPasteType.xlPasteAllExceptBorders OrElse what = XlPasteType.xlPasteAllUsingSourceTheme OrElse what = XlPasteType.xlPasteAllMergingConditionalFormats OrElse what = XlPasteType.xlPasteValues OrElse what = XlPasteType.xlPasteValuesAndNumberFormats OrElse what = XlPasteType.xlPasteFormulas OrElse what = XlPasteType.xlPasteFormulasAndNumberFormats
+			Dim formulas = vals AndAlso what <> XlPasteType.xlPasteValues AndAlso what <> XlPasteType.xlPasteValuesAndNumberFormats
+			Dim nf = vals AndAlso what <> XlPasteType.xlPasteValues AndAlso what <> XlPasteType.xlPasteFormulas
+			Dim fmt = what = XlPasteType.xlPasteAll OrElse what = XlPasteType.xlPasteAllExceptBorders OrElse what = XlPasteType.xlPasteAllUsingSourceTheme OrElse what = XlPasteType.xlPasteAllMergingConditionalFormats OrElse what = XlPasteType.xlPasteFormats
+			Dim comments = fmt AndAlso what <> XlPasteType.xlPasteFormats OrElse what = XlPasteType.xlPasteComments
+			For Each t In cells
+				Dim c = If(t.Item3, New CellData)
+				If skipBlanks AndAlso c.IsEmpty Then Continue For
+				Dim d = S.Cell(F.R1 + t.Item1, F.C1 + t.Item2)
+				If vals Then d.V = c.V : d.F = If(formulas, c.F, Nothing)
+				If nf OrElse fmt Then d.NF = c.NF
+				If fmt Then d.IC = c.IC : d.FC = c.FC : d.Bold = c.Bold : d.Italic = c.Italic : d.Pattern = c.Pattern : d.HAlign = c.HAlign : d.WrapText = c.WrapText : d.FontName = c.FontName : d.FontSize = c.FontSize
+				If comments AndAlso c.Cm IsNot Nothing Then d.Cm = New Comment(R(F.R1 + t.Item1, F.C1 + t.Item2, F.R1 + t.Item1, F.C1 + t.Item2), c.Cm.Text())
+			Next
+		End Sub
+
+		''' <summary>Finds the first cell after After (or before it, searching back) whose value or formula matches What; * and ? are wildcards.</summary>
+		Public Function Find(What As Object, Optional After As Object = Nothing, Optional LookIn As Object = Nothing, Optional LookAt As Object = Nothing, Optional SearchOrder As Object = Nothing, Optional SearchDirection As XlSearchDirection = XlSearchDirection.xlNext, Optional MatchCase As Object = Nothing, Optional MatchByte As Object = Nothing, Optional SearchFormat As Object = Nothing) As Range Implements Range.Find
+			S.LastFind = {What, LookIn, LookAt, SearchOrder, MatchCase}
+			Return Search(What, After, LookIn, LookAt, SearchOrder, SearchDirection = XlSearchDirection.xlPrevious, MatchCase)
+		End Function
+		Public Function FindNext(Optional After As Object = Nothing) As Range Implements Range.FindNext
+			Dim p = S.LastFind
+			Return If(p Is Nothing, Nothing, Search(p(0), After, p(1), p(2), p(3), False, p(4)))
+		End Function
+		Public Function FindPrevious(Optional After As Object = Nothing) As Range Implements Range.FindPrevious
+			Dim p = S.LastFind
+			Return If(p Is Nothing, Nothing, Search(p(0), After, p(1), p(2), p(3), True, p(4)))
+		End Function
+		Private Function Search(what As Object, after As Object, lookIn As Object, lookAt As Object, order As Object, back As Boolean, matchCase As Object) As Range
+			Dim byCols = Opt(order) AndAlso CInt(order) = XlSearchOrder.xlByColumns
+			Dim whole = Opt(lookAt) AndAlso CInt(lookAt) = XlLookAt.xlWhole
+			Dim formulas = Not Opt(lookIn) OrElse CInt(lookIn) = XlFindLookIn.xlFormulas
+			Dim pat = System.Text.RegularExpressions.Regex.Escape(XlAddr.Text(Norm(what))).Replace("\*", ".*").Replace("\?", ".").Replace("~\.\*", "\*").Replace("~\.", "\?")
+			Dim rx As New System.Text.RegularExpressions.Regex(If(whole, "^" & pat & "$", pat), If(Opt(matchCase) AndAlso CBool(matchCase), System.Text.RegularExpressions.RegexOptions.None, System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+			Dim u = S.UsedArea, list As New List(Of Integer())
+			For Each x In A
+				Dim y As Area
+				If Not x.Intersect(u, y) Then Continue For
+				For rr = y.R1 To y.R2
+					For cc = y.C1 To y.C2
+						Dim c = S.Peek(rr, cc)
+						If c Is Nothing OrElse c.IsEmpty Then Continue For
+						Dim t = If(formulas AndAlso c.F IsNot Nothing, c.F, XlAddr.Text(c.V))
+						If rx.IsMatch(t) Then list.Add({rr, cc})
+					Next
+				Next
+			Next
+			If list.Count = 0 Then Return Nothing
+			Dim key = Function(p As Integer()) If(byCols, CLng(p(1)) * MaxRows + p(0), CLng(p(0)) * MaxCols + p(1))
+			list = list.OrderBy(key).ToList()
+			Dim start = If(TypeOf after Is RangeObj, CType(after, RangeObj).A(0), F)
+			Dim k0 = key({start.R1, start.C1})
+			Dim hit = If(back, list.LastOrDefault(Function(p) key(p) < k0), list.FirstOrDefault(Function(p) key(p) > k0))
+			If hit Is Nothing Then hit = If(back, list.Last(), list.First())
+			Return R(hit(0), hit(1), hit(0), hit(1))
+		End Function
+
+		Public Function Insert(Optional Shift As Object = Nothing, Optional CopyOrigin As Object = Nothing) As Object Implements Range.Insert
+			Dim down = If(Opt(Shift), CInt(Shift) = XlInsertShiftDirection.xlShiftDown, Not (Mode = 2 OrElse (F.R1 = 1 AndAlso F.R2 = MaxRows)) AndAlso (F.C2 - F.C1 >= F.R2 - F.R1 OrElse Mode = 1))
+			S.Shift(F, If(down, XlInsertShiftDirection.xlShiftDown, XlInsertShiftDirection.xlShiftToRight), False)
+			Return True
+		End Function
+
+		''' <summary>Sorts the rows of the range by up to three key columns: numbers, then text, then logicals, blanks last.</summary>
+		Public Function Sort(Optional Key1 As Object = Nothing, Optional Order1 As XlSortOrder = XlSortOrder.xlAscending, Optional Key2 As Object = Nothing, Optional Type As Object = Nothing, Optional Order2 As XlSortOrder = XlSortOrder.xlAscending, Optional Key3 As Object = Nothing, Optional Order3 As XlSortOrder = XlSortOrder.xlAscending, Optional Header As XlYesNoGuess = XlYesNoGuess.xlNo, Optional OrderCustom As Object = Nothing, Optional MatchCase As Object = Nothing, Optional Orientation As XlSortOrientation = XlSortOrientation.xlSortRows, Optional SortMethod As XlSortMethod = XlSortMethod.xlPinYin, Optional DataOption1 As XlSortDataOption = XlSortDataOption.xlSortNormal, Optional DataOption2 As XlSortDataOption = XlSortDataOption.xlSortNormal, Optional DataOption3 As XlSortDataOption = XlSortDataOption.xlSortNormal) As Object Implements Range.Sort
+			Dim a = F, first = a.R1 + If(Header = XlYesNoGuess.xlYes, 1, 0)
+			If a.R2 = MaxRows Then a.R2 = Math.Min(a.R2, S.UsedArea.R2)
+			Dim keys = {Key1, Key2, Key3}.Select(Function(k, i) Tuple.Create(k, {Order1, Order2, Order3}(i))).Where(Function(k) Opt(k.Item1)).Select(Function(k) Tuple.Create(If(TypeOf k.Item1 Is String, CType(S.Range(k.Item1), RangeObj).A(0).C1, CType(k.Item1, RangeObj).A(0).C1), k.Item2)).ToList()
+			If keys.Count = 0 Then keys.Add(Tuple.Create(a.C1, Order1))
+			Dim cs = If(Opt(MatchCase) AndAlso CBool(MatchCase), StringComparer.Ordinal, StringComparer.OrdinalIgnoreCase)
+			Dim rank = Function(v As Object) If(v Is Nothing, 4, If(TypeOf v Is Double OrElse TypeOf v Is DateTime, 0, If(TypeOf v Is String, 1, If(TypeOf v Is Boolean, 2, 3))))
+			Dim cmp = Function(x As Object, y As Object) As Integer
+						  Dim rx = rank(x), ry = rank(y)
+						  If rx <> ry OrElse rx = 4 Then Return rx.CompareTo(ry)
+						  If rx = 1 Then Return cs.Compare(CStr(x), CStr(y))
+						  Return Comparer.Default.Compare(If(TypeOf x Is DateTime, CDate(x).ToOADate(), x), If(TypeOf y Is DateTime, CDate(y).ToOADate(), y))
+					  End Function
+			Dim rows = Enumerable.Range(first, Math.Max(0, a.R2 - first + 1)).Select(Function(r1) Enumerable.Range(a.C1, a.C2 - a.C1 + 1).Select(Function(c1) S.Peek(r1, c1)).ToArray()).ToList()
+			Dim sorted = rows.Select(Function(row, i) Tuple.Create(row, i)).ToList()
+			sorted.Sort(Function(p, q)
+							For Each k In keys
+								Dim vp = If(p.Item1(k.Item1 - a.C1), New CellData).V, vq = If(q.Item1(k.Item1 - a.C1), New CellData).V
+								Dim c = cmp(vp, vq)
+								If c <> 0 Then Return If(k.Item2 = XlSortOrder.xlDescending AndAlso vp IsNot Nothing AndAlso vq IsNot Nothing, -c, c)
+							Next
+							Return p.Item2.CompareTo(q.Item2)
+						End Function)
+			For i = 0 To sorted.Count - 1
+				For j = 0 To a.C2 - a.C1
+					Dim c = sorted(i).Item1(j)
+					If c Is Nothing Then S.CellStore.Remove(S.Key(first + i, a.C1 + j)) Else S.CellStore(S.Key(first + i, a.C1 + j)) = c
+				Next
+			Next
+			Return True
+		End Function
+		Public Function AutoFit() As Object Implements Range.AutoFit
+			Return True
+		End Function
+		''' <summary>Without a field, turns the sheet's AutoFilter on or off; with one, sets that column's criteria and hides the rows that fail.</summary>
+		Public Function AutoFilter(Optional Field As Object = Nothing, Optional Criteria1 As Object = Nothing, Optional [Operator] As XlAutoFilterOperator = XlAutoFilterOperator.xlAnd, Optional Criteria2 As Object = Nothing, Optional VisibleDropDown As Object = Nothing) As Object Implements Range.AutoFilter
+			If Not Opt(Field) Then
+				If S.Filter IsNot Nothing Then S.Filter.ShowAllData() : S.Filter = Nothing Else S.Filter = New AutoFilter(S, If(F.R1 = F.R2 AndAlso F.C1 = F.C2, CType(CurrentRegion, RangeObj).A(0), F))
+				Return True
+			End If
+			If S.Filter Is Nothing Then S.Filter = New AutoFilter(S, If(F.R1 = F.R2 AndAlso F.C1 = F.C2, CType(CurrentRegion, RangeObj).A(0), F))
+			Dim fl = S.Filter.L(CInt(Field) - 1)
+			fl.On = Opt(Criteria1) : fl.Criteria1 = Criteria1 : fl.Criteria2 = Criteria2 : fl.Operator = [Operator]
+			S.Filter.Apply()
+			Return True
+		End Function
+		''' <summary>Fills the destination from this range: a series of numbers steps on, anything else repeats.</summary>
+		Public Function AutoFill(Destination As Range, Optional Type As XlAutoFillType = XlAutoFillType.xlFillDefault) As Object Implements Range.AutoFill
+			Dim d = CType(Destination, RangeObj).A(0), n = F.R2 - F.R1 + 1
+			For cc = d.C1 To d.C2
+				Dim src = Enumerable.Range(F.R1, n).Select(Function(r1) S.Peek(r1, cc)).ToList()
+				Dim nums = src.All(Function(c) c IsNot Nothing AndAlso TypeOf c.V Is Double)
+				Dim stepV = If(nums AndAlso n > 1, CDbl(src(n - 1).V) - CDbl(src(n - 2).V), 1.0)
+				For rr = F.R2 + 1 To d.R2
+					Dim prev = S.Peek(rr - 1, cc)
+					If nums AndAlso (n > 1 OrElse Type = XlAutoFillType.xlFillSeries) Then
+						S.Cell(rr, cc).V = CDbl(prev.V) + stepV
+					Else
+						Dim c = src((rr - F.R1) Mod n)
+						If c Is Nothing Then S.CellStore.Remove(S.Key(rr, cc)) Else S.CellStore(S.Key(rr, cc)) = c.Clone()
+					End If
+				Next
+			Next
+			Return True
+		End Function
 		Private Shared Function Kind(v As Object, which As Object) As Boolean
 			If Not Opt(which) Then Return True
 			Dim k = If(TypeOf v Is Double OrElse TypeOf v Is DateTime, XlSpecialCellsValue.xlNumbers, If(TypeOf v Is Boolean, XlSpecialCellsValue.xlLogical, If(TypeOf v Is Integer, XlSpecialCellsValue.xlErrors, XlSpecialCellsValue.xlTextValues)))
@@ -576,6 +848,9 @@ Namespace Microsoft.Office.Interop.Excel
 		End Function
 	End Class
 
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel
 	<ComImport, Guid("0002085A-0000-0000-C000-000000000046")>
 	Public Interface Areas
 		Inherits IEnumerable
@@ -584,6 +859,9 @@ Namespace Microsoft.Office.Interop.Excel
 		ReadOnly Property Count As Integer
 	End Interface
 
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel.StandIn
 	Public Class AreasObj
 		Implements Areas
 		Private ReadOnly L As List(Of Range)

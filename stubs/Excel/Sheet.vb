@@ -1,5 +1,6 @@
 ' Stands in for Excel's object model (Microsoft.Office.Interop.Excel): Worksheet and Sheets, with the cell store of each sheet.
 Imports System.Collections
+Imports Microsoft.Office.Interop.Excel.StandIn
 Imports System.Collections.Generic
 Imports System.Linq
 Imports System.Runtime.InteropServices
@@ -32,6 +33,15 @@ Namespace Microsoft.Office.Interop.Excel
 		ReadOnly Property ProtectContents As Boolean
 		Sub Protect(Optional Password As Object = Nothing, Optional DrawingObjects As Object = Nothing, Optional Contents As Object = Nothing, Optional Scenarios As Object = Nothing, Optional UserInterfaceOnly As Object = Nothing, Optional AllowFormattingCells As Object = Nothing, Optional AllowFormattingColumns As Object = Nothing, Optional AllowFormattingRows As Object = Nothing, Optional AllowInsertingColumns As Object = Nothing, Optional AllowInsertingRows As Object = Nothing, Optional AllowInsertingHyperlinks As Object = Nothing, Optional AllowDeletingColumns As Object = Nothing, Optional AllowDeletingRows As Object = Nothing, Optional AllowSorting As Object = Nothing, Optional AllowFiltering As Object = Nothing, Optional AllowUsingPivotTables As Object = Nothing)
 		Sub Unprotect(Optional Password As Object = Nothing)
+		ReadOnly Property AutoFilter As AutoFilter
+		Property AutoFilterMode As Boolean
+		ReadOnly Property FilterMode As Boolean
+		Sub ShowAllData()
+		Property EnableSelection As XlEnableSelection
+		ReadOnly Property ListObjects As ListObjects
+		ReadOnly Property PageSetup As PageSetup
+		ReadOnly Property Type As XlSheetType
+		Property TransitionExpEval As Boolean
 	End Interface
 
 	<ComImport, Guid("000208D8-0000-0000-C000-000000000047")>
@@ -39,6 +49,9 @@ Namespace Microsoft.Office.Interop.Excel
 		Inherits _Worksheet
 	End Interface
 
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel.StandIn
 	''' <summary>A sheet of the stand-in: cells keyed by row and column, merges, hidden rows and columns, selection.</summary>
 	Public Class WorksheetObj
 		Implements Worksheet
@@ -251,11 +264,46 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Sub Protect(Optional Password As Object = Nothing, Optional DrawingObjects As Object = Nothing, Optional Contents As Object = Nothing, Optional Scenarios As Object = Nothing, Optional UserInterfaceOnly As Object = Nothing, Optional AllowFormattingCells As Object = Nothing, Optional AllowFormattingColumns As Object = Nothing, Optional AllowFormattingRows As Object = Nothing, Optional AllowInsertingColumns As Object = Nothing, Optional AllowInsertingRows As Object = Nothing, Optional AllowInsertingHyperlinks As Object = Nothing, Optional AllowDeletingColumns As Object = Nothing, Optional AllowDeletingRows As Object = Nothing, Optional AllowSorting As Object = Nothing, Optional AllowFiltering As Object = Nothing, Optional AllowUsingPivotTables As Object = Nothing) Implements _Worksheet.Protect
 			Protected_ = True
 		End Sub
+		Public Filter As AutoFilter, LastFind As Object(), Tables As New List(Of ListObject)
+		Public ReadOnly Property AutoFilter As AutoFilter Implements _Worksheet.AutoFilter
+			Get
+				Return Filter
+			End Get
+		End Property
+		Public Property AutoFilterMode As Boolean Implements _Worksheet.AutoFilterMode
+			Get
+				Return Filter IsNot Nothing
+			End Get
+			Set(v As Boolean)
+				If Not v AndAlso Filter IsNot Nothing Then Filter.ShowAllData() : Filter = Nothing
+			End Set
+		End Property
+		Public ReadOnly Property FilterMode As Boolean Implements _Worksheet.FilterMode
+			Get
+				Return Filter IsNot Nothing AndAlso Filter.FilterMode
+			End Get
+		End Property
+		Public Sub ShowAllData() Implements _Worksheet.ShowAllData
+			If Filter Is Nothing OrElse Not Filter.FilterMode Then Throw New COMException("ShowAllData method of Worksheet class failed")
+			Filter.ShowAllData()
+		End Sub
+		Public Property EnableSelection As XlEnableSelection = XlEnableSelection.xlNoRestrictions Implements _Worksheet.EnableSelection
+		Public ReadOnly Property ListObjects As ListObjects Implements _Worksheet.ListObjects
+			Get
+				Return New ListObjects(Me)
+			End Get
+		End Property
+		Public ReadOnly Property PageSetup As New PageSetup Implements _Worksheet.PageSetup
+		Public ReadOnly Property Type As XlSheetType = XlSheetType.xlWorksheet Implements _Worksheet.Type
+		Public Property TransitionExpEval As Boolean Implements _Worksheet.TransitionExpEval
 		Public Sub Unprotect(Optional Password As Object = Nothing) Implements _Worksheet.Unprotect
 			Protected_ = False
 		End Sub
 	End Class
 
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel
 	<ComImport, Guid("000208D7-0000-0000-C000-000000000046")>
 	Public Interface Sheets
 		Inherits IEnumerable
@@ -267,6 +315,9 @@ Namespace Microsoft.Office.Interop.Excel
 		Function Add(Optional Before As Object = Nothing, Optional After As Object = Nothing, Optional Count As Object = Nothing, Optional Type As Object = Nothing) As <D> Object
 	End Interface
 
+End Namespace
+
+Namespace Microsoft.Office.Interop.Excel.StandIn
 	''' <summary>The sheets of a workbook (Worksheets and Sheets alike).</summary>
 	Public Class SheetsObj
 		Implements Sheets
