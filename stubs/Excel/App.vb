@@ -72,6 +72,7 @@ Namespace Microsoft.Office.Interop.Excel
 		Property Visible As Boolean
 		Property UserControl As Boolean
 		Property Calculation As XlCalculation
+		ReadOnly Property Ready As Boolean
 		Property Cursor As XlMousePointer
 		Property ReferenceStyle As XlReferenceStyle
 		<D> Property StatusBar As <D> Object

@@ -70,6 +70,8 @@ Namespace Microsoft.Office.Interop.Excel
 		<D> ReadOnly Property Top As <D> Object
 		ReadOnly Property ListHeaderRows As Integer
 		ReadOnly Property ListObject As ListObject
+		ReadOnly Property QueryTable As QueryTable
+		<D> ReadOnly Property OutlineLevel As <D> Object
 		<D> ReadOnly Property HasArray As <D> Object
 		<D> ReadOnly Property PrefixCharacter As <D> Object
 		ReadOnly Property FormatConditions As FormatConditions

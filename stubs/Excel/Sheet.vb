@@ -39,6 +39,7 @@ Namespace Microsoft.Office.Interop.Excel
 		Sub ShowAllData()
 		Property EnableSelection As XlEnableSelection
 		ReadOnly Property ListObjects As ListObjects
+		ReadOnly Property Sort As Sort
 		ReadOnly Property PageSetup As PageSetup
 		ReadOnly Property Type As XlSheetType
 		Property TransitionExpEval As Boolean
