@@ -3,6 +3,7 @@ using System.IO;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.XL;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 
 public class SuiteCommonTests
 {
@@ -57,5 +58,89 @@ public class SuiteCommonTests
 		{
 			File.Delete(path);
 		}
+	}
+
+	static Excel._Worksheet NewSheet(out Excel.ApplicationClass app)
+	{
+		app = new Excel.ApplicationClass();
+		adxExcelUtils.Initialize(app, null, null);
+		app.Workbooks.Add(Type.Missing);
+		return (Excel._Worksheet)app.ActiveSheet;
+	}
+
+	[Fact]
+	public void LocalAddressesRoundTrip()
+	{
+		Excel.ApplicationClass app;
+		Excel._Worksheet sheet = NewSheet(out app);
+		sheet.Name = "My data";
+		Excel.Range range = sheet.get_Range("B2:C4", Type.Missing);
+		string address = adxRangeUtils.GetLocalAddress(range, true);
+		Assert.Equal("'My data'!$B$2:$C$4", address);
+		Assert.True(adxRangeUtils.IsSameRange(range, adxRangeUtils.RangeByAddressLocal(address)));
+		Assert.Null(adxRangeUtils.RangeByAddressLocal("no such!A1"));
+	}
+
+	[Fact]
+	public void CellValuesAsText()
+	{
+		Excel.ApplicationClass app;
+		NewSheet(out app);
+		ExcelApplication excel = adxExcelUtils.Application;
+		Assert.Equal(string.Empty, excel.ConvertToString(null));
+		Assert.Equal("TRUE", excel.ConvertToString(true));
+		Assert.Equal(1.5.ToString(excel.excelCulture), excel.ConvertToString(1.5));
+		Assert.Equal("abc", excel.ConvertToString("abc"));
+	}
+
+	[Fact]
+	public void TableRangeDropsEmptyBordersAndTextIsPlain()
+	{
+		Excel.ApplicationClass app;
+		Excel._Worksheet sheet = NewSheet(out app);
+		sheet.get_Range("C3", Type.Missing).Value2 = "a\u2013b";
+		sheet.get_Range("D5", Type.Missing).Value2 = "it\u2019s";
+		Excel.Range table = adxRangeUtils.GetTableRange(sheet.get_Range("A1:F9", Type.Missing));
+		Assert.Equal("$C$3:$D$5", table.get_Address(true, true, Excel.XlReferenceStyle.xlA1, false, Type.Missing));
+		Assert.Null(adxRangeUtils.GetTableRange(sheet.get_Range("H1:H4", Type.Missing)));
+		adxRangeUtils.ReplaceHyphenAndApostrophe(table);
+		Assert.Equal("a-b", sheet.get_Range("C3", Type.Missing).Value2);
+		Assert.Equal("it's", sheet.get_Range("D5", Type.Missing).Value2);
+	}
+
+	[Fact]
+	public void LaunchConditionsFailWithAReason()
+	{
+		Excel.ApplicationClass app = new Excel.ApplicationClass();
+		adxExcelUtils.Initialize(app, null, null);
+		bool ask;
+		Assert.NotNull(LaunchConditions.Failure(LaunchConditions.lcKind.WordbookOpened, null, out ask));
+		app.Workbooks.Add(Type.Missing);
+		Excel._Worksheet sheet = (Excel._Worksheet)app.ActiveSheet;
+		Excel.Range two = sheet.get_Range("A1:B2", Type.Missing);
+		Assert.Null(LaunchConditions.Failure(LaunchConditions.lcKind.lcWorkbook, two, out ask));
+		Assert.NotNull(LaunchConditions.Failure(LaunchConditions.lcKind.lcSingleCellSelection, two, out ask));
+		Assert.Null(LaunchConditions.Failure(LaunchConditions.lcKind.ckIsWorksheetProtected, two, out ask));
+		sheet.Protect(Type.Missing);
+		Assert.NotNull(LaunchConditions.Failure(LaunchConditions.lcKind.ckIsWorksheetProtected, two, out ask));
+		Assert.False(ask);
+		sheet.get_Range("A1", Type.Missing).Value2 = 1;
+		Assert.NotNull(LaunchConditions.Failure(LaunchConditions.lcKind.CellsToWrite, two, out ask));
+		Assert.True(ask);
+		Assert.Equal(LaunchConditions.CheckResult.Continue, LaunchConditions.Check(null, "t", LaunchConditions.lcKind.ToolButton));
+	}
+
+	[Fact]
+	public void BackupSheetNamesDoNotCollide()
+	{
+		Excel.ApplicationClass app;
+		Excel._Worksheet sheet = NewSheet(out app);
+		Excel._Workbook book = (Excel._Workbook)sheet.Parent;
+		Assert.True(adxExcelUtils.BackupWorksheet(sheet, true, null));
+		Assert.True(adxExcelUtils.BackupWorksheet(sheet, true, null));
+		Assert.NotNull(adxWorksheetUtils.GetWorksheet(book, adxExcelUtils.BackupPrefix + sheet.Name));
+		Assert.NotNull(adxWorksheetUtils.GetWorksheet(book, adxExcelUtils.BackupPrefix + sheet.Name + " (2)"));
+		Assert.True(adxWorksheetUtils.Delete(adxExcelUtils.BackupPrefix + sheet.Name));
+		Assert.Null(adxWorksheetUtils.GetWorksheet(book, adxExcelUtils.BackupPrefix + sheet.Name));
 	}
 }
