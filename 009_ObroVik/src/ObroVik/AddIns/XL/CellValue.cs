@@ -1,0 +1,59 @@
+using System;
+using System.Runtime.InteropServices;
+using ObroVik.MSO;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace ObroVik.AddIns.XL
+{
+	/// <summary>
+	/// Cell values as the tools read and write them: single values or arrays, and Excel's error values
+	/// (an error reads as the COM error code 0x800A0000 plus the error number).
+	/// </summary>
+	[ComVisible(false)]
+	public static class CellValue
+	{
+		const int ErrorBase = unchecked((int)0x800A0000);
+
+		public static object CVErr(ADXxlCVError error) { return ErrorBase + (int)error; }
+
+		/// <summary>
+		/// The error a cell value stands for, or null when it is not an error.
+		/// </summary>
+		public static object GetError(object value)
+		{
+			if (!(value is int)) return null;
+			int code = (int)value - ErrorBase;
+			return Enum.IsDefined(typeof(ADXxlCVError), code) ? (object)(ADXxlCVError)code : null;
+		}
+
+		public static object GetValue(Excel.Range range) { return range.Value2; }
+		public static object GetCellValue(Excel.Range range, int row, int column) { return adxRangeUtils.GetCellValue(range, row, column); }
+
+		/// <summary>
+		/// The range's values as a 1-based two-dimensional array, also for one cell.
+		/// </summary>
+		public static object[,] GetValueAsArray(Excel.Range range)
+		{
+			object v = range.Value2;
+			object[,] a = v as object[,];
+			if (a != null) return a;
+			a = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+			a[1, 1] = v;
+			return a;
+		}
+
+		public static string GetDisplayedText(Excel.Range range, bool trim = false)
+		{
+			string text = Convert.ToString(range.Text);
+			return trim ? text.Trim() : text;
+		}
+
+		/// <summary>
+		/// Writes the same value into every cell of the range.
+		/// </summary>
+		public static void SetAllValues(Excel.Range range, object value)
+		{
+			foreach (Excel.Range area in range.Areas) area.Value2 = value;
+		}
+	}
+}
