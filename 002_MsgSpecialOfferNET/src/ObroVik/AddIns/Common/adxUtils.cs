@@ -7,7 +7,7 @@ namespace ObroVik.AddIns.Common
     /// Utility methods
     /// </summary>
     [ComVisible(false)]
-    public static class adxUtils
+    public static partial class adxUtils
     {
         /// <summary>
         /// Add-in Express core diagnostics

@@ -8,27 +8,16 @@ using System.Windows.Forms;
 namespace ObroVik.AddIns.Common
 {
 	/// <summary>
-	/// The suite's small helpers: its trace log, COM references and a few control and text helpers.
+	/// The suite's small helpers beside the trace of 002's adxUtils (one class, linked into the suite).
 	/// </summary>
-	[ComVisible(false)]
-	public static class adxUtils
+	public static partial class adxUtils
 	{
 		/// <summary>
-		/// Where the trace goes; nothing is written while it is unset.
-		/// </summary>
-		public static ILogger Logger { get; set; }
-
-		public static void WriteLine(string text, object source = null, object details = null)
-		{
-			if (Logger != null) Logger.AddMessage(source == null ? text : text + " (" + source + ")");
-		}
-
-		/// <summary>
-		/// Releases a COM object the code holds; null and plain .NET objects are left alone.
+		/// Releases a COM object the code holds; null is left alone.
 		/// </summary>
 		public static void ReleaseComObject(object o)
 		{
-			if (o != null && Marshal.IsComObject(o)) Marshal.ReleaseComObject(o);
+			if (o != null) Marshal.ReleaseComObject(o);
 		}
 
 		/// <summary>
