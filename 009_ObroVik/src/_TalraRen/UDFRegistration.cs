@@ -11,16 +11,11 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Text;
 using System.Diagnostics;
 using System.Windows.Forms;
-using ADXAddinModule;
+using ObroVik.MSO; // the framework's registry helpers (ADXRegistry, ADXRegistryKey)
 using ObroVik.AddIns.Common;
 using ObroVik.XL;
 using Microsoft.Win32;
 using Excel = Microsoft.Office.Interop.Excel;
-using ADXAddinModule.GuiPro;
-using ADXAddinModule.FuncPro;
-using ADXAddinModule.FuncPro.Helpers;
-using ADXAddinModule.comm;
-using ADXAddinModule.Properties;
 
 namespace _TalraRen
 {
