@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.Office.Interop.Excel;
+using ObroVik.MSO;
+
+namespace ObroVikHost
+{
+	/// <summary>
+	/// The host's part, as Excel would do it: an application with one workbook (from a CSV file or from
+	/// values "a,b;c,d"), the suite's module created and connected, the ribbon printed, the buttons
+	/// named by --click (caption or id) clicked, the active sheet printed.
+	/// Usage: ObroVikHost [--csv file.csv | --values "a,b;c,d"] [--click "caption or id" ...]
+	/// </summary>
+	public static class Program
+	{
+		[STAThread]
+		public static int Main(string[] args)
+		{
+			string rows = "";
+			var clicks = new System.Collections.Generic.List<string>();
+			for (int i = 0; i + 1 < args.Length; i += 2)
+				if (args[i] == "--csv") rows = string.Join(";", File.ReadAllLines(args[i + 1]).Where(l => l.Length > 0));
+				else if (args[i] == "--values") rows = args[i + 1];
+				else if (args[i] == "--click") clicks.Add(args[i + 1]);
+				else { Console.Error.WriteLine("Usage: ObroVikHost [--csv file.csv | --values \"a,b;c,d\"] [--click \"caption or id\" ...]"); return 2; }
+
+			Application excel = CreateExcel(rows);
+			var module = new _TalraRen.AddinModule();
+			module.ConnectToHost(excel);
+			PrintRibbon(module, Console.Out);
+			foreach (string name in clicks)
+			{
+				ADXRibbonCustomControl control = Find(module, name);
+				Console.WriteLine(control == null ? "No button: " + name : "Click: " + control.Caption);
+				control?.DoAction();
+			}
+			PrintSheet((Worksheet)excel.ActiveSheet, Console.Out);
+			module.Disconnect();
+			return 0;
+		}
+
+		public static Application CreateExcel(string rows)
+		{
+			Application excel = new ApplicationClass();
+			excel.UserControl = true;
+			var sheet = (Worksheet)excel.Workbooks.Add().ActiveSheet;
+			string[] lines = rows.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+			for (int r = 0; r < lines.Length; r++)
+			{
+				string[] cells = lines[r].Split(',');
+				for (int c = 0; c < cells.Length; c++)
+				{
+					double d;
+					((Range)sheet.Cells[r + 1, c + 1]).Value2 = double.TryParse(cells[c], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? (object)d : cells[c];
+				}
+			}
+			return excel;
+		}
+
+		/// <summary>Tabs, groups and their controls, one per line, indented by depth.</summary>
+		public static void PrintRibbon(ADXAddinModule module, TextWriter w)
+		{
+			foreach (ADXRibbonTab tab in module.RibbonTabs)
+				Print(tab, 0, w);
+		}
+
+		static void Print(ADXRibbonCustomControl c, int depth, TextWriter w)
+		{
+			if (!c.Visible) return;
+			if (!string.IsNullOrEmpty(c.Caption))
+				w.WriteLine("{0}{1}: {2}", new string(' ', 2 * depth), c.GetType().Name.Replace("ADXRibbon", ""), c.Caption);
+			foreach (ADXRibbonCustomControl child in c.Controls)
+				Print(child, string.IsNullOrEmpty(c.Caption) ? depth : depth + 1, w);
+		}
+
+		public static ADXRibbonCustomControl Find(ADXAddinModule module, string name)
+		{
+			ADXRibbonCustomControl found = module.FindRibbonControl(name);
+			if (found != null) return found;
+			foreach (System.ComponentModel.IComponent item in module.GetContainer().Components)
+				if (item is ADXRibbonCustomControl c && c.Caption == name) return c;
+			return null;
+		}
+
+		public static void PrintSheet(Worksheet sheet, TextWriter w)
+		{
+			Range used = sheet.UsedRange;
+			w.WriteLine("Sheet " + sheet.Name + ":");
+			for (int r = 1; r <= used.Rows.Count; r++)
+			{
+				var line = new System.Collections.Generic.List<string>();
+				for (int c = 1; c <= used.Columns.Count; c++)
+					line.Add(Convert.ToString(((Range)used.Cells[r, c]).Text));
+				w.WriteLine(string.Join("\t", line));
+			}
+		}
+	}
+}
