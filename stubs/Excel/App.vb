@@ -88,6 +88,10 @@ Namespace Microsoft.Office.Interop.Excel
 		Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing, Optional Arg6 As Object = Nothing, Optional Arg7 As Object = Nothing, Optional Arg8 As Object = Nothing, Optional Arg9 As Object = Nothing, Optional Arg10 As Object = Nothing, Optional Arg11 As Object = Nothing, Optional Arg12 As Object = Nothing, Optional Arg13 As Object = Nothing, Optional Arg14 As Object = Nothing, Optional Arg15 As Object = Nothing, Optional Arg16 As Object = Nothing, Optional Arg17 As Object = Nothing, Optional Arg18 As Object = Nothing, Optional Arg19 As Object = Nothing, Optional Arg20 As Object = Nothing, Optional Arg21 As Object = Nothing, Optional Arg22 As Object = Nothing, Optional Arg23 As Object = Nothing, Optional Arg24 As Object = Nothing, Optional Arg25 As Object = Nothing, Optional Arg26 As Object = Nothing, Optional Arg27 As Object = Nothing, Optional Arg28 As Object = Nothing, Optional Arg29 As Object = Nothing, Optional Arg30 As Object = Nothing) As Range
 		Sub Quit()
 		<D> Property CutCopyMode As <D> Object
+		Property PrintCommunication As Boolean
+		ReadOnly Property Ready As Boolean
+		Property DefaultFilePath As String
+		Function GetSaveAsFilename(Optional InitialFilename As Object = Nothing, Optional FileFilter As Object = Nothing, Optional FilterIndex As Object = Nothing, Optional Title As Object = Nothing, Optional ButtonText As Object = Nothing) As <D> Object
 		ReadOnly Property CommandBars As Microsoft.Office.Core.CommandBars
 		ReadOnly Property Dialogs As Dialogs
 		ReadOnly Property WorksheetFunction As WorksheetFunction
@@ -348,6 +352,13 @@ Namespace Microsoft.Office.Interop.Excel
 			If rs.Any(Function(r) r.S IsNot rs(0).S) Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
 			Return New RangeObj(rs(0).S, rs.SelectMany(Function(r) r.A))
 		End Function
+		Public Property PrintCommunication As Boolean = True Implements _Application.PrintCommunication
+		Public ReadOnly Property Ready As Boolean = True Implements _Application.Ready
+		Public Property DefaultFilePath As String = IO.Path.GetTempPath() Implements _Application.DefaultFilePath
+		''' <summary>Nobody answers the save dialog here: it returns False, as when cancelled.</summary>
+		Public Function GetSaveAsFilename(Optional InitialFilename As Object = Nothing, Optional FileFilter As Object = Nothing, Optional FilterIndex As Object = Nothing, Optional Title As Object = Nothing, Optional ButtonText As Object = Nothing) As Object Implements _Application.GetSaveAsFilename
+			Return False
+		End Function
 		Public Clipboard As RangeObj, Macros As New Dictionary(Of String, Func(Of Object(), Object))(StringComparer.OrdinalIgnoreCase)
 		Private _cut As Object = False
 		Public Property CutCopyMode As Object Implements _Application.CutCopyMode
@@ -573,6 +584,8 @@ Namespace Microsoft.Office.Interop.Excel
 		Public ReadOnly Property ProtectStructure As Boolean
 
 		Public Property Final As Boolean
+		Public Property AutoSaveOn As Boolean
+		Public ReadOnly Property MultiUserEditing As Boolean
 		Public Property ProtectWindows As Boolean
 		Public Property Date1904 As Boolean
 		Public ReadOnly Property Styles As New Dictionary(Of String, Object)
