@@ -330,7 +330,21 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			End If
 		End Sub
 
-		Public Property Value(Optional RangeValueDataType As Object = Nothing) As Object Implements Range.Value
+		''' <summary>Value and Address without arguments, for late-bound calls (cell.Value on a dynamic cell): the runtime binder fails on properties with optional parameters, so those implement the interface privately.</summary>
+		Public Property Value As Object
+			Get
+				Return ValueOf()
+			End Get
+			Set(v As Object)
+				ValueOf() = v
+			End Set
+		End Property
+		Public ReadOnly Property Address As String
+			Get
+				Return AddressOf_()
+			End Get
+		End Property
+		Private Property ValueOf(Optional RangeValueDataType As Object = Nothing) As Object Implements Range.Value
 			Get
 				Return GetVals(Function(c, r1, c1) If(c Is Nothing, Nothing, c.V))
 			End Get
@@ -498,7 +512,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 				Return New Hyperlinks(S, Me)
 			End Get
 		End Property
-		Public ReadOnly Property Address(Optional RowAbsolute As Object = Nothing, Optional ColumnAbsolute As Object = Nothing, Optional ReferenceStyle As XlReferenceStyle = XlReferenceStyle.xlA1, Optional External As Object = Nothing, Optional RelativeTo As Object = Nothing) As String Implements Range.Address
+		Private ReadOnly Property AddressOf_(Optional RowAbsolute As Object = Nothing, Optional ColumnAbsolute As Object = Nothing, Optional ReferenceStyle As XlReferenceStyle = XlReferenceStyle.xlA1, Optional External As Object = Nothing, Optional RelativeTo As Object = Nothing) As String Implements Range.Address
 			Get
 				Dim ar = Not Opt(RowAbsolute) OrElse CBool(RowAbsolute), ac = Not Opt(ColumnAbsolute) OrElse CBool(ColumnAbsolute)
 				Dim pre = If(Opt(External) AndAlso CBool(External), S.ExternalName & "!", "")
@@ -507,7 +521,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		End Property
 		Public ReadOnly Property AddressLocal(Optional RowAbsolute As Object = Nothing, Optional ColumnAbsolute As Object = Nothing, Optional ReferenceStyle As XlReferenceStyle = XlReferenceStyle.xlA1, Optional External As Object = Nothing, Optional RelativeTo As Object = Nothing) As String Implements Range.AddressLocal
 			Get
-				Return Address(RowAbsolute, ColumnAbsolute, ReferenceStyle, External, RelativeTo)
+				Return AddressOf_(RowAbsolute, ColumnAbsolute, ReferenceStyle, External, RelativeTo)
 			End Get
 		End Property
 		Public Overrides Function ToString() As String
