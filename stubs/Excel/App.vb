@@ -90,7 +90,6 @@ Namespace Microsoft.Office.Interop.Excel
 		Sub Quit()
 		<D> Property CutCopyMode As <D> Object
 		Property PrintCommunication As Boolean
-		ReadOnly Property Ready As Boolean
 		Property DefaultFilePath As String
 		Function GetSaveAsFilename(Optional InitialFilename As Object = Nothing, Optional FileFilter As Object = Nothing, Optional FilterIndex As Object = Nothing, Optional Title As Object = Nothing, Optional ButtonText As Object = Nothing) As <D> Object
 		ReadOnly Property CommandBars As Microsoft.Office.Core.CommandBars
@@ -354,7 +353,6 @@ Namespace Microsoft.Office.Interop.Excel
 			Return New RangeObj(rs(0).S, rs.SelectMany(Function(r) r.A))
 		End Function
 		Public Property PrintCommunication As Boolean = True Implements _Application.PrintCommunication
-		Public ReadOnly Property Ready As Boolean = True Implements _Application.Ready
 		Public Property DefaultFilePath As String = IO.Path.GetTempPath() Implements _Application.DefaultFilePath
 		''' <summary>Nobody answers the save dialog here: it returns False, as when cancelled.</summary>
 		Public Function GetSaveAsFilename(Optional InitialFilename As Object = Nothing, Optional FileFilter As Object = Nothing, Optional FilterIndex As Object = Nothing, Optional Title As Object = Nothing, Optional ButtonText As Object = Nothing) As Object Implements _Application.GetSaveAsFilename
@@ -585,8 +583,6 @@ Namespace Microsoft.Office.Interop.Excel
 		Public ReadOnly Property ProtectStructure As Boolean
 
 		Public Property Final As Boolean
-		Public Property AutoSaveOn As Boolean
-		Public ReadOnly Property MultiUserEditing As Boolean
 		Public Property ProtectWindows As Boolean
 		Public Property Date1904 As Boolean
 		Public ReadOnly Property Styles As New Dictionary(Of String, Object)

@@ -538,38 +538,6 @@ Namespace Microsoft.Office.Interop.Excel
 		End Function
 	End Class
 
-	Public Class QueryTable
-		Public Property Name As String
-		Public Property PreserveColumnInfo As Boolean = True
-	End Class
-
-	''' <summary>The sort state of a sheet: its sort fields, kept as records.</summary>
-	Public Class Sort
-		Public ReadOnly Property SortFields As New SortFields
-		Public Property Header As XlYesNoGuess = XlYesNoGuess.xlNo
-		Public Property MatchCase As Boolean
-	End Class
-
-	Public Class SortFields
-		Implements IEnumerable
-		Private ReadOnly L As New List(Of Object)
-		Public ReadOnly Property Count As Integer
-			Get
-				Return L.Count
-			End Get
-		End Property
-		Public Function Add(Key As Range, Optional SortOn As Object = Nothing, Optional Order As Object = Nothing, Optional CustomOrder As Object = Nothing, Optional DataOption As Object = Nothing) As Object
-			L.Add(Key)
-			Return Key
-		End Function
-		Public Sub Clear()
-			L.Clear()
-		End Sub
-		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
-			Return L.GetEnumerator()
-		End Function
-	End Class
-
 	Public Class RecentFile
 		Public Property Name As String
 		Public Property Path As String

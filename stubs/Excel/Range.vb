@@ -80,8 +80,6 @@ Namespace Microsoft.Office.Interop.Excel
 		ReadOnly Property DisplayFormat As DisplayFormat
 		ReadOnly Property Dependents As Range
 		ReadOnly Property Borders As Borders
-		ReadOnly Property QueryTable As QueryTable
-		<D> ReadOnly Property OutlineLevel As <D> Object
 		Function PasteSpecial(Optional Paste As XlPasteType = XlPasteType.xlPasteAll, Optional Operation As XlPasteSpecialOperation = XlPasteSpecialOperation.xlPasteSpecialOperationNone, Optional SkipBlanks As Object = Nothing, Optional Transpose As Object = Nothing) As <D> Object
 		Function Copy(Optional Destination As Object = Nothing) As <D> Object
 		Function Find(What As Object, Optional After As Object = Nothing, Optional LookIn As Object = Nothing, Optional LookAt As Object = Nothing, Optional SearchOrder As Object = Nothing, Optional SearchDirection As XlSearchDirection = XlSearchDirection.xlNext, Optional MatchCase As Object = Nothing, Optional MatchByte As Object = Nothing, Optional SearchFormat As Object = Nothing) As Range
@@ -364,7 +362,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		End Property
 		Public Property Formula As Object Implements Range.Formula
 			Get
-				Return GetVals(Function(c, r1, c1) If(c Is Nothing, "", If(c.F, Text(c.V))))
+				Return GetVals(Function(c, r1, c1) If(c Is Nothing, "", If(c.F, XlAddr.Text(c.V))))
 			End Get
 			Set(v As Object)
 				SetVals(v, AddressOf PutValue)
@@ -687,16 +685,6 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		Public ReadOnly Property Dependents As Range Implements Range.Dependents
 			Get
 				Throw New COMException("No cells were found.")
-			End Get
-		End Property
-		Public ReadOnly Property QueryTable As QueryTable Implements Range.QueryTable
-			Get
-				Throw New COMException("Unable to get the QueryTable property of the Range class")
-			End Get
-		End Property
-		Public ReadOnly Property OutlineLevel As Object Implements Range.OutlineLevel
-			Get
-				Return 1
 			End Get
 		End Property
 		Public ReadOnly Property Borders As Borders Implements Range.Borders

@@ -43,7 +43,6 @@ Namespace Microsoft.Office.Interop.Excel
 		ReadOnly Property PageSetup As PageSetup
 		ReadOnly Property Type As XlSheetType
 		Property TransitionExpEval As Boolean
-		ReadOnly Property Sort As Sort
 	End Interface
 
 	<ComImport, Guid("000208D8-0000-0000-C000-000000000047")>
@@ -298,7 +297,6 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		Public ReadOnly Property PageSetup As New PageSetup Implements _Worksheet.PageSetup
 		Public ReadOnly Property Type As XlSheetType = XlSheetType.xlWorksheet Implements _Worksheet.Type
 		Public Property TransitionExpEval As Boolean Implements _Worksheet.TransitionExpEval
-		Public ReadOnly Property Sort As New Sort Implements _Worksheet.Sort
 		Public Sub Unprotect(Optional Password As Object = Nothing) Implements _Worksheet.Unprotect
 			Protected_ = False
 		End Sub
