@@ -89,6 +89,9 @@ Namespace Microsoft.Office.Interop.Excel
 		Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing, Optional Arg6 As Object = Nothing, Optional Arg7 As Object = Nothing, Optional Arg8 As Object = Nothing, Optional Arg9 As Object = Nothing, Optional Arg10 As Object = Nothing, Optional Arg11 As Object = Nothing, Optional Arg12 As Object = Nothing, Optional Arg13 As Object = Nothing, Optional Arg14 As Object = Nothing, Optional Arg15 As Object = Nothing, Optional Arg16 As Object = Nothing, Optional Arg17 As Object = Nothing, Optional Arg18 As Object = Nothing, Optional Arg19 As Object = Nothing, Optional Arg20 As Object = Nothing, Optional Arg21 As Object = Nothing, Optional Arg22 As Object = Nothing, Optional Arg23 As Object = Nothing, Optional Arg24 As Object = Nothing, Optional Arg25 As Object = Nothing, Optional Arg26 As Object = Nothing, Optional Arg27 As Object = Nothing, Optional Arg28 As Object = Nothing, Optional Arg29 As Object = Nothing, Optional Arg30 As Object = Nothing) As Range
 		Sub Quit()
 		<D> Property CutCopyMode As <D> Object
+		Property PrintCommunication As Boolean
+		Property DefaultFilePath As String
+		Function GetSaveAsFilename(Optional InitialFilename As Object = Nothing, Optional FileFilter As Object = Nothing, Optional FilterIndex As Object = Nothing, Optional Title As Object = Nothing, Optional ButtonText As Object = Nothing) As <D> Object
 		ReadOnly Property CommandBars As Microsoft.Office.Core.CommandBars
 		ReadOnly Property Dialogs As Dialogs
 		ReadOnly Property WorksheetFunction As WorksheetFunction
@@ -348,6 +351,12 @@ Namespace Microsoft.Office.Interop.Excel
 			Dim rs = New Object() {Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15, Arg16, Arg17, Arg18, Arg19, Arg20, Arg21, Arg22, Arg23, Arg24, Arg25, Arg26, Arg27, Arg28, Arg29, Arg30}.OfType(Of RangeObj)().ToList()
 			If rs.Any(Function(r) r.S IsNot rs(0).S) Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
 			Return New RangeObj(rs(0).S, rs.SelectMany(Function(r) r.A))
+		End Function
+		Public Property PrintCommunication As Boolean = True Implements _Application.PrintCommunication
+		Public Property DefaultFilePath As String = IO.Path.GetTempPath() Implements _Application.DefaultFilePath
+		''' <summary>Nobody answers the save dialog here: it returns False, as when cancelled.</summary>
+		Public Function GetSaveAsFilename(Optional InitialFilename As Object = Nothing, Optional FileFilter As Object = Nothing, Optional FilterIndex As Object = Nothing, Optional Title As Object = Nothing, Optional ButtonText As Object = Nothing) As Object Implements _Application.GetSaveAsFilename
+			Return False
 		End Function
 		Public Clipboard As RangeObj, Macros As New Dictionary(Of String, Func(Of Object(), Object))(StringComparer.OrdinalIgnoreCase)
 		Private _cut As Object = False
