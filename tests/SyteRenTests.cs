@@ -6,14 +6,14 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Starts SyteRen.exe under mono as the README does, with HOME and MONO_REGISTRY_PATH in a temp
-    /// folder so that HKCU and HKLM are the try's own.
+    /// Starts a program under mono as the README does, with HOME, XDG_CONFIG_HOME and
+    /// MONO_REGISTRY_PATH in a temp folder so that HKCU, HKLM and the app data are the try's own.
     /// </summary>
-    public class SyteRenTests : IDisposable
+    public abstract class MonoTry : IDisposable
     {
-        internal readonly string Home = Path.Combine(Path.GetTempPath(), "syteren-" + Guid.NewGuid().ToString("N"));
+        internal readonly string Home = Path.Combine(Path.GetTempPath(), "monotry-" + Guid.NewGuid().ToString("N"));
 
-        public SyteRenTests()
+        protected MonoTry()
         {
             Directory.CreateDirectory(Home);
         }
@@ -25,19 +25,20 @@ namespace Tests
 
         internal static int Run(string home, string exe, out string output, params string[] args)
         {
-            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe) + "\" " + string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")))
-            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            psi.EnvironmentVariables["HOME"] = home;
-            psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
-            psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(home, "machine");
-            psi.EnvironmentVariables["BROWSER"] = Path.Combine(home, "browser.sh");
-            using (var p = Process.Start(psi))
+            int code;
+            (code, output) = Tests.Run.Exe(exe, psi =>
             {
-                output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
-                p.WaitForExit();
-                return p.ExitCode;
-            }
+                psi.EnvironmentVariables["HOME"] = home;
+                psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
+                psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(home, "machine");
+                psi.EnvironmentVariables["BROWSER"] = Path.Combine(home, "browser.sh");
+            }, args);
+            return code;
         }
+    }
+
+    public class SyteRenTests : MonoTry
+    {
 
         private string ClassesDir(string root)
         {

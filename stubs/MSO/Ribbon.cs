@@ -66,8 +66,6 @@ namespace ObroVik.MSO
 		public ADXRibbonXControlSize Size { get; set; }
 		public string SizeString { get; set; }
 		public bool ShowCaption { get; set; } = true;
-		public bool ShowImage { get; set; } = true;
-		public bool ShowLabel { get; set; } = true;
 		public string Caption { get { return caption; } set { caption = Changing(ADXRibbonControlPropertyType.Caption, value); } }
 		public bool Visible { get { return visible; } set { visible = Changing(ADXRibbonControlPropertyType.Visible, value); } }
 		public bool Enabled { get { return enabled; } set { enabled = Changing(ADXRibbonControlPropertyType.Enabled, value); } }
@@ -87,11 +85,13 @@ namespace ObroVik.MSO
 			return (T)e.Value;
 		}
 
-		/// <summary>The host's click: toggles a toggle control, then raises OnClick.</summary>
-		public virtual void DoAction()
+		/// <summary>The host's click on an enabled control: toggles a toggle control, then raises OnClick.</summary>
+		public bool DoAction()
 		{
+			if (!Enabled) return false;
 			if (this is ADXRibbonCheckBox || (this as ADXRibbonButton)?.ToggleButton == true) Pressed = !Pressed;
 			OnClick?.Invoke(this, this, Pressed);
+			return true;
 		}
 	}
 
@@ -102,7 +102,6 @@ namespace ObroVik.MSO
 	public class ADXRibbonGroup : ADXRibbonCustomControl
 	{
 		public ADXRibbonGroup() { } public ADXRibbonGroup(IContainer c) : base(c) { }
-		public bool AutoScaling { get; set; }
 		public ADXRibbonXItemSize ItemSize { get; set; }
 	}
 	public class ADXRibbonBox : ADXRibbonCustomControl
@@ -119,7 +118,6 @@ namespace ObroVik.MSO
 	public class ADXRibbonMenu : ADXRibbonCustomControl
 	{
 		public ADXRibbonMenu() { } public ADXRibbonMenu(IContainer c) : base(c) { }
-		public bool Dynamic { get; set; }
 		public ADXRibbonXItemSize ItemSize { get; set; }
 		/// <summary>Raised when a dynamic menu is opened.</summary>
 		public event ADXRibbonCreateMenu_EventHandler OnCreate;

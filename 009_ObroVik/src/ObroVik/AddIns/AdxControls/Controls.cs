@@ -27,7 +27,7 @@ namespace ObroVik.AddIns.AdxControls
 						Font = new Font(Font, FontStyle.Bold);
 						break;
 					case LabelType.Title: case LabelType.BoldTitle: case LabelType.BlueTitle: case LabelType.Large:
-						Font = new Font(Font.FontFamily, Font.Size * 4 / 3, value == LabelType.Title || value == LabelType.Large ? FontStyle.Regular : FontStyle.Bold);
+						Font = new Font(Font.FontFamily, 12f, value == LabelType.Title || value == LabelType.Large ? FontStyle.Regular : FontStyle.Bold);
 						break;
 				}
 			}
@@ -267,6 +267,7 @@ namespace ObroVik.AddIns.AdxControls
 				}
 				return style;
 			}
+			set { style = value; Invalidate(); }
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -308,9 +309,14 @@ namespace ObroVik.AddIns.AdxControls
 
 		public void SetTooltip(string text)
 		{
-			Utils.SetTooltip(this, text);
+			SetTooltip(null, text, null, 5000);
+		}
+
+		public void SetTooltip(string title, string text, Image image, int duration)
+		{
+			Utils.SetTooltip(this, title, text, image, duration);
 			if (BindControl != null)
-				Utils.SetTooltip(BindControl, text);
+				Utils.SetTooltip(BindControl, title, text, image, duration);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
