@@ -1,8 +1,4 @@
 // Namespaces the suite's files name in using directives; their types live in the files beside this one.
-namespace ObroVik.AddIns.Templates.CustomControls { }
-namespace ObroVik.AddIns.Templates.Localization { }
-namespace ObroVik.AddIns.Templates.Scenario { }
-namespace ObroVik.AddIns.Controllers { }
 namespace ObroVik.AddIns.Templates.ActivationWizard { }
 namespace ObroVik.AddIns.Templates.CommonDialogs { }
 namespace ObroVik.AddIns.Templates.Comparison { }

@@ -1,0 +1,97 @@
+namespace AddIns.Templates.Statistic
+{
+	using System;
+	using System.Collections.Generic;
+	using System.IO;
+	using System.Xml.Serialization;
+
+	/// <summary>The suite's tools whose uses are counted.</summary>
+	public enum Addin
+	{
+		AbsoluteReferences,AddComment,Addin,AddinFBL,AddressToClipboard,CRW2007,CardView,ChangeCase,ColumnManager,CompareWorkbooks,CompareWorksheets,CrossSelection,CrossSheetPro,DataManager,DatePicker,DateTimeCalc,DedupePE,EW,ExtractText,FillBlankCells,FilterBy,FindAndReplace,FindBrokenLinksXl,FindFuzzyMatches,FindReplace,Flip,FormulaToValue,LeadingZero,MERGE_MASTER_WITH_MULTIPLE_LT,MERGE_TABLES_WITH_SINGLE_LT,NumberToWords,RemoveCharacters,SelectByColor,SplitTableIntoSheets,SplitWorkbook,SubstringOperations,Suite,SumByOneColor,Swap,SwapRanges,SyncSelection,TextToDateTime,Transpose,TrimSpaces,VLOOKUP,VlookupWizard,XDedupe1Click,XDedupeAddin,XDedupeCompareTables,XLCollection,XLMergeTables,XLQuickTools,excl,exclPro,mergeCellsWizard,xlCommentsManager,xlWorkbookManager
+	}
+
+	/// <summary>What is counted for a tool.</summary>
+	public enum IncreaseType
+	{
+		Action,Activation,AddinRun,AddinSuccess,ButtonUsage,ByOne,Cancel,Click,Count,Crash,Execute,FinishedTasks,LaunchCommand,NoExecute,OK,Ok,OpenPane,Operation,Other,RemoveByPositions,Run,RunAndSuccess,RunFromMenu,SUCCESS,Start,StartedTasks,Success,SuccessRun,UsageCount,Use,UseFeature,Used,VALUES_IMPORT_CANCELLED,XlToolUse,Регистрация
+	}
+
+	/// <summary>The counts of one tool: starts, finishes and each kind of use.</summary>
+	public class AddinStatistic
+	{
+		[XmlAttribute] public Addin Addin;
+		public int Start;
+		public int Finish;
+		public List<UsageCount> Counts = new List<UsageCount>();
+	}
+
+	public class UsageCount
+	{
+		[XmlAttribute] public IncreaseType Type;
+		[XmlAttribute] public int Count;
+	}
+
+	/// <summary>
+	/// Usage counts of the suite's tools, kept in %AppData%\Ixnenex\Statistic\ under the suite's
+	/// StatisticFileNames name; nothing is counted when Enable is off.
+	/// </summary>
+	public class Statistic
+	{
+		public const string Version = StatisticFileNames.version;
+		public static bool Enable = true;
+		private static Statistic instance;
+
+		public DateTime Begin = DateTime.Now;
+		public List<AddinStatistic> Addins = new List<AddinStatistic>();
+
+		public static string FileName
+		{
+			get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Ixnenex", "Statistic", StatisticFileNames.UlitmateSuite); }
+		}
+
+		/// <summary>The statistic read from its file once; an absent or unreadable file gives an empty one.</summary>
+		public static Statistic GetInstance()
+		{
+			if (instance != null) return instance;
+			if (File.Exists(FileName))
+				try
+				{
+					using (var stream = File.OpenRead(FileName))
+						instance = (Statistic)new XmlSerializer(typeof(Statistic)).Deserialize(stream);
+				}
+				catch (InvalidOperationException) { }
+			return instance = instance ?? new Statistic();
+		}
+
+		public AddinStatistic this[Addin addin]
+		{
+			get
+			{
+				AddinStatistic s = Addins.Find(a => a.Addin == addin);
+				if (s == null) Addins.Add(s = new AddinStatistic { Addin = addin });
+				return s;
+			}
+		}
+
+		/// <summary>Counts one use of a tool and saves the statistic.</summary>
+		public static void Increase(Addin addin, IncreaseType type = IncreaseType.Use)
+		{
+			if (!Enable) return;
+			Statistic s = GetInstance();
+			AddinStatistic a = s[addin];
+			UsageCount c = a.Counts.Find(x => x.Type == type);
+			if (c == null) a.Counts.Add(c = new UsageCount { Type = type });
+			c.Count++;
+			s.Save();
+		}
+
+		public void Save()
+		{
+			if (!Enable) return;
+			Directory.CreateDirectory(Path.GetDirectoryName(FileName));
+			using (var stream = File.Create(FileName))
+				new XmlSerializer(typeof(Statistic)).Serialize(stream, this);
+		}
+	}
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using AdxProColThread;
+using ObroVik.AddIns.Templates;
+
+namespace ObroVik.AddIns.Common
+{
+	public enum IxnenexAddinBuyNowUrlCode
+	{
+		None, NotSet, Undefined, Default, Blank, Excel, Tone, xl_suite_ultimate_win, CollectionForExcelPro, aucCommentsManager,
+		ProductCollectionUserSettingsCustomFunctions
+	}
+
+	/// <summary>What a tool tells the licence check about itself: the licence component's type, its texts and image.</summary>
+	public class AdxThreadInfoProperties
+	{
+		public Type ThreadType { get; private set; }
+		public ResourceManager Strings { get; private set; }
+		public ResourceManager SuiteStrings { get; private set; }
+		public Assembly Assembly { get; private set; }
+		public Image Image { get; private set; }
+		public IxnenexAddinBuyNowUrlCode BuyNowUrlCode { get; private set; }
+
+		public void Init(Type threadType, ResourceManager strings, ResourceManager suiteStrings, Assembly assembly, Image image, IxnenexAddinBuyNowUrlCode buyNowUrlCode)
+		{
+			ThreadType = threadType; Strings = strings; SuiteStrings = suiteStrings; Assembly = assembly; Image = image; BuyNowUrlCode = buyNowUrlCode;
+		}
+
+		/// <summary>A text of the tool's resources, else of the suite's; empty when neither has it.</summary>
+		public string GetString(string name)
+		{
+			foreach (ResourceManager rm in new[] { Strings, SuiteStrings })
+				if (rm != null)
+					try { string s = rm.GetString(name); if (!string.IsNullOrEmpty(s)) return s; }
+					catch (MissingManifestResourceException) { }
+			return string.Empty;
+		}
+
+		public string ProductName { get { string s = GetString("ProductName"); return s.Length > 0 ? s : "Ultimate Suite for Microsoft Excel"; } }
+	}
+
+	/// <summary>The licence component opened for a tool: activated, registered, trial days left.</summary>
+	public class AdxThreadInfo : IDisposable
+	{
+		private ProColThreadClass appObject;
+		public AdxThreadInfoProperties Properties { get; private set; }
+
+		public AdxThreadInfo(AdxThreadInfoProperties properties)
+		{
+			Properties = properties;
+			try
+			{
+				appObject = (ProColThreadClass)Activator.CreateInstance(properties.ThreadType ?? typeof(ProColThreadClass));
+				appObject.Method1(properties.ProductName, properties.GetString("ProductCode"));
+			}
+			catch (Exception)
+			{
+				appObject = null;
+			}
+		}
+
+		public ProColThreadClass AppObject { get { return appObject; } }
+		public bool IsAppObject { get { return appObject != null; } }
+		public bool ActivatedVersion { get { return appObject != null && appObject.Property4; } }
+		public bool RegisteredVersion { get { return appObject != null && appObject.Property3; } }
+		public int TrialDays { get { return appObject != null ? appObject.Property7 : 0; } }
+		/// <summary>The tool may run: activated, registered, or trial days left.</summary>
+		public bool Allowed { get { return ActivatedVersion || RegisteredVersion || TrialDays > 0; } }
+
+		public RegistratorInfo GetRegistratorInfo()
+		{
+			return new RegistratorInfo(Properties.ProductName, "mailto:" + Templates.Localization.strings.SupportMailAddress, Templates.Localization.strings.SupportPageUrl,
+				Properties.GetString("ProductBuyNowUrl"), Properties.Assembly != null ? Properties.Assembly.GetName().Version.ToString() : string.Empty,
+				null, appObject, Properties.Image);
+		}
+
+		public void Dispose()
+		{
+			if (appObject != null) appObject.Method3();
+			appObject = null;
+		}
+	}
+
+	/// <summary>How the check shows its answer.</summary>
+	public sealed class DisplayModeParameters
+	{
+		public static readonly DisplayModeParameters Instance = new DisplayModeParameters();
+	}
+
+	/// <summary>
+	/// The licence check the tools call before they run: asks the licence component; when it refuses
+	/// the trial form shows (unless the mode is silent) and the tool does not run.
+	/// </summary>
+	public class AdxThreadInfoCheck
+	{
+		public enum DialogueMode
+		{
+			Normal, None, Silent, NoDialogue, DontShowAnyDialog, OnlyTooltip, Messages, ShowForm, OneTimeAutoShow, TryAndCancelIfError,
+			MessageBoxAndWebPage, WindowModal, Restore, WebClient, AfterAllRunnings, AfterEveryRun, Application, AskQuestion, AutoMode,
+			Automatic, Closing, Div, EndOrError, Full, IfNotMatch, Information, Loaded, Modal, ModalFloatingForm, Nag, NotLoaded,
+			OnlyIfNeeded, OpenForm, Popup, Server, Show, ShowAlways, ShowDialog, ShowDialogOnFinished, ShowDialogSilentAtFilteringMode,
+			ShowIfDataModelDebuggingModeIsEnabled, ShowIfNeeded, ShowInactive, ShowMsgBoxAtFilteringMode, ShowMsgBoxModal, ShowWarningForm,
+			StartUpDialogNoData, SupportAvailable, ToInitialRegistration, UseTaskDialogMode0Only, WarningMode, WithMessage
+		}
+
+		private readonly bool isCollection;
+
+		public AdxThreadInfoCheck(bool isCollection) { this.isCollection = isCollection; }
+
+		/// <summary>The check before a tool runs; a use is counted when it passes.</summary>
+		public bool Execute(AdxThreadInfoProperties properties, global::AddIns.Templates.Statistic.Statistic statistic)
+		{
+			bool allowed = Execute(properties, DialogueMode.Normal, DisplayModeParameters.Instance, true);
+			if (allowed && statistic != null) global::AddIns.Templates.Statistic.Statistic.Increase(global::AddIns.Templates.Statistic.Addin.Suite, global::AddIns.Templates.Statistic.IncreaseType.Run);
+			return allowed;
+		}
+
+		public bool Execute(AdxThreadInfoProperties properties, DialogueMode mode, DisplayModeParameters parameters, bool showDialogs)
+		{
+			using (AdxThreadInfo info = new AdxThreadInfo(properties))
+			{
+				if (info.Allowed) return true;
+				if (showDialogs && !IsSilent(mode))
+					using (trialForm form = new trialForm(info.GetRegistratorInfo()))
+						form.ShowDialog();
+				return false;
+			}
+		}
+
+		static bool IsSilent(DialogueMode mode)
+		{
+			return mode == DialogueMode.Silent || mode == DialogueMode.None || mode == DialogueMode.NoDialogue
+				|| mode == DialogueMode.DontShowAnyDialog || mode == DialogueMode.OnlyTooltip || mode == DialogueMode.Restore;
+		}
+	}
+}
