@@ -11,6 +11,12 @@ namespace AddIns.Templates.Statistic
 		AbsoluteReferences,AddComment,Addin,AddinFBL,AddressToClipboard,CRW2007,CardView,ChangeCase,ColumnManager,CompareWorkbooks,CompareWorksheets,CrossSelection,CrossSheetPro,DataManager,DatePicker,DateTimeCalc,DedupePE,EW,ExtractText,FillBlankCells,FilterBy,FindAndReplace,FindBrokenLinksXl,FindFuzzyMatches,FindReplace,Flip,FormulaToValue,LeadingZero,MERGE_MASTER_WITH_MULTIPLE_LT,MERGE_TABLES_WITH_SINGLE_LT,NumberToWords,RemoveCharacters,SelectByColor,SplitTableIntoSheets,SplitWorkbook,SubstringOperations,Suite,SumByOneColor,Swap,SwapRanges,SyncSelection,TextToDateTime,Transpose,TrimSpaces,VLOOKUP,VlookupWizard,XDedupe1Click,XDedupeAddin,XDedupeCompareTables,XLCollection,XLMergeTables,XLQuickTools,excl,exclPro,mergeCellsWizard,xlCommentsManager,xlWorkbookManager
 	}
 
+	/// <summary>Tools that name their statistic entry by this name.</summary>
+	public enum AddinStatistic
+	{
+		FindAndReplace = Addin.FindAndReplace
+	}
+
 	/// <summary>What is counted for a tool.</summary>
 	public enum IncreaseType
 	{
@@ -18,7 +24,7 @@ namespace AddIns.Templates.Statistic
 	}
 
 	/// <summary>The counts of one tool: starts, finishes and each kind of use.</summary>
-	public class AddinStatistic
+	public class AddinCounts
 	{
 		[XmlAttribute] public Addin Addin;
 		public int Start;
@@ -38,12 +44,13 @@ namespace AddIns.Templates.Statistic
 	/// </summary>
 	public class Statistic
 	{
-		public const string Version = StatisticFileNames.version;
+		/// <summary>The suite version that wrote the file.</summary>
+		public string Version;
 		public static bool Enable = true;
 		private static Statistic instance;
 
 		public DateTime Begin = DateTime.Now;
-		public List<AddinStatistic> Addins = new List<AddinStatistic>();
+		public List<AddinCounts> Addins = new List<AddinCounts>();
 
 		public static string FileName
 		{
@@ -64,12 +71,12 @@ namespace AddIns.Templates.Statistic
 			return instance = instance ?? new Statistic();
 		}
 
-		public AddinStatistic this[Addin addin]
+		public AddinCounts this[Addin addin]
 		{
 			get
 			{
-				AddinStatistic s = Addins.Find(a => a.Addin == addin);
-				if (s == null) Addins.Add(s = new AddinStatistic { Addin = addin });
+				AddinCounts s = Addins.Find(a => a.Addin == addin);
+				if (s == null) Addins.Add(s = new AddinCounts { Addin = addin });
 				return s;
 			}
 		}
@@ -79,7 +86,7 @@ namespace AddIns.Templates.Statistic
 		{
 			if (!Enable) return;
 			Statistic s = GetInstance();
-			AddinStatistic a = s[addin];
+			AddinCounts a = s[addin];
 			UsageCount c = a.Counts.Find(x => x.Type == type);
 			if (c == null) a.Counts.Add(c = new UsageCount { Type = type });
 			c.Count++;

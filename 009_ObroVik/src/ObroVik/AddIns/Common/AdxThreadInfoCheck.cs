@@ -17,6 +17,14 @@ namespace ObroVik.AddIns.Common
 	/// <summary>What a tool tells the licence check about itself: the licence component's type, its texts and image.</summary>
 	public class AdxThreadInfoProperties
 	{
+		/// <summary>Licence kinds of the running installation (the stand-in knows none).</summary>
+		public static bool IsBusiness, IsBusinessTerminal, IsTerminalUsers;
+		public static bool IsRibbonWasClicked;
+
+		public bool IsCollection { get; set; } = true;
+		public string HelpFilename { get; set; }
+		public string HelpFilenameAddin { get; set; }
+
 		public Type ThreadType { get; private set; }
 		public ResourceManager Strings { get; private set; }
 		public ResourceManager SuiteStrings { get; private set; }
@@ -42,11 +50,20 @@ namespace ObroVik.AddIns.Common
 		public string ProductName { get { string s = GetString("ProductName"); return s.Length > 0 ? s : "Ultimate Suite for Microsoft Excel"; } }
 	}
 
+	/// <summary>The user's roaming settings the licence component may read.</summary>
+	public class RoamingProfile { }
+
 	/// <summary>The licence component opened for a tool: activated, registered, trial days left.</summary>
 	public class AdxThreadInfo : IDisposable
 	{
 		private ProColThreadClass appObject;
 		public AdxThreadInfoProperties Properties { get; private set; }
+
+		/// <summary>Set when the loader was found moved and the user was told so.</summary>
+		public static bool OpenedThreadErrorIxnenexloaderMovedHtmlLink;
+
+		public AdxThreadInfo() : this(new AdxThreadInfoProperties()) { }
+		public AdxThreadInfo(AdxThreadInfoProperties properties, RoamingProfile profile) : this(properties) { }
 
 		public AdxThreadInfo(AdxThreadInfoProperties properties)
 		{
@@ -70,6 +87,29 @@ namespace ObroVik.AddIns.Common
 		/// <summary>The tool may run: activated, registered, or trial days left.</summary>
 		public bool Allowed { get { return ActivatedVersion || RegisteredVersion || TrialDays > 0; } }
 
+		public string InfRec { get { return appObject != null ? appObject.Property5 : string.Empty; } }
+		public string DataPtr { get { return appObject != null ? appObject.Property6 : string.Empty; } }
+
+		/// <summary>A page of the vendor's site with the place it is opened from.</summary>
+		public string GetUrl2025(string place)
+		{
+			string url = Properties.GetString("ProductBuyNowUrl");
+			if (url.Length == 0) url = Templates.Localization.strings.SupportPageUrl;
+			return url + (url.Contains("?") ? "&" : "?") + "utm_content=" + Uri.EscapeDataString(place);
+		}
+
+		public DialogResult ShowAboutForm(bool firstStart)
+		{
+			using (var form = new aboutForm(GetRegistratorInfo())) return form.ShowDialog();
+		}
+
+		public DialogResult ShowAboutFormFreeVersion(bool firstStart) { return ShowAboutForm(firstStart); }
+
+		public DialogResult ShowTrialForm()
+		{
+			using (var form = new trialForm(GetRegistratorInfo())) return form.ShowDialog();
+		}
+
 		public RegistratorInfo GetRegistratorInfo()
 		{
 			return new RegistratorInfo(Properties.ProductName, "mailto:" + Templates.Localization.strings.SupportMailAddress, Templates.Localization.strings.SupportPageUrl,
@@ -87,7 +127,10 @@ namespace ObroVik.AddIns.Common
 	/// <summary>How the check shows its answer.</summary>
 	public sealed class DisplayModeParameters
 	{
-		public static readonly DisplayModeParameters Instance = new DisplayModeParameters();
+		public static DisplayModeParameters Instance = new DisplayModeParameters(null);
+		/// <summary>The registry key of the tool's options, where the shown dialogs are remembered.</summary>
+		public readonly Microsoft.Win32.RegistryKey OptionsKey;
+		public DisplayModeParameters(Microsoft.Win32.RegistryKey optionsKey) { OptionsKey = optionsKey; }
 	}
 
 	/// <summary>
@@ -118,16 +161,19 @@ namespace ObroVik.AddIns.Common
 			return allowed;
 		}
 
-		public bool Execute(AdxThreadInfoProperties properties, DialogueMode mode, DisplayModeParameters parameters, bool showDialogs)
+		public bool Execute(AdxThreadInfoProperties info, DialogueMode mode, DisplayModeParameters ds, bool bOnly)
 		{
-			using (AdxThreadInfo info = new AdxThreadInfo(properties))
-			{
-				if (info.Allowed) return true;
-				if (showDialogs && !IsSilent(mode))
-					using (trialForm form = new trialForm(info.GetRegistratorInfo()))
-						form.ShowDialog();
-				return false;
-			}
+			using (AdxThreadInfo thread = new AdxThreadInfo(info))
+				return Execute(thread, mode, bOnly);
+		}
+
+		public bool Execute(AdxThreadInfo info) { return Execute(info, DialogueMode.Normal, true); }
+
+		bool Execute(AdxThreadInfo info, DialogueMode mode, bool showDialogs)
+		{
+			if (info.Allowed) return true;
+			if (showDialogs && !IsSilent(mode)) info.ShowTrialForm();
+			return false;
 		}
 
 		static bool IsSilent(DialogueMode mode)

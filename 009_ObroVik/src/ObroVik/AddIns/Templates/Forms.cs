@@ -57,12 +57,19 @@ namespace ObroVik.AddIns.Templates
 			Controls.Add(buttomPanel);
 		}
 
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			if (Appearance.Options.UseBackColor) innerPanel.BackColor = Appearance.BackColor;
+			base.OnHandleCreated(e);
+		}
+
 		public Panel InnerPanel { get { return innerPanel; } }
 		public BottomPanel BottomPanel { get { return buttomPanel; } }
 		public BottomPanel ButtomPanel { get { return buttomPanel; } }
 		public AdxControls.Button ButtonOK { get { return btnOk; } }
 		public AdxControls.Button ButtonCancel { get { return btnCancel; } }
-		public OptionsTemplate Appearance { get { return this; } }
+		/// <summary>The look of the frame; its back colour goes to the inner panel when the frame is shown.</summary>
+		public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
 		public bool EnableOkButton { get { return btnOk.Enabled; } set { btnOk.Enabled = value; } }
 		public string TextOkButton { get { return btnOk.Text; } set { btnOk.Text = value; } }
 		public bool ShowCancelButton { get { return btnCancel.Visible; } set { btnCancel.Visible = value; } }
@@ -81,8 +88,8 @@ namespace ObroVik.AddIns.Templates
 	public class TaskPaneTemplate : UserControl
 	{
 		public readonly Panel innerPanel = new Panel { Dock = DockStyle.Fill };
-		private readonly Panel headerPanel = new Panel { Dock = DockStyle.Top, Height = 71 };
-		private readonly Panel toolBarPanel = new Panel { Dock = DockStyle.Top, Height = 40, Visible = false };
+		public readonly Panel headerPanel = new Panel { Dock = DockStyle.Top, Height = 71 };
+		public readonly Panel toolBarPanel = new Panel { Dock = DockStyle.Top, Height = 40, Visible = false };
 		private readonly BottomPanel bottomPanel = new BottomPanel { Dock = DockStyle.Bottom, Height = 44 };
 		private Control actionButton, actionButtonParent;
 

@@ -15,6 +15,9 @@ namespace ObroVik.AddIns.Templates
 			ProductName = productName; SupportMail = supportMail; HomePage = homePage; BuyNowUrl = buyNowUrl;
 			Version = version; HelpFile = helpFile; AppObject = appObject; Image = image;
 		}
+		public RegistratorInfo(string productName, string productFullName, string supportMail, string homePage, string buyNowUrl, string version, string helpFile, ProColThreadClass appObject, Image image, bool office2013, bool showBuyNow)
+			: this(productName, supportMail, homePage, buyNowUrl, version, helpFile, appObject, image) { }
+
 		public string ProductName { get; private set; }
 		public string SupportMail { get; private set; }
 		public string HomePage { get; private set; }
