@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace ObroVik.AddIns.XLDupRemover
 {
     [ComVisible(false)]
-    public class DrwWizard : AdxHelper.FloatingForm
+    public partial class DrwWizard : AdxHelper.FloatingForm
     {
         /// <summary>
         /// Same struct shape as the split wizard's, but internal; a copied RangeRec still points at

@@ -22,7 +22,7 @@ using ObroVik.AddIns.Templates;
 namespace ObroVik.AddIns.XLDupRemover
 {
 	[System.Runtime.InteropServices.ComVisible(false)]
-	public class DrwWizard : AdxHelper.FloatingForm
+	public partial class DrwWizard : AdxHelper.FloatingForm
 	{
 		private QuickDuplicatesFormTab quickDuplicatesFormTab;
 		private SearchModeTab searchModeTab;

@@ -7,12 +7,12 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using System.Reflection;
 using _TalraRen;
-using XL = Microsoft.Office.Interop.Excel;
 
 using AddIns.Templates.Statistic;
 
 namespace ObroVik.AddIns.XLFindDuplicates
 {
+    using XL = Microsoft.Office.Interop.Excel;
     internal partial class AddinManager : IModule
     {
         private ADXAddinModule module;

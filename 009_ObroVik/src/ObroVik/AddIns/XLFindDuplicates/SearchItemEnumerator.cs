@@ -5,10 +5,10 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-using XL = Microsoft.Office.Interop.Excel;
 
 namespace ObroVik.AddIns.XLFindDuplicates
 {
+    using XL = Microsoft.Office.Interop.Excel;
     /// <summary>
     /// Reads the range as plain value and formula arrays; no colours are read, so items leave
     /// Appearance null.

@@ -1,10 +1,10 @@
 using ObroVik.AddIns.Common;
 using System.Collections.Generic;
 
-using XL = Microsoft.Office.Interop.Excel;
 
 namespace ObroVik.AddIns.XLFindDuplicates
 {
+    using XL = Microsoft.Office.Interop.Excel;
     internal class Tables
     {
         public List<RangeBounds> Items { get; private set; }
