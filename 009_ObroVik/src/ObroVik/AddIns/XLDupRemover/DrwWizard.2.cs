@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 
 namespace ObroVik.AddIns.XLDupRemover
 {
-    [ComVisible(false)]
     public partial class DrwWizard : AdxHelper.FloatingForm
     {
         /// <summary>

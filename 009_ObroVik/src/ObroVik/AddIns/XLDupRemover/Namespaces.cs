@@ -8,6 +8,6 @@ namespace ObroVik.AddIns.CopyMoveRows { }
 namespace ObroVik.AddIns.Commands { }
 namespace ObroVik.AddIns.JobQueue { }
 namespace ObroVik.AddIns.Diagnostic { }
-namespace ObroVik.Diagnostics { }
+namespace ObroVik.Diagnostics.EventLog { }
 namespace ObroVik.Loggers { }
 namespace Ixnenex.XL_DupRemover.UI.Form { }
