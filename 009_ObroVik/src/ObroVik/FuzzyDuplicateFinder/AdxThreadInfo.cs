@@ -6,6 +6,7 @@ using ObroVik.AddIns.Common.XL;
 using ObroVik.AddIns.Templates;
 using Microsoft.Office.Core;
 using System.Globalization;
+using _TalraRen;
 
 namespace ObroVik.FuzzyDuplicateFinder
 {

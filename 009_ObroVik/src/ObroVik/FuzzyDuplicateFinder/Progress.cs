@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using ObroVik.AddIns.Templates;
 
 namespace ObroVik.FuzzyDuplicateFinder
 {
