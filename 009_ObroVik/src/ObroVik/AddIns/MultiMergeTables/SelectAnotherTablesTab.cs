@@ -21,11 +21,12 @@ using ExcelDataReader.Core;
 using System.IO;
 using System.Linq;
 using ObroVik.NativeMethods;
+using ControlState = ObroVik.AddIns.Styles.ControlState;
 
 namespace ObroVik.AddIns.MultiMergeTables
 {
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class SelectAnotherTablesTab : AdxControls.CustomTab
+    public class SelectAnotherTablesTab : CustomTab
     {
         #region Fields
 

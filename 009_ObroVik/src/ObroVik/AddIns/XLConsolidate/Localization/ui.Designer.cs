@@ -1,0 +1,74 @@
+namespace ObroVik.AddIns.XLConsolidate.Localization {
+	/// <summary>Strongly typed access to ui.resx: the texts that the tool reads by name.</summary>
+	internal class ui {
+		private static global::System.Resources.ResourceManager resourceMan;
+		private static global::System.Globalization.CultureInfo resourceCulture;
+		internal static global::System.Resources.ResourceManager ResourceManager => resourceMan ?? (resourceMan = new global::System.Resources.ResourceManager("ObroVik.AddIns.XLConsolidate.Localization.ui", typeof(ui).Assembly));
+		internal static global::System.Globalization.CultureInfo Culture { get => resourceCulture; set => resourceCulture = value; }
+		internal static string ButtonEntireSheetExpandRangeTooltip => ResourceManager.GetString("ButtonEntireSheetExpandRangeTooltip", resourceCulture);
+		internal static string CaptionWizardCombine => ResourceManager.GetString("CaptionWizardCombine", resourceCulture);
+		internal static string CaptionWizardCombineWithStep => ResourceManager.GetString("CaptionWizardCombineWithStep", resourceCulture);
+		internal static string CaptionWizardConsolidate => ResourceManager.GetString("CaptionWizardConsolidate", resourceCulture);
+		internal static string CaptionWizardConsolidateWithStep => ResourceManager.GetString("CaptionWizardConsolidateWithStep", resourceCulture);
+		internal static string CaptionWizardCopySeveral => ResourceManager.GetString("CaptionWizardCopySeveral", resourceCulture);
+		internal static string CaptionWizardCopySeveralWithStep => ResourceManager.GetString("CaptionWizardCopySeveralWithStep", resourceCulture);
+		internal static string CopyDestRadiobuttonsCaption => ResourceManager.GetString("CopyDestRadiobuttonsCaption", resourceCulture);
+		internal static string ProgBarCaptionAddingFiles => ResourceManager.GetString("ProgBarCaptionAddingFiles", resourceCulture);
+		internal static string addFileDialogFilter => ResourceManager.GetString("addFileDialogFilter", resourceCulture);
+		internal static string addFileDialogTitle => ResourceManager.GetString("addFileDialogTitle", resourceCulture);
+		internal static string btnAddFile => ResourceManager.GetString("btnAddFile", resourceCulture);
+		internal static string btnBack => ResourceManager.GetString("btnBack", resourceCulture);
+		internal static string btnCancel => ResourceManager.GetString("btnCancel", resourceCulture);
+		internal static string btnCollapseAll => ResourceManager.GetString("btnCollapseAll", resourceCulture);
+		internal static string btnExpandAll => ResourceManager.GetString("btnExpandAll", resourceCulture);
+		internal static string btnNext => ResourceManager.GetString("btnNext", resourceCulture);
+		internal static string btnNextToCombine => ResourceManager.GetString("btnNextToCombine", resourceCulture);
+		internal static string btnNextToConsolidate => ResourceManager.GetString("btnNextToConsolidate", resourceCulture);
+		internal static string btnNextToCopySeveral => ResourceManager.GetString("btnNextToCopySeveral", resourceCulture);
+		internal static string btnRemoveFile => ResourceManager.GetString("btnRemoveFile", resourceCulture);
+		internal static string cbUseTheSameRange => ResourceManager.GetString("cbUseTheSameRange", resourceCulture);
+		internal static string cbUseTheSameSheets => ResourceManager.GetString("cbUseTheSameSheets", resourceCulture);
+		internal static string colSheetsName => ResourceManager.GetString("colSheetsName", resourceCulture);
+		internal static string colSheetsRange => ResourceManager.GetString("colSheetsRange", resourceCulture);
+		internal static string laTabDescriptionCopySeveralType => ResourceManager.GetString("laTabDescriptionCopySeveralType", resourceCulture);
+		internal static string rbCopyToExistingSheet => ResourceManager.GetString("rbCopyToExistingSheet", resourceCulture);
+		internal static string rbCopyToNewSheet => ResourceManager.GetString("rbCopyToNewSheet", resourceCulture);
+		internal static string rbCopyToNewWorkbook => ResourceManager.GetString("rbCopyToNewWorkbook", resourceCulture);
+		internal static string ribbonButtonCombineCaption => ResourceManager.GetString("ribbonButtonCombineCaption", resourceCulture);
+		internal static string ribbonButtonCombineCaptionR2017 => ResourceManager.GetString("ribbonButtonCombineCaptionR2017", resourceCulture);
+		internal static string ribbonButtonCombineScreenTip => ResourceManager.GetString("ribbonButtonCombineScreenTip", resourceCulture);
+		internal static string ribbonButtonCombineSuperTip => ResourceManager.GetString("ribbonButtonCombineSuperTip", resourceCulture);
+		internal static string ribbonButtonConsolidateCaption => ResourceManager.GetString("ribbonButtonConsolidateCaption", resourceCulture);
+		internal static string ribbonButtonConsolidateCaptionR2017 => ResourceManager.GetString("ribbonButtonConsolidateCaptionR2017", resourceCulture);
+		internal static string ribbonButtonConsolidateScreenTip => ResourceManager.GetString("ribbonButtonConsolidateScreenTip", resourceCulture);
+		internal static string ribbonButtonConsolidateSuperTip => ResourceManager.GetString("ribbonButtonConsolidateSuperTip", resourceCulture);
+		internal static string ribbonButtonCopy1Caption => ResourceManager.GetString("ribbonButtonCopy1Caption", resourceCulture);
+		internal static string ribbonButtonCopy1Description => ResourceManager.GetString("ribbonButtonCopy1Description", resourceCulture);
+		internal static string ribbonButtonCopy2Caption => ResourceManager.GetString("ribbonButtonCopy2Caption", resourceCulture);
+		internal static string ribbonButtonCopy2Description => ResourceManager.GetString("ribbonButtonCopy2Description", resourceCulture);
+		internal static string ribbonButtonCopy3Caption => ResourceManager.GetString("ribbonButtonCopy3Caption", resourceCulture);
+		internal static string ribbonButtonCopy3Description => ResourceManager.GetString("ribbonButtonCopy3Description", resourceCulture);
+		internal static string ribbonButtonCopy4Caption => ResourceManager.GetString("ribbonButtonCopy4Caption", resourceCulture);
+		internal static string ribbonButtonCopy4Description => ResourceManager.GetString("ribbonButtonCopy4Description", resourceCulture);
+		internal static string ribbonButtonCopy5Caption => ResourceManager.GetString("ribbonButtonCopy5Caption", resourceCulture);
+		internal static string ribbonButtonCopySeveralCaption => ResourceManager.GetString("ribbonButtonCopySeveralCaption", resourceCulture);
+		internal static string ribbonButtonCopySeveralCaptionR2017 => ResourceManager.GetString("ribbonButtonCopySeveralCaptionR2017", resourceCulture);
+		internal static string ribbonButtonCopySeveralScreenTip => ResourceManager.GetString("ribbonButtonCopySeveralScreenTip", resourceCulture);
+		internal static string ribbonButtonCopySeveralSuperTip => ResourceManager.GetString("ribbonButtonCopySeveralSuperTip", resourceCulture);
+		internal static string ribbonGroupCaption => ResourceManager.GetString("ribbonGroupCaption", resourceCulture);
+		internal static string ribbonMenuSeparator => ResourceManager.GetString("ribbonMenuSeparator", resourceCulture);
+		internal static string selectDestinationCell => ResourceManager.GetString("selectDestinationCell", resourceCulture);
+		internal static string selectRangeDialog => ResourceManager.GetString("selectRangeDialog", resourceCulture);
+		internal static string txtAddOptionsCombine => ResourceManager.GetString("txtAddOptionsCombine", resourceCulture);
+		internal static string txtAddOptionsCopySeveral => ResourceManager.GetString("txtAddOptionsCopySeveral", resourceCulture);
+		internal static string txtConsolidateOptions => ResourceManager.GetString("txtConsolidateOptions", resourceCulture);
+		internal static string txtDefaultRangeIsUsed => ResourceManager.GetString("txtDefaultRangeIsUsed", resourceCulture);
+		internal static string txtDestination => ResourceManager.GetString("txtDestination", resourceCulture);
+		internal static string txtProcessing => ResourceManager.GetString("txtProcessing", resourceCulture);
+		internal static string txtSelectColumnsToCombine => ResourceManager.GetString("txtSelectColumnsToCombine", resourceCulture);
+		internal static string txtSelectSheetsCombine => ResourceManager.GetString("txtSelectSheetsCombine", resourceCulture);
+		internal static string txtSelectSheetsConsolidation => ResourceManager.GetString("txtSelectSheetsConsolidation", resourceCulture);
+		internal static string txtSelectSheetsCopySeveral => ResourceManager.GetString("txtSelectSheetsCopySeveral", resourceCulture);
+		internal static string txtTypeCopySeveral => ResourceManager.GetString("txtTypeCopySeveral", resourceCulture);
+	}
+}
