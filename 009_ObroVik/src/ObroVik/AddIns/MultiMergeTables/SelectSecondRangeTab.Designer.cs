@@ -12,7 +12,6 @@ namespace ObroVik.AddIns.MultiMergeTables
     using TextBox = ObroVik.AddIns.AdxControls.TextBox;
     using Panel = ObroVik.AddIns.AdxControls.Panel;
 
-    [global::System.Runtime.InteropServices.ComVisible(false)]
     public partial class SelectSecondRangeTab : CustomTab
     {
         private bool _initialized = false;
