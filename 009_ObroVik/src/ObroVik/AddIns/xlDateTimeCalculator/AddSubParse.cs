@@ -213,7 +213,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         {
             if (param == "0")
             {
-                data = new CellData(xutMainForm.excelMinLocalDate);
+                data = new CellData(Tools.excelMinLocalDate);
                 return ParamType.Int;
             }
 
@@ -725,7 +725,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 
             if (param == "0")
             {
-                data = new CellData(xutMainForm.excelMinLocalDate);
+                data = new CellData(Tools.excelMinLocalDate);
                 return ParamType.Int;
             }
 

@@ -158,7 +158,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             string value = string.Empty;
 
             // The local minimum date maps to serial 0, since DATEVALUE would not accept it.
-            if (data.Value == xutMainForm.excelMinLocalDate)
+            if (data.Value == Tools.excelMinLocalDate)
             {
                 value = "0";
             }
@@ -198,7 +198,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 
             string value = string.Empty;
 
-            if (data.Value == xutMainForm.excelMinLocalDate)
+            if (data.Value == Tools.excelMinLocalDate)
             {
                 value = "0";
             }

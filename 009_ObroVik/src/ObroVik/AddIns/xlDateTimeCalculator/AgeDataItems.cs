@@ -242,6 +242,11 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             [CellFormat("General")]
             [WrapperFunction("Int")] Sec,
 
+            [StringValue("H + M")]
+            [FormatType("elapsedTime")]
+            [CellFormat("[h]:mm")]
+            [WrapperFunction("DateTime")] HM,
+
             [StringValue("H + M + S")]
             [FormatType("elapsedTime")]
             [CellFormat("[h]:mm:ss")]

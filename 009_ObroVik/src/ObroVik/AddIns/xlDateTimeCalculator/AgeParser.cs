@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ObroVik.AddIns.Controllers;
 using System.Text.RegularExpressions;
-using AgeDataItems;
-using DiffDataItems;
 using System.Runtime.InteropServices;
 using ObroVik.AddIns.xlDateTimeCalculator.Localization;
 
@@ -143,7 +141,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             DiffData.Date1 = dob;
             // The second diff date is reset to the earliest local Excel date rather than the
             // parsed end date.
-            DiffData.Date2 = new CellData(xutMainForm.excelMinLocalDate);
+            DiffData.Date2 = new CellData(Tools.excelMinLocalDate);
             UseLambdas = false;
 
             setReturnAsParsed(Parse.StartOperation);

@@ -201,7 +201,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
                 {
                     result = string.Empty;
 
-                    if (data.Value == xutMainForm.excelMinLocalDate)
+                    if (data.Value == Tools.excelMinLocalDate)
                     {
                         result = "0";
                     }

@@ -1,7 +1,6 @@
 namespace ObroVik.AddIns.xlDateTimeCalculator
 {
     using Common;
-    using ScrollableMessageBox;
     using System;
     using System.Collections.Generic;
     using System.Linq;

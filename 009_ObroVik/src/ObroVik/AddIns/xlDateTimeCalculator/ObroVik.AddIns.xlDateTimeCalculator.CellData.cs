@@ -57,7 +57,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 				// The same converted text goes to both DATEVALUE and TIMEVALUE so the date and
 				// time parts add up to one full serial value.
 				var result = string.Format("(DATEVALUE(\"{0}\")+TIMEVALUE(\"{0}\"))", Tools.LocalDateToSystem(Value, false));
-				if (Value == xutMainForm.excelMinLocalDate)
+				if (Value == Tools.excelMinLocalDate)
 				{
 					result = "\"0\"";
 				}
@@ -72,7 +72,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			get
 			{
 				var result = string.Format("TIMEVALUE(\"{0}\")", Tools.LocalDateToSystem(Value, false));
-				if (Value == xutMainForm.excelMinLocalDate)
+				if (Value == Tools.excelMinLocalDate)
 				{
 					result = "\"0\"";
 				}
@@ -100,7 +100,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 					result = result.Replace(date.ToShortDateString(), string.Empty).Trim();
 				}
 				result = string.Format("TIMEVALUE(\"{0}\")", result);
-				if (Value == xutMainForm.excelMinLocalDate)
+				if (Value == Tools.excelMinLocalDate)
 				{
 					result = "\"0\"";
 				}
@@ -115,7 +115,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			get
 			{
 				var result = string.Format("DATEVALUE(\"{0}\")", Tools.LocalDateToSystem(Value, true));
-				if (Value == xutMainForm.excelMinLocalDate)
+				if (Value == Tools.excelMinLocalDate)
 				{
 					result = "\"0\"";
 				}

@@ -95,8 +95,8 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 		{
 			// These first results are overwritten on the next two lines, so only the "\"0\"" check
 			// takes effect.
-			var arg1 = (D1 == "DATEVALUE(\"" + xutMainForm.excelMinLocalDate + "\")") ? "0" : D1;
-			var arg2 = (D2 == "DATEVALUE(\"" + xutMainForm.excelMinLocalDate + "\")") ? "0" : D2;
+			var arg1 = (D1 == "DATEVALUE(\"" + Tools.excelMinLocalDate + "\")") ? "0" : D1;
+			var arg2 = (D2 == "DATEVALUE(\"" + Tools.excelMinLocalDate + "\")") ? "0" : D2;
 			arg1 = (D1 == "\"0\"") ? "0" : D1;
 			arg2 = (D2 == "\"0\"") ? "0" : D2;
 			var step = String.Empty;

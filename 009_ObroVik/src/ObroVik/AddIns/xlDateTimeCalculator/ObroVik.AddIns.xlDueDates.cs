@@ -136,7 +136,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			if (Tools.IsFunction(data.Value))
 				return data.Value.Substring(1);
 			var str = string.Empty;
-			if (data.Value == xutMainForm.excelMinLocalDate)
+			if (data.Value == Tools.excelMinLocalDate)
 				str = "0";
 			else
 				str = string.Format("\"{0}\"", data.Value);
@@ -164,7 +164,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			if (Tools.IsFunction(data.Value))
 				return data.Value.Substring(1);
 			var str = string.Empty;
-			if (data.Value == xutMainForm.excelMinLocalDate)
+			if (data.Value == Tools.excelMinLocalDate)
 				str = "0";
 			else
 				str = string.Format("TIMEVALUE(\"{0}\")", data.Value);
@@ -357,7 +357,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 				ndate = Final ? data.Value : Tools.LocalDateToExcelDate(data.Value, dateOnly);
 				// The minimum Excel date, short or long form, maps to serial 0 so Excel does not
 				// receive text it cannot read as a date.
-				if ((ndate == xutMainForm.excelMinLocalDate) || (ndate == xutMainForm.excelMinLocalDateLong))
+				if ((ndate == Tools.excelMinLocalDate) || (ndate == Tools.excelMinLocalDateLong))
 					return "0";
 				switch (format)
 				{
@@ -424,7 +424,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 				var ndate = string.Empty;
 				bool dateOnly = !data.Value.Contains(":");
 				ndate = Final ? data.Value : Tools.LocalDateToSystem(data.Value, dateOnly);
-				if (ndate == xutMainForm.excelMinLocalDate)
+				if (ndate == Tools.excelMinLocalDate)
 					return "0";
 				return string.Format("TIMEVALUE(\"{0}\")", ndate);
 			}

@@ -1013,8 +1013,8 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             // A bound equal to DATEVALUE of the smallest local date the form accepts is replaced
             // by the literal 0, so both the comparison and DATEDIF see the spreadsheet's zero
             // serial and not a date string.
-            string d1 = D1 == "DATEVALUE(\"" + xutMainForm.excelMinLocalDate + "\")" ? "0" : D1;
-            string d2 = D2 == "DATEVALUE(\"" + xutMainForm.excelMinLocalDate + "\")" ? "0" : D2;
+            string d1 = D1 == "DATEVALUE(\"" + Tools.excelMinLocalDate + "\")" ? "0" : D1;
+            string d2 = D2 == "DATEVALUE(\"" + Tools.excelMinLocalDate + "\")" ? "0" : D2;
 
             // D1 and D2 are overwritten here, so every builder called below, and any later call,
             // reads the normalized bounds.

@@ -237,10 +237,10 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 
     public static string LocalDateToExcelDate(string date, bool trimTime = true)
     {
-      if (date == xutMainForm.excelMinLocalDate) return date;
+      if (date == Tools.excelMinLocalDate) return date;
       if (date == "#VALUE!") return date;
       DateTime tmpDte = DateTime.MinValue;
-      if (string.IsNullOrEmpty(date)) return xutMainForm.excelMinLocalDate;
+      if (string.IsNullOrEmpty(date)) return Tools.excelMinLocalDate;
       string result = string.Empty;
       try
       {

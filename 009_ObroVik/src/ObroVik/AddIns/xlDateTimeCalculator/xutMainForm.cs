@@ -613,7 +613,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             // text.
             if (string.IsNullOrEmpty(this.srcItemSpecificDate.RangeEditor.Text))
             {
-                setValue(this.srcItemSpecificDate, string.Empty, excelMinLocalDate);
+                setValue(this.srcItemSpecificDate, string.Empty, Tools.excelMinLocalDate);
             }
             else if (!this.srcItemSpecificDate.Valid)
             {
