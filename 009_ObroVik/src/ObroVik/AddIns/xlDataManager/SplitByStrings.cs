@@ -4,7 +4,7 @@ using Ixnenex.Common.Threading;
 using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Common.AutoBackup;
-using ObroVik.AddIns.Common.Extensions;
+using static ObroVik.AddIns.Common.Extensions;
 using ObroVik.AddIns.Common.RegEx;
 using ObroVik.AddIns.Controls;
 using ObroVik.AddIns.Templates;

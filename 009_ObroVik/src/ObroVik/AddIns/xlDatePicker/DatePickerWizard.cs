@@ -14,6 +14,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Panel = System.Windows.Forms.Panel;
 using System.Threading;
 using System.Runtime.InteropServices;
 using Ixnenex.NativeAPI;
