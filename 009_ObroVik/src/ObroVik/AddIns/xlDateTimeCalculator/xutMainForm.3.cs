@@ -51,7 +51,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             if (isParsable)
                 tab = Parse.StartOperation == Parse.Operations.Subtract ? 1 : Parse.StartOperation == Parse.Operations.Age ? 3
                     : Parse.StartOperation == Parse.Operations.Add ? 0 : 2;
-            this.mainTabControl.SelectedIndex = Math.Max(0, Math.Min(tab, 3));
+            this.mainTabControl.ActiveTabIndex = Math.Max(0, Math.Min(tab, 3));
             setFormPropsByActiveTab(false);
         }
 
@@ -191,7 +191,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         /// <summary>Tabs: 0 add, 1 subtract, 2 difference, 3 age; each shows its own panel.</summary>
         private void setFormPropsByActiveTab(bool focus)
         {
-            int tab = this.mainTabControl.SelectedIndex;
+            int tab = this.mainTabControl.ActiveTabIndex;
             activeOperation = tab == 1 ? Operation.Subtract : tab == 2 ? Operation.Difference : tab == 3 ? Operation.Age : Operation.Add;
             reg.activeTabIndex = tab;
             this.panelCalculate.Visible = tab < 2;
