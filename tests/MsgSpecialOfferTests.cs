@@ -28,7 +28,7 @@ namespace Tests
             Reg(Suite + @"Performance\Options", "Startup1", "4417", "Startup2", "4412");
             statFile = Path.Combine(Home, ".config/Ixnenex/Statistic/Statistic_UlitmateSuite_2023.xml");
             Directory.CreateDirectory(Path.GetDirectoryName(statFile));
-            File.WriteAllText(statFile, "<Statistic><Start>2024-01-01T00:00:00</Start><Addins><AddinUsage><Name>MergeCells</Name><Count>3</Count></AddinUsage></Addins></Statistic>");
+            File.WriteAllText(statFile, "<Statistic><Start>2024-01-01T00:00:00</Start><Addins><AddinCounts Addin=\"mergeCellsWizard\"><Start>3</Start></AddinCounts></Addins></Statistic>");
         }
 
         private string KeyDir(string key)
@@ -72,7 +72,7 @@ namespace Tests
             string page = Start("uninstall", "UlitmateSuite", "/opt/suite");
 
             Assert.Equal("http://localhost/ultimate-suite/uninstall?operation=uninstall&statistics=yes&edition=personal:activated&version=1.0.0&event_details=crt:n", page);
-            Assert.DoesNotContain("MergeCells", File.ReadAllText(statFile));
+            Assert.DoesNotContain("mergeCellsWizard", File.ReadAllText(statFile));
             Assert.Equal(new[] { "/x/Last.xla", "/x/Other.xlam" }, Values(Excel + "Options").Where(v => v.Key.StartsWith("OPEN")).Select(v => v.Value).OrderBy(v => v));
             Assert.Equal(new[] { "OPEN", "OPEN1" }, Values(Excel + "Options").Keys.OrderBy(k => k));
             Assert.Equal(new[] { "/x/Keep.xlam" }, Values(Excel + "Add-in Manager").Keys);
@@ -86,7 +86,7 @@ namespace Tests
 
             Assert.Equal("http://localhost/ultimate-suite/offer?culture=en-US&entry_point=accuse&operation=install&edition=personal:unknown&version=1.0.0&event_details=crt:n", page);
             Assert.Equal(new[] { "/x/IxnenexUDF.xlam", "/x/Last.xla", "/x/Other.xlam" }, Values(Excel + "Options").Values.OrderBy(v => v));
-            Assert.Contains("MergeCells", File.ReadAllText(statFile));
+            Assert.Contains("mergeCellsWizard", File.ReadAllText(statFile));
         }
 
         [Theory]
@@ -102,7 +102,7 @@ namespace Tests
         {
             Assert.Null(Start("uninstall_without_statistic", "UlitmateSuite", "business", "/opt/suite", "2"));
 
-            Assert.Contains("MergeCells", File.ReadAllText(statFile));
+            Assert.Contains("mergeCellsWizard", File.ReadAllText(statFile));
             Assert.Equal(2, Values(Excel + "Options").Count);
             Assert.Equal("0", Values(Suite + "Options")["enableXlamAddin"]);
         }
@@ -115,7 +115,7 @@ namespace Tests
             string page = Start("uninstall_without_statistic", "UlitmateSuite", "/opt/suite");
 
             Assert.Contains("statistics=no&edition=personal:non-activated&version=1.0.0&event_details=crt:u", page);
-            Assert.DoesNotContain("MergeCells", File.ReadAllText(statFile));
+            Assert.DoesNotContain("mergeCellsWizard", File.ReadAllText(statFile));
         }
 
         [Fact]

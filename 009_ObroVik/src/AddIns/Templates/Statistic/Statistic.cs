@@ -4,11 +4,12 @@ namespace AddIns.Templates.Statistic
 	using System.Collections.Generic;
 	using System.IO;
 	using System.Xml.Serialization;
+	using Newtonsoft.Json;
 
 	/// <summary>The suite's tools whose uses are counted.</summary>
 	public enum Addin
 	{
-		AbsoluteReferences,AddComment,Addin,AddinFBL,AddressToClipboard,CRW2007,CardView,ChangeCase,ColumnManager,CompareWorkbooks,CompareWorksheets,CrossSelection,CrossSheetPro,DataManager,DatePicker,DateTimeCalc,DedupePE,EW,ExtractText,FillBlankCells,FilterBy,FindAndReplace,FindBrokenLinksXl,FindFuzzyMatches,FindReplace,Flip,FormulaToValue,LeadingZero,MERGE_MASTER_WITH_MULTIPLE_LT,MERGE_TABLES_WITH_SINGLE_LT,NumberToWords,RemoveCharacters,SelectByColor,SplitTableIntoSheets,SplitWorkbook,SubstringOperations,Suite,SumByOneColor,Swap,SwapRanges,SyncSelection,TextToDateTime,Transpose,TrimSpaces,VLOOKUP,VlookupWizard,XDedupe1Click,XDedupeAddin,XDedupeCompareTables,XLCollection,XLMergeTables,XLQuickTools,excl,exclPro,mergeCellsWizard,xlCommentsManager,xlWorkbookManager
+		UlitmateSuite,AbsoluteReferences,AddComment,Addin,AddinFBL,AddressToClipboard,CRW2007,CardView,ChangeCase,ColumnManager,CompareWorkbooks,CompareWorksheets,CrossSelection,CrossSheetPro,DataManager,DatePicker,DateTimeCalc,DedupePE,EW,ExtractText,FillBlankCells,FilterBy,FindAndReplace,FindBrokenLinksXl,FindFuzzyMatches,FindReplace,Flip,FormulaToValue,LeadingZero,MERGE_MASTER_WITH_MULTIPLE_LT,MERGE_TABLES_WITH_SINGLE_LT,NumberToWords,RemoveCharacters,SelectByColor,SplitTableIntoSheets,SplitWorkbook,SubstringOperations,Suite,SumByOneColor,Swap,SwapRanges,SyncSelection,TextToDateTime,Transpose,TrimSpaces,VLOOKUP,VlookupWizard,XDedupe1Click,XDedupeAddin,XDedupeCompareTables,XLCollection,XLMergeTables,XLQuickTools,excl,exclPro,mergeCellsWizard,xlCommentsManager,xlWorkbookManager
 	}
 
 	/// <summary>Tools that name their statistic entry by this name.</summary>
@@ -21,6 +22,16 @@ namespace AddIns.Templates.Statistic
 	public enum IncreaseType
 	{
 		Action,Activation,AddinRun,AddinSuccess,ButtonUsage,ByOne,Cancel,Click,Count,Crash,Execute,FinishedTasks,LaunchCommand,NoExecute,OK,Ok,OpenPane,Operation,Other,RemoveByPositions,Run,RunAndSuccess,RunFromMenu,SUCCESS,Start,StartedTasks,Success,SuccessRun,UsageCount,Use,UseFeature,Used,VALUES_IMPORT_CANCELLED,XlToolUse,Регистрация
+	}
+
+	public static class Fabric
+	{
+		/// <summary>The add-in named by an installer argument; an unknown name gives the suite.</summary>
+		public static Addin GetAddin(string name)
+		{
+			Addin addin;
+			return Enum.TryParse(name, true, out addin) ? addin : Addin.UlitmateSuite;
+		}
 	}
 
 	/// <summary>The counts of one tool: starts, finishes and each kind of use.</summary>
@@ -49,8 +60,12 @@ namespace AddIns.Templates.Statistic
 		public static bool Enable = true;
 		private static Statistic instance;
 
-		public DateTime Begin = DateTime.Now;
+		public DateTime Start = DateTime.Now;
 		public List<AddinCounts> Addins = new List<AddinCounts>();
+
+		[XmlIgnore]
+		public bool ExistsStatisticFile;
+		private string fileName;
 
 		public static string FileName
 		{
@@ -60,15 +75,35 @@ namespace AddIns.Templates.Statistic
 		/// <summary>The statistic read from its file once; an absent or unreadable file gives an empty one.</summary>
 		public static Statistic GetInstance()
 		{
-			if (instance != null) return instance;
-			if (File.Exists(FileName))
+			return instance = instance ?? Read(FileName);
+		}
+
+		/// <summary>Reads an add-in's file at uninstall; an absent or unreadable file gives an empty statistic.</summary>
+		public static Statistic GetFromFileWhenDeinstall(Addin addin)
+		{
+			return Read(Path.Combine(Path.GetDirectoryName(FileName), (string)typeof(StatisticFileNames).GetField(addin.ToString()).GetValue(null)));
+		}
+
+		static Statistic Read(string file)
+		{
+			Statistic statistic = null;
+			if (File.Exists(file))
 				try
 				{
-					using (var stream = File.OpenRead(FileName))
-						instance = (Statistic)new XmlSerializer(typeof(Statistic)).Deserialize(stream);
+					using (var stream = File.OpenRead(file))
+						statistic = (Statistic)new XmlSerializer(typeof(Statistic)).Deserialize(stream);
 				}
 				catch (InvalidOperationException) { }
-			return instance = instance ?? new Statistic();
+			statistic = statistic ?? new Statistic();
+			statistic.fileName = file;
+			statistic.ExistsStatisticFile = File.Exists(file);
+			return statistic;
+		}
+
+		/// <summary>The statistic as JSON: the period start, and the uses when withUsage is true.</summary>
+		public string GetJSON(bool withUsage)
+		{
+			return withUsage ? JsonConvert.SerializeObject(new { start = Start, addins = Addins }) : JsonConvert.SerializeObject(new { start = Start });
 		}
 
 		public AddinCounts this[Addin addin]
@@ -96,8 +131,8 @@ namespace AddIns.Templates.Statistic
 		public void Save()
 		{
 			if (!Enable) return;
-			Directory.CreateDirectory(Path.GetDirectoryName(FileName));
-			using (var stream = File.Create(FileName))
+			Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+			using (var stream = File.Create(fileName))
 				new XmlSerializer(typeof(Statistic)).Serialize(stream, this);
 		}
 	}
