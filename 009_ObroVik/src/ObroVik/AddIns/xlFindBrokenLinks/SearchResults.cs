@@ -5,7 +5,7 @@ namespace ObroVik.AddIns.xlFindBrokenLinks
 	/// An ArrayList whose indexer is typed as LinkItem; reading an element of another type throws
 	/// InvalidCastException.
 	/// </summary>
-	public class SearchResults : System.Collections.ArrayList 
+	internal class SearchResults : System.Collections.ArrayList 
 	{
 		public new LinkItem this[int index] 
 		{
