@@ -3,7 +3,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ObroVik.AddIns.AdxControls;
-using ObroVik.AddIns.Common.AutoBackup;
+using static ObroVik.AddIns.Common.AutoBackup;
 
 namespace ObroVik.AddIns.MultiMergeTables
 {

@@ -5,7 +5,7 @@ using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.xlAutoReplace.Localization;
 using ObroVik.AddIns.Styles;
-using ObroVik.AddIns.Common.AutoBackup;
+using static ObroVik.AddIns.Common.AutoBackup;
 using System;
 using System.Collections.Generic;
 using System.Data;

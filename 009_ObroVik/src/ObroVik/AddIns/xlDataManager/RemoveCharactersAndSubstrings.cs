@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Common;
-using ObroVik.AddIns.Common.AutoBackup;
+using static ObroVik.AddIns.Common.AutoBackup;
 using ObroVik.AddIns.xlDataManager.Localization;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.xlDataManager;

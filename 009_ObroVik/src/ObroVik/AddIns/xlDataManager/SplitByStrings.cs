@@ -3,7 +3,7 @@
 using Ixnenex.Common.Threading;
 using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Common;
-using ObroVik.AddIns.Common.AutoBackup;
+using static ObroVik.AddIns.Common.AutoBackup;
 using ObroVik.AddIns.Common.Extensions;
 using ObroVik.AddIns.Common.RegEx;
 using ObroVik.AddIns.Controls;

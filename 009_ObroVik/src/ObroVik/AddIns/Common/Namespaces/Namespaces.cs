@@ -1,7 +1,6 @@
 // Namespaces the suite's files name in using directives; their types live in the files beside this one.
 namespace ObroVik.AddIns.Common.Ads { }
 namespace ObroVik.AddIns.Common.AdxDlgSelectRange { }
-namespace ObroVik.AddIns.Common.AutoBackup { }
 namespace ObroVik.AddIns.Common.Controls { }
 namespace ObroVik.AddIns.Common.Controls.Dialogs { }
 namespace ObroVik.AddIns.Common.DPICompatibility { }
