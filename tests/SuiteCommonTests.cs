@@ -143,4 +143,50 @@ public class SuiteCommonTests
 		Assert.True(adxWorksheetUtils.Delete(adxExcelUtils.BackupPrefix + sheet.Name));
 		Assert.Null(adxWorksheetUtils.GetWorksheet(book, adxExcelUtils.BackupPrefix + sheet.Name));
 	}
+
+	[Fact]
+	public void RegistrySettingsFallBackToTheirDefaults()
+	{
+		string name = "Tests " + Guid.NewGuid().ToString("N"), key = adxRegSettings.GetOptionsRegistryKey(name, "Suite");
+		Assert.Equal(@"Software\Ixnenex\UserSettings\Suite\" + name + @"\Options", key);
+		Assert.True(adxRegSettings.RegGetBoolValue(key, "Flag", true));
+		adxRegSettings.RegSetBoolValue(key, "Flag", false);
+		adxRegSettings.RegSetDecimalValue(key, "Percent", 12.5m);
+		adxRegSettings.RegSetStringValue(key, "Text", "x");
+		Assert.False(adxRegSettings.RegGetBoolValue(key, "Flag", true));
+		Assert.Equal(12.5m, adxRegSettings.RegGetDecimalValue(key, "Percent", 10));
+		// a value of another kind reads as the default
+		Assert.Equal(7, adxRegSettings.RegGetIntValue(key, "Text", 7));
+		adxRegSettings.RegDeleteValue(key, "Flag");
+		Assert.True(adxRegSettings.RegGetBoolValue(key, "Flag", true));
+	}
+
+	[Fact]
+	public void AutoBackupCopiesAWorkbookOncePerOperationAndKnowsItsCopies()
+	{
+		Excel.ApplicationClass app;
+		var sheet = NewSheet(out app);
+		string dir = Path.Combine(Path.GetTempPath(), "ab" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		var book = (Excel._Workbook)sheet.Parent;
+		book.SaveAs(Path.Combine(dir, "data.xlsx"));
+		AutoBackup.Settings.Folder = Path.Combine(dir, "backups");
+		AutoBackup.ClearBackupOwnerOperation();
+		Assert.True(AutoBackup.CreateBackup(null, "Swap", sheet, null, "Tests"));
+		Assert.True(AutoBackup.CreateBackup(null, "Swap", sheet, null, "Tests"));
+		AutoBackup.ClearBackupOwnerOperation();
+		System.Threading.Thread.Sleep(20);
+		Assert.True(AutoBackup.CreateBackup(null, "Merge", sheet, null, "Tests"));
+		string id = AutoBackup.GetBackupIdIfBookIsNotBackup(book);
+		var copies = AutoBackup.GetBackupCopies(id, true);
+		Assert.Equal(new[] { "Merge", "Swap" }, copies.ConvertAll(c => c.Operation));
+		var copy = app.Workbooks.Open(copies[1].Path);
+		string backupId, original;
+		Assert.True(AutoBackup.IsBackupWorkbook(copy, out backupId, out original));
+		Assert.Equal(id, backupId);
+		Assert.Equal(book.FullName, original);
+		Assert.Null(AutoBackup.GetBackupIdIfBookIsNotBackup(copy));
+		Assert.Equal("Today, " + DateTime.Now.ToString("HH:mm"), AutoBackup.GetCreationTimeCaption(DateTime.Now));
+		Directory.Delete(dir, true);
+	}
 }

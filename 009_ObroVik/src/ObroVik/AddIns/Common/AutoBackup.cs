@@ -35,6 +35,9 @@ namespace ObroVik.AddIns.Common
 		public string GetCreationTimeCaption() { return AutoBackup.GetCreationTimeCaption(CreationTime); }
 		public string GetButtonID() { return "backup_" + System.IO.Path.GetFileNameWithoutExtension(Path).GetHashCode().ToString("x8"); }
 		public bool CheckButtonID(string id) { return id == GetButtonID(); }
+		/// <summary>The id of the workbook the copy belongs to (its folder).</summary>
+		public string ID { get { return System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(Path)); } }
+		public void Open() { AutoBackup.OpenWorkbook(Path, false); }
 	}
 
 	/// <summary>
