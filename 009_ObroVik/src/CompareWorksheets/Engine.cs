@@ -49,11 +49,6 @@ namespace CompareWorksheets
         private bool cancelByUser = false;
         internal bool _isExcelClosed = false;
 
-        internal bool SelectDiffRequiredForPane1 { get; set; } = false;
-        internal bool EnableDisableRequiredForPane1 { get; set; } = false;
-        internal bool SelectDiffRequiredForPane2 { get; set; } = false;
-        internal bool EnableDisableRequiredForPane2 { get; set; } = false;
-
         private bool _dontShowLargeOperationWarning = false;
         private bool _isWorkbookClosed = false;
 
@@ -73,10 +68,6 @@ namespace CompareWorksheets
         private bool _eventsConnected = false;
         private bool _skipWindowActivate = false;
         private bool _formFormCloseWorkbookShown = false;
-
-        internal ADXExcelTaskPanesCollectionItem TaskPaneItem1 { get;  }
-
-        internal ADXExcelTaskPanesCollectionItem TaskPaneItem2 { get;  }
 
 
         /// <summary>

@@ -8,7 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using MakeDiffs;
-using MakeDiffs.Utilities;
+using static MakeDiffs.Utilities;
 
 using CompareWorksheets.Properties;
 
