@@ -13,7 +13,6 @@ namespace CompareWorksheets
   using Settings;
   using ObroVik.XL;
   using Excel = Microsoft.Office.Interop.Excel;
-  using Common.Window;
   using Ixnenex.Common.Win32;
 
   /// <summary>
