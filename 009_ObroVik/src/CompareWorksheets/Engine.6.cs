@@ -11,7 +11,7 @@ using Ixnenex.Common.ExcelTaskPane;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using ADXExcelTaskPanesCollectionItem = ObroVik.XL.ADXExcelTaskPanesCollectionItem;
-using Consts = CompareWorksheets.Localization.Consts;
+using Consts = CompareWorksheets.Consts;
 using Window = Microsoft.Office.Interop.Excel.Window;
 
 namespace CompareWorksheets
