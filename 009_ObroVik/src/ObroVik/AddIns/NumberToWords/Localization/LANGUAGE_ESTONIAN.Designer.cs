@@ -1,0 +1,11 @@
+namespace ObroVik.AddIns.NumberToWords.Localization {
+	/// <summary>Strongly typed access to the LANGUAGE_ESTONIAN resources (_TalraRen.NumberToWords.Localization.LANGUAGE_ESTONIAN.resources).</summary>
+	internal class LANGUAGE_ESTONIAN {
+		private static global::System.Resources.ResourceManager resourceMan;
+		private static global::System.Globalization.CultureInfo resourceCulture;
+		internal static global::System.Resources.ResourceManager ResourceManager {
+			get { return resourceMan ?? (resourceMan = new global::System.Resources.ResourceManager("_TalraRen.NumberToWords.Localization.LANGUAGE_ESTONIAN", typeof(LANGUAGE_ESTONIAN).Assembly)); }
+		}
+		internal static global::System.Globalization.CultureInfo Culture { get { return resourceCulture; } set { resourceCulture = value; } }
+	}
+}
