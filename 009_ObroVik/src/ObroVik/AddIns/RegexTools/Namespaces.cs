@@ -1,0 +1,8 @@
+// Namespaces that only the Regex Tools pane (and Extract Substrings: Localization) names in its usings; none of their types is read.
+namespace ObroVik.AddIns.Nonvisual { }
+namespace ObroVik.AddIns.XMP { }
+namespace ObroVik.AddIns.XML.EventsCollector { }
+namespace ObroVik.AddIns.ExcelDataExtractor { }
+namespace XLTools { }
+namespace ObroVik.AddIns { static class Consts { } }
+namespace Localization { }
