@@ -25,10 +25,20 @@ namespace AdxHelper
 	public class FloatingForm : Form
 	{
 		FloatingDock dock;
+		int dpi = 96;
+		bool dpiKnown;
+		AsyncDispatcher dispatcher;
 		public event ParamStoreHandler ParamStore;
 		public event ParamStoreHandler ParamRestore;
 		public event MoveToDockHandler MoveToDock;
 		public SelectionManager SelectionManager { get; private set; }
+		/// <summary>The screen's DPI, known once the form loads.</summary>
+		public int DPI { get { return dpi; } }
+		public float DPIFactor { get { return dpi / 96f; } }
+		/// <summary>Off: the form stays floating (SetDock refuses every dock side).</summary>
+		public bool EnableDock { get; set; } = true;
+		/// <summary>The form is drawn in the flat style of the tool windows.</summary>
+		public bool Flat { get; set; } = true;
 
 		public FloatingForm()
 		{
@@ -45,7 +55,38 @@ namespace AdxHelper
 			if (ParamRestore != null) ParamRestore(ref position, ref d);
 			Bounds = position;
 			SetDock(d);
+			using (Graphics g = CreateGraphics()) SetDPI((int)g.DpiX);
 			base.OnLoad(e);
+		}
+
+		/// <summary>The form learns its DPI when it loads and again when the screen's DPI changes; the controls rescale in OnDPIChanged.</summary>
+		protected void SetDPI(int value)
+		{
+			if (dpiKnown && value == dpi) return;
+			dpiKnown = true;
+			OnBeforeDPIChanged();
+			dpi = value;
+			OnDPIChanged(dpi, DPIFactor);
+		}
+
+		protected virtual void OnBeforeDPIChanged() { }
+		protected virtual void OnDPIChanged(int dpi, float dpiFactor) { }
+
+		/// <summary>
+		/// Shows the form modally over the host's window. With xlRangeSupport the form's selection manager
+		/// is on, so that the user can pick ranges in the host while it is open.
+		/// </summary>
+		public DialogResult ShowDialogEx(IntPtr activeWindow, bool xlRangeSupport)
+		{
+			SelectionManager.Enabled = xlRangeSupport;
+			Control owner = activeWindow == IntPtr.Zero ? null : Control.FromHandle(activeWindow);
+			return owner != null ? ShowDialog(owner) : ShowDialog();
+		}
+
+		/// <summary>Runs the callback later on the form's thread.</summary>
+		public void PostCallback(AsyncHandler callback, object param = null, int delay = 0)
+		{
+			(dispatcher ?? (dispatcher = new AsyncDispatcher())).PostCallback(callback, param, delay);
 		}
 
 		protected override void OnFormClosed(FormClosedEventArgs e)
@@ -54,16 +95,17 @@ namespace AdxHelper
 			FloatingDock d = dock;
 			if (ParamStore != null) ParamStore(ref position, ref d);
 			FormsManager.Unregister(this);
+			if (dispatcher != null) dispatcher.Dispose();
 			base.OnFormClosed(e);
 		}
 
 		/// <summary>
-		/// Docks the form unless a MoveToDock handler cancels it.
+		/// Docks the form unless docking is off or a MoveToDock handler cancels it.
 		/// </summary>
 		public bool SetDock(FloatingDock value)
 		{
-			bool cancel = false;
-			if (value != FloatingDock.None && MoveToDock != null) MoveToDock(value, ref cancel);
+			bool cancel = value != FloatingDock.None && !EnableDock;
+			if (!cancel && value != FloatingDock.None && MoveToDock != null) MoveToDock(value, ref cancel);
 			if (!cancel) dock = value;
 			return !cancel;
 		}

@@ -26,25 +26,75 @@ namespace ObroVik.AddIns.AdxControls
 
 	public class TableLayoutPanel : System.Windows.Forms.TableLayoutPanel { }
 
-	/// <summary>A panel with a caption bar; collapsed, only the caption bar shows.</summary>
+	/// <summary>
+	/// A group with a caption bar (and a description under it when ShowDescription is on) over PanelControls,
+	/// the panel that holds the group's controls. Collapsed, only the caption bar shows; expanded, the
+	/// group is DefaultHeight high.
+	/// </summary>
 	public class ExpandablePanel : Panel
 	{
-		private const int CaptionHeight = 24;
+		private const int CaptionHeight = 42;
 		private bool expanded = true;
-		private int expandedHeight;
-		private string caption = string.Empty;
+		private int defaultHeight;
+		private string caption = string.Empty, description = string.Empty;
+		private bool showDescription;
+		private int defaultHeaderHeight = CaptionHeight;
+		protected readonly Panel panelControls = new Panel { Dock = DockStyle.Fill, Name = "panelControls" };
 
+		public event EventHandler BeforeChangeExpanded;
 		public event EventHandler ExpandedChanged;
 
 		public ExpandablePanel()
 		{
-			Padding = new Padding(0, CaptionHeight, 0, 0);
+			Controls.Add(panelControls);
+			UpdateHeader();
 		}
+
+		public Panel PanelControls { get { return panelControls; } }
+		public bool HeaderLineVisible { get; set; }
+		public bool BottomLineVisible { get; set; }
+		public bool UseDefaultStyle { get; set; }
+		public SpriteSet ImageSprite { get; set; }
 
 		public string Caption
 		{
 			get { return caption; }
 			set { caption = value ?? string.Empty; Invalidate(); }
+		}
+
+		public string Description
+		{
+			get { return description; }
+			set { description = value ?? string.Empty; Invalidate(); }
+		}
+
+		public bool ShowDescription
+		{
+			get { return showDescription; }
+			set { showDescription = value; UpdateHeader(); }
+		}
+
+		/// <summary>The header's height (caption and description) when the description shows.</summary>
+		public int DefaultHeaderHeight
+		{
+			get { return defaultHeaderHeight; }
+			set { defaultHeaderHeight = value; UpdateHeader(); }
+		}
+
+		/// <summary>The height of the expanded group.</summary>
+		public int DefaultHeight
+		{
+			get { return defaultHeight; }
+			set { defaultHeight = value; if (expanded && value > 0) Height = value; }
+		}
+
+		private int HeaderHeight { get { return showDescription ? defaultHeaderHeight : CaptionHeight; } }
+
+		private void UpdateHeader()
+		{
+			Padding = new Padding(0, HeaderHeight, 0, 0);
+			if (!expanded) Height = HeaderHeight;
+			Invalidate();
 		}
 
 		public bool Expanded
@@ -54,18 +104,21 @@ namespace ObroVik.AddIns.AdxControls
 			{
 				if (expanded == value)
 					return;
+				if (BeforeChangeExpanded != null)
+					BeforeChangeExpanded(this, EventArgs.Empty);
 				expanded = value;
-				if (!value)
-				{
-					expandedHeight = Height;
-					Height = CaptionHeight;
-				}
-				else if (expandedHeight > 0)
-					Height = expandedHeight;
+				panelControls.Visible = value;
+				Height = value ? (defaultHeight > 0 ? defaultHeight : Height) : HeaderHeight;
 				Invalidate();
 				if (ExpandedChanged != null)
 					ExpandedChanged(this, EventArgs.Empty);
 			}
+		}
+
+		/// <summary>A collapsed group keeps the caption bar's height whatever the layout asks.</summary>
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, width, expanded ? height : HeaderHeight, specified);
 		}
 
 		protected override void OnMouseClick(MouseEventArgs e)
@@ -81,6 +134,12 @@ namespace ObroVik.AddIns.AdxControls
 			Rectangle bar = new Rectangle(0, 0, Width, CaptionHeight);
 			e.Graphics.FillRectangle(SystemBrushes.ControlLight, bar);
 			TextRenderer.DrawText(e.Graphics, (expanded ? "\u25BC " : "\u25BA ") + caption, Font, bar, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+			if (showDescription)
+				TextRenderer.DrawText(e.Graphics, description, Font, new Rectangle(0, CaptionHeight, Width, HeaderHeight - CaptionHeight), SystemColors.GrayText, TextFormatFlags.WordBreak | TextFormatFlags.Left);
+			if (HeaderLineVisible)
+				e.Graphics.DrawLine(SystemPens.ControlDark, 0, CaptionHeight - 1, Width, CaptionHeight - 1);
+			if (BottomLineVisible)
+				e.Graphics.DrawLine(SystemPens.ControlDark, 0, Height - 1, Width, Height - 1);
 		}
 	}
 
@@ -108,9 +167,13 @@ namespace ObroVik.AddIns.AdxControls
 		public bool ShowLogoButton { get; set; }
 		public bool ShowNoticeButton { get; set; }
 		public bool ShowSupportButton { get; set; }
-		/// <summary>The licence properties of the add-in (AdxThreadInfoProperties).</summary>
-		public object ThreadInfoProperties { get; set; }
+		/// <summary>The licence properties of the add-in.</summary>
+		public ObroVik.AddIns.Common.AdxThreadInfoProperties ThreadInfoProperties { get; set; }
 		public List<Control> CustomControls { get; } = new List<Control>();
+		public List<Control> CustomButtons { get { return CustomControls; } }
+
+		/// <summary>The help link: the owner's handler shows the help; without one the page of AdxHelpLinkNeeded opens.</summary>
+		public event ClickEventHandler AdxHelpClick;
 
 		public event HelpLinkNeededEventHandler AdxHelpLinkNeeded;
 		public event ClickEventHandler AdxOptionsClick;
@@ -121,7 +184,13 @@ namespace ObroVik.AddIns.AdxControls
 			Height = 32;
 			links.Controls.Add(linkHelp);
 			Controls.Add(links);
-			linkHelp.LinkClicked += delegate { OpenHelp(HelpActionSource.HelpButton); };
+			linkHelp.LinkClicked += delegate
+			{
+				if (AdxHelpClick != null)
+					AdxHelpClick(this, EventArgs.Empty);
+				else
+					OpenHelp(HelpActionSource.HelpButton);
+			};
 			linkOptions.LinkClicked += delegate
 			{
 				if (AdxOptionsClick != null)

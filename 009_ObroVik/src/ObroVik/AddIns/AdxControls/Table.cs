@@ -280,6 +280,47 @@ namespace ObroVik.AddIns.AdxControls
 			return index >= 0 && index < list.Count ? list[index] : null;
 		}
 
+		/// <summary>The row of the node among the rows on screen; -1 when it is not shown.</summary>
+		public int GetRowIndex(TableNode node)
+		{
+			return VisibleNodes().IndexOf(node);
+		}
+
+		/// <summary>The first node, parents before children, whose value in the column equals the value.</summary>
+		public TableNode FindNode(object column, object value)
+		{
+			return TableNode.Find(nodes, column, value, int.MaxValue);
+		}
+
+		/// <summary>Sorts the nodes of every level by their values in the column; nodes with equal values keep their order.</summary>
+		public void Sort(object column, SortOrder order)
+		{
+			if (order != SortOrder.None)
+				SortNodes(nodes, column, order == SortOrder.Descending ? -1 : 1);
+			OnNodesChanged();
+			Invalidate();
+		}
+
+		private static void SortNodes(TableNodesList list, object column, int sign)
+		{
+			TableNode[] sorted = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(list, n => n.GetValue(column), Comparer<object>.Create((a, b) => sign * CompareValues(a, b))));
+			for (int i = 0; i < sorted.Length; i++)
+			{
+				list[i] = sorted[i];
+				if (sorted[i].HasChilds)
+					SortNodes(sorted[i].Nodes, column, sign);
+			}
+		}
+
+		private static int CompareValues(object a, object b)
+		{
+			if (a == null || b == null)
+				return (a == null ? 0 : 1) - (b == null ? 0 : 1);
+			if (a is string || a.GetType() != b.GetType())
+				return string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCultureIgnoreCase);
+			return System.Collections.Comparer.Default.Compare(a, b);
+		}
+
 		/// <summary>A handler of NodeExpandedChanged may set Expanded back.</summary>
 		internal bool OnNodeExpandedChanged(TableNode node)
 		{

@@ -185,6 +185,27 @@ namespace ObroVik.AddIns.AdxControls
 			return -1;
 		}
 
+		/// <summary>The first node below this one, down to depth levels (1: the children), whose value in the column equals the value.</summary>
+		public TableNode FindNode(object column, object value, int depth = int.MaxValue)
+		{
+			return Find(nodes, column, value, depth);
+		}
+
+		internal static TableNode Find(TableNodesList list, object column, object value, int depth)
+		{
+			if (list == null || depth <= 0)
+				return null;
+			foreach (TableNode n in list)
+			{
+				if (Equals(n.GetValue(column), value))
+					return n;
+				TableNode found = Find(n.nodes, column, value, depth - 1);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
 		/// <summary>The value of the cell; the column is given as a TableColumn, its index or its field name.</summary>
 		public object GetValue(object column)
 		{

@@ -73,7 +73,7 @@ namespace ObroVik.AddIns.Templates
 		public bool EnableOkButton { get { return btnOk.Enabled; } set { btnOk.Enabled = value; } }
 		public string TextOkButton { get { return btnOk.Text; } set { btnOk.Text = value; } }
 		public bool ShowCancelButton { get { return btnCancel.Visible; } set { btnCancel.Visible = value; } }
-		public object ThreadInfoProperties { get { return buttomPanel.ThreadInfoProperties; } set { buttomPanel.ThreadInfoProperties = value; } }
+		public AdxThreadInfoProperties ThreadInfoProperties { get { return buttomPanel.ThreadInfoProperties; } set { buttomPanel.ThreadInfoProperties = value; } }
 		public bool ShowAboutButton { get { return buttomPanel.ShowAboutButton; } set { buttomPanel.ShowAboutButton = value; } }
 		public bool ShowActivateButton { get { return buttomPanel.ShowActivateButton; } set { buttomPanel.ShowActivateButton = value; } }
 		public bool ShowBarMenu { get { return buttomPanel.ShowBarMenu; } set { buttomPanel.ShowBarMenu = value; } }
@@ -114,7 +114,7 @@ namespace ObroVik.AddIns.Templates
 		public bool UseAutoScroll { get { return innerPanel.AutoScroll; } set { innerPanel.AutoScroll = value; } }
 		public int ContentWidth { get { return innerPanel.ClientSize.Width; } }
 		public Control ControlBeforeActionButton { get; set; }
-		public object ThreadInfoProperties { get { return bottomPanel.ThreadInfoProperties; } set { bottomPanel.ThreadInfoProperties = value; } }
+		public AdxThreadInfoProperties ThreadInfoProperties { get { return bottomPanel.ThreadInfoProperties; } set { bottomPanel.ThreadInfoProperties = value; } }
 		public bool ShowAboutButton { get { return bottomPanel.ShowAboutButton; } set { bottomPanel.ShowAboutButton = value; } }
 		public bool ShowActivateButton { get { return bottomPanel.ShowActivateButton; } set { bottomPanel.ShowActivateButton = value; } }
 		public bool ShowBarMenu { get { return bottomPanel.ShowBarMenu; } set { bottomPanel.ShowBarMenu = value; } }
