@@ -9,17 +9,23 @@ namespace AdxHelper
 
 	/// <summary>
 	/// Runs callbacks later on the thread that created it, after the given delay in milliseconds.
-	/// The name only labels a callback.
+	/// The name only labels a callback. With UseThreadPool the callbacks run on a pool thread instead.
 	/// </summary>
 	[ComVisible(false)]
 	public class AsyncDispatcher : IDisposable
 	{
 		readonly List<Timer> timers = new List<Timer>();
+		public bool UseThreadPool { get; set; }
 
 		public void PostCallback(AsyncHandler callback, object param = null, int delay = 0) { PostCallback(null, callback, param, delay); }
 
 		public void PostCallback(string name, AsyncHandler callback, object param = null, int delay = 0)
 		{
+			if (UseThreadPool)
+			{
+				System.Threading.ThreadPool.QueueUserWorkItem(_ => { System.Threading.Thread.Sleep(delay); callback(param); });
+				return;
+			}
 			Timer timer = new Timer { Interval = Math.Max(1, delay) };
 			timer.Tick += (s, e) =>
 			{

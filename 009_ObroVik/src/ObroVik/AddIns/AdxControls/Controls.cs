@@ -272,12 +272,13 @@ namespace ObroVik.AddIns.AdxControls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			using (Pen pen = new Pen(Style.Normal.BackColor))
+			Padding p = Style.LinePaddings;
+			using (Pen pen = new Pen(Style.Normal.BackColor, Style.LineWidth))
 			{
 				if (Width >= Height)
-					e.Graphics.DrawLine(pen, 0, Height / 2, Width, Height / 2);
+					e.Graphics.DrawLine(pen, p.Left, Height / 2, Width - p.Right, Height / 2);
 				else
-					e.Graphics.DrawLine(pen, Width / 2, 0, Width / 2, Height);
+					e.Graphics.DrawLine(pen, Width / 2, p.Top, Width / 2, Height - p.Bottom);
 			}
 		}
 	}

@@ -173,7 +173,9 @@ namespace ObroVik.AddIns.AdxControls
 	public class NodeEditorTextChangedEventArgs : TableNodeEventArgs
 	{
 		public string Text { get; private set; }
-		public NodeEditorTextChangedEventArgs(TableNode node, string text) : base(node) { Text = text; }
+		public string NewValue { get { return Text; } }
+		public TableColumn Column { get; private set; }
+		public NodeEditorTextChangedEventArgs(TableNode node, string text, TableColumn column = null) : base(node) { Text = text; Column = column; }
 	}
 
 	public class TextChangingEventArgs : CancelEventArgs
@@ -200,6 +202,9 @@ namespace ObroVik.AddIns.AdxControls
 	{
 		public object Item { get; private set; }
 		public bool Accept { get; set; } = true;
+		public bool Cancel { get { return !Accept; } set { Accept = !value; } }
+		/// <summary>The text typed in the box.</summary>
+		public string SearchText { get; set; }
 		public FitlerItemEventArgs(object item) { Item = item; }
 	}
 

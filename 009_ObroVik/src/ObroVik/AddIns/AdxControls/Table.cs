@@ -651,7 +651,7 @@ namespace ObroVik.AddIns.AdxControls
 			editor.TextChanged += delegate
 			{
 				if (NodeEditorTextChanged != null && editor != null)
-					NodeEditorTextChanged(this, new NodeEditorTextChangedEventArgs(editorNode, editor.Text));
+					NodeEditorTextChanged(this, new NodeEditorTextChangedEventArgs(editorNode, editor.Text, editorColumn));
 			};
 			editor.KeyDown += (s, k) =>
 			{

@@ -151,6 +151,12 @@ namespace ObroVik.AddIns.AdxControls
 		public bool ShowDropButton { get; set; }
 		public bool ShowImages { get; set; }
 		public bool UseDefaultStyle { get; set; }
+		/// <summary>Set while the owner changes the text itself: the text the combo restores stays as it was.</summary>
+		public bool DontChangeOldTextToRestore { get; set; }
+		public bool IsPopupOpened { get { return DroppedDown; } }
+		private ButtonsCollection buttons;
+		/// <summary>Buttons shown at the right end of the box.</summary>
+		public ButtonsCollection Buttons { get { return buttons ?? (buttons = new ButtonsCollection(this)); } }
 		public event FitlerItemsEventHandler FilterItem;
 		public event GetImageEventHandler GetImage;
 		public event TextChangingEventHandler TextChanging;
@@ -280,7 +286,7 @@ namespace ObroVik.AddIns.AdxControls
 			{
 				foreach (object item in items)
 				{
-					FitlerItemEventArgs args = new FitlerItemEventArgs(item);
+					FitlerItemEventArgs args = new FitlerItemEventArgs(item) { SearchText = Text };
 					FilterItem(this, args);
 					if (!args.Accept)
 						base.Items.Remove(item);
@@ -375,6 +381,25 @@ namespace ObroVik.AddIns.AdxControls
 			base.OnGotFocus(e);
 			if (SelectAllOnFocus)
 				Select(0, Text.Length);
+		}
+	}
+
+	public class ButtonsCollection : System.Collections.ObjectModel.Collection<Control>
+	{
+		private readonly Control owner;
+		internal ButtonsCollection(Control owner) { this.owner = owner; }
+
+		protected override void InsertItem(int index, Control item)
+		{
+			base.InsertItem(index, item);
+			item.Dock = DockStyle.Right;
+			owner.Controls.Add(item);
+		}
+
+		protected override void RemoveItem(int index)
+		{
+			owner.Controls.Remove(this[index]);
+			base.RemoveItem(index);
 		}
 	}
 }

@@ -23,6 +23,10 @@ namespace ObroVik.AddIns.Styles
 		public Font Font { get { return font; } set { font = value; OnChanged(); } }
 		public Color ForeColor { get { return foreColor; } set { foreColor = value; OnChanged(); } }
 		public Color BackColor { get { return backColor; } set { backColor = value; OnChanged(); } }
+		public int BorderWidth { get { return borderWidth; } set { borderWidth = value; OnChanged(); } }
+		public Color BorderColor { get { return borderColor; } set { borderColor = value; OnChanged(); } }
+		private int borderWidth;
+		private Color borderColor;
 
 		private void OnChanged()
 		{
@@ -39,6 +43,9 @@ namespace ObroVik.AddIns.Styles
 		public StateStyle Disabled { get; set; } = new StateStyle();
 		public StateStyle SelectedUnfocused { get; set; } = new StateStyle();
 		public Padding ArrowPaddings { get; set; }
+		/// <summary>The line of a separator: its width and the space left free at its ends.</summary>
+		public int LineWidth { get; set; } = 1;
+		public Padding LinePaddings { get; set; }
 
 		public ControlStyle() { }
 
@@ -79,6 +86,21 @@ namespace ObroVik.AddIns.Styles
 		public Color GetBackColor(ControlState state)
 		{
 			return GetState(state).BackColor;
+		}
+
+		public Color GetForeColor(ControlState state = ControlState.Normal)
+		{
+			return GetState(state).ForeColor;
+		}
+
+		public int GetBorderWidth(ControlState state)
+		{
+			return GetState(state).BorderWidth;
+		}
+
+		public Color GetBorderColor(ControlState state)
+		{
+			return GetState(state).BorderColor;
 		}
 
 		public void ChangeBackColor(Color color)
