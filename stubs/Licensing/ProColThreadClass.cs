@@ -26,5 +26,8 @@ namespace AdxProColThread
 		public object Method5(object id) { return string.Empty; }
 	}
 
-	public class ProColPersonalThread25Class : ProColThreadClass { }
+	/// <summary>The per-product component's interface (its ProgID is the interface's name).</summary>
+	public interface ProColPersonalThread25 { }
+
+	public class ProColPersonalThread25Class : ProColThreadClass, ProColPersonalThread25 { }
 }

@@ -103,6 +103,7 @@ namespace ObroVik.MSO
 	{
 		public ADXRibbonGroup() { } public ADXRibbonGroup(IContainer c) : base(c) { }
 		public ADXRibbonXItemSize ItemSize { get; set; }
+		public bool CenterVertically { get; set; }
 	}
 	public class ADXRibbonBox : ADXRibbonCustomControl
 	{

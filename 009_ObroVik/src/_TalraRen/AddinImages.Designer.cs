@@ -9,7 +9,7 @@ namespace _TalraRen {
                 return resourceMan;
             }
         }
-        internal static global::System.Drawing.Bitmap backups_all { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("backups_all"); } }
+        internal static global::System.Drawing.Icon backups_all { get { return (global::System.Drawing.Icon)ResourceManager.GetObject("backups_all"); } }
         internal static global::System.Drawing.Bitmap buy_now_percent_all_16_64 { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("buy_now_percent_all_16_64"); } }
         internal static global::System.Drawing.Bitmap help_all_16_64 { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("help_all_16_64"); } }
         internal static global::System.Drawing.Bitmap key_all_16_64 { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("key_all_16_64"); } }

@@ -57,6 +57,8 @@ namespace AddIns.Templates.Statistic
 	{
 		/// <summary>The suite version that wrote the file.</summary>
 		public string Version;
+		/// <summary>The host (Excel version and build) and system the version was noted on.</summary>
+		public string Host, Os;
 		public static bool Enable = true;
 		private static Statistic instance;
 
@@ -76,6 +78,22 @@ namespace AddIns.Templates.Statistic
 		public static Statistic GetInstance()
 		{
 			return instance = instance ?? Read(FileName);
+		}
+
+		/// <summary>
+		/// The statistic with an entry for the add-in; with newVersion the suite's version, host and
+		/// system are noted and saved (the module does so when the version changed).
+		/// </summary>
+		public static Statistic GetInstance(Addin addin, string version, string host, string os, bool newVersion = false)
+		{
+			Statistic s = GetInstance();
+			AddinCounts entry = s[addin];
+			if (newVersion)
+			{
+				s.Version = version; s.Host = host; s.Os = os;
+				s.Save();
+			}
+			return s;
 		}
 
 		/// <summary>Reads an add-in's file at uninstall; an absent or unreadable file gives an empty statistic.</summary>

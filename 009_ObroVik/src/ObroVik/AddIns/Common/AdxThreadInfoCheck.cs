@@ -77,10 +77,12 @@ namespace ObroVik.AddIns.Common
 			{
 				appObject = null;
 			}
+			IsAppObject = appObject != null;
 		}
 
 		public ProColThreadClass AppObject { get { return appObject; } }
-		public bool IsAppObject { get { return appObject != null; } }
+		/// <summary>Whether the licence component could be created, as the last check found.</summary>
+		public static bool IsAppObject { get; private set; }
 		public bool ActivatedVersion { get { return appObject != null && appObject.Property4; } }
 		public bool RegisteredVersion { get { return appObject != null && appObject.Property3; } }
 		public int TrialDays { get { return appObject != null ? appObject.Property7 : 0; } }
@@ -104,6 +106,30 @@ namespace ObroVik.AddIns.Common
 		}
 
 		public DialogResult ShowAboutFormFreeVersion(bool firstStart) { return ShowAboutForm(firstStart); }
+
+		/// <summary>The about form centred in a control (null: on the screen), with its help button when showHelp.</summary>
+		public DialogResult ShowAboutForm(bool firstStart, bool showHelp, Control centerInControl)
+		{
+			RegistratorInfo info = GetRegistratorInfo();
+			info = new RegistratorInfo(info.ProductName, GenerateSupportMail(info.ProductName), info.HomePage, info.BuyNowUrl, info.Version, info.HelpFile, appObject, info.Image);
+			using (var form = new aboutForm(info, centerInControl))
+			{
+				form.btnHelp.Visibility = showHelp ? DevExpress.XtraBars.BarItemVisibility.Always : DevExpress.XtraBars.BarItemVisibility.Never;
+				return form.ShowDialog();
+			}
+		}
+
+		/// <summary>A mail to support naming the product, its version and licence state, the host and the system.</summary>
+		public string GenerateSupportMail(string productFullName)
+		{
+			string product = productFullName ?? Properties.ProductName;
+			string version = (Properties.Assembly ?? Assembly.GetExecutingAssembly()).GetName().Version + (ActivatedVersion ? "" : "T");
+			ObroVik.AddIns.XL.ExcelApplication app = ObroVik.AddIns.XL.adxExcelUtils.Application;
+			string host = app != null ? "Excel " + app.excelApp.Version : string.Empty;
+			return string.Format("mailto:{0}?subject={1}&body={2}", Templates.Localization.strings.SupportMailAddress,
+				Uri.EscapeDataString(product + " version " + version),
+				Uri.EscapeDataString(product + " (" + version + ")\n" + host + "\n" + Environment.OSVersion.VersionString));
+		}
 
 		public DialogResult ShowTrialForm()
 		{

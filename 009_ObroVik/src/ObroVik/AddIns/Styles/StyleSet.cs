@@ -108,7 +108,7 @@ namespace ObroVik.AddIns.Styles
 		}
 	}
 
-	public class LabelStyle : ControlStyle
+	public class LabelStyle : BaseStyle
 	{
 		public LabelStyle() { }
 		public LabelStyle(Font font, Color foreColor) : base(font, foreColor, Color.Transparent) { }
