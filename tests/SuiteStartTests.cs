@@ -21,6 +21,14 @@ public class SuiteStartTests
 		// The licensing stand-in refuses: the options that need activation stay hidden.
 		Assert.False(module.checkboxLoadOnDemand.Visible);
 		Assert.False(module.checkboxLoadXlam.Visible);
+		// Activating goes to the licence component, which refuses: the wizard shows the trial is over.
+		var dialogs = new StringWriter();
+		var answer = new System.Windows.Forms.Timer { Interval = 300 };
+		answer.Tick += (s, e) => ObroVikHost.Program.CloseDialogs(dialogs);
+		answer.Start();
+		ObroVikHost.Program.Find(module, "Activate License").DoAction();
+		answer.Stop();
+		Assert.Contains(ObroVik.AddIns.Templates.Localization.messages.TrialExpired, dialogs.ToString());
 		module.Disconnect();
 	}
 }

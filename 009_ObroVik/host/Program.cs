@@ -29,6 +29,10 @@ namespace ObroVikHost
 			var module = new _TalraRen.AddinModule();
 			module.ConnectToHost(excel);
 			PrintRibbon(module, Console.Out);
+			// No user here: a dialog that a click opens is printed and closed.
+			var answer = new System.Windows.Forms.Timer { Interval = 300 };
+			answer.Tick += (s, e) => CloseDialogs(Console.Out);
+			answer.Start();
 			foreach (string name in clicks)
 			{
 				ADXRibbonCustomControl control = Find(module, name);
@@ -38,6 +42,23 @@ namespace ObroVikHost
 			PrintSheet((Worksheet)excel.ActiveSheet, Console.Out);
 			module.Disconnect();
 			return 0;
+		}
+
+		/// <summary>Prints each open modal dialog (caption and texts) and closes it.</summary>
+		public static void CloseDialogs(TextWriter w)
+		{
+			foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
+			{
+				w.WriteLine("Dialog: " + form.Text + string.Concat(Texts(form).Select(t => " | " + t)));
+				form.Close();
+			}
+		}
+
+		static System.Collections.Generic.IEnumerable<string> Texts(System.Windows.Forms.Control c)
+		{
+			foreach (System.Windows.Forms.Control child in c.Controls)
+				if (child is System.Windows.Forms.Label && child.Text.Length > 0) yield return child.Text.Replace(Environment.NewLine, " ");
+				else foreach (string t in Texts(child)) yield return t;
 		}
 
 		public static Application CreateExcel(string rows)
