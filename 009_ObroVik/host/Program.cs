@@ -49,7 +49,9 @@ namespace ObroVikHost
 		{
 			foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
 			{
-				w.WriteLine("Dialog: " + form.Text + string.Concat(Texts(form).Select(t => " | " + t)));
+				// Mono's message box draws its text itself: it is read from the box's field.
+				var boxText = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				w.WriteLine("Dialog: " + form.Text + string.Concat(Texts(form).Select(t => " | " + t)) + (boxText != null ? " | " + boxText.GetValue(form) : ""));
 				form.Close();
 			}
 		}
