@@ -126,7 +126,7 @@ namespace ObroVik.AddIns.xlMergeCellsWizard
             if (!IsCollection)
             {
                 adxExcelUtils.Initialize(module.HostApplication as Microsoft.Office.Interop.Excel._Application, module, null);
-                ExcelHelper.SetCurrentCultureToExcelCulture();
+                Common.ExcelHelper.SetCurrentCultureToExcelCulture();
             }
         }
 

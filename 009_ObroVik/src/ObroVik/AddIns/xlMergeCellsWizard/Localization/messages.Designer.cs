@@ -6,5 +6,6 @@ namespace ObroVik.AddIns.xlMergeCellsWizard.Localization {
 		internal static global::System.Resources.ResourceManager ResourceManager => resourceMan ?? (resourceMan = new global::System.Resources.ResourceManager("ObroVik.AddIns.xlMergeCellsWizard.Localization.messages", typeof(messages).Assembly));
 		internal static global::System.Globalization.CultureInfo Culture { get => resourceCulture; set => resourceCulture = value; }
 		internal static string ErrorContainsData => ResourceManager.GetString("ErrorContainsData", resourceCulture);
+		internal static string WarningSelectionIsEmpty => ResourceManager.GetString("WarningSelectionIsEmpty", resourceCulture);
 	}
 }

@@ -15,5 +15,21 @@ namespace ObroVik.AddIns.xlMergeCellsWizard.Localization {
 		internal static string ribbonButtonMerge1Caption => ResourceManager.GetString("ribbonButtonMerge1Caption", resourceCulture);
 		internal static string ribbonButtonMerge2Caption => ResourceManager.GetString("ribbonButtonMerge2Caption", resourceCulture);
 		internal static string ribbonButtonMerge3Caption => ResourceManager.GetString("ribbonButtonMerge3Caption", resourceCulture);
+		internal static string labelWhatToMerge => ResourceManager.GetString("labelWhatToMerge", resourceCulture);
+		internal static string radioColumnsIntoOne => ResourceManager.GetString("radioColumnsIntoOne", resourceCulture);
+		internal static string radioRowsIntoOne => ResourceManager.GetString("radioRowsIntoOne", resourceCulture);
+		internal static string radioCellsIntoOne => ResourceManager.GetString("radioCellsIntoOne", resourceCulture);
+		internal static string labelSeparator => ResourceManager.GetString("labelSeparator", resourceCulture);
+		internal static string SeparatorSpace => ResourceManager.GetString("SeparatorSpace", resourceCulture);
+		internal static string SeparatorComma => ResourceManager.GetString("SeparatorComma", resourceCulture);
+		internal static string SeparatorSemicolon => ResourceManager.GetString("SeparatorSemicolon", resourceCulture);
+		internal static string SeparatorLineBreak => ResourceManager.GetString("SeparatorLineBreak", resourceCulture);
+		internal static string SeparatorNothing => ResourceManager.GetString("SeparatorNothing", resourceCulture);
+		internal static string checkClearContents => ResourceManager.GetString("checkClearContents", resourceCulture);
+		internal static string checkMergeAreas => ResourceManager.GetString("checkMergeAreas", resourceCulture);
+		internal static string checkSkipEmpty => ResourceManager.GetString("checkSkipEmpty", resourceCulture);
+		internal static string checkWrapText => ResourceManager.GetString("checkWrapText", resourceCulture);
+		internal static string buttonMerge => ResourceManager.GetString("buttonMerge", resourceCulture);
+		internal static string buttonCancel => ResourceManager.GetString("buttonCancel", resourceCulture);
 	}
 }

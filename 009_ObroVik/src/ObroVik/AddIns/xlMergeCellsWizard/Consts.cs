@@ -1,0 +1,19 @@
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using ObroVik.AddIns.Common;
+
+namespace ObroVik.AddIns.xlMergeCellsWizard
+{
+    [ComVisible(false)]
+    internal static class Consts
+    {
+        /// <summary>The licence properties the button's check reads: the suite's key, this tool's texts.</summary>
+        public static AdxThreadInfoProperties GetThreadInfoProperties()
+        {
+            AdxThreadInfoProperties properties = new AdxThreadInfoProperties();
+            properties.Init(typeof(AdxProColThread.ProColPersonalThread25Class), Localization.strings.ResourceManager, _TalraRen.Localization.strings.ResourceManager, Assembly.GetExecutingAssembly(), _TalraRen.AddinImages.xl_suite, default(IxnenexAddinBuyNowUrlCode));
+            return properties;
+        }
+    }
+}
