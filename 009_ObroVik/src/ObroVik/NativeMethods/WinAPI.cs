@@ -10,8 +10,9 @@ namespace ObroVik.NativeMethods
 	/// user32, gdi32, kernel32 and ole32 entry points the suite calls, with their structures and constants.
 	/// </summary>
 	[ComVisible(false)]
-	public static class WinAPI
+	public class WinAPI
 	{
+		protected WinAPI() { }
 		public const int WM_DESTROY = 0x0002, WM_MOVE = 0x0003, WM_SIZE = 0x0005, WM_SETFOCUS = 0x0007, WM_KILLFOCUS = 0x0008,
 			WM_PAINT = 0x000F, WM_CLOSE = 0x0010, WM_QUERYENDSESSION = 0x0011, WM_MOUSEACTIVATE = 0x0021, WM_HSCROLL = 0x0114,
 			WM_VSCROLL = 0x0115, WM_DPICHANGED = 0x02E0, MA_NOACTIVATE = 3, GWL_HWNDPARENT = -8;
@@ -30,6 +31,8 @@ namespace ObroVik.NativeMethods
 		public struct RECT
 		{
 			public int Left, Top, Right, Bottom;
+			public int Width { get { return Right - Left; } }
+			public int Height { get { return Bottom - Top; } }
 			public Rectangle ToRectangle() { return Rectangle.FromLTRB(Left, Top, Right, Bottom); }
 		}
 		[StructLayout(LayoutKind.Sequential)]

@@ -22,12 +22,55 @@ namespace ObroVik.AddIns.XL
 	}
 
 	/// <summary>
+	/// An error of the add-in's own; the tools tell the user its message.
+	/// </summary>
+	[ComVisible(false)]
+	public class EAdxExcelAddinException : Exception
+	{
+		public EAdxExcelAddinException(string message) : base(message) { }
+		public EAdxExcelAddinException(string message, Exception inner) : base(message, inner) { }
+	}
+
+	/// <summary>
 	/// A warning the add-in shows to the user instead of an error.
 	/// </summary>
 	[ComVisible(false)]
-	public class EAdxExcelAddinWarning : Exception
+	public class EAdxExcelAddinWarning : EAdxExcelAddinException
 	{
 		public EAdxExcelAddinWarning(string message) : base(message) { }
+	}
+
+	/// <summary>
+	/// The user (or the add-in) stopped the work: logged, never shown.
+	/// </summary>
+	[ComVisible(false)]
+	public class EAdxExcelAddinAbortException : EAdxExcelAddinException
+	{
+		public EAdxExcelAddinAbortException() : base("The operation was aborted.") { }
+	}
+
+	/// <summary>
+	/// The result would not fit the sheet.
+	/// </summary>
+	[ComVisible(false)]
+	public class EAdxExcelAddinExceedsTheLimitException : EAdxExcelAddinException
+	{
+		public EAdxExcelAddinExceedsTheLimitException(string message) : base(message) { }
+	}
+
+	/// <summary>
+	/// Codes of the range helpers' errors.
+	/// </summary>
+	public enum E_EXCEPTION_CODE { LESS_THEN_TWO_CELLS2 = 3 }
+
+	/// <summary>
+	/// An error of the range helpers with its code (E_EXCEPTION_CODE); 3: the range is not a valid one.
+	/// </summary>
+	[ComVisible(false)]
+	public class EAdxExcelUtilsException : EAdxExcelAddinException
+	{
+		public readonly int ErrorCode;
+		public EAdxExcelUtilsException(E_EXCEPTION_CODE code, string message) : base(message) { ErrorCode = (int)code; }
 	}
 
 	/// <summary>

@@ -1,0 +1,10 @@
+namespace ObroVik.AddIns.Common.Windows
+{
+	/// <summary>
+	/// The suite's Windows API under the name the tools use here: the same entry points, structures and constants as ObroVik.NativeMethods.WinAPI.
+	/// </summary>
+	public class WinAPI : ObroVik.NativeMethods.WinAPI
+	{
+		protected WinAPI() { }
+	}
+}
