@@ -297,7 +297,7 @@ namespace ObroVik.AddIns.XL
 			}
 		}
 
-		public static bool BackupWorksheet(Excel._Worksheet sheet, string productName, Image icon, out string backupSheetName)
+		public static bool BackupWorksheet(Excel._Worksheet sheet, string productName, object icon, out string backupSheetName)
 		{
 			string name = null;
 			bool done = BackupWorksheet(sheet, true, (copy, created) => { name = ((Excel._Worksheet)copy).Name; return true; });
@@ -308,7 +308,7 @@ namespace ObroVik.AddIns.XL
 		/// <summary>
 		/// Deletes the backup sheets of the active workbook.
 		/// </summary>
-		public static void RemoveBackupWorksheets(Image icon, string productName)
+		public static void RemoveBackupWorksheets(object icon, string productName)
 		{
 			Excel._Workbook book = Application.excelApp.ActiveWorkbook;
 			if (book == null) return;

@@ -269,7 +269,7 @@ namespace ObroVik.AddIns.XL
 		/// <summary>
 		/// True when the range's sheet is protected; with warn, tells the user so.
 		/// </summary>
-		public static bool IsProtected(Excel.Range range, bool warn = false, string productName = null, Image icon = null)
+		public static bool IsProtected(Excel.Range range, bool warn = false, string productName = null, object icon = null)
 		{
 			bool result = ((Excel._Worksheet)range.Worksheet).ProtectContents;
 			if (result && warn) ObroVik.AddIns.Common.Messages.ShowWarning(icon, "The worksheet is protected.", productName);
@@ -277,12 +277,12 @@ namespace ObroVik.AddIns.XL
 		}
 
 		/// <summary>
-		/// True when the range's workbook is marked as final; with warn, tells the user so.
+		/// True when the range's workbook is marked as final; with areaIsFinal, tells the user so.
 		/// </summary>
-		public static bool IsFinal(Excel.Range range, bool warn = false, string productName = null, Image icon = null)
+		public static bool IsFinal(Excel.Range range, bool areaIsFinal = false, string caption = null, object local = null)
 		{
 			bool result = ((Excel._Workbook)((Excel._Worksheet)range.Worksheet).Parent).Final;
-			if (result && warn) ObroVik.AddIns.Common.Messages.ShowWarning(icon, "The workbook is marked as final.", productName);
+			if (result && areaIsFinal) ObroVik.AddIns.Common.Messages.ShowWarning(local, "The workbook is marked as final.", caption);
 			return result;
 		}
 
