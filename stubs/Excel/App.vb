@@ -89,6 +89,7 @@ Namespace Microsoft.Office.Interop.Excel
 		Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing, Optional Arg6 As Object = Nothing, Optional Arg7 As Object = Nothing, Optional Arg8 As Object = Nothing, Optional Arg9 As Object = Nothing, Optional Arg10 As Object = Nothing, Optional Arg11 As Object = Nothing, Optional Arg12 As Object = Nothing, Optional Arg13 As Object = Nothing, Optional Arg14 As Object = Nothing, Optional Arg15 As Object = Nothing, Optional Arg16 As Object = Nothing, Optional Arg17 As Object = Nothing, Optional Arg18 As Object = Nothing, Optional Arg19 As Object = Nothing, Optional Arg20 As Object = Nothing, Optional Arg21 As Object = Nothing, Optional Arg22 As Object = Nothing, Optional Arg23 As Object = Nothing, Optional Arg24 As Object = Nothing, Optional Arg25 As Object = Nothing, Optional Arg26 As Object = Nothing, Optional Arg27 As Object = Nothing, Optional Arg28 As Object = Nothing, Optional Arg29 As Object = Nothing, Optional Arg30 As Object = Nothing) As Range
 		Sub Quit()
 		<D> Property CutCopyMode As <D> Object
+		ReadOnly Property AddIns As AddIns
 		Property PrintCommunication As Boolean
 		Property DefaultFilePath As String
 		Function GetSaveAsFilename(Optional InitialFilename As Object = Nothing, Optional FileFilter As Object = Nothing, Optional FilterIndex As Object = Nothing, Optional Title As Object = Nothing, Optional ButtonText As Object = Nothing) As <D> Object
@@ -372,6 +373,8 @@ Namespace Microsoft.Office.Interop.Excel
 		Public ReadOnly Property CommandBars As New Microsoft.Office.Core.CommandBars Implements _Application.CommandBars
 		Public ReadOnly Property Dialogs As New Dialogs Implements _Application.Dialogs
 		Public ReadOnly Property WorksheetFunction As New WorksheetFunction Implements _Application.WorksheetFunction
+		''' <summary>The add-ins Excel knows (none until the host adds them).</summary>
+		Public ReadOnly Property AddIns As New AddIns Implements _Application.AddIns
 		Public ReadOnly Property LanguageSettings As Microsoft.Office.Core.LanguageSettings = New Microsoft.Office.Core.LanguageSettingsObj Implements _Application.LanguageSettings
 		Public ReadOnly Property FileDialog(fileDialogType As Microsoft.Office.Core.MsoFileDialogType) As Microsoft.Office.Core.FileDialog Implements _Application.FileDialog
 			Get
@@ -480,7 +483,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			App.RaiseNewWorkbook(b)
 			Return b
 		End Function
-		''' <summary>Opens a file that the stand-in wrote, or any CSV file.</summary>
+		''' <summary>Opens a file that the stand-in wrote, an Open XML workbook (.xlsx, .xlsm, .xls) or any CSV file.</summary>
 		Public Function Open(Filename As String, Optional UpdateLinks As Object = Nothing, Optional [ReadOnly] As Object = Nothing, Optional Format As Object = Nothing, Optional Password As Object = Nothing, Optional WriteResPassword As Object = Nothing, Optional IgnoreReadOnlyRecommended As Object = Nothing, Optional Origin As Object = Nothing, Optional Delimiter As Object = Nothing, Optional Editable As Object = Nothing, Optional Notify As Object = Nothing, Optional Converter As Object = Nothing, Optional AddToMru As Object = Nothing, Optional Local As Object = Nothing, Optional CorruptLoad As Object = Nothing) As Workbook Implements Workbooks.Open
 			Dim full = Path.GetFullPath(Filename)
 			Dim already = App.Books.FirstOrDefault(Function(x) String.Equals(x.FullName, full, StringComparison.OrdinalIgnoreCase))
@@ -583,6 +586,27 @@ Namespace Microsoft.Office.Interop.Excel
 		Public ReadOnly Property ProtectStructure As Boolean
 
 		Public Property Final As Boolean
+		''' <summary>The workbooks the formulas name ([Book.xlsx]Sheet!A1, with their folder when they give one), as a 1-based array; Nothing when there are none.</summary>
+		Public Function LinkSources(Optional Type As Object = Nothing) As Object
+			Dim found As New List(Of String)
+			For Each s In SheetList
+				For Each cd In s.CellStore.Values
+					If cd.F Is Nothing Then Continue For
+					For Each m As RegularExpressions.Match In RegularExpressions.Regex.Matches(cd.F, "'?([^'\[=(,;+\-*/&^<> ]*)\[([^\]]+)\]")
+						Dim full = m.Groups(1).Value & m.Groups(2).Value
+						If Not found.Contains(full, StringComparer.OrdinalIgnoreCase) Then found.Add(full)
+					Next
+				Next
+			Next
+			If found.Count = 0 Then Return Nothing
+			Dim a = Array.CreateInstance(GetType(Object), {found.Count}, {1})
+			For i = 0 To found.Count - 1 : a.SetValue(found(i), i + 1) : Next
+			Return a
+		End Function
+		''' <summary>A link's status (xlLinkInfoStatus): 0 when its file is there, 1 (missing file) when not.</summary>
+		Public Function LinkInfo(Name As String, Info As XlLinkInfo, Optional Type As Object = Nothing, Optional EditionRef As Object = Nothing) As Object
+			Return If(IO.File.Exists(Name), 0, 1)
+		End Function
 		Public Property ProtectWindows As Boolean
 		Public Property Date1904 As Boolean
 		Public ReadOnly Property Styles As New Dictionary(Of String, Object)
@@ -625,8 +649,9 @@ Namespace Microsoft.Office.Interop.Excel
 			Write(IO.Path.GetFullPath(CStr(Filename)), FileFormat)
 		End Sub
 
-		''' <summary>CSV formats hold the active sheet; every other format is the stand-in's own text: each sheet as "#sheet Name" and its CSV rows.</summary>
+		''' <summary>.xlsx, .xlsm and .xls files are Open XML workbooks (Xlsx.vb); CSV formats hold the active sheet; every other format is the stand-in's own text: each sheet as "#sheet Name" and its CSV rows.</summary>
 		Friend Sub Write(file As String, fmt As XlFileFormat)
+			If XlsxFile.IsXlsx(file) Then XlsxFile.Save(Me, file) : Return
 			Dim csv = fmt = XlFileFormat.xlCSV OrElse fmt = XlFileFormat.xlCSVMSDOS OrElse fmt = XlFileFormat.xlCSVMac OrElse fmt = XlFileFormat.xlCSVWindows OrElse fmt = XlFileFormat.xlCSVUTF8
 			Dim sb As New StringBuilder
 			For Each s In If(csv, {ActiveSheetObj}, SheetList.ToArray())
@@ -654,6 +679,7 @@ Namespace Microsoft.Office.Interop.Excel
 		End Function
 
 		Friend Sub Load(file As String, Optional delimiter As String = Nothing)
+			If XlsxFile.IsXlsx(file) Then XlsxFile.Load(Me, file) : Return
 			Dim text = IO.File.ReadAllText(file), sep = If(String.IsNullOrEmpty(delimiter), ","c, delimiter(0))
 			Dim sheet As WorksheetObj = Nothing, row = 0
 			For Each line In CsvRows(text, sep)

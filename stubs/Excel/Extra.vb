@@ -420,6 +420,14 @@ Namespace Microsoft.Office.Interop.Excel
 		End Property
 	End Class
 
+	Public Class AddIn
+		Public Property Name As String
+		Public Property Installed As Boolean
+	End Class
+	Public Class AddIns
+		Inherits List(Of AddIn)
+	End Class
+
 	Public Class Border
 		Public Property LineStyle As Object = XlLineStyle.xlLineStyleNone
 		Public Property Weight As Object = XlBorderWeight.xlThin

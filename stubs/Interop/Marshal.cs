@@ -12,6 +12,7 @@ namespace System.Runtime.InteropServices
 	internal static class Marshal
 	{
 		public static int ReleaseComObject(object o) => M.IsComObject(o) ? M.ReleaseComObject(o) : 0;
+		public static bool IsComObject(object o) => M.IsComObject(o);
 		public static IntPtr GetFunctionPointerForDelegate(Delegate d) => M.GetFunctionPointerForDelegate(d);
 		public static object PtrToStructure(IntPtr ptr, Type structureType) => M.PtrToStructure(ptr, structureType);
 		public static int SizeOf(object structure) => M.SizeOf(structure);

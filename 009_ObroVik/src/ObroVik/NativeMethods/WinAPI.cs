@@ -102,6 +102,7 @@ namespace ObroVik.NativeMethods
 		[DllImport("gdi32.dll")] public static extern int GetDeviceCaps(IntPtr hDC, DeviceCap index);
 		[DllImport("gdi32.dll")] public static extern IntPtr CreateSolidBrush(uint color);
 		[DllImport("kernel32.dll")] public static extern uint GetTickCount();
+		[DllImport("kernel32.dll")] public static extern int GetUserDefaultLCID();
 		[DllImport("ole32.dll")] public static extern int GetRunningObjectTable(int reserved, out IRunningObjectTable rot);
 		[DllImport("ole32.dll")] public static extern int CreateBindCtx(int reserved, out IBindCtx ctx);
 

@@ -12,6 +12,31 @@ namespace ObroVik.AddIns.Common
 	/// </summary>
 	public static partial class adxUtils
 	{
+		/// <summary>The space (at 96 DPI) the wizards' pages leave under a tree list of 64, 89 or 112 pixels' footer.</summary>
+		public const int TreeListBottomOffset64 = 64, TreeListBottomOffset89 = 89, TreeListBottomOffset112 = 112;
+
+		/// <summary>A warning's text as the tools show it: the message without stray spaces.</summary>
+		public static string GetWarningMessage(string message) { return (message ?? string.Empty).Trim(); }
+
+		/// <summary>
+		/// A new reference to a host object: the IUnknown pointer wrapped again as an object (a plain object, not a COM one, stays itself).
+		/// </summary>
+		public static object NewRefObj(object obj)
+		{
+			if (obj == null || !Marshal.IsComObject(obj)) return obj;
+			IntPtr pUnk = Marshal.GetIUnknownForObject(obj);
+			Marshal.Release(pUnk);
+			return Marshal.GetObjectForIUnknown(pUnk);
+		}
+
+		/// <summary>
+		/// A tooltip on a control of a task pane stops showing once the pane lost the focus: it is switched on again as the mouse enters the control.
+		/// </summary>
+		public static void Fix8231(ToolTip tip, Control control)
+		{
+			control.MouseEnter += delegate { tip.Active = false; tip.Active = true; };
+		}
+
 		/// <summary>
 		/// Releases a COM object the code holds; null is left alone.
 		/// </summary>

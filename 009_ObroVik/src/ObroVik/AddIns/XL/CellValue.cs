@@ -26,6 +26,22 @@ namespace ObroVik.AddIns.XL
 			return Enum.IsDefined(typeof(ADXxlCVError), code) ? (object)(ADXxlCVError)code : null;
 		}
 
+		/// <summary>The text Excel shows for an error value (#DIV/0! for xlErrDiv0); empty for a number that is no error.</summary>
+		public static string GetErrorText(CVErrorNum error)
+		{
+			switch (error)
+			{
+				case CVErrorNum.xlErrNull: return "#NULL!";
+				case CVErrorNum.xlErrDiv0: return "#DIV/0!";
+				case CVErrorNum.xlErrValue: return "#VALUE!";
+				case CVErrorNum.xlErrRef: return "#REF!";
+				case CVErrorNum.xlErrName: return "#NAME?";
+				case CVErrorNum.xlErrNum: return "#NUM!";
+				case CVErrorNum.xlErrNA: return "#N/A";
+				default: return string.Empty;
+			}
+		}
+
 		public static object GetValue(Excel.Range range) { return range.Value2; }
 		public static object GetCellValue(Excel.Range range, int row, int column) { return adxRangeUtils.GetCellValue(range, row, column); }
 

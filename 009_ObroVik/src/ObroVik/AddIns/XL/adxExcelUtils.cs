@@ -130,6 +130,9 @@ namespace ObroVik.AddIns.XL
 		public object StatusBar { get { return excelApp.StatusBar; } set { excelApp.StatusBar = value; } }
 		public Excel.XlReferenceStyle ReferenceStyle { get { return excelApp.ReferenceStyle; } set { excelApp.ReferenceStyle = value; } }
 		public Excel.XlCalculation Calculation { get { return excelApp.Calculation; } set { excelApp.Calculation = value; } }
+		public object CutCopyMode { get { return excelApp.CutCopyMode; } set { excelApp.CutCopyMode = value; } }
+		public bool ClipboardWindowVisible { get; set; }
+		public Excel.WorksheetFunction WorksheetFunction { get { return excelApp.WorksheetFunction; } }
 		public Excel.XlMousePointer Cursor { get { return excelApp.Cursor; } set { excelApp.Cursor = value; } }
 
 		public Excel.Range Intersect(Excel.Range a, Excel.Range b) { return excelApp.Intersect(a, b); }

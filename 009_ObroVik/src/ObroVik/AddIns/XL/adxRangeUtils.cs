@@ -287,6 +287,8 @@ namespace ObroVik.AddIns.XL
 		}
 
 		public static bool IsEditingCell { get { return !App.Interactive || !App.Ready; } }
+		public static bool IsEditingCell2 { get { return IsEditingCell; } }
+		public static void set_FormulaR1C1(Excel.Range range, string formula) { range.FormulaR1C1 = formula; }
 		public static bool IsEditingSheetName { get { return false; } }
 	}
 }
