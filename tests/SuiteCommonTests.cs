@@ -189,4 +189,33 @@ public class SuiteCommonTests
 		Assert.Equal("Today, " + DateTime.Now.ToString("HH:mm"), AutoBackup.GetCreationTimeCaption(DateTime.Now));
 		Directory.Delete(dir, true);
 	}
+	[Fact]
+	public void RowBlocksCoverTheRangeInWholeRowsTheLastOneShorter()
+	{
+		Excel.ApplicationClass app;
+		var sheet = NewSheet(out app);
+		var blocks = new adxExcelRowBlocks(sheet.get_Range("B2:C11", Type.Missing), 4);
+		Assert.Equal(0, blocks.LowerBound);
+		Assert.Equal(2, blocks.UpperBound);
+		Assert.Equal("$B$2:$C$5", blocks[0].get_Address(true, true, Excel.XlReferenceStyle.xlA1, false, Type.Missing));
+		Assert.Equal("$B$10:$C$11", blocks[2].get_Address(true, true, Excel.XlReferenceStyle.xlA1, false, Type.Missing));
+	}
+
+	[Theory]
+	[InlineData(CVErrorNum.xlErrDiv0, "#DIV/0!")]
+	[InlineData(CVErrorNum.xlErrNA, "#N/A")]
+	[InlineData((CVErrorNum)0, "")]
+	public void ErrorNumbersBecomeExcelsErrorTexts(CVErrorNum error, string text)
+	{
+		Assert.Equal(text, CellValue.GetErrorText(error));
+	}
+
+	[Fact]
+	public void WarningsAndRangeErrorsAreAddinExceptions()
+	{
+		EAdxExcelAddinException e = new EAdxExcelUtilsException(E_EXCEPTION_CODE.LESS_THEN_TWO_CELLS2, "Please select the valid range.");
+		Assert.Equal(3, ((EAdxExcelUtilsException)e).ErrorCode);
+		Assert.IsAssignableFrom<EAdxExcelAddinException>(new EAdxExcelAddinWarning("w"));
+		Assert.IsAssignableFrom<EAdxExcelAddinException>(new EAdxExcelAddinAbortException());
+	}
 }
