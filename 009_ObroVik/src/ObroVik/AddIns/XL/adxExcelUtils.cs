@@ -22,12 +22,55 @@ namespace ObroVik.AddIns.XL
 	}
 
 	/// <summary>
+	/// An error of the add-in's own; the tools tell the user its message.
+	/// </summary>
+	[ComVisible(false)]
+	public class EAdxExcelAddinException : Exception
+	{
+		public EAdxExcelAddinException(string message) : base(message) { }
+		public EAdxExcelAddinException(string message, Exception inner) : base(message, inner) { }
+	}
+
+	/// <summary>
 	/// A warning the add-in shows to the user instead of an error.
 	/// </summary>
 	[ComVisible(false)]
-	public class EAdxExcelAddinWarning : Exception
+	public class EAdxExcelAddinWarning : EAdxExcelAddinException
 	{
 		public EAdxExcelAddinWarning(string message) : base(message) { }
+	}
+
+	/// <summary>
+	/// The user (or the add-in) stopped the work: logged, never shown.
+	/// </summary>
+	[ComVisible(false)]
+	public class EAdxExcelAddinAbortException : EAdxExcelAddinException
+	{
+		public EAdxExcelAddinAbortException() : base("The operation was aborted.") { }
+	}
+
+	/// <summary>
+	/// The result would not fit the sheet.
+	/// </summary>
+	[ComVisible(false)]
+	public class EAdxExcelAddinExceedsTheLimitException : EAdxExcelAddinException
+	{
+		public EAdxExcelAddinExceedsTheLimitException(string message) : base(message) { }
+	}
+
+	/// <summary>
+	/// Codes of the range helpers' errors.
+	/// </summary>
+	public enum E_EXCEPTION_CODE { LESS_THEN_TWO_CELLS2 = 3 }
+
+	/// <summary>
+	/// An error of the range helpers with its code (E_EXCEPTION_CODE); 3: the range is not a valid one.
+	/// </summary>
+	[ComVisible(false)]
+	public class EAdxExcelUtilsException : EAdxExcelAddinException
+	{
+		public readonly int ErrorCode;
+		public EAdxExcelUtilsException(E_EXCEPTION_CODE code, string message) : base(message) { ErrorCode = (int)code; }
 	}
 
 	/// <summary>
@@ -87,6 +130,9 @@ namespace ObroVik.AddIns.XL
 		public object StatusBar { get { return excelApp.StatusBar; } set { excelApp.StatusBar = value; } }
 		public Excel.XlReferenceStyle ReferenceStyle { get { return excelApp.ReferenceStyle; } set { excelApp.ReferenceStyle = value; } }
 		public Excel.XlCalculation Calculation { get { return excelApp.Calculation; } set { excelApp.Calculation = value; } }
+		public object CutCopyMode { get { return excelApp.CutCopyMode; } set { excelApp.CutCopyMode = value; } }
+		public bool ClipboardWindowVisible { get; set; }
+		public Excel.WorksheetFunction WorksheetFunction { get { return excelApp.WorksheetFunction; } }
 		public Excel.XlMousePointer Cursor { get { return excelApp.Cursor; } set { excelApp.Cursor = value; } }
 
 		public Excel.Range Intersect(Excel.Range a, Excel.Range b) { return excelApp.Intersect(a, b); }
@@ -254,7 +300,7 @@ namespace ObroVik.AddIns.XL
 			}
 		}
 
-		public static bool BackupWorksheet(Excel._Worksheet sheet, string productName, Image icon, out string backupSheetName)
+		public static bool BackupWorksheet(Excel._Worksheet sheet, string productName, object icon, out string backupSheetName)
 		{
 			string name = null;
 			bool done = BackupWorksheet(sheet, true, (copy, created) => { name = ((Excel._Worksheet)copy).Name; return true; });
@@ -265,7 +311,7 @@ namespace ObroVik.AddIns.XL
 		/// <summary>
 		/// Deletes the backup sheets of the active workbook.
 		/// </summary>
-		public static void RemoveBackupWorksheets(Image icon, string productName)
+		public static void RemoveBackupWorksheets(object icon, string productName)
 		{
 			Excel._Workbook book = Application.excelApp.ActiveWorkbook;
 			if (book == null) return;
