@@ -52,7 +52,6 @@ Namespace Microsoft.Office.Interop.Excel
 		ReadOnly Property Application As Application
 		<D> ReadOnly Property Parent As <D> Object
 		ReadOnly Property Workbooks As Workbooks
-		ReadOnly Property AddIns As AddIns
 		ReadOnly Property ActiveWorkbook As Workbook
 		<D> ReadOnly Property ActiveSheet As <D> Object
 		ReadOnly Property ActiveCell As Range
@@ -208,7 +207,6 @@ Namespace Microsoft.Office.Interop.Excel
 				Return Me
 			End Get
 		End Property
-		Public ReadOnly Property AddIns As New AddIns Implements _Application.AddIns
 		Public ReadOnly Property Workbooks As Workbooks Implements _Application.Workbooks
 			Get
 				Return _wbs
@@ -962,14 +960,5 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
 			Return L.GetEnumerator()
 		End Function
-	End Class
-	''' <summary>The add-ins Excel lists (the stand-in host has none of its own).</summary>
-	Public Class AddIns
-		Inherits List(Of AddIn)
-	End Class
-
-	Public Class AddIn
-		Public Property Name As String
-		Public Property Installed As Boolean
 	End Class
 End Namespace
