@@ -214,6 +214,11 @@ namespace ObroVik.AddIns.RemoveDuplicateSubstrings
             return result;
         }
 
+        private void doClick()
+        {
+            startForm();
+        }
+
         private void startForm()
         {
             // The active window is captured first so the dialog can use it as its owner.

@@ -9,6 +9,7 @@ using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.RemoveDuplicateSubstrings.Localization;
+using strings = ObroVik.AddIns.RemoveDuplicateSubstrings.Localization.strings;
 using ObroVik.AddIns.Templates;
 using System.Text.RegularExpressions;
 

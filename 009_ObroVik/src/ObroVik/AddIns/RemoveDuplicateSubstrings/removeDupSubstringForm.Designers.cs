@@ -9,6 +9,7 @@ using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.RemoveDuplicateSubstrings.Localization;
+using strings = ObroVik.AddIns.RemoveDuplicateSubstrings.Localization.strings;
 using Microsoft.Office.Interop.Excel;
 using Label = ObroVik.AddIns.AdxControls.Label;
 using TextBox = ObroVik.AddIns.AdxControls.TextBox;

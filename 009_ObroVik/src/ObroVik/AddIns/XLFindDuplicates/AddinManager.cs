@@ -177,6 +177,15 @@ namespace ObroVik.AddIns.XLFindDuplicates
         }
         #endregion
 
+        /// <summary>
+        /// Shows the wizard over the host window; the wizard runs the search itself.
+        /// </summary>
+        void showWizard(IntPtr hostHwnd)
+        {
+            using (FDCWizard wizard = new FDCWizard())
+                wizard.ShowDialog(new WindowWrapper(hostHwnd));
+        }
+
         void onRibbonButton_Click(object sender, IRibbonControl control, bool pressed)
         {
             runWizard();
