@@ -14,6 +14,7 @@ using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XL;
 using ObroVik.Extensions;
 using ObroVik.FuzzyDuplicateFinder.Localization;
+using strings = ObroVik.FuzzyDuplicateFinder.Localization.strings;
 using ObroVik.MSO;
 using ObroVik.NativeMethods;
 using ObroVik.XL;
