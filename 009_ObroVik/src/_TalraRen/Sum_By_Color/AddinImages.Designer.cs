@@ -56,6 +56,20 @@ namespace _TalraRen.Sum_By_Color {
             }
         }
         
+        internal static System.Drawing.Bitmap pattern {
+            get {
+                object obj = ResourceManager.GetObject("pattern", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap pattern_2x {
+            get {
+                object obj = ResourceManager.GetObject("pattern_2x", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap Picker_20x20_100dpi_active {
             get {
                 object obj = ResourceManager.GetObject("Picker_20x20_100dpi_active", resourceCulture);
