@@ -5,7 +5,6 @@ namespace _TalraRen.Sum_By_Color {
 	using System.Drawing.Drawing2D;
 	using System.Windows.Forms;
 	using ObroVik.AddIns.xlSumByColor;
-	using ObroVik.AddIns.xlSwop;
     using ObroVik.AddIns.AdxControls;
     using ObroVik.AddIns.Common;
 

@@ -1072,7 +1072,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
             // 
             this.colorCellPreview.Anchor = System.Windows.Forms.AnchorStyles.Top;
             this.colorCellPreview.BackgroundColor = System.Drawing.Color.Yellow;
-            this.colorCellPreview.ColorType = ObroVik.AddIns.xlSwop.ColorType.Background;
+            this.colorCellPreview.ColorType = ObroVik.AddIns.xlSumByColor.ColorType.Background;
             this.colorCellPreview.FontColor = System.Drawing.Color.Blue;
             this.colorCellPreview.Location = new System.Drawing.Point(298, 86);
             this.colorCellPreview.Margin = new System.Windows.Forms.Padding(0);
