@@ -1,14 +1,8 @@
 namespace ObroVik.AddIns.xlTransposeTable {
-    /// <summary>The transform tools' images (TooltipRes.resx holds blank placeholders).</summary>
+    /// <summary>Transpose Range's resources under the tool's namespace: the group image the module reads (_TalraRen/Transpose_Range/TooltipRes.resx).</summary>
     internal class TooltipRes {
-        private static global::System.Resources.ResourceManager resourceMan;
-        internal static global::System.Resources.ResourceManager ResourceManager {
-            get {
-                if (object.ReferenceEquals(resourceMan, null))
-                    resourceMan = new global::System.Resources.ResourceManager("ObroVik.AddIns.xlTransposeTable.TooltipRes", typeof(TooltipRes).Assembly);
-                return resourceMan;
-            }
+        internal static System.Drawing.Icon transform_group {
+            get { return (System.Drawing.Icon)_TalraRen.Transpose_Range.TooltipRes.ResourceManager.GetObject("transform_group"); }
         }
-        internal static global::System.Drawing.Bitmap transform_group { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("transform_group"); } }
     }
 }
