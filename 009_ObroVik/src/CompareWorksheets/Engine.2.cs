@@ -1,4 +1,5 @@
 using ObroVik.AddIns.Common;
+using DeferredTimer = ObroVik.AddIns.SplitWorkbook.DeferredTimer;
 using ObroVik.AddIns.XL;
 using ObroVik.Helpers.Dispatching;
 using ObroVik.MSO;

@@ -1,4 +1,5 @@
 using System;
+using DeferredTimer = ObroVik.AddIns.SplitWorkbook.DeferredTimer;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -1,4 +1,5 @@
 using System;
+using DeferredTimer = ObroVik.AddIns.SplitWorkbook.DeferredTimer;
 using System.Collections.Generic;
 #if __TEST__
 using System.Diagnostics;

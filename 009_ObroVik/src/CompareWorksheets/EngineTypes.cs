@@ -8,7 +8,7 @@ namespace CompareWorksheets
 	/// <summary>What "paste" of a difference takes from the opposite cell.</summary>
 	internal enum PasteOptions { PasteAll, PasteFormulas, PasteFormulasAndNumberFormatting, PasteFormulasKeepSourceFormatting, PasteValues, PasteValuesAndNumberFormatting, PasteValuesKeepSourceFormatting, PasteFormatting }
 
-	internal enum UndoRedoType { MoveDiff, MoveRow, DeleteDiff, DeleteRow }
+	internal enum UndoRedoType { MoveDiff, MoveRow, DeleteDiff, DeleteRow, IgnoreDiff, IgnoreRow }
 
 	internal enum CloseWorkbookUserChoice { Unknown, Cancel, SaveAndClose, CloseWithoutSave, SaveCloseRemoveMarks, CloseWithoutSaveRestoreFromBackup }
 
@@ -24,5 +24,43 @@ namespace CompareWorksheets
 	internal class AreaPos
 	{
 		public int top, left, bottom, right;
+	}
+
+	/// <summary>Pages of the two-sheet wizard (the step IDs).</summary>
+	internal enum FormStepCodes { Limitation = 1, Sheets = 2, Mode = 3, Columns = 4, Options = 5 }
+
+	/// <summary>The match mode bits of Options.DiffMode that the wizard reads.</summary>
+	internal static class EDiffMode
+	{
+		internal const MakeDiffs.MatchModes Columns = MakeDiffs.MatchModes.KeyColumns;
+	}
+
+	/// <summary>The mark mode that draws on the edge of the row above (bottom border).</summary>
+	internal static class StatusMark
+	{
+		internal const MarkModes Sandbox = MarkModes.BottomBorder;
+	}
+
+	/// <summary>Commands posted to the progress window (WParam of FormProgress.MsgProgressCommand).</summary>
+	internal enum ProgressCommand { cmdParamChanged = 1, cmdTerminateThread = 2, cmdBreak = 3, cmdStartComparer = 4, cmdStartRollback = 5 }
+
+	/// <summary>Steps of the same-name compare (WParam of FormProgress.MsgSameNameCommand).</summary>
+	internal enum SameNameMacroActions { smaStart = 0, smaComparing = 2 }
+
+	/// <summary>The progress values that RunMethodArgs posts to the progress window.</summary>
+	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+	internal struct RunMethodParams
+	{
+		public string Text;
+		public int Position;
+		public System.Windows.Forms.ProgressBarStyle Style;
+		[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Bool)]
+		public bool CancelButtonEnabled;
+		public int Maximum;
+	}
+
+	partial class FormProgress
+	{
+		internal enum MsgProgressFunction { CLOSE = (int)ProgressCommand.cmdTerminateThread }
 	}
 }

@@ -26,7 +26,7 @@ namespace CompareWorksheets
 	/// Progress window
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisibleAttribute(false)]
-	public class FormProgress : ObroVik.AddIns.Templates.CommonFormExcel
+	public partial class FormProgress : ObroVik.AddIns.Templates.CommonFormExcel
 	{
 		#region Static
 
