@@ -60,6 +60,8 @@ namespace CompareWorksheets
             return properties;
         }
         internal static string PasswordForWorkbooks = "PLACEHOLDER_WORKBOOK_PASSWORD";
+        /// <summary>Step IDs of the multiple-sheet wizard.</summary>
+        internal const int STEP_LIMITATION = 1, STEP_SHEETS = 2, STEP_OPTIONS = 3;
 
         /// <summary>
         /// Fixed titles and sheet names that the add-in recognises as its own; renaming them stops

@@ -56,5 +56,9 @@ namespace CompareWorksheets
 		System.Drawing.Rectangle ExcelWindowPosition { get; }
 		ucTaskPane InnerControl { get; }
 		void UpdateContainerControl(bool force);
+		/// <summary>True while the pane's options menu is open.</summary>
+		bool ContextMenuShown { get; set; }
+		System.Drawing.Color BackColor { get; set; }
+		void Activate();
 	}
 }
