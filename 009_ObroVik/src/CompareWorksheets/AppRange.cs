@@ -41,11 +41,11 @@ namespace CompareWorksheets
 		internal bool FullySelected => Areas.Count == 1 && Areas[0].top <= 0 && Areas[0].left <= 0
 			&& Areas[0].bottom >= CellsStatus.Rows - 1 && Areas[0].right >= CellsStatus.Columns - 1;
 
-		/// <summary>No selection: a search for the next difference starts at the first row.</summary>
+		/// <summary>One area before the first cell: a search for the next difference starts at the first row.</summary>
 		internal void ResetAreas()
 		{
 			Areas.Clear();
-			Status = CellDiffStatus.Unchanged;
+			Areas.Add(new AreaPos { top = -1, bottom = -1, left = -1, right = -1 });
 		}
 
 		internal static bool IsDiff(CellDiffStatus s) => (s & CellDiffStatus.DiffMask) != CellDiffStatus.Unchanged;
@@ -56,7 +56,7 @@ namespace CompareWorksheets
 		/// <summary>The selected areas (the first one), or the whole range when nothing is selected.</summary>
 		internal Excel.Range GetExcelRange()
 		{
-			if (Areas.Count == 0)
+			if (Areas.Count == 0 || Areas[0].top < 0)
 				return GetCurrentRange();
 			AreaPos a = Areas[0];
 			return Cells(a.top, a.left, a.bottom - a.top + 1, a.right - a.left + 1);
