@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
@@ -37,5 +38,7 @@ namespace CompareWorksheets
 		}
 
 		internal static void SetTooltip(Control control, string text) => ObroVik.AddIns.AdxControls.Utils.SetTooltip(control, text);
+
+		internal static Image CloneImage(Image image, params Color[] fromTo) => ObroVik.AddIns.AdxControls.Utils.CloneImage(image, fromTo);
 	}
 }
