@@ -177,12 +177,12 @@ namespace ObroVik.AddIns.AdxControls
 		}
 	}
 
-	public class CalendarPopupPanel : Panel { }
+	public partial class CalendarPopupPanel : Panel { }
 
 	public class TabPage : Panel { }
 
 	/// <summary>Pages of which one shows at a time; the header row lists the page captions.</summary>
-	public class TabControl : Control
+	public partial class TabControl : Control
 	{
 		private const int HeaderHeight = 24;
 		private int activeIndex = -1;

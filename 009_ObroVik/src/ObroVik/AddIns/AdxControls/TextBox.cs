@@ -130,7 +130,7 @@ namespace ObroVik.AddIns.AdxControls
 	}
 
 	/// <summary>Combo box of the suite, with the error marking and text rules of the TextBox.</summary>
-	public class ComboBox : System.Windows.Forms.ComboBox
+	public partial class ComboBox : System.Windows.Forms.ComboBox
 	{
 		private TextBoxErrorMode errorMode;
 		private Color normalBackColor = SystemColors.Window;

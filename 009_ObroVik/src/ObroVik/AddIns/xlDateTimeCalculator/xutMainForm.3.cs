@@ -36,6 +36,8 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             this.workAddress = workAddress;
             if (!isParsable) { CalcData.Init(); DiffData.Init(); AgeData.Init(); }
             InitializeComponent();
+            // A new age ends today, as the Today option shows.
+            if (!isParsable && this.radioButtonToday.Checked) AgeData.Date2 = new CellData(Consts.FUNC_TODAY);
             CalcData.DateFormat = Consts.ShortDateFormat;
             this.checkBoxAddTextLabels.Checked = reg.diffAddTextCheck;
             this.checkBoxNegativeResult.Checked = reg.diffNegativeResultCheck;
@@ -53,6 +55,42 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
                     : Parse.StartOperation == Parse.Operations.Add ? 0 : 2;
             this.mainTabControl.ActiveTabIndex = Math.Max(0, Math.Min(tab, 3));
             setFormPropsByActiveTab(false);
+            hookEvents();
+        }
+
+        /// <summary>The controls' events go to the form's handlers (InitializeComponent hooks only the dialog, controller and form events).</summary>
+        private void hookEvents()
+        {
+            this.mainTabControl.TabChanged += onMainTabControl_TabChanged;
+            this.radioButtonToday.CheckedChanged += onRadioButtonToday_CheckedChanged;
+            this.radioButtonSpecific.CheckedChanged += onRadioButtonSpecific_CheckedChanged;
+            this.checkBoxAddTextLabels.CheckedChanged += onCheckBoxAddTextLabels_CheckedChanged;
+            this.checkBoxNegativeResult.CheckedChanged += onCheckBoxNegativeResult_CheckedChanged;
+            this.checkBoxShowZeroDiff.CheckedChanged += onCheckBoxShowZeroDiff_CheckedChanged;
+            this.checkBoxCommonPluralLabels.CheckedChanged += checkBoxCommonPluralLabels_CheckedChanged;
+            this.checkBoxAddTextAge.CheckedChanged += onCheckBoxAddTextAge_CheckedChanged;
+            this.checkBoxShowZeroAge.CheckedChanged += onCheckBoxShowZeroAge_CheckedChanged;
+            this.checkBoxCommonPluralLabelsAge.CheckedChanged += checkBoxCommonPluralLabelsAge_CheckedChanged;
+            this.comboBoxDifference.SelectedIndexChanged += onComboBoxDifference_SelectedIndexChanged;
+            this.comboBoxDifference.KeyUp += onComboBoxDifference_KeyUp;
+            this.comboBoxAge.SelectedIndexChanged += onComboBoxAge_SelectedIndexChanged;
+            this.comboBoxAge.KeyUp += onComboBoxAge_KeyUp;
+            this.showTimeLinkLabel.LinkClicked += onShowTimeLinkLabel_LinkClicked;
+            this.showTimeLinkLabel.KeyUp += onShowTimeLinkLabel_KeyUp;
+            this.hideTimeLinkLabel.LinkClicked += onHideTimeLinkLabel_LinkClicked;
+            this.hideTimeLinkLabel.KeyUp += onHideTimeLinkLabel_KeyUp;
+            this.textBoxResult.MouseClick += onTextBoxResult_MouseClick;
+            this.textBoxResult.MouseUp += onTextBoxResult_MouseUp;
+            this.copyMenuItem.Click += onCopyMenuItem_Click;
+            this.copyAllMenuItem.Click += onCopyAllMenuItem_Click;
+            this.copyResultMenuItem.Click += onCopyResultMenuItem_Click;
+            foreach (AdxControls.Button b in new[] { buttonDateTime, buttonDate1, buttonDate2, buttonDateOfBirth, buttonSpecificDate })
+                b.Click += onButtonDateTime_Click;
+            foreach (Control box in new Control[] { textBoxSelectRange, textBoxDate1, textBoxDate2, textBoxDateOfBirth, textBoxSpecific })
+            {
+                box.GotFocus += onTextBoxWithDate_GotFocus;
+                box.Leave += onTextBoxWithDate_Leave;
+            }
         }
 
         internal void UpdateSheetAndWorkbook()
@@ -120,16 +158,25 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             else if (text.Length == 0)
                 setValue(item, string.Empty, getDataType(item) <= ValueDataType.Seconds && getDataType(item) >= ValueDataType.Years ? "0" : "-1");
             else
-                setValue(item, string.Empty, item.Valid ? text : "#VALUE!");
+            {
+                Excel.Range range;
+                setValue(item, string.Empty, item.Validate(text, out range) != SelectRangeContentType.None ? text : "#VALUE!");
+            }
         }
 
-        /// <summary>Reads every editor again.</summary>
+        /// <summary>Reads the editors of the active tab again.</summary>
         private void calculate()
         {
             UpdateSheetAndWorkbook();
             foreach (SelectRangeControllerItem item in this.selectRangeController.Items)
-                if (item != srcItemSpecificDate || this.radioButtonSpecific.Checked)
+            {
+                ValueDataType type = getDataType(item);
+                bool onTab = activeOperation == Operation.Difference ? type == ValueDataType.Date1 || type == ValueDataType.Date2
+                    : activeOperation == Operation.Age ? type == ValueDataType.DateOfBirth || (type == ValueDataType.SpecificDate && this.radioButtonSpecific.Checked)
+                    : type == ValueDataType.Range || (type >= ValueDataType.Years && type <= ValueDataType.Seconds);
+                if (onTab)
                     setValueFromEditor(item);
+            }
         }
 
         private void doCalculate(SelectRangeControllerItem item)

@@ -1,0 +1,7 @@
+namespace ObroVik.AddIns.AdxControls
+{
+	public partial class ComboBox
+	{
+		public bool IgnoreCaseBehaviour { get; set; }
+	}
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using ObroVik.AddIns.Common;
+using ObroVik.AddIns.XL;
+using ObroVik.AddIns.xlDateTimeCalculator;
+using ObroVik.MSO;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+// The date tools join with -p:DateToolsJoined=true (see 009_ObroVik/ObroVik.csproj).
+public class DateToolsTests
+{
+	class Host : ADXAddinModule, IMainModule
+	{
+		public ADXExcelAppEvents GetEvents() { return new ADXExcelAppEvents(); }
+		public ADXAddinModule Instance { get { return this; } }
+		public bool GetUserControl() { return false; }
+	}
+
+	// A workbook with dates in A1:A2; the calculator's manager joined to it as the module does.
+	static Excel._Worksheet NewBook()
+	{
+		var app = new Excel.ApplicationClass();
+		adxExcelUtils.Initialize(app, null, null);
+		app.Workbooks.Add(Type.Missing);
+		var host = new Host();
+		host.ConnectToHost(app);
+		new AddinManager(host);
+		var sheet = (Excel._Worksheet)app.ActiveSheet;
+		sheet.get_Range("A1", Type.Missing).Value2 = "1/15/2020";
+		sheet.get_Range("A2", Type.Missing).Value2 = "3/1/2024";
+		return sheet;
+	}
+
+	static T Field<T>(object o, string name)
+	{
+		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+	}
+
+	// The wizard on C1 as the button opens it (past the licence check): the tab and the editors' texts as typed, then Insert.
+	// Returns the caption of a message box the wizard showed instead (closed at once), or null.
+	static string Insert(Excel._Worksheet sheet, int tab, params string[] editorTexts)
+	{
+		Excel.Range target = sheet.get_Range("C1", Type.Missing);
+		string message = null;
+		using (var form = new xutMainForm(adxRangeUtils.GetLocalAddress(target, true), null, null, false) { CurrentSheetName = sheet.Name, CurrentBookName = "Book1" })
+		using (var timer = new Timer { Interval = 200 })
+		{
+			form.Show();
+			Field<ObroVik.AddIns.AdxControls.TabControl>(form, "mainTabControl").ActiveTabIndex = tab;
+			for (int i = 0; i < editorTexts.Length; i += 2)
+				Field<Control>(form, editorTexts[i]).Text = editorTexts[i + 1];
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+					if (f != form) { message = f.Text; f.Close(); }
+			};
+			timer.Start();
+			form.onButtonInsert_Click(null, EventArgs.Empty);
+		}
+		return message;
+	}
+
+	static string FormulaC1(Excel._Worksheet sheet)
+	{
+		return Convert.ToString(sheet.get_Range("C1", Type.Missing).Formula);
+	}
+
+	[Fact]
+	public void Calculator_AddAndSubtractInsertTheFormulaAndDateFormat()
+	{
+		var sheet = NewBook();
+		Assert.Null(Insert(sheet, 0, "textBoxSelectRange", "A1", "textBoxMonths", "2"));
+		Assert.Equal("=EDATE($A$1,+2)", FormulaC1(sheet));
+		Assert.Equal(Consts.ShortDateFormat, sheet.get_Range("C1", Type.Missing).NumberFormat);
+		Assert.Null(Insert(sheet, 1, "textBoxSelectRange", "A1", "textBoxYears", "1", "textBoxDays", "10"));
+		Assert.Equal("=DATE(YEAR($A$1)-1,MONTH($A$1)-0,DAY($A$1)-10)", FormulaC1(sheet));
+	}
+
+	[Fact]
+	public void Calculator_DifferenceAndAgeInsertDatedif()
+	{
+		var sheet = NewBook();
+		Assert.Null(Insert(sheet, 2, "textBoxDate1", "A1", "textBoxDate2", "A2"));
+		Assert.Equal("=DATEDIF(IF($A$1<$A$2,$A$1,$A$2),IF($A$1>$A$2,$A$1,$A$2),\"d\")&\" days \"", FormulaC1(sheet));
+		Assert.Null(Insert(sheet, 3, "textBoxDateOfBirth", "A1"));
+		Assert.StartsWith("=IF(AND($A$1>TODAY(),DATEDIF(", FormulaC1(sheet));
+		Assert.EndsWith(",\"y\")&\" years \"", FormulaC1(sheet));
+	}
+
+	[Fact]
+	public void Calculator_EmptyStartDateWarnsAndWritesNothing()
+	{
+		var sheet = NewBook();
+		Assert.Equal(ObroVik.AddIns.xlDateTimeCalculator.Localization.strings.ProductNameShort, Insert(sheet, 0, "textBoxSelectRange", "", "textBoxDays", "3"));
+		Assert.Equal("", FormulaC1(sheet));
+	}
+
+	// A cell whose formula the calculator built opens again on its tab.
+	[Fact]
+	public void Calculator_ParsesItsOwnFormulaBack()
+	{
+		NewBook();
+		Parse.InputFormula = "=EDATE(A1,+2)";
+		Assert.True(Parse.Check());
+		Assert.Equal(Parse.Operations.Add, Parse.StartOperation);
+		Parse.InputFormula = "=SUM(A1:A2)";
+		Assert.False(Parse.Check());
+	}
+}
