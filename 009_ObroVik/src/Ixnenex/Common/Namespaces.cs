@@ -41,3 +41,7 @@ namespace Ixnenex.Common.Win { }
 namespace Ixnenex.Common.WinAPI { }
 namespace Ixnenex.Common.WinForms.GdipHelpers { }
 namespace Ixnenex.Common.WinForms.Native { }
+namespace Ixnenex.Common.Win32 { }
+namespace Ixnenex.Common.Win32API { }
+namespace Ixnenex.Common.Interop.Excel.ExcelApplication { }
+namespace Ixnenex.Common.ExcelUtilities.Excel.ExcelAppController { }

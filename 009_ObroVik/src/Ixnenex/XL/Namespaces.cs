@@ -1,0 +1,3 @@
+// Namespaces the suite's files name in using directives; the files call no type of them.
+namespace Ixnenex.XL.Common.WinForms { }
+namespace Ixnenex.XL.Common.Utils { }
