@@ -1,6 +1,7 @@
 // Stand-in for the add-in framework's Excel task panes (ObroVik.XL.ADXExcelTaskPane, its manager,
 // collection items and events). A task pane is a Windows Forms form; its collection item creates
 // one instance per host window and raises the pane's show/hide events when the host shows it.
+// ADXForm is the framework's form base that the panes are cast to.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,7 +19,7 @@ namespace ObroVik.XL
 	public delegate void ADXCloseButtonClickEventHandler(object sender, ADXCloseButtonClickEventArgs e);
 	public delegate void ADXKeyFilterEventHandler(object sender, ADXKeyFilterEventArgs e);
 
-	public class ADXExcelTaskPane : Form
+	public class ADXExcelTaskPane : ObroVik.Extensions.ADXForm
 	{
 		public delegate void ADXSplitterMoveEventHandler(object sender, ADXSplitterMoveEventArgs e);
 
@@ -224,4 +225,9 @@ namespace ObroVik.XL
 		public bool Shift { get; }
 		public ADXKeyFilterAction Action { get; set; }
 	}
+}
+
+namespace ObroVik.Extensions
+{
+	public class ADXForm : Form { }
 }
