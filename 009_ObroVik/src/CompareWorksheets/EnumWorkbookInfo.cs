@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ObroVik.XL;
+using ObroVik.AddIns.Common;
 
 namespace CompareWorksheets
 {

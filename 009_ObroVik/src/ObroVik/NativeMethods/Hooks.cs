@@ -14,20 +14,47 @@ namespace ObroVik.NativeMethods
 	[ComVisible(false)]
 	public class CustomHook : IDisposable
 	{
+		readonly CustomHookEx hook;
+		public event CustomHookHandler OnCallback;
+
+		public CustomHook(int hookType)
+		{
+			hook = new CustomHookEx((CustomHookType)hookType);
+			hook.OnCallback += (int code, IntPtr wParam, IntPtr lParam, ref bool handled) => OnCallback != null ? OnCallback(wParam, lParam, ref handled) : 0;
+		}
+
+		public void Dispose() { hook.Dispose(); }
+	}
+
+	public enum HookTypes { Keyboard = 2, Mouse = 7 }
+	public enum CustomHookType { Keyboard = 2, Mouse = 7, KeyboardLL = 13, MouseLL = 14 }
+	public delegate int CustomHookExHandler(int code, IntPtr wParam, IntPtr lParam, ref bool handled);
+
+	/// <summary>
+	/// A hook (thread hook, or a low-level one for the whole desktop) whose handler also gets the hook code;
+	/// a handler that sets handled stops the chain with its own result.
+	/// </summary>
+	[ComVisible(false)]
+	public class CustomHookEx : IDisposable
+	{
 		delegate IntPtr HookProc(int code, IntPtr wParam, IntPtr lParam);
 		[DllImport("user32.dll")] static extern IntPtr SetWindowsHookEx(int idHook, HookProc proc, IntPtr hMod, uint threadId);
 		[DllImport("user32.dll")] static extern bool UnhookWindowsHookEx(IntPtr hHook);
 		[DllImport("user32.dll")] static extern IntPtr CallNextHookEx(IntPtr hHook, int code, IntPtr wParam, IntPtr lParam);
 		[DllImport("kernel32.dll")] static extern uint GetCurrentThreadId();
+		[DllImport("kernel32.dll", CharSet = CharSet.Auto)] static extern IntPtr GetModuleHandle(string name);
 
 		IntPtr hook;
 		readonly HookProc proc;
-		public event CustomHookHandler OnCallback;
+		public event CustomHookExHandler OnCallback;
 
-		public CustomHook(int hookType)
+		public CustomHookEx(HookTypes type) : this((CustomHookType)type) { }
+
+		public CustomHookEx(CustomHookType type)
 		{
 			proc = Callback;
-			hook = SetWindowsHookEx(hookType, proc, IntPtr.Zero, GetCurrentThreadId());
+			bool lowLevel = type == CustomHookType.KeyboardLL || type == CustomHookType.MouseLL;
+			hook = SetWindowsHookEx((int)type, proc, lowLevel ? GetModuleHandle(null) : IntPtr.Zero, lowLevel ? 0 : GetCurrentThreadId());
 		}
 
 		IntPtr Callback(int code, IntPtr wParam, IntPtr lParam)
@@ -35,7 +62,7 @@ namespace ObroVik.NativeMethods
 			if (code >= 0 && OnCallback != null)
 			{
 				bool handled = false;
-				int result = OnCallback(wParam, lParam, ref handled);
+				int result = OnCallback(code, wParam, lParam, ref handled);
 				if (handled) return new IntPtr(result);
 			}
 			return CallNextHookEx(hook, code, wParam, lParam);

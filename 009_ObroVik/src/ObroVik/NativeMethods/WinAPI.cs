@@ -18,6 +18,8 @@ namespace ObroVik.NativeMethods
 			WM_VSCROLL = 0x0115, WM_DPICHANGED = 0x02E0, MA_NOACTIVATE = 3, GWL_HWNDPARENT = -8;
 		public const uint SWP_NOSIZE = 0x0001, SWP_NOMOVE = 0x0002, SWP_NOACTIVATE = 0x0010, SWP_FRAMECHANGED = 0x0020;
 
+		public enum Messages { WM_SETREDRAW = 0x000B, WM_USER = 0x0400 }
+		public enum WindowsMessages { WM_DESTROY = 0x0002 }
 		public enum WindowMessages { WM_KEYDOWN = 0x0100, WM_KEYUP = 0x0101, WM_MOUSEWHEEL = 0x020A }
 		public enum WindowsHooks { WH_KEYBOARD = 2, WH_GETMESSAGE = 3, WH_CALLWNDPROC = 4, WH_MOUSE = 7, WH_CALLWNDPROCRET = 12 }
 		public enum GetAncestorFlags { GetParent = 1, GetRoot = 2, GetRootOwner = 3 }
@@ -76,13 +78,14 @@ namespace ObroVik.NativeMethods
 		[DllImport("user32.dll", CharSet = CharSet.Auto)] static extern int GetClassName(IntPtr hWnd, StringBuilder name, int count);
 		[DllImport("user32.dll", CharSet = CharSet.Auto)] static extern int GetWindowText(IntPtr hWnd, StringBuilder text, int count);
 		[DllImport("user32.dll")] static extern bool EnumChildWindows(IntPtr parent, EnumWindowsProc proc, IntPtr lParam);
-		[DllImport("user32.dll")] static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
+		[DllImport("user32.dll")] public static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
 		[DllImport("user32.dll")] public static extern bool GetWindowInfo(IntPtr hWnd, out WINDOWINFO pwi);
 		[DllImport("user32.dll")] static extern bool GetWindowPlacement(IntPtr hWnd, ref WINDOWPLACEMENT wp);
 		[DllImport("user32.dll")] public static extern bool SetWindowPos(IntPtr hWnd, IntPtr after, int x, int y, int cx, int cy, uint flags);
 		[DllImport("user32.dll")] static extern IntPtr WindowFromPoint(POINT p);
 		[DllImport("user32.dll", CharSet = CharSet.Auto)] public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 		[DllImport("user32.dll", CharSet = CharSet.Auto)] public static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+		[DllImport("user32.dll", CharSet = CharSet.Auto)] public static extern bool PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 		[DllImport("user32.dll", EntryPoint = "PostMessageW")] static extern bool PostMessageW(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 		[DllImport("user32.dll", EntryPoint = "PostMessageA")] static extern bool PostMessageA(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 		[DllImport("user32.dll")] static extern bool IsWindowUnicode(IntPtr hWnd);

@@ -24,6 +24,7 @@ namespace ObroVik.AddIns.Common
 		public bool IsCollection { get; set; } = true;
 		public string HelpFilename { get; set; }
 		public string HelpFilenameAddin { get; set; }
+		public string ProductNameShort { get; set; }
 
 		public Type ThreadType { get; private set; }
 		public ResourceManager Strings { get; private set; }
@@ -177,7 +178,7 @@ namespace ObroVik.AddIns.Common
 
 		private readonly bool isCollection;
 
-		public AdxThreadInfoCheck(bool isCollection) { this.isCollection = isCollection; }
+		public AdxThreadInfoCheck(bool isCollection = true, bool endInProcessingThread = false) { this.isCollection = isCollection; }
 
 		/// <summary>The check before a tool runs; a use is counted when it passes.</summary>
 		public bool Execute(AdxThreadInfoProperties properties, global::AddIns.Templates.Statistic.Statistic statistic)
@@ -187,10 +188,10 @@ namespace ObroVik.AddIns.Common
 			return allowed;
 		}
 
-		public bool Execute(AdxThreadInfoProperties info, DialogueMode mode, DisplayModeParameters ds, bool bOnly)
+		public bool Execute(AdxThreadInfoProperties info, DialogueMode mode, DisplayModeParameters ds, bool checkAppClosed = false)
 		{
 			using (AdxThreadInfo thread = new AdxThreadInfo(info))
-				return Execute(thread, mode, bOnly);
+				return Execute(thread, mode, true);
 		}
 
 		public bool Execute(AdxThreadInfo info) { return Execute(info, DialogueMode.Normal, true); }

@@ -36,5 +36,11 @@ namespace ObroVik.AddIns.Common
 		public static SpriteSet InfoRedStart20 { get { return Get(20); } }
 		public static SpriteSet SelectRange { get { return Get(); } }
 		public static SpriteSet TipSmallBlue { get { return Get(); } }
+		public static SpriteSet Workbook { get { return Get(); } }
+		public static SpriteSet Worksheet { get { return Get(); } }
+		public static SpriteSet Chart { get { return Get(); } }
+		public static SpriteSet Macros { get { return Get(); } }
+		public static SpriteSet Dialogbox { get { return Get(); } }
+		public static SpriteSet Xtemplate { get { return Get(); } }
 	}
 }

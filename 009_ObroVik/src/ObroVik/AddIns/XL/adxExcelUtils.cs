@@ -77,7 +77,7 @@ namespace ObroVik.AddIns.XL
 	/// The running Excel as the suite sees it: the application object, its version and culture.
 	/// </summary>
 	[ComVisible(false)]
-	public class ExcelApplication
+	public class ExcelApplication : adxExcelUtils
 	{
 		public readonly Excel._Application excelApp;
 		public readonly ExcelVersion appVersion;

@@ -6,5 +6,9 @@ namespace ObroVik.AddIns.Common.Windows
 	public class WinAPI : ObroVik.NativeMethods.WinAPI
 	{
 		protected WinAPI() { }
+
+		/// <summary>The screen's DPI (96 at 100%).</summary>
+		public static new int GetSystemDpi { get { return ObroVik.NativeMethods.WinAPI.GetSystemDpi(); } }
+		public static string GetClassName(System.IntPtr hWnd) { return GetWindowClassName(hWnd); }
 	}
 }
