@@ -394,13 +394,22 @@ Namespace Microsoft.Office.Interop.Excel
 																						  Return CellRef(a.R1, a.C1, absR, absC, toStyle, rel)
 																					  End Function)
 		End Function
-		''' <summary>No formula engine: a reference evaluates to its range, anything else to #NAME?.</summary>
+		''' <summary>No formula engine: a reference evaluates to its range, a call of a function the host registered in Macros (an add-in's worksheet function) runs it on its arguments (text in quotes, numbers, TRUE/FALSE, references), anything else is #NAME?.</summary>
 		Public Function Evaluate(Name As Object) As Object Implements _Application.Evaluate
+			Dim c = RegularExpressions.Regex.Match(CStr(Name).TrimStart("="c), "^(\w+)\((.*)\)$"), f As Func(Of Object(), Object) = Nothing
+			If c.Success AndAlso Macros.TryGetValue(c.Groups(1).Value, f) Then Return f(RegularExpressions.Regex.Matches(c.Groups(2).Value, "\s*(""[^""]*""|[^,]*?)\s*(,|$)").Cast(Of RegularExpressions.Match)().Where(Function(a) a.Length > 0).Select(Function(a) EvaluateArgument(a.Groups(1).Value)).ToArray())
 			Try
 				Return Range(CStr(Name).TrimStart("="c))
 			Catch ex As COMException
 				Return -2146826259
 			End Try
+		End Function
+		Private Function EvaluateArgument(a As String) As Object
+			Dim d As Double, b As Boolean
+			If a.StartsWith("""") Then Return a.Trim(""""c)
+			If Double.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, d) Then Return d
+			If Boolean.TryParse(a, b) Then Return b
+			Return Range(a)
 		End Function
 		''' <summary>Nobody answers an input box here: it returns False, as when cancelled.</summary>
 		Public Function InputBox(Prompt As String, Optional Title As Object = Nothing, Optional [Default] As Object = Nothing, Optional Left As Object = Nothing, Optional Top As Object = Nothing, Optional HelpFile As Object = Nothing, Optional HelpContextID As Object = Nothing, Optional Type As Object = Nothing) As Object Implements _Application.InputBox
