@@ -13,6 +13,7 @@ using AddIns.Templates.Statistic;
 using AdxHelper;
 using ObroVik.AddIns.NumberToWords.Localization;
 using ObroVik.AddIns.Styles;
+using ObroVik.AddIns.AdxControls;
 using System.Drawing;
 using System.Collections.Generic;
 
@@ -177,8 +178,8 @@ namespace ObroVik.AddIns.NumberToWords {
 		#region Task Methods
 		private void applyLanguage()
 		{
-			this.Text = strings.ProductNameShort;
-			this.Name = strings.ProductNameShort;
+			this.Text = Localization.strings.ProductNameShort;
+			this.Name = Localization.strings.ProductNameShort;
 
 			this.mainTemplate.TextOkButton = ui.ButtonOK;
 			this.checkBoxInsertAsFormula.Text = ui.checkBoxInsertAsFormula;
@@ -224,7 +225,7 @@ namespace ObroVik.AddIns.NumberToWords {
 				// same test sets the OK button's state in on_FormLoad.
 				if (!threadInfo.ActivatedVersion && !(threadInfo.TrialDays > 0))
 				{
-					Messages.ShowWarning(AddinImages.number_to_words_all_16_64, Templates.Localization.messages.TrialExpired, strings.ProductNameShort);
+					Messages.ShowWarning(AddinImages.number_to_words_all_16_64, Templates.Localization.messages.TrialExpired, Localization.strings.ProductNameShort);
 					return;
 				}
 			}
@@ -236,7 +237,7 @@ namespace ObroVik.AddIns.NumberToWords {
 			// None.
 			if (tempRange == null)
 			{
-				Messages.ShowWarning(AddinImages.number_to_words_all_16_64, Templates.Localization.messages.WarningSelectValidRange, strings.ProductNameShort);
+				Messages.ShowWarning(AddinImages.number_to_words_all_16_64, Templates.Localization.messages.WarningSelectValidRange, Localization.strings.ProductNameShort);
 				DialogResult = DialogResult.None;
 				return;
 			}
@@ -253,7 +254,7 @@ namespace ObroVik.AddIns.NumberToWords {
 			if (context.InsertAsFormula && !Reg.InsertAsFormulaWarningSkippedByUser)
 			{
 				bool skipWarn = Reg.InsertAsFormulaWarningSkippedByUser;
-				Messages.ShowInformation(AddinImages.number_to_words_all_16_64, messages.msgResultIsCustomUDF1, strings.ProductNameShort, MessageBoxButtons.OK, Templates.Localization.ui.DoNotShowThisMessageAgain, ref skipWarn, "");
+				Messages.ShowInformation(AddinImages.number_to_words_all_16_64, messages.msgResultIsCustomUDF1, Localization.strings.ProductNameShort, MessageBoxButtons.OK, Templates.Localization.ui.DoNotShowThisMessageAgain, ref skipWarn, "");
 				Reg.InsertAsFormulaWarningSkippedByUser = skipWarn;
 			}
 
@@ -679,7 +680,7 @@ namespace ObroVik.AddIns.NumberToWords {
 
 		private void on_MainTemplate_AdxHelpClick(object sender, System.EventArgs e)
 		{
-			adxHtmlHelp.ShowHelpWithHostVersion(strings.ProductHelpLink, string.Empty);
+			adxHtmlHelp.ShowHelpWithHostVersion(Localization.strings.ProductHelpLink, string.Empty);
 		}
 
 		private void on_SelectRangeController_ItemAddressChanged(object sender, AddressChangedEventArgs e)
