@@ -10,7 +10,7 @@ namespace ObroVik.NativeMethods
 	/// user32, gdi32, kernel32 and ole32 entry points the suite calls, with their structures and constants.
 	/// </summary>
 	[ComVisible(false)]
-	public class WinAPI
+	public partial class WinAPI
 	{
 		protected WinAPI() { }
 		public const int WM_DESTROY = 0x0002, WM_MOVE = 0x0003, WM_SIZE = 0x0005, WM_SETFOCUS = 0x0007, WM_KILLFOCUS = 0x0008,

@@ -8,7 +8,7 @@ namespace ObroVik.AddIns.XL
 	/// Worksheet helpers: what a sheet is, whether the tools may change it, and the sheet-wide steps they take.
 	/// </summary>
 	[ComVisible(false)]
-	public class adxWorksheetUtils
+	public partial class adxWorksheetUtils
 	{
 		protected adxWorksheetUtils() { }
 
