@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ObroVik.AddIns.Common;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+// The transform and calculate tools, started behind the licence check through the classes their buttons hand on to.
+// Joins with -p:StartJoined=true (the tools' managers join with the module).
+public class TransformToolsTests
+{
+	static _TalraRen.AddinModule module;
+	static Excel.Application excel;
+
+	static T Manager<T>()
+	{
+		if (module == null)
+		{
+			excel = ObroVikHost.Program.CreateExcel("");
+			module = new _TalraRen.AddinModule();
+			module.ConnectToHost(excel);
+		}
+		var list = (List<IModule>)typeof(_TalraRen.AddinModule).GetField("addinManagers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module);
+		return list.OfType<T>().Single();
+	}
+
+	static Excel._Worksheet NewSheet()
+	{
+		excel.Workbooks.Add(Type.Missing);
+		return (Excel._Worksheet)excel.ActiveSheet;
+	}
+
+	static Excel.Range Cell(Excel._Worksheet sheet, string address) { return sheet.get_Range(address, Type.Missing); }
+
+	/// <summary>Runs the action and closes the message boxes it shows (not the progress window); returns their texts.</summary>
+	static string Answering(Action action)
+	{
+		var shown = new StringWriter();
+		var timer = new Timer { Interval = 200 };
+		timer.Tick += (s, e) =>
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) != null).ToArray())
+			{
+				shown.WriteLine(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+				f.Close();
+			}
+		};
+		timer.Start();
+		try { action(); } finally { timer.Stop(); }
+		return shown.ToString();
+	}
+
+	// Select by Color: the menu's buttons hand the active cell's value, fill or font colour to doSelectByColor(SelectMetod).
+	[Theory]
+	[InlineData("Background", "$A$1,$C$1,$B$2")]
+	[InlineData("FontColor", "$A$1,$A$2")]
+	[InlineData("Value", "$A$1,$C$1")]
+	public void SelectByColor_SelectsTheVisibleCellsLikeTheActiveCell(string by, string selected)
+	{
+		var manager = Manager<ObroVik.AddIns.xlSelectByColor.AddinManager>();
+		Assert.NotNull(module.FindRibbonControl("TabIxnenexTools_GroupSearch_MenuSelect_ButtonSelectSameBackground"));
+		var sheet = NewSheet();
+		string[] values = { "A1", "red", "A2", "x", "B1", "Red", "B2", "y", "C1", "RED", "C2", "z", "A3", "red", "B3", "red" };
+		for (int i = 0; i < values.Length; i += 2) Cell(sheet, values[i]).Value2 = values[i + 1];
+		foreach (string a in new[] { "A1", "B2", "C1", "A3" }) Cell(sheet, a).Interior.Color = 255;
+		foreach (string a in new[] { "A1", "A2", "B3" }) Cell(sheet, a).Font.Color = 65280;
+		Cell(sheet, "B1").Value2 = "Red ";
+		Cell(sheet, "A3").EntireRow.Hidden = true;
+		Cell(sheet, "A1").Select();
+		var method = Enum.Parse(typeof(ObroVik.AddIns.xlSelectByColor.AddinManager).Assembly.GetType("ObroVik.AddIns.xlSelectByColor.SelectMetod"), by);
+		MethodInfo run = manager.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).Single(m => m.Name == "doSelectByColor" && m.GetParameters().Length == 1);
+		string shown = Answering(() => run.Invoke(manager, new[] { method }));
+		Assert.Equal(selected, ((Excel.Range)excel.Selection).get_Address(true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+		Assert.Contains(string.Format(ObroVik.AddIns.xlSelectByColor.Localization.messages.msgCellsHaveBeenSelected, selected.Split(',').Length), shown);
+	}
+
+	[Fact]
+	public void SelectByColor_MoreThanOneActiveCellIsRefused()
+	{
+		var manager = Manager<ObroVik.AddIns.xlSelectByColor.AddinManager>();
+		var sheet = NewSheet();
+		Cell(sheet, "A1:A2").Value2 = "a";
+		Cell(sheet, "A1:A2").Select();
+		var method = Enum.Parse(typeof(ObroVik.AddIns.xlSelectByColor.AddinManager).Assembly.GetType("ObroVik.AddIns.xlSelectByColor.SelectMetod"), "Value");
+		MethodInfo run = manager.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).Single(m => m.Name == "doSelectByColor" && m.GetParameters().Length == 1);
+		string shown = Answering(() => run.Invoke(manager, new[] { method }));
+		Assert.Contains(ObroVik.AddIns.xlSelectByColor.Localization.messages.msgSelectOnlyOneCell, shown);
+		Assert.Equal("$A$1:$A$2", ((Excel.Range)excel.Selection).get_Address(true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+	}
+}
