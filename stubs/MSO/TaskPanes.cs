@@ -18,10 +18,7 @@ namespace ObroVik.XL
 	public delegate void ADXCloseButtonClickEventHandler(object sender, ADXCloseButtonClickEventArgs e);
 	public delegate void ADXKeyFilterEventHandler(object sender, ADXKeyFilterEventArgs e);
 
-	/// <summary>The framework's form, the base of its task panes.</summary>
-	public class ADXForm : Form { }
-
-	public class ADXExcelTaskPane : ADXForm
+	public class ADXExcelTaskPane : Form
 	{
 		public delegate void ADXSplitterMoveEventHandler(object sender, ADXSplitterMoveEventArgs e);
 

@@ -6,6 +6,7 @@ namespace ObroVik.Extensions
 	public interface ADXForm
 	{
 		string Text { get; set; }
+		bool Visible { get; }
 		Icon Icon { get; set; }
 		void Hide();
 		void Activate();

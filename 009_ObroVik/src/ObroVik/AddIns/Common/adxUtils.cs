@@ -45,8 +45,6 @@ namespace ObroVik.AddIns.Common
 			if (o != null) Marshal.ReleaseComObject(o);
 		}
 
-		public static void ReleaseComObject<T>(T o) where T : class { ReleaseComObject((object)o); }
-
 		/// <summary>
 		/// Another reference to the same object, which the caller releases on its own.
 		/// </summary>

@@ -8,7 +8,7 @@ namespace ObroVik.AddIns.XL
 		public static bool IsProtected(Excel._Worksheet sheet, bool warn, string productName, object icon)
 		{
 			bool result = IsProtected(sheet);
-			if (result && warn) ObroVik.AddIns.Common.Messages.ShowWarning(icon, "The worksheet is protected.", productName);
+			if (result && warn) ObroVik.AddIns.Common.Messages.ShowWarning(icon, ObroVik.AddIns.Templates.Localization.messages.ProtectedSheet, productName);
 			return result;
 		}
 	}

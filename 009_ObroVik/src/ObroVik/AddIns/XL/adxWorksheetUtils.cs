@@ -16,14 +16,6 @@ namespace ObroVik.AddIns.XL
 
 		public static bool IsWorksheet(object sheet) { return sheet is Excel._Worksheet; }
 		public static bool IsProtected(Excel._Worksheet sheet) { return sheet != null && sheet.ProtectContents; }
-
-		/// <summary>Whether the sheet is protected; when it is and showMessage, the user is told so.</summary>
-		public static bool IsProtected(Excel._Worksheet sheet, bool showMessage, string caption, object icon)
-		{
-			bool isProtected = IsProtected(sheet);
-			if (isProtected && showMessage) Common.Messages.ShowWarning(icon, Templates.Localization.messages.ProtectedSheet, caption);
-			return isProtected;
-		}
 		public static bool IsFinal(Excel._Worksheet sheet) { return sheet != null && adxWorkbookUtils.IsFinal((Excel._Workbook)sheet.Parent); }
 
 		public static bool SameWorksheet(Excel._Worksheet a, Excel._Worksheet b)

@@ -7,8 +7,6 @@ namespace ObroVik.AddIns.Common.Windows
 	{
 		protected WinAPI() { }
 
-		/// <summary>The screen's DPI (96 at 100%).</summary>
-		public static new int GetSystemDpi { get { return ObroVik.NativeMethods.WinAPI.GetSystemDpi(); } }
 		public static string GetClassName(System.IntPtr hWnd) { return GetWindowClassName(hWnd); }
 	}
 }
