@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ObroVik.AddIns.Common;
+using ObroVik.XL;
 
 namespace CompareWorksheets
 {

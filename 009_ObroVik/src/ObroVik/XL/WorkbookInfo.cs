@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.XL;
 
-namespace ObroVik.AddIns.Common
+namespace ObroVik.XL
 {
 	/// <summary>
 	/// A worksheet (and the range on it) that a tool works on: its workbook's full name and name, the sheet's name,
