@@ -70,6 +70,10 @@ namespace ObroVik.XL
 	public class ADXContainerControlXL : UserControl
 	{
 		public Form Owner { get; set; }
+		Padding padding;
+		/// <summary>The container's padding; a pane's container may give its own (laid out as the control's padding).</summary>
+		public new virtual Padding Padding { get { return padding; } set { padding = value; PerformLayout(); } }
+		protected override void OnLayout(LayoutEventArgs e) { if (Owner != null) base.Padding = Padding; base.OnLayout(e); }
 		void BeginUpdate() { SuspendLayout(); }
 		void CanvasChanged() { PerformLayout(); }
 		void EndUpdate() { ResumeLayout(); }

@@ -18,7 +18,7 @@ namespace ObroVik.XL
 	public delegate void ADXCloseButtonClickEventHandler(object sender, ADXCloseButtonClickEventArgs e);
 	public delegate void ADXKeyFilterEventHandler(object sender, ADXKeyFilterEventArgs e);
 
-	public class ADXExcelTaskPane : Form
+	public class ADXExcelTaskPane : ObroVik.Extensions.ADXForm
 	{
 		public delegate void ADXSplitterMoveEventHandler(object sender, ADXSplitterMoveEventArgs e);
 
@@ -142,6 +142,8 @@ namespace ObroVik.XL
 		public bool RestoreFromMinimizedState { get; set; }
 		public bool UseOfficeThemeForBackground { get; set; }
 		public int SplitterSize { get; set; }
+		public ADXExcelSplitter Splitter { get; set; }
+		public bool IsMinimizedStateAllowed { get; set; } = true;
 		public object Tag { get; set; }
 
 		/// <summary>The instance of the active host window (the stand-in host has one window).</summary>
@@ -224,4 +226,10 @@ namespace ObroVik.XL
 		public bool Shift { get; }
 		public ADXKeyFilterAction Action { get; set; }
 	}
+}
+
+namespace ObroVik.Extensions
+{
+	/// <summary>The framework's form that its task panes are.</summary>
+	public class ADXForm : Form { }
 }

@@ -18,6 +18,12 @@ namespace AddIns.Templates.Statistic
 		FindAndReplace = Addin.FindAndReplace
 	}
 
+	/// <summary>Tools that name what they count by this name.</summary>
+	public enum AddinActionsStatistic
+	{
+		FindAndReplace = IncreaseType.Use
+	}
+
 	/// <summary>What is counted for a tool.</summary>
 	public enum IncreaseType
 	{

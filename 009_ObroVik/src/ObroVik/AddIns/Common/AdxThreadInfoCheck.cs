@@ -175,9 +175,9 @@ namespace ObroVik.AddIns.Common
 			StartUpDialogNoData, SupportAvailable, ToInitialRegistration, UseTaskDialogMode0Only, WarningMode, WithMessage
 		}
 
-		private readonly bool isCollection;
+		private readonly bool endInProcessingThread;
 
-		public AdxThreadInfoCheck(bool isCollection) { this.isCollection = isCollection; }
+		public AdxThreadInfoCheck(bool endInProcessingThread) { this.endInProcessingThread = endInProcessingThread; }
 
 		/// <summary>The check before a tool runs; a use is counted when it passes.</summary>
 		public bool Execute(AdxThreadInfoProperties properties, global::AddIns.Templates.Statistic.Statistic statistic)
@@ -187,10 +187,10 @@ namespace ObroVik.AddIns.Common
 			return allowed;
 		}
 
-		public bool Execute(AdxThreadInfoProperties info, DialogueMode mode, DisplayModeParameters ds, bool bOnly)
+		public bool Execute(AdxThreadInfoProperties info, DialogueMode mode, DisplayModeParameters ds, bool checkAppClosed = true)
 		{
 			using (AdxThreadInfo thread = new AdxThreadInfo(info))
-				return Execute(thread, mode, bOnly);
+				return Execute(thread, mode, checkAppClosed);
 		}
 
 		public bool Execute(AdxThreadInfo info) { return Execute(info, DialogueMode.Normal, true); }

@@ -91,6 +91,14 @@ namespace ObroVik.AddIns.Controllers
 
 		public void Reset() { Reset(null, null); }
 
+		/// <summary>Takes Excel's selection again; a single cell grows to its region when the options AutoExpand.</summary>
+		public void Reset(SelectRangeOptions options)
+		{
+			Excel.Range range = adxRangeUtils.GetSelectionRange();
+			if (range != null && options != null && options.AutoExpand && adxRangeUtils.IsSingleCellRange(range)) range = adxRangeUtils.ExpandRange(range, true);
+			Reset(options, GetRangeAddress(range));
+		}
+
 		public void Reset(SelectRangeOptions options, string address)
 		{
 			HeaderRowsCount = 0;

@@ -9,8 +9,22 @@ using Panel = ObroVik.AddIns.AdxControls.Panel;
 
 namespace ObroVik.AddIns.Templates
 {
-	/// <summary>The base of the suite's dialogs: Excel's fonts and the screen's DPI.</summary>
-	public class CommonFormExcel : Form
+	/// <summary>The base of the suite's dialogs: shown modally over an owner, where the caller's function places it.</summary>
+	public class CommonForm : Form
+	{
+		public DialogResult ShowDialogEx(IWin32Window owner = null, Func<CommonForm, Point> location = null)
+		{
+			if (location != null)
+			{
+				StartPosition = FormStartPosition.Manual;
+				Location = location(this);
+			}
+			return owner != null ? ShowDialog(owner) : ShowDialog();
+		}
+	}
+
+	/// <summary>The suite's dialogs with Excel's fonts and the screen's DPI.</summary>
+	public class CommonFormExcel : CommonForm
 	{
 		public CommonFormExcel()
 		{
@@ -85,8 +99,9 @@ namespace ObroVik.AddIns.Templates
 	}
 
 	/// <summary>The frame of the suite's task panes: header, tool bar, a scrolling inner panel, the action button and the bottom panel.</summary>
-	public class TaskPaneTemplate : UserControl
+	public class TaskPaneTemplate : UserControl, IDpiControl
 	{
+		public readonly Panel mainPanel = new Panel { Dock = DockStyle.Fill };
 		public readonly Panel innerPanel = new Panel { Dock = DockStyle.Fill };
 		public readonly Panel headerPanel = new Panel { Dock = DockStyle.Top, Height = 71 };
 		public readonly Panel toolBarPanel = new Panel { Dock = DockStyle.Top, Height = 40, Visible = false };
@@ -97,11 +112,17 @@ namespace ObroVik.AddIns.Templates
 
 		public TaskPaneTemplate()
 		{
-			Controls.Add(innerPanel);
-			Controls.Add(toolBarPanel);
-			Controls.Add(headerPanel);
+			mainPanel.Controls.Add(innerPanel);
+			mainPanel.Controls.Add(toolBarPanel);
+			mainPanel.Controls.Add(headerPanel);
+			Controls.Add(mainPanel);
 			Controls.Add(bottomPanel);
 		}
+
+		float dpiFactor = DPIUtils.DPI / 96f;
+		/// <summary>The DPI the pane is drawn at; ResetDPI gives DPI, then DPIFactor, and the pane rescales (OnDPIChanged).</summary>
+		[Browsable(false)] public int DPI { get; set; } = DPIUtils.DPI;
+		[Browsable(false)] public float DPIFactor { get { return dpiFactor; } set { dpiFactor = value; OnDPIChanged(); } }
 
 		public Panel InnerPanel { get { return innerPanel; } }
 		public Panel HeaderPanel { get { return headerPanel; } }
@@ -114,6 +135,8 @@ namespace ObroVik.AddIns.Templates
 		public bool UseAutoScroll { get { return innerPanel.AutoScroll; } set { innerPanel.AutoScroll = value; } }
 		public int ContentWidth { get { return innerPanel.ClientSize.Width; } }
 		public Control ControlBeforeActionButton { get; set; }
+		/// <summary>The action button stands right of ControlBeforeActionButton, on its line, rather than below it.</summary>
+		public bool ControlBeforeActionButtonOnLeft { get; set; }
 		public AdxThreadInfoProperties ThreadInfoProperties { get { return bottomPanel.ThreadInfoProperties; } set { bottomPanel.ThreadInfoProperties = value; } }
 		public bool ShowAboutButton { get { return bottomPanel.ShowAboutButton; } set { bottomPanel.ShowAboutButton = value; } }
 		public bool ShowActivateButton { get { return bottomPanel.ShowActivateButton; } set { bottomPanel.ShowActivateButton = value; } }
@@ -132,7 +155,9 @@ namespace ObroVik.AddIns.Templates
 		{
 			if (actionButton == null || actionButtonParent == null) return;
 			if (actionButton.Parent != actionButtonParent) actionButtonParent.Controls.Add(actionButton);
-			if (ControlBeforeActionButton != null) actionButton.Top = ControlBeforeActionButton.Bottom + 8;
+			if (ControlBeforeActionButton == null) return;
+			if (ControlBeforeActionButtonOnLeft) actionButton.Location = new Point(ControlBeforeActionButton.Right + 8, ControlBeforeActionButton.Top);
+			else actionButton.Top = ControlBeforeActionButton.Bottom + 8;
 		}
 
 		public void UpdateAutoScrollSize()
@@ -141,7 +166,7 @@ namespace ObroVik.AddIns.Templates
 			if (AutoScrollUpdated != null) AutoScrollUpdated(this, EventArgs.Empty);
 		}
 
-		protected virtual void OnDPIChanged() { }
+		public virtual void OnDPIChanged() { }
 	}
 
 	/// <summary>What a long operation run by ProgressForm reports and is told: position, maximum, text, cancel.</summary>
