@@ -24,6 +24,7 @@ namespace ObroVik.AddIns.Common
 		public bool IsCollection { get; set; } = true;
 		public string HelpFilename { get; set; }
 		public string HelpFilenameAddin { get; set; }
+		public string ProductNameShort { get; set; }
 
 		public Type ThreadType { get; private set; }
 		public ResourceManager Strings { get; private set; }
@@ -175,9 +176,9 @@ namespace ObroVik.AddIns.Common
 			StartUpDialogNoData, SupportAvailable, ToInitialRegistration, UseTaskDialogMode0Only, WarningMode, WithMessage
 		}
 
-		private readonly bool endInProcessingThread;
+		private readonly bool isCollection;
 
-		public AdxThreadInfoCheck(bool endInProcessingThread) { this.endInProcessingThread = endInProcessingThread; }
+		public AdxThreadInfoCheck(bool isCollection = true, bool endInProcessingThread = false) { this.isCollection = isCollection; }
 
 		/// <summary>The check before a tool runs; a use is counted when it passes.</summary>
 		public bool Execute(AdxThreadInfoProperties properties, global::AddIns.Templates.Statistic.Statistic statistic)
@@ -187,10 +188,10 @@ namespace ObroVik.AddIns.Common
 			return allowed;
 		}
 
-		public bool Execute(AdxThreadInfoProperties info, DialogueMode mode, DisplayModeParameters ds, bool checkAppClosed = true)
+		public bool Execute(AdxThreadInfoProperties info, DialogueMode mode, DisplayModeParameters ds, bool checkAppClosed = false)
 		{
 			using (AdxThreadInfo thread = new AdxThreadInfo(info))
-				return Execute(thread, mode, checkAppClosed);
+				return Execute(thread, mode, true);
 		}
 
 		public bool Execute(AdxThreadInfo info) { return Execute(info, DialogueMode.Normal, true); }
