@@ -1,0 +1,55 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using ObroVik.AddIns.Controllers;
+using ObroVik.AddIns.NumberToWords;
+using ObroVik.AddIns.XL;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+// The text tools that join with the module (StartJoined): each operation, behind the licence check, through the classes its button uses.
+public class TextToolsJoinedTests
+{
+	static Excel._Worksheet NewSheet(params object[] values)
+	{
+		var app = new Excel.ApplicationClass();
+		adxExcelUtils.Initialize(app, null, null);
+		app.Workbooks.Add(Type.Missing);
+		// The suite's workbook add-in serves NumberToWords to the host by calling the module's function.
+		var udf = new _TalraRen.UDFModule();
+		app.Macros["NumberToWords"] = a => { object r = null; udf.IxnenexSpellNumber(a[0], (string)a[1], Convert.ToInt32(a[2]), Convert.ToInt32(a[3]), (bool)a[4], ref r); return r; };
+		var sheet = (Excel._Worksheet)app.ActiveSheet;
+		for (int i = 0; i < values.Length; i++)
+			((Excel.Range)sheet.Cells[i + 1, 1]).Value2 = values[i];
+		return sheet;
+	}
+
+	static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+	// Number to Words: the dialog (opened after the licence check) takes the selected cell as the target; its OK fills it from the picked number cell.
+	static string Spell(Excel._Worksheet sheet, string number, string target, bool asFormula)
+	{
+		sheet.get_Range(target, Type.Missing).Select();
+		using (var form = new mainForm())
+		{
+			Field<SelectRangeControllerItem>(form, "selectRangeControllerItem").SetRange(sheet.get_Range(number, Type.Missing), false);
+			Field<CheckBox>(form, "checkBoxInsertAsFormula").Checked = asFormula;
+			object context = typeof(mainForm).GetMethod("GetCurrentContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+			typeof(mainForm).GetMethod("fillFormula", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new[] { context, false });
+			return Field<RichTextBox>(form, "textBoxResult").Text;
+		}
+	}
+
+	[Fact]
+	public void NumberToWords_WritesTheWordsOrTheFormulaIntoTheSelectedCell()
+	{
+		var sheet = NewSheet(1234.5, 21d, "abc", null);
+		Assert.Equal("One Thousand Two Hundred Thirty-Four Dollars and 50 Cents", Spell(sheet, "A1", "B1", false));
+		Assert.Equal("One Thousand Two Hundred Thirty-Four Dollars and 50 Cents", Convert.ToString(sheet.get_Range("B1", Type.Missing).Value2));
+		Spell(sheet, "A2", "C2", true);
+		Assert.Equal("=NumberToWords(RC[-2],\"USD\",3,1,FALSE)", sheet.get_Range("C2", Type.Missing).FormulaR1C1);
+		// Harmless mistakes the function checks: text is #VALUE!, an empty cell spells as empty text.
+		Assert.Equal("#VALUE!", Spell(sheet, "A3", "B3", false));
+		Assert.Equal("", Spell(sheet, "A4", "B4", false));
+	}
+}
