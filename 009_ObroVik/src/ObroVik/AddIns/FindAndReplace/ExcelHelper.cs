@@ -13,6 +13,11 @@ namespace ObroVik.AddIns.FindAndReplace
     /// </summary>
     internal class ExcelHelper
     {
+        internal static void SetCurrentCultureToExcelCulture()
+        {
+            ObroVik.AddIns.Common.ExcelHelper.SetCurrentCultureToExcelCulture();
+        }
+
         // workbooks
 
         internal static Excel._Workbook GetNewWorkBook(Excel._Application xlApp)

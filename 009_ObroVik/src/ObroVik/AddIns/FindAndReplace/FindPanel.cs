@@ -23,6 +23,7 @@ using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.Templates;
 
 using ObroVik.AddIns.FindAndReplace.Localization;
+using strings = ObroVik.AddIns.FindAndReplace.Localization.strings;
 
 namespace ObroVik.AddIns.FindAndReplace {
 	public partial class FindPanel : System.Windows.Forms.UserControl {
