@@ -9,7 +9,7 @@ namespace ObroVik.AddIns.XL
 	/// and warnings the user may turn off ("don't show this message again").
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(false)]
-	public static class adxExcelWarnings
+	public static partial class adxExcelWarnings
 	{
 		public static DialogResult ShowFinalWarning(object icon, string caption) { return Messages.ShowWarning(icon, messages.FinalWorkbookOperation, caption); }
 		public static DialogResult ShowReadOnlyOrProtectedWarning(object icon, string caption) { return Messages.ShowWarning(icon, messages.ProtectedWorkbookOperation, caption); }
