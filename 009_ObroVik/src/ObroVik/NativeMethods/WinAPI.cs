@@ -76,7 +76,7 @@ namespace ObroVik.NativeMethods
 		[DllImport("user32.dll", CharSet = CharSet.Auto)] static extern int GetClassName(IntPtr hWnd, StringBuilder name, int count);
 		[DllImport("user32.dll", CharSet = CharSet.Auto)] static extern int GetWindowText(IntPtr hWnd, StringBuilder text, int count);
 		[DllImport("user32.dll")] static extern bool EnumChildWindows(IntPtr parent, EnumWindowsProc proc, IntPtr lParam);
-		[DllImport("user32.dll")] static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
+		[DllImport("user32.dll")] public static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
 		[DllImport("user32.dll")] public static extern bool GetWindowInfo(IntPtr hWnd, out WINDOWINFO pwi);
 		[DllImport("user32.dll")] static extern bool GetWindowPlacement(IntPtr hWnd, ref WINDOWPLACEMENT wp);
 		[DllImport("user32.dll")] public static extern bool SetWindowPos(IntPtr hWnd, IntPtr after, int x, int y, int cx, int cy, uint flags);

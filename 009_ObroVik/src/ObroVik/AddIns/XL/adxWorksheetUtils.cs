@@ -59,10 +59,10 @@ namespace ObroVik.AddIns.XL
 			int rows = sheet.UsedRange.Rows.Count;
 		}
 
-		public static Excel._Worksheet GetWorksheet(Excel._Workbook book, string name)
+		public static Excel.Worksheet GetWorksheet(Excel._Workbook book, string name)
 		{
 			foreach (object s in book.Worksheets)
-				if (string.Equals(((Excel._Worksheet)s).Name, name, StringComparison.OrdinalIgnoreCase)) return (Excel._Worksheet)s;
+				if (string.Equals(((Excel._Worksheet)s).Name, name, StringComparison.OrdinalIgnoreCase)) return (Excel.Worksheet)s;
 			return null;
 		}
 

@@ -255,7 +255,7 @@ namespace ObroVik.AddIns.xlWorkbookManager
             if (!IsCollection)
             {
                 adxExcelUtils.Initialize(module.HostApplication as _Application, module, null);
-                ExcelHelper.SetCurrentCultureToExcelCulture();
+                Common.ExcelHelper.SetCurrentCultureToExcelCulture();
             }
         }
 

@@ -772,7 +772,7 @@ namespace ObroVik.AddIns.xlWorkbookManager
         {
             // For Excel 2010 and earlier, messages are owned by Excel's main window. Later
             // versions use the window that hosts this panel.
-            if (ObroVik.AddIns.XL.adxExcelUtils.Application.appVersion <= ExcelVersions.Excel2010)
+            if (ObroVik.AddIns.XL.adxExcelUtils.Application.appVersion <= ExcelVersion.Excel2010)
             {
                 return new NativeMethods.WindowWrapper((IntPtr)ExcelApp.Hwnd);
             }

@@ -1,7 +1,7 @@
 using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.XL;
-using ObroVik.AddIns.XL.adxExcelUtils;
+using static ObroVik.AddIns.XL.adxExcelUtils;
 using ObroVik.AddIns.xlWorkbookManager.Localization;
 using ObroVik.XL;
 using System;

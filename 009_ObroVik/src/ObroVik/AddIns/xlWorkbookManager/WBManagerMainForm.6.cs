@@ -935,7 +935,7 @@ namespace ObroVik.AddIns.xlWorkbookManager
 		private ObroVik.AddIns.AdxControls.Button buttonNew;
 		private ObroVik.AddIns.AdxControls.Panel panelMain;
 		private ObroVik.AddIns.AdxControls.Panel panelTree;
-		private ObroVik.AddIns.AdxControls.Table tree;
+		internal ObroVik.AddIns.AdxControls.Table tree;
 		private ObroVik.AddIns.AdxControls.TableColumn tableColumnContent;
 		private ObroVik.AddIns.AdxControls.TableColumn tableColumnSort;
 		private ObroVik.AddIns.AdxControls.Panel panelSearch;
