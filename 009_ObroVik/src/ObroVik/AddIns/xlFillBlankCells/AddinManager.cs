@@ -78,7 +78,7 @@ namespace ObroVik.AddIns.xlFillBlankCells {
         }
 
         public static String OptionsKey {
-            get { return adxRegSettings.GetOptionsRegistryKey(strings.ProductName, _TalraRen.Localization.strings.UserSettingsRegistryName); }
+            get { return adxRegSettings.GetOptionsRegistryKey(Localization.strings.ProductName, _TalraRen.Localization.strings.UserSettingsRegistryName); }
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace ObroVik.AddIns.xlFillBlankCells {
                 // Created lazily on first access and then reused; the assembly version string goes
                 // into the logger.
                 if (logger == null)
-                    logger = new ObroVik.AddIns.Common.Logger(strings.ProductName, System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(), IsCollection, true, false);
+                    logger = new ObroVik.AddIns.Common.Logger(Localization.strings.ProductName, System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(), IsCollection, true, false);
                 return logger;
             }
         }
@@ -168,7 +168,7 @@ namespace ObroVik.AddIns.xlFillBlankCells {
             // property never returns.
             if (xlApp != null && xlApp.UserControl && !IsCollection && adxExcelUtils.Application.appVersion == ExcelVersion.Excel2003) {
                 String version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                ObroVik.AddIns.Common.Messages.ShowWarning(AddinImages.fill_blank_cells_all_16_64, String.Format(messages.NotSupportVersionFormat, strings.ProductName, version), strings.ProductNameShort);
+                ObroVik.AddIns.Common.Messages.ShowWarning(AddinImages.fill_blank_cells_all_16_64, String.Format(messages.NotSupportVersionFormat, Localization.strings.ProductName, version), Localization.strings.ProductNameShort);
                 return;
 
 
