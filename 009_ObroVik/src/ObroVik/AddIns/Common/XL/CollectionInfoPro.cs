@@ -1,11 +1,13 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+
 namespace ObroVik.AddIns.Common.XL
 {
-	/// <summary>
-	/// The suite (the collection) as its tools name it to the uninstall and trial forms.
-	/// </summary>
-	[System.Runtime.InteropServices.ComVisible(false)]
+	/// <summary>The collection's product data that the tools' licence wrappers hand to the trial and uninstall pages.</summary>
+	[ComVisible(false)]
 	public static class CollectionInfoPro
 	{
-		public static readonly string ProductUninstallCode = IxnenexAddinBuyNowUrlCode.CollectionForExcelPro.ToString();
+		/// <summary>The code the uninstall page knows the installed collection by: its version.</summary>
+		public static string ProductUninstallCode { get { return Assembly.GetExecutingAssembly().GetName().Version.ToString(); } }
 	}
 }
