@@ -1,9 +1,12 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.NumberToWords;
+using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XL;
+using ObroVik.LeadingZeros;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -51,5 +54,30 @@ public class TextToolsJoinedTests
 		// Harmless mistakes the function checks: text is #VALUE!, an empty cell spells as empty text.
 		Assert.Equal("#VALUE!", Spell(sheet, "A3", "B3", false));
 		Assert.Equal("", Spell(sheet, "A4", "B4", false));
+	}
+
+	// Leading Zeros: the button takes the selection's visible used cells; the dialog (after the licence check) gives the number of digits
+	// (it offers the longest length, which Excel's MAX/LEN measure: the stand-in has no formula engine); then the zeros are added.
+	static FormatRunningParams AddZeros(Excel._Worksheet sheet, string address, int digits)
+	{
+		var prms = new FormatRunningParams(null);
+		prms.Init(sheet.get_Range(address, Type.Missing));
+		prms.FormatLength = digits;
+		FormatOperationsModule.addLeadingZerrosByMaxLength(new ProgressValueArgs { DataObj = prms });
+		return prms;
+	}
+
+	[Fact]
+	public void LeadingZeros_TextToTheLongest_NumbersGetAZeroFormat_NothingOutsideTheUsedRange()
+	{
+		var sheet = NewSheet("7", "123", "45");
+		Assert.False(AddZeros(sheet, "A1:A3", 3).RangeIsNumber);
+		Assert.Equal(new[] { "007", "123", "045" }, new[] { "A1", "A2", "A3" }.Select(a => Convert.ToString(sheet.get_Range(a, Type.Missing).Value2)));
+		((Excel.Range)sheet.Cells[1, 2]).Value2 = 42d;
+		((Excel.Range)sheet.Cells[2, 2]).Value2 = 1234d;
+		Assert.True(AddZeros(sheet, "B1:B2", 6).RangeIsNumber);
+		Assert.Equal("000000", sheet.get_Range("B1", Type.Missing).NumberFormat);
+		Assert.Equal(42d, sheet.get_Range("B1", Type.Missing).Value2);
+		Assert.Null(AddZeros(sheet, "D5:D9", 4).Areas);
 	}
 }

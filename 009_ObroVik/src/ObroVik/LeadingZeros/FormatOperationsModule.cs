@@ -91,6 +91,33 @@ namespace ObroVik.LeadingZeros
             return DialogResult.Cancel;
         }
 
+        /// <summary>
+        /// The button's operation: the selection's visible used cells are measured, the dialog
+        /// (behind the licence check) confirms the number of digits, the sheet is backed up when
+        /// asked and the zeros are added.
+        /// </summary>
+        public static void doLeadingZerro()
+        {
+            Range selection = ObroVik.AddIns.XL.adxExcelUtils.Application.excelApp.Selection as Range;
+            if (selection == null)
+            {
+                Messages.ShowWarning(AddinImages.leading_zeroes_all_16_64, ObroVik.AddIns.Templates.Localization.messages.WarningSelectionIsNotRange, Localization.strings.ProductNameShort);
+                return;
+            }
+            try
+            {
+                FormatRunningParams prms = new FormatRunningParams(null);
+                prms.Init(selection);
+                if (showLeadingZerosForm(prms) != DialogResult.OK || !createBackup(selection, ref backupSheetName))
+                    return;
+                ProgressForm.DialogExecuteThread(addLeadingZerrosByMaxLength, prms.Areas != null && prms.Areas.Count > 20, prms, Localization.strings.ProductNameShort);
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
+            }
+        }
+
         #region activation and runtime
         public static bool checkActivate()
         {
