@@ -56,7 +56,7 @@ namespace ObroVik.AddIns.Controllers
 		public bool Enabled { get; set; } = true;
 		public int InitialDelay { get; set; }
 		public bool IsSelectionManagerOnlyForFocused { get; set; }
-		public Image MessagesIcon { get; set; }
+		public object MessagesIcon { get; set; }
 		public string MessagesTitle { get; set; }
 
 		public event AddressChangedEventHandler ItemAddressChanged;

@@ -165,7 +165,7 @@ namespace ObroVik.AddIns.XL
 	/// The suite's hold on Excel: the application set at start and the helpers on it.
 	/// </summary>
 	[ComVisible(false)]
-	public class adxExcelUtils
+	public partial class adxExcelUtils
 	{
 		protected adxExcelUtils() { }
 

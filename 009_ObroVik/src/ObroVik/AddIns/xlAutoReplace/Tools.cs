@@ -22,6 +22,22 @@ namespace ObroVik.AddIns.xlAutoReplace
             get { return AddinManager.Getinstance().Module.HostApplication as Excel._Application; }
         }
         /// <summary>
+        /// True when the range is gone: null, or its sheet or workbook was closed or deleted, so
+        /// its address can no longer be read.
+        /// </summary>
+        public static Boolean RangeIsNotValid(Excel.Range range)
+        {
+            try
+            {
+                return range == null || range.Worksheet == null || String.IsNullOrEmpty(adxRangeUtils.GetLocalAddress(range));
+            }
+            catch (Exception)
+            {
+                return true;
+            }
+        }
+
+        /// <summary>
         /// Returns tempName unchanged when it is not in names. Otherwise it appends " (num)" and
         /// recurses with num+1 until the name is free. Example: with "Price" and "Price (1)" taken,
         /// "Price" gives "Price (2)". Names are kept to 31 characters or fewer by cutting the base
@@ -151,12 +167,12 @@ namespace ObroVik.AddIns.xlAutoReplace
                 sheet = item.SelectedRange.GetWorksheet();
                 if (checkBoxBackup.Action == AutoBackupActions.AskMeCreateOnce)
                 {
-                    if (!AutoBackup.CreateBackup(null, ui.adxRibbonButtonCaption, (Excel._Worksheet)(sheet as Excel.Worksheet), AddinImages.vlookup_wizard_all_16_64, strings.ProductNameShort))
+                    if (!AutoBackup.CreateBackup(null, ui.adxRibbonButtonCaption, (Excel._Worksheet)(sheet as Excel.Worksheet), AddinImages.vlookup_wizard_all_16_64, Localization.strings.ProductNameShort))
                         return false;
                 }
                 else
                 {
-                    if (!adxExcelUtils.BackupWorksheet(sheet, strings.ProductNameShort, AddinManager.AddinIcon, null))
+                    if (!adxExcelUtils.BackupWorksheet(sheet, Localization.strings.ProductNameShort, AddinManager.AddinIcon, null))
                         return false;
                 }
             }
