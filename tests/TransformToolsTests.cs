@@ -90,4 +90,48 @@ public class TransformToolsTests
 		Assert.Contains(ObroVik.AddIns.xlSelectByColor.Localization.messages.msgSelectOnlyOneCell, shown);
 		Assert.Equal("$A$1:$A$2", ((Excel.Range)excel.Selection).get_Address(true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
 	}
+
+	static string Rows(Excel._Worksheet sheet, string address)
+	{
+		var range = Cell(sheet, address);
+		return string.Join(";", Enumerable.Range(1, range.Rows.Count).Select(r => string.Join(",", Enumerable.Range(1, range.Columns.Count).Select(c => Convert.ToString(((Excel.Range)range.Cells[r, c]).Value2)))));
+	}
+
+	// Fill Blank Cells: the button's dialog (after the licence check) fills the selection's empty cells on OK.
+	[Theory]
+	[InlineData(true, 6, "a,,x;a,1,x;b,1,x;b,1,y")]
+	[InlineData(false, 4, "a,a,x;,1,1;b,b,b;,,y")]
+	public void FillBlankCells_FillsFromAboveOrFromTheLeftInsideTheSelection(bool down, int filled, string after)
+	{
+		Manager<ObroVik.AddIns.xlFillBlankCells.AddinManager>();
+		var sheet = NewSheet();
+		string[] values = { "A1", "a", "C1", "x", "B2", "1", "A3", "b", "C4", "y" };
+		for (int i = 0; i < values.Length; i += 2) Cell(sheet, values[i]).Value2 = values[i + 1];
+		Cell(sheet, "A1:C4").Select();
+		using (var form = new ObroVik.AddIns.xlFillBlankCells.FillBlankCellsForm())
+		{
+			form.Show();
+			(down ? form.FillDown : form.FillRight).Checked = true;
+			form.Close();
+			Assert.Equal(filled, form.DoReplicate());
+		}
+		Assert.Equal(after, Rows(sheet, "A1:C4"));
+	}
+
+	[Fact]
+	public void FillBlankCells_SelectionWithoutBlanksIsToldAndLeftAlone()
+	{
+		Manager<ObroVik.AddIns.xlFillBlankCells.AddinManager>();
+		var sheet = NewSheet();
+		Cell(sheet, "A1:B2").Value2 = "v";
+		Cell(sheet, "A1:B2").Select();
+		using (var form = new ObroVik.AddIns.xlFillBlankCells.FillBlankCellsForm())
+		{
+			int filled = -1;
+			string shown = Answering(() => filled = form.DoReplicate());
+			Assert.Equal(0, filled);
+			Assert.Contains(ObroVik.AddIns.xlFillBlankCells.Localization.ui.NoBlankCells, shown);
+		}
+		Assert.Equal("v,v;v,v", Rows(sheet, "A1:B2"));
+	}
 }
