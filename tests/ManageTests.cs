@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ObroVik.AddIns.OpenXml;
 using Xunit;
 
@@ -20,3 +21,69 @@ public class ManageTests
         Assert.NotNull(sheet.Table.GetRow(3, false));
     }
 }
+
+#if STARTJOINED
+// Find and Replace (joins with the module, -p:StartJoined=true): the button's click hands on, behind the licence check,
+// to showFindForm; the form's panel runs Find all and Replace all on the workbooks' checked sheets.
+public class FindAndReplaceTests
+{
+    static ObroVik.AddIns.FindAndReplace.FindPanel OpenPanel(params string[] cells)
+    {
+        var excel = ObroVikHost.Program.CreateExcel("");
+        var module = new _TalraRen.AddinModule();
+        module.ConnectToHost(excel);
+        var book = excel.ActiveWorkbook;
+        ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets.Add(System.Type.Missing, book.Worksheets[1], System.Type.Missing, System.Type.Missing)).Name = "Two";
+        for (int i = 0; i < cells.Length; i += 2)
+            ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[cells[i].Split('!')[0]]).get_Range(cells[i].Split('!')[1], System.Type.Missing).Value2 = cells[i + 1];
+        var manager = ObroVik.AddIns.FindAndReplace.AddinManager.Getinstance();
+        typeof(ObroVik.AddIns.FindAndReplace.AddinManager).GetMethod("showFindForm", Flags).Invoke(manager, null);
+        var panel = manager.singleForm.findAppForm;
+        panel.BuildSearchInTree();
+        return panel;
+    }
+
+    const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+    static string Click(ObroVik.AddIns.FindAndReplace.FindPanel panel, string handler, string find = null, string replace = null)
+    {
+        if (find != null) ((System.Windows.Forms.Control)typeof(ObroVik.AddIns.FindAndReplace.FindPanel).GetField("comboBoxFind", Flags).GetValue(panel)).Text = find;
+        if (replace != null) ((System.Windows.Forms.Control)typeof(ObroVik.AddIns.FindAndReplace.FindPanel).GetField("comboBoxReplace", Flags).GetValue(panel)).Text = replace;
+        var shown = new System.IO.StringWriter();
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal && f.GetType().GetField("msgbox_text", Flags) != null).ToArray())
+            {
+                shown.WriteLine(f.GetType().GetField("msgbox_text", Flags).GetValue(f));
+                f.Close();
+            }
+        };
+        timer.Start();
+        try { typeof(ObroVik.AddIns.FindAndReplace.FindPanel).GetMethod(handler, Flags).Invoke(panel, new object[] { null, System.EventArgs.Empty }); }
+        finally { timer.Stop(); }
+        return shown.ToString();
+    }
+
+    [Fact]
+    public void FindsInBothSheetsIgnoringCase_ReplaceAllKeepsTheRestOfTheText()
+    {
+        var panel = OpenPanel("Sheet1!A1", "Apple pie", "Sheet1!A2", "banana", "Two!B3", "apple", "Two!C1", "pear");
+        Assert.Equal("", Click(panel, "onButtonFind_Click", "apple"));
+        Assert.Equal(new[] { "Sheet1 Apple pie", "Two apple" }, panel.FindLogic.Results.ConvertAll(r => r.SheetName + " " + r.Value));
+
+        Click(panel, "onButtonReplaceAll_Click", null, "cherry");
+        var book = ObroVik.AddIns.XL.adxExcelUtils.Application.excelApp.ActiveWorkbook;
+        System.Func<string, string, object> cell = (s, a) => ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[s]).get_Range(a, System.Type.Missing).Value2;
+        Assert.Equal(new object[] { "cherry pie", "banana", "cherry", "pear" }, new[] { cell("Sheet1", "A1"), cell("Sheet1", "A2"), cell("Two", "B3"), cell("Two", "C1") });
+    }
+
+    [Fact]
+    public void EmptySearchText_FindsNothingAndSaysSo()
+    {
+        var panel = OpenPanel("Sheet1!A1", "x", "Two!A1", "");
+        Assert.Contains(ObroVik.AddIns.FindAndReplace.Localization.ui.msgNotFound, Click(panel, "onButtonFind_Click", ""));
+        Assert.Empty(panel.FindLogic.Results);
+    }
+}
+#endif
