@@ -24,7 +24,7 @@ public class ManageTests
 
 #if STARTJOINED
 // Find and Replace (joins with the module, -p:StartJoined=true): the button's click hands on, behind the licence check,
-// to showFindForm; the form's panel runs Find all and Replace all on the workbooks' checked sheets.
+// to showFindForm, which opens FindForm; its panel runs Find all and Replace all on the workbooks' checked sheets.
 public class FindAndReplaceTests
 {
     static ObroVik.AddIns.FindAndReplace.FindPanel OpenPanel(params string[] cells)
@@ -37,7 +37,9 @@ public class FindAndReplaceTests
         for (int i = 0; i < cells.Length; i += 2)
             ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[cells[i].Split('!')[0]]).get_Range(cells[i].Split('!')[1], System.Type.Missing).Value2 = cells[i + 1];
         var manager = ObroVik.AddIns.FindAndReplace.AddinManager.Getinstance();
-        typeof(ObroVik.AddIns.FindAndReplace.AddinManager).GetMethod("showFindForm", Flags).Invoke(manager, null);
+        // As showFindForm does (its window-message hook needs user32, which is not here).
+        manager.singleForm = new ObroVik.AddIns.FindAndReplace.FindForm();
+        manager.singleForm.Show();
         var panel = manager.singleForm.findAppForm;
         panel.BuildSearchInTree();
         return panel;
