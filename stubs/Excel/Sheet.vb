@@ -154,7 +154,16 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 				Return Book.SheetList.IndexOf(Me) + 1
 			End Get
 		End Property
-		Public Property Visible As XlSheetVisibility = XlSheetVisibility.xlSheetVisible Implements _Worksheet.Visible
+		Public Property Visibility As XlSheetVisibility = XlSheetVisibility.xlSheetVisible Implements _Worksheet.Visible
+		''' <summary>The sheet's visibility as a late-bound caller sees it: like Excel's, it takes True/False as well as an XlSheetVisibility.</summary>
+		Public Property Visible As Object
+			Get
+				Return Visibility
+			End Get
+			Set(value As Object)
+				Visibility = If(TypeOf value Is Boolean, If(CBool(value), XlSheetVisibility.xlSheetVisible, XlSheetVisibility.xlSheetHidden), CType(CInt(value), XlSheetVisibility))
+			End Set
+		End Property
 		Public ReadOnly Property Cells As Range Implements _Worksheet.Cells
 			Get
 				Return New RangeObj(Me, New Area(1, 1, XlAddr.MaxRows, XlAddr.MaxCols))
@@ -238,7 +247,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			Activate()
 		End Sub
 		Public Sub Delete() Implements _Worksheet.Delete
-			If Book.SheetList.Where(Function(s) s.Visible = XlSheetVisibility.xlSheetVisible).Count() <= 1 AndAlso Visible = XlSheetVisibility.xlSheetVisible Then Throw New COMException("A workbook must contain at least one visible worksheet.")
+			If Book.SheetList.Where(Function(s) s.Visibility = XlSheetVisibility.xlSheetVisible).Count() <= 1 AndAlso Visibility = XlSheetVisibility.xlSheetVisible Then Throw New COMException("A workbook must contain at least one visible worksheet.")
 			Dim i = Book.SheetList.IndexOf(Me)
 			Book.SheetList.Remove(Me)
 			If Book.ActiveSheetObj Is Me Then Book.ActiveSheetObj = Book.SheetList(Math.Min(i, Book.SheetList.Count - 1))
