@@ -1,34 +1,97 @@
+using System;
 using System.IO;
 using System.Linq;
+using ObroVik.AddIns.Common;
 using ObroVik.MSO;
 using Xunit;
 
 // The suite's start through the example host: joins with -p:StartJoined=true (see 009_ObroVik/ObroVik.csproj).
-public class SuiteStartTests
+public class SuiteStartTests : IDisposable
 {
-	[Fact]
-	public void ModuleStartsOnTheStandInsWithItsRibbonBehindTheLicenceCheck()
-	{
-		var excel = ObroVikHost.Program.CreateExcel("a,b;1,2");
-		var module = new _TalraRen.AddinModule();
-		module.ConnectToHost(excel);
-		var ribbon = new StringWriter();
-		ObroVikHost.Program.PrintRibbon(module, ribbon);
+	readonly _TalraRen.AddinModule module;
 
-		Assert.Equal(new[] { "Ixnenex Data", "Ixnenex Tools" }, module.RibbonTabs.Select(t => t.Caption));
-		Assert.Contains("Group: Merge", ribbon.ToString());
-		Assert.Contains("Button: About", ribbon.ToString());
-		// The licensing stand-in refuses: the options that need activation stay hidden.
-		Assert.False(module.checkboxLoadOnDemand.Visible);
-		Assert.False(module.checkboxLoadXlam.Visible);
-		// Activating goes to the licence component, which refuses: the wizard shows the trial is over.
+	public SuiteStartTests()
+	{
+		// The suite's native worksheet functions (an .xll beside the assembly) are installed: the tools that need them go on.
+		File.WriteAllBytes(Xll, new byte[0]);
+		// The test runner loads the suite from a shadow copy: its user32 stand-in goes beside it there.
+		string shadow = Path.Combine(Path.GetDirectoryName(typeof(_TalraRen.AddinModule).Assembly.Location), "libuser32stub.so");
+		if (!File.Exists(shadow)) File.Copy(Path.Combine(Path.GetDirectoryName(Xll), "libuser32stub.so"), shadow);
+		module = new _TalraRen.AddinModule();
+		module.ConnectToHost(ObroVikHost.Program.CreateExcel(",b;1,2"));
+	}
+
+	static string Xll { get { return Path.Combine(adxUtils.GetAssemblyDirectory(typeof(_TalraRen.AddinModule).Assembly), "IxnenexUDF" + (IntPtr.Size == 8 ? "64" : "32") + ".xll"); } }
+
+	public void Dispose()
+	{
+		module.Disconnect();
+		File.Delete(Xll);
+	}
+
+	/// <summary>Clicks the ribbon control; the dialogs it opens are printed and closed (no answer given).</summary>
+	string Click(string name)
+	{
 		var dialogs = new StringWriter();
 		var answer = new System.Windows.Forms.Timer { Interval = 300 };
 		answer.Tick += (s, e) => ObroVikHost.Program.CloseDialogs(dialogs);
 		answer.Start();
-		ObroVikHost.Program.Find(module, "Activate License").DoAction();
+		ObroVikHost.Program.Find(module, name).DoAction();
 		answer.Stop();
-		Assert.Contains(ObroVik.AddIns.Templates.Localization.messages.TrialExpired, dialogs.ToString());
-		module.Disconnect();
+		return dialogs.ToString();
+	}
+
+	[Fact]
+	public void ModuleStartsOnTheStandInsWithItsRibbonBehindTheLicenceCheck()
+	{
+		var ribbon = new StringWriter();
+		ObroVikHost.Program.PrintRibbon(module, ribbon);
+
+		Assert.Equal(new[] { "Ixnenex Data", "Ixnenex Tools" }, module.RibbonTabs.Select(t => t.Caption));
+		Assert.Contains("Group: Ultimate Suite", ribbon.ToString());
+		Assert.Contains("Group: Utilities", ribbon.ToString());
+		Assert.Contains("Button: About", ribbon.ToString());
+		Assert.Contains("Button: Number to Words", ribbon.ToString());
+		// The licensing stand-in refuses: the options that need activation stay hidden.
+		Assert.False(module.checkboxLoadOnDemand.Visible);
+		Assert.False(module.checkboxLoadXlam.Visible);
+		// Activating goes to the licence component, which refuses: the wizard shows the trial is over.
+		Assert.Contains(ObroVik.AddIns.Templates.Localization.messages.TrialExpired, Click("Activate License"));
+	}
+
+	[Fact]
+	public void ToolButtonMeetsTheLicenceRefusal()
+	{
+		string dialogs = Click("Number to Words");
+		Assert.Contains(ObroVik.AddIns.Templates.Localization.messages.TrialExpired, dialogs);
+		Assert.Equal(1, dialogs.Split('\n').Count(l => l.StartsWith("Dialog:")));
+	}
+
+	[Fact]
+	public void AboutShowsTheVersionAndTheRefusedLicence()
+	{
+		string dialogs = Click("About");
+		Assert.Contains(typeof(_TalraRen.AddinModule).Assembly.GetName().Version.ToString(), dialogs);
+		Assert.Contains("Not registered", dialogs);
+	}
+
+	[Fact]
+	public void AutoBackupOptionTurnsOnAtOnceAndOffAfterItsNotice()
+	{
+		AutoBackup.Settings.Enabled = false;
+		Assert.Equal("", Click(module.checkBoxAutoBackup.Id));
+		Assert.True(AutoBackup.Settings.Enabled);
+		Assert.True(module.checkBoxAutoBackup.Pressed);
+		// Turning off shows the notice; closing it without Yes turns backups off.
+		Assert.Contains("Dialog:", Click(module.checkBoxAutoBackup.Id));
+		Assert.False(AutoBackup.Settings.Enabled);
+		Assert.False(module.checkBoxAutoBackup.Pressed);
+	}
+
+	[Fact]
+	public void HelpHandsThePageToTheShellWithoutADialog()
+	{
+		// Mono cannot shell-execute an address: the help helper takes the failure itself, no error reaches the user.
+		Assert.Equal("", Click("Go to Online Help"));
 	}
 }

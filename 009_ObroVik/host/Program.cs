@@ -44,15 +44,19 @@ namespace ObroVikHost
 			return 0;
 		}
 
-		/// <summary>Prints each open modal dialog (caption and texts) and closes it.</summary>
+		static readonly System.Collections.Generic.HashSet<System.Windows.Forms.Form> printed = new System.Collections.Generic.HashSet<System.Windows.Forms.Form>();
+
+		/// <summary>Prints each open modal dialog (caption and texts) once and closes it; a progress window closes itself when its work is done.</summary>
 		public static void CloseDialogs(TextWriter w)
 		{
 			foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
 			{
+				bool progress = form is ObroVik.AddIns.Templates.ProgressForm;
+				if (!printed.Add(form) && progress) continue;
 				// Mono's message box draws its text itself: it is read from the box's field.
 				var boxText = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 				w.WriteLine("Dialog: " + form.Text + string.Concat(Texts(form).Select(t => " | " + t)) + (boxText != null ? " | " + boxText.GetValue(form) : ""));
-				form.Close();
+				if (!progress) form.Close();
 			}
 		}
 

@@ -90,7 +90,9 @@ namespace ObroVik.MSO
 		{
 			if (!Enabled) return false;
 			if (this is ADXRibbonCheckBox || (this as ADXRibbonButton)?.ToggleButton == true) Pressed = !Pressed;
-			OnClick?.Invoke(this, this, Pressed);
+			// An exception of the handler goes to the add-in module's OnError, as the framework does.
+			try { OnClick?.Invoke(this, this, Pressed); }
+			catch (Exception ex) { if (ADXAddinModule.CurrentInstance == null || !ADXAddinModule.CurrentInstance.RaiseError(ex)) throw; }
 			return true;
 		}
 	}

@@ -207,6 +207,7 @@ namespace ObroVik.AddIns.Templates
 		private readonly ProgressValueArgs args;
 		private readonly ProgressMethod method;
 		private Exception error;
+		private bool running;
 
 		ProgressForm(ProgressMethod method, bool cancelable, object dataObj, string caption)
 		{
@@ -239,14 +240,22 @@ namespace ObroVik.AddIns.Templates
 		{
 			base.OnShown(e);
 			ee.Set();
+			running = true;
 			var worker = new Thread(() =>
 			{
 				try { method(args); }
 				catch (Exception ex) { error = ex; }
-				BeginInvoke(new Action(() => { DialogResult = args.Cancel ? DialogResult.Cancel : error != null ? DialogResult.Abort : DialogResult.OK; }));
+				BeginInvoke(new Action(() => { running = false; DialogResult = args.Cancel ? DialogResult.Cancel : error != null ? DialogResult.Abort : DialogResult.OK; }));
 			});
 			worker.SetApartmentState(ApartmentState.STA);
 			worker.Start();
+		}
+
+		/// <summary>Closing the window while the operation runs asks it to stop; the window goes when it has.</summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			if (running) { args.Cancel = true; e.Cancel = true; }
+			base.OnFormClosing(e);
 		}
 
 		/// <summary>Runs the method with the progress window up; OK when it finished, Cancel when the user stopped it.</summary>
