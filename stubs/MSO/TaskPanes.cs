@@ -1,6 +1,7 @@
 // Stand-in for the add-in framework's Excel task panes (ObroVik.XL.ADXExcelTaskPane, its manager,
 // collection items and events). A task pane is a Windows Forms form; its collection item creates
 // one instance per host window and raises the pane's show/hide events when the host shows it.
+// ADXForm is the framework's form base that the panes are cast to.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
