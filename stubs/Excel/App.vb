@@ -609,7 +609,7 @@ Namespace Microsoft.Office.Interop.Excel
 		End Function
 		Public Property ProtectWindows As Boolean
 		Public Property Date1904 As Boolean
-		Public ReadOnly Property Styles As New Dictionary(Of String, Object)
+		Public ReadOnly Property Styles As New Dictionary(Of String, Style)
 		<D> Public ReadOnly Property BuiltinDocumentProperties As <D> Object = New DocumentProperties
 		Public Function NewWindow() As Window
 			Return _window
