@@ -89,6 +89,10 @@ namespace MakeDiffs
         Update = Modified,
         updated = Modified,
         Replace = Modified,
+        Changed = Modified,
+        Newdata = Inserted, // the row or cell holds data the other sheet lacks
+        exists1 = Deleted, // only the first sheet holds it
+        exists2 = Inserted, // only the second sheet holds it
         ChangeCount = 5, // the status line row that holds the counts
         exists = 6,
         DiffMask = 7, // the low bits that hold the 1..4 value

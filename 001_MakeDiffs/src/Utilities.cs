@@ -59,11 +59,15 @@ namespace MakeDiffs
         Failed
     }
 
+    // How the compare tool marks a difference; numbered as the tool's option pages store it (their radio buttons' Tag).
     internal enum MarkModeFlags
     {
-        FillColor,
+        Borders,
         TextColor,
-        Borders
+        FillColor,
+        BottomBorder = Borders,
+        FontColor = TextColor,
+        BackgroundColor = FillColor
     }
 
     // Spreadsheet values as the status stream keeps them (the order of Aspose.Cells' BackgroundType, CellBorderType and ThemeColorType).

@@ -17,12 +17,17 @@ namespace ObroVik.MSO
 	public delegate void ADXExcelProtectedViewWindowDeactivate_EventHandler(object sender, object protectedViewWindow);
 	public delegate void ADXExcelProtectedViewWindowBeforeClose_EventHandler(object sender, ADXExcelProtectedViewWindowBeforeCloseEventArgs e);
 
-	public class ADXExcelAppEvents : Component
+	/// <summary>The base of the host's event components: Enabled stops their events.</summary>
+	public class ADXBaseAppEvents : Component
+	{
+		public bool Enabled { get; set; } = true;
+	}
+
+	public class ADXExcelAppEvents : ADXBaseAppEvents
 	{
 		public ADXExcelAppEvents() { }
 		public ADXExcelAppEvents(IContainer container) { container?.Add(this); }
 
-		public bool Enabled { get; set; } = true;
 
 		public event ADXHostActiveObject_EventHandler NewWorkbook, WorkbookOpen, WorkbookActivate, WorkbookDeactivate, SheetActivate, SheetDeactivate;
 		public event ADXHostWindow_EventHandler WindowActivate, WindowDeactivate, WindowResize;

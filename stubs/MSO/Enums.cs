@@ -63,6 +63,8 @@ namespace ObroVik.XL
 		Top = 4, adoTop = 4, Bottom = 8, adoBottom = 8
 	}
 
+	public enum ADXExcelSplitter { Standard, None }
+
 	public enum ADXRegionBorderStyle
 	{
 		Standard, None, ADXRegionBorderStyle_None = None, adRegionBorderNone = None, adxNoRegionBorder = None,

@@ -30,6 +30,7 @@ namespace ObroVik.MSO
 namespace ObroVik.MSO.XL
 {
 	public enum CustomHookType { KeyboardLL = 13 }
+	public enum HookTypes { Keyboard = 2 }
 
 	public delegate int CustomHookExHandler(int code, IntPtr wParam, IntPtr lParam, ref bool handled);
 
@@ -37,6 +38,7 @@ namespace ObroVik.MSO.XL
 	public class CustomHookEx : IDisposable
 	{
 		public CustomHookEx(CustomHookType type) { Type = type; }
+		public CustomHookEx(HookTypes type) { Type = (CustomHookType)type; }
 		public CustomHookType Type { get; }
 		public event CustomHookExHandler OnCallback;
 
@@ -70,6 +72,7 @@ namespace ObroVik.XL
 	public class ADXContainerControlXL : UserControl
 	{
 		public Form Owner { get; set; }
+		public new virtual Padding Padding { get { return base.Padding; } set { base.Padding = value; } }
 		void BeginUpdate() { SuspendLayout(); }
 		void CanvasChanged() { PerformLayout(); }
 		void EndUpdate() { ResumeLayout(); }

@@ -142,6 +142,8 @@ namespace ObroVik.XL
 		public bool RestoreFromMinimizedState { get; set; }
 		public bool UseOfficeThemeForBackground { get; set; }
 		public int SplitterSize { get; set; }
+		public ADXExcelSplitter Splitter { get; set; }
+		public bool IsMinimizedStateAllowed { get; set; } = true;
 		public object Tag { get; set; }
 
 		/// <summary>The instance of the active host window (the stand-in host has one window).</summary>

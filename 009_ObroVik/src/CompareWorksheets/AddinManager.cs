@@ -413,6 +413,19 @@ namespace CompareWorksheets {
           }
         }
     }
+    private void onRibbonButtonBatch_Click(object sender, IRibbonControl control, bool pressed) {
+      if (new AdxThreadInfoCheck(AddinManager.IsCollection).Execute(Consts.GetThreadInfoPropertiesBatch(), AddIns.Templates.Statistic.Statistic.GetInstance(AddinManager.IsCollection ? default(AddIns.Templates.Statistic.Addin) : AddIns.Templates.Statistic.Addin.CompareWorksheets, string.Empty, string.Empty, string.Empty))
+         && DoCommonCheck(AddinImages.compare_worksheets_batch_all_16_64, Localization.strings.ProductNameShortBatch)) {
+        Logger.AddMessage(Localization.strings.ProductNameShortBatch);
+        closeWorkbookManager();
+        if (MakeDiffsApp.CheckLaunch())
+          showWizardBatch();
+        else {
+          Logger.AddMessage(Localization.messages.msgCannotStartIxnenexMakediffs);
+          Messages.ShowWarning(AddinImages.compare_worksheets_batch_all_16_64, Localization.messages.msgCannotStartIxnenexMakediffs, Localization.strings.ProductNameShortBatch);
+          }
+        }
+    }
     private void onRibbonButtonWorkbooks_Click(object sender, IRibbonControl control, bool pressed) {
       // the child-process can take some time while loading the workbook:
       if (new AdxThreadInfoCheck(AddinManager.IsCollection).Execute(Consts.GetThreadInfoPropertiesTwoWorkbooks(), AddIns.Templates.Statistic.Statistic.GetInstance(AddinManager.IsCollection ? default(AddIns.Templates.Statistic.Addin) : AddIns.Templates.Statistic.Addin.CompareWorksheets, string.Empty, string.Empty, string.Empty))

@@ -5,6 +5,7 @@ namespace CompareWorksheets
     using ObroVik.AddIns.Common;
     using ObroVik.AddIns.Templates.Localization;
     using ObroVik.AddIns.XL;
+    using ObroVik.XL;
     using System;
     using System.Drawing;
     using System.Runtime.InteropServices;

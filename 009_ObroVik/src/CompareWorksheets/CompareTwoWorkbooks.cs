@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using ObroVik.AddIns.XL;
+using ObroVik.XL;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.AdxControls;
 

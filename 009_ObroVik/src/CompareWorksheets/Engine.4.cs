@@ -22,7 +22,7 @@ namespace CompareWorksheets
             ITaskPaneBase oppositePane = null;
             AppRange activeRange = null;
             AppRange oppositeRange = null;
-            BuildAppRanges(workPane.ID, out oppositePane, out activeRange, out oppositeRange);
+            BuildAppRanges(workPane.ID, ref oppositePane, ref activeRange, ref oppositeRange);
 
 
             MakeDiffs.CellDiffStatus diffExists = MakeDiffs.CellDiffStatus.None;
@@ -128,7 +128,7 @@ namespace CompareWorksheets
             ITaskPaneBase oppositePane = null;
             AppRange activeRange = null;
             AppRange oppositeRange = null;
-            BuildAppRanges(workPane.ID, out oppositePane, out activeRange, out oppositeRange);
+            BuildAppRanges(workPane.ID, ref oppositePane, ref activeRange, ref oppositeRange);
             
 
             EnsureOppositeWorksheetVisible(oppositeRange, oppositePane, workPane.ExcelWindow);
@@ -319,7 +319,7 @@ namespace CompareWorksheets
                                                                         {
                                                                             try
                                                                             {
-                                                                                isBorderSaved1 = RangeUtils.ClearBordersStoreInfo(rangeOverlap, XlBordersIndex.xlEdgeBottom, out borderSaveRow1);
+                                                                                isBorderSaved1 = RangeUtils.ClearBordersStoreInfo(rangeOverlap, XlBordersIndex.xlEdgeBottom, ref borderSaveRow1);
                                                                             }
                                                                             finally
                                                                             {
@@ -338,7 +338,7 @@ namespace CompareWorksheets
                                                                         {
                                                                             try
                                                                             {
-                                                                                isBorderSaved2 = RangeUtils.ClearBordersStoreInfo(rangeOverlap, XlBordersIndex.xlEdgeBottom, out borderSaveRow2);
+                                                                                isBorderSaved2 = RangeUtils.ClearBordersStoreInfo(rangeOverlap, XlBordersIndex.xlEdgeBottom, ref borderSaveRow2);
                                                                             }
                                                                             finally
                                                                             {
@@ -574,7 +574,7 @@ namespace CompareWorksheets
             ITaskPaneBase oppositePane = null;
             AppRange activeRange = null;
             AppRange oppositeRange = null;
-            BuildAppRanges(workPane.ID, out oppositePane, out activeRange, out oppositeRange);
+            BuildAppRanges(workPane.ID, ref oppositePane, ref activeRange, ref oppositeRange);
 
             EnsureOppositeWorksheetVisible(oppositeRange, oppositePane, workPane.ExcelWindow);
 
@@ -684,7 +684,7 @@ namespace CompareWorksheets
                                                 {
                                                     try
                                                     {
-                                                        isBorderSaved1 = RangeUtils.ClearBordersStoreInfo(rangeOverlap, XlBordersIndex.xlEdgeBottom, out borderSaveRow1);
+                                                        isBorderSaved1 = RangeUtils.ClearBordersStoreInfo(rangeOverlap, XlBordersIndex.xlEdgeBottom, ref borderSaveRow1);
                                                     }
                                                     finally
                                                     {
@@ -703,7 +703,7 @@ namespace CompareWorksheets
                                                 {
                                                     try
                                                     {
-                                                        isBorderSaved2 = RangeUtils.ClearBordersStoreInfo(rangeOverlap, XlBordersIndex.xlEdgeBottom, out borderSaveRow2);
+                                                        isBorderSaved2 = RangeUtils.ClearBordersStoreInfo(rangeOverlap, XlBordersIndex.xlEdgeBottom, ref borderSaveRow2);
                                                     }
                                                     finally
                                                     {

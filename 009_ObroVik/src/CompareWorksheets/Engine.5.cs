@@ -780,7 +780,7 @@ namespace CompareWorksheets
         }
 
         
-        internal void DoSaveCloseAndRemainChanges(ITaskPaneBase parentTaskPane, bool isWorkboookClosed)
+        internal void DoSaveCloseAndRemainChanges(ITaskPaneBase parentTaskPane, bool isWorkboookClosed = false)
         {
             DisableScrollManager();
             _isWorkbookClosed = isWorkboookClosed;
@@ -820,7 +820,7 @@ namespace CompareWorksheets
 
             Reset();
         }
-        internal void DoSaveCloseAndRollbackChanges(ITaskPaneBase parentTaskPane, bool isWorkboookClosed)
+        internal void DoSaveCloseAndRollbackChanges(ITaskPaneBase parentTaskPane, bool isWorkboookClosed = false)
         {
             DisableScrollManager();
             _isWorkbookClosed = isWorkboookClosed;
@@ -832,7 +832,7 @@ namespace CompareWorksheets
             else
                 FormProgress.DialogExecuteThread(RunRollbackChanges, parentTaskPane, Localization.strings.ProductNameShort, Localization.ui.progressTextSaving, Localization.ui.progressTextCancelling, null, ProgressBarStyle.Marquee, false);
         }
-        internal void DoRestoreFromBackup(ITaskPaneBase parentTaskPane, bool isWorkboookClosed)
+        internal void DoRestoreFromBackup(ITaskPaneBase parentTaskPane, bool isWorkboookClosed = false)
         {
             // Restoring is only possible after a backup finished. Both files are checked before
             // anything else changes, so a missing file leaves the session open and intact.

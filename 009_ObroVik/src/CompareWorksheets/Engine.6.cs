@@ -1,5 +1,6 @@
 using System;
 using DeferredTimer = ObroVik.AddIns.SplitWorkbook.DeferredTimer;
+using OneDriveAPI = ObroVik.AddIns.SplitWorkbook.OneDriveAPI;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
 using ObroVik.XL;
+using ObroVik.MSO.XL;
 using System.Runtime.InteropServices;
 using ObroVik.NativeMethods;
 using ObroVik.AddIns.Controllers;
@@ -66,7 +67,7 @@ namespace CompareWorksheets
             _sheetsToCompare = sheetsToCompare;
             // A new diff application is created on every Initialize, so the results of an earlier
             // batch are not reused.
-            DiffApp = new MakeDiffsApp(strings.ProductNameShortBatch);
+            DiffApp = new MakeDiffsApp(Localization.strings.ProductNameShortBatch);
         }
 
         #endregion
@@ -99,13 +100,13 @@ namespace CompareWorksheets
 
             if (result == DialogResult.Cancel)
             {
-                Messages.ShowInformation(AddinImages.compare_worksheets_batch_all_16_64, messages.msgCancelByUserBackupIsNotReady, strings.ProductNameShortBatch);
+                Messages.ShowInformation(AddinImages.compare_worksheets_batch_all_16_64, messages.msgCancelByUserBackupIsNotReady, Localization.strings.ProductNameShortBatch);
                 Reset();
                 return;
             }
             else if (result == DialogResult.Abort)
             {
-                Messages.ShowError(AddinImages.compare_worksheets_batch_all_16_64, String.Format(messages.msgErrorBackupIsNotReady, DiffApp.LastError.Message), strings.ProductNameShortBatch);
+                Messages.ShowError(AddinImages.compare_worksheets_batch_all_16_64, String.Format(messages.msgErrorBackupIsNotReady, DiffApp.LastError.Message), Localization.strings.ProductNameShortBatch);
                 Reset();
                 return;
             }
@@ -121,7 +122,7 @@ namespace CompareWorksheets
                 }
                 if (modifiedTotalCounter == 0)
                 {
-                    Messages.ShowInformation(AddinImages.compare_worksheets_batch_all_16_64, messages.msgNoDifferences, strings.ProductNameShortBatch, MessageBoxButtons.OK);
+                    Messages.ShowInformation(AddinImages.compare_worksheets_batch_all_16_64, messages.msgNoDifferences, Localization.strings.ProductNameShortBatch, MessageBoxButtons.OK);
                     return;
                 }
 
@@ -213,7 +214,7 @@ namespace CompareWorksheets
             {
                 AddinManager.Logger.AddException("EngineBatch.Run()", ex);
 
-                Messages.ShowError(AddinImages.compare_worksheets_batch_all_16_64, String.Format(messages.msgErrorBackupIsNotReady, ex.Message), strings.ProductNameShortBatch);
+                Messages.ShowError(AddinImages.compare_worksheets_batch_all_16_64, String.Format(messages.msgErrorBackupIsNotReady, ex.Message), Localization.strings.ProductNameShortBatch);
                 return;
             }
             finally

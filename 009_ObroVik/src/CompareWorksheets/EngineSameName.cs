@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using CompareWorksheets.Localization;
 using ObroVik.AddIns;
 using ObroVik.AddIns.XL;
+using ObroVik.XL;
 using ObroVik.MSO;
 using ObroVik.MSO.XL;
 using ObroVik.NativeMethods;
@@ -97,12 +98,12 @@ namespace CompareWorksheets
 
 			// A fresh diff object is made on each initialization, so counters from an earlier run
 			// never carry over.
-			DiffApp = new MakeDiffsApp(strings.ProductNameShortWorkbooks);
+			DiffApp = new MakeDiffsApp(Localization.strings.ProductNameShortWorkbooks);
 		}
 
 		internal void ReInitialize()
 		{
-			DiffApp = new MakeDiffsApp(strings.ProductNameShortWorkbooks);
+			DiffApp = new MakeDiffsApp(Localization.strings.ProductNameShortWorkbooks);
 		}
 
 		protected override void Disposing()
@@ -139,17 +140,17 @@ namespace CompareWorksheets
 			DialogResult result = FormProgress.DialogExecute2(null);
 			if (result == DialogResult.Cancel)
 			{
-				Messages.ShowInformation(AddinImages.compare_workbooks_all_16_64, messages.msgCancelByUserBackupIsNotReady, strings.ProductNameShortWorkbooks, "");
+				Messages.ShowInformation(AddinImages.compare_workbooks_all_16_64, messages.msgCancelByUserBackupIsNotReady, Localization.strings.ProductNameShortWorkbooks, "");
 			}
 			else if (result == DialogResult.Abort)
 			{
-				Messages.ShowError(AddinImages.compare_workbooks_all_16_64, String.Format(messages.msgErrorBackupIsNotReady, DiffApp.LastError.Message), strings.ProductNameShortWorkbooks);
+				Messages.ShowError(AddinImages.compare_workbooks_all_16_64, String.Format(messages.msgErrorBackupIsNotReady, DiffApp.LastError.Message), Localization.strings.ProductNameShortWorkbooks);
 			}
 			else if (_isNoDifferences)
 			{
 				// _isNoDifferences starts true and only AssemblingComparisonResult sets it false,
 				// so this message shows unless some sheet had a nonzero counter.
-				ObroVik.AddIns.Common.Messages.ShowInformation(AddinImages.compare_workbooks_all_16_64, messages.msgNoDifferences, strings.ProductNameShortWorkbooks, MessageBoxButtons.OK, "");
+				ObroVik.AddIns.Common.Messages.ShowInformation(AddinImages.compare_workbooks_all_16_64, messages.msgNoDifferences, Localization.strings.ProductNameShortWorkbooks, MessageBoxButtons.OK, "");
 			}
 			else
 			{
@@ -359,7 +360,7 @@ namespace CompareWorksheets
 			catch (Exception e)
 			{
 				AddinManager.Logger.AddException("EngineSameName.AssemblingComparisonResult()", e);
-				Messages.ShowError(AddinImages.compare_workbooks_all_16_64, String.Format(messages.msgErrorBackupIsNotReady, e.Message), strings.ProductNameShortWorkbooks);
+				Messages.ShowError(AddinImages.compare_workbooks_all_16_64, String.Format(messages.msgErrorBackupIsNotReady, e.Message), Localization.strings.ProductNameShortWorkbooks);
 			}
 		}
 

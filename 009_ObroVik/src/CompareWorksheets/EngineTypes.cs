@@ -1,9 +1,14 @@
+// How a difference is marked on the sheet: one enum, MakeDiffs' MarkModeFlags, under the name the tool's files use.
+global using MarkModes = MakeDiffs.MarkModeFlags;
 using System;
 
 namespace CompareWorksheets
 {
-	/// <summary>How a difference is marked on the sheet; FillColor names BackgroundColor.</summary>
-	internal enum MarkModes { BackgroundColor, FontColor, BottomBorder, FillColor = BackgroundColor }
+	/// <summary>The mark mode that colours whole cells (24-bit colour fill).</summary>
+	internal static class MarkMode
+	{
+		internal const MarkModes Mode24bitColor = MarkModes.BackgroundColor;
+	}
 
 	/// <summary>What "paste" of a difference takes from the opposite cell.</summary>
 	internal enum PasteOptions { PasteAll, PasteFormulas, PasteFormulasAndNumberFormatting, PasteFormulasKeepSourceFormatting, PasteValues, PasteValuesAndNumberFormatting, PasteValuesKeepSourceFormatting, PasteFormatting }
@@ -21,9 +26,10 @@ namespace CompareWorksheets
 	internal delegate void RunMethod(RunMethodArgs e);
 
 	/// <summary>Rows and columns of one selected area, 0-based inside the compared range.</summary>
-	internal class AreaPos
+	internal class AreaPos : ICloneable
 	{
 		public int top, left, bottom, right;
+		public object Clone() => MemberwiseClone();
 	}
 
 	/// <summary>Pages of the two-sheet wizard (the step IDs).</summary>
@@ -33,6 +39,12 @@ namespace CompareWorksheets
 	internal static class EDiffMode
 	{
 		internal const MakeDiffs.MatchModes Columns = MakeDiffs.MatchModes.KeyColumns;
+	}
+
+	/// <summary>The match mode bits as the key columns page reads them: CustomizedKeys is the key columns mode.</summary>
+	internal static class DiffMode
+	{
+		internal const MakeDiffs.MatchModes Default = 0, CustomizedKeys = MakeDiffs.MatchModes.KeyColumns;
 	}
 
 	/// <summary>The mark mode that draws on the edge of the row above (bottom border).</summary>

@@ -16,6 +16,7 @@ using ObroVik.AddIns;
 using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Common;
 using ObroVik.NativeMethods;
+using ObroVik.XL;
 using ObroVik.AddIns.Styles.Resources;
 using AdxHelper;
 using CompareWorksheets.Localization;

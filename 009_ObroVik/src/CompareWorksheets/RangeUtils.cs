@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ObroVik.AddIns.XL;
+using ObroVik.XL;
 using Microsoft.Office.Interop.Excel;
 
 namespace CompareWorksheets

@@ -80,9 +80,9 @@ namespace CompareWorksheets
         protected virtual void OnDPIChanged()
         { }
 
-        protected void SetRedIconVisible(bool v)
+        protected void SetRedIconVisible(bool value)
         {
-            this.pictureBoxLimitations.Visible = v;
+            this.pictureBoxLimitations.Visible = value;
         }
 
         internal virtual void InitializeControls()

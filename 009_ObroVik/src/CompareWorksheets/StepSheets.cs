@@ -6,6 +6,8 @@ using System.Data;
 using System.Windows.Forms;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.XL;
+using ObroVik.XL;
+using OneDriveAPI = ObroVik.AddIns.SplitWorkbook.OneDriveAPI;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Styles;
@@ -499,6 +501,12 @@ namespace CompareWorksheets
                     tableWorkbooks.FocusedNodeChanged += tableWorkbooks_FocusedNodeChanged;
                 }, null, 100);
             }
+        }
+
+        private void tableWorkbooks_ColumnButtonClick(object sender, TableNodeButtonClickEventArgs e)
+        {
+            // The first button picks the range of the focused sheet, the second expands it.
+            Utils.PickRange(CurrentWrapper, e.Button == tcRange.Buttons[1]);
         }
 
         private void tableWorkbooks_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {

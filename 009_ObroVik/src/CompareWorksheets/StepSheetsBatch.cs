@@ -4,6 +4,8 @@ using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.Styles;
 using ObroVik.AddIns.XL;
+using ObroVik.XL;
+using OneDriveAPI = ObroVik.AddIns.SplitWorkbook.OneDriveAPI;
 using CompareWorksheets.Localization;
 using Microsoft.Office.Interop.Excel;
 using System;
@@ -90,6 +92,17 @@ namespace CompareWorksheets
         internal RangeWrapper MasterWrapper
         {
             get { return this.owner.WorkbookInfoMaster.RangeWrapper; }
+        }
+
+        private void tableWorkbooks_ColumnButtonClick(object sender, TableNodeButtonClickEventArgs e)
+        {
+            // The first button picks the range of the focused sheet, the second expands it.
+            Utils.PickRange(CurrentWrapper, e.Button == this.tcRange.Buttons[1]);
+        }
+
+        private void buttonSelectRangeMaster_Click(object sender, EventArgs e)
+        {
+            Utils.PickRange(this.owner.WorkbookInfoMaster?.RangeWrapper, false);
         }
 
         /// <summary>

@@ -3,6 +3,8 @@ using ObroVik.AddIns.Common;
 using ObroVik.AddIns;
 using ObroVik.AddIns.Styles;
 using ObroVik.AddIns.XL;
+using ObroVik.XL;
+using OneDriveAPI = ObroVik.AddIns.SplitWorkbook.OneDriveAPI;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using System;
@@ -43,6 +45,12 @@ namespace CompareWorksheets
             this.SetRedIconVisible(false);
             applyLanguage();
             this.initialized = false;
+        }
+
+        private void tableWorkbooks_ColumnButtonClick(object sender, TableNodeButtonClickEventArgs e)
+        {
+            // The first button picks the range of the focused sheet, the second expands it.
+            Utils.PickRange(CurrentWrapper, e.Button == tcRange.Buttons[1]);
         }
 
         internal ObroVik.AddIns.Controllers.RangeWrapper CurrentWrapper

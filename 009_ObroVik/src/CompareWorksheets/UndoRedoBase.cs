@@ -49,7 +49,7 @@ namespace CompareWorksheets {
     /// row 5, column 3 resized to 1×3. A columnCount below 1 returns a single cell. The
     /// intermediate range is released in finally; the caller owns the returned range.
     /// </summary>
-    protected virtual Excel.Range GetBackupRange(Excel._Worksheet backupWorksheet, AppRange appRange, int row, int column, int columnCount = -1) {
+    protected virtual Excel.Range GetBackupRange(Excel._Worksheet backupWorksheet, AppRange appRange, int row, int column = 0, int columnCount = -1) {
 		Excel.Range r1 = null;
       int backupPos = appRange.CellsStatus.GetRowPosition(row);
         if (backupPos >= 0) {

@@ -40,5 +40,39 @@ namespace CompareWorksheets
 		internal static void SetTooltip(Control control, string text) => ObroVik.AddIns.AdxControls.Utils.SetTooltip(control, text);
 
 		internal static Image CloneImage(Image image, params Color[] fromTo) => ObroVik.AddIns.AdxControls.Utils.CloneImage(image, fromTo);
+
+		/// <summary>A host object that is not there.</summary>
+		internal static bool IsNull(this object o) => o == null;
+
+		/// <summary>Shows a common dialog (folder, file) under the given DPI awareness of the thread; the stand-in host has one.</summary>
+		internal static DialogResult ShowDialogEx(this CommonDialog dialog, ObroVik.NativeMethods.DPIAwareAPI.DPIAwarenessContext context) => dialog.ShowDialog();
+
+		/// <summary>Lets the user pick the range of a sheet (the range given first), or grows it to its current region.</summary>
+		internal static void PickRange(ObroVik.AddIns.Controllers.RangeWrapper wrapper, bool expand)
+		{
+			if (wrapper == null)
+				return;
+			if (expand)
+			{
+				wrapper.Expand(new ObroVik.AddIns.Controllers.SelectRangeOptions(), true);
+				return;
+			}
+			Microsoft.Office.Interop.Excel.Range range = ObroVik.AddIns.XL.SelectRangeDialog.Show(wrapper.GetRange(), Localization.ui.excelRibbonButtonCaption, Localization.strings.ProductNameShort, IntPtr.Zero, ObroVik.AddIns.XL.SelectRangeDialog.Options.LocalAddress);
+			if (range != null)
+				wrapper.Set(range);
+		}
+	}
+
+	/// <summary>A window given by its handle, as the owner of a dialog.</summary>
+	internal class Win32WindowAdapter : IWin32Window
+	{
+		internal Win32WindowAdapter(IntPtr handle) { Handle = handle; }
+		public IntPtr Handle { get; }
+	}
+
+	/// <summary>What the check of a range's limits found; an empty message when the range is within them.</summary>
+	internal class CheckLimitationsEventArgs : EventArgs
+	{
+		public string ResultMessage { get; set; }
 	}
 }

@@ -37,7 +37,7 @@ namespace CompareWorksheets
             return listToClone.Select(item => (T)item.Clone()).ToList();
         }
     }
-    class WinAPI
+    class WinAPI : ObroVik.NativeMethods.WinAPI
     {
         private const int GWL_STYLE = -16;
         private const int GW_OWNER = 4;

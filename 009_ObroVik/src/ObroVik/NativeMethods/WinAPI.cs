@@ -83,6 +83,7 @@ namespace ObroVik.NativeMethods
 		[DllImport("user32.dll")] static extern IntPtr WindowFromPoint(POINT p);
 		[DllImport("user32.dll", CharSet = CharSet.Auto)] public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 		[DllImport("user32.dll", CharSet = CharSet.Auto)] public static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+		public static bool PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam) { return PostMessage(hWnd, (uint)msg, wParam, lParam); }
 		[DllImport("user32.dll", EntryPoint = "PostMessageW")] static extern bool PostMessageW(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 		[DllImport("user32.dll", EntryPoint = "PostMessageA")] static extern bool PostMessageA(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 		[DllImport("user32.dll")] static extern bool IsWindowUnicode(IntPtr hWnd);

@@ -11,7 +11,7 @@ namespace ObroVik.XL
 	/// for a workbook kept on OneDrive, the local copy's full name.
 	/// </summary>
 	[ComVisible(false)]
-	public class WorkbookInfo
+	public partial class WorkbookInfo
 	{
 		public string WorkbookFullName { get; set; }
 		public string WorkbookName { get; set; }

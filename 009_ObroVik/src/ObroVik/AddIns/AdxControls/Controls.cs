@@ -85,7 +85,7 @@ namespace ObroVik.AddIns.AdxControls
 		}
 	}
 
-	public class Button : System.Windows.Forms.Button
+	public partial class Button : System.Windows.Forms.Button
 	{
 		private SpriteSet imageSprite;
 		private Image image, disabledImage;

@@ -15,7 +15,7 @@ namespace ObroVik.AddIns.Common
 	}
 
 	/// <summary>What a tool tells the licence check about itself: the licence component's type, its texts and image.</summary>
-	public class AdxThreadInfoProperties
+	public partial class AdxThreadInfoProperties
 	{
 		/// <summary>Licence kinds of the running installation (the stand-in knows none).</summary>
 		public static bool IsBusiness, IsBusinessTerminal, IsTerminalUsers;

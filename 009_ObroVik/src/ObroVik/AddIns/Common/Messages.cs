@@ -8,7 +8,7 @@ namespace ObroVik.AddIns.Common
 	/// The suite's message boxes: a tool's icon, the text and the tool's name as the caption.
 	/// </summary>
 	[ComVisible(false)]
-	public static class Messages
+	public static partial class Messages
 	{
 		static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon kind)
 		{

@@ -9,7 +9,7 @@ namespace ObroVik.AddIns.Controllers
 	/// A range of a workbook kept by its address (book, sheet and local address), so that it outlives
 	/// the COM object it was made from; the Excel range is looked up again when asked for.
 	/// </summary>
-	public class RangeWrapper
+	public partial class RangeWrapper
 	{
 		public string BookName { get; private set; }
 		public string SheetName { get; private set; }

@@ -10,7 +10,7 @@ using Panel = ObroVik.AddIns.AdxControls.Panel;
 namespace ObroVik.AddIns.Templates
 {
 	/// <summary>The base of the suite's dialogs: Excel's fonts and the screen's DPI.</summary>
-	public class CommonFormExcel : Form
+	public class CommonFormExcel : CommonForm
 	{
 		public CommonFormExcel()
 		{

@@ -21,6 +21,7 @@ namespace ObroVik.AddIns.XL
 			public ComObjectDisposer(Excel._Worksheet o, out Excel._Worksheet typed) { obj = typed = o; }
 			public ComObjectDisposer(Excel.Range o, out Excel.Range typed) { obj = typed = o; }
 			public ComObjectDisposer(Excel.Window o, out Excel.Window typed) { obj = typed = o; }
+			public ComObjectDisposer(Excel.Windows o, out Excel.Windows typed) { obj = typed = o; }
 			public void Dispose()
 			{
 				if (obj != null) Marshal.ReleaseComObject(obj);

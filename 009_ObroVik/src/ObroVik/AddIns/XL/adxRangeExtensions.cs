@@ -8,7 +8,7 @@ namespace ObroVik.AddIns.XL
 	/// The range helpers of adxRangeUtils as members of the range or sheet.
 	/// </summary>
 	[ComVisible(false)]
-	public static class adxRangeExtensions
+	public static partial class adxRangeExtensions
 	{
 		public static Excel.Range GetCells(this Excel.Range range, int row, int column) { return (Excel.Range)range.Cells[row, column]; }
 		public static Excel.Range GetCells(this Excel.Range range, int index) { return (Excel.Range)range.Cells[index, Type.Missing]; }
