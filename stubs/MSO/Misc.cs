@@ -30,6 +30,7 @@ namespace ObroVik.MSO
 namespace ObroVik.MSO.XL
 {
 	public enum CustomHookType { KeyboardLL = 13 }
+	public enum HookTypes { Keyboard = 2 }
 
 	public delegate int CustomHookExHandler(int code, IntPtr wParam, IntPtr lParam, ref bool handled);
 
@@ -37,6 +38,7 @@ namespace ObroVik.MSO.XL
 	public class CustomHookEx : IDisposable
 	{
 		public CustomHookEx(CustomHookType type) { Type = type; }
+		public CustomHookEx(HookTypes type) { Type = (CustomHookType)type; }
 		public CustomHookType Type { get; }
 		public event CustomHookExHandler OnCallback;
 

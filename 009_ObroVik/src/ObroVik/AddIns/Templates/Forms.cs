@@ -9,20 +9,6 @@ using Panel = ObroVik.AddIns.AdxControls.Panel;
 
 namespace ObroVik.AddIns.Templates
 {
-	/// <summary>The base of the suite's dialogs: shown modally over an owner, where the caller's function places it.</summary>
-	public class CommonForm : Form
-	{
-		public DialogResult ShowDialogEx(IWin32Window owner = null, Func<CommonForm, Point> location = null)
-		{
-			if (location != null)
-			{
-				StartPosition = FormStartPosition.Manual;
-				Location = location(this);
-			}
-			return owner != null ? ShowDialog(owner) : ShowDialog();
-		}
-	}
-
 	/// <summary>The suite's dialogs with Excel's fonts and the screen's DPI.</summary>
 	public class CommonFormExcel : CommonForm
 	{
