@@ -6,5 +6,5 @@ namespace ObroVik.AddIns.Serialization { }
 namespace ObroVik.OpenXML { }
 namespace Ixnenex.US.ThreadUtils { }
 namespace Ixnenex.CommonUsLib.Dispatcher { }
-namespace Settings { }
+namespace CompareWorksheets.Settings { }
 namespace CompareWorksheets.Properties { }

@@ -24,54 +24,54 @@ namespace ObroVik.NativeMethods
 		}
 
 		public void Dispose() { hook.Dispose(); }
-	}
 
-	public enum HookTypes { Keyboard = 2, Mouse = 7 }
-	public enum CustomHookType { Keyboard = 2, Mouse = 7, KeyboardLL = 13, MouseLL = 14 }
-	public delegate int CustomHookExHandler(int code, IntPtr wParam, IntPtr lParam, ref bool handled);
+		// The thread or low-level hook behind CustomHook (the framework's own CustomHookEx is in ObroVik.MSO.XL).
+		enum HookTypes { Keyboard = 2, Mouse = 7 }
+		enum CustomHookType { Keyboard = 2, Mouse = 7, KeyboardLL = 13, MouseLL = 14 }
+		delegate int CustomHookExHandler(int code, IntPtr wParam, IntPtr lParam, ref bool handled);
 
-	/// <summary>
-	/// A hook (thread hook, or a low-level one for the whole desktop) whose handler also gets the hook code;
-	/// a handler that sets handled stops the chain with its own result.
-	/// </summary>
-	[ComVisible(false)]
-	public class CustomHookEx : IDisposable
-	{
-		delegate IntPtr HookProc(int code, IntPtr wParam, IntPtr lParam);
-		[DllImport("user32.dll")] static extern IntPtr SetWindowsHookEx(int idHook, HookProc proc, IntPtr hMod, uint threadId);
-		[DllImport("user32.dll")] static extern bool UnhookWindowsHookEx(IntPtr hHook);
-		[DllImport("user32.dll")] static extern IntPtr CallNextHookEx(IntPtr hHook, int code, IntPtr wParam, IntPtr lParam);
-		[DllImport("kernel32.dll")] static extern uint GetCurrentThreadId();
-		[DllImport("kernel32.dll", CharSet = CharSet.Auto)] static extern IntPtr GetModuleHandle(string name);
-
-		IntPtr hook;
-		readonly HookProc proc;
-		public event CustomHookExHandler OnCallback;
-
-		public CustomHookEx(HookTypes type) : this((CustomHookType)type) { }
-
-		public CustomHookEx(CustomHookType type)
+		/// <summary>
+		/// A hook (thread hook, or a low-level one for the whole desktop) whose handler also gets the hook code;
+		/// a handler that sets handled stops the chain with its own result.
+		/// </summary>
+		class CustomHookEx : IDisposable
 		{
-			proc = Callback;
-			bool lowLevel = type == CustomHookType.KeyboardLL || type == CustomHookType.MouseLL;
-			hook = SetWindowsHookEx((int)type, proc, lowLevel ? GetModuleHandle(null) : IntPtr.Zero, lowLevel ? 0 : GetCurrentThreadId());
-		}
+			delegate IntPtr HookProc(int code, IntPtr wParam, IntPtr lParam);
+			[DllImport("user32.dll")] static extern IntPtr SetWindowsHookEx(int idHook, HookProc proc, IntPtr hMod, uint threadId);
+			[DllImport("user32.dll")] static extern bool UnhookWindowsHookEx(IntPtr hHook);
+			[DllImport("user32.dll")] static extern IntPtr CallNextHookEx(IntPtr hHook, int code, IntPtr wParam, IntPtr lParam);
+			[DllImport("kernel32.dll")] static extern uint GetCurrentThreadId();
+			[DllImport("kernel32.dll", CharSet = CharSet.Auto)] static extern IntPtr GetModuleHandle(string name);
 
-		IntPtr Callback(int code, IntPtr wParam, IntPtr lParam)
-		{
-			if (code >= 0 && OnCallback != null)
+			IntPtr hook;
+			readonly HookProc proc;
+			public event CustomHookExHandler OnCallback;
+
+			public CustomHookEx(HookTypes type) : this((CustomHookType)type) { }
+
+			public CustomHookEx(CustomHookType type)
 			{
-				bool handled = false;
-				int result = OnCallback(code, wParam, lParam, ref handled);
-				if (handled) return new IntPtr(result);
+				proc = Callback;
+				bool lowLevel = type == CustomHookType.KeyboardLL || type == CustomHookType.MouseLL;
+				hook = SetWindowsHookEx((int)type, proc, lowLevel ? GetModuleHandle(null) : IntPtr.Zero, lowLevel ? 0 : GetCurrentThreadId());
 			}
-			return CallNextHookEx(hook, code, wParam, lParam);
-		}
 
-		public void Dispose()
-		{
-			if (hook != IntPtr.Zero) UnhookWindowsHookEx(hook);
-			hook = IntPtr.Zero;
+			IntPtr Callback(int code, IntPtr wParam, IntPtr lParam)
+			{
+				if (code >= 0 && OnCallback != null)
+				{
+					bool handled = false;
+					int result = OnCallback(code, wParam, lParam, ref handled);
+					if (handled) return new IntPtr(result);
+				}
+				return CallNextHookEx(hook, code, wParam, lParam);
+			}
+
+			public void Dispose()
+			{
+				if (hook != IntPtr.Zero) UnhookWindowsHookEx(hook);
+				hook = IntPtr.Zero;
+			}
 		}
 	}
 
