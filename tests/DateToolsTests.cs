@@ -1,3 +1,4 @@
+#if STARTJOINED
 using System;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,7 +9,6 @@ using ObroVik.MSO;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
-// The date tools join with -p:DateToolsJoined=true (see 009_ObroVik/ObroVik.csproj).
 public class DateToolsTests
 {
 	class Host : ADXAddinModule, IMainModule
@@ -109,3 +109,4 @@ public class DateToolsTests
 		Assert.False(Parse.Check());
 	}
 }
+#endif

@@ -152,9 +152,9 @@ namespace ObroVik.AddIns.Common
 	}
 
 	/// <summary>How the check shows its answer.</summary>
-	public sealed class DisplayModeParameters
+	public sealed partial class DisplayModeParameters
 	{
-		public static DisplayModeParameters Instance = new DisplayModeParameters(null);
+		public static DisplayModeParameters Instance = new DisplayModeParameters((Microsoft.Win32.RegistryKey)null);
 		/// <summary>The registry key of the tool's options, where the shown dialogs are remembered.</summary>
 		public readonly Microsoft.Win32.RegistryKey OptionsKey;
 		public DisplayModeParameters(Microsoft.Win32.RegistryKey optionsKey) { OptionsKey = optionsKey; }
