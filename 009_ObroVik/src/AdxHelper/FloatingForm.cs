@@ -22,7 +22,7 @@ namespace AdxHelper
 	/// manager passes notifications on to every open floating form.
 	/// </summary>
 	[ComVisible(false)]
-	public class FloatingForm : Form
+	public partial class FloatingForm : Form
 	{
 		FloatingDock dock;
 		int dpi = 96;
@@ -79,6 +79,7 @@ namespace AdxHelper
 		public DialogResult ShowDialogEx(IntPtr activeWindow, bool xlRangeSupport)
 		{
 			SelectionManager.Enabled = xlRangeSupport;
+			OwnerHandle = activeWindow;
 			Control owner = activeWindow == IntPtr.Zero ? null : Control.FromHandle(activeWindow);
 			return owner != null ? ShowDialog(owner) : ShowDialog();
 		}

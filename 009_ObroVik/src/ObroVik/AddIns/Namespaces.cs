@@ -16,4 +16,5 @@ namespace ObroVik.AddIns.Runtime { }
 namespace ObroVik.AddIns.SplitWorksheetWizard { }
 namespace ObroVik.AddIns.ThreatControl { }
 namespace ObroVik.AddIns.UserControls { }
+namespace ObroVik.AddIns.XLConsolidate { }
 namespace ObroVik.AddIns.xlTemplateUtils { }

@@ -75,7 +75,7 @@ namespace ObroVik.AddIns.AdxControls
 		public float DPIFactor { get; set; } = 1f;
 	}
 
-	public class LinkLabel : System.Windows.Forms.LinkLabel
+	public partial class LinkLabel : System.Windows.Forms.LinkLabel
 	{
 		public LinkLabelType LinkLabelType { get; set; }
 

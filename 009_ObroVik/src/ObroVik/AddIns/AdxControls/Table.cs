@@ -11,7 +11,7 @@ namespace ObroVik.AddIns.AdxControls
 	/// a focused node and selected nodes. Checking raises NodeCheckedChanging (which may cancel) and
 	/// NodeCheckedChanged; the header check box follows the top nodes (all, none or some checked).
 	/// </summary>
-	public class Table : ScrollableControl
+	public partial class Table : ScrollableControl
 	{
 		private const int CheckSize = 13;
 		private readonly TableNodesList nodes;
@@ -190,7 +190,8 @@ namespace ObroVik.AddIns.AdxControls
 				node.ParentNode.UpdateCheckState();
 			if (SelectNodeOnCheck && value)
 				FocusedNode = node;
-			UpdateHeaderCheckState();
+			if (AutoUpdateHeaderCheckbox)
+				UpdateHeaderCheckState();
 			Invalidate();
 			if (NodeCheckedChanged != null)
 				NodeCheckedChanged(this, new TableCheckedChangedEventArgs(node, value, fromHeader));

@@ -164,7 +164,7 @@ namespace ObroVik.AddIns.Common
 	/// The licence check the tools call before they run: asks the licence component; when it refuses
 	/// the trial form shows (unless the mode is silent) and the tool does not run.
 	/// </summary>
-	public class AdxThreadInfoCheck
+	public partial class AdxThreadInfoCheck
 	{
 		public enum DialogueMode
 		{

@@ -69,5 +69,12 @@ namespace ObroVik.AddIns.SplitWorkbook {
                 return ((System.Drawing.Icon)(obj));
             }
         }
+        
+        internal static System.Drawing.Bitmap Combine_Worksheets_Step_1 {
+            get {
+                object obj = ResourceManager.GetObject("Combine_Worksheets_Step_1", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace ObroVik.AddIns.SplitWorkbook
     /// </summary>
     ///
     [System.Runtime.InteropServices.ComVisible(false)]
-    public partial class DestinationTab : ObroVik.AddIns.Templates.CustomTab
+    public partial class DestinationTab : CustomTab
     {
         private string strFolderNameToSave;
         private ObservableCombobox combo;
@@ -334,7 +334,7 @@ namespace ObroVik.AddIns.SplitWorkbook
                             {
                                 // The proposed filename is the same as an existing file, so we need to handle this file
                                 if (DoForAll)
-                                    newBook.SetSaveMode(Rename, Overwrite, Skip, IsLocked: false);
+                                    newBook.SetSaveMode(Rename, Overwrite, Skip, force: false);
                                 // A book is asked about only while its mode is still Unknown.
                                 // Books already given a mode here or in HandleOpenWorkbooks fall
                                 // through to the Overwrite checks below.
@@ -372,7 +372,7 @@ namespace ObroVik.AddIns.SplitWorkbook
                                         Overwrite = result == dlg.buttonNext.DialogResult;
                                         Skip = result == dlg.buttonCancel.DialogResult;
 
-                                        newBook.SetSaveMode(Rename, Overwrite, Skip, IsLocked: false);
+                                        newBook.SetSaveMode(Rename, Overwrite, Skip, force: false);
                                         recheck = true;
                                         break;
                                     }

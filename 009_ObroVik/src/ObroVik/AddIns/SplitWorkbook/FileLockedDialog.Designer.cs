@@ -11,7 +11,7 @@ namespace ObroVik.AddIns.SplitWorkbook {
   ///   User interface of add-in UI  class;
   /// </summary>
   public class FileLockedDialog : Templates.CommonFormExcel {
-    internal Common.StepsPainter StepsPainter;
+    internal ObroVik.AddIns.Common.StepsPainter StepsPainter;
     private IContainer components;
     internal ObroVik.AddIns.AdxControls.BottomPanel panelBottom;
     internal ObroVik.AddIns.AdxControls.Button buttonCancel;
@@ -79,7 +79,7 @@ namespace ObroVik.AddIns.SplitWorkbook {
       InitializeComponent();
       this.FileName = fileName;
       applyLanguage(filelockedMode);
-      this.StepsPainter = new Common.StepsPainter(this.panelTabs, 1, 2, false);
+      this.StepsPainter = new ObroVik.AddIns.Common.StepsPainter(this.panelTabs, 1, 2, false);
       this.SetStyle(ControlStyles.ResizeRedraw, true);
     }
 

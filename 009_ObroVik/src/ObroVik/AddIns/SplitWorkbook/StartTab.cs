@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ObroVik.AddIns.Common;
-using AdxHelper = ObroVik.AddIns.Common.AdxHelper;
+using AdxHelper = global::AdxHelper;
 
 namespace ObroVik.AddIns.SplitWorkbook {
     [System.Runtime.InteropServices.ComVisible(false)]
