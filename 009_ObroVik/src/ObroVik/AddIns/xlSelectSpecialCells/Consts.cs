@@ -7,6 +7,11 @@ namespace ObroVik.AddIns.xlSelectSpecialCells
   [System.Runtime.InteropServices.ComVisible(false)]
   public static class Consts
   {
+    // The licensing wrapper's constants (AdxThreadInfo): the suite's help file, uninstall code, licence-state suffixes.
+    internal static string msgAdxThreadError = "   The add-in cannot load one of its dlls. \n   Please close Excel and try to reinstall the add-in.";
+    public static string ProductHelpFilePath { get { return System.IO.Path.Combine(ObroVik.AddIns.Common.adxUtils.GetAssemblyDirectory(System.Reflection.Assembly.GetExecutingAssembly()), "help_cl.chm"); } }
+    public static string ProductUninstallCode = ObroVik.AddIns.Common.XL.CollectionInfoPro.ProductUninstallCode;
+    public static readonly string[] RegSuffixes = { "T", "R" };
     /// <summary>
     /// Builds a new info object on each call from this assembly's resources, the shared suite
     /// resources and the suite image.
