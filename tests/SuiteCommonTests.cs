@@ -171,6 +171,7 @@ public class SuiteCommonTests
 		var book = (Excel._Workbook)sheet.Parent;
 		book.SaveAs(Path.Combine(dir, "data.xlsx"));
 		AutoBackup.Settings.Folder = Path.Combine(dir, "backups");
+		AutoBackup.Settings.Enabled = true;
 		AutoBackup.ClearBackupOwnerOperation();
 		Assert.True(AutoBackup.CreateBackup(null, "Swap", sheet, null, "Tests"));
 		Assert.True(AutoBackup.CreateBackup(null, "Swap", sheet, null, "Tests"));
