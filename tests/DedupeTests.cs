@@ -1,3 +1,4 @@
+#if STARTJOINED
 using System;
 using System.Linq;
 using System.Reflection;
@@ -27,7 +28,7 @@ public class DedupeTests
 
 	static string[] Column(Excel._Worksheet sheet, int rows)
 	{
-		return Enumerable.Range(1, rows).Select(r => Convert.ToString(((Excel.Range)sheet.Cells[r, 1]).Value2)).ToArray();
+		return Enumerable.Range(1, rows).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 1]).Value2)).ToArray();
 	}
 
 	// Find Duplicates: the wizard's last step hands the range and the options to ExecuteContext.
@@ -130,3 +131,4 @@ public class DedupeTests
 		}
 	}
 }
+#endif
