@@ -1,3 +1,4 @@
+#if STARTJOINED
 using System;
 using System.Linq;
 using System.Reflection;
@@ -130,3 +131,4 @@ public class DedupeTests
 		}
 	}
 }
+#endif
