@@ -58,3 +58,54 @@ public class CommentsManagerTests
     }
 }
 #endif
+
+#if STARTJOINED
+// Card View: the button's run hands on, behind the licence check, to showWizard: CardViewWizard (range and options), then CardView.Execute.
+[Collection("Serial")]
+public class CardViewTests
+{
+    static ObroVik.AddIns.xlCardView.CardViewWizard Wizard(string rows, string select)
+    {
+        var excel = ObroVikHost.Program.CreateExcel(rows);
+        ObroVik.AddIns.XL.adxExcelUtils.Initialize(excel, null, null);
+        ((Excel._Worksheet)excel.ActiveSheet).get_Range(select, System.Type.Missing).Select();
+        var o = ObroVik.AddIns.xlCardView.Options.Instance;
+        o.AddHeader = o.RowSeparator = o.ColumnSeparator = true;
+        o.ColumnsCount = 2;
+        return new ObroVik.AddIns.xlCardView.CardViewWizard(new ObroVik.AddIns.xlCardView.CardView());
+    }
+
+    static object At(Excel._Worksheet s, string a) => s.get_Range(a, System.Type.Missing).Value2;
+
+    [Fact]
+    public void EachRecordBecomesACard_TwoCardsARow_SeparatorsBetween()
+    {
+        var wizard = Wizard("Name,Age;Ann,30;Bob,41;Cid,52", "A1:B4");
+        wizard.Accept();
+        Assert.Equal(System.Windows.Forms.DialogResult.OK, wizard.DialogResult);
+        var view = new ObroVik.AddIns.xlCardView.CardView();
+        view.Execute(wizard.SelectRangeControllerItem);
+        var s = view.Result;
+        Assert.Equal(new object[] { "Name", "Ann", "Age", 30.0 }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
+        Assert.Equal(new object[] { "Name", "Bob", 41.0 }, new[] { At(s, "D1"), At(s, "E1"), At(s, "E2") });
+        Assert.Equal(new object[] { "Name", "Cid", 52.0 }, new[] { At(s, "A4"), At(s, "B4"), At(s, "B5") });
+        Assert.Null(At(s, "C1"));
+        Assert.Null(At(s, "A3"));
+    }
+
+    [Fact]
+    public void EmptyRange_KeepsTheWizardOpen()
+    {
+        var wizard = Wizard("Name,Age;Ann,30", "A1:B2");
+        wizard.textRange.Text = "";
+        wizard.SelectRangeControllerItem.SetText("", true);
+        var shown = "";
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) => { foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray()) { shown = f.Text; f.Close(); } };
+        timer.Start();
+        try { wizard.Accept(); } finally { timer.Stop(); }
+        Assert.NotEqual(System.Windows.Forms.DialogResult.OK, wizard.DialogResult);
+        Assert.Equal("Card View", shown);
+    }
+}
+#endif

@@ -860,6 +860,11 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 					res.Add(c)
 				End If
 			Next
+			' Rows of the same columns that follow each other make one area, as the host gives them.
+			For i = res.Count - 1 To 1 Step -1
+				Dim u = res(i - 1), d = res(i)
+				If u.C1 = d.C1 AndAlso u.C2 = d.C2 AndAlso u.R2 + 1 = d.R1 Then u.R2 = d.R2 : res(i - 1) = u : res.RemoveAt(i)
+			Next
 			Return res
 		End Function
 	End Class
