@@ -25,6 +25,7 @@ namespace ObroVik.AddIns.xlCommentsManager
             listComments.Columns.Add("Cell");
             listComments.Columns.Add("Comment");
             editor.Controls.Add(textEditor);
+            textEditor.BringToFront();
             editor.MouseDown += (s, e) => { textEditor.Visible = true; textEditor.Focus(); };
             var toolBar = new ToolStrip { Dock = DockStyle.Top };
             toolBar.Items.Add(buttonDelete);
