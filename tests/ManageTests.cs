@@ -139,4 +139,46 @@ public class WorkbookManagerTests
         Assert.Equal(2, book1.Sheets.Count);
     }
 }
+// Find Broken Links: the button opens the task pane behind the licence check (StartForm); its Find button runs showAllLinks
+// (on the progress window's worker) over the workbook's formulas and hyperlinks, then marks each link valid or broken.
+public class FindBrokenLinksTests
+{
+    static List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem> Scan(System.Action<Microsoft.Office.Interop.Excel._Worksheet, string> fill)
+    {
+        var excel = ObroVikHost.Program.CreateExcel("");
+        new _TalraRen.AddinModule().ConnectToHost(excel);
+        var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbl" + System.Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(dir);
+        var sheet = (Microsoft.Office.Interop.Excel._Worksheet)excel.ActiveSheet;
+        fill(sheet, dir + System.IO.Path.DirectorySeparatorChar);
+        var manager = ObroVik.AddIns.xlFindBrokenLinks.AddinManager.Getinstance();
+        ObroVik.AddIns.Common.XlTaskPanesManager.ShowTaskPane(manager.TaskPaneItem, true);
+        var pane = (ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1)manager.TaskPaneItem.TaskPaneInstance;
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(e => typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetMethod("showAllLinks", flags).Invoke(pane, new object[] { e }), true, null, "");
+        return (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetField("references", flags).GetValue(pane);
+    }
+
+    [Fact]
+    public void FindsReferencesAndHyperlinks_MarksTheBrokenOnes()
+    {
+        var links = Scan((sheet, dir) =>
+        {
+            System.IO.File.WriteAllText(dir + "there.txt", "x");
+            sheet.get_Range("A1", System.Type.Missing).Formula = "='" + dir + "[gone.xlsx]Data'!B2*2";
+            sheet.Hyperlinks.Add(sheet.get_Range("A2", System.Type.Missing), dir + "there.txt");
+            sheet.Hyperlinks.Add(sheet.get_Range("A3", System.Type.Missing), dir + "missing.txt");
+            sheet.Hyperlinks.Add(sheet.get_Range("A4", System.Type.Missing), "", "Sheet1!C1");
+            sheet.Hyperlinks.Add(sheet.get_Range("A5", System.Type.Missing), "", "Nowhere!C1");
+        });
+        Assert.Equal(new[] { "A2 xlLinkToFile Valid", "A3 xlLinkToFile WrongFile", "A4 xlLinkToCell Valid", "A5 xlLinkToCell WrongSheet", "A1 xlReference WrongFile" },
+            links.Select(l => l.CellAddress.Replace("$", "") + " " + l.LinkType + " " + l.State));
+    }
+
+    [Fact]
+    public void NoLinks_FindsNothing()
+    {
+        Assert.Empty(Scan((sheet, dir) => sheet.get_Range("A1", System.Type.Missing).Value2 = "plain"));
+    }
+}
 #endif
