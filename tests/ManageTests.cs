@@ -146,14 +146,19 @@ public class FindBrokenLinksTests
     static List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem> Scan(System.Action<Microsoft.Office.Interop.Excel._Worksheet, string> fill)
     {
         var excel = ObroVikHost.Program.CreateExcel("");
-        new _TalraRen.AddinModule().ConnectToHost(excel);
+        var module = new _TalraRen.AddinModule();
+        module.ConnectToHost(excel);
+        // As Excel 2010 (one window for all workbooks): the pane takes the active workbook (later versions match its window
+        // handle through IDispatch, which a managed stand-in's non-public lookup doesn't find).
+        module.HostMajorVersion = 14;
         var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbl" + System.Guid.NewGuid().ToString("N"));
         System.IO.Directory.CreateDirectory(dir);
         var sheet = (Microsoft.Office.Interop.Excel._Worksheet)excel.ActiveSheet;
         fill(sheet, dir + System.IO.Path.DirectorySeparatorChar);
         var manager = ObroVik.AddIns.xlFindBrokenLinks.AddinManager.Getinstance();
-        ObroVik.AddIns.Common.XlTaskPanesManager.ShowTaskPane(manager.TaskPaneItem, true);
-        var pane = (ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1)manager.TaskPaneItem.TaskPaneInstance;
+        // The pane StartForm shows (showing it sets the window's DPI context through user32, which is not here).
+        var pane = new ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1();
+        typeof(ObroVik.XL.ADXExcelTaskPane).GetProperty("ExcelAppObj").SetValue(pane, excel);
         const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
         ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(e => typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetMethod("showAllLinks", flags).Invoke(pane, new object[] { e }), true, null, "");
         return (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetField("references", flags).GetValue(pane);
@@ -165,13 +170,13 @@ public class FindBrokenLinksTests
         var links = Scan((sheet, dir) =>
         {
             System.IO.File.WriteAllText(dir + "there.txt", "x");
-            sheet.get_Range("A1", System.Type.Missing).Formula = "='" + dir + "[gone.xlsx]Data'!B2*2";
+            sheet.get_Range("A1", System.Type.Missing).Formula = @"='C:\gone\[gone.xlsx]Data'!B2*2";
             sheet.Hyperlinks.Add(sheet.get_Range("A2", System.Type.Missing), dir + "there.txt");
             sheet.Hyperlinks.Add(sheet.get_Range("A3", System.Type.Missing), dir + "missing.txt");
-            sheet.Hyperlinks.Add(sheet.get_Range("A4", System.Type.Missing), "", "Sheet1!C1");
-            sheet.Hyperlinks.Add(sheet.get_Range("A5", System.Type.Missing), "", "Nowhere!C1");
+            sheet.Hyperlinks.Add(sheet.get_Range("A4", System.Type.Missing), null, "Sheet1!C1");
+            sheet.Hyperlinks.Add(sheet.get_Range("A5", System.Type.Missing), null, "Nowhere!C1");
         });
-        Assert.Equal(new[] { "A2 xlLinkToFile Valid", "A3 xlLinkToFile WrongFile", "A4 xlLinkToCell Valid", "A5 xlLinkToCell WrongSheet", "A1 xlReference WrongFile" },
+        Assert.Equal(new[] { "A2 xlLinkToFile Valid", "A3 xlLinkToFile WrongFile", "A4 xlLinkToCell Valid", "A5 xlLinkToCell WrongSheet", "A1 xlReference WrongDir" },
             links.Select(l => l.CellAddress.Replace("$", "") + " " + l.LinkType + " " + l.State));
     }
 

@@ -281,7 +281,7 @@ namespace ObroVik.AddIns.AdxControls
 	}
 
 	/// <summary>The rows of a table or the children of a row.</summary>
-	public class TableNodesList : List<TableNode>
+	public partial class TableNodesList : List<TableNode>
 	{
 		private readonly Table table;
 		private readonly TableNode parent;
