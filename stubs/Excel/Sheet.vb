@@ -254,6 +254,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		End Sub
 		Public Sub Copy(Optional Before As Object = Nothing, Optional After As Object = Nothing) Implements _Worksheet.Copy
 			Dim target = If(Opt(Before), CType(Before, WorksheetObj).Book, If(Opt(After), CType(After, WorksheetObj).Book, CType(App.Workbooks.Add(), _Workbook)))
+			If Not Opt(Before) AndAlso Not Opt(After) Then target.SheetList.Clear() ' a new workbook that holds only the copy
 			Dim n = New WorksheetObj(target, target.UniqueName(_name))
 			For Each p In CellStore : n.CellStore(p.Key) = p.Value.Clone() : Next
 			n.Merges.AddRange(Merges)
