@@ -139,4 +139,76 @@ public class WorkbookManagerTests
         Assert.Equal(2, book1.Sheets.Count);
     }
 }
+// Split Workbook: after the licence check the button's wizard fills the shared ActionProcess (the sheets to split,
+// the folder, how to save) and runs it; here the two-sheet workbook is split as its Select Sheets tab sets it up.
+public class SplitWorkbookTests
+{
+    static Microsoft.Office.Interop.Excel.Workbook Book()
+    {
+        var app = new Microsoft.Office.Interop.Excel.ApplicationClass();
+        ObroVik.AddIns.XL.adxExcelUtils.Initialize(app, null, null);
+        var book = app.Workbooks.Add(System.Type.Missing);
+        ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets.Add(System.Type.Missing, book.Worksheets[1], System.Type.Missing, System.Type.Missing)).Name = "Two";
+        ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[1]).get_Range("A1", System.Type.Missing).Value2 = "one";
+        ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[2]).get_Range("B2", System.Type.Missing).Value2 = "two";
+        return book;
+    }
+
+    [Fact]
+    public void SplitsEachSheetIntoItsOwnFile_AutoRenamesAnExistingOne()
+    {
+        var book = Book();
+        var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "splitwb" + System.Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(dir);
+        System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "Two.xlsx"), "older");
+        var process = ObroVik.AddIns.SplitWorkbook.ActionProcess.Instance;
+        process.Initialize(book);
+        var books = new List<ObroVik.AddIns.SplitWorkbook.NewBookInfo>();
+        foreach (var name in new[] { "Sheet1", "Two" })
+        {
+            var sheet = new ObroVik.AddIns.SplitWorkbook.NewSheetInfo(name) { Included = true };
+            var newBook = new ObroVik.AddIns.SplitWorkbook.NewBookInfo(name) { Included = true };
+            newBook.Sheets.Add(sheet);
+            books.Add(newBook);
+        }
+        books[1].SetSaveMode(true);
+        process.ActionData.NewBooks = books;
+        process.ActionData.TargetFolder = dir + System.IO.Path.DirectorySeparatorChar;
+        var error = new ObroVik.AddIns.SplitWorkbook.Wrapper<System.Exception>();
+        process.Run(new ObroVik.AddIns.Templates.ProgressValueArgs { DataObj = error });
+
+        Assert.Null(error.Value);
+        Assert.Equal(2, process.ActionResult.CreatedWorkbooksCount);
+        Assert.Equal("older", System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "Two.xlsx")));
+        Assert.StartsWith("Operation completed, 2 workbooks were created.", process.GetFinalMessage(ObroVik.AddIns.SplitWorkbook.SplitScenario.splitByNumber));
+        var app = book.Application;
+        var one = app.Workbooks.Open(System.IO.Path.Combine(dir, "Sheet1.xlsx"));
+        var two = app.Workbooks.Open(System.IO.Path.Combine(dir, "Two_1.xlsx"));
+        Assert.Equal(new object[] { 1, "Sheet1", "one", 1, "Two", "two" }, new object[] {
+            one.Sheets.Count, ((Microsoft.Office.Interop.Excel._Worksheet)one.Sheets[1]).Name, ((Microsoft.Office.Interop.Excel._Worksheet)one.Sheets[1]).get_Range("A1", System.Type.Missing).Value2,
+            two.Sheets.Count, ((Microsoft.Office.Interop.Excel._Worksheet)two.Sheets[1]).Name, ((Microsoft.Office.Interop.Excel._Worksheet)two.Sheets[1]).get_Range("B2", System.Type.Missing).Value2 });
+        System.IO.Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void FolderThatIsNotThere_IsRefusedWithAWarning()
+    {
+        Book();
+        string shown = null;
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        timer.Tick += (s, e) =>
+        {
+            foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal && f.GetType().GetField("msgbox_text", flags) != null).ToArray())
+            {
+                shown = (string)f.GetType().GetField("msgbox_text", flags).GetValue(f);
+                f.Close();
+            }
+        };
+        timer.Start();
+        try { Assert.False(ObroVik.AddIns.SplitWorkbook.Common.CheckFolder(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-folder-splitwb"))); }
+        finally { timer.Stop(); }
+        Assert.Equal(ObroVik.AddIns.SplitWorkbook.Localization.messages.TabDestination_FolderPathError, shown);
+    }
+}
 #endif
