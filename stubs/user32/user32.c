@@ -3,3 +3,7 @@
 #include <stdint.h>
 
 intptr_t GetActiveWindow(void) { return 0; }
+/* DPI awareness (Split Workbook's wizard and dialogs): no native windows, so no window context to take on, and the screen at 96 DPI. */
+intptr_t GetWindowDpiAwarenessContext(intptr_t hWnd) { return 0; }
+intptr_t SetThreadDpiAwarenessContext(intptr_t context) { return 0; }
+int GetDpiForWindow(intptr_t hWnd) { return 96; }

@@ -55,11 +55,10 @@ namespace ObroVik.AddIns.SplitWorkbook
             {
                 // An existing file set to Overwrite is replaced without the host's question.
                 app.DisplayAlerts = false;
-                foreach (NewBookInfo book in books)
+                for (int i = 0; i < books.Count && !e.Cancel; i++)
                 {
-                    if (e.Cancel)
-                        break;
-                    e.Text = book.filename;
+                    NewBookInfo book = books[i];
+                    e.Text = string.Format(Localization.ui.StatusBar_Processing, i + 1, books.Count);
                     saveBook(app, book);
                     e.UpdatePosition();
                 }

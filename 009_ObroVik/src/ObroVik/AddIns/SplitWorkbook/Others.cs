@@ -32,7 +32,7 @@ namespace ObroVik.AddIns.SplitWorkbook
         {
             interval = delay;
 
-            CreateParams cp = new CreateParams();
+            CreateParams cp = new CreateParams { Caption = string.Empty }; // a caption, which Mono's window system needs
             // The handle must be created on the UI thread, because posted messages are handled on
             // the thread that owns the window.
             CreateHandle(cp);
@@ -46,7 +46,7 @@ namespace ObroVik.AddIns.SplitWorkbook
         {
             interval = delay;
 
-            CreateParams cp = new CreateParams();
+            CreateParams cp = new CreateParams { Caption = string.Empty }; // a caption, which Mono's window system needs
             CreateHandle(cp);
             thisHandle = this.Handle;
             Action = null;

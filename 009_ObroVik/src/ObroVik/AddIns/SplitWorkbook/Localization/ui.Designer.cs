@@ -331,7 +331,7 @@ namespace ObroVik.AddIns.SplitWorkbook.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Selected: {0} out of {1}.
+        ///   Looks up a localized string similar to Selected: {0}.
         /// </summary>
         internal static string TabSelectSheetsSelectedSheetsNumberLabel {
             get {
