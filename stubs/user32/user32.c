@@ -1,9 +1,13 @@
 /* Stand-in for user32.dll (Windows' window manager): the entry points the suite's job paths call.
    The stand-in host has no native windows of its own, so the calling thread has no active window. */
 #include <stdint.h>
+#include <time.h>
 
 intptr_t GetActiveWindow(void) { return 0; }
 
 /* kernel32.dll's GetTickCount (mapped here too): milliseconds since an arbitrary start, from the monotonic clock. */
-#include <time.h>
 uint32_t GetTickCount(void) { struct timespec t; clock_gettime(CLOCK_MONOTONIC, &t); return (uint32_t)(t.tv_sec * 1000 + t.tv_nsec / 1000000); }
+/* DPI awareness (Split Workbook's wizard and dialogs): no native windows, so no window context to take on, and the screen at 96 DPI. */
+intptr_t GetWindowDpiAwarenessContext(intptr_t hWnd) { return 0; }
+intptr_t SetThreadDpiAwarenessContext(intptr_t context) { return 0; }
+int GetDpiForWindow(intptr_t hWnd) { return 96; }
