@@ -170,7 +170,7 @@ namespace ObroVik.AddIns.XLSplitNames
 
 			// The about form is made topmost only on Excel 2013 and later; older hosts show it
 			// normally.
-			aboutForm.TopMost = ObroVik.AddIns.Common.XL.adxExcelUtils.Application.appVersion >= ObroVik.MSO.ADXOfficeVersion.OV_2013;
+			aboutForm.TopMost = (int)ObroVik.AddIns.Common.XL.adxExcelUtils.Application.appVersion >= (int)ObroVik.MSO.ADXOfficeVersion.OV_2013;
 			DialogResult dialogResult = aboutForm.ShowDialog();
 			// As in ShowTrialForm, the form is not disposed after ShowDialog.
 			aboutForm = null;
