@@ -263,7 +263,7 @@ namespace ObroVik.AddIns.Controllers
 		}
 	}
 
-	public class ColumnData
+	public partial class ColumnData
 	{
 		public int Index;
 		public int Column;

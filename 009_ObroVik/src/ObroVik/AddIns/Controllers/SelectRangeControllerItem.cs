@@ -40,7 +40,7 @@ namespace ObroVik.AddIns.Controllers
 		public string ExpandRangeTooltip { get; set; }
 
 		/// <summary>The range the editor names; empty when its text names none.</summary>
-		[Browsable(false)] public RangeWrapper SelectedRange { get; private set; } = new RangeWrapper();
+		[Browsable(false)] public RangeWrapper SelectedRange { get; internal set; } = new RangeWrapper();
 		[Browsable(false)] public SelectRangeContentType SelectedType { get; private set; }
 		[Browsable(false)] public bool Valid { get; private set; }
 		[Browsable(false)] public string Text { get { return rangeEditor != null ? rangeEditor.Text : SelectedRange.FullAddress; } }

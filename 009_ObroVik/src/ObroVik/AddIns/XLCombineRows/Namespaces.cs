@@ -1,0 +1,2 @@
+// Namespaces the Combine Rows files name in their usings.
+namespace ObroVik.AddIns.Utils { }
