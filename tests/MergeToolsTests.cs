@@ -1,9 +1,17 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using ObroVik.AddIns.xlMergeCellsWizard;
 using ObroVik.AddIns.xlMergeCellsWizard.Managers;
 using ObroVik.AddIns.xlMergeCellsWizard.Utils;
 using Xunit;
+#if STARTJOINED
+using ObroVik.AddIns.Controllers;
+using ObroVik.AddIns.XL;
+using ObroVik.AddIns.XLCombineRows;
+using ObroVik.AddIns.XLCombineRows.Actions;
+using ObroVik.AddIns.XLCombineRows.Classes;
+#endif
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class MergeToolsTests
@@ -69,4 +77,63 @@ public class MergeToolsTests
 		Assert.True(warned);
 		Assert.Equal("keep", ws.Range["A1"].Value2);
 	}
+#if STARTJOINED
+
+	// Combine Rows: the process the wizard's last step runs, on the range its range item holds (with a header row).
+	private static ActionProcess CombineProcess(Excel._Worksheet ws, string address)
+	{
+		var item = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
+		item.SetRange(ws.Range[address], false);
+		var process = new ActionProcess(new AppOptions()) { SourceItem = item };
+		process.RangeColumns = item.GetColumnsData();
+		process.Options.CaseSensitiveKey = false;
+		process.Options.KeepRows = KeepRowsMode.KeepFirstRowsData;
+		process.KeyColumns.Add(process.RangeColumns[0]);
+		return process;
+	}
+
+	[Fact]
+	public void CombineRowsJoinsTheRowsOfEachKey()
+	{
+		Excel._Worksheet ws = NewSheet(new object[,] { { "Name", "Item", "Qty" }, { "Ann", "pen", 2 }, { "Bob", "ink", 1 }, { "ann", "cap", 3 }, { "Cid", "pad", 4 } }, "A1:C5");
+		ActionProcess process = CombineProcess(ws, "A1:C5");
+		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[1], Consts.ValueDelimiters[1]));
+		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[2], Consts.ValueDelimiters.First(d => d.Function == AggregateFunction.SUM)));
+		Assert.Equal(DialogResult.OK, process.Run());
+		Assert.Equal("Ann", ws.Range["A2"].Value2);
+		Assert.Equal("pen,cap", ws.Range["B2"].Value2);
+		Assert.Equal(5.0, Convert.ToDouble(ws.Range["C2"].Value2));
+		Assert.Equal("Bob", ws.Range["A3"].Value2);
+		Assert.Equal("Cid", ws.Range["A4"].Value2);
+		Assert.Null(ws.Range["A5"].Value2);
+		Assert.Equal(1, process.Result.CombinedDuplicateGroupsCount);
+		Assert.Equal(2, process.Result.UniqueRowsCount);
+	}
+
+	[Fact]
+	public void CombineRowsMatchesCaseWhenAskedAndKeepsTheLastRow()
+	{
+		Excel._Worksheet ws = NewSheet(new object[,] { { "Key", "Note", "Tag" }, { "a", "x", "t1" }, { "A", "y", "t2" }, { "a", "x", "t3" } }, "A1:C4");
+		ActionProcess process = CombineProcess(ws, "A1:C4");
+		process.Options.CaseSensitiveKey = true;
+		process.Options.KeepRows = KeepRowsMode.KeepLastRowsData;
+		process.Options.MergeUniqueValues = true;
+		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[1], Consts.ValueDelimiters[0]));
+		process.Run();
+		Assert.Equal("x", ws.Range["B2"].Value2);
+		Assert.Equal("t3", ws.Range["C2"].Value2);
+		Assert.Equal("A", ws.Range["A3"].Value2);
+		Assert.Null(ws.Range["A4"].Value2);
+	}
+
+	[Fact]
+	public void CombineRowsWithoutKeyColumnsIsRefused()
+	{
+		Excel._Worksheet ws = NewSheet(new object[,] { { "Key", "Note" }, { "a", "x" }, { "a", "y" } }, "A1:B3");
+		ActionProcess process = CombineProcess(ws, "A1:B3");
+		process.KeyColumns.Clear();
+		Assert.Throws<EAdxExcelAddinWarning>(() => process.Run());
+		Assert.Equal("y", ws.Range["B3"].Value2);
+	}
+#endif
 }
