@@ -8,7 +8,7 @@ using Xunit;
 #if STARTJOINED
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.XL;
-using ObroVik.AddIns.XLCombineRows;
+using CombineConsts = ObroVik.AddIns.XLCombineRows.Consts;
 using ObroVik.AddIns.XLCombineRows.Actions;
 using ObroVik.AddIns.XLCombineRows.Classes;
 #endif
@@ -82,6 +82,7 @@ public class MergeToolsTests
 	// Combine Rows: the process the wizard's last step runs, on the range its range item holds (with a header row).
 	private static ActionProcess CombineProcess(Excel._Worksheet ws, string address)
 	{
+		adxExcelUtils.Initialize((Excel.Application)ws.Application, null, null);
 		var item = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
 		item.SetRange(ws.Range[address], false);
 		var process = new ActionProcess(new AppOptions()) { SourceItem = item };
@@ -97,8 +98,8 @@ public class MergeToolsTests
 	{
 		Excel._Worksheet ws = NewSheet(new object[,] { { "Name", "Item", "Qty" }, { "Ann", "pen", 2 }, { "Bob", "ink", 1 }, { "ann", "cap", 3 }, { "Cid", "pad", 4 } }, "A1:C5");
 		ActionProcess process = CombineProcess(ws, "A1:C5");
-		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[1], Consts.ValueDelimiters[1]));
-		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[2], Consts.ValueDelimiters.First(d => d.Function == AggregateFunction.SUM)));
+		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[1], CombineConsts.ValueDelimiters[1]));
+		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[2], CombineConsts.ValueDelimiters.First(d => d.Function == AggregateFunction.SUM)));
 		Assert.Equal(DialogResult.OK, process.Run());
 		Assert.Equal("Ann", ws.Range["A2"].Value2);
 		Assert.Equal("pen,cap", ws.Range["B2"].Value2);
@@ -118,7 +119,7 @@ public class MergeToolsTests
 		process.Options.CaseSensitiveKey = true;
 		process.Options.KeepRows = KeepRowsMode.KeepLastRowsData;
 		process.Options.MergeUniqueValues = true;
-		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[1], Consts.ValueDelimiters[0]));
+		process.CombinedColumns.Add(new CombinedColumnsItem(process.RangeColumns[1], CombineConsts.ValueDelimiters[0]));
 		process.Run();
 		Assert.Equal("x", ws.Range["B2"].Value2);
 		Assert.Equal("t3", ws.Range["C2"].Value2);

@@ -4,7 +4,6 @@ using ObroVik.AddIns.Styles;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.Templates.CustomControls;
 using ObroVik.AddIns.UserControls;
-using ObroVik.AddIns.Utils;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.XLCombineRows.Actions;
 using ObroVik.AddIns.XLCombineRows.Classes;
