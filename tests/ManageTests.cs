@@ -161,7 +161,10 @@ public class FindBrokenLinksTests
         typeof(ObroVik.XL.ADXExcelTaskPane).GetProperty("ExcelAppObj").SetValue(pane, excel);
         const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
         ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(e => typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetMethod("showAllLinks", flags).Invoke(pane, new object[] { e }), true, null, "");
-        return (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetField("references", flags).GetValue(pane);
+        var references = (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetField("references", flags).GetValue(pane);
+        pane.Dispose();
+        module.Disconnect();
+        return references;
     }
 
     [Fact]
