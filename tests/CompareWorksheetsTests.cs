@@ -8,7 +8,7 @@ using Xunit;
 
 public class CompareWorksheetsTests
 {
-	static string Book(params string[][] rows)
+	internal static string Book(params string[][] rows)
 	{
 		string path = Path.Combine(Path.GetTempPath(), "cw_" + Guid.NewGuid().ToString("N") + ".xlsx");
 		using (var wb = new XLWorkbook())
@@ -47,3 +47,32 @@ public class CompareWorksheetsTests
 			Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), wb.Worksheet("S").Cell(2, 2).Style.Fill.BackgroundColor.Color.ToArgb());
 	}
 }
+
+#if STARTJOINED
+// The compare button's click hands on, behind the licence check, to showWizardCompare: Engine.Initialize with the two
+// sheets the wizard picked, then Engine.Run (save, back up, MakeDiffs, reopen and mark the differences).
+public class CompareWorksheetsEngineTests
+{
+	// Stops in Run: the backup posts its "done" message to the engine's window (PostMessage), which user32's stand-in cannot deliver to Mono's windows.
+	[Fact(Skip = "user32 stand-in has no PostMessage into Mono's window queue")]
+	public void EngineMarksTheDifferencesOfTwoSheets()
+	{
+		string a = CompareWorksheetsTests.Book(new[] { "id", "name" }, new[] { "1", "apple" }, new[] { "2", "pear" }, new[] { "3", "plum" });
+		string b = CompareWorksheetsTests.Book(new[] { "id", "name" }, new[] { "1", "apples" }, new[] { "9", "kiwi" }, new[] { "2", "pear" });
+		var excel = ObroVikHost.Program.CreateExcel("");
+		var module = new _TalraRen.AddinModule();
+		module.ConnectToHost(excel);
+		excel.Workbooks.Open(a);
+		excel.Workbooks.Open(b);
+		ObroVik.XL.WorkbookInfo Info(string path) => new ObroVik.XL.WorkbookInfo { WorkbookFullName = path, WorkbookName = Path.GetFileName(path), Sheet = "S", Range = "$A$1:$B$4", RangeAspose = "A1:B4", RangeKeyColumnIndexes = "" };
+		var engine = CompareWorksheets.AddinManager.GetInstance().Engine;
+		engine.Initialize(Info(a), Info(b));
+		engine.Run();
+		Assert.Null(engine.DiffApp.LastError);
+		Assert.Equal(1, engine.DiffApp.GetModifiedCounter1(0));
+		Assert.Equal(1, engine.DiffApp.GetDeletedCounter1(0) + engine.DiffApp.GetInsertedCounter1(0));
+		Assert.Equal(1, engine.DiffApp.GetDeletedCounter2(0) + engine.DiffApp.GetInsertedCounter2(0));
+		Assert.True(engine.HasDifferences);
+	}
+}
+#endif

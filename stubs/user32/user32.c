@@ -11,3 +11,7 @@ uint32_t GetTickCount(void) { struct timespec t; clock_gettime(CLOCK_MONOTONIC, 
 intptr_t GetWindowDpiAwarenessContext(intptr_t hWnd) { return 0; }
 intptr_t SetThreadDpiAwarenessContext(intptr_t context) { return 0; }
 int GetDpiForWindow(intptr_t hWnd) { return 96; }
+/* RegisterWindowMessage (Compare Worksheets' engine): the same name always gets the same ID, from 0xC000 up, as Windows gives. */
+#include <string.h>
+static char names[256][128]; static unsigned count;
+unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < count; i++) if (!strcmp(names[i], name)) return 0xC000 + i; if (count == 256) return 0; strncpy(names[count], name, 127); return 0xC000 + count++; }

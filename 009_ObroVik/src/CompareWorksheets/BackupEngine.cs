@@ -15,7 +15,7 @@ namespace CompareWorksheets
     {
         public BackupEngine(string source1, string dest1, string source2, string dest2)
         {
-            CreateParams cp = new CreateParams();
+            CreateParams cp = new CreateParams { Caption = string.Empty }; // a caption, which Mono's window system needs
             // The handle must exist before the second constructor copies this.Handle into each
             // ThreadData, because workers post to it.
             CreateHandle(cp);

@@ -79,7 +79,7 @@ namespace CompareWorksheets
         internal Engine(AddinManager manager)
             : base(manager)
         {
-            var createParams = new CreateParams();
+            var createParams = new CreateParams { Caption = string.Empty }; // a caption, which Mono's window system needs
             CreateHandle(createParams);
 
             _windowsMessageIDStartBackup = ObroVik.NativeMethods.WinAPI.RegisterWindowMessage(EngineMessageStrStartBackup);
