@@ -109,3 +109,46 @@ public class CardViewTests
     }
 }
 #endif
+
+#if STARTJOINED
+// Quick Tools: the Delete Blank and Range Operations buttons hand on, behind the licence check, to DeleteBlankModule.DeleteBlank and RangeOperationsModule.Apply.
+[Collection("Serial")]
+public class QuickToolsTests
+{
+    static Excel._Worksheet Sheet(string rows)
+    {
+        var excel = ObroVikHost.Program.CreateExcel(rows);
+        new _TalraRen.AddinModule().ConnectToHost(excel);
+        return (Excel._Worksheet)excel.ActiveSheet;
+    }
+
+    static object At(Excel._Worksheet s, string a) => s.get_Range(a, System.Type.Missing).Value2;
+
+    [Fact]
+    public void DeleteBlank_RemovesTheEmptyRowsThenColumns_ASelectionWithoutAnyDeletesNothing()
+    {
+        var s = Sheet("a,,b;,,;c,,d");
+        var m = new ObroVik.AddIns.xlQuickTools.DeleteBlankModule();
+        Assert.Equal(1, m.DeleteBlank(s.get_Range("A1:C3", System.Type.Missing), true, false));
+        Assert.Equal(new object[] { "a", "c", null }, new[] { At(s, "A1"), At(s, "A2"), At(s, "A3") });
+        Assert.Equal(1, m.DeleteBlank(s.get_Range("A1:C2", System.Type.Missing), false, false));
+        Assert.Equal(new object[] { "a", "b", "c", "d" }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
+        Assert.Equal(0, m.DeleteBlank(s.get_Range("A1:B2", System.Type.Missing), true, false));
+        Assert.Equal("d", At(s, "B2"));
+    }
+
+    [Fact]
+    public void RangeOperations_ChangeEachNumberOfTheSelection_TextStays()
+    {
+        var s = Sheet("10,x;4,2");
+        var m = new ObroVik.AddIns.xlQuickTools.RangeOperationsModule();
+        var r = s.get_Range("A1:B2", System.Type.Missing);
+        Assert.Equal(3, m.Apply(r, "+", 5));
+        Assert.Equal(new object[] { 15.0, "x", 9.0, 7.0 }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
+        Assert.Equal(3, m.Apply(r, "*", 2));
+        Assert.Equal(3, m.Apply(r, "%", 50));
+        Assert.Equal(new object[] { 15.0, "x", 9.0, 7.0 }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
+        Assert.Equal(110.0, ObroVik.AddIns.xlQuickTools.RangeOperationsModule.Compute(100, "+%", 10));
+    }
+}
+#endif
