@@ -148,7 +148,7 @@ public class QuickToolsTests
         Assert.Equal(3, m.Apply(r, "*", 2));
         Assert.Equal(3, m.Apply(r, "%", 50));
         Assert.Equal(new object[] { 15.0, "x", 9.0, 7.0 }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
-        Assert.Equal(110.0, ObroVik.AddIns.xlQuickTools.RangeOperationsModule.Compute(100, "+%", 10));
+        Assert.Equal(150.0, ObroVik.AddIns.xlQuickTools.RangeOperationsModule.Compute(200, "-%", 25));
     }
 }
 #endif
