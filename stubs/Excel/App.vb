@@ -941,19 +941,13 @@ Namespace Microsoft.Office.Interop.Excel
 	End Class
 
 	Public Class Windows
-		Implements IEnumerable
-		Private ReadOnly L As List(Of Window)
+		Inherits OneBasedList(Of Window)
 		Public Sub New(l As List(Of Window))
-			Me.L = l
+			MyBase.New(l)
 		End Sub
 		Default Public ReadOnly Property Item(Index As Object) As Window
 			Get
 				Return L(CInt(Index) - 1)
-			End Get
-		End Property
-		Public ReadOnly Property Count As Integer
-			Get
-				Return L.Count
 			End Get
 		End Property
 		Public Property SyncScrollingSideBySide As Boolean
@@ -965,9 +959,6 @@ Namespace Microsoft.Office.Interop.Excel
 		End Function
 		Public Function ResetPositionsSideBySide() As Boolean
 			Return True
-		End Function
-		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
-			Return L.GetEnumerator()
 		End Function
 	End Class
 End Namespace

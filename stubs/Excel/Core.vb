@@ -1,9 +1,27 @@
 ' Stands in for Excel's object model (Microsoft.Office.Interop.Excel): the in-memory cell store and A1 addresses behind the stand-in.
+Imports System.Collections
 Imports System.Collections.Generic
 Imports System.Globalization
 Imports System.Text.RegularExpressions
 
 Namespace Microsoft.Office.Interop.Excel.StandIn
+	''' <summary>The stand-in's 1-based collections over a list: Count and enumeration; each collection adds its indexer.</summary>
+	Public Class OneBasedList(Of T)
+		Implements IEnumerable
+		Protected ReadOnly L As List(Of T)
+		Public Sub New(l As List(Of T))
+			Me.L = l
+		End Sub
+		Public ReadOnly Property Count As Integer
+			Get
+				Return L.Count
+			End Get
+		End Property
+		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
+			Return L.GetEnumerator()
+		End Function
+	End Class
+
 	''' <summary>What one cell holds.</summary>
 	Public Class CellData
 		Public V As Object, F As String, NF As Object = "General", IC As Object = &HFFFFFF, FC As Object = 0, Bold As Object = False, Italic As Object = False

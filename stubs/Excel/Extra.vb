@@ -235,24 +235,15 @@ Namespace Microsoft.Office.Interop.Excel
 	End Class
 
 	Public Class Filters
-		Implements IEnumerable
-		Private ReadOnly L As List(Of Filter)
+		Inherits OneBasedList(Of Filter)
 		Public Sub New(l As List(Of Filter))
-			Me.L = l
+			MyBase.New(l)
 		End Sub
 		Default Public ReadOnly Property Item(Index As Integer) As Filter
 			Get
 				Return L(Index - 1)
 			End Get
 		End Property
-		Public ReadOnly Property Count As Integer
-			Get
-				Return L.Count
-			End Get
-		End Property
-		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
-			Return L.GetEnumerator()
-		End Function
 	End Class
 
 	''' <summary>A pane of a window: the part of the sheet in view.</summary>
@@ -294,24 +285,15 @@ Namespace Microsoft.Office.Interop.Excel
 	End Class
 
 	Public Class Panes
-		Implements IEnumerable
-		Private ReadOnly L As List(Of Pane)
+		Inherits OneBasedList(Of Pane)
 		Public Sub New(l As List(Of Pane))
-			Me.L = l
+			MyBase.New(l)
 		End Sub
 		Default Public ReadOnly Property Item(Index As Integer) As Pane
 			Get
 				Return L(Index - 1)
 			End Get
 		End Property
-		Public ReadOnly Property Count As Integer
-			Get
-				Return L.Count
-			End Get
-		End Property
-		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
-			Return L.GetEnumerator()
-		End Function
 	End Class
 
 	Public Class Graphic
@@ -369,19 +351,13 @@ Namespace Microsoft.Office.Interop.Excel
 
 	''' <summary>The conditional formats of a range, kept as records; none is evaluated.</summary>
 	Public Class FormatConditions
-		Implements IEnumerable
-		Private ReadOnly L As List(Of FormatCondition)
+		Inherits OneBasedList(Of FormatCondition)
 		Public Sub New(l As List(Of FormatCondition))
-			Me.L = l
+			MyBase.New(l)
 		End Sub
 		Default Public ReadOnly Property Item(Index As Object) As FormatCondition
 			Get
 				Return L(CInt(Index) - 1)
-			End Get
-		End Property
-		Public ReadOnly Property Count As Integer
-			Get
-				Return L.Count
 			End Get
 		End Property
 		Public Function Add(Type As Object, Optional [Operator] As Object = Nothing, Optional Formula1 As Object = Nothing, Optional Formula2 As Object = Nothing) As FormatCondition
@@ -392,9 +368,6 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Sub Delete()
 			L.Clear()
 		End Sub
-		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
-			Return L.GetEnumerator()
-		End Function
 	End Class
 
 	''' <summary>How a cell shows: with no conditional formats evaluated, its own interior and font.</summary>

@@ -240,24 +240,15 @@ Namespace Microsoft.Office.Interop.Excel
 	End Class
 
 	Public Class Comments
-		Implements IEnumerable
-		Private ReadOnly L As List(Of Comment)
+		Inherits OneBasedList(Of Comment)
 		Public Sub New(l As List(Of Comment))
-			Me.L = l
+			MyBase.New(l)
 		End Sub
 		Default Public ReadOnly Property Item(Index As Integer) As Comment
 			Get
 				Return L(Index - 1)
 			End Get
 		End Property
-		Public ReadOnly Property Count As Integer
-			Get
-				Return L.Count
-			End Get
-		End Property
-		Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
-			Return L.GetEnumerator()
-		End Function
 	End Class
 
 	Public Class Hyperlink
