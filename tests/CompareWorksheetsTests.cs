@@ -48,7 +48,6 @@ public class CompareWorksheetsTests
 	}
 }
 
-#if STARTJOINED
 // The compare button's click hands on, behind the licence check, to showWizardCompare: Engine.Initialize with the two
 // sheets the wizard picked, then Engine.Run (save, back up, MakeDiffs, reopen and mark the differences).
 public class CompareWorksheetsEngineTests
@@ -75,4 +74,3 @@ public class CompareWorksheetsEngineTests
 		Assert.True(engine.HasDifferences);
 	}
 }
-#endif

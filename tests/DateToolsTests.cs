@@ -1,4 +1,3 @@
-#if STARTJOINED
 using System;
 using System.Reflection;
 using System.Windows.Forms;
@@ -109,4 +108,3 @@ public class DateToolsTests
 		Assert.False(Parse.Check());
 	}
 }
-#endif

@@ -1,4 +1,3 @@
-#if STARTJOINED
 using System;
 using System.Linq;
 using System.Reflection;
@@ -131,4 +130,3 @@ public class DedupeTests
 		}
 	}
 }
-#endif

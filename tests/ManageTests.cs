@@ -22,8 +22,7 @@ public class ManageTests
     }
 }
 
-#if STARTJOINED
-// Find and Replace (joins with the module, -p:StartJoined=true): the button's click hands on, behind the licence check,
+// Find and Replace (joins with the module): the button's click hands on, behind the licence check,
 // to showFindForm, which opens FindForm; its panel runs Find all and Replace all on the workbooks' checked sheets.
 public class FindAndReplaceTests
 {
@@ -262,4 +261,3 @@ public class SplitWorkbookTests
         Assert.Equal(ObroVik.AddIns.SplitWorkbook.Localization.messages.TabDestination_FolderPathError, shown);
     }
 }
-#endif

@@ -5,13 +5,11 @@ using ObroVik.AddIns.xlMergeCellsWizard;
 using ObroVik.AddIns.xlMergeCellsWizard.Managers;
 using ObroVik.AddIns.xlMergeCellsWizard.Utils;
 using Xunit;
-#if STARTJOINED
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.XL;
 using CombineConsts = ObroVik.AddIns.XLCombineRows.Consts;
 using ObroVik.AddIns.XLCombineRows.Actions;
 using ObroVik.AddIns.XLCombineRows.Classes;
-#endif
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class MergeToolsTests
@@ -77,7 +75,6 @@ public class MergeToolsTests
 		Assert.True(warned);
 		Assert.Equal("keep", ws.Range["A1"].Value2);
 	}
-#if STARTJOINED
 
 	// Combine Rows: the process the wizard's last step runs, on the range its range item holds (with a header row).
 	private static ActionProcess CombineProcess(Excel._Worksheet ws, string address)
@@ -136,5 +133,4 @@ public class MergeToolsTests
 		Assert.Throws<EAdxExcelAddinWarning>(() => process.Run());
 		Assert.Equal("y", ws.Range["B3"].Value2);
 	}
-#endif
 }

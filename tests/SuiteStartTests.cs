@@ -5,7 +5,7 @@ using ObroVik.AddIns.Common;
 using ObroVik.MSO;
 using Xunit;
 
-// The suite's start through the example host: joins with -p:StartJoined=true (see 009_ObroVik/ObroVik.csproj).
+// The suite's start through the example host.
 public class SuiteStartTests : IDisposable
 {
 	readonly _TalraRen.AddinModule module;

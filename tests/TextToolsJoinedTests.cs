@@ -10,7 +10,7 @@ using ObroVik.LeadingZeros;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
-// The text tools that join with the module (StartJoined): each operation, behind the licence check, through the classes its button uses.
+// The text tools that join with the module: each operation, behind the licence check, through the classes its button uses.
 public class TextToolsJoinedTests
 {
 	static Excel._Worksheet NewSheet(params object[] values)

@@ -8,9 +8,8 @@ using ObroVik.AddIns.Common;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
-#if STARTJOINED
 // The transform and calculate tools, started behind the licence check through the classes their buttons hand on to.
-// Joins with -p:StartJoined=true (the tools' managers join with the module).
+// The tools' managers join with the module.
 public class TransformToolsTests
 {
 	static _TalraRen.AddinModule module;
@@ -136,4 +135,3 @@ public class TransformToolsTests
 		Assert.Equal("v,v;v,v", Rows(sheet, "A1:B2"));
 	}
 }
-#endif

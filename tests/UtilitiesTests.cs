@@ -2,8 +2,7 @@ using System.Linq;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
-#if STARTJOINED
-// Comments Manager (joins with the module, -p:StartJoined=true): the button's click hands on, behind the licence check,
+// Comments Manager (joins with the module): the button's click hands on, behind the licence check,
 // to startForm, which shows CommentsManagerTaskPane; its controls list the sheet's comments and edit the active cell's one.
 [Collection("Serial")]
 public class CommentsManagerTests
@@ -57,9 +56,7 @@ public class CommentsManagerTests
         Assert.Null(Cell("A1").Comment);
     }
 }
-#endif
 
-#if STARTJOINED
 // Card View: the button's run hands on, behind the licence check, to showWizard: CardViewWizard (range and options), then CardView.Execute.
 [Collection("Serial")]
 public class CardViewTests
@@ -108,9 +105,7 @@ public class CardViewTests
         Assert.Equal("Card View", shown);
     }
 }
-#endif
 
-#if STARTJOINED
 // Quick Tools: the Delete Blank and Range Operations buttons hand on, behind the licence check, to DeleteBlankModule.DeleteBlank and RangeOperationsModule.Apply.
 [Collection("Serial")]
 public class QuickToolsTests
@@ -151,4 +146,3 @@ public class QuickToolsTests
         Assert.Equal(150.0, ObroVik.AddIns.xlQuickTools.RangeOperationsModule.Compute(200, "-%", 25));
     }
 }
-#endif
