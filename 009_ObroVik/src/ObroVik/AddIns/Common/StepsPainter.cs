@@ -11,9 +11,9 @@ namespace ObroVik.AddIns.Common
 	/// the steps before it ticked off, a line between them; with skippable, the steps after the current one are dashed.
 	/// </summary>
 	[ComVisible(false)]
-	public class StepsPainter
+	public partial class StepsPainter
 	{
-		readonly Control owner;
+		Control owner;
 		readonly int quantityStep;
 		readonly bool skippable;
 		int diameter, gap, margin;

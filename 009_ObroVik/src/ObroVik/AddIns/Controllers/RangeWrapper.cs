@@ -194,7 +194,7 @@ namespace ObroVik.AddIns.Controllers
 					OriginalName = string.IsNullOrEmpty(header) ? "Column " + letter : header,
 					FullAddress = Prefix(true) + column.get_Address(false, false, Excel.XlReferenceStyle.xlA1, false, Type.Missing),
 					FirstCellContent = Convert.ToString(first.Text),
-					FirstCellValue2 = first.Value2,
+					FirstCellValue2 = Convert.ToString(first.Value2),
 					Visible = !Convert.ToBoolean(column.EntireColumn.Hidden)
 				};
 				data.Name = data.OriginalName;
@@ -271,7 +271,7 @@ namespace ObroVik.AddIns.Controllers
 		public string OriginalName;
 		public string FullAddress;
 		public string FirstCellContent;
-		public object FirstCellValue2;
+		public string FirstCellValue2;
 		public bool Visible = true;
 		public object Tag;
 		public object Tag2;

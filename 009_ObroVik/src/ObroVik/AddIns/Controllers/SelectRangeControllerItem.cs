@@ -194,7 +194,7 @@ namespace ObroVik.AddIns.Controllers
 			return ApplyText(text, raiseEvents);
 		}
 
-		public bool SetAddress(string address, bool select, bool raiseEvents, bool crop)
+		public bool SetAddress(string address, bool select, bool raiseEvents, bool crop = false)
 		{
 			Excel.Range range = RangeWrapper.GetRangeByAddress(address);
 			if (range == null) { SetText(address, raiseEvents); return false; }

@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using ObroVik.AddIns.Styles;
+using TooltipRes = _TalraRen.ToolBox.Split_Table.TooltipRes;
 
 namespace ObroVik.AddIns.xlSplitTableWizard {
 	[ComVisible(false)]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ObroVik.AddIns.Common;
 using XlFileFormat = Microsoft.Office.Interop.Excel.XlFileFormat;
 
 namespace ObroVik.AddIns.xlSplitTableWizard
@@ -605,7 +606,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
       {
         var headerRange = selectRangeControllerItem.SelectedRange.GetHeaderRangeFullAddress();
 
-        int numHeader = this.selectRangeControllerItem.HeaderEditor.RowsCount;
+        int numHeader = ((ObroVik.AddIns.AdxControls.CheckBoxHeaderRows)this.selectRangeControllerItem.HeaderEditor).RowsCount;
 
         // With no header address stored, the first row of the selected range is used as a one-row
         // header.
@@ -645,7 +646,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
         {
           ActionProcess.SourceSSR.HeaderRangeItem = this.selectRangeControllerItemHeader;
           this.selectRangeControllerItem.SelectedRange.HeaderRowsCount = numHeader;
-          ActionProcess.SourceSSR.Item.HeaderEditor.RowsCount = numHeader;
+          ((ObroVik.AddIns.AdxControls.CheckBoxHeaderRows)ActionProcess.SourceSSR.Item.HeaderEditor).RowsCount = numHeader;
           this.selectRangeControllerItemHeader.SetAddress(headerRange, false, true);
         }
       }
@@ -653,7 +654,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
       {
         // Turning off header copy resets the header row count to zero in both places.
         this.selectRangeControllerItem.SelectedRange.HeaderRowsCount = 0;
-        ActionProcess.SourceSSR.Item.HeaderEditor.RowsCount = 0;
+        ((ObroVik.AddIns.AdxControls.CheckBoxHeaderRows)ActionProcess.SourceSSR.Item.HeaderEditor).RowsCount = 0;
       }
     }
     #endregion Additional options

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Workbook = Microsoft.Office.Interop.Excel.Workbook;
+using strings = ObroVik.AddIns.xlSplitTableWizard.Localization.strings;
 
 namespace ObroVik.AddIns.xlSplitTableWizard
 {

@@ -1,6 +1,6 @@
 namespace ObroVik.AddIns.xlSplitTableWizard
 {
-    public class swwWizard : AdxHelper.FloatingForm
+    public partial class swwWizard : AdxHelper.FloatingForm
     {
         /// <summary>
         /// RangeRec is a struct, so copies share the same Range reference but assigning Range on a

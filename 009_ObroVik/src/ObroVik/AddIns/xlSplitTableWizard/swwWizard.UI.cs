@@ -11,7 +11,6 @@ using ObroVik.AddIns.AdxControls;
 using Excel = Microsoft.Office.Interop.Excel;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Controllers;
-using ObroVik.AddIns.Settings;
 using ObroVik.AddIns.SplitWorksheetWizard;
 using ObroVik.AddIns.Templates.CustomControls;
 using Ixnenex.Common.WinForms.Native;
@@ -24,6 +23,8 @@ using Ixnenex.XL.Common.WinForms;
 using Ixnenex.Common.External;
 using Ablc = Ixnenex.Common.ExcelUtilities.Excel.ExcelAppController;
 using Ixnenex.XL.Common.Utils;
+using MyLinkLabel = ObroVik.AddIns.SplitWorkbook.MyLinkLabel;
+using TooltipRes = _TalraRen.ToolBox.Split_Table.TooltipRes;
 
 namespace ObroVik.AddIns.xlSplitTableWizard
 {

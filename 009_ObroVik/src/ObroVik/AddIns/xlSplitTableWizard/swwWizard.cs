@@ -6,6 +6,8 @@ using System.Security.Policy;
 using Microsoft.Win32;
 using System.Reflection;
 using AdxHelper.Windows.App;
+using static ObroVik.AddIns.AdxControls.ControlDPIExtensions;
+using MyLinkLabel = ObroVik.AddIns.SplitWorkbook.MyLinkLabel;
 
 namespace ObroVik.AddIns.xlSplitTableWizard
 {

@@ -111,5 +111,13 @@ namespace _TalraRen.ToolBox.Split_Table {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static System.Drawing.Bitmap Split_Table_x1_5 {
+            get { return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Split_Table_x1_5", resourceCulture))); }
+        }
+
+        internal static System.Drawing.Bitmap Split_Table_x2 {
+            get { return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Split_Table_x2", resourceCulture))); }
+        }
     }
 }

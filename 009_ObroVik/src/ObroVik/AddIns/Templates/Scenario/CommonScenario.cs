@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace ObroVik.AddIns.Templates.Scenario
 {
 	/// <summary>A saved set of a wizard's settings, one JSON file under the tool's scenario folder.</summary>
-	public class CommonScenario
+	public partial class CommonScenario
 	{
 		[JsonProperty("name", Order = 0)]
 		public string Name { get; set; }
