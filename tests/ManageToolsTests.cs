@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ObroVik.AddIns.Controllers;
+using ObroVik.AddIns.XL;
+using ObroVik.AddIns.xlSplitTableWizard.Actions;
+using ObroVik.AddIns.xlSplitTableWizard.Classes;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+// Split Table: the wizard's Finish hands on, behind the licence check, to its ActionProcess.Run (in the progress window),
+// on the range its range item holds (with a header row) and the key columns of its second page.
+public class ManageToolsTests
+{
+	private static ActionProcess SplitProcess(Excel._Worksheet ws, string address, params int[] keyColumns)
+	{
+		adxExcelUtils.Initialize((Excel.Application)ws.Application, null, null);
+		var item = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
+		item.SetRange(ws.Range[address], false);
+		var process = new ActionProcess(new AppOptions { ByKeyColumns = true, KeyRowsPerSegment = 0, TrimSpaces = false, CopyFormats = false });
+		process.SourceSSR.Item = item;
+		process.SourceSSR.RangeColumns = item.GetColumnsData();
+		foreach (int column in keyColumns)
+		{
+			process.SourceSSR.KeyColumns.Add(process.SourceSSR.RangeColumns[column]);
+			process.SourceSSR.CountIndexCharacters.Add(0);
+		}
+		process.SourceSSR.HeaderCopy = true;
+		return process;
+	}
+
+	private static Excel._Worksheet NewSheet(object[,] values)
+	{
+		Excel._Application app = new Excel.Application();
+		Excel._Worksheet ws = (Excel._Worksheet)app.Workbooks.Add(Type.Missing).ActiveSheet;
+		ws.Range["A1"].get_Resize(values.GetLength(0), values.GetLength(1)).Value2 = values;
+		return ws;
+	}
+
+	private static readonly object[,] Orders = { { "Region", "Item", "Qty" }, { "North", "pen", 2.0 }, { "South", "ink", 1.0 }, { "North", "cap", 3.0 }, { "West", "pad", 4.0 } };
+
+	[Fact]
+	public void SplitTablePutsEachKeyValueIntoAWorksheetWithTheHeader()
+	{
+		Excel._Worksheet ws = NewSheet(Orders);
+		ActionProcess process = SplitProcess(ws, "A1:C5", 0);
+		process.SourceSSR.SplitTo = ResultMode.CurrentWorkbook;
+		process.SourceSSR.NameNewWorksheet = NameNewWorksheetWith.KeyValues;
+		process.Run(null);
+		var book = (Excel.Workbook)ws.Parent;
+		Assert.Equal(new[] { "Sheet1", "North", "South", "West" }, book.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name));
+		var north = (Excel._Worksheet)book.Worksheets["North"];
+		Assert.Equal(new object[] { "Region", "Item", "Qty", "North", "pen", 2.0, "North", "cap", 3.0 }, ((object[,])north.Range["A1:C3"].Value2).Cast<object>());
+		Assert.Null(north.Range["A4"].Value2);
+		Assert.Equal("ink", ((Excel._Worksheet)book.Worksheets["South"]).Range["B2"].Value2);
+		Assert.Equal(3, process.ActionResult.SheetsCount);
+		Assert.Equal(4, process.ActionResult.RowsCount);
+		Assert.Equal(0, process.ActionResult.WorkBookCount);
+		Assert.Equal("North", ws.Range["A2"].Value2);
+	}
+
+	[Fact]
+	public void SplitTableEveryRowsMakesNumberedWorkbooksInTheFolder()
+	{
+		Excel._Worksheet ws = NewSheet(Orders);
+		ActionProcess process = SplitProcess(ws, "A1:C5");
+		process.Options.ByKeyColumns = false;
+		process.Options.RowsPerSegment = 3;
+		process.SourceSSR.SplitTo = ResultMode.MultipleWorkbooks;
+		process.SourceSSR.NameNewWorksheet = NameNewWorksheetWith.Numbers;
+		process.SourceSSR.AddBeginName = true;
+		process.SourceSSR.StringBeginName = "Part ";
+		string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "splittable-" + Guid.NewGuid().ToString("N"))).FullName;
+		process.SourceSSR.FolderToSave = folder;
+		process.Run(null);
+		Assert.Equal(new[] { "Part 1.xlsx", "Part 2.xlsx" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
+		Assert.Equal(2, process.ActionResult.WorkBookCount);
+		Assert.Contains("2", process.GetFinalMessage());
+		Directory.Delete(folder, true);
+	}
+
+	// The parts the rows go into: every N rows; by key (cut to the first characters, trimmed when names are key values);
+	// every N rows of the rows grouped by key, a key's rows kept together when asked.
+	[Theory]
+	[InlineData(false, 2, 0, false, 0, "1,2|3,4|5")]
+	[InlineData(true, 0, 0, false, 0, "1,3|2|4|5")]
+	[InlineData(true, 0, 0, false, 1, "1,3,5|2|4")]
+	[InlineData(true, 0, 2, false, 0, "1,3|2,4|5")]
+	[InlineData(true, 0, 1, false, 1, "1|3|5|2|4")]
+	[InlineData(true, 0, 1, true, 1, "1,3,5|2|4")]
+	public void SplitTablePartsFollowTheOptions(bool byKey, int rowsPerPart, int keyRowsPerPart, bool dontBreak, int characters, string expected)
+	{
+		object[,] values = { { "Key" }, { "ab" }, { "c" }, { "ab " }, { "d" }, { "ax" } };
+		var process = new ActionProcess(new AppOptions { ByKeyColumns = byKey, RowsPerSegment = rowsPerPart, KeyRowsPerSegment = keyRowsPerPart, DoNotBreakKeyValues = dontBreak, TrimSpaces = true });
+		process.SourceSSR.KeyColumns.Add(new ColumnData { Index = 0 });
+		process.SourceSSR.CountIndexCharacters.Add(characters);
+		var parts = process.GetParts(values, 1);
+		Assert.Equal(expected, string.Join("|", parts.Select(p => string.Join(",", p.Value))));
+	}
+
+	[Theory]
+	[InlineData(NameNewWorksheetWith.KeyValues, "a/b:c", 2, "abc")]
+	[InlineData(NameNewWorksheetWith.Numbers, "North", 2, "2")]
+	[InlineData(NameNewWorksheetWith.KeyValues, "", 3, "3")]
+	public void SplitTableNamesThePartsWithoutForbiddenCharacters(NameNewWorksheetWith naming, string key, int number, string expected)
+	{
+		var process = new ActionProcess(new AppOptions());
+		process.SourceSSR.NameNewWorksheet = naming;
+		Assert.Equal(expected, process.GetPartName(key, number));
+		process.SourceSSR.AddEndName = true;
+		process.SourceSSR.StringEndName = new string('x', 40);
+		Assert.Equal(31, process.GetPartName(key, number).Length);
+	}
+
+	[Fact]
+	public void SplitTableWithoutKeyColumnsIsRefusedAndAddsNoSheet()
+	{
+		Excel._Worksheet ws = NewSheet(Orders);
+		ActionProcess process = SplitProcess(ws, "A1:C5");
+		var warning = Assert.Throws<EAdxExcelAddinWarning>(() => process.Run(null));
+		Assert.Equal(ObroVik.AddIns.xlSplitTableWizard.Localization.messages.msgWarningNoKeyColumnsSelect, warning.Message);
+		Assert.Equal(1, ((Excel.Workbook)ws.Parent).Worksheets.Count);
+	}
+}
