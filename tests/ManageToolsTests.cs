@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.XL;
+using ObroVik.AddIns.xlSplitTableWizard;
 using ObroVik.AddIns.xlSplitTableWizard.Actions;
 using ObroVik.AddIns.xlSplitTableWizard.Classes;
 using Xunit;
@@ -111,6 +112,27 @@ public class ManageToolsTests
 		process.SourceSSR.AddEndName = true;
 		process.SourceSSR.StringEndName = new string('x', 40);
 		Assert.Equal(31, process.GetPartName(key, number).Length);
+	}
+
+	[Fact]
+	public void SplitTableRunsASavedScenarioOnTheCurrentSheet()
+	{
+		Excel._Worksheet ws = NewSheet(Orders);
+		var saved = new SplitTableScenario { Name = "Regions " + Guid.NewGuid().ToString("N") };
+		saved.Table.Sheet.HeaderRowsCount = 1;
+		saved.KeyColumns.Add(new SettingsColumn { Name = "Region" });
+		saved.Options.SplitByKeyColumns = true;
+		saved.Options.NewNameWithKeyValues = true;
+		saved.Options.CopyHeader = true;
+		saved.SaveToJson();
+		ActionProcess process = SplitProcess(ws, "A1:A1");
+		process.WizardScenario = (SplitTableScenario)new SplitTableScenario().LoadAllJsonFiles().Single(s => s.Name == saved.Name);
+		process.WizardScenario.UseCurrentWorkbook = true;
+		saved.Delete();
+		process.Run(null);
+		var book = (Excel.Workbook)ws.Parent;
+		Assert.Equal(new[] { "Sheet1", "North", "South", "West" }, book.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name));
+		Assert.Equal("cap", ((Excel._Worksheet)book.Worksheets["North"]).Range["B3"].Value2);
 	}
 
 	[Fact]

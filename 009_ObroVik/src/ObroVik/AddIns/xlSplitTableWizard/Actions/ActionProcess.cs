@@ -65,6 +65,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 		private const string sheetNameForbidden = "\\/?*[]:";
 		private bool stopped;
 		private ProgressValueArgs progress;
+		private bool savedHere;
 
 		public static ActionProcess Instance { get; set; }
 
@@ -195,18 +196,33 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 
 		private void split()
 		{
-			Excel.Range range = SourceSSR.Item == null ? null : SourceSSR.Item.GetRange();
+			// A saved scenario started from the scenario page brings the table and the choices the pages would give.
+			bool fromScenario = WizardScenario.IsReadyForRunning && WizardScenario.OpenedFilePath != null && !savedHere;
+			Excel.Range range = fromScenario ? applyScenario() : SourceSSR.Item == null ? null : SourceSSR.Item.GetRange();
 			ValidateSourceRange(range);
-			int header = SourceSSR.Item.SelectedRange.HeaderRowsCount;
+			int header = fromScenario ? WizardScenario.Table.Sheet.HeaderRowsCount : SourceSSR.Item.SelectedRange.HeaderRowsCount;
 			object[,] values = range.Value2 as object[,];
+			if (fromScenario && values != null && header > 0)
+				foreach (SettingsColumn column in WizardScenario.KeyColumns)
+					for (int c = 0; c < values.GetLength(1); c++)
+						if (Convert.ToString(values[values.GetLowerBound(0), values.GetLowerBound(1) + c]) == column.Name)
+						{
+							SourceSSR.KeyColumns.Add(new ColumnData { Index = c, Name = column.Name });
+							SourceSSR.CountIndexCharacters.Add(column.NumberOfCharacters);
+							break;
+						}
 			if (values == null || values.GetLength(0) <= header)
 				throw new EAdxExcelAddinWarning(messages.msgWarningRangeHasNoDataRows);
 			int cols = values.GetLength(1), r0 = values.GetLowerBound(0), c0 = values.GetLowerBound(1);
 			object[,] headerValues = null;
 			if (SourceSSR.HeaderCopy)
 			{
-				Excel.Range headerRange = SourceSSR.HeaderRangeItem != null && !SourceSSR.HeaderRangeItem.IsEmptyRange() ? SourceSSR.HeaderRangeItem.GetRange() : null;
-				headerValues = headerRange != null ? headerRange.Value2 as object[,] : header > 0 ? (object[,])((Excel.Range)range.get_Resize(header, Type.Missing)).Value2 : null;
+				Excel.Range headerRange = !fromScenario && SourceSSR.HeaderRangeItem != null && !SourceSSR.HeaderRangeItem.IsEmptyRange() ? SourceSSR.HeaderRangeItem.GetRange() : null;
+				headerValues = headerRange == null ? new object[header, cols] : headerRange.Value2 as object[,] ?? new object[,] { { headerRange.Value2 } };
+				if (headerRange == null)
+					for (int r = 0; r < header; r++)
+						for (int c = 0; c < cols; c++)
+							headerValues[r, c] = values[r0 + r, c0 + c];
 			}
 			var parts = GetParts(values, header);
 			if (progress != null)
@@ -252,6 +268,31 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 			ActionResult.SheetsCount = parts.Count;
 		}
 
+		/// <summary>The scenario's table (the active sheet's, or its sheet in its workbook) and its options.</summary>
+		private Excel.Range applyScenario()
+		{
+			SplitTableScenarioParams o = WizardScenario.Options;
+			Excel.Workbook book = WizardScenario.UseCurrentWorkbook ? adxExcelUtils.Application.ActiveWorkbook : adxExcelUtils.Application.Workbooks.Open(WizardScenario.Table.FilePath);
+			Excel._Worksheet sheet = (Excel._Worksheet)(WizardScenario.UseCurrentWorkbook ? book.ActiveSheet : book.Worksheets[WizardScenario.Table.Sheet.Name]);
+			Options.ByKeyColumns = o.SplitByKeyColumns;
+			Options.RowsPerSegment = o.SplitEveryRows;
+			Options.KeyRowsPerSegment = o.SplitEveryKeyRows;
+			Options.TrimSpaces = o.TrimSpaces;
+			Options.DoNotBreakKeyValues = o.DoNotBreakKeyValues;
+			Options.CopyFormats = o.UseTheFirstRowToPreserveFormatting;
+			SourceSSR.SplitTo = o.DestinationResult;
+			SourceSSR.FolderToSave = o.DestinationFolder;
+			SourceSSR.HeaderCopy = o.CopyHeader;
+			SourceSSR.NameNewWorksheet = o.NewNameWithKeyValues ? NameNewWorksheetWith.KeyValues : NameNewWorksheetWith.Numbers;
+			SourceSSR.AddBeginName = !string.IsNullOrEmpty(o.BeforeName);
+			SourceSSR.StringBeginName = o.BeforeName;
+			SourceSSR.AddEndName = !string.IsNullOrEmpty(o.AfterName);
+			SourceSSR.StringEndName = o.AfterName;
+			SourceSSR.KeyColumns.Clear();
+			SourceSSR.CountIndexCharacters.Clear();
+			return sheet.UsedRange;
+		}
+
 		private void writePart(Excel.Worksheet sheet, object[,] headerValues, object[,] values, List<int> rows, int r0, int c0, int cols, Excel.Range source, int header)
 		{
 			int top = headerValues == null ? 0 : headerValues.GetLength(0);
@@ -285,6 +326,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 		{
 			WizardScenario.Name = name;
 			WizardScenario.SaveToJson();
+			savedHere = true;
 			return true;
 		}
 
