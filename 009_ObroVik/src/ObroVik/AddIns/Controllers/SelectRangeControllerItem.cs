@@ -87,7 +87,8 @@ namespace ObroVik.AddIns.Controllers
 		{
 			if (headerEditor == null) return;
 			SelectedRange.HeaderRowsCount = HeaderRowsCount;
-			if (ParentController != null) ParentController.OnHeaderRowsCountChanged(new HeaderRowsCountChangedEventArgs(SelectedRange.HeaderRowsCount, this));
+			// The controller hears of it once the item holds a range (a wizard hooks its handlers up before it has one).
+			if (ParentController != null && !SelectedRange.IsEmpty()) ParentController.OnHeaderRowsCountChanged(new HeaderRowsCountChangedEventArgs(SelectedRange.HeaderRowsCount, this));
 		}
 
 		void OnEditorTextChanged(object sender, EventArgs e)
