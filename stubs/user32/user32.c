@@ -15,3 +15,7 @@ int GetDpiForWindow(intptr_t hWnd) { return 96; }
 #include <string.h>
 static char names[256][128]; static unsigned count;
 unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < count; i++) if (!strcmp(names[i], name)) return 0xC000 + i; if (count == 256) return 0; strncpy(names[count], name, 127); return 0xC000 + count++; }
+/* GetForegroundWindow, GetClassName (Split Table's wizard starts only over Excel's main window): Excel's stand-in is the
+   foreground application and its main window is handle 0 (its Application.Hwnd), of class XLMAIN; no other native window is known. */
+intptr_t GetForegroundWindow(void) { return 0; }
+int GetClassName(intptr_t hWnd, char *name, int count) { if (count <= 0) return 0; strncpy(name, hWnd == 0 ? "XLMAIN" : "", count - 1); name[count - 1] = 0; return (int)strlen(name); }
