@@ -67,6 +67,7 @@ Namespace Microsoft.Office.Interop.Excel
 		ReadOnly Property Range(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range
 		Property ScreenUpdating As Boolean
 		Property DisplayAlerts As Boolean
+		Property SheetsInNewWorkbook As Integer
 		Property EnableEvents As Boolean
 		Property Interactive As Boolean
 		Property Visible As Boolean
@@ -289,6 +290,8 @@ Namespace Microsoft.Office.Interop.Excel
 		End Property
 		Public Property ScreenUpdating As Boolean = True Implements _Application.ScreenUpdating
 		Public Property DisplayAlerts As Boolean = True Implements _Application.DisplayAlerts
+		' <summary>How many sheets a new workbook gets.</summary>
+		Public Property SheetsInNewWorkbook As Integer = 1 Implements _Application.SheetsInNewWorkbook
 		Public Property EnableEvents As Boolean = True Implements _Application.EnableEvents
 		Public Property Interactive As Boolean = True Implements _Application.Interactive
 		Public Property Visible As Boolean = True Implements _Application.Visible
@@ -481,12 +484,16 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			App.Books.Add(b)
 			b.Activate()
 		End Sub
-		''' <summary>A new workbook: one empty sheet, or the sheets of the template file.</summary>
+		''' <summary>A new workbook: SheetsInNewWorkbook empty sheets, or the sheets of the template file.</summary>
 		Public Function Add(Optional Template As Object = Nothing) As Workbook Implements Workbooks.Add
 			Dim n = 1
 			While App.Books.Any(Function(x) x.Name = "Book" & n) : n += 1 : End While
 			Dim b As New Workbook(App, "Book" & n)
-			If TypeOf Template Is String AndAlso File.Exists(CStr(Template)) Then b.Load(CStr(Template)) : b.FullName = "Book" & n Else b.SheetList.Add(New WorksheetObj(b, "Sheet1"))
+			If TypeOf Template Is String AndAlso File.Exists(CStr(Template)) Then
+				b.Load(CStr(Template)) : b.FullName = "Book" & n
+			Else
+				For i = 1 To Math.Max(1, App.SheetsInNewWorkbook) : b.SheetList.Add(New WorksheetObj(b, "Sheet" & i)) : Next
+			End If
 			b.ActiveSheetObj = b.SheetList(0)
 			Join(b)
 			App.RaiseNewWorkbook(b)

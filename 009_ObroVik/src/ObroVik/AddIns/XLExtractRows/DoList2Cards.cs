@@ -7,6 +7,7 @@ using Microsoft.Office.Interop.Excel;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Common.XL;
 using ObroVik.AddIns.XLExtractRows;
+using AddinModule = _TalraRen.AddinModule;
 
 namespace ObroVik.AddIns.XLExtractRows
 {
@@ -66,6 +67,7 @@ namespace ObroVik.AddIns.XLExtractRows
         public Microsoft.Office.Interop.Excel.Range rangeSource // Excel.Range
         {
             get { return _rangeSource; }
+            set { SetRangeSource(value); }
         }
 
         /// <summary>
