@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.XL;
+using DoList2Cards = ObroVik.AddIns.XLExtractRows.DoList2Cards;
 using ObroVik.AddIns.xlSplitTableWizard;
 using ObroVik.AddIns.xlSplitTableWizard.Actions;
 using ObroVik.AddIns.xlSplitTableWizard.Classes;
@@ -143,5 +144,62 @@ public class ManageToolsTests
 		var warning = Assert.Throws<EAdxExcelAddinWarning>(() => process.Run(null));
 		Assert.Equal(ObroVik.AddIns.xlSplitTableWizard.Localization.messages.msgWarningNoKeyColumnsSelect, warning.Message);
 		Assert.Equal(1, ((Excel.Workbook)ws.Parent).Worksheets.Count);
+	}
+}
+
+// Extract Data: nothing in the suite starts it (no manager, no button); its wizard's Finish hands on to DoList2Cards.Execute
+// on the selection's visible cells, with the header rows and the columns its pages chose.
+public class ExtractDataTests
+{
+	private static DoList2Cards Cards(Excel._Worksheet ws, string address)
+	{
+		adxExcelUtils.Initialize((Excel.Application)ws.Application, null, null);
+		var cards = new DoList2Cards { ProgressBarStepProc = () => { } };
+		cards.rangeSource = ws.Range[address].SpecialCells(Excel.XlCellType.xlCellTypeVisible);
+		cards.inHeaderRows = 1;
+		cards.InitColumnsList();
+		return cards;
+	}
+
+	private static object[] Values(Excel._Worksheet ws, string address) { return ((object[,])ws.Range[address].Value2).Cast<object>().ToArray(); }
+
+	[Fact]
+	public void ExtractDataGroupsTheRowsOfEachKeyIntoCardsOnASheetWithoutHiddenColumns()
+	{
+		Excel._Application app = new Excel.Application();
+		Excel._Worksheet ws = (Excel._Worksheet)app.Workbooks.Add(Type.Missing).ActiveSheet;
+		ws.Range["A1:D4"].Value2 = new object[,] { { "Region", "Note", "Item", "Qty" }, { "North", "x", "pen", 2.0 }, { "South", "y", "ink", 1.0 }, { "North", "z", "cap", 3.0 } };
+		ws.Range["B1"].EntireColumn.Hidden = true;
+		DoList2Cards cards = Cards(ws, "A1:D4");
+		cards.boToSameWorkbook = true;
+		bool largeSheetCount;
+		cards.Execute(out largeSheetCount);
+		var book = (Excel.Workbook)ws.Parent;
+		Assert.Equal(new[] { "Sheet1", "North", "South" }, book.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name));
+		Assert.Equal(new object[] { "Region", "North", "North", "Item", "pen", "cap", "Qty", 2.0, 3.0 }, Values((Excel._Worksheet)book.Worksheets["North"], "A1:C3"));
+		Assert.Equal(new object[] { "Region", "South", "Item", "ink", "Qty", 1.0 }, Values((Excel._Worksheet)book.Worksheets["South"], "A1:B3"));
+		Assert.False(largeSheetCount);
+	}
+
+	[Fact]
+	public void ExtractDataPutsUngroupedCardsBelowEachOtherInANewWorkbookAndABlankKeyOnSheetEmpty()
+	{
+		var excel = ObroVikHost.Program.CreateExcel("");
+		var module = new _TalraRen.AddinModule();
+		module.ConnectToHost(excel);
+		var ws = (Excel._Worksheet)excel.ActiveSheet;
+		ws.Range["A1:B3"].Value2 = new object[,] { { "Key", "Val" }, { "a", 1.0 }, { null, 2.0 } };
+		DoList2Cards cards = Cards(ws, "A1:B3");
+		cards.boGroup = false;
+		cards.boToMultipleSheets = false;
+		bool largeSheetCount;
+		cards.Execute(out largeSheetCount);
+		var sheet = (Excel._Worksheet)excel.ActiveWorkbook.Worksheets[1];
+		Assert.NotSame(ws.Parent, excel.ActiveWorkbook);
+		Assert.Equal("Extracted Rows", sheet.Name);
+		Assert.Equal(new object[] { "Key", "a", "Val", 1.0, null, null, "Key", null, "Val", 2.0 }, Values(sheet, "A1:B5"));
+		cards = Cards(ws, "A1:B3");
+		cards.Execute(out largeSheetCount);
+		Assert.Equal(new[] { "Empty", "a" }, excel.ActiveWorkbook.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name));
 	}
 }

@@ -31,7 +31,7 @@ namespace ObroVik.AddIns.XLExtractRows
             _inSourceCols = cols.Count;
             int firstRow = rows.Min, firstCol = cols.Min;
             Worksheet sheet = (Worksheet)range.Worksheet;
-            Range block = sheet.Range[sheet.Cells[firstRow, firstCol], sheet.Cells[rows.Max, cols.Max]];
+            Range block = sheet.get_Range((Range)sheet.Cells[firstRow, firstCol], (Range)sheet.Cells[rows.Max, cols.Max]);
             object[,] values = block.Value2 as object[,] ?? new object[,] { { block.Value2 } };
             int r0 = values.GetLowerBound(0), c0 = values.GetLowerBound(1);
             arraySource = (object[,])Array.CreateInstance(typeof(object), new[] { _inSourceRows, _inSourceCols }, new[] { 1, 1 });
@@ -63,7 +63,7 @@ namespace ObroVik.AddIns.XLExtractRows
         {
             if (arrayTarget.Length == 0)
                 return;
-            Range target = sheetTarget.Range[sheetTarget.Cells[pos.TopLeft.Row, pos.TopLeft.Column], sheetTarget.Cells[pos.BottomRight.Row, pos.BottomRight.Column]];
+            Range target = sheetTarget.get_Range((Range)sheetTarget.Cells[pos.TopLeft.Row, pos.TopLeft.Column], (Range)sheetTarget.Cells[pos.BottomRight.Row, pos.BottomRight.Column]);
             target.Value2 = arrayTarget;
             adxUtils.ReleaseComObject(target);
         }
