@@ -19,6 +19,8 @@ namespace AdxHelper
 
 		public void PostCallback(AsyncHandler callback, object param = null, int delay = 0) { PostCallback(null, callback, param, delay); }
 
+		public void PostCallback(int id, AsyncHandler callback, object param = null, int delay = 0) { PostCallback(id.ToString(), callback, param, delay); }
+
 		public void PostCallback(string name, AsyncHandler callback, object param = null, int delay = 0)
 		{
 			if (UseThreadPool)

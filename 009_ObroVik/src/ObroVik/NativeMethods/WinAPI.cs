@@ -33,8 +33,8 @@ namespace ObroVik.NativeMethods
 		public struct RECT
 		{
 			public int Left, Top, Right, Bottom;
-			public int Width { get { return Right - Left; } }
-			public int Height { get { return Bottom - Top; } }
+			public int Width() { return Right - Left; }
+			public int Height() { return Bottom - Top; }
 			public Rectangle ToRectangle() { return Rectangle.FromLTRB(Left, Top, Right, Bottom); }
 		}
 		[StructLayout(LayoutKind.Sequential)]
@@ -157,7 +157,7 @@ namespace ObroVik.NativeMethods
 		/// <summary>
 		/// Walks the child windows of parent for the first one of the class (and caption, when one is given).
 		/// </summary>
-		public static IntPtr FindChildWindow(IntPtr parent, string caption, string className, bool recursive)
+		public static IntPtr FindChildWindow(IntPtr parent, string caption, string className, bool recursive = false)
 		{
 			IntPtr found = IntPtr.Zero;
 			EnumWindowsProc proc = (h, l) =>

@@ -67,7 +67,7 @@ namespace ObroVik.AddIns.XL
 			Continue = 0, Ok = 0, ccContinue = 0, crOK = 0, ethNotError = 0, ethOperationSuccessful = 0, lcOK = 0, lcPassed = 0, lcrOk = 0, lcsOK = 0,
 			Cancel = 1, Abort = 1, AbortLoad = 1, Ambiguous = 1, DontStart = 1, Error = 1, ExitMethod = 1, FAIL = 1, FAILED = 1, Fail = 1, Failed = 1, False = 1,
 			IncorectData = 1, No = 1, None = 1, adxLCUnsatisfied = 1, crCancel = 1, crError = 1, crFail = 1, crFailed = 1, crNothing = 1, frFailed = 1,
-			irFailed = 1, launchForbidden = 1, lcInvalid = 1
+			irFailed = 1, launchForbidden = 1, lcInvalid = 1, DoesNotPass = 1
 		}
 
 		protected LaunchConditions() { }
