@@ -18,3 +18,5 @@ namespace ObroVik.AddIns.ThreatControl { }
 namespace ObroVik.AddIns.UserControls { }
 namespace ObroVik.AddIns.XLConsolidate { }
 namespace ObroVik.AddIns.xlTemplateUtils { }
+namespace ImageKeys { }
+namespace ObroVik.LV { }
