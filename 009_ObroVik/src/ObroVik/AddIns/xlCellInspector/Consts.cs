@@ -6,7 +6,7 @@ using ObroVik.AddIns.Common;
 namespace ObroVik.AddIns.xlCellInspector
 {
     [ComVisible(false)]
-    public static class Consts
+    public static partial class Consts
     {
         /// <summary>
         /// A new properties object on every call, read by the licence check of the tools.
