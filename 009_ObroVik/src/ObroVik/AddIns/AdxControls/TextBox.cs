@@ -327,6 +327,8 @@ namespace ObroVik.AddIns.AdxControls
 		public bool SelectAllOnFocus { get; set; }
 		public bool UseDefaultStyle { get; set; }
 		public event ValueChangingEventHandler ValueChanging;
+		/// <summary>The up-down box that takes the keys.</summary>
+		public NumericUpDown InnerSpinner { get { return this; } }
 
 		public Spinner()
 		{

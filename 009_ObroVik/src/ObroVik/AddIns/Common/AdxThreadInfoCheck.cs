@@ -196,6 +196,8 @@ namespace ObroVik.AddIns.Common
 
 		public bool Execute(AdxThreadInfo info) { return Execute(info, DialogueMode.Normal, true); }
 
+		public bool Execute(AdxThreadInfoProperties properties) { return Execute(properties, DialogueMode.Normal, DisplayModeParameters.Instance); }
+
 		bool Execute(AdxThreadInfo info, DialogueMode mode, bool showDialogs)
 		{
 			if (info.Allowed) return true;
