@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -144,5 +146,262 @@ public class QuickToolsTests
         Assert.Equal(3, m.Apply(r, "%", 50));
         Assert.Equal(new object[] { 15.0, "x", 9.0, 7.0 }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
         Assert.Equal(150.0, ObroVik.AddIns.xlQuickTools.RangeOperationsModule.Compute(200, "-%", 25));
+    }
+}
+
+// Cross Selection: the toggle hands on, behind the licence check, to showLayout: a WindowContext of the active window (its panes and
+// the selection's areas) and the LayoutView that tints the rows and columns of the selection.
+[Collection("Serial")]
+public class CrossSelectionTests
+{
+    static ObroVik.AddIns.xlCrossSelection.WindowContext Context(string select)
+    {
+        var excel = ObroVikHost.Program.CreateExcel("a,b,c;1,2,3;4,5,6");
+        new _TalraRen.AddinModule().ConnectToHost(excel);
+        ((Excel._Worksheet)excel.ActiveSheet).get_Range(select, System.Type.Missing).Select();
+        var context = new ObroVik.AddIns.xlCrossSelection.WindowContext(excel.ActiveWindow);
+        // The pane's place on the screen, as UI Automation gives it on Windows.
+        context.Panes[0].SetBounds(new System.Drawing.RectangleF(0, 0, 300, 200));
+        return context;
+    }
+
+    [Fact]
+    public void TintsTheSelectedCellsRowAndColumn_NotTheCell()
+    {
+        var pane = Context("B2").Panes[0];
+        var cell = pane.GetSelectedRects().Single();
+        using (var view = new ObroVik.AddIns.xlCrossSelection.LayoutView { GetDrawingAreas = draw => draw(pane.Bounds, pane.GetSelectedRects()) })
+        {
+            view.SetBounds(0, 0, 300, 200);
+            view.UpdateLayer();
+            var layer = (System.Drawing.Bitmap)view.BackgroundImage;
+            int x = (int)(cell.Left + cell.Width / 2), y = (int)(cell.Top + cell.Height / 2);
+            Assert.Equal(new[] { 0, 80, 80, 0 }, new[] { layer.GetPixel(x, y).A, layer.GetPixel(290, y).A, layer.GetPixel(x, 190).A, layer.GetPixel(290, 190).A }.Select(a => (int)a));
+        }
+    }
+
+    [Theory]
+    [InlineData("A1:B2,D3", 2)]
+    [InlineData("B:B", 0)]
+    [InlineData("2:2", 0)]
+    public void EachAreaGetsItsCross_WholeRowsAndColumnsNone(string select, int areas)
+    {
+        Assert.Equal(areas, Context(select).SelectedAreas.Count);
+    }
+}
+
+// Watermark: the pane's Insert button hands on to the watermark's Insert (WatermarkManager.InsertWatermark), its Clear button to
+// WatermarkManager.ClearWatermark; the pane opens behind the licence check.
+[Collection("Serial")]
+public class WatermarkTests
+{
+    static Excel.Application excel;
+
+    static Excel._Worksheet Sheet(string header)
+    {
+        excel = ObroVikHost.Program.CreateExcel("a,b;1,2");
+        new _TalraRen.AddinModule().ConnectToHost(excel);
+        var sheet = (Excel._Worksheet)excel.ActiveSheet;
+        sheet.PageSetup.CenterHeader = header;
+        return sheet;
+    }
+
+    static string Picture(int size)
+    {
+        var file = System.IO.Path.GetTempFileName() + ".png";
+        using (var b = new System.Drawing.Bitmap(size, size)) b.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+        return file;
+    }
+
+    static string Lines(int n) => string.Concat(Enumerable.Repeat("&11\n", n));
+
+    [Fact]
+    public void InsertPutsThePictureUnderTheHeadersText_ClearTakesItOut()
+    {
+        var s = Sheet("Draft");
+        var w = new ObroVik.AddIns.xlWatermark.WatermarkPictureFile { FileName = Picture(96) };
+        w.Insert();
+        // A4 less the margins leaves 243.66 mm; the 19 mm picture is pushed down by (243.66 - 19) / 6.5 / 2 = 17 lines, one of them the text.
+        Assert.Equal("Draft" + Lines(16) + "&G", s.PageSetup.CenterHeader);
+        Assert.Equal(w.FileName, s.PageSetup.CenterHeaderPicture.Filename);
+        Assert.Equal(Microsoft.Office.Core.MsoPictureColorType.msoPictureWatermark, s.PageSetup.CenterHeaderPicture.ColorType);
+        Assert.Equal(Excel.XlWindowView.xlPageLayoutView, excel.ActiveWindow.View);
+        ObroVik.AddIns.xlWatermark.WatermarkManager.ClearWatermark();
+        Assert.Equal("Draft", s.PageSetup.CenterHeader);
+        Assert.Equal(Excel.XlWindowView.xlNormalView, excel.ActiveWindow.View);
+    }
+
+    [Fact]
+    public void TextWatermark_IsDrawnIntoAPictureForTheHeader_ThatGoesAfterwards()
+    {
+        var s = Sheet("");
+        new ObroVik.AddIns.xlWatermark.WatermarkText { Text = "DRAFT", Transparency = false }.Insert();
+        Assert.EndsWith("&G", s.PageSetup.CenterHeader);
+        Assert.False(System.IO.File.Exists(s.PageSetup.CenterHeaderPicture.Filename));
+        Assert.Equal(Microsoft.Office.Core.MsoPictureColorType.msoPictureAutomatic, s.PageSetup.CenterHeaderPicture.ColorType);
+    }
+
+    [Fact]
+    public void PictureWithoutAFile_IsNotInserted()
+    {
+        var s = Sheet("Draft");
+        var shown = MessageBoxes.Answering(() => new ObroVik.AddIns.xlWatermark.WatermarkPictureFile().Insert());
+        Assert.Contains(ObroVik.AddIns.xlWatermark.Localization.messages.PleaseMakeSureAllSettingsIsSet, shown);
+        Assert.Equal("Draft", s.PageSetup.CenterHeader);
+    }
+
+    [Theory]
+    [InlineData(Excel.XlPaperSize.xlPaperA4, 210, 297)]
+    [InlineData(Excel.XlPaperSize.xlPaperLetter, 203, 279)]
+    [InlineData(Excel.XlPaperSize.xlPaperUser, 0, 0)]
+    public void PaperSizeInMillimetres_InchesTruncated(Excel.XlPaperSize paper, int width, int height)
+    {
+        Assert.Equal(new System.Drawing.Size(width, height), ObroVik.AddIns.xlWatermark.WatermarkManager.GetPaperSize(paper));
+    }
+}
+
+// Cell Inspector: the button hands on, behind the licence check, to the inspector's ContentView: the selected cell on every sheet,
+// and a value typed for it written to the same cell of every checked sheet.
+[Collection("Serial")]
+public class CellInspectorTests
+{
+    static Excel._Workbook Book(params string[] values)
+    {
+        var excel = ObroVikHost.Program.CreateExcel("");
+        new _TalraRen.AddinModule().ConnectToHost(excel);
+        var book = (Excel._Workbook)excel.ActiveWorkbook;
+        for (int i = 1; i < values.Length; i++) book.Worksheets.Add(System.Type.Missing, book.Worksheets[book.Worksheets.Count], System.Type.Missing, System.Type.Missing);
+        for (int i = 0; i < values.Length; i++) ((Excel._Worksheet)book.Worksheets[i + 1]).get_Range("B2", System.Type.Missing).Value2 = values[i];
+        ((Excel._Worksheet)book.Worksheets[1]).Activate();
+        ((Excel._Worksheet)book.Worksheets[1]).get_Range("B2", System.Type.Missing).Select();
+        return book;
+    }
+
+    static ObroVik.AddIns.xlCellInspector.ContentView Inspect()
+    {
+        var view = new ObroVik.AddIns.xlCellInspector.ContentView(true);
+        view.UpdateCellAddress();
+        typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("UpdateContentTree", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, null);
+        return view;
+    }
+
+    static object B2(Excel._Workbook book, int sheet) => ((Excel._Worksheet)book.Worksheets[sheet]).get_Range("B2", System.Type.Missing).Value2;
+
+    [Fact]
+    public void ShowsTheCellOnEverySheet_ATypedValueGoesToEveryCheckedSheet_NotToAProtectedOne()
+    {
+        var book = Book("x", "y", "z");
+        ((Excel._Worksheet)book.Worksheets[3]).Protect(System.Type.Missing, System.Type.Missing, true);
+        var view = Inspect();
+        var sheets = view.treeContent.Nodes[0].Nodes.Cast<ObroVik.AddIns.AdxControls.TableNode>().ToList();
+        Assert.Equal(new[] { "x", "y", "z" }, sheets.Select(n => (n.Tag as ObroVik.AddIns.xlCellInspector.CellWrapper).TextFirstCell));
+        Assert.True((sheets[2].Tag as ObroVik.AddIns.xlCellInspector.CellWrapper).Protected);
+        typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("commitCheckedNodes", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { "7" });
+        Assert.Equal(new object[] { "7", "7", "z" }, new[] { B2(book, 1), B2(book, 2), B2(book, 3) });
+    }
+}
+
+// Picture to Cells: each menu button hands on, behind the licence check, to Execute, which (after the file dialog) runs Run with the
+// chosen files: one picture a cell down the column (Vertically) or along the row (Horizontally).
+[Collection("Serial")]
+public class PictureToCellsTests
+{
+    static Excel._Worksheet sheet;
+
+    static ObroVik.AddIns.xlPictureToCells.AddinManager Manager(string select, params string[] files)
+    {
+        var excel = ObroVikHost.Program.CreateExcel("a,b;1,2");
+        var module = new _TalraRen.AddinModule();
+        module.ConnectToHost(excel);
+        sheet = (Excel._Worksheet)excel.ActiveSheet;
+        sheet.get_Range(select, System.Type.Missing).Select();
+        var list = (List<ObroVik.AddIns.Common.IModule>)typeof(_TalraRen.AddinModule).GetField("addinManagers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module);
+        var manager = list.OfType<ObroVik.AddIns.xlPictureToCells.AddinManager>().Single();
+        typeof(ObroVik.AddIns.xlPictureToCells.AddinManager).GetField("selectedFiles", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, files);
+        return manager;
+    }
+
+    static string Picture(int width, int height)
+    {
+        var file = System.IO.Path.GetTempFileName() + ".png";
+        using (var b = new System.Drawing.Bitmap(width, height)) b.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+        return file;
+    }
+
+    static float[] Place(Excel.Shape s) => new[] { s.Left, s.Top, s.Width, s.Height };
+
+    [Fact]
+    public void Vertically_FitToCell_OnePictureACellDown_ScaledToTheCellsHeight_NoPictureSkipped()
+    {
+        var o = ObroVik.AddIns.xlPictureToCells.Options.Instance;
+        o.PasteBy = ObroVik.AddIns.xlPictureToCells.PasteType.Vertically;
+        o.FitTo = ObroVik.AddIns.xlPictureToCells.FitType.Cell;
+        o.InsertLink = o.CreateBackup = false;
+        var text = System.IO.Path.GetTempFileName();
+        Manager("A1", Picture(40, 20), text, Picture(30, 30)).Run(new ObroVik.AddIns.Templates.ProgressValueArgs());
+        var a1 = sheet.get_Range("A1", System.Type.Missing);
+        float h = System.Convert.ToSingle(a1.Height), top2 = System.Convert.ToSingle(sheet.get_Range("A3", System.Type.Missing).Top);
+        Assert.Equal(2, sheet.Shapes.Count);
+        Assert.Equal(new[] { 0f, 0f, 2 * h, h }, Place(sheet.Shapes.Item(1)));
+        Assert.Equal(new[] { 0f, top2, h, h }, Place(sheet.Shapes.Item(2)));
+    }
+
+    [Fact]
+    public void Horizontally_WithLinks_TheLinksGoIntoANewRowBelow()
+    {
+        var o = ObroVik.AddIns.xlPictureToCells.Options.Instance;
+        o.PasteBy = ObroVik.AddIns.xlPictureToCells.PasteType.Horizontally;
+        o.FitTo = ObroVik.AddIns.xlPictureToCells.FitType.Cell;
+        o.InsertLink = true;
+        o.CreateBackup = false;
+        var files = new[] { Picture(20, 10), Picture(10, 10) };
+        try { Manager("A1", files).Run(new ObroVik.AddIns.Templates.ProgressValueArgs()); } finally { o.InsertLink = false; }
+        Assert.Equal(2, sheet.Shapes.Count);
+        Assert.Equal($"=HYPERLINK(\"{files[1]}\",\"{System.IO.Path.GetFileName(files[1])}\")", sheet.get_Range("B2", System.Type.Missing).Formula);
+        Assert.Equal(1.0, sheet.get_Range("A4", System.Type.Missing).Value2);
+    }
+}
+
+// Formula Editor: the button hands on, behind the licence check, to showForm, which shows EditorTaskpane; its editor is a WebView2
+// page that needs Windows 10 1903 and Excel 16 build 11629: on this host the pane opens and says that it can't.
+[Collection("Serial")]
+public class FormulaEditorTests
+{
+    [Fact]
+    public void PaneOpens_AndSaysTheEditorIsNotSupportedHere()
+    {
+        var excel = ObroVikHost.Program.CreateExcel("=1+2");
+        var module = new _TalraRen.AddinModule();
+        module.ConnectToHost(excel);
+        var manager = ObroVik.AddIns.xlFormulaEditor.AddinManager.Instance;
+        ObroVik.AddIns.xlFormulaEditor.EditorTaskpane.visibility = true;
+        ObroVik.AddIns.Common.XlTaskPanesManager.ShowTaskPane(manager.TaskPaneItem, true);
+        var pane = (ObroVik.AddIns.xlFormulaEditor.EditorTaskpane)manager.TaskPaneItem.TaskPaneInstance;
+        Assert.True(pane.Visible);
+        Assert.False(manager.IsEditorSupported);
+        var label = (System.Windows.Forms.Control)typeof(ObroVik.AddIns.xlFormulaEditor.EditorTaskpane).GetField("lbNotSupported", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane);
+        Assert.True(label.Visible);
+    }
+}
+
+static class MessageBoxes
+{
+    /// <summary>Runs the action and closes the message boxes it shows; returns their texts.</summary>
+    public static string Answering(System.Action action)
+    {
+        var shown = new System.IO.StringWriter();
+        var field = (System.Func<System.Windows.Forms.Form, FieldInfo>)(f => f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance));
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal && field(f) != null).ToArray())
+            {
+                shown.WriteLine(field(f).GetValue(f));
+                f.Close();
+            }
+        };
+        timer.Start();
+        try { action(); } finally { timer.Stop(); }
+        return shown.ToString();
     }
 }

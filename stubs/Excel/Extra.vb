@@ -297,7 +297,22 @@ Namespace Microsoft.Office.Interop.Excel
 	End Class
 
 	Public Class Graphic
-		Public Property Filename As String = ""
+		Private fileNameValue As String = ""
+		''' <summary>The picture file; setting it takes the picture's size in points, as Excel does.</summary>
+		Public Property Filename As String
+			Get
+				Return fileNameValue
+			End Get
+			Set(v As String)
+				fileNameValue = v
+				If IO.File.Exists(v) Then
+					Using img = System.Drawing.Image.FromFile(v)
+						Width = CSng(img.Width * 72 / img.HorizontalResolution)
+						Height = CSng(img.Height * 72 / img.VerticalResolution)
+					End Using
+				End If
+			End Set
+		End Property
 		Public Property Height As Single
 		Public Property Width As Single
 		Public Property ColorType As Microsoft.Office.Core.MsoPictureColorType = Microsoft.Office.Core.MsoPictureColorType.msoPictureAutomatic

@@ -19,10 +19,19 @@ namespace System.Runtime.InteropServices
 		public static int SizeOf(Type t) => M.SizeOf(t);
 		public static void WriteInt32(IntPtr ptr, int val) => M.WriteInt32(ptr, val);
 		public static int ReadInt32(IntPtr ptr) => M.ReadInt32(ptr);
-		public static int AddRef(IntPtr pUnk) => M.AddRef(pUnk);
-		public static int Release(IntPtr pUnk) => M.Release(pUnk);
-		public static object GetObjectForIUnknown(IntPtr pUnk) => M.GetObjectForIUnknown(pUnk);
-		public static IntPtr GetIUnknownForObject(object o) => M.GetIUnknownForObject(o);
+		// A host object that is not a COM object gets an ID for its IUnknown (no COM wrapper, which Mono can't unload):
+		// AddRef and Release count nothing on it, GetObjectForIUnknown gives the object back.
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, object> ids = new System.Runtime.CompilerServices.ConditionalWeakTable<object, object>();
+		static readonly System.Collections.Generic.Dictionary<IntPtr, WeakReference> objects = new System.Collections.Generic.Dictionary<IntPtr, WeakReference>();
+		static bool IsHostId(IntPtr p) { lock (objects) return objects.ContainsKey(p); }
+		public static IntPtr GetIUnknownForObject(object o)
+		{
+			if (M.IsComObject(o)) return M.GetIUnknownForObject(o);
+			lock (objects) return (IntPtr)ids.GetValue(o, x => { IntPtr id = new IntPtr(0x10000 + 16 * objects.Count); objects[id] = new WeakReference(x); return id; });
+		}
+		public static int AddRef(IntPtr pUnk) => IsHostId(pUnk) ? 1 : M.AddRef(pUnk);
+		public static int Release(IntPtr pUnk) => IsHostId(pUnk) ? 0 : M.Release(pUnk);
+		public static object GetObjectForIUnknown(IntPtr pUnk) { lock (objects) if (objects.TryGetValue(pUnk, out WeakReference r)) return r.Target; return M.GetObjectForIUnknown(pUnk); }
 		public static IntPtr AllocHGlobal(int cb) => M.AllocHGlobal(cb);
 		public static void FreeHGlobal(IntPtr hglobal) => M.FreeHGlobal(hglobal);
 		public static void StructureToPtr(object structure, IntPtr ptr, bool fDeleteOld) => M.StructureToPtr(structure, ptr, fDeleteOld);

@@ -15,3 +15,6 @@ int GetDpiForWindow(intptr_t hWnd) { return 96; }
 #include <string.h>
 static char names[256][128]; static unsigned count;
 unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < count; i++) if (!strcmp(names[i], name)) return 0xC000 + i; if (count == 256) return 0; strncpy(names[count], name, 127); return 0xC000 + count++; }
+/* Cross Selection's window context: the system at 96 DPI too, and the stand-in host's windows have no native child windows to enumerate. */
+int GetDpiForSystem(void) { return 96; }
+int EnumChildWindows(intptr_t parent, void *proc, intptr_t lParam) { return 1; }

@@ -116,7 +116,7 @@ namespace ObroVik.AddIns.xlCrossSelection
             // Hwnd is read late-bound and converted through Int64 so the handle value fits on
             // 64-bit Excel.
             Hwnd = new IntPtr(Convert.ToInt64(window.GetType().InvokeMember("Hwnd",
-                                                                            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetProperty,
+                                                                            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.GetProperty,
                                                                             null,
                                                                             window,
                                                                             null)));
