@@ -19,3 +19,6 @@ unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < coun
    foreground application and its main window is handle 0 (its Application.Hwnd), of class XLMAIN; no other native window is known. */
 intptr_t GetForegroundWindow(void) { return 0; }
 int GetClassName(intptr_t hWnd, char *name, int count) { if (count <= 0) return 0; strncpy(name, hWnd == 0 ? "XLMAIN" : "", count - 1); name[count - 1] = 0; return (int)strlen(name); }
+/* Cross Selection's window context: the system at 96 DPI too, and the stand-in host's windows have no native child windows to enumerate. */
+int GetDpiForSystem(void) { return 96; }
+int EnumChildWindows(intptr_t parent, void *proc, intptr_t lParam) { return 1; }
