@@ -12,7 +12,7 @@ using ExcelApp = Microsoft.Office.Interop.Excel;
 namespace ObroVik.AddIns.Common
 {
     [ComVisible(false)]
-    internal class ExcelHelper
+    internal static class ExcelHelper
     {
         public static void SetCurrentCultureToExcelCulture()
         {
@@ -92,7 +92,7 @@ namespace ObroVik.AddIns.Common
             return range;
         }
 
-        public static object[,] GetValues(ExcelApp.Range range)
+        public static object[,] GetValues(this ExcelApp.Range range)
         {
             object[,] values = null;
             if (range != null)
@@ -660,7 +660,7 @@ namespace ObroVik.AddIns.Common
             }
         }
 
-        public static RangeBounds GetMetric(ExcelApp.Range range)
+        public static RangeBounds GetMetric(this ExcelApp.Range range)
         {
             RangeBounds rb = null;
             if (range != null)
@@ -1456,7 +1456,7 @@ namespace ObroVik.AddIns.Common
             return result;
         }
 
-        public static void GetEntireColumn(ExcelApp._Worksheet sheet,
+        public static void GetEntireColumn(this ExcelApp._Worksheet sheet,
             int startColumn, int columnsCount, Action<ExcelApp.Range> action)
         {
             var columns = sheet.Columns;
@@ -1551,7 +1551,7 @@ namespace ObroVik.AddIns.Common
             return result;
         }
 
-        public static bool GetRange(ExcelApp.Worksheet sheet, int row, int col, int rowCount,
+        public static bool GetRange(this ExcelApp.Worksheet sheet, int row, int col, int rowCount,
             int columnCount, Action<ExcelApp.Range> getRange)
         {
             bool result = false;

@@ -5,7 +5,8 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using _TalraRen.Localization;
-using ExcelHelper;
+using ui = ObroVik.AddIns.Templates.Localization.ui;
+using strings = _TalraRen.Localization.strings;
 using ObroVik.AddIns.Templates.Localization;
 using ObroVik.AddIns.Common;
 
@@ -92,7 +93,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns
                 Localization.strings.ResourceManager,
                 _TalraRen.Localization.strings.ResourceManager,
                 System.Reflection.Assembly.GetExecutingAssembly(),
-                _TalraRen.AddinImages.xl_suite);
+                _TalraRen.AddinImages.xl_suite, default(IxnenexAddinBuyNowUrlCode));
             return info;
         }
 

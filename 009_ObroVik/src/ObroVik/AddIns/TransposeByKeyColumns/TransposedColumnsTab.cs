@@ -71,9 +71,9 @@ namespace ObroVik.AddIns.TransposeByKeyColumns
                     {
                         ColumnData column = columns[col];
                         ColumnSet? currentSel = column.Tag as ColumnSet?;
-                        // Columns tagged SelectedKey or UnselectedKey are key columns and never
-                        // appear here; untagged columns and columns with any other tag get a node.
-                        if (!currentSel.HasValue || (currentSel != ColumnSet.SelectedKey && currentSel != ColumnSet.UnselectedKey))
+                        // Columns tagged Key are key columns and never appear here; untagged
+                        // columns and columns with any other tag get a node.
+                        if (!currentSel.HasValue || currentSel != ColumnSet.Key)
                         {
                             TableNode row = this.table.Nodes.Add(false, column.Name, column.FirstCellContent);
                             row.Tag = column;

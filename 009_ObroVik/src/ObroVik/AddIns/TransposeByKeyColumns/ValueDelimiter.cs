@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ObroVik.AddIns.Templates.Localization;
 using _TalraRen.Localization;
+using ui = ObroVik.AddIns.Templates.Localization.ui;
 
 namespace ObroVik.AddIns.TransposeByKeyColumns
 {

@@ -16,6 +16,7 @@ using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XL;
 using static ObroVik.AddIns.XL.adxExcelUtils;
 using type = System.Type;
+using Logger = ObroVik.AddIns.Common.Logger;
 using XlCalculation = Microsoft.Office.Interop.Excel.XlCalculation;
 
 namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
