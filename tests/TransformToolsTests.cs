@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using ObroVik.AddIns.Common;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
+using TransposeProcess = ObroVik.AddIns.TransposeByKeyColumns.Actions.ActionProcess;
+using TransposeSet = ObroVik.AddIns.TransposeByKeyColumns.ColumnSet;
 
 // The transform and calculate tools, started behind the licence check through the classes their buttons hand on to.
 // The tools' managers join with the module.
@@ -133,5 +135,52 @@ public class TransformToolsTests
 			Assert.Contains(ObroVik.AddIns.xlFillBlankCells.Localization.ui.NoBlankCells, shown);
 		}
 		Assert.Equal("v,v;v,v", Rows(sheet, "A1:B2"));
+	}
+
+	// Transpose by Key Columns: the process the wizard's last step runs, on the range its range item holds (a header row), with the columns' roles as the steps tag them.
+	static TransposeProcess Transposing(Excel._Worksheet sheet, string address, bool visibleOnly, params TransposeSet?[] roles)
+	{
+		var item = new ObroVik.AddIns.Controllers.SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
+		item.SetRange(Cell(sheet, address), false);
+		var options = new ObroVik.AddIns.TransposeByKeyColumns.Classes.AppOptions { MergeUniqueValues = true, VisibleOnly = visibleOnly };
+		var process = new TransposeProcess(options) { RangeColumns = item.GetColumnsData() };
+		process.GetData = area => area == ObroVik.AddIns.TransposeByKeyColumns.TableArea.Header ? item.GetHeaderRange() : item.GetRange();
+		for (int i = 0; i < roles.Length; i++) process.RangeColumns[i].Tag = roles[i];
+		return process;
+	}
+
+	static Excel._Worksheet Sheet(params string[] cells)
+	{
+		var sheet = NewSheet();
+		for (int i = 0; i < cells.Length; i += 2) Cell(sheet, cells[i]).Value2 = cells[i + 1];
+		return sheet;
+	}
+
+	// Visible cells only (the default) work on a copy in a new sheet; otherwise the table itself changes.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TransposeByKeyColumns_SpreadsEachKeysValuesIntoColumns(bool visibleOnly)
+	{
+		Manager<ObroVik.AddIns.TransposeByKeyColumns.AddinManager>();
+		var sheet = Sheet("A1", "Name", "B1", "Phone", "C1", "City", "A2", "Ann", "B2", "11", "C2", "Rome", "A3", "Bob", "B3", "22", "C3", "Oslo", "A4", "Ann", "B4", "33", "C4", "Rome");
+		var process = Transposing(sheet, "A1:C4", visibleOnly, TransposeSet.Key, TransposeSet.Transpose, TransposeSet.Merge);
+		Assert.Equal(DialogResult.OK, process.Run());
+		Assert.Equal(visibleOnly, excel.ActiveSheet != sheet);
+		Assert.Equal("Name,Phone,Phone,City;Ann,11,33,Rome;Bob,22,,Oslo;,,,", Rows((Excel._Worksheet)excel.ActiveSheet, "A1:D4"));
+		Assert.Contains(string.Format(ObroVik.AddIns.TransposeByKeyColumns.Localization.messages.msgFinalDuplicateRowsCombined, 1), process.GetFinalMessage());
+	}
+
+	[Fact]
+	public void TransposeByKeyColumns_TableWithMergedCellsIsRefused()
+	{
+		Manager<ObroVik.AddIns.TransposeByKeyColumns.AddinManager>();
+		var sheet = Sheet("A1", "Name", "B1", "Phone", "A2", "Ann", "B2", "11", "A3", "Ann", "B3", "22");
+		Cell(sheet, "A2:A3").Merge(Type.Missing);
+		var process = Transposing(sheet, "A1:B3", true, TransposeSet.Key, TransposeSet.Transpose);
+		string before = Rows(sheet, "A1:C3");
+		Assert.Throws<ObroVik.AddIns.XL.EAdxExcelAddinWarning>(() => process.Run());
+		Assert.Equal(before, Rows(sheet, "A1:C3"));
+		Assert.Same(sheet, excel.ActiveSheet);
 	}
 }

@@ -107,6 +107,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 
 		Public Sub New(sheet As WorksheetObj, areas As IEnumerable(Of Area), Optional mode As Integer = 0)
 			S = sheet : A = areas.ToList() : Me.Mode = mode
+			If S IsNot Nothing Then S.Track(Me)
 		End Sub
 		Public Sub New(sheet As WorksheetObj, a As Area, Optional mode As Integer = 0)
 			Me.New(sheet, {a}, mode)

@@ -128,6 +128,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			Next
 			CellStore.Clear()
 			For Each p In moved : CellStore(p.Key) = p.Value : Next
+			MoveLiveRanges(a, up, delete, n)
 		End Sub
 
 		Public ReadOnly Property Application As Application Implements _Worksheet.Application
