@@ -398,6 +398,11 @@ namespace ObroVik.AddIns.AdxControls
 	public class DateTimePicker : System.Windows.Forms.DateTimePicker
 	{
 		public event ValueChangingEventHandler ValueChanging;
+		// The text box settings its designers set (the picker shows no error mark or placeholder of its own).
+		public bool AutoResetErrorMode { get; set; }
+		public TextBoxErrorMode ErrorMode { get; set; }
+		public string Placeholder { get; set; }
+		public bool UseDefaultStyle { get; set; }
 	}
 
 }

@@ -11,7 +11,7 @@ namespace ObroVik.AddIns.Controllers
 	/// </summary>
 	public partial class RangeWrapper
 	{
-		public string BookName { get; private set; }
+		public string BookName { get; internal set; }
 		public string SheetName { get; private set; }
 		/// <summary>The address on its sheet, relative (A1:B2), without the sheet name.</summary>
 		public string LocalAddress { get; private set; }

@@ -1422,5 +1422,77 @@ namespace ObroVik.AddIns.xlRandomFill
 			this.ResumeLayout(false);
 
         }
+
+        // The pane's controls, as InitializeComponent creates them.
+        private System.ComponentModel.IContainer components;
+        private ObroVik.AddIns.Templates.TaskPaneTemplate mainTemplate;
+        private ObroVik.AddIns.AdxControls.TextBox textBoxRange;
+        private ObroVik.AddIns.AdxControls.Panel panelAllControls;
+        private ObroVik.AddIns.AdxControls.Panel panelButton;
+        private ObroVik.AddIns.AdxControls.Button buttonGenerate;
+        private ObroVik.AddIns.AdxControls.ExpandablePanel expandablePanelString;
+        private ObroVik.AddIns.AdxControls.Panel panelString;
+        private ObroVik.AddIns.AdxControls.ComboBox comboBoxMask;
+        private ObroVik.AddIns.AdxControls.RadioButton radioMask;
+        private ObroVik.AddIns.AdxControls.RadioButton radioLength;
+        private ObroVik.AddIns.AdxControls.Spinner spinnerLength;
+        private ObroVik.AddIns.AdxControls.ComboBox comboBoxCustomCharSet;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxAZ;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxSymbol;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxDigits;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxSpace;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxHexadecimal;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxCustom;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxAZShift;
+        private ObroVik.AddIns.AdxControls.ExpandablePanel expandablePanelCustom;
+        private ObroVik.AddIns.AdxControls.Panel panelCustom;
+        private ObroVik.AddIns.AdxControls.Panel panelCustom3;
+        private ObroVik.AddIns.AdxControls.Table treeCustomList;
+        private ObroVik.AddIns.AdxControls.TableColumn tableColumnName;
+        private ObroVik.AddIns.AdxControls.TableColumn tableColumnID;
+        private ObroVik.AddIns.AdxControls.Panel panelCustomList;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxUniqueValuesCustomList;
+        private ObroVik.AddIns.AdxControls.Panel panelCustomList2;
+        private ObroVik.AddIns.AdxControls.Button buttonCreate;
+        private ObroVik.AddIns.AdxControls.Button buttonDelete;
+        private ObroVik.AddIns.AdxControls.Button buttonNew;
+        private ObroVik.AddIns.AdxControls.ExpandablePanel expandablePanelBoolean;
+        private ObroVik.AddIns.AdxControls.Panel panelBoolean;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxUniqueValuesBool;
+        private ObroVik.AddIns.AdxControls.Label labelValue;
+        private ObroVik.AddIns.AdxControls.ComboBox comboBoxBoolean;
+        private ObroVik.AddIns.AdxControls.ExpandablePanel expandablePanelDate;
+        private ObroVik.AddIns.AdxControls.Panel panelDate;
+        private ObroVik.AddIns.AdxControls.Panel panelReal2;
+        private ObroVik.AddIns.AdxControls.Panel panelDate2;
+        private ObroVik.AddIns.AdxControls.DateTimePicker dateTo;
+        private ObroVik.AddIns.AdxControls.Label labelToDate;
+        private ObroVik.AddIns.AdxControls.DateTimePicker dateFrom;
+        private ObroVik.AddIns.AdxControls.Label labelFromDate;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxUniqueValuesDate;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxWorkday;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxWeekend;
+        private ObroVik.AddIns.AdxControls.ExpandablePanel expandablePanelReal;
+        private ObroVik.AddIns.AdxControls.Panel panelReal;
+        private ObroVik.AddIns.AdxControls.Panel panelReal3;
+        private ObroVik.AddIns.AdxControls.Label labelFromReal;
+        private ObroVik.AddIns.AdxControls.Label labelToReal;
+        private ObroVik.AddIns.AdxControls.Spinner spinnerFromReal;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxUniqueValuesReal;
+        private ObroVik.AddIns.AdxControls.Spinner spinnerToReal;
+        private ObroVik.AddIns.AdxControls.ExpandablePanel expandablePanelnteger;
+        private ObroVik.AddIns.AdxControls.Panel panelInteger;
+        private ObroVik.AddIns.AdxControls.Panel panelInteger2;
+        private ObroVik.AddIns.AdxControls.CheckBox checkBoxUniqueValuesInt;
+        private ObroVik.AddIns.AdxControls.Label labelTo;
+        private ObroVik.AddIns.AdxControls.Spinner spinnerToInt;
+        private ObroVik.AddIns.AdxControls.Spinner spinnerFromInt;
+        private ObroVik.AddIns.AdxControls.Label labelFrom;
+        private ObroVik.AddIns.AdxControls.ContextMenu contextMenu;
+        private ObroVik.AddIns.AdxControls.ContextMenuItem contextNew;
+        private ObroVik.AddIns.AdxControls.ContextMenuItem contextDelete;
+        private ObroVik.AddIns.AdxControls.ContextMenuItem contextCreate;
+        private ObroVik.AddIns.Controllers.SelectRangeController selectRangeController;
+        private ObroVik.AddIns.Controllers.SelectRangeControllerItem selectRangeControllerItem1;
     }
 }

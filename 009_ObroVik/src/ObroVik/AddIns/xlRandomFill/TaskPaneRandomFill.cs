@@ -11,10 +11,9 @@ using ObroVik.NativeMethods;
 using WinAPI = ObroVik.NativeMethods.WinAPI;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.AdxControls;
-using CenterSpace.Free;
 using ObroVik.AddIns.Templates;
 
-enum RandomKind
+public enum RandomKind
 {
     RandomBoolean,
     RandomInteger,

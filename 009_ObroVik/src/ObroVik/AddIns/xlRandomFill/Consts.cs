@@ -1,0 +1,18 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+using ObroVik.AddIns.Common;
+
+namespace ObroVik.AddIns.xlRandomFill
+{
+    [ComVisible(false)]
+    internal static class Consts
+    {
+        /// <summary>The licence properties the pane's checks read: the suite's key, this tool's texts.</summary>
+        public static AdxThreadInfoProperties GetThreadInfoProperties()
+        {
+            AdxThreadInfoProperties properties = new AdxThreadInfoProperties();
+            properties.Init(typeof(AdxProColThread.ProColPersonalThread25Class), Localization.strings.ResourceManager, _TalraRen.Localization.strings.ResourceManager, Assembly.GetExecutingAssembly(), _TalraRen.AddinImages.xl_suite, default(IxnenexAddinBuyNowUrlCode));
+            return properties;
+        }
+    }
+}
