@@ -17,7 +17,7 @@ public class TransformToolsTests
 	static _TalraRen.AddinModule module;
 	static Excel.Application excel;
 
-	static T Manager<T>()
+	static void Start()
 	{
 		if (module == null)
 		{
@@ -25,12 +25,18 @@ public class TransformToolsTests
 			module = new _TalraRen.AddinModule();
 			module.ConnectToHost(excel);
 		}
+	}
+
+	static T Manager<T>()
+	{
+		Start();
 		var list = (List<IModule>)typeof(_TalraRen.AddinModule).GetField("addinManagers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module);
 		return list.OfType<T>().Single();
 	}
 
 	static Excel._Worksheet NewSheet()
 	{
+		Start();
 		excel.Workbooks.Add(Type.Missing);
 		return (Excel._Worksheet)excel.ActiveSheet;
 	}
@@ -182,5 +188,66 @@ public class TransformToolsTests
 		Assert.Throws<ObroVik.AddIns.XL.EAdxExcelAddinWarning>(() => process.Run());
 		Assert.Equal(before, Rows(sheet, "A1:C3"));
 		Assert.Same(sheet, excel.ActiveSheet);
+	}
+
+	// Random Fill: the pane's Generate button hands the open option group's kind to fillRange under the progress window (behind the licence check).
+	static void Set(object pane, string field, Action<dynamic> set) { set(pane.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane)); }
+
+	static string RandomFill(Excel._Worksheet sheet, string address, RandomKind kind, Action<object> options)
+	{
+		Manager<ObroVik.AddIns.xlRandomFill.AddinManager>();
+		using (var pane = new ObroVik.AddIns.xlRandomFill.TaskPaneRandomFill())
+		{
+			((ObroVik.AddIns.Controllers.SelectRangeControllerItem)pane.GetType().GetField("selectRangeControllerItem1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane)).SetRange(Cell(sheet, address), false);
+			options(pane);
+			var fill = (ObroVik.AddIns.Templates.ProgressMethod)Delegate.CreateDelegate(typeof(ObroVik.AddIns.Templates.ProgressMethod), pane, "fillRange");
+			return Answering(() => ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(fill, true, kind, "Random Fill"));
+		}
+	}
+
+	[Theory]
+	[InlineData(RandomKind.RandomInteger, "^(1|2|3|4)$")]
+	[InlineData(RandomKind.RandomBoolean, "^(TRUE|FALSE)$")]
+	[InlineData(RandomKind.RandomString, "^[0-9]{5}$")]
+	public void RandomFill_FillsEachCellWithAValueOfTheChosenKind(RandomKind kind, string pattern)
+	{
+		var sheet = NewSheet();
+		RandomFill(sheet, "A1:B3", kind, pane =>
+		{
+			Set(pane, "spinnerFromInt", c => c.Value = 1m);
+			Set(pane, "spinnerToInt", c => c.Value = 4m);
+			Set(pane, "comboBoxBoolean", c => c.SelectedIndex = 0);
+			Set(pane, "radioLength", c => c.Checked = true);
+			Set(pane, "spinnerLength", c => c.Value = 5m);
+			foreach (string box in new[] { "checkBoxAZ", "checkBoxAZShift", "checkBoxSymbol", "checkBoxSpace", "checkBoxCustom", "checkBoxHexadecimal" }) Set(pane, box, c => c.Checked = false);
+			Set(pane, "checkBoxDigits", c => c.Checked = true);
+		});
+		foreach (string value in Rows(sheet, "A1:B3").Split(';', ','))
+			Assert.Matches(pattern, value);
+	}
+
+	[Fact]
+	public void RandomFill_UniqueIntegersTakeEachNumberOfTheSpanOnce()
+	{
+		var sheet = NewSheet();
+		RandomFill(sheet, "A1:A4", RandomKind.RandomInteger, pane =>
+		{
+			Set(pane, "spinnerFromInt", c => c.Value = 7m);
+			Set(pane, "spinnerToInt", c => c.Value = 10m);
+			Set(pane, "checkBoxUniqueValuesInt", c => c.Checked = true);
+		});
+		Assert.Equal("10,7,8,9", string.Join(",", Rows(sheet, "A1:A4").Split(';').OrderBy(v => v)));
+	}
+
+	[Fact]
+	public void RandomFill_StringsWithoutCharactersAreRefused()
+	{
+		var sheet = NewSheet();
+		string shown = RandomFill(sheet, "A1:A2", RandomKind.RandomString, pane =>
+		{
+			foreach (string box in new[] { "checkBoxAZ", "checkBoxAZShift", "checkBoxSymbol", "checkBoxSpace", "checkBoxDigits", "checkBoxCustom", "checkBoxHexadecimal" }) Set(pane, box, c => c.Checked = false);
+		});
+		Assert.Contains(ObroVik.AddIns.xlRandomFill.Localization.messages.msgEmptyString, shown);
+		Assert.Equal(";", Rows(sheet, "A1:A2"));
 	}
 }

@@ -15,3 +15,5 @@ int GetDpiForWindow(intptr_t hWnd) { return 96; }
 #include <string.h>
 static char names[256][128]; static unsigned count;
 unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < count; i++) if (!strcmp(names[i], name)) return 0xC000 + i; if (count == 256) return 0; strncpy(names[count], name, 127); return 0xC000 + count++; }
+/* EnableWindow (Random Fill disables the active window while it fills): no native windows to enable or disable; none was disabled before. */
+int EnableWindow(intptr_t hWnd, int enable) { return 0; }
