@@ -209,6 +209,8 @@ public class TransformToolsTests
 	[InlineData(RandomKind.RandomInteger, "^(1|2|3|4)$")]
 	[InlineData(RandomKind.RandomBoolean, "^(TRUE|FALSE)$")]
 	[InlineData(RandomKind.RandomString, "^[0-9]{5}$")]
+	[InlineData(RandomKind.RandomReal, @"^-?(0(\.[0-9]+)?|1|[1-9](\.[0-9]+)?E-[0-9]+)$")]
+	[InlineData(RandomKind.RandomDate, @"^(4383[1-9]|438[45][0-9]|4386[01])(\.[0-9]+)?$")]
 	public void RandomFill_FillsEachCellWithAValueOfTheChosenKind(RandomKind kind, string pattern)
 	{
 		var sheet = NewSheet();
@@ -221,6 +223,10 @@ public class TransformToolsTests
 			Set(pane, "spinnerLength", c => c.Value = 5m);
 			foreach (string box in new[] { "checkBoxAZ", "checkBoxAZShift", "checkBoxSymbol", "checkBoxSpace", "checkBoxCustom", "checkBoxHexadecimal" }) Set(pane, box, c => c.Checked = false);
 			Set(pane, "checkBoxDigits", c => c.Checked = true);
+			Set(pane, "spinnerFromReal", c => c.Value = -1m);
+			Set(pane, "spinnerToReal", c => c.Value = 1m);
+			Set(pane, "dateFrom", c => c.Value = new DateTime(2020, 1, 1));
+			Set(pane, "dateTo", c => c.Value = new DateTime(2020, 1, 30));
 		});
 		foreach (string value in Rows(sheet, "A1:B3").Split(';', ','))
 			Assert.Matches(pattern, value);
