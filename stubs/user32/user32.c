@@ -22,3 +22,5 @@ int GetClassName(intptr_t hWnd, char *name, int count) { if (count <= 0) return 
 /* Cross Selection's window context: the system at 96 DPI too, and the stand-in host's windows have no native child windows to enumerate. */
 int GetDpiForSystem(void) { return 96; }
 int EnumChildWindows(intptr_t parent, void *proc, intptr_t lParam) { return 1; }
+/* EnableWindow (Random Fill disables the active window while it fills): no native windows to enable or disable; none was disabled before. */
+int EnableWindow(intptr_t hWnd, int enable) { return 0; }
