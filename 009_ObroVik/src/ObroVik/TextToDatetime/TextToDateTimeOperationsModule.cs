@@ -420,6 +420,32 @@ namespace ObroVik.TextToDatetime
             return DialogResult.Cancel;
         }
 
+        /// <summary>
+        /// The button's operation: the dialog (behind the licence check) takes the selection and
+        /// the options, the sheet is backed up when asked and the texts are converted.
+        /// </summary>
+        public static void doConvert()
+        {
+            Excel.Range selection = adxExcelUtils.Application.excelApp.Selection as Excel.Range;
+            if (selection == null)
+            {
+                Messages.ShowWarning(AddinImages.text_to_datetime_16_64, ObroVik.AddIns.Templates.Localization.messages.WarningSelectionIsNotRange, Localization.strings.ProductNameShort);
+                return;
+            }
+            try
+            {
+                ExecutionContext context = new ExecutionContext();
+                context.SetCurrentSelection(selection);
+                if (showLeadingZerosForm(context) != DialogResult.OK || !createBackup(context.RangeForTreatment, ref backupSheetName))
+                    return;
+                ProgressForm.DialogExecuteThread(processCells, context.CellsCount > 1000, context, Localization.strings.ProductNameShort);
+            }
+            finally
+            {
+                Marshal.ReleaseComObject(selection);
+            }
+        }
+
         public static bool checkActivate()
         {
             bool result = false;

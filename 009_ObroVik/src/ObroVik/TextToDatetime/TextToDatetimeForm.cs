@@ -13,6 +13,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using _Application = Microsoft.Office.Interop.Excel._Application;
+using AddinModule = ObroVik.MSO.ADXAddinModule;
 using Label = ObroVik.AddIns.AdxControls.Label;
 using Panel = ObroVik.AddIns.AdxControls.Panel;
 using TextBox = ObroVik.AddIns.AdxControls.TextBox;

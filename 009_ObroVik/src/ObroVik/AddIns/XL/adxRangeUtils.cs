@@ -251,14 +251,16 @@ namespace ObroVik.AddIns.XL
 			catch (COMException) { return null; }
 		}
 
+		/// <summary>Inserts count columns right of the range: its callers write their results at offset 1 and delete that column again.</summary>
 		public static void InsertColumns(Excel.Range range, int count)
 		{
-			GetCells(range, 1, 1).EntireColumn.get_Resize(Type.Missing, count).Insert(Excel.XlInsertShiftDirection.xlShiftToRight, Type.Missing);
+			GetCells(range, 1, 1).get_Offset(0, range.Columns.Count).EntireColumn.get_Resize(Type.Missing, count).Insert(Excel.XlInsertShiftDirection.xlShiftToRight, Type.Missing);
 		}
 
+		/// <summary>Deletes count columns right of the range (the result column InsertColumns added).</summary>
 		public static void DeleteColumns(Excel.Range range, int count)
 		{
-			GetCells(range, 1, 1).EntireColumn.get_Resize(Type.Missing, count).Delete(Excel.XlDeleteShiftDirection.xlShiftToLeft);
+			GetCells(range, 1, 1).get_Offset(0, range.Columns.Count).EntireColumn.get_Resize(Type.Missing, count).Delete(Excel.XlDeleteShiftDirection.xlShiftToLeft);
 		}
 
 		public static Excel.XlFileFormat GetWorkbookFileFormat(Excel.Range range)
