@@ -1,6 +1,14 @@
 using Ixnenex.NameParser;
 using ObroVik.AddIns.NumberToWords;
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ObroVik.AddIns.Templates;
+using ObroVik.AddIns.XL;
+using ObroVik.TextToDatetime;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 
 public class TextToolsTests
 {
@@ -48,5 +56,86 @@ public class TextToolsTests
 		Assert.Equal("Five Crowns = 7 Pennies", Speller.spellCurrency(5.07, "crown,crowns;penny,pennies", LetterCaseOption.titlecase, DecimalOption.EQUAL_NUM_CENTS));
 		Assert.Equal("minus seven", Speller.spellNumber(-7, "en").ToLower());
 		Assert.Throws<System.ArgumentException>(() => Speller.spellNumber(1, "xx"));
+	}
+
+	static Excel._Worksheet Sheet(params object[] column)
+	{
+		var app = new Excel.ApplicationClass();
+		adxExcelUtils.Initialize(app, null, null);
+		app.Workbooks.Add(Type.Missing);
+		var sheet = (Excel._Worksheet)app.ActiveSheet;
+		for (int i = 0; i < column.Length; i++)
+			((Excel.Range)sheet.Cells[i + 1, 1]).Value2 = column[i];
+		return sheet;
+	}
+
+	static object Cell(Excel._Worksheet sheet, string address) => sheet.get_Range(address, Type.Missing).Value2;
+
+	// Closes the warning a step shows (the message box) and tells whether one came.
+	static bool Warns(Action step)
+	{
+		bool warned = false;
+		using (var timer = new Timer { Interval = 200 })
+		{
+			timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms) { warned = true; f.Close(); break; } };
+			timer.Start();
+			step();
+		}
+		return warned;
+	}
+
+	// Text to Date: what the dialog's OK hands on (the context with the selection and options), converted as the button's operation does.
+	static ExecutionContext Convert(Excel._Worksheet sheet, string address, FormatDayMonthYearOrder order, bool excludeTime)
+	{
+		var context = new ExecutionContext { Sequence = order, ExcludeTime = excludeTime, MarkUnparsedCells = true };
+		context.SetCurrentSelection(sheet.get_Range(address, Type.Missing));
+		Assert.True(context.CheckSelection());
+		typeof(TextToDateTimeOperationsModule).GetMethod("processCells", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new ProgressValueArgs { DataObj = context } });
+		return context;
+	}
+
+	[Fact]
+	public void TextToDate_ConvertsIntoANewColumnAndMarksWhatItCannotRead()
+	{
+		var sheet = Sheet("1/2/2020", "03/15/2021 14:30", "no date", 43831.5d);
+		var context = Convert(sheet, "A1:A4", FormatDayMonthYearOrder.MDY, false);
+		Assert.Equal(new object[] { "1/2/2020", 43832d, new DateTime(2021, 3, 15, 14, 30, 0).ToOADate(), "no date", 43831.5d },
+			new[] { "A1", "B1", "B2", "B3", "B4" }.Select(a => Cell(sheet, a)));
+		Assert.Equal(context.ExcelDateTimeFormat, sheet.get_Range("B1", Type.Missing).NumberFormat);
+		Assert.Equal(255d, System.Convert.ToDouble(sheet.get_Range("B3", Type.Missing).Interior.Color));
+		// Without time: the dates lose their time of day, the date-only format is applied.
+		sheet = Sheet("03/15/2021 14:30", 43831.5d);
+		context = Convert(sheet, "A1:A2", FormatDayMonthYearOrder.MDY, true);
+		Assert.Equal(new object[] { 44270d, 43831d }, new[] { "B1", "B2" }.Select(a => Cell(sheet, a)));
+		Assert.Equal(context.ExcelDateTimeFormatOnlyDate, sheet.get_Range("B1", Type.Missing).NumberFormat);
+	}
+
+	[Theory]
+	[InlineData("15/03/2021", FormatDayMonthYearOrder.DMY, "2021-03-15 00:00")]
+	[InlineData("15.03.21 9:05", FormatDayMonthYearOrder.DMY, "2021-03-15 09:05")]
+	[InlineData("2021-03-15", FormatDayMonthYearOrder.YMD, "2021-03-15 00:00")]
+	[InlineData("2021/15/03", FormatDayMonthYearOrder.YDM, "2021-03-15 00:00")]
+	[InlineData(" March 15, 2021 2:30 PM", FormatDayMonthYearOrder.MDY, "2021-03-15 14:30")]
+	[InlineData("15/03/2021", FormatDayMonthYearOrder.MDY, null)]
+	public void TextToDate_TheBaseOrderReadsTheText(string text, FormatDayMonthYearOrder order, string expected)
+	{
+		var parser = new ExecutionContext { Sequence = order }.parser;
+		parser.parseWithAllFormats(text);
+		Assert.Equal(expected, parser.sucessfullyParsedDateResults.Select(r => r.parsedData.Value.ToString("yyyy-MM-dd HH:mm")).FirstOrDefault());
+	}
+
+	[Fact]
+	public void TextToDate_RecommendsTheOrderThatReadsTheTexts_AndRefusesAnEmptyRange()
+	{
+		var sheet = Sheet("13/02/2020", "25/12/2020", "01/02/2020");
+		var context = new ExecutionContext();
+		context.SetCurrentSelection(sheet.get_Range("A1:A3", Type.Missing));
+		Assert.Equal(FormatDayMonthYearOrder.DMY, context.recomendedSequence);
+		context.SetCurrentSelection(sheet.get_Range("A2:A3", Type.Missing));
+		Assert.Equal(FormatDayMonthYearOrder.DMY, context.recomendedSequence);
+		context.SetCurrentSelection(sheet.get_Range("A3", Type.Missing));
+		Assert.Equal(FormatDayMonthYearOrder.unknown, context.recomendedSequence);
+		context.SetCurrentSelection(sheet.get_Range("D5:D9", Type.Missing));
+		Assert.True(Warns(() => Assert.False(context.CheckSelection())));
 	}
 }
