@@ -41,6 +41,8 @@ namespace ObroVik.XL
 		public ADXContainerControlXL ContainerControl { get; private set; }
 		public int DPI { get { return ScreenDpi; } }
 		public float DPIFactor { get { return DPI / 96f; } }
+		/// <summary>Whether the pane is the active window.</summary>
+		public bool Active { get { return Form.ActiveForm == this; } }
 
 		static int screenDpi;
 		static int ScreenDpi

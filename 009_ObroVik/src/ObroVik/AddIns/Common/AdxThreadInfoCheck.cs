@@ -33,7 +33,7 @@ namespace ObroVik.AddIns.Common
 		public Image Image { get; private set; }
 		public IxnenexAddinBuyNowUrlCode BuyNowUrlCode { get; private set; }
 
-		public void Init(Type threadType, ResourceManager strings, ResourceManager suiteStrings, Assembly assembly, Image image, IxnenexAddinBuyNowUrlCode buyNowUrlCode)
+		public void Init(Type threadType, ResourceManager strings, ResourceManager suiteStrings, Assembly assembly, Image image, IxnenexAddinBuyNowUrlCode buyNowUrlCode = IxnenexAddinBuyNowUrlCode.None)
 		{
 			ThreadType = threadType; Strings = strings; SuiteStrings = suiteStrings; Assembly = assembly; Image = image; BuyNowUrlCode = buyNowUrlCode;
 		}

@@ -59,7 +59,7 @@ namespace ObroVik.AddIns.Common
 		public const string ThereIsNoBackupsButtonID = "adxAutoBackupThereIsNoBackups", RestoreLastBackupButtonID = "adxAutoBackupRestoreLast", OpenBackupFolderButtonID = "adxAutoBackupOpenFolder";
 		const string OriginalFile = "original.txt";
 
-		public static event AutoBackupSettingsChanged OnAutoBackupSettingsChanged;
+		public static AutoBackupSettingsChanged OnAutoBackupSettingsChanged;
 		public static bool Enabled { get { return Settings.Enabled; } }
 		public static bool EnableRestoreCommand { get { return Settings.Enabled; } }
 		/// <summary>Set while a restore replaces a workbook.</summary>

@@ -4,5 +4,5 @@ namespace ObroVik.AddIns.XMP { }
 namespace ObroVik.AddIns.XML.EventsCollector { }
 namespace ObroVik.AddIns.ExcelDataExtractor { }
 namespace XLTools { }
-namespace ObroVik.AddIns { static class Consts { } }
+namespace ObroVik.AddIns { static class Consts { internal static int GetDefaultPanelWidth(int dpi) { return ObroVik.AddIns.Common.DPIUtils.GetDefaultPanelWidth(dpi); } } }
 namespace Localization { }

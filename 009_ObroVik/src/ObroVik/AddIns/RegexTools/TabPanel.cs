@@ -21,6 +21,8 @@ namespace ObroVik.AddIns.RegexTools
 		}
 
 		internal ProcessAction ProcessAction { get; private set; }
+		/// <summary>The tool the page runs (the manager's, through the pane's control).</summary>
+		internal RegexTools regexTools { get { return owner.RegexTools; } }
 		internal int DPI { get { return owner != null ? owner.DPI : 96; } }
 		internal virtual string TabName { get { return Common.GetMessageTitle(ProcessAction); } }
 		internal virtual string HelpTopic { get { return string.Empty; } }
@@ -43,6 +45,27 @@ namespace ObroVik.AddIns.RegexTools
 		internal static string GetMessageTitle(ProcessAction processAction)
 		{
 			return Localization.ui.RegexToolsTabName;
+		}
+
+		/// <summary>Puts a new value at the top of the box's list (at most about ten kept); false when the list has it.</summary>
+		internal static bool AddValueToComboboxItems(AdxControls.ComboBox comboBox, string value)
+		{
+			var items = comboBox.Items;
+			if (items.IndexOf(value) != -1)
+				return false;
+			if (items.Count > 10)
+				items.RemoveAt(items.Count - 1);
+			items.Insert(0, value);
+			return true;
+		}
+
+		/// <summary>The box's list as texts, to store in the settings.</summary>
+		internal static string[] ComboboxItemsToArray(AdxControls.ComboBox comboBox)
+		{
+			string[] result = new string[comboBox.Items.Count];
+			for (int i = 0; i < result.Length; i++)
+				result[i] = comboBox.Items[i].ToString();
+			return result;
 		}
 	}
 }

@@ -58,9 +58,23 @@ namespace ObroVik.AddIns.XL
 			return a;
 		}
 
-		public static string GetDisplayedText(Excel.Range range, bool trim = false)
+		/// <summary>
+		/// The text the cells show: one cell's text, or for more cells a 1-based array of them (as GetValue gives values).
+		/// </summary>
+		public static object GetDisplayedText(Excel.Range range, bool trim = false)
 		{
-			string text = Convert.ToString(range.Text);
+			if (Convert.ToInt64(range.CountLarge) == 1)
+				return Text(range, trim);
+			object[,] a = GetValueAsArray(range);
+			for (int r = 1; r <= a.GetLength(0); r++)
+				for (int c = 1; c <= a.GetLength(1); c++)
+					a[r, c] = Text((Excel.Range)range.Cells[r, c], trim);
+			return a;
+		}
+
+		static string Text(Excel.Range cell, bool trim)
+		{
+			string text = Convert.ToString(cell.Text);
 			return trim ? text.Trim() : text;
 		}
 
