@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XL;
 using ObroVik.TextToDatetime;
+using ObroVik.AddIns.Controllers;
+using ObroVik.AddIns.RegexTools;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -137,5 +139,57 @@ public class TextToolsTests
 		Assert.Equal(FormatDayMonthYearOrder.unknown, context.recomendedSequence);
 		context.SetCurrentSelection(sheet.get_Range("D5:D9", Type.Missing));
 		Assert.True(Warns(() => Assert.False(context.CheckSelection())));
+	}
+
+	// Regex Tools: the page of the pane builds the operation from its boxes (pattern, case option, method); the run (after the licence
+	// check and the range check) writes the results into a new column right of the range, as the page's Run hands on.
+	static RegexTools RunRegex(Excel._Worksheet sheet, string address, Action<RegexToolsTab, Func<string, object>> setUp)
+	{
+		var tools = new RegexTools((Excel._Application)sheet.Application);
+		using (var pane = new RegexToolsPane())
+		{
+			typeof(RegexToolsControl).GetField("regexTools", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pane.MainControl, tools);
+			RegexToolsTab tab = pane.MainControl.GetRegexToolsTab();
+			setUp(tab, name => typeof(RegexToolsTab).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab));
+			var item = new SelectRangeControllerItem();
+			item.SetRange(sheet.get_Range(address, Type.Missing), false);
+			if (!tools.CheckConditionBeforeRun(item, "Regex Tools", null, true, true, false, false))
+				return null;
+			var operation = typeof(RegexToolsTab).GetMethod("getOperation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tab, null);
+			var operations = (System.Collections.IList)Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(operation.GetType().BaseType));
+			operations.Add(operation);
+			tools.GetType().GetMethod("DoRun", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tools, new object[] { operations, new ProgressValueArgs() });
+			return tools;
+		}
+	}
+
+	[Theory]
+	[InlineData("radioMatch", "[a-z]\\d", false, null, "True|True|False")]
+	[InlineData("radioMatch", "[a-z]\\d", true, null, "True|False|False")]
+	[InlineData("radioExtract", "\\d+", false, null, "12|345|")]
+	[InlineData("radioRemove", "\\d", false, null, "ab|CD|xyz")]
+	[InlineData("radioReplaceWith", "(\\w)\\d+", false, "$1#", "ab#|CD#|xyz")]
+	public void RegexTools_MatchExtractRemoveReplace(string method, string pattern, bool caseSensitive, string replacement, string expected)
+	{
+		var sheet = Sheet("ab12", "CD345", "xyz");
+		var tools = RunRegex(sheet, "A1:A3", (tab, field) =>
+		{
+			((Control)field("comboBoxText")).Text = pattern;
+			((RadioButton)field(method)).Checked = true;
+			((CheckBox)field("checkBoxCaseSensitive")).Checked = caseSensitive;
+			if (replacement != null) ((Control)field("comboBoxReplaceWith")).Text = replacement;
+		});
+		Assert.Equal(expected, string.Join("|", new[] { "B1", "B2", "B3" }.Select(a => System.Convert.ToString(Cell(sheet, a)))));
+		Assert.Equal("ab12", Cell(sheet, "A1"));
+		Assert.Equal(3, tools.ProcessedCellsCount);
+		Assert.Equal("@", sheet.get_Range("B1", Type.Missing).NumberFormat);
+	}
+
+	[Fact]
+	public void RegexTools_AnEmptyRangeIsRefused()
+	{
+		var sheet = Sheet("ab12");
+		Assert.True(Warns(() => Assert.Null(RunRegex(sheet, "D5:D9", (tab, field) => ((Control)field("comboBoxText")).Text = "a"))));
+		Assert.Null(Cell(sheet, "E5"));
 	}
 }
