@@ -140,7 +140,7 @@ namespace ObroVik.SubstringOperations
 
 		private void onModule_AddinBeginShutdown(object sender, EventArgs e)
 		{
-			Excel.Application app = adxExcelUtils.Application;
+			Excel.Application app = adxExcelUtils.Application.excelApp as Excel.Application;
 		}
 
 		private void onModule_AddinInitialize(object sender, EventArgs e)

@@ -7,6 +7,7 @@ using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.XL;
 using ObroVik.SubstringOperations.Localization;
+using strings = ObroVik.SubstringOperations.Localization.strings;
 using RallaTec.Helpers;
 using Microsoft.Office.Interop.Excel;
 using XL = global::Ixnenex.Common.Interop.Excel.ExcelApplication;

@@ -36,7 +36,7 @@ namespace ObroVik.SubstringOperations
 		#region Backup
 
 		/// <summary>
-		/// Returns true when the launch checks pass, which is the opposite of what the name says.
+		/// Returns true when the launch checks fail (the user has been told why).
 		/// </summary>
 		internal static bool ParamsRangeIsNotValid(Microsoft.Office.Interop.Excel.Range range, string caption)
 		{
@@ -47,9 +47,39 @@ namespace ObroVik.SubstringOperations
 						LaunchConditions.lcKind.lkSingleCellOrContiguousRange}, range)
 				== LaunchConditions.CheckResult.lcrOk)
 			{
-				return true;
+				return false;
 			}
-			return false;
+			return true;
+		}
+
+		/// <summary>
+		/// Returns true when the source column cannot take the results: its sheet is protected (the user has been told).
+		/// </summary>
+		internal static bool DataRangeIsNotValid(Microsoft.Office.Interop.Excel.Range range, string caption)
+		{
+			return LaunchConditions.Check(AddinImages.substring_tools_all_16_64, caption,
+				LaunchConditions.lcKind.ProtectedSheet, range) != LaunchConditions.CheckResult.lcrOk;
+		}
+
+		/// <summary>
+		/// A button's operation: its dialog (behind the licence check) takes the ranges and options,
+		/// the sheet is backed up when asked, the cells are processed and Excel's settings restored.
+		/// </summary>
+		internal static void doIt(OperationType operationType)
+		{
+			ExecutionContext context = new ExecutionContext(operationType);
+			if (showForm(context) != DialogResult.OK || !createBackup(context.RangeForTreatment, ref backupSheetName, context))
+				return;
+			try
+			{
+				ProgressForm.DialogExecuteThread(processCells, context.CellsCount > 1000, context, context.GetToolName());
+			}
+			finally
+			{
+				context.RestoreScreenUpdatingAndCalculation();
+			}
+			if (context.Warning.Length > 0)
+				Messages.ShowWarning(context.GetIcon(), context.Warning, context.GetToolName());
 		}
 
 		/// <summary>
