@@ -174,13 +174,11 @@ namespace ObroVik.AddIns.XL
 		}
 
 		/// <summary>
-		/// False (and a message) when the range overlaps an Excel table.
+		/// The message to show when the range overlaps an Excel table; empty when it does not.
 		/// </summary>
-		public static bool CheckRangeIntersectsTables(object icon, string caption, Excel.Range range)
+		public static string CheckRangeIntersectsTables(object icon, string caption, Excel.Range range)
 		{
-			if (!adxRangeUtils.HasListObject(range)) return true;
-			Show(icon, caption, "The range intersects a table. Please select a range outside tables or the whole table.", false, MessageType.mtWarning);
-			return false;
+			return adxRangeUtils.HasListObject(range) ? "The range intersects a table. Please select a range outside tables or the whole table." : string.Empty;
 		}
 
 		/// <summary>

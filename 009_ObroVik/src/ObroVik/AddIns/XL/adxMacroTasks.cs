@@ -40,7 +40,7 @@ namespace ObroVik.AddIns.XL
 	/// A range cut into blocks of whole rows (the last one shorter), so that each read, write or SpecialCells call stays bounded.
 	/// </summary>
 	[ComVisible(false)]
-	public class adxExcelRowBlocks
+	public partial class adxExcelRowBlocks
 	{
 		readonly int blockRows;
 		public Excel.Range Range { get; private set; }

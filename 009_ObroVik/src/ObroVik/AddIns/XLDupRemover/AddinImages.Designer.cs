@@ -8,7 +8,7 @@ namespace ObroVik.AddIns.XLDupRemover
 		private static global::System.Resources.ResourceManager resourceMan;
 		private static global::System.Globalization.CultureInfo resourceCulture;
 		internal static global::System.Resources.ResourceManager ResourceManager => resourceMan ?? (resourceMan = new global::System.Resources.ResourceManager("_TalraRen.Duplicates_Remover.AddinImages", typeof(AddinImages).Assembly));
-		internal static global::System.Drawing.Bitmap compare_tables_all_16_64 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("compare_tables_all_16_64", resourceCulture);
+		internal static global::System.Drawing.Icon compare_tables_all_16_64 => (global::System.Drawing.Icon)ResourceManager.GetObject("compare_tables_all_16_64", resourceCulture);
 		internal static global::System.Drawing.Bitmap compare_two_tables_status_col => (global::System.Drawing.Bitmap)ResourceManager.GetObject("compare_two_tables_status_col", resourceCulture);
 		internal static global::System.Drawing.Bitmap compare_two_tables_status_col_x1_5 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("compare_two_tables_status_col_x1_5", resourceCulture);
 		internal static global::System.Drawing.Bitmap compare_two_tables_status_col_x2 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("compare_two_tables_status_col_x2", resourceCulture);
@@ -24,7 +24,7 @@ namespace ObroVik.AddIns.XLDupRemover
 		internal static global::System.Drawing.Bitmap duplicate_remover_1st_occurrences => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_1st_occurrences", resourceCulture);
 		internal static global::System.Drawing.Bitmap duplicate_remover_1st_occurrences_x1_5 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_1st_occurrences_x1_5", resourceCulture);
 		internal static global::System.Drawing.Bitmap duplicate_remover_1st_occurrences_x2 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_1st_occurrences_x2", resourceCulture);
-		internal static global::System.Drawing.Bitmap duplicate_remover_all_16_64 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_all_16_64", resourceCulture);
+		internal static global::System.Drawing.Icon duplicate_remover_all_16_64 => (global::System.Drawing.Icon)ResourceManager.GetObject("duplicate_remover_all_16_64", resourceCulture);
 		internal static global::System.Drawing.Bitmap duplicate_remover_dupl => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_dupl", resourceCulture);
 		internal static global::System.Drawing.Bitmap duplicate_remover_dupl_1st_occur => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_dupl_1st_occur", resourceCulture);
 		internal static global::System.Drawing.Bitmap duplicate_remover_dupl_1st_occur_x1_5 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_dupl_1st_occur_x1_5", resourceCulture);
@@ -46,7 +46,7 @@ namespace ObroVik.AddIns.XLDupRemover
 		internal static global::System.Drawing.Bitmap duplicate_remover_uniques_1st_occur_x2 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_uniques_1st_occur_x2", resourceCulture);
 		internal static global::System.Drawing.Bitmap duplicate_remover_uniques_x1_5 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_uniques_x1_5", resourceCulture);
 		internal static global::System.Drawing.Bitmap duplicate_remover_uniques_x2 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicate_remover_uniques_x2", resourceCulture);
-		internal static global::System.Drawing.Bitmap duplicates_and_first_occurences_all_16_64 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("duplicates_and_first_occurences_all_16_64", resourceCulture);
-		internal static global::System.Drawing.Bitmap quick_dedupe_all_16_64 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("quick_dedupe_all_16_64", resourceCulture);
+		internal static global::System.Drawing.Icon duplicates_and_first_occurences_all_16_64 => (global::System.Drawing.Icon)ResourceManager.GetObject("duplicates_and_first_occurences_all_16_64", resourceCulture);
+		internal static global::System.Drawing.Icon quick_dedupe_all_16_64 => (global::System.Drawing.Icon)ResourceManager.GetObject("quick_dedupe_all_16_64", resourceCulture);
 	}
 }

@@ -1,4 +1,5 @@
 using ObroVik.AddIns.Common;
+using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XLDupRemover.Actions;
 using ObroVik.AddIns.XLDupRemover.Options;

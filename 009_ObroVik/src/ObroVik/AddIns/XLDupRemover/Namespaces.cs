@@ -1,5 +1,4 @@
 // Namespaces the tool's files name in using directives; nothing of theirs is read.
-namespace ObroVik.AddIns.XLDupRemover.Common { }
 namespace ObroVik.AddIns.XLDupRemover.Core { }
 namespace ObroVik.AddIns.XLDupRemover.Forms { }
 namespace ObroVik.AddIns.XLDupRemover.Options { }
@@ -11,3 +10,4 @@ namespace ObroVik.AddIns.Diagnostic { }
 namespace ObroVik.Diagnostics.EventLog { }
 namespace ObroVik.Loggers { }
 namespace Ixnenex.XL_DupRemover.UI.Form { }
+namespace ObroVik.AddIns.Forms.TreeList { }

@@ -8,7 +8,6 @@ using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XLDupRemover.Localization;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Controllers;
-using ObroVik.AddIns.XLDupRemover.Common;
 
 namespace ObroVik.AddIns.XLDupRemover.Actions
 {

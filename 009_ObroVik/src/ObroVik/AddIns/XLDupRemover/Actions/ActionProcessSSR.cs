@@ -15,6 +15,7 @@ using ObroVik.AddIns.XLDupRemover.Classes;
 using ObroVik.AddIns.XLDupRemover.Properties;
 using ObroVik.AddIns.XLDupRemover.Localization;
 using ObroVik.AddIns.Common;
+using WorkbookInfo = ObroVik.AddIns.XLDupRemover.Classes.WorkbookInfo;
 
 namespace ObroVik.AddIns.XLDupRemover.Actions
 {

@@ -1,0 +1,15 @@
+using ObroVik.AddIns.XL;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace ObroVik.AddIns.XLDupRemover.Classes
+{
+	internal static class WorksheetHelper
+	{
+		/// <summary>A protected sheet cannot be processed: the warning says so.</summary>
+		public static void CheckWorksheetIsProtected(Excel.Worksheet worksheet)
+		{
+			if (worksheet != null && worksheet.ProtectContents)
+				throw new EAdxExcelAddinWarning((int)adxExcelUtils.Application.appVersion >= 12 ? Templates.Localization.messages.ProtectedSheet : Templates.Localization.messages.ProtectedSheetExcel2000);
+		}
+	}
+}
