@@ -8,6 +8,11 @@ using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.XLFindDuplicates;
 using ObroVik.FuzzyDuplicateFinder;
+using ObroVik.AddIns.AdxControls;
+using ObroVik.AddIns.XLDupRemover;
+using ObroVik.AddIns.XLDupRemover.Actions;
+using ObroVik.AddIns.XLDupRemover.Classes;
+using DupMessages = ObroVik.AddIns.XLDupRemover.Localization.messages;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -127,6 +132,118 @@ public class DedupeTests
 			Assert.False(pane.FindTypos());
 			Assert.NotNull(shown);
 			Assert.Empty(pane.Groups);
+		}
+	}
+	// Duplicate Remover: the wizard's steps fill its ActionProcess, whose Run (behind the licence check) searches the table.
+	static DrwWizard DupRemover(Excel._Worksheet sheet, string address)
+	{
+		var wizard = new DrwWizard(null, true, false, xdrWizardType.DuplicateRemover);
+		ActionProcess process = wizard.ActionProcess;
+		process.SourceSSR.Item = new RangeWrapper(sheet.get_Range(address, Type.Missing), true);
+		process.SourceSSR.RangeColumns = process.SourceSSR.Item.GetColumnsData(true);
+		return wizard;
+	}
+
+	static Excel._Worksheet NewTable(object[,] values)
+	{
+		var sheet = NewSheet();
+		sheet.get_Range("A1", Type.Missing).get_Resize(values.GetLength(0), values.GetLength(1)).Value2 = values;
+		return sheet;
+	}
+
+	[Fact(Skip = "The search marks rows with worksheet formulas (joined keys, EXACT against the neighbouring rows after a sort, VLOOKUP of row numbers) and the Excel stand-in has no formula engine.")]
+	public void DuplicateRemover_AddsStatusToLaterOccurrencesIgnoringCase()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "A", "x" }, { "a", "x" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B5"))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
+			process.Options.FindDataTypeSSR = FindDataTypeSSR.fdsDuplicates;
+			process.Options.ProcessAction = ProcessAction.daAddStatusColumn;
+			process.Run(null);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal(new[] { "", "", DupMessages.StatusColumnMarkersSSR_Duplicates, DupMessages.StatusColumnMarkersSSR_Duplicates }, Enumerable.Range(2, 4).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 3]).Value2)));
+		}
+	}
+
+	// The key-column step: the checked columns, in table order, are the key; none checked is refused.
+	[Fact]
+	public void DuplicateRemover_KeyColumnsAreTheCheckedOnes_NoneIsRefused()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "Age", "Town" }, { "a", 1, "x" }, { "b", 2, "y" }, { "a", 3, "x" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:C4"))
+		{
+			KeyColumnsDRTab tab = wizard.GetKeyColumnsDRTab();
+			tab.FillColumns(false);
+			var table = (Table)typeof(KeyColumnsDRTab).GetField("table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+			Assert.Equal(DupMessages.msgWarningNoKeyColumnsSelect, Assert.Throws<EAdxExcelAddinWarning>(() => tab.OnSelectedChanging()).Message);
+			table.Nodes[2].Checked = table.Nodes[0].Checked = true;
+			tab.OnSelectedChanging();
+			Assert.True(tab.Validate());
+			Assert.Equal(new[] { "Name", "Town" }, wizard.ActionProcess.SourceSSR.KeyColumns.Select(c => c.Name));
+			Assert.Equal(new[] { 0, 2 }, wizard.ActionProcess.DublicateRemoverWizardScenario.DuplicateColumns.Select(c => c.NumberInOrder));
+		}
+	}
+
+	[Fact]
+	public void DuplicateRemover_OneDataRowHasNothingToCompare()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "Town" }, { "a", "x" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B2"))
+			Assert.Equal(DupMessages.msgWarningRangeWithDataLeast2RowsWithoutHeader, Assert.Throws<EAdxExcelAddinWarning>(() => wizard.GetKeyColumnsDRTab().Validate()).Message);
+	}
+
+	// After the sort each key is compared with its neighbours (EXACT: case-sensitive, the key itself is upper-cased unless the match is):
+	// duplicates are the rows equal to the row above, so the first occurrence stays; first occurrences equal the row below but not the one above.
+	[Theory]
+	[InlineData(FindDataTypeSSR.fdsDuplicates, "=IFERROR(IF(EXACT(RC[-1],OFFSET(RC[-1],-1,0)),RC[-2],\"\"),\"\")")]
+	[InlineData(FindDataTypeSSR.fds1stOneOfDuplicates, "EXACT(RC[-1],OFFSET(RC[-1],1,0)),FALSE),IF(ROW(RC[-1])>1,NOT(EXACT(RC[-1],OFFSET(RC[-1],-1,0)))")]
+	[InlineData(FindDataTypeSSR.fdsUniques, "=IF(EXACT(RC[-1],R[-1]C[-1]),RC[-2],IF(EXACT(RC[-1],R[1]C[-1]),RC[-2],\"\"))")]
+	public void DuplicateRemover_SearchComparesEachKeyWithItsNeighbours(FindDataTypeSSR mode, string formulaPart)
+	{
+		var sheet = NewSheet();
+		using (DrwWizard wizard = DupRemover(sheet, "A1:A3"))
+		{
+			Type ssr = typeof(ActionProcess).GetNestedType("ActionProcessSSR", BindingFlags.NonPublic);
+			object search = Activator.CreateInstance(ssr, wizard.ActionProcess, null);
+			var args = new object[] { mode, null, sheet.get_Range("B1:B9", Type.Missing), sheet.get_Range("A1:A9", Type.Missing), sheet.get_Range("C5", Type.Missing), 5, 0 };
+			ssr.GetMethod("SetStrSearchFormula").Invoke(search, args);
+			Assert.Contains(formulaPart, (string)args[1]);
+		}
+	}
+
+	[Theory]
+	[InlineData(false, false, "=UPPER(RC[-3])&CHAR(1)&UPPER(RC[-1])")]
+	[InlineData(true, false, "=RC[-3]&CHAR(1)&RC[-1]")]
+	[InlineData(false, true, "=UPPER(TRIM(RC[-3]))&CHAR(1)&UPPER(TRIM(RC[-1]))")]
+	public void DuplicateRemover_KeyJoinsTheKeyColumnsByCaseAndSpaces(bool caseSensitive, bool ignoreSpaces, string formula)
+	{
+		var sheet = NewTable(new object[,] { { "Name", "Age", "Town" }, { "a", 1, "x" }, { "A ", 2, "x" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:C3"))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.Options.CaseSensitiveMatch = caseSensitive;
+			process.Options.IgnoreExtraSpaces = ignoreSpaces;
+			var keys = process.SourceSSR.RangeColumns.Where(c => c.Name != "Age").ToList();
+			Assert.Equal(formula, process.CompoundKey_CreateConcatenationFormulaR1C1(sheet.get_Range("A2:C3", Type.Missing), sheet.get_Range("D2:D3", Type.Missing), keys));
+			Assert.Equal(1, process.compoundKey_GetEmptyCellLength(keys));
+		}
+	}
+
+	[Fact]
+	public void DuplicateRemover_FinalMessageNamesWhatWasFoundAndDone()
+	{
+		using (DrwWizard wizard = DupRemover(NewSheet("a"), "A1"))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.Options.FindDataTypeSSR = FindDataTypeSSR.fdsUniques;
+			Assert.Equal(string.Format(DupMessages.msgNoRowsFoundSSR, DupMessages.DataTypeNameSSR_Uniques), process.GetFinalMessage());
+			process.ActionResult.ResultRowsCount = 3;
+			process.Options.ProcessAction = ProcessAction.daCopy;
+			process.Options.CopyOption = CopyOption.coNewWorkbook;
+			string done = string.Format(DupMessages.msgFinalResult_CopyMoveToSelectedLocation, DupMessages.msgFinalResultCompletedAction_Copy, DupMessages.msgFinalResultCopyDestination_NewWorkbook);
+			Assert.Equal(string.Format(DupMessages.msgRowsFoundSSR, 3, DupMessages.DataTypeNameSSR_Uniques, done), process.GetFinalMessage());
 		}
 	}
 }
