@@ -340,7 +340,7 @@ namespace ObroVik.AddIns.AdxControls
 		public Tooltip(System.ComponentModel.IContainer container) : base(container) { }
 	}
 
-	/// <summary>A color swatch; a click opens the color dialog. RGBString is the color as "r, g, b".</summary>
+	/// <summary>A color swatch; a click opens the color dialog. RGBString is the color as "r, g, b" (empty: no color).</summary>
 	public class ColorPicker : Control
 	{
 		private Color color = Color.White;
@@ -367,6 +367,7 @@ namespace ObroVik.AddIns.AdxControls
 			get { return string.Format("{0}, {1}, {2}", color.R, color.G, color.B); }
 			set
 			{
+				if (string.IsNullOrEmpty(value)) { Color = Color.Empty; return; }
 				string[] parts = value.Split(',');
 				Color = Color.FromArgb(int.Parse(parts[0].Trim()), int.Parse(parts[1].Trim()), int.Parse(parts[2].Trim()));
 			}

@@ -205,7 +205,8 @@ namespace ObroVik.AddIns.Controllers
 		}
 
 		public void Reset() { SetRange(null, false); }
-		public void Reset(string address) { SetAddress(address, false, false, false); }
+		/// <summary>Takes the address; without one, the table around the active cell.</summary>
+		public void Reset(string address) { if (address == null) SetRange(ExcelAutoSelect.GetTableRange(), false); else SetAddress(address, false, false, false); }
 
 		public void ResetFromSelection()
 		{
