@@ -10,7 +10,7 @@ namespace ObroVik.AddIns.Common
 	/// 20-pixel ones); the art is missing, so each level is a blank placeholder of its size.
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(false)]
-	public static class DPISprites
+	public static partial class DPISprites
 	{
 		static readonly Dictionary<string, SpriteSet> sets = new Dictionary<string, SpriteSet>();
 

@@ -12,7 +12,7 @@ namespace ObroVik.AddIns.XL
 	public class SelectRangeDialog : Component
 	{
 		[Flags]
-		public enum Options { None = 0, A1ReferenceStyle = 1, LocalAddress = 2 }
+		public enum Options { None = 0, A1ReferenceStyle = 1, LocalAddress = 2, OnlyVisibleCells = 4, AllowEmptySelection = 8 }
 
 		public bool AutoExpandRange { get; set; }
 		public bool ForceExpandRange { get; set; }
@@ -37,7 +37,9 @@ namespace ObroVik.AddIns.XL
 				address = (options & Options.LocalAddress) != 0 ? adxRangeUtils.GetLocalAddress(initial, style, true)
 					: initial.get_Address(true, true, style, true, Type.Missing);
 			}
-			return app.InputBox(prompt, title, address, Type.Missing, Type.Missing, Type.Missing, Type.Missing, 8) as Excel.Range;
+			Excel.Range result = app.InputBox(prompt, title, address, Type.Missing, Type.Missing, Type.Missing, Type.Missing, 8) as Excel.Range;
+			// OnlyVisibleCells: the hidden rows and columns of the answer are left out.
+			return result != null && (options & Options.OnlyVisibleCells) != 0 ? result.SpecialCells(Excel.XlCellType.xlCellTypeVisible) : result;
 		}
 	}
 }

@@ -11,7 +11,6 @@ using grds = ObroVik.AddIns.Common;
 using System.Linq;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.Common.Controls.Dialogs;
-using ObroVik.AddIns.XLMergeTables.Common;
 
 namespace ObroVik.AddIns.XLMergeTables {
 

@@ -406,7 +406,7 @@ namespace ObroVik.AddIns.XLMergeTables
 
         internal static void GetCell(Range range, int rowIndex, Action<Range> getCell)
         {
-            var cell = adxRangeUtils.GetCells(range, rowIndex);
+            var cell = adxRangeUtils.GetCells(range, rowIndex, 1);
             if (cell != null)
             {
                 getCell(cell);

@@ -33,13 +33,13 @@ namespace ObroVik.AddIns.XLMergeTables
                     matchingItems = new MergeSettingsItems();
                     if (MasterFields != null)
                     {
-                        MasterFields.ForEach(delegate(MergeDataColumn field)
+                        MasterFields.ForEach(delegate(MergeDataColumn @field)
                         {
-                            if (!field.Hidden)
+                            if (!@field.Hidden)
                             {
                                 MergeDataColumn mfield = null;
-                                MergeDataColumn lfield = GetLookupfield(field.Name);
-                                matchingItems.Add(new MatchSettingsItem(this, field, mfield) { PreLookup = lfield });
+                                MergeDataColumn lfield = GetLookupfield(@field.Name);
+                                matchingItems.Add(new MatchSettingsItem(this, @field, mfield) { PreLookup = lfield });
                             }
                         });
                     }
@@ -101,17 +101,17 @@ namespace ObroVik.AddIns.XLMergeTables
                     }
 
                     addItems = new MergeSettingsItems();
-                    fields.ForEach(delegate(MergeDataColumn field)
+                    fields.ForEach(delegate(MergeDataColumn @field)
                     {
                         MergeSettingsItem update = null;
                         if (updatingItems != null)
                         {
-                            update = updatingItems.FirstOrDefault(item => item.Lookup == field);
+                            update = updatingItems.FirstOrDefault(item => item.Lookup == @field);
                         }
 
                         if (update == null)
                         {
-                            addItems.Add(new AppendSettingsItem(this, null, update == null ? field : null) { PreLookup = field });
+                            addItems.Add(new AppendSettingsItem(this, null, update == null ? @field : null) { PreLookup = @field });
                         }
                     });
                 }

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using strings = ObroVik.AddIns.XLMergeTables.Localization.strings;
 
 namespace ObroVik.AddIns.XLMergeTables
 {

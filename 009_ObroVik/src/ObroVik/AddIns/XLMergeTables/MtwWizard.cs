@@ -18,6 +18,7 @@ using Image = System.Drawing.Image;
 using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
+using strings = ObroVik.AddIns.XLMergeTables.Localization.strings;
 
 namespace ObroVik.AddIns.XLMergeTables
 {
@@ -235,7 +236,7 @@ namespace ObroVik.AddIns.XLMergeTables
         /// </summary>
         private void setTopMost(bool active)
         {
-            if (adxExcelUtils.Application.appVersion >= 15)//is Excel 2013 and greater
+            if ((int)adxExcelUtils.Application.appVersion >= 15)//is Excel 2013 and greater
             {
                 if (ActionProcess.Instance.Workbooks.Count > 1)
                 {
@@ -255,7 +256,7 @@ namespace ObroVik.AddIns.XLMergeTables
         /// </summary>
         private void setOwner()
         {
-            if (adxExcelUtils.Application.appVersion >= 15)//is Excel 2013 and greater
+            if ((int)adxExcelUtils.Application.appVersion >= 15)//is Excel 2013 and greater
             {
                 adxExcelUtils.ChangeFormOwner(this);
             }

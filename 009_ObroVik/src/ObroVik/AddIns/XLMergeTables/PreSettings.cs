@@ -32,7 +32,7 @@ namespace ObroVik.AddIns.XLMergeTables
             get
             {
                 if (String.IsNullOrEmpty(this.fileName))
-                    this.fileName = Utils.GetAddinLocation() + Consts.SettingsFileName;
+                    this.fileName = AdxControls.Utils.GetAddinLocation() + Consts.SettingsFileName;
 
                 return this.fileName;
             }

@@ -6,6 +6,8 @@ using ObroVik.AddIns.Templates.Localization;
 using ObroVik.AddIns.XL;
 using MsExcel = Microsoft.Office.Interop.Excel;
 using ObroVik.AddIns.XLMergeTables.Localization;
+using strings = ObroVik.AddIns.XLMergeTables.Localization.strings;
+using messages = ObroVik.AddIns.Templates.Localization.messages;
 
 namespace ObroVik.AddIns.XLMergeTables
 {

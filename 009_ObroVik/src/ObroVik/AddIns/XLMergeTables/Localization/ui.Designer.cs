@@ -44,6 +44,11 @@ namespace ObroVik.AddIns.XLMergeTables.Localization {
 		internal static string trColumnMasterCaption1 => ResourceManager.GetString("trColumnMasterCaption1", resourceCulture);
 		internal static string txtSelectColumnsToUpdate => ResourceManager.GetString("txtSelectColumnsToUpdate", resourceCulture);
 		internal static string txtSelectSecondRangeTab => ResourceManager.GetString("txtSelectSecondRangeTab", resourceCulture);
+		internal static string txtSelectFirstRangeTab => ResourceManager.GetString("txtSelectFirstRangeTab", resourceCulture);
+		internal static string txtKeyColumnsTab => ResourceManager.GetString("txtKeyColumnsTab", resourceCulture);
+		internal static string txtSelectColumnsToAdd => ResourceManager.GetString("txtSelectColumnsToAdd", resourceCulture);
+		internal static string txtOptionsTab => ResourceManager.GetString("txtOptionsTab", resourceCulture);
+		internal static string chkTableHasHeaders => ResourceManager.GetString("chkTableHasHeaders", resourceCulture);
 		internal static string txtWizardCaption => ResourceManager.GetString("txtWizardCaption", resourceCulture);
 	}
 }
