@@ -11,6 +11,7 @@ using CombineConsts = ObroVik.AddIns.XLCombineRows.Consts;
 using ObroVik.AddIns.XLCombineRows.Actions;
 using ObroVik.AddIns.XLCombineRows.Classes;
 using Excel = Microsoft.Office.Interop.Excel;
+using MT = ObroVik.AddIns.XLMergeTables;
 
 public class MergeToolsTests
 {
@@ -132,5 +133,69 @@ public class MergeToolsTests
 		process.KeyColumns.Clear();
 		Assert.Throws<EAdxExcelAddinWarning>(() => process.Run());
 		Assert.Equal("y", ws.Range["B3"].Value2);
+	}
+	// Merge Tables: the process the wizard's finish step runs (behind the licence check), with the tables and column
+	// choices its range items and steps hand on: key columns matched, update columns ticked, add columns ticked.
+	private static MT.ActionProcess MergeTablesProcess(Excel._Worksheet master, string masterAddress, Excel._Worksheet lookup, string lookupAddress)
+	{
+		adxExcelUtils.Initialize((Excel.Application)master.Application, null, null);
+		MT.ActionProcess ap = MT.ActionProcess.Instance;
+		ap.ExcelApp = master.Application;
+		ap.Dispose();
+		ap.Initialize();
+		var masterItem = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
+		masterItem.SetRange(master.Range[masterAddress], false);
+		ap.InitializeMasterTable(masterItem);
+		var lookupItem = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
+		ap.SetLookupTable(ap.GetSheetInfo((Excel.Worksheet)lookup), lookupItem);
+		lookupItem.SetRange(lookup.Range[lookupAddress], false);
+		foreach (var t in new[] { Tuple.Create(ap.MasterTable, masterItem), Tuple.Create(ap.LookupTable, lookupItem) })
+		{
+			t.Item1.Selection = t.Item2.GetRange();
+			t.Item1.UpdateHeaderParams(t.Item2);
+			t.Item1.HeaderData = t.Item2.GetColumnsData();
+			t.Item1.FillColumns(false);
+		}
+		ap.MergeSettings.UpdateMatchItems();
+		return ap;
+	}
+
+	private static void Tick(MT.MergeSettingsItems items, params string[] names)
+	{
+		foreach (MT.MergeSettingsItem item in items)
+			if (names.Contains((item.Master ?? item.PreLookup).Name))
+			{
+				if (item is MT.AppendSettingsItem) item.SetMaster(item.PreLookup);
+				else item.SetLookup(item.PreLookup.Name);
+			}
+	}
+
+	private static (Excel._Worksheet, Excel._Worksheet) MergeTablesBook()
+	{
+		Excel._Worksheet master = NewSheet(new object[,] { { "ID", "Name", "Price" }, { "a1", "pen", null }, { "B2 ", "ink", 5 }, { "c3", "pad", 9 } }, "A1:C4");
+		var lookup = (Excel._Worksheet)master.Parent.Worksheets.Add(Type.Missing, master, Type.Missing, Type.Missing);
+		lookup.Range["A1:C4"].Value2 = new object[,] { { "ID", "Price", "Stock" }, { "b2", 7, "yes" }, { "A1", 3, "no" }, { "z9", 1, "yes" } };
+		return (master, lookup);
+	}
+
+	[Fact]
+	public void MergeTablesUpdatesAndAddsColumnsByTheKeyColumn()
+	{
+		var (master, lookup) = MergeTablesBook();
+		MT.ActionProcess ap = MergeTablesProcess(master, "A1:C4", lookup, "A1:C4");
+		Tick(ap.MergeSettings.MatchingItems, "ID");
+		Tick(ap.MergeSettings.UpdatingItems, "Price");
+		Tick(ap.MergeSettings.AddItems, "Stock");
+		ap.Run(new ObroVik.AddIns.Templates.ProgressValueArgs());
+		Assert.False(ap.IsError());
+		// Keys match without case and surrounding blanks; a row with no match (c3) keeps its values.
+		Assert.Equal(3.0, Convert.ToDouble(master.Range["C2"].Value2));
+		Assert.Equal(7.0, Convert.ToDouble(master.Range["C3"].Value2));
+		Assert.Equal(9.0, Convert.ToDouble(master.Range["C4"].Value2));
+		Assert.Equal("Stock", master.Range["D1"].Value2);
+		Assert.Equal("no", master.Range["D2"].Value2);
+		Assert.Equal("yes", master.Range["D3"].Value2);
+		Assert.Null(master.Range["D4"].Value2);
+		Assert.Equal("pen", master.Range["B2"].Value2);
 	}
 }

@@ -173,7 +173,7 @@ namespace ObroVik.AddIns.Controllers
 			action(GetWorkbook(), GetWorksheet(), GetRange(), GetDataRange(null), GetHeaderRange(), HeaderRowsCount);
 		}
 
-		/// <summary>One entry per column: its header text (or the column letter when there is no header).</summary>
+		/// <summary>One entry per column: its 1-based place in the range (Index) and header text (or the column letter when there is no header).</summary>
 		public List<ColumnData> GetColumnsData(bool withHidden = true, SelectRangeOptions options = null)
 		{
 			var list = new List<ColumnData>();
@@ -189,7 +189,7 @@ namespace ObroVik.AddIns.Controllers
 				string header = HasHeader ? Convert.ToString(first.Text) : null;
 				var data = new ColumnData
 				{
-					Index = i - 1,
+					Index = i,
 					Column = first.Column,
 					OriginalName = string.IsNullOrEmpty(header) ? "Column " + letter : header,
 					FullAddress = Prefix(true) + column.get_Address(false, false, Excel.XlReferenceStyle.xlA1, false, Type.Missing),

@@ -67,7 +67,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
 			var byKey = new Dictionary<string, List<int>>(comparer);
 			for (int r = 0; r < rows; r++)
 			{
-				string[] keys = KeyColumns.Select(k => Convert.ToString(values[r0 + r, c0 + k.Index])).ToArray();
+				string[] keys = KeyColumns.Select(k => Convert.ToString(values[r0 + r, c0 + k.Index - 1])).ToArray();
 				List<int> group;
 				// With "ignore blanks" a row whose key cells are all blank stays as it is.
 				if (Options.IgnoreEmptyValues && keys.All(string.IsNullOrEmpty) || !byKey.TryGetValue(string.Join("\u0001", keys), out group))
@@ -92,10 +92,10 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
 					continue;
 				foreach (var item in CombinedColumns)
 				{
-					var list = group.Select(r => values[r0 + r, c0 + item.Column.Index]).ToList();
+					var list = group.Select(r => values[r0 + r, c0 + item.Column.Index - 1]).ToList();
 					if (Options.SortMerged)
 						list = list.OrderBy(v => v is double ? (object)(double)v : Convert.ToString(v), Comparer<object>.Create((a, b) => a is double && b is double ? ((double)a).CompareTo((double)b) : string.Compare(Convert.ToString(a), Convert.ToString(b), StringComparison.CurrentCulture))).ToList();
-					result[g, item.Column.Index] = item.Delimiter.ApplyDelimiter(list, Options.MergeUniqueValues, Options.MergeNonEmptyValues);
+					result[g, item.Column.Index - 1] = item.Delimiter.ApplyDelimiter(list, Options.MergeUniqueValues, Options.MergeNonEmptyValues);
 				}
 			}
 			Excel.Range resultRange = range.get_Resize(groups.Count, cols);
