@@ -198,4 +198,45 @@ public class MergeToolsTests
 		Assert.Null(master.Range["D4"].Value2);
 		Assert.Equal("pen", master.Range["B2"].Value2);
 	}
+
+	[Theory]
+	[InlineData(false, false, true, 3.0, 7.0, "z9")]	// keys match without case; the lookup row no key matched is added at the end
+	[InlineData(true, false, true, null, 5.0, "b2")]	// case-sensitive keys: "a1"/"A1" and "B2 "/"b2" differ, so both lookup rows are new
+	[InlineData(false, true, true, 3.0, 5.0, "z9")]	// only empty cells are updated: the 5 stays
+	[InlineData(false, false, false, 3.0, 7.0, null)]	// no rows added
+	public void MergeTablesOptions(bool caseSensitive, bool onlyEmptyCells, bool addNewRows, double? c2, double? c3, string a5)
+	{
+		var o = MT.Options.Instance;
+		bool[] saved = { o.CaseSensitiveMatch, o.UpdateOnlyEmptyCells, o.AddNewRowsToTheEnd };
+		o.CaseSensitiveMatch = caseSensitive; o.UpdateOnlyEmptyCells = onlyEmptyCells; o.AddNewRowsToTheEnd = addNewRows;
+		try
+		{
+			var (master, lookup) = MergeTablesBook();
+			MT.ActionProcess ap = MergeTablesProcess(master, "A1:C4", lookup, "A1:C4");
+			Tick(ap.MergeSettings.MatchingItems, "ID");
+			Tick(ap.MergeSettings.UpdatingItems, "Price");
+			ap.Run(new ObroVik.AddIns.Templates.ProgressValueArgs());
+			Assert.Equal(c2, (double?)master.Range["C2"].Value2);
+			Assert.Equal(c3, (double?)master.Range["C3"].Value2);
+			Assert.Equal(a5, master.Range["A5"].Value2);
+		}
+		finally
+		{
+			o.CaseSensitiveMatch = saved[0]; o.UpdateOnlyEmptyCells = saved[1]; o.AddNewRowsToTheEnd = saved[2];
+		}
+	}
+
+	[Fact]
+	public void MergeTablesWizardStaysOnItsFirstStepWithoutAMainTable()
+	{
+		Excel._Worksheet ws = NewSheet(new object[,] { { "ID" } }, "A1");
+		adxExcelUtils.Initialize((Excel.Application)ws.Application, null, null);
+		MT.ActionProcess.Instance.ExcelApp = ws.Application;
+		MT.ActionProcess.Instance.Dispose();
+		using (var wizard = new MT.MtwWizard(null))
+		{
+			typeof(MT.MtwWizard).GetMethod("onButtonNext_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
+			Assert.Equal(1, wizard.ActiveTab.ID);
+		}
+	}
 }

@@ -28,7 +28,7 @@ namespace ObroVik.AddIns.XLMergeTables {
 		private UInt32 messageID;
 		private int procID = 1;
 		internal AsyncDispatcher() {
-			var create = new CreateParams();
+			var create = new CreateParams { Caption = string.Empty }; // a caption, which Mono's window system needs
 			CreateHandle(create);
 			thisHandle = Handle;
 			asyncCallBacks = new List<AsyncProc>();
