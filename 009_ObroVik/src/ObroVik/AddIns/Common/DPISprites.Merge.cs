@@ -7,5 +7,7 @@ namespace ObroVik.AddIns.Common
 	{
 		public static SpriteSet Update { get { return Get(); } }
 		public static SpriteSet UpdateWithAlpha { get { return Get(); } }
+		public static SpriteSet Append { get { return Get(); } }
+		public static SpriteSet AppendWithAlpha { get { return Get(); } }
 	}
 }

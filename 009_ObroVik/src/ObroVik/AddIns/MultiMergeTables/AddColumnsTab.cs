@@ -5,7 +5,6 @@ using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.Templates.CustomControls;
 using ObroVik.AddIns.AdxControls;
-using ObroVik.AddIns.MultiMergeTables.Controller;
 using ObroVik.AddIns.MultiMergeTables.Localization;
 
 namespace ObroVik.AddIns.MultiMergeTables

@@ -379,6 +379,13 @@ namespace ObroVik.AddIns.MultiMergeTables {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap mtw_7 {
+            get {
+                object obj = ResourceManager.GetObject("mtw_7", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap mtw_single_table_sev_lookup_1 {
             get {
                 object obj = ResourceManager.GetObject("mtw_single_table_sev_lookup_1", resourceCulture);

@@ -44,7 +44,7 @@ namespace ObroVik.AddIns.MultiMergeTables
 		{
 			// The "as" cast gives null if Module is not that AddinModule type, and reading
 			// MergeTablesRibbonMenu then throws NullReferenceException.
-			get { return (Module as AddIns.MultiMergeTables._TalraRen.AddinModule).MergeTablesRibbonMenu; }
+			get { return (Module as global::_TalraRen.AddinModule).MergeTablesRibbonMenu; }
 		}
 
 		internal AddinManager(IMainModule mainModule)
@@ -234,7 +234,7 @@ namespace ObroVik.AddIns.MultiMergeTables
 			get
 			{
 				return adxRegSettings.GetOptionsRegistryKey(strings.ProductName,
-					AddIns.MultiMergeTables._TalraRen.Localization.strings.UserSettingsRegistryName
+					global::_TalraRen.Localization.strings.UserSettingsRegistryName
 					);
 			}
 		}

@@ -462,7 +462,7 @@ namespace ObroVik.AddIns.MultiMergeTables
         
         internal AsyncDispatcher()
         {
-            var cp = new CreateParams();
+            var cp = new CreateParams { Caption = string.Empty }; // a caption, which Mono's window system needs
             CreateHandle(cp);
             thisHandle = base.Handle;
 

@@ -12,7 +12,6 @@ using System.Xml.Serialization;
 using ObroVik.AddIns.XL;
 using Clipboard = System.Windows.Forms.Clipboard;
 using DataObject = System.Windows.Forms.DataObject;
-using DataUtils = ObroVik.AddIns.Common.ExcelDataUtils;
 using Environment=System.Environment;
 using Excel = Microsoft.Office.Interop.Excel;
 using Missing = System.Type;

@@ -90,7 +90,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                     // 1048576 rows per sheet from Excel 2007 on; earlier versions allow 16384.
                     int num = 0x100000;
                     int count = rows.Count;
-                    if (ObroVik.AddIns.XL.adxExcelUtils.Application.appVersion < ObroVik.AddIns.XL.adxExcelVersion.adxExcel2007)
+                    if (ObroVik.AddIns.XL.adxExcelUtils.Application.appVersion < ObroVik.AddIns.XL.ExcelVersion.adxExcel2007)
                     {
                         num = 0x4000;
                     }
@@ -122,7 +122,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                     // 16384 columns from Excel 2007 on; earlier versions allow 256.
                     int num = 0x4000;
                     int count = columns.Count;
-                    if (ObroVik.AddIns.XL.adxExcelUtils.Application.appVersion < ObroVik.AddIns.XL.adxExcelVersion.adxExcel2007)
+                    if (ObroVik.AddIns.XL.adxExcelUtils.Application.appVersion < ObroVik.AddIns.XL.ExcelVersion.adxExcel2007)
                     {
                         num = 0x100;
                     }

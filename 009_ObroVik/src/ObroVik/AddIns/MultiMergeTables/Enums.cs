@@ -21,6 +21,8 @@ namespace ObroVik.AddIns.MultiMergeTables
         /// Extracts several tables from a worksheet by keys 
         /// </summary>
         MergeSeveralTablesFromSingleLookupTable,
+        /// <summary>No scenario chosen yet.</summary>
+        None,
     }
 
     [System.Runtime.InteropServices.ComVisible(false)]

@@ -197,7 +197,7 @@ namespace ObroVik.AddIns.MultiMergeTables {
 
         #region Set Data
 
-        internal void SetData(bool setDifferences, string format, Action<Excel.Range> advaction) {
+        internal void SetData(bool setDifferences, string format, Action<Excel.Range> advaction = null) {
             setData(setDifferences, format);
             if (advaction != null)
                 advaction(column);

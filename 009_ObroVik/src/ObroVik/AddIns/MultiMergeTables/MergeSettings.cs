@@ -114,14 +114,14 @@ namespace ObroVik.AddIns.MultiMergeTables {
                     this.LookupFields = null;
                     matchingItems = new MergeSettingsItems();
                     if(this.MasterFields != null)
-                        this.MasterFields.ForEach(field => {
-                        if (!field.Hidden) {
+                        this.MasterFields.ForEach(@field => {
+                        if (!@field.Hidden) {
                             MergeDataColumn masterField = null;
-                            MergeDataColumn lookupField = GetLookupfield(field.Name);
+                            MergeDataColumn lookupField = GetLookupfield(@field.Name);
                             // Every visible master column starts as a match item with no lookup
                             // chosen; the same-name lookup column is kept as PreLookup suggestion
                             // only.
-                            matchingItems.Add(new MatchSettingsItem(this, field, masterField) { PreLookup = lookupField });
+                            matchingItems.Add(new MatchSettingsItem(this, @field, masterField) { PreLookup = lookupField });
                         }
                     });
                 }
@@ -174,14 +174,14 @@ namespace ObroVik.AddIns.MultiMergeTables {
                     }
 
                     addItems = new MergeSettingsItems();
-                    fields.ForEach(field => {
+                    fields.ForEach(@field => {
                         MergeSettingsItem upSettingsItem = null;
                         if (updatingItems != null) {
                             // Items are compared by reference, not by name.
-                            upSettingsItem = updatingItems.FirstOrDefault(item => (object)item.Lookup == (object)field);
+                            upSettingsItem = updatingItems.FirstOrDefault(item => (object)item.Lookup == (object)@field);
                         }
                         if (upSettingsItem == null) {
-                            addItems.Add(new AppendSettingsItem(this, null, upSettingsItem == null ? field : null) { PreLookup = field });
+                            addItems.Add(new AppendSettingsItem(this, null, upSettingsItem == null ? @field : null) { PreLookup = @field });
                         }
                     });
                 }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ObroVik.XL;
 using Microsoft.Office.Interop.Excel;
 using ObroVik.MSO;
-using AddIns.Template.MasterMergingCore;
 using System.Linq;
 using ObroVik.AddIns.Common;
 using System.IO;

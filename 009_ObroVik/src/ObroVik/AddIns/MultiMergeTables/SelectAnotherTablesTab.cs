@@ -22,11 +22,12 @@ using System.IO;
 using System.Linq;
 using ObroVik.NativeMethods;
 using ControlState = ObroVik.AddIns.Styles.ControlState;
+using ExcelHelper = ObroVik.AddIns.Common.ExcelHelper;
 
 namespace ObroVik.AddIns.MultiMergeTables
 {
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class SelectAnotherTablesTab : CustomTab
+    public partial class SelectAnotherTablesTab : CustomTab
     {
         #region Fields
 

@@ -10,7 +10,10 @@ namespace ObroVik.AddIns.Styles
 		csNormal = Normal,
 		Hover,
 		Pushed,
-		Disabled
+		Disabled,
+		// A node of the merge tools sheet lists: its default look, or checked.
+		Default = Normal,
+		Checked
 	}
 
 	/// <summary>Colors and font of a control in one state; a change raises Changed so the control repaints.</summary>

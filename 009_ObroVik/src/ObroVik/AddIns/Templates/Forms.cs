@@ -245,7 +245,7 @@ namespace ObroVik.AddIns.Templates
 		}
 
 		/// <summary>Runs the method with the progress window up; OK when it finished, Cancel when the user stopped it.</summary>
-		public static DialogResult DialogExecuteThread(ProgressMethod method, bool cancelable, object dataObj, string caption)
+		public static DialogResult DialogExecuteThread(ProgressMethod method, bool cancelable, object dataObj, string caption = null)
 		{
 			ee.Reset();
 			using (var form = new ProgressForm(method, cancelable, dataObj, caption))
