@@ -147,7 +147,7 @@ namespace ObroVik.AddIns.AdxControls
 	/// The bottom bar of the suite's windows: help, options and about links. F1 and the help link ask
 	/// the owner for the help page through AdxHelpLinkNeeded and open it.
 	/// </summary>
-	public class BottomPanel : Panel
+	public partial class BottomPanel : Panel
 	{
 		public delegate void ClickEventHandler(object sender, EventArgs e);
 

@@ -18,7 +18,7 @@ namespace ObroVik.AddIns.AdxControls
 		}
 
 		/// <summary>The tooltip with a title line above the text; the image is not shown by the shared ToolTip.</summary>
-		public static void SetTooltip(Control control, string title, string text, Image image, int duration)
+		public static void SetTooltip(Control control, string title, string text, Image image = null, int duration = 5000)
 		{
 			SetTooltip(control, string.IsNullOrEmpty(title) ? text : title + Environment.NewLine + text);
 			toolTip.AutoPopDelay = duration;

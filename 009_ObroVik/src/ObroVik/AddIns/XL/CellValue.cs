@@ -10,7 +10,7 @@ namespace ObroVik.AddIns.XL
 	/// (an error reads as the COM error code 0x800A0000 plus the error number).
 	/// </summary>
 	[ComVisible(false)]
-	public static class CellValue
+	public static partial class CellValue
 	{
 		const int ErrorBase = unchecked((int)0x800A0000);
 

@@ -574,7 +574,7 @@ namespace ObroVik.AddIns.xlDatePicker
 
             // Any state other than Normal draws an underline 4 DPI-scaled pixels below the bottom
             // edge, inset 2 pixels at each end.
-            if (State != ControlState.Normal)
+            if (State != ControlState.isUp)
             {
                 Pen pen = new Pen(CalculatorView.KeyFontColor);
                 int padding = GetDPISize(2);

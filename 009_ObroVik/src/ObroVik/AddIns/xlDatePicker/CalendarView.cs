@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using ObroVik.AddIns.xlDatePicker.UI;
-using ObroVik.AddIns.xlDatePicker.Utils;
 using Microsoft.Win32;
 using Color = System.Drawing.Color;
 
@@ -253,7 +251,7 @@ namespace ObroVik.AddIns.xlDatePicker
         {
             Caption = "Calendar View";
             // current culture (ci)
-            ci = Utils.Utils.CurrentCulture;
+            ci = Utils.CurrentCulture;
 
             float dpiFactor = Owner != null ? Owner.DPIFactor : 1;
 
@@ -273,7 +271,7 @@ namespace ObroVik.AddIns.xlDatePicker
 
             cellFont = new Font(
                 "Segoe UI",
-                Utils.Utils.GetFontSize(11.25f, dpiFactor),
+                Utils.GetFontSize(11.25f, dpiFactor),
                 FontStyle.Regular,
                 GraphicsUnit.Point,
                 (byte)204
@@ -281,7 +279,7 @@ namespace ObroVik.AddIns.xlDatePicker
 
             todayFont = new Font(
                 "Tahoma",
-                Utils.Utils.GetFontSize(11.25f, dpiFactor),
+                Utils.GetFontSize(11.25f, dpiFactor),
                 FontStyle.Regular,
                 GraphicsUnit.Point,
                 (byte)204
@@ -289,7 +287,7 @@ namespace ObroVik.AddIns.xlDatePicker
 
             daysFont = new Font(
                 "Segoe UI",
-                Utils.Utils.GetFontSize(8.25f, dpiFactor),
+                Utils.GetFontSize(8.25f, dpiFactor),
                 FontStyle.Regular,
                 GraphicsUnit.Point,
                 (byte)204
@@ -307,10 +305,10 @@ namespace ObroVik.AddIns.xlDatePicker
 
             // period button
             txtPeriod = headerArea.Add<GraphicLabel>();
-            txtPeriod.Text = ActiveDate.Date.ToString(Utils.Utils.CurrentCulture.DateTimeFormat.YearMonthPattern);
+            txtPeriod.Text = ActiveDate.Date.ToString(Utils.CurrentCulture.DateTimeFormat.YearMonthPattern);
             txtPeriod.Font = new Font(
                 "Segoe UI",
-                Utils.Utils.GetFontSize(11.25f, dpiFactor),
+                Utils.GetFontSize(11.25f, dpiFactor),
                 FontStyle.Regular,
                 GraphicsUnit.Point,
                 (byte) 204
@@ -495,7 +493,7 @@ namespace ObroVik.AddIns.xlDatePicker
                             item.TextFormat.Alignment = StringAlignment.Center;
                             item.Font = new Font(
                                 "Segoe UI",
-                                Utils.Utils.GetFontSize(8.25f, dpiFactor),
+                                Utils.GetFontSize(8.25f, dpiFactor),
                                 FontStyle.Regular,
                                 GraphicsUnit.Point,
                                 (byte)204
@@ -560,7 +558,7 @@ namespace ObroVik.AddIns.xlDatePicker
         {
             if (gridView == null) return;
 
-            Utils.Utils.RunCurrentCultureAction(culture =>
+            Utils.RunCurrentCultureAction(culture =>
             {
                 var activeDateValue = gridView.GetActiveDate(startDate);
 
@@ -882,7 +880,7 @@ namespace ObroVik.AddIns.xlDatePicker
             var result = false;
             // With Ctrl held, the view scrolls by one row. Without it, the view pages by whole
             // periods, and a positive delta pages up.
-            if (Utils.Utils.IsKeyPressed(Keys.ControlKey))
+            if (Utils.IsKeyPressed(Keys.ControlKey))
             {
                 var duration = PreviewMode == CalendarPreviewMode.Days ? 200 : 300;
                 const int shift = 1; 
@@ -1406,11 +1404,11 @@ namespace ObroVik.AddIns.xlDatePicker
         {
             base.DPIChanged(dpi, dpiFactor);
             if (CellFont != null)
-                CellFont = Utils.Utils.GetNewFont(CellFont, dpiFactor);
+                CellFont = Utils.GetNewFont(CellFont, dpiFactor);
             if (TodayFont != null)
-                TodayFont = Utils.Utils.GetNewFont(TodayFont, dpiFactor);
+                TodayFont = Utils.GetNewFont(TodayFont, dpiFactor);
             if (DaysFont != null)
-                DaysFont = Utils.Utils.GetNewFont(DaysFont, dpiFactor);
+                DaysFont = Utils.GetNewFont(DaysFont, dpiFactor);
             CalcAreaSize();
         }
 

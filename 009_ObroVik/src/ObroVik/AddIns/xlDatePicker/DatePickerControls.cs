@@ -34,7 +34,7 @@ namespace ObroVik.AddIns.xlDatePicker
 				// white wins even for a day of a neighbouring month.
 				if (this.IsToday())
 					color = Color.White;
-				else if (this.View.RenderingState == CalendarView.RenderingModes.Normal && this.Date.Month != this.View.ActiveDate.Month)
+				else if (this.View.RenderingState == CalendarRenderingState.Available && this.Date.Month != this.View.ActiveDate.Month)
 					color = CalendarView.InactiveDateColor;
 			}
 			return color;
@@ -103,7 +103,7 @@ namespace ObroVik.AddIns.xlDatePicker
 				// outside the active month are.
 				if (this.IsToday())
 					color = Color.White;
-				else if (this.View.RenderingState == CalendarView.RenderingModes.Normal && this.Date.Year != this.View.ActiveDate.Year)
+				else if (this.View.RenderingState == CalendarRenderingState.Available && this.Date.Year != this.View.ActiveDate.Year)
 					color = CalendarView.InactiveDateColor;
 			}
 			return color;
@@ -168,7 +168,7 @@ namespace ObroVik.AddIns.xlDatePicker
 			{
 				if (this.IsToday())
 					color = Color.White;
-				else if (this.View.RenderingState == CalendarView.RenderingModes.Normal)
+				else if (this.View.RenderingState == CalendarRenderingState.Available)
 				{
 					// Integer division rounds down to the decade, e.g. 2027 / 10 * 10 = 2020;
 					// years outside 2020..2029 are greyed.

@@ -127,7 +127,7 @@ namespace ObroVik.AddIns.xlDatePicker
 						this.currDate.EnableState = true;
 						// The date label uses its own color only in the normal state; any other
 						// state, such as hover, uses the active text color.
-						this.currDate.GetColor = (st) => st == ControlState.Normal ? this.currDate.ForeColor : CalendarView.ActiveTextColor;
+						this.currDate.GetColor = (st) => st == ControlState.isUp ? this.currDate.ForeColor : CalendarView.ActiveTextColor;
 						this.currDate.Stretching = true;
 						this.currDate.TabStop = true;
 						// Tab indexes 101 to 103 set the order date label, calculator, expand

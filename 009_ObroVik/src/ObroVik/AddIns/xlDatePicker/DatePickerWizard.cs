@@ -3,10 +3,7 @@ using ObroVik.AddIns.Styles;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.API;
 using ObroVik.AddIns.xlDatePicker.Localization;
-using ObroVik.AddIns.xlDatePicker.Calendar;
 using ObroVik.AddIns.AdxControls;
-using AdxOfficeTools;
-using ObroVik.MF.Resources;
 using ObroVik.NativeMethods;
 using ObroVik.AddIns.Common.Ribbon;
 
@@ -19,7 +16,6 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using Ixnenex.NativeAPI;
 using ObroVik.AddIns.Styles.Animation;
-using ObroVik.AddIns.xlDatePicker.Buisness.SmartTag;
 
 #if EXCEL
 using Excel = Microsoft.Office.Interop.Excel;

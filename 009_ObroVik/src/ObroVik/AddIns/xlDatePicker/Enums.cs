@@ -85,6 +85,7 @@ namespace ObroVik.AddIns.xlDatePicker
         isUp,
         isFocused,
         isPressed,
+        Hidden,
     }
 
     #endregion

@@ -11,7 +11,7 @@ using ObroVik.AddIns.XL;
 namespace ObroVik.AddIns.xlDatePicker
 {
 	[ComVisible(false)]
-	internal sealed class ExcelHelper
+	internal static class ExcelHelper
 	{
 		private static DateTime first1904 = new DateTime(1904, 1, 1);
 		private static DateTime first1900 = new DateTime(1900, 1, 1);
@@ -21,7 +21,7 @@ namespace ObroVik.AddIns.xlDatePicker
 		/// <summary>
 		/// The cell is released right after the callback, so the callback must not keep it.
 		/// </summary>
-		public static void GetActiveCell(Excel._Application xlApp, Action<Excel.Range> getCell)
+		public static void GetActiveCell(this Excel._Application xlApp, Action<Excel.Range> getCell)
 		{
 			Excel.Range xlActiveCell = xlApp.ActiveCell;
 
@@ -48,7 +48,7 @@ namespace ObroVik.AddIns.xlDatePicker
 			}
 		}
 
-		public static void GetRangeBoundsInPoints(Excel.Range range, Action<float, float, float, float> getBounds)
+		public static void GetRangeBoundsInPoints(this Excel.Range range, Action<float, float, float, float> getBounds)
 		{
 			if (range != null && getBounds != null)
 			{
@@ -125,7 +125,7 @@ namespace ObroVik.AddIns.xlDatePicker
 		/// The callback runs only when there is an active window and cell, and the pane passed to
 		/// it may be null. The window, pane and cell are all released after the callback returns.
 		/// </summary>
-		public static void GetActiveContext(Excel._Application xlApp, Action<Excel.Window, Excel.Pane, Excel.Range> getWindow)
+		public static void GetActiveContext(this Excel._Application xlApp, Action<Excel.Window, Excel.Pane, Excel.Range> getWindow)
 		{
 			if (getWindow != null)
 			{
@@ -227,7 +227,7 @@ namespace ObroVik.AddIns.xlDatePicker
 			return GetScreenOffset(pane, 0, 0);
 		}
 
-		public static Point GetScreenOffset(Excel.Pane pane, int x, int y)
+		public static Point GetScreenOffset(this Excel.Pane pane, int x, int y)
 		{
 			if (pane != null)
 			{
@@ -236,7 +236,7 @@ namespace ObroVik.AddIns.xlDatePicker
 			return Point.Empty;
 		}
 
-		public static void GetActiveWorkbook(Excel._Application xlApp, Action<Excel.Workbook> getWorkbook)
+		public static void GetActiveWorkbook(this Excel._Application xlApp, Action<Excel.Workbook> getWorkbook)
 		{
 			if (xlApp != null)
 			{
@@ -255,7 +255,7 @@ namespace ObroVik.AddIns.xlDatePicker
 		/// caption, then with the caption without its extension, so "Book1.xlsx" becomes "Book1".
 		/// It returns zero when there is no handle or caption.
 		/// </summary>
-		public static IntPtr GetSheetWindowHandle(Excel._Application xlApp, Excel.Window window, int hostVersion)
+		public static IntPtr GetSheetWindowHandle(this Excel._Application xlApp, Excel.Window window, int hostVersion)
 		{
 			IntPtr hwnd = IntPtr.Zero;
 

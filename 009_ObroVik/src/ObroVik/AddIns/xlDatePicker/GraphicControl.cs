@@ -825,7 +825,7 @@ namespace ObroVik.AddIns.xlDatePicker
                 // DPIChanged scale their Bounds directly.
                 List<GraphicControl> visCtrls = Controls.Where(p => p.Visible && p.Binding).ToList();
                 int stretchCount = visCtrls.Count(p => p.Stretching);
-                if (direction == ControlDirection.Horizontal)
+                if (direction == ControlDirection.LeftToRight)
                 {
                     // The total gap is only counted between visible, bound children. With 4
                     // children and interval.X = 5 it is 15, and a zero or negative interval adds
@@ -1125,7 +1125,7 @@ namespace ObroVik.AddIns.xlDatePicker
 
             // A border is drawn only when both sides and a colour are set, and after the children
             // so it stays on top of them.
-            if (Sides != BorderSide.None && BorderColor != Color.Empty)
+            if (Sides != BorderSide.bsNone && BorderColor != Color.Empty)
             {
                 var rect = Bounds;
                 rect.Offset(-e.ClipBounds.Location.X, -e.ClipBounds.Location.Y);
@@ -1496,20 +1496,20 @@ namespace ObroVik.AddIns.xlDatePicker
         {
             switch (propId)
             {
-                case UIATextPatternIdentifiers.UIA_NamePropertyId:
+                case TextPatternConsts.UIA_NamePropertyId:
                     return Caption;
-                case UIATextPatternIdentifiers.UIA_AutomationIdPropertyId:
+                case TextPatternConsts.UIA_AutomationIdPropertyId:
                     return GetAutomationId();
-                case UIATextPatternIdentifiers.UIA_ControlTypePropertyId:
+                case TextPatternConsts.UIA_ControlTypePropertyId:
                     return ControlType;
-                case UIATextPatternIdentifiers.UIA_RuntimeIdPropertyId:
+                case TextPatternConsts.UIA_RuntimeIdPropertyId:
                     int index = IndexOf;
                     // The runtime id is built from a constant, the type name's hash and the
                     // 1-based position under the parent. String hashes may differ between
                     // processes, so the id is only stable within one run.
                     return new int[] { 42, GetType().Name.GetHashCode(), (index + 1) };
-                case UIATextPatternIdentifiers.UIA_IsControlElementPropertyId:
-                case UIATextPatternIdentifiers.UIA_IsContentElementPropertyId:
+                case TextPatternConsts.UIA_IsControlElementPropertyId:
+                case TextPatternConsts.UIA_IsContentElementPropertyId:
                     return true;
                 default:
                     return null;
