@@ -177,12 +177,14 @@ public class DedupeTests
 			KeyColumnsDRTab tab = wizard.GetKeyColumnsDRTab();
 			tab.FillColumns(false);
 			var table = (Table)typeof(KeyColumnsDRTab).GetField("table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+			for (int i = 0; i < table.Nodes.Count; i++)
+				table.Nodes[i].Checked = false;
 			Assert.Equal(DupMessages.msgWarningNoKeyColumnsSelect, Assert.Throws<EAdxExcelAddinWarning>(() => tab.OnSelectedChanging()).Message);
 			table.Nodes[2].Checked = table.Nodes[0].Checked = true;
 			tab.OnSelectedChanging();
 			Assert.True(tab.Validate());
 			Assert.Equal(new[] { "Name", "Town" }, wizard.ActionProcess.SourceSSR.KeyColumns.Select(c => c.Name));
-			Assert.Equal(new[] { 0, 2 }, wizard.ActionProcess.DublicateRemoverWizardScenario.DuplicateColumns.Select(c => c.NumberInOrder));
+			Assert.Equal(new[] { 1, 3 }, wizard.ActionProcess.DublicateRemoverWizardScenario.DuplicateColumns.Select(c => c.NumberInOrder));
 		}
 	}
 

@@ -95,7 +95,7 @@ public class ManageToolsTests
 	{
 		object[,] values = { { "Key" }, { "ab" }, { "c" }, { "ab " }, { "d" }, { "ax" } };
 		var process = new ActionProcess(new AppOptions { ByKeyColumns = byKey, RowsPerSegment = rowsPerPart, KeyRowsPerSegment = keyRowsPerPart, DoNotBreakKeyValues = dontBreak, TrimSpaces = true });
-		process.SourceSSR.KeyColumns.Add(new ColumnData { Index = 0 });
+		process.SourceSSR.KeyColumns.Add(new ColumnData { Index = 1 });
 		process.SourceSSR.CountIndexCharacters.Add(characters);
 		var parts = process.GetParts(values, 1);
 		Assert.Equal(expected, string.Join("|", parts.Select(p => string.Join(",", p.Value))));

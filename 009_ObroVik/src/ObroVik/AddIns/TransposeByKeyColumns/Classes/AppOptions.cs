@@ -6,6 +6,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Classes {
     using ObroVik.AddIns.Common;
     using System.Collections.Generic;
     using System.Linq;
+    using Consts = ObroVik.AddIns.TransposeByKeyColumns.Consts; // the tool's own, not Regex Tools' ObroVik.AddIns.Consts
 
     #endregion
 

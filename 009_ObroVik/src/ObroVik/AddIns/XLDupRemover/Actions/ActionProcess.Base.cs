@@ -207,7 +207,7 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
 			var formula = new StringBuilder("=");
 			for (int i = 0; i < keyColumns.Count; i++)
 			{
-				string cell = string.Format("RC[{0}]", dataRange.Column + keyColumns[i].Index - keyColumn.Column);
+				string cell = string.Format("RC[{0}]", dataRange.Column + keyColumns[i].Index - 1 - keyColumn.Column);
 				if (Options.IgnoreExtraSpaces)
 					cell = "TRIM(" + cell + ")";
 				if (!Options.CaseSensitiveMatch)

@@ -114,7 +114,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 			int r0 = values.GetLowerBound(0), c0 = values.GetLowerBound(1);
 			return string.Join(" ", SourceSSR.KeyColumns.Select((column, i) =>
 			{
-				string text = Convert.ToString(values[r0 + row, c0 + column.Index]);
+				string text = Convert.ToString(values[r0 + row, c0 + column.Index - 1]);
 				int count = i < SourceSSR.CountIndexCharacters.Count ? SourceSSR.CountIndexCharacters[i] : 0;
 				if (count > 0 && text.Length > count)
 					text = text.Substring(0, count);
@@ -207,7 +207,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 					for (int c = 0; c < values.GetLength(1); c++)
 						if (Convert.ToString(values[values.GetLowerBound(0), values.GetLowerBound(1) + c]) == column.Name)
 						{
-							SourceSSR.KeyColumns.Add(new ColumnData { Index = c, Name = column.Name });
+							SourceSSR.KeyColumns.Add(new ColumnData { Index = c + 1, Name = column.Name });
 							SourceSSR.CountIndexCharacters.Add(column.NumberOfCharacters);
 							break;
 						}
