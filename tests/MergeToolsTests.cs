@@ -12,6 +12,7 @@ using ObroVik.AddIns.XLCombineRows.Actions;
 using ObroVik.AddIns.XLCombineRows.Classes;
 using Excel = Microsoft.Office.Interop.Excel;
 using MT = ObroVik.AddIns.XLMergeTables;
+using MM = ObroVik.AddIns.MultiMergeTables;
 
 public class MergeToolsTests
 {
@@ -238,5 +239,55 @@ public class MergeToolsTests
 			typeof(MT.MtwWizard).GetMethod("onButtonNext_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
 			Assert.Equal(1, wizard.ActiveTab.ID);
 		}
+	}
+	// Multiple merge: the scenario the wizard's steps build (main table, lookup tables, key and update columns by name),
+	// run by the process its finish step hands on to.
+	private static MM.ActionProcess MultiMergeProcess(Excel._Worksheet main, params Excel._Worksheet[] lookups)
+	{
+		adxExcelUtils.Initialize((Excel.Application)main.Application, null, null);
+		MM.ActionProcess ap = MM.ActionProcess.Instance;
+		ap.ExcelApp = main.Application;
+		ap.Initialize();
+		var s = new MM.Scenario { ScenarioType = MM.ScenarioType.MergeMasterFromMultipleLookupTables, UseCurrentWorkbook = true, Name = "try" };
+		var item = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
+		item.SetRange(main.UsedRange, false);
+		// The main table step: the table and its columns.
+		ap.InitializeMasterTable(item);
+		ap.MasterTables[0].updateHeaderParams(item.SelectedRange, item.SelectOptions);
+		s.AddMaster(item.SelectedRange);
+		foreach (Excel._Worksheet sheet in lookups)
+		{
+			item.SetRange(sheet.UsedRange, false);
+			s.AddLookup(item.SelectedRange);
+		}
+		s.MatchingColumns.Add(new MM.MatchingColumn { MainTableColumn = new MM.Column { Name = "ID" }, LookupTableColumn = new MM.Column { Name = "ID" } });
+		s.UpdatedColumns.Add(new MM.UpdateColumn { MainTableColumn = new MM.Column { Name = "Price" }, LookupTableColumn = new MM.Column { Name = "Price" } });
+		ap.WizardScenario = s;
+		// The wizard works on the active workbook with the main table's sheet active.
+		main.Activate();
+		ap.InitializeMasterLookupTables(s);
+		return ap;
+	}
+
+	// The second lookup table has its columns in another order: they are matched by name.
+	// A lookup table without the key column is a mistake the merge reports; it stops there for that main table.
+	[Theory]
+	[InlineData("ID", 3.0, 7.0)]
+	[InlineData("Key", null, null)]
+	public void MultiMergeUpdatesTheMainTableFromEachLookupTable(string firstLookupKey, double? b2, double? b3)
+	{
+		Excel._Worksheet main = NewSheet(new object[,] { { "ID", "Price" }, { "a1", null }, { "b2", null }, { "c3", 9 } }, "A1:B4");
+		Excel.Sheets sheets = main.Parent.Worksheets;
+		var l1 = (Excel._Worksheet)sheets.Add(Type.Missing, main, Type.Missing, Type.Missing);
+		l1.Range["A1:B2"].Value2 = new object[,] { { firstLookupKey, "Price" }, { "A1", 3 } };
+		var l2 = (Excel._Worksheet)sheets.Add(Type.Missing, l1, Type.Missing, Type.Missing);
+		l2.Range["A1:B2"].Value2 = new object[,] { { "Price", "ID" }, { 7, "b2" } };
+		MM.ActionProcess ap = MultiMergeProcess(main, l1, l2);
+		ap.Run(new ObroVik.AddIns.Templates.ProgressValueArgs());
+		Assert.False(ap.IsError());
+		Assert.Equal(b2, (double?)main.Range["B2"].Value2);
+		Assert.Equal(b3, (double?)main.Range["B3"].Value2);
+		Assert.Equal(9.0, Convert.ToDouble(main.Range["B4"].Value2));
+		Assert.Equal(b2 == null ? 1 : 0, ap.Statistic.AllIssues.Count(i => i.Contains("ID")));
 	}
 }
