@@ -14,10 +14,10 @@ namespace ObroVik.AddIns.XLMergeTables
 			Options o = Options.Instance;
 			int y = 60;
 			add(ObroVik.AddIns.Templates.Localization.ui.CheckBoxBackup, o.BackupChecked, v => o.BackupChecked = v, ref y);
-			add(ui.prAddNewRows, o.AddNewRowsToTheEnd, v => o.AddNewRowsToTheEnd = v, ref y);
-			add(ui.prAddgDuplicates, o.AddDuplicateRows, v => o.AddDuplicateRows = v, ref y);
-			add(ui.MTWStatusColumn, o.AddStatusColumn, v => o.AddStatusColumn = v, ref y);
-			add(ui.IsUpdated, o.SetColorOfUpdatedCells, v => o.SetColorOfUpdatedCells = v, ref y);
+			add(ui.chkAddNewRows, o.AddNewRowsToTheEnd, v => o.AddNewRowsToTheEnd = v, ref y);
+			add(ui.chkAddDuplicateRows, o.AddDuplicateRows, v => o.AddDuplicateRows = v, ref y);
+			add(ui.chkAddStatusColumn, o.AddStatusColumn, v => o.AddStatusColumn = v, ref y);
+			add(ui.chkColorUpdatedCells, o.SetColorOfUpdatedCells, v => o.SetColorOfUpdatedCells = v, ref y);
 		}
 
 		private void add(string text, bool value, System.Action<bool> set, ref int y)

@@ -49,6 +49,10 @@ namespace ObroVik.AddIns.XLMergeTables.Localization {
 		internal static string txtSelectColumnsToAdd => ResourceManager.GetString("txtSelectColumnsToAdd", resourceCulture);
 		internal static string txtOptionsTab => ResourceManager.GetString("txtOptionsTab", resourceCulture);
 		internal static string chkTableHasHeaders => ResourceManager.GetString("chkTableHasHeaders", resourceCulture);
+		internal static string chkAddNewRows => ResourceManager.GetString("chkAddNewRows", resourceCulture);
+		internal static string chkAddDuplicateRows => ResourceManager.GetString("chkAddDuplicateRows", resourceCulture);
+		internal static string chkAddStatusColumn => ResourceManager.GetString("chkAddStatusColumn", resourceCulture);
+		internal static string chkColorUpdatedCells => ResourceManager.GetString("chkColorUpdatedCells", resourceCulture);
 		internal static string txtWizardCaption => ResourceManager.GetString("txtWizardCaption", resourceCulture);
 	}
 }
