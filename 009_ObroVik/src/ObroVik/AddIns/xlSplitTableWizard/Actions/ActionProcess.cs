@@ -181,7 +181,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 			stopped = false;
 			ProcessedRowsCount = 0;
 			ActionResult = new ActionResult();
-			BeforeStart?.Invoke(this);
+			raise(() => BeforeStart?.Invoke(this));
 			bool success = false;
 			try
 			{
@@ -190,7 +190,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 			}
 			finally
 			{
-				AfterFinish?.Invoke(this, success);
+				raise(() => AfterFinish?.Invoke(this, success));
 			}
 		}
 
@@ -312,7 +312,13 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Actions
 			if (progress != null)
 				progress.UpdatePosition(ProcessedRowsCount);
 			ProgressIndicator?.SetProgress(ProcessedRowsCount, values.GetLength(0) - header);
-			ProcessRows?.Invoke(this);
+			raise(() => ProcessRows?.Invoke(this));
+		}
+
+		/// <summary>The events reach the wizard on its own thread.</summary>
+		private void raise(Action action)
+		{
+			if (ProgressIndicator != null) ProgressIndicator.Post(action); else action();
 		}
 
 		public string GetFinalMessage()

@@ -59,9 +59,14 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Classes
 		/// <summary>Position out of max; nothing once the bar is gone.</summary>
 		public void SetProgress(int position, int max)
 		{
-			if (bar.IsDisposed || max <= 0) return;
-			System.Action set = () => { bar.Maximum = max; bar.Value = System.Math.Min(position, max); };
-			if (bar.InvokeRequired) bar.BeginInvoke(set); else set();
+			if (max > 0) Post(() => { bar.Maximum = max; bar.Value = System.Math.Min(position, max); });
+		}
+
+		/// <summary>Runs the action on the wizard's thread (the operation runs on the progress window's); nothing once the bar is gone.</summary>
+		public void Post(System.Action action)
+		{
+			if (bar.IsDisposed) return;
+			if (bar.InvokeRequired) bar.BeginInvoke(action); else action();
 		}
 	}
 }
