@@ -167,6 +167,35 @@ public class DedupeTests
 		}
 	}
 
+	// Uniques are never deleted or moved: the run says so and leaves the table as it is; its final message then finds nothing.
+	[Theory]
+	[InlineData(ProcessAction.daDelete)]
+	[InlineData(ProcessAction.daMove)]
+	public void DuplicateRemover_DoesNotRemoveUniques(ProcessAction action)
+	{
+		var sheet = NewTable(new object[,] { { "Name" }, { "a" }, { "b" }, { "a" } });
+		var shown = new System.Collections.Generic.List<string>();
+		var timer = new Timer { Interval = 200 };
+		timer.Tick += (s, e) =>
+		{
+			foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+				if (f.Modal) { shown.Add(Convert.ToString(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f))); f.Close(); }
+		};
+		using (DrwWizard wizard = DupRemover(sheet, "A1:A4"))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
+			process.Options.FindDataTypeSSR = FindDataTypeSSR.fdsUniques;
+			process.Options.ProcessAction = action;
+			timer.Start();
+			process.Run(null);
+			timer.Stop();
+		}
+		Assert.Equal(action == ProcessAction.daDelete ? DupMessages.msgErrorDeleteUniques : DupMessages.msgErrorMoveUniques, shown[0]);
+		Assert.Equal(string.Format(DupMessages.msgNoRowsFoundSSR, DupMessages.DataTypeNameSSR_Uniques), shown[1]);
+		Assert.Equal(new[] { "Name", "a", "b", "a" }, Column(sheet, 4));
+	}
+
 	// The key-column step: the checked columns, in table order, are the key; none checked is refused.
 	[Fact]
 	public void DuplicateRemover_KeyColumnsAreTheCheckedOnes_NoneIsRefused()

@@ -12,7 +12,8 @@ namespace ObroVik.AddIns.Common
 	{
 		static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon kind)
 		{
-			return MessageBox.Show(owner, text, caption, buttons, kind);
+			// A window without a handle (Excel's main window before it has one) owns no box.
+			return MessageBox.Show(owner != null && owner.Handle == System.IntPtr.Zero ? null : owner, text, caption, buttons, kind);
 		}
 
 		/// <summary>A message box with a check box under the text ("don't show again"); isChecked gives and takes the box's state.</summary>
