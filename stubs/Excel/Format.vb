@@ -186,6 +186,15 @@ Namespace Microsoft.Office.Interop.Excel
 				SetF(Sub(c) c.Italic = v)
 			End Set
 		End Property
+		''' <summary>XlUnderlineStyle; a cell never set has none (-4142).</summary>
+		Public Property Underline As Object
+			Get
+				Return GetF(Function(c) If(c.X("Font.Underline"), CObj(-4142)))
+			End Get
+			Set(v As Object)
+				SetF(Sub(c) c.SetX("Font.Underline", v))
+			End Set
+		End Property
 		Public Property Name As Object
 			Get
 				Return GetF(Function(c) c.FontName)
