@@ -24,3 +24,5 @@ int GetDpiForSystem(void) { return 96; }
 int EnumChildWindows(intptr_t parent, void *proc, intptr_t lParam) { return 1; }
 /* EnableWindow (Random Fill disables the active window while it fills): no native windows to enable or disable; none was disabled before. */
 int EnableWindow(intptr_t hWnd, int enable) { return 0; }
+/* shcore.dll's GetProcessDpiAwareness (mapped here too; Select Special Cells' pane): the stand-in host's process is not DPI aware (0), S_OK. */
+int GetProcessDpiAwareness(intptr_t process, int *value) { *value = 0; return 0; }

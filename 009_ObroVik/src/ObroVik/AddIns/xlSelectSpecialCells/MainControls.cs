@@ -35,11 +35,9 @@ namespace ObroVik.AddIns.xlSelectSpecialCells
         internal readonly CheckBox[] checkFormats = { new CheckBox { Text = ui.cbFontColor }, new CheckBox { Text = ui.cbCellColor }, new CheckBox { Text = ui.cbBold }, new CheckBox { Text = ui.cbItalic }, new CheckBox { Text = ui.cbUnderline } };
         internal readonly Label labelResult = new Label { AutoSize = true };
         readonly adxRegistry reg = new adxRegistry();
-        readonly SelectSpecialCellsTaskPane pane;
 
         public MainControls(SelectSpecialCellsTaskPane pane)
         {
-            this.pane = pane;
             mainTemplate.ThreadInfoProperties = Consts.GetThreadInfoProperties();
             comboTypes.Items.AddRange(new object[] { ui.comboBoxContainingBlanks, ui.comboBoxContainingComments, ui.comboBoxContainingConditionalFormats, ui.comboBoxContainingConstants, ui.comboBoxContainingFormulas });
             var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
@@ -191,9 +189,10 @@ namespace ObroVik.AddIns.xlSelectSpecialCells
                 return 0;
             }
             found.Select();
-            int count = (int)adxRangeUtils.CellsCount(found);
+            int count = 0;
+            foreach (Range area in found.Areas)
+                count += (int)adxRangeUtils.CellsCount(area);
             labelResult.Text = messages.SelectedCellsCountText.Replace("@", count.ToString());
-            pane?.ReturnFocusToHostAsync();
             return count;
         }
 
