@@ -7,6 +7,7 @@ using ObroVik.AddIns.xlDateTimeCalculator;
 using ObroVik.MSO;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
+using DP = ObroVik.AddIns.xlDatePicker;
 
 public class DateToolsTests
 {
@@ -106,5 +107,100 @@ public class DateToolsTests
 		Assert.Equal(Parse.Operations.Add, Parse.StartOperation);
 		Parse.InputFormula = "=SUM(A1:A2)";
 		Assert.False(Parse.Check());
+	}
+
+	// Date Picker: a workbook whose active cell is B2 holding "abc", the picker's manager joined to it as the module does
+	// and switched on as its ribbon button does once the licence check passes (EnablePicker).
+	static DP.AddinManager NewPicker(out Excel._Worksheet sheet)
+	{
+		var app = new Excel.ApplicationClass();
+		adxExcelUtils.Initialize(app, null, null);
+		app.Workbooks.Add(Type.Missing);
+		var host = new Host();
+		host.ConnectToHost(app);
+		var manager = new DP.AddinManager(host);
+		sheet = (Excel._Worksheet)app.ActiveSheet;
+		sheet.get_Range("B2", Type.Missing).Value2 = "abc";
+		sheet.get_Range("B2", Type.Missing).Select();
+		Call(manager, "EnablePicker", true, false, false);
+		return manager;
+	}
+
+	static object Call(object o, string name, params object[] args)
+	{
+		return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, Array.ConvertAll(args, a => a.GetType()), null).Invoke(o, args);
+	}
+
+	// Opens the calendar popup for the active cell as the smart tag's click does, runs the steps on it one at a time
+	// (each when the previous one's posted work has run), and answers a confirmation box with the given button.
+	static void InPicker(DP.AddinManager manager, string answer, params Action<DP.DatePickerWizard>[] steps)
+	{
+		int step = 0;
+		using (var timer = new Timer { Interval = 300 })
+		{
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+					if (f is DP.DatePickerWizard && step < steps.Length) steps[step++]((DP.DatePickerWizard)f);
+					else if (!(f is DP.DatePickerWizard)) Press(f, answer);
+			};
+			timer.Start();
+			Call(manager, "DoShowPicker", new DP.SmartTagContext(IntPtr.Zero, "$B$2", new System.Drawing.Rectangle(100, 100, 64, 20)));
+		}
+		Call(manager, "EnablePicker", false, false, false);
+	}
+
+	static void Press(Control parent, string text)
+	{
+		foreach (Control c in parent.Controls)
+			if (c is Button && c.Text.Replace("&", "") == text) ((Button)c).PerformClick();
+			else Press(c, text);
+	}
+
+	// A day cell of the popup's calendar clicked (twice, which also closes the popup, as a double click does).
+	static Action<DP.DatePickerWizard> Click(DateTime date, bool close)
+	{
+		return wizard =>
+		{
+			var view = Field<DP.DatePickerControl>(wizard, "datePickerControl").MainView;
+			view.OnDateCellClick(Field<DP.CalendarGridView>(view, "gridView").FindCell(new DP.DatePack(date)), close);
+		};
+	}
+
+	static object B2(Excel._Worksheet sheet) { return sheet.get_Range("B2", Type.Missing).get_Value(Type.Missing); }
+
+	[Fact]
+	public void Picker_DateClickedInTheCalendarIsWrittenToTheActiveCell()
+	{
+		Excel._Worksheet sheet;
+		var manager = NewPicker(out sheet);
+		var date = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 15);
+		InPicker(manager, null, Click(date, true));
+		Assert.Equal(date, B2(sheet));
+		Assert.Equal(date, manager.LastUsedDate);
+	}
+
+	// Closing the popup with Escape after picking asks first; "No" puts the cell's own value back.
+	[Fact]
+	public void Picker_EscapeAfterPickingRestoresTheCell()
+	{
+		Excel._Worksheet sheet;
+		var manager = NewPicker(out sheet);
+		var date = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 15);
+		object picked = null;
+		InPicker(manager, "No", Click(date, false), w => picked = B2(sheet), w => w.DialogResult = DialogResult.Cancel);
+		Assert.Equal(date, picked);
+		Assert.Equal("abc", B2(sheet));
+	}
+
+	// Excel's 1900 date system counts 29-Feb-1900, which never was: days before March shift by one each way.
+	[Theory]
+	[InlineData(false, "1900-01-15", "1900-01-16", "1900-01-14")]
+	[InlineData(false, "2024-03-05", "2024-03-05", "2024-03-05")]
+	[InlineData(true, "1903-05-01", "1904-01-01", "1903-05-01")]
+	public void Picker_DatesFollowTheWorkbookDateSystem(bool date1904, string date, string fromCell, string toCell)
+	{
+		Assert.Equal(DateTime.Parse(fromCell), DP.ExcelHelper.GetDateFrom(DateTime.Parse(date), date1904));
+		Assert.Equal(DateTime.Parse(toCell), DP.ExcelHelper.GetDateTo(DateTime.Parse(date), date1904));
 	}
 }

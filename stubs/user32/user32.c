@@ -15,3 +15,46 @@ int GetDpiForWindow(intptr_t hWnd) { return 96; }
 #include <string.h>
 static char names[256][128]; static unsigned count;
 unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < count; i++) if (!strcmp(names[i], name)) return 0xC000 + i; if (count == 256) return 0; strncpy(names[count], name, 127); return 0xC000 + count++; }
+/* The Date Picker's window (its drawn calendar) and its smart tag's hooks. No native windows or device contexts here:
+   GetDC gives none (callers skip their measuring), the screen reads 96 DPI, no key is down, a window is its own root. */
+intptr_t GetDC(intptr_t hWnd) { return 0; }
+int ReleaseDC(intptr_t hWnd, intptr_t hDC) { return 1; }
+int GetDeviceCaps(intptr_t hDC, int index) { return index == 88 || index == 90 ? 96 : 0; } /* LOGPIXELSX, LOGPIXELSY */
+int GetDpiForSystem(void) { return 96; }
+short GetKeyState(int key) { return 0; }
+intptr_t GetAncestor(intptr_t hWnd, unsigned flags) { return hWnd; }
+intptr_t SetCursor(intptr_t cursor) { return 0; }
+/* Window class backgrounds: no GDI brushes here, so the form paints its own background. */
+intptr_t CreateSolidBrush(unsigned color) { return 0; }
+intptr_t SetClassLongPtr(intptr_t hWnd, int index, intptr_t value) { return 0; }
+/* GetWindowInfo: nothing known of the window (zeroed), as for a window that is not there. */
+int GetWindowInfo(intptr_t hWnd, void *info) { memset((char *)info + 4, 0, 56); return 0; }
+/* Thread hooks: registered (a handle is given) but never called, as no Windows message loop runs to call them. */
+intptr_t SetWindowsHookEx(int id, void *proc, intptr_t module, unsigned thread) { return 1; }
+int UnhookWindowsHookEx(intptr_t hook) { return 1; }
+intptr_t CallNextHookEx(intptr_t hook, int code, intptr_t w, intptr_t l) { return 0; }
+/* kernel32 (mapped here too): the calling thread's id; no module handles. */
+#include <unistd.h>
+#include <sys/syscall.h>
+unsigned GetCurrentThreadId(void) { return (unsigned)syscall(SYS_gettid); }
+intptr_t GetModuleHandle(const char *name) { return 0; }
+/* PostMessage: the message goes to the window through the host's window system, Mono's Windows Forms
+   (System.Windows.Forms.XplatUI.PostMessage, reached through Mono's embedding API in this process). */
+#include <dlfcn.h>
+typedef void *(*fn)();
+static void *post;
+int PostMessage(intptr_t hWnd, int msg, intptr_t w, intptr_t l)
+{
+	fn sym = (fn)dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+	if (!sym) return 0;
+	if (!post)
+	{
+		void *image = ((fn)dlsym(RTLD_DEFAULT, "mono_image_loaded"))("System.Windows.Forms");
+		void *klass = image ? ((fn)dlsym(RTLD_DEFAULT, "mono_class_from_name"))(image, "System.Windows.Forms", "XplatUI") : 0;
+		post = klass ? ((fn)dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name"))(klass, "PostMessage", 4) : 0;
+		if (!post) return 0;
+	}
+	void *args[] = { &hWnd, &msg, &w, &l }, *exc = 0;
+	void *result = sym(post, (void *)0, args, &exc);
+	return !exc && result && *(char *)((fn)dlsym(RTLD_DEFAULT, "mono_object_unbox"))(result);
+}

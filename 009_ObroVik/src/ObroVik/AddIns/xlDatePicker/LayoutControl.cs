@@ -94,9 +94,9 @@ namespace ObroVik.AddIns.xlDatePicker
 
 			InitGraphicControls();
 			// Reads the private key WinForms uses to store MouseDown handlers, so OnMouseDown can
-			// raise the event directly instead of calling the base method.
+			// raise the event directly instead of calling the base method (Mono's Windows Forms names it MouseDownEvent).
 			eventMouseDown = typeof(Control).InvokeMember(
-				"EventMouseDown",
+				typeof(Control).GetField("EventMouseDown", BindingFlags.NonPublic | BindingFlags.Static) != null ? "EventMouseDown" : "MouseDownEvent",
 				BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.GetField,
 				null,
 				null,
