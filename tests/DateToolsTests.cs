@@ -132,7 +132,8 @@ public class DateToolsTests
 	}
 
 	// Opens the calendar popup for the active cell as the smart tag's click does, runs the steps on it one at a time
-	// (each when the previous one's posted work has run), and answers a confirmation box with the given button.
+	// (each when the previous one's posted work has run), and answers a confirmation box with the given button
+	// (a step that opens a box posts its work: the timer waits while its own tick runs).
 	static void InPicker(DP.AddinManager manager, string answer, params Action<DP.DatePickerWizard>[] steps)
 	{
 		int step = 0;
@@ -188,7 +189,7 @@ public class DateToolsTests
 		var manager = NewPicker(out sheet);
 		var date = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 15);
 		object picked = null;
-		InPicker(manager, "No", Click(date, false), w => picked = B2(sheet), w => w.DialogResult = DialogResult.Cancel);
+		InPicker(manager, "No", Click(date, false), w => picked = B2(sheet), w => w.BeginInvoke((Action)(() => w.DialogResult = DialogResult.Cancel)));
 		Assert.Equal(date, picked);
 		Assert.Equal("abc", B2(sheet));
 	}
