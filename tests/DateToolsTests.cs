@@ -181,6 +181,17 @@ public class DateToolsTests
 		Assert.Equal(date, manager.LastUsedDate);
 	}
 
+	// The context menu's Today item writes today's date to the active cell.
+	[Fact]
+	public void Picker_TodayItemWritesToday()
+	{
+		Excel._Worksheet sheet;
+		var manager = NewPicker(out sheet);
+		typeof(DP.AddinManager).GetMethod("ButtonToday_OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(manager, new object[] { null, null, false });
+		Call(manager, "EnablePicker", false, false, false);
+		Assert.Equal(DateTime.Today, B2(sheet));
+	}
+
 	// Closing the popup with Escape after picking asks first; "No" puts the cell's own value back.
 	[Fact]
 	public void Picker_EscapeAfterPickingRestoresTheCell()
