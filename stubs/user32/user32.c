@@ -25,11 +25,10 @@ int EnumChildWindows(intptr_t parent, void *proc, intptr_t lParam) { return 1; }
 /* EnableWindow (Random Fill disables the active window while it fills): no native windows to enable or disable; none was disabled before. */
 int EnableWindow(intptr_t hWnd, int enable) { return 0; }
 /* The Date Picker's window (its drawn calendar) and its smart tag's hooks. No native windows or device contexts here:
-   GetDC gives none (callers skip their measuring), the screen reads 96 DPI, no key is down, a window is its own root. */
+   GetDC gives none (callers skip their measuring), the screen reads 96 DPI (GetDpiForSystem above), no key is down, a window is its own root. */
 intptr_t GetDC(intptr_t hWnd) { return 0; }
 int ReleaseDC(intptr_t hWnd, intptr_t hDC) { return 1; }
 int GetDeviceCaps(intptr_t hDC, int index) { return index == 88 || index == 90 ? 96 : 0; } /* LOGPIXELSX, LOGPIXELSY */
-int GetDpiForSystem(void) { return 96; }
 short GetKeyState(int key) { return 0; }
 intptr_t GetAncestor(intptr_t hWnd, unsigned flags) { return hWnd; }
 intptr_t SetCursor(intptr_t cursor) { return 0; }
