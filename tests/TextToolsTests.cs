@@ -79,7 +79,7 @@ public class TextToolsTests
 		bool warned = false;
 		using (var timer = new Timer { Interval = 200 })
 		{
-			timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms) { warned = true; f.Close(); break; } };
+			timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms) if (f.GetType().Name == "MessageBoxForm") { warned = true; f.Close(); break; } };
 			timer.Start();
 			step();
 		}
