@@ -26,10 +26,12 @@ namespace ObroVik.AddIns.xlPictureToCells
         public InCellPictureFeatureChecker(ADXAddinModule addinModule, ADXExcelAppEvents excelEvents)
         {
             // If the probe already succeeds here, events are never connected and the fields stay
-            // unset, so a later DisconnectEvents must not run; the isDisconnected guard does not
-            // cover this path.
+            // unset: the checker counts as disconnected, so no later DisconnectEvents runs.
             if (HasFeature("ctor") is not null)
+            {
+                isDisconnected = true;
                 return;
+            }
 
             this.addinModule = addinModule;
             this.excelEvents = excelEvents;
