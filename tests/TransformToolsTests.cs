@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using ObroVik.AddIns.Common;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
+using TransposeProcess = ObroVik.AddIns.TransposeByKeyColumns.Actions.ActionProcess;
+using TransposeSet = ObroVik.AddIns.TransposeByKeyColumns.ColumnSet;
 
 // The transform and calculate tools, started behind the licence check through the classes their buttons hand on to.
 // The tools' managers join with the module.
@@ -15,7 +17,7 @@ public class TransformToolsTests
 	static _TalraRen.AddinModule module;
 	static Excel.Application excel;
 
-	static T Manager<T>()
+	static void Start()
 	{
 		if (module == null)
 		{
@@ -23,12 +25,18 @@ public class TransformToolsTests
 			module = new _TalraRen.AddinModule();
 			module.ConnectToHost(excel);
 		}
+	}
+
+	static T Manager<T>()
+	{
+		Start();
 		var list = (List<IModule>)typeof(_TalraRen.AddinModule).GetField("addinManagers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module);
 		return list.OfType<T>().Single();
 	}
 
 	static Excel._Worksheet NewSheet()
 	{
+		Start();
 		excel.Workbooks.Add(Type.Missing);
 		return (Excel._Worksheet)excel.ActiveSheet;
 	}
@@ -133,5 +141,119 @@ public class TransformToolsTests
 			Assert.Contains(ObroVik.AddIns.xlFillBlankCells.Localization.ui.NoBlankCells, shown);
 		}
 		Assert.Equal("v,v;v,v", Rows(sheet, "A1:B2"));
+	}
+
+	// Transpose by Key Columns: the process the wizard's last step runs, on the range its range item holds (a header row), with the columns' roles as the steps tag them.
+	static TransposeProcess Transposing(Excel._Worksheet sheet, string address, bool visibleOnly, params TransposeSet?[] roles)
+	{
+		var item = new ObroVik.AddIns.Controllers.SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
+		item.SetRange(Cell(sheet, address), false);
+		var options = new ObroVik.AddIns.TransposeByKeyColumns.Classes.AppOptions { MergeUniqueValues = true, VisibleOnly = visibleOnly };
+		var process = new TransposeProcess(options) { RangeColumns = item.GetColumnsData() };
+		process.GetData = area => area == ObroVik.AddIns.TransposeByKeyColumns.TableArea.Header ? item.GetHeaderRange() : item.GetRange();
+		for (int i = 0; i < roles.Length; i++) process.RangeColumns[i].Tag = roles[i];
+		return process;
+	}
+
+	static Excel._Worksheet Sheet(params string[] cells)
+	{
+		var sheet = NewSheet();
+		for (int i = 0; i < cells.Length; i += 2) Cell(sheet, cells[i]).Value2 = cells[i + 1];
+		return sheet;
+	}
+
+	// Visible cells only (the default) work on a copy in a new sheet; otherwise the table itself changes.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TransposeByKeyColumns_SpreadsEachKeysValuesIntoColumns(bool visibleOnly)
+	{
+		Manager<ObroVik.AddIns.TransposeByKeyColumns.AddinManager>();
+		var sheet = Sheet("A1", "Name", "B1", "Phone", "C1", "City", "A2", "Ann", "B2", "11", "C2", "Rome", "A3", "Bob", "B3", "22", "C3", "Oslo", "A4", "Ann", "B4", "33", "C4", "Rome");
+		var process = Transposing(sheet, "A1:C4", visibleOnly, TransposeSet.Key, TransposeSet.Transpose, TransposeSet.Merge);
+		Assert.Equal(DialogResult.OK, process.Run());
+		Assert.Equal(visibleOnly, excel.ActiveSheet != sheet);
+		Assert.Equal("Name,Phone,Phone,City;Ann,11,33,Rome;Bob,22,,Oslo;,,,", Rows((Excel._Worksheet)excel.ActiveSheet, "A1:D4"));
+		Assert.Contains(string.Format(ObroVik.AddIns.TransposeByKeyColumns.Localization.messages.msgFinalDuplicateRowsCombined, 1), process.GetFinalMessage());
+	}
+
+	[Fact]
+	public void TransposeByKeyColumns_TableWithMergedCellsIsRefused()
+	{
+		Manager<ObroVik.AddIns.TransposeByKeyColumns.AddinManager>();
+		var sheet = Sheet("A1", "Name", "B1", "Phone", "A2", "Ann", "B2", "11", "A3", "Ann", "B3", "22");
+		Cell(sheet, "A2:A3").Merge(Type.Missing);
+		var process = Transposing(sheet, "A1:B3", true, TransposeSet.Key, TransposeSet.Transpose);
+		string before = Rows(sheet, "A1:C3");
+		Assert.Throws<ObroVik.AddIns.XL.EAdxExcelAddinWarning>(() => process.Run());
+		Assert.Equal(before, Rows(sheet, "A1:C3"));
+		Assert.Same(sheet, excel.ActiveSheet);
+	}
+
+	// Random Fill: the pane's Generate button hands the open option group's kind to fillRange under the progress window (behind the licence check).
+	static void Set(object pane, string field, Action<dynamic> set) { set(pane.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane)); }
+
+	static string RandomFill(Excel._Worksheet sheet, string address, RandomKind kind, Action<object> options)
+	{
+		Manager<ObroVik.AddIns.xlRandomFill.AddinManager>();
+		using (var pane = new ObroVik.AddIns.xlRandomFill.TaskPaneRandomFill())
+		{
+			((ObroVik.AddIns.Controllers.SelectRangeControllerItem)pane.GetType().GetField("selectRangeControllerItem1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane)).SetRange(Cell(sheet, address), false);
+			options(pane);
+			var fill = (ObroVik.AddIns.Templates.ProgressMethod)Delegate.CreateDelegate(typeof(ObroVik.AddIns.Templates.ProgressMethod), pane, "fillRange");
+			return Answering(() => ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(fill, true, kind, "Random Fill"));
+		}
+	}
+
+	[Theory]
+	[InlineData(RandomKind.RandomInteger, "^(1|2|3|4)$")]
+	[InlineData(RandomKind.RandomBoolean, "^(TRUE|FALSE)$")]
+	[InlineData(RandomKind.RandomString, "^[0-9]{5}$")]
+	[InlineData(RandomKind.RandomReal, @"^-?(0(\.[0-9]+)?|1|[1-9](\.[0-9]+)?E-[0-9]+)$")]
+	[InlineData(RandomKind.RandomDate, @"^(4383[1-9]|438[45][0-9]|4386[01])(\.[0-9]+)?$")]
+	public void RandomFill_FillsEachCellWithAValueOfTheChosenKind(RandomKind kind, string pattern)
+	{
+		var sheet = NewSheet();
+		RandomFill(sheet, "A1:B3", kind, pane =>
+		{
+			Set(pane, "spinnerFromInt", c => c.Value = 1m);
+			Set(pane, "spinnerToInt", c => c.Value = 4m);
+			Set(pane, "comboBoxBoolean", c => c.SelectedIndex = 0);
+			Set(pane, "radioLength", c => c.Checked = true);
+			Set(pane, "spinnerLength", c => c.Value = 5m);
+			foreach (string box in new[] { "checkBoxAZ", "checkBoxAZShift", "checkBoxSymbol", "checkBoxSpace", "checkBoxCustom", "checkBoxHexadecimal" }) Set(pane, box, c => c.Checked = false);
+			Set(pane, "checkBoxDigits", c => c.Checked = true);
+			Set(pane, "spinnerFromReal", c => c.Value = -1m);
+			Set(pane, "spinnerToReal", c => c.Value = 1m);
+			Set(pane, "dateFrom", c => c.Value = new DateTime(2020, 1, 1));
+			Set(pane, "dateTo", c => c.Value = new DateTime(2020, 1, 30));
+		});
+		foreach (string value in Rows(sheet, "A1:B3").Split(';', ','))
+			Assert.Matches(pattern, value);
+	}
+
+	[Fact]
+	public void RandomFill_UniqueIntegersTakeEachNumberOfTheSpanOnce()
+	{
+		var sheet = NewSheet();
+		RandomFill(sheet, "A1:A4", RandomKind.RandomInteger, pane =>
+		{
+			Set(pane, "spinnerFromInt", c => c.Value = 7m);
+			Set(pane, "spinnerToInt", c => c.Value = 10m);
+			Set(pane, "checkBoxUniqueValuesInt", c => c.Checked = true);
+		});
+		Assert.Equal("10,7,8,9", string.Join(",", Rows(sheet, "A1:A4").Split(';').OrderBy(v => v)));
+	}
+
+	[Fact]
+	public void RandomFill_StringsWithoutCharactersAreRefused()
+	{
+		var sheet = NewSheet();
+		string shown = RandomFill(sheet, "A1:A2", RandomKind.RandomString, pane =>
+		{
+			foreach (string box in new[] { "checkBoxAZ", "checkBoxAZShift", "checkBoxSymbol", "checkBoxSpace", "checkBoxDigits", "checkBoxCustom", "checkBoxHexadecimal" }) Set(pane, box, c => c.Checked = false);
+		});
+		Assert.Contains(ObroVik.AddIns.xlRandomFill.Localization.messages.msgEmptyString, shown);
+		Assert.Equal(";", Rows(sheet, "A1:A2"));
 	}
 }

@@ -15,6 +15,12 @@ int GetDpiForWindow(intptr_t hWnd) { return 96; }
 #include <string.h>
 static char names[256][128]; static unsigned count;
 unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < count; i++) if (!strcmp(names[i], name)) return 0xC000 + i; if (count == 256) return 0; strncpy(names[count], name, 127); return 0xC000 + count++; }
+/* GetForegroundWindow, GetClassName (Split Table's wizard starts only over Excel's main window): Excel's stand-in is the
+   foreground application and its main window is handle 0 (its Application.Hwnd), of class XLMAIN; no other native window is known. */
+intptr_t GetForegroundWindow(void) { return 0; }
+int GetClassName(intptr_t hWnd, char *name, int count) { if (count <= 0) return 0; strncpy(name, hWnd == 0 ? "XLMAIN" : "", count - 1); name[count - 1] = 0; return (int)strlen(name); }
 /* Cross Selection's window context: the system at 96 DPI too, and the stand-in host's windows have no native child windows to enumerate. */
 int GetDpiForSystem(void) { return 96; }
 int EnumChildWindows(intptr_t parent, void *proc, intptr_t lParam) { return 1; }
+/* EnableWindow (Random Fill disables the active window while it fills): no native windows to enable or disable; none was disabled before. */
+int EnableWindow(intptr_t hWnd, int enable) { return 0; }

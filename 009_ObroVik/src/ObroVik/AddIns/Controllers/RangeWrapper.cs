@@ -11,7 +11,7 @@ namespace ObroVik.AddIns.Controllers
 	/// </summary>
 	public partial class RangeWrapper
 	{
-		public string BookName { get; private set; }
+		public string BookName { get; internal set; }
 		public string SheetName { get; private set; }
 		/// <summary>The address on its sheet, relative (A1:B2), without the sheet name.</summary>
 		public string LocalAddress { get; private set; }
@@ -173,7 +173,7 @@ namespace ObroVik.AddIns.Controllers
 			action(GetWorkbook(), GetWorksheet(), GetRange(), GetDataRange(null), GetHeaderRange(), HeaderRowsCount);
 		}
 
-		/// <summary>One entry per column: its header text (or the column letter when there is no header).</summary>
+		/// <summary>One entry per column: its 1-based place in the range (Index) and header text (or the column letter when there is no header).</summary>
 		public List<ColumnData> GetColumnsData(bool withHidden = true, SelectRangeOptions options = null)
 		{
 			var list = new List<ColumnData>();
@@ -189,12 +189,12 @@ namespace ObroVik.AddIns.Controllers
 				string header = HasHeader ? Convert.ToString(first.Text) : null;
 				var data = new ColumnData
 				{
-					Index = i - 1,
+					Index = i,
 					Column = first.Column,
 					OriginalName = string.IsNullOrEmpty(header) ? "Column " + letter : header,
 					FullAddress = Prefix(true) + column.get_Address(false, false, Excel.XlReferenceStyle.xlA1, false, Type.Missing),
 					FirstCellContent = Convert.ToString(first.Text),
-					FirstCellValue2 = first.Value2,
+					FirstCellValue2 = Convert.ToString(first.Value2),
 					Visible = !Convert.ToBoolean(column.EntireColumn.Hidden)
 				};
 				data.Name = data.OriginalName;
@@ -271,7 +271,7 @@ namespace ObroVik.AddIns.Controllers
 		public string OriginalName;
 		public string FullAddress;
 		public string FirstCellContent;
-		public object FirstCellValue2;
+		public string FirstCellValue2;
 		public bool Visible = true;
 		public object Tag;
 		public object Tag2;

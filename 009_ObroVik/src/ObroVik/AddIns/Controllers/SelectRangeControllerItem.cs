@@ -87,7 +87,8 @@ namespace ObroVik.AddIns.Controllers
 		{
 			if (headerEditor == null) return;
 			SelectedRange.HeaderRowsCount = HeaderRowsCount;
-			if (ParentController != null) ParentController.OnHeaderRowsCountChanged(new HeaderRowsCountChangedEventArgs(SelectedRange.HeaderRowsCount, this));
+			// The controller hears of it once the item holds a range (a wizard hooks its handlers up before it has one).
+			if (ParentController != null && !SelectedRange.IsEmpty()) ParentController.OnHeaderRowsCountChanged(new HeaderRowsCountChangedEventArgs(SelectedRange.HeaderRowsCount, this));
 		}
 
 		void OnEditorTextChanged(object sender, EventArgs e)
@@ -194,7 +195,7 @@ namespace ObroVik.AddIns.Controllers
 			return ApplyText(text, raiseEvents);
 		}
 
-		public bool SetAddress(string address, bool select, bool raiseEvents, bool crop)
+		public bool SetAddress(string address, bool select, bool raiseEvents, bool crop = false)
 		{
 			Excel.Range range = RangeWrapper.GetRangeByAddress(address);
 			if (range == null) { SetText(address, raiseEvents); return false; }
@@ -205,7 +206,8 @@ namespace ObroVik.AddIns.Controllers
 		}
 
 		public void Reset() { SetRange(null, false); }
-		public void Reset(string address) { SetAddress(address, false, false, false); }
+		/// <summary>Takes the address; without one, the table around the active cell.</summary>
+		public void Reset(string address) { if (address == null) SetRange(ExcelAutoSelect.GetTableRange(), false); else SetAddress(address, false, false, false); }
 
 		public void ResetFromSelection()
 		{
