@@ -1,11 +1,20 @@
 // Stand-in for Windows' UI Automation client (COM type library UIAutomationClient, UIAutomationCore.dll):
-// the members the Date Picker calls. This machine has no UI Automation server, so no element has the
-// automation focus: GetFocusedElement answers null, as UI Automation does when nothing is focused.
+// the members the Date Picker and Cross Selection call. This machine has no UI Automation server, so no element has the
+// automation focus: GetFocusedElement answers null, as UI Automation does when nothing is focused; and no window
+// handle has an element: ElementFromHandle answers null.
 namespace UIAutomationClient
 {
 	public struct tagRECT { public int left, top, right, bottom; }
 
 	public static class UIA_ControlTypeIds { public const int UIA_DataItemControlTypeId = 50029; }
+
+	public static class UIA_PropertyIds { public const int UIA_LocalizedControlTypePropertyId = 30004, UIA_ClassNamePropertyId = 30012; }
+
+	public enum TreeScope { TreeScope_Element = 1, TreeScope_Children = 2, TreeScope_Descendants = 4 }
+
+	public interface IUIAutomationCondition { }
+
+	public interface IUIAutomationTreeWalker { IUIAutomationElement GetNextSiblingElement(IUIAutomationElement element); }
 
 	public interface IUIAutomationElement
 	{
@@ -13,6 +22,7 @@ namespace UIAutomationClient
 		int CurrentControlType { get; }
 		string CurrentItemType { get; }
 		tagRECT CurrentBoundingRectangle { get; }
+		IUIAutomationElement FindFirst(TreeScope scope, IUIAutomationCondition condition);
 	}
 
 	public interface IUIAutomation { IUIAutomationElement GetFocusedElement(); }
@@ -20,5 +30,13 @@ namespace UIAutomationClient
 	public class CUIAutomation : IUIAutomation
 	{
 		public IUIAutomationElement GetFocusedElement() { return null; }
+
+		class Condition : IUIAutomationCondition { }
+		class Walker : IUIAutomationTreeWalker { public IUIAutomationElement GetNextSiblingElement(IUIAutomationElement element) { return null; } }
+
+		public IUIAutomationCondition CreateTrueCondition() { return new Condition(); }
+		public IUIAutomationCondition CreatePropertyCondition(int propertyId, object value) { return new Condition(); }
+		public IUIAutomationTreeWalker CreateTreeWalker(IUIAutomationCondition condition) { return new Walker(); }
+		public IUIAutomationElement ElementFromHandle(System.IntPtr hwnd) { return null; }
 	}
 }

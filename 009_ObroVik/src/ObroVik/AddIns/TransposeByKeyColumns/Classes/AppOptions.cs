@@ -63,7 +63,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Classes {
                     // Built-in delimiters are left out, so only the user's own entries are
                     // persisted. Entries that differ but show the same display text are written
                     // once.
-                    if (!Consts.ValueDelimiters.Contains(userValueDelimiters[i])) {
+                    if (!TransposeByKeyColumns.Consts.ValueDelimiters.Contains(userValueDelimiters[i])) {
                         string delimiterDisplayValue = ValueDelimiter.ReplaceSpecificTextSymbolsToDisplay(userValueDelimiters[i].DisplayValue);
                         if (!currentDelimitersCaption.Contains(delimiterDisplayValue))
                             currentDelimitersCaption.Add(delimiterDisplayValue);
@@ -110,7 +110,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Classes {
             public const bool IgnoreEmptyValues = false;
             public const bool MergeUniqueValues = false;
             public const bool MergeNonEmptyValues = true;
-            public static ValueDelimiter LastDelimiter = Consts.ValueDelimiters[0];
+            public static ValueDelimiter LastDelimiter = TransposeByKeyColumns.Consts.ValueDelimiters[0];
             public const bool RemoveDuplicates = false;
             public const bool ColumnsNonEmptyValues = false;
             public const bool VisibleOnly = true;
@@ -149,7 +149,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Classes {
             userValueDelimiters = userDelimitersL.ToArray();
 
             ValueDelimiter selectedDelimiter = null;
-            foreach (ValueDelimiter d in Consts.ValueDelimiters) {
+            foreach (ValueDelimiter d in TransposeByKeyColumns.Consts.ValueDelimiters) {
                 // The loop does not stop at the first hit. If several built-in delimiters match,
                 // the last one in Consts.ValueDelimiters wins.
                 if (d.DisplayValue == lastDelimiter || d.ProcessCellText == lastDelimiter)
