@@ -9,6 +9,8 @@ using ObroVik.AddIns.XL;
 using ObroVik.TextToDatetime;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.RegexTools;
+using SubstringContext = ObroVik.SubstringOperations.ExecutionContext;
+using SubstringOperation = ObroVik.SubstringOperations.OperationType;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -191,5 +193,76 @@ public class TextToolsTests
 		var sheet = Sheet("ab12");
 		Assert.True(Warns(() => Assert.Null(RunRegex(sheet, "D5:D9", (tab, field) => ((Control)field("comboBoxText")).Text = "a"))));
 		Assert.Null(Cell(sheet, "E5"));
+	}
+
+	// Substring tools: what a dialog's OK hands on (the source column, the substrings range and the options) and the run the button starts.
+	static SubstringContext Substrings(Excel._Worksheet sheet, SubstringOperation operation, string data, string substrings, Action<SubstringContext> options = null)
+	{
+		var context = new SubstringContext(operation);
+		options?.Invoke(context);
+		context.SetCurrentSelection(sheet.get_Range(data, Type.Missing), sheet.get_Range(substrings, Type.Missing));
+		context.InitBeforeProcess();
+		typeof(SubstringContext).Assembly.GetType("ObroVik.SubstringOperations.SubstringOperationsModule").GetMethod("processCells", BindingFlags.NonPublic | BindingFlags.Static)
+			.Invoke(null, new object[] { new ProgressValueArgs { DataObj = context } });
+		context.RestoreScreenUpdatingAndCalculation();
+		return context;
+	}
+
+	static Excel._Worksheet Fruit()
+	{
+		var sheet = Sheet("red apple", "green pear", "Red plum");
+		sheet.get_Range("D1", Type.Missing).Value2 = "red";
+		sheet.get_Range("E1", Type.Missing).Value2 = "RED";
+		sheet.get_Range("D2", Type.Missing).Value2 = "pear";
+		sheet.get_Range("E2", Type.Missing).Value2 = "fig";
+		return sheet;
+	}
+
+	static string Column(Excel._Worksheet sheet, string column, int rows) =>
+		string.Join("|", Enumerable.Range(1, rows).Select(r => System.Convert.ToString(Cell(sheet, column + r))));
+
+	[Theory]
+	[InlineData((int)SubstringOperation.RemoveSubstrings, " apple|green | plum")]
+	[InlineData((int)SubstringOperation.ExtractSubstrings, "red|pear|Red")]
+	[InlineData((int)SubstringOperation.ReplaceSubstrings, "RED apple|green fig|RED plum")]
+	[InlineData((int)SubstringOperation.AddSubstrings, "redRED apple|green pearfig|RedRED plum")]
+	public void Substrings_RemoveExtractReplaceAddIntoANewColumn(int operation, string expected)
+	{
+		var sheet = Fruit();
+		Assert.Equal(3, Substrings(sheet, (SubstringOperation)operation, "A1:A3", "D1:E2").ChangedCellsCount);
+		Assert.Equal(expected, Column(sheet, "B", 3));
+		Assert.Equal("red apple|green pear|Red plum", Column(sheet, "A", 3));
+	}
+
+	[Fact]
+	public void Substrings_RemoveRowsThatHoldASubstring()
+	{
+		var sheet = Fruit();
+		Substrings(sheet, SubstringOperation.RemoveRowsBySubstrings, "A1:A3", "D2");
+		Assert.Equal("red apple|Red plum|", Column(sheet, "A", 3));
+		Assert.Null(Cell(sheet, "B1"));
+	}
+
+	[Fact]
+	public void Substrings_CaseWholeWordsAndPlace_AndNothingFoundLeavesNoColumn()
+	{
+		var sheet = Fruit();
+		Substrings(sheet, SubstringOperation.RemoveSubstrings, "A1:A3", "D1", c => c.CaseSensitive = true);
+		Assert.Equal(" apple|green pear|Red plum", Column(sheet, "B", 3));
+		sheet = Sheet("reddish red", "red");
+		sheet.get_Range("D1", Type.Missing).Value2 = "red";
+		sheet.get_Range("E1", Type.Missing).Value2 = "*";
+		Substrings(sheet, SubstringOperation.ReplaceSubstrings, "A1:A2", "D1:E1", c => c.ReplaceWholeWordsOnly = true);
+		Assert.Equal("reddish *|*", Column(sheet, "B", 2));
+		sheet = Sheet("red", "blue");
+		sheet.get_Range("D1", Type.Missing).Value2 = "red";
+		sheet.get_Range("E1", Type.Missing).Value2 = "dark ";
+		Substrings(sheet, SubstringOperation.AddSubstrings, "A1:A2", "D1:E1", c => c.addPlace = ObroVik.SubstringOperations.AddPlace.AtTheBeginning);
+		Assert.Equal("dark red|blue", Column(sheet, "B", 2));
+		// Nothing to change: the result column goes again.
+		sheet = Sheet("kiwi", "lime");
+		sheet.get_Range("D1", Type.Missing).Value2 = "pear";
+		Assert.Equal(0, Substrings(sheet, SubstringOperation.ExtractSubstrings, "A1:A2", "D1").ChangedCellsCount);
+		Assert.Equal("kiwi|lime||pear", string.Join("|", new[] { "A1", "A2", "B1", "D1" }.Select(a => System.Convert.ToString(Cell(sheet, a)))));
 	}
 }

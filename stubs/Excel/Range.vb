@@ -330,6 +330,14 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			End If
 		End Sub
 
+		''' <summary>Value's setter: a text that reads as a number goes in as the number where the cell is formatted General, as Excel takes
+		''' what is entered (Value2 and Formula keep texts as given: sheets made for tries are filled with them).</summary>
+		Private Sub PutEntered(rr As Integer, cc As Integer, v As Object)
+			Dim d As Double
+			If TypeOf v Is String AndAlso Object.Equals(If(S.Peek(rr, cc), S.Blank).NF, "General") AndAlso Double.TryParse(CStr(v), Globalization.NumberStyles.Float, Globalization.CultureInfo.InvariantCulture, d) Then v = d
+			PutValue(rr, cc, v)
+		End Sub
+
 		''' <summary>Value and Address without arguments, for late-bound calls (cell.Value on a dynamic cell): the runtime binder fails on properties with optional parameters, so those implement the interface privately.</summary>
 		Public Property Value As Object
 			Get
@@ -349,7 +357,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 				Return GetVals(Function(c, r1, c1) If(c Is Nothing, Nothing, c.V))
 			End Get
 			Set(v As Object)
-				SetVals(v, AddressOf PutValue)
+				SetVals(v, AddressOf PutEntered)
 			End Set
 		End Property
 		Public Property Value2 As Object Implements Range.Value2
