@@ -87,7 +87,8 @@ namespace ObroVik.AddIns.Controllers
 		{
 			if (headerEditor == null) return;
 			SelectedRange.HeaderRowsCount = HeaderRowsCount;
-			if (ParentController != null) ParentController.OnHeaderRowsCountChanged(new HeaderRowsCountChangedEventArgs(SelectedRange.HeaderRowsCount, this));
+			// The controller hears of a change once the item holds a range (not while a form sets up its editors).
+			if (ParentController != null && !SelectedRange.IsEmpty()) ParentController.OnHeaderRowsCountChanged(new HeaderRowsCountChangedEventArgs(SelectedRange.HeaderRowsCount, this));
 		}
 
 		void OnEditorTextChanged(object sender, EventArgs e)
