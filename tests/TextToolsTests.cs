@@ -79,9 +79,10 @@ public class TextToolsTests
 	static bool Warns(Action step)
 	{
 		bool warned = false;
+		var before = Application.OpenForms.Cast<Form>().ToList();
 		using (var timer = new Timer { Interval = 200 })
 		{
-			timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms) { warned = true; f.Close(); break; } };
+			timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Except(before).ToList()) { warned = true; f.Close(); } };
 			timer.Start();
 			step();
 		}
