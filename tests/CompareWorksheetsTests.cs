@@ -52,8 +52,7 @@ public class CompareWorksheetsTests
 // sheets the wizard picked, then Engine.Run (save, back up, MakeDiffs, reopen and mark the differences).
 public class CompareWorksheetsEngineTests
 {
-	// Stops in Run: the backup posts its "done" message to the engine's window (PostMessage), which user32's stand-in cannot deliver to Mono's windows.
-	[Fact(Skip = "user32 stand-in has no PostMessage into Mono's window queue")]
+	[Fact]
 	public void EngineMarksTheDifferencesOfTwoSheets()
 	{
 		string a = CompareWorksheetsTests.Book(new[] { "id", "name" }, new[] { "1", "apple" }, new[] { "2", "pear" }, new[] { "3", "plum" });
@@ -66,11 +65,28 @@ public class CompareWorksheetsEngineTests
 		ObroVik.XL.WorkbookInfo Info(string path) => new ObroVik.XL.WorkbookInfo { WorkbookFullName = path, WorkbookName = Path.GetFileName(path), Sheet = "S", Range = "$A$1:$B$4", RangeAspose = "A1:B4", RangeKeyColumnIndexes = "" };
 		var engine = CompareWorksheets.AddinManager.GetInstance().Engine;
 		engine.Initialize(Info(a), Info(b));
+		// Once compared, the tool asks the licence, which refuses: its trial form shows and is closed.
+		bool trial = false;
+		var timer = new System.Windows.Forms.Timer { Interval = 200 };
+		timer.Tick += (s, e) =>
+		{
+			foreach (System.Windows.Forms.Form f in new System.Collections.ArrayList(System.Windows.Forms.Application.OpenForms))
+				if (f is ObroVik.AddIns.Templates.trialForm) { trial = true; f.Close(); }
+		};
+		timer.Start();
 		engine.Run();
+		// The backup, the compare and the reopening go on through messages posted to the engine's window: this thread pumps them, as Excel's does.
+		for (var end = DateTime.Now.AddMinutes(1); FormProgress.CurrentThread != null && DateTime.Now < end; Thread.Sleep(20))
+			System.Windows.Forms.Application.DoEvents();
+		timer.Dispose();
+		Assert.True(trial);
 		Assert.Null(engine.DiffApp.LastError);
 		Assert.Equal(1, engine.DiffApp.GetModifiedCounter1(0));
 		Assert.Equal(1, engine.DiffApp.GetDeletedCounter1(0) + engine.DiffApp.GetInsertedCounter1(0));
 		Assert.Equal(1, engine.DiffApp.GetDeletedCounter2(0) + engine.DiffApp.GetInsertedCounter2(0));
 		Assert.True(engine.HasDifferences);
+		// apple/apples is marked in the colour of a modified cell in the reopened workbook.
+		var cell = ((Microsoft.Office.Interop.Excel.Worksheet)excel.Workbooks[Path.GetFileName(b)].Worksheets["S"]).Range["B2"];
+		Assert.Equal(System.Drawing.ColorTranslator.ToOle(engine.Options.Color3.Color), Convert.ToInt32(cell.Interior.Color));
 	}
 }

@@ -15,3 +15,17 @@ int GetDpiForWindow(intptr_t hWnd) { return 96; }
 #include <string.h>
 static char names[256][128]; static unsigned count;
 unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < count; i++) if (!strcmp(names[i], name)) return 0xC000 + i; if (count == 256) return 0; strncpy(names[count], name, 127); return 0xC000 + count++; }
+/* PostMessage and SendMessage (Compare Worksheets' backup and progress window): Mono's Windows Forms windows have no native queue; the
+   message goes through Mono's own XplatUI, which queues it for (or hands it to) the window's thread and so to the window's WndProc. */
+void *mono_image_loaded(const char *name); void *mono_class_from_name(void *image, const char *ns, const char *name);
+void *mono_class_get_method_from_name(void *klass, const char *name, int count); void *mono_runtime_invoke(void *method, void *obj, void **args, void **exc);
+void *mono_object_unbox(void *obj);
+static void *XplatUI(void **method, const char *name, intptr_t hWnd, int msg, intptr_t wParam, intptr_t lParam)
+{
+	if (!*method) *method = mono_class_get_method_from_name(mono_class_from_name(mono_image_loaded("System.Windows.Forms"), "System.Windows.Forms", "XplatUI"), name, 4);
+	void *args[] = { &hWnd, &msg, &wParam, &lParam };
+	return mono_object_unbox(mono_runtime_invoke(*method, 0, args, 0));
+}
+int IsWindowUnicode(intptr_t hWnd) { return 1; }
+int PostMessageW(intptr_t hWnd, int msg, intptr_t wParam, intptr_t lParam) { static void *m; return *(char *)XplatUI(&m, "PostMessage", hWnd, msg, wParam, lParam); }
+intptr_t SendMessage(intptr_t hWnd, int msg, intptr_t wParam, intptr_t lParam) { static void *m; return *(intptr_t *)XplatUI(&m, "SendMessage", hWnd, msg, wParam, lParam); }

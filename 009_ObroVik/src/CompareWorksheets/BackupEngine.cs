@@ -64,7 +64,7 @@ namespace CompareWorksheets
             {
                 _isDisposed = true;
                 Abort();
-                DestroyHandle();
+                try { DestroyHandle(); } catch (InvalidCastException) { ReleaseHandle(); } // Mono's window system destroys only controls' windows: this one is let go
                 _windowHandle = IntPtr.Zero;
                 _args = null;
                 _threadData1 = null;

@@ -53,8 +53,8 @@ namespace CompareWorksheets
 		internal const MarkModes Sandbox = MarkModes.BottomBorder;
 	}
 
-	/// <summary>Commands posted to the progress window (WParam of FormProgress.MsgProgressCommand).</summary>
-	internal enum ProgressCommand { cmdParamChanged = 1, cmdTerminateThread = 2, cmdBreak = 3, cmdStartComparer = 4, cmdStartRollback = 5 }
+	/// <summary>Commands posted to the progress window (WParam of FormProgress.MsgProgressCommand), numbered as the engine posts them.</summary>
+	internal enum ProgressCommand { cmdParamChanged = 1, cmdTerminateThread = 2, cmdBreak = 3, cmdStartComparer = 5, cmdStartRollback = 6 }
 
 	/// <summary>Steps of the same-name compare (WParam of FormProgress.MsgSameNameCommand).</summary>
 	internal enum SameNameMacroActions { smaStart = 0, smaComparing = 2 }
