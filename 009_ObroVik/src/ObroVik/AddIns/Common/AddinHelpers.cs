@@ -20,7 +20,8 @@ namespace ObroVik.AddIns.Common
 		{
 			if (string.IsNullOrEmpty(url)) return;
 			if (!string.IsNullOrEmpty(hostVersion)) url += (url.Contains("?") ? "&" : "?") + "office=" + Uri.EscapeDataString(hostVersion);
-			try { Process.Start(url); }
+			// The machine's opener (xdg-open, which starts $BROWSER): Mono here cannot shell-execute an address.
+			try { Process.Start(new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false }).Dispose(); }
 			catch (Exception x) { Logger.Instance?.AddException("ShowHelpWithHostVersion", x); }
 		}
 	}
