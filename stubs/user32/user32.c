@@ -38,6 +38,8 @@ int GetDpiForSystem(void) { return 96; }
 int EnumChildWindows(intptr_t parent, void *proc, intptr_t lParam) { return 1; }
 /* EnableWindow (Random Fill disables the active window while it fills): no native windows to enable or disable; none was disabled before. */
 int EnableWindow(intptr_t hWnd, int enable) { return 0; }
+/* shcore.dll's GetProcessDpiAwareness (mapped here too; Select Special Cells' pane): the stand-in host's process is not DPI aware (0), S_OK. */
+int GetProcessDpiAwareness(intptr_t process, int *value) { *value = 0; return 0; }
 /* The Date Picker's window (its drawn calendar) and its smart tag's hooks. No native windows or device contexts here:
    GetDC gives none (callers skip their measuring), the screen reads 96 DPI (GetDpiForSystem above), no key is down, a window is its own root. */
 intptr_t GetDC(intptr_t hWnd) { return 0; }
