@@ -17,6 +17,7 @@ namespace ObroVik.AddIns.SplitWorksheetWizard { }
 namespace ObroVik.AddIns.ThreatControl { }
 namespace ObroVik.AddIns.UserControls { }
 namespace ObroVik.AddIns.XLConsolidate { }
+namespace ObroVik.AddIns.xlSumByColor.Classes { }
 namespace ObroVik.AddIns.xlTemplateUtils { }
 namespace ImageKeys { }
 namespace ObroVik.LV { }

@@ -14,7 +14,7 @@ namespace ObroVik.AddIns
 	/// The suite's macro workbook (an .xlam shipped beside the assembly) that some tools call: installed per add-in
 	/// version into the user's folder and opened by Excel at start through an OPEN entry of Excel's options key.
 	/// </summary>
-	public static class XlamAddinUtils
+	public static partial class XlamAddinUtils
 	{
 		public const string XlamFileName = "IxnenexUDF.xlam";
 		static string Folder { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Ixnenex", "XLAM"); } }

@@ -174,6 +174,11 @@ namespace ObroVik.AddIns.xlSumByColor
                 }
             }
         }
+        /// <summary>Returns true when the caller should stop: the suite's start checks refused.</summary>
+        internal static bool LaunchConditionsCheck()
+        {
+            return !LaunchConditions.CheckBeforeStartAnyAddin(AddinImages.sum_all_colors_all_16_64, Localization.strings.ProductNameShort);
+        }
         /// <summary>
         /// Returns true when the caller should stop. On appVersion 12 or lower, with the registry
         /// flag set, a warning is shown and anything but OK aborts. The dialog's checkbox result is

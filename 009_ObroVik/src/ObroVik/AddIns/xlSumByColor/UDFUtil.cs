@@ -616,8 +616,8 @@ namespace ObroVik.AddIns.xlSumByColor
 			SumByColorArrayResult sumByColorArrayResult = new SumByColorArrayResult(0);
 			FontTotalCollection fontTotalCollection = new FontTotalCollection();
 			BackgroundTotalCollection backgroundTotalCollection = new BackgroundTotalCollection();
-			int num = 0;
-			int num2 = 0;
+			int num = dataRange.Rows.Count;
+			int num2 = dataRange.Columns.Count;
 			for (int i = 1; i <= num; i++)
 			{
 				for (int j = 1; j <= num2; j++)

@@ -26,6 +26,8 @@ using ObroVik.AddIns.xlSumByColor.Localization;
 using ObroVik.AddIns.Controllers;
 using _TalraRen;
 
+using ObroVik.AddIns.xlSumByColor.SumOneColor;
+using strings = ObroVik.AddIns.xlSumByColor.Localization.strings;
 namespace ObroVik.AddIns.xlSumByColor.SumAllColors
 {
     [ComVisible(false)]

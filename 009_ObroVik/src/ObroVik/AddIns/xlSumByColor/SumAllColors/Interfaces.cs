@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using ObroVik.AddIns.xlSwop;
 
+using ObroVik.AddIns.xlSumByColor.SumOneColor;
 namespace ObroVik.AddIns.xlSumByColor.SumAllColors
 {
     /// <summary>
@@ -49,7 +49,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumAllColors
         /// </summary>
         bool NoDataForCurrentTotalType { get; }
         bool AutoCalculation { get; set; }
-        ArrayResult CalcResult { get; set; }
+        SumByColorArrayResult CalcResult { get; set; }
         void attach(IsbcModelObserver imo);
         void deattach(IsbcModelObserver imo);
         bool PasteEnable { get; set; }
@@ -82,7 +82,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumAllColors
         bool Active { get; }
         DevExpress.XtraTreeList.TreeList TotalsTreeList { get; }
         DevExpress.XtraTreeList.Columns.TreeListColumn ColorColumn { get; }
-        void SetCalcResult(ArrayResult CalcResult);
+        void SetCalcResult(SumByColorArrayResult CalcResult);
         IsbcModel Model { get; }
         string RangeText { get; }
         /// <summary>

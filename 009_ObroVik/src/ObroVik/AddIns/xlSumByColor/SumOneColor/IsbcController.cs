@@ -89,7 +89,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOneColor
         bool NoData { get; }
         bool NoDataForCurrentTotalType { get; }
         Boolean AutoCalculation { get; set; }
-        ArrayResult CalcResult { get; set; }
+        SumByColorArrayResult CalcResult { get; set; }
 
         void attach(IsbcModelObserver imo);
         void deattach(IsbcModelObserver imo);
@@ -127,7 +127,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOneColor
         ComboBoxEdit ListColors { get; }
         void SelectionChange(Range selection);
 
-        void SetCalcResult(ArrayResult CalcResult);
+        void SetCalcResult(SumByColorArrayResult CalcResult);
         IsbcModel Model { get; }
         String RangeText { get; }
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using ObroVik.AddIns.xlSwop;
 
+using ObroVik.AddIns.xlSumByColor.SumOneColor;
 namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
 {
     [ComVisible(false)]
@@ -51,7 +51,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
         /// </summary>
         bool isColorSelected { get; }
         bool AutoCalculation { get; set; }
-        ArrayResult CalcResult { get; set; }
+        SumByColorArrayResult CalcResult { get; set; }
         void attach(IsbcModelObserver imo);
         void deattach(IsbcModelObserver imo);
         bool PasteEnable { get; set; }
@@ -105,7 +105,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
         IntPtr Handle { get; }
         bool Enable { get; set; }
         bool Active { get; }
-        void SetCalcResult(ArrayResult CalcResult);
+        void SetCalcResult(SumByColorArrayResult CalcResult);
         IsbcModel Model { get; }
         string TargetColorRangeText { get; }
         string RangeText { get; }

@@ -17,6 +17,9 @@ using Point = System.Drawing.Point;
 
 
 
+using ObroVik.AddIns.xlSumByColor.SumOneColor;
+using ui = ObroVik.AddIns.xlSumByColor.Localization.ui;
+using strings = ObroVik.AddIns.xlSumByColor.Localization.strings;
 namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
 {
     [System.Runtime.InteropServices.ComVisible(false)]

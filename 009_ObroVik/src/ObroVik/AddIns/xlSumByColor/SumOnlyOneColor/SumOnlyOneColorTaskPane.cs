@@ -15,6 +15,8 @@ using ObroVik.AddIns.AdxControls;
 using AdxHelper;
 using System.Reflection;
 
+using ui = ObroVik.AddIns.xlSumByColor.Localization.ui;
+using strings = ObroVik.AddIns.xlSumByColor.Localization.strings;
 namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
 {
     [System.Runtime.InteropServices.ComVisible(false)]
