@@ -62,23 +62,5 @@ intptr_t CallNextHookEx(intptr_t hook, int code, intptr_t w, intptr_t l) { retur
 #include <sys/syscall.h>
 unsigned GetCurrentThreadId(void) { return (unsigned)syscall(SYS_gettid); }
 intptr_t GetModuleHandle(const char *name) { return 0; }
-/* PostMessage: the message goes to the window through the host's window system, Mono's Windows Forms
-   (System.Windows.Forms.XplatUI.PostMessage, reached through Mono's embedding API in this process). */
-#include <dlfcn.h>
-typedef void *(*fn)();
-static void *post;
-int PostMessage(intptr_t hWnd, int msg, intptr_t w, intptr_t l)
-{
-	fn sym = (fn)dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
-	if (!sym) return 0;
-	if (!post)
-	{
-		void *image = ((fn)dlsym(RTLD_DEFAULT, "mono_image_loaded"))("System.Windows.Forms");
-		void *klass = image ? ((fn)dlsym(RTLD_DEFAULT, "mono_class_from_name"))(image, "System.Windows.Forms", "XplatUI") : 0;
-		post = klass ? ((fn)dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name"))(klass, "PostMessage", 4) : 0;
-		if (!post) return 0;
-	}
-	void *args[] = { &hWnd, &msg, &w, &l }, *exc = 0;
-	void *result = sym(post, (void *)0, args, &exc);
-	return !exc && result && *(char *)((fn)dlsym(RTLD_DEFAULT, "mono_object_unbox"))(result);
-}
+/* PostMessage (the Date Picker's popup): as PostMessageW above. */
+int PostMessage(intptr_t hWnd, int msg, intptr_t w, intptr_t l) { return PostMessageW(hWnd, msg, w, l); }
