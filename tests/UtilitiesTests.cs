@@ -297,7 +297,7 @@ public class CellInspectorTests
         Assert.Equal(new[] { "x", "y", "z" }, sheets.Select(n => (n.Tag as ObroVik.AddIns.xlCellInspector.CellWrapper).TextFirstCell));
         Assert.True((sheets[2].Tag as ObroVik.AddIns.xlCellInspector.CellWrapper).Protected);
         typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("commitCheckedNodes", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { "7" });
-        Assert.Equal(new object[] { "7", "7", "z" }, new[] { B2(book, 1), B2(book, 2), B2(book, 3) });
+        Assert.Equal(new object[] { 7d, 7d, "z" }, new[] { B2(book, 1), B2(book, 2), B2(book, 3) });
     }
 }
 
