@@ -8,6 +8,7 @@ using Microsoft.Office.Interop.Excel;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
+using FlipParams = ObroVik.AddIns.xlSwop.Flip.FlipParams;
 
 namespace ObroVik.AddIns.xlSwop
 {

@@ -19,7 +19,7 @@ namespace ObroVik.AddIns.xlSwop
     /// optionally offers a backup, and persists the chosen options through adxRegistry.
     /// </summary>
     [ComVisible(false)]
-    public class SwopForm : AdxHelper.FloatingForm
+    public partial class SwopForm : AdxHelper.FloatingForm
     {
         private adxRegistry reg;
         private string firstRangeLocalAddress;
