@@ -117,17 +117,21 @@ public class SwopTests
 		Assert.Equal("1,2,3,x,y,z", Text(sheet, "A1:A3") + "," + Text(sheet, "B1:B3"));
 	}
 
-	// Flip: the range is turned upside down (rows) or left to right (columns), as the manager runs it on Flip's params.
+	// Flip: the range is turned upside down (rows) or left to right (columns); the form hands the flip to the manager.
 	[Theory]
 	[InlineData("Vertical", "A1:B3", "3,c,2,b,1,a")]
 	[InlineData("Horizontal", "A1:B3", "a,1,b,2,c,3")]
 	public void Flip_ReversesRowsOrColumns(string type, string address, string flipped)
 	{
 		var sheet = NewSheet("1,a", "2,b", "3,c");
-		var range = sheet.get_Range(address, Type.Missing);
-		range.Select();
-		var param = new ObroVik.AddIns.xlSwop.Flip.FlipParams(range, FormulaBehaviour.MoveFormulaRefrences, false, ObroVik.AddIns.AdxControls.AutoBackupActions.Backup, true, (FlipFormType)Enum.Parse(typeof(FlipFormType), type));
-		ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(new ActionProcess().FlipExecute, param.ProgressCount > 1, param, "Flip");
+		sheet.get_Range("A1", Type.Missing).Select();
+		using (var info = new AdxThreadInfo(ObroVik.AddIns.xlSwop.Swop.Consts.GetThreadInfoProperties()))
+		using (var form = new FlipForm(address, (FlipFormType)Enum.Parse(typeof(FlipFormType), type), info))
+		{
+			((ObroVik.AddIns.Controllers.SelectRangeControllerItem)typeof(FlipForm).GetField("selectRangeControllerItem", Flags).GetValue(form)).Reset(address);
+			((CheckBox)typeof(FlipForm).GetField("checkBoxBackup", Flags).GetValue(form)).Checked = false;
+			Assert.Equal("", Answering(() => typeof(FlipForm).GetMethod("onButtonOK_Click", Flags).Invoke(form, new object[] { null, EventArgs.Empty })));
+		}
 		Assert.Equal(flipped, Text(sheet, address));
 	}
 }
