@@ -9,6 +9,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
+using ExcelHelper = ObroVik.AddIns.Common.ExcelHelper;
 
 namespace ObroVik.AddIns.SplitWorkbook
 {

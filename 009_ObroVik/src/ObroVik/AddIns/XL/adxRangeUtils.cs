@@ -10,7 +10,7 @@ namespace ObroVik.AddIns.XL
 	public partial class adxRangeUtils
 	{
 		public struct TExcelCellPos { public int Row; public int Column; }
-		public struct TExcelRangePos { public TExcelCellPos TopLeft; public TExcelCellPos BottomRight; }
+		public partial struct TExcelRangePos { public TExcelCellPos TopLeft; public TExcelCellPos BottomRight; }
 		public enum ConstConversionType { Value, NumbersToText, xlRangeValueXMLSpreadsheet }
 
 		static Excel._Application App { get { return adxExcelUtils.Application.excelApp; } }

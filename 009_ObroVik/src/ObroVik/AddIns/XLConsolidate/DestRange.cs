@@ -7,6 +7,7 @@ using ObroVik.AddIns.XL;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Controllers;
 using ObroVik.AddIns.Templates;
+using RangeMask = ObroVik.AddIns.XLConsolidate.ExcelHelper.RangeMask;
 
 namespace ObroVik.AddIns.XLConsolidate
 {

@@ -27,21 +27,7 @@ namespace ObroVik.AddIns.XLConsolidate
         AdvCopyOptionsTab = 33
     } ;
 
-    [System.Runtime.InteropServices.ComVisible(false)]
-    public enum WizardType
-    {
-        /// <summary>
-        /// Consolidate and Combine are the first two values; the copy variants follow from 2 up.
-        /// </summary>
-        Consolidate = 0,
-        Combine = 1,
-
-        CopySeveral = 2,
-        Copy1Several = 3,
-        Copy2Several = 4,
-        Copy3Several = 5,
-        Copy4Several = 6
-    };
+    // WizardType: AddinManager.cs holds the copy the tool builds (it adds "unknown").
 
     #endregion
 }

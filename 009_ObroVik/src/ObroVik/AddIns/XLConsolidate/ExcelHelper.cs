@@ -12,7 +12,7 @@ using Microsoft.Office.Interop.Excel;
 namespace ObroVik.AddIns.XLConsolidate
 {
     [ComVisible(false)]
-    internal class ExcelHelper
+    internal partial class ExcelHelper
     {
         #region static methods
         /// <summary>

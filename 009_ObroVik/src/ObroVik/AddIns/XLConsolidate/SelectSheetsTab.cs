@@ -15,6 +15,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using ExcelDataReader;
 using System.Drawing;
+using NodeValueWrapper = ObroVik.AddIns.MultiMergeTables.NodeValueWrapper;
 
 namespace ObroVik.AddIns.XLConsolidate
 {
@@ -906,11 +907,11 @@ namespace ObroVik.AddIns.XLConsolidate
           {
             AddinManager.Logger.AddMessage("Ixnenex: not isDuplicateFileNamee: " + fileName);
             List<string> sh_names = new List<string>();
-            ExcelDataReader.Core.IWorkbook excelFile = null;
+            MultiMergeTables.IWorkbook excelFile = null;
             string log = string.Empty;
             try
             {
-              excelFile = ExcelWorkbook.Open(fileName, ref log);
+              excelFile = MultiMergeTables.ExcelWorkbook.Open(fileName, out log);
               AddinManager.Logger.AddMessage("Ixnenex: ExcelWorkbook.Open.Log: " + log);
             }
             catch (Exception exc)
@@ -935,7 +936,7 @@ namespace ObroVik.AddIns.XLConsolidate
                   AddinManager.Logger.AddMessage("Ixnenex: sheets.Count: " + sheets.Count.ToString());
                   // Only visible sheets are listed; a file whose reader shows no sheets falls back
                   // to reading it through Excel.
-                  if (sheet.VisibleState == ExcelDataReader.Core.SheetVisibility.Visible)
+                  if (sheet.VisibleState == MultiMergeTables.SheetVisibility.Visible)
                   {
                     sh_names.Add(sheet.Name);
                     AddinManager.Logger.AddMessage("Ixnenex: ExcelWorkbook.Open sheet: ...");

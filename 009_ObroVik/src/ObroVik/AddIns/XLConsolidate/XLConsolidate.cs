@@ -5,6 +5,8 @@ using ObroVik.AddIns.XL;
 using ObroVik.AddIns.XLConsolidate.Localization;
 using ObroVik.AddIns.Templates.Localization;
 using ObroVik.AddIns.Common;
+using ui = ObroVik.AddIns.XLConsolidate.Localization.ui;
+using messages = ObroVik.AddIns.XLConsolidate.Localization.messages;
 
 namespace ObroVik.AddIns.XLConsolidate
 {

@@ -11,5 +11,7 @@ namespace ObroVik.AddIns.XLConsolidate.Localization {
 		internal static string msgWarningNoSheetsSelected => ResourceManager.GetString("msgWarningNoSheetsSelected", resourceCulture);
 		internal static string msgWarningNoWrokbooksInList => ResourceManager.GetString("msgWarningNoWrokbooksInList", resourceCulture);
 		internal static string msgWarningRangesError => ResourceManager.GetString("msgWarningRangesError", resourceCulture);
+		internal static string msgWarningSelectDestinationTopLeftCell => ResourceManager.GetString("msgWarningSelectDestinationTopLeftCell", resourceCulture);
+		internal static string msgUnableToAddSheetIntoProtectedWorkbook => ResourceManager.GetString("msgUnableToAddSheetIntoProtectedWorkbook", resourceCulture);
 	}
 }
