@@ -16,7 +16,6 @@ namespace ObroVik.AddIns.XLConsolidate
 		internal Options Options = new Options();
 		internal LocalOptions localOptions = new LocalOptions();
 		internal SelectRangeOptions SelectRangeOptions = new SelectRangeOptions();
-		internal IntPtr OwnerHandle;
 		internal event Action<Range> RangeSelected;
 		internal AdxControls.Button buttonNext, buttonBack, buttonCancel;
 		private readonly Panel tabPanel = new Panel { Dock = DockStyle.Fill };

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using ObroVik.AddIns.XLConsolidate;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+// Consolidate (XLConsolidate): its ActionProcess, as the wizard's Next hands on after the licence check (AddinManager.Run), on stand-in workbooks.
+public class ConsolidateTests
+{
+	private static Excel._Application app;
+
+	/// <summary>Books with one sheet each (the values at A1), chosen as the first page chooses them.</summary>
+	private static ActionProcess Prepare(params object[][,] sheets)
+	{
+		app = new Excel.Application();
+		ObroVik.AddIns.XL.adxExcelUtils.Initialize(app, null, null);
+		var process = ActionProcess.Instance;
+		process.WorkBooks.Clear();
+		process.ActionData.Clear();
+		process.ActionData.ResetColumns();
+		foreach (var values in sheets)
+		{
+			var book = app.Workbooks.Add(Type.Missing);
+			var ws = (Excel._Worksheet)book.ActiveSheet;
+			string address = "A1:" + (char)('A' + values.GetLength(1) - 1) + values.GetLength(0);
+			ws.Range[address].Value2 = values;
+			var info = WorkbookInfo.GetNew(book);
+			var sheet = info.AppendSheet(ws.Name);
+			sheet.SetSelectedRange(info, ws.Name, address, 1);
+			info.ProcessSheets.Add(sheet);
+			process.ActionData.SourceBooks.Add(info);
+		}
+		return process;
+	}
+
+	private static object[,] Values(ActionResult result)
+	{
+		var range = result.DestinationRange;
+		var sheet = (Excel._Worksheet)range.Worksheet;
+		return (object[,])sheet.UsedRange.Value2;
+	}
+
+	[Fact]
+	public void CopySeveralPutsTheSheetsOfSeveralBooksOnOneSheet()
+	{
+		var process = Prepare(new object[,] { { "x", 1.0 }, { "y", 2.0 } }, new object[,] { { "z", 3.0 } });
+		var options = new Options { DataConsolidationMode = ConsolidationMode.CopyToOneSheet, DataCopyMode = CopyPasteMode.PasteValues };
+		var result = process.Run(app, options);
+		Assert.Equal(2, result.ProcessedSheetsCount);
+		var v = Values(result);
+		Assert.Equal(new object[] { "x", "y", "z" }, new[] { v[1, 1], v[2, 1], v[3, 1] });
+		Assert.Equal(3.0, v[3, 2]);
+	}
+
+	[Fact]
+	public void CombineMatchesColumnsByTheirHeaders()
+	{
+		var process = Prepare(new object[,] { { "Name", "Qty" }, { "a", 1.0 } }, new object[,] { { "Qty", "Name" }, { 5.0, "b" } });
+		var options = new Options { DataConsolidationMode = ConsolidationMode.CombineToOneSheet, DataCopyMode = CopyPasteMode.PasteValues };
+		var v = Values(process.Run(app, options));
+		Assert.Equal(new object[] { "Name", "Qty", "a", 1.0, "b", 5.0 }, new[] { v[1, 1], v[1, 2], v[2, 1], v[2, 2], v[3, 1], v[3, 2] });
+	}
+
+	private static object[,] Consolidate(ConsolidateFunction function, bool byLabels)
+	{
+		var process = Prepare(new object[,] { { "a", 1.0 }, { "b", 2.0 } }, new object[,] { { "b", 20.0 }, { "c", 10.0 } });
+		var options = new Options { DataConsolidationMode = ConsolidationMode.ConsolidateToOneSheet, Function = function, UseLeftColumnLabels = byLabels };
+		return (object[,])process.Run(app, options).DestinationRange.Value2;
+	}
+
+	[Theory]
+	[InlineData(ConsolidateFunction.Sum, 21.0, 12.0)]
+	[InlineData(ConsolidateFunction.Max, 20.0, 10.0)]
+	[InlineData(ConsolidateFunction.Count, 2.0, 2.0)]
+	public void ConsolidateByPositionAppliesTheFunctionCellByCell(ConsolidateFunction function, double first, double second)
+	{
+		var v = Consolidate(function, false);
+		Assert.Equal(new object[] { first, second }, new[] { v[1, 2], v[2, 2] });
+	}
+
+	[Fact]
+	public void ConsolidateByLabelsAddsTheRowsOfTheSameLabel()
+	{
+		var v = Consolidate(ConsolidateFunction.Sum, true);
+		Assert.Equal(new object[] { "a", 1.0, "b", 22.0, "c", 10.0 }, new[] { v[1, 1], v[1, 2], v[2, 1], v[2, 2], v[3, 1], v[3, 2] });
+	}
+}
