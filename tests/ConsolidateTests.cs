@@ -84,4 +84,26 @@ public class ConsolidateTests
 		var v = Consolidate(ConsolidateFunction.Sum, true);
 		Assert.Equal(new object[] { "a", 1.0, "b", 22.0, "c", 10.0 }, new[] { v[1, 1], v[1, 2], v[2, 1], v[2, 2], v[3, 1], v[3, 2] });
 	}
+
+	[Fact]
+	public void NoSheetChosenCopiesNothing()
+	{
+		var process = Prepare();
+		var result = process.Run(app, new Options { DataConsolidationMode = ConsolidationMode.CopyToOneSheet });
+		Assert.Equal(0, result.ProcessedSheetsCount);
+		Assert.Null(result.DestinationRange.Value2);
+	}
+
+	[Fact]
+	public void TheButtonsRunNothingWhileTheLicenceCheckRefuses()
+	{
+		var excel = ObroVikHost.Program.CreateExcel("a,b;1,2");
+		var module = new _TalraRen.AddinModule();
+		module.ConnectToHost(excel);
+		Prepare(new object[,] { { "x", 1.0 } });
+		int books = app.Workbooks.Count + excel.Workbooks.Count;
+		Assert.Null(AddinManager.Getinstance().Run(new Options { DataConsolidationMode = ConsolidationMode.CopyToOneSheet }));
+		Assert.Equal(books, app.Workbooks.Count + excel.Workbooks.Count);
+		module.Disconnect();
+	}
 }
