@@ -13,7 +13,7 @@ using FlipParams = ObroVik.AddIns.xlSwop.Flip.FlipParams;
 namespace ObroVik.AddIns.xlSwop
 {
     [ComVisible(false)]
-    class ActionProcess
+    partial class ActionProcess
     {
         public ActionProcess()
         {
