@@ -134,4 +134,41 @@ public class SwopTests
 		}
 		Assert.Equal(flipped, Text(sheet, address));
 	}
+	static string MergeSame(Excel._Worksheet sheet, string address)
+	{
+		var e = new ObroVik.AddIns.Templates.ProgressValueArgs { DataObj = new MergeSameParams(sheet.get_Range(address, Type.Missing), false) };
+		new ActionProcess(excel).MergeSameExecute(e);
+		var used = sheet.UsedRange.Cells.Cast<Excel.Range>().Where(c => (bool)c.MergeCells).Select(c => c.MergeArea.get_Address(false, false, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+		return string.Join(" ", used.Distinct());
+	}
+
+	// Merge Same (as its form's OK hands on): each column's runs of equal adjacent values become one merged block; a run never crosses columns
+	[Fact]
+	public void MergeSameMergesRunsOfEqualValuesColumnByColumn()
+	{
+		var sheet = NewSheet("a,x", "a,x", "a,y", "b,y", "1,y");
+		Assert.Equal("A1:A3 B1:B2 B3:B5", MergeSame(sheet, "A1:B5"));
+	}
+
+	// Its rules: text is compared by ordinal (case counts), text never matches a number, numbers match within 1e-7
+	[Theory]
+	[InlineData("Abc", "abc", "")]
+	[InlineData("1", 1.0, "")]
+	[InlineData(2.0, 2.00000001, "A1:A2")]
+	[InlineData(2.0, 2.001, "")]
+	public void MergeSameRules(object first, object second, string merged)
+	{
+		var sheet = NewSheet();
+		sheet.get_Range("A1:A2", Type.Missing).Value2 = new object[,] { { first }, { second } };
+		Assert.Equal(merged, MergeSame(sheet, "A1:A2"));
+	}
+
+	// A harmless mistake it checks: a block merged across two columns is neither joined to the run above nor extended
+	[Fact]
+	public void MergeSameLeavesBlocksAcrossColumnsAlone()
+	{
+		var sheet = NewSheet("a,a", "a,a", "a,b");
+		sheet.get_Range("A2:B2", Type.Missing).Merge(Type.Missing);
+		Assert.Equal("A2:B2", MergeSame(sheet, "A1:B3"));
+	}
 }
