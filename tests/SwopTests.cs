@@ -171,4 +171,15 @@ public class SwopTests
 		sheet.get_Range("A2:B2", Type.Missing).Merge(Type.Missing);
 		Assert.Equal("A2:B2", MergeSame(sheet, "A1:B3"));
 	}
+	// Unmerge (its processor; the Unmerge form is not in the source): each merged block is split and every former cell gets the block's formula
+	[Fact]
+	public void UnmergeSameFillsEveryCellOfABlock()
+	{
+		var sheet = NewSheet("a,x", ",y", ",z");
+		sheet.get_Range("A1:A3", Type.Missing).Merge(Type.Missing);
+		using (var processor = new UnMergeSameProcessor(sheet.get_Range("A1:B3", Type.Missing), new ObroVik.AddIns.Templates.ProgressValueArgs()))
+			processor.Process();
+		Assert.Equal("", string.Join(" ", sheet.UsedRange.Cells.Cast<Excel.Range>().Where(c => (bool)c.MergeCells)));
+		Assert.Equal("a,a,a,x,y,z", Text(sheet, "A1:A3") + "," + Text(sheet, "B1:B3"));
+	}
 }

@@ -354,17 +354,7 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Function Union(Arg1 As Range, Arg2 As Range, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing, Optional Arg6 As Object = Nothing, Optional Arg7 As Object = Nothing, Optional Arg8 As Object = Nothing, Optional Arg9 As Object = Nothing, Optional Arg10 As Object = Nothing, Optional Arg11 As Object = Nothing, Optional Arg12 As Object = Nothing, Optional Arg13 As Object = Nothing, Optional Arg14 As Object = Nothing, Optional Arg15 As Object = Nothing, Optional Arg16 As Object = Nothing, Optional Arg17 As Object = Nothing, Optional Arg18 As Object = Nothing, Optional Arg19 As Object = Nothing, Optional Arg20 As Object = Nothing, Optional Arg21 As Object = Nothing, Optional Arg22 As Object = Nothing, Optional Arg23 As Object = Nothing, Optional Arg24 As Object = Nothing, Optional Arg25 As Object = Nothing, Optional Arg26 As Object = Nothing, Optional Arg27 As Object = Nothing, Optional Arg28 As Object = Nothing, Optional Arg29 As Object = Nothing, Optional Arg30 As Object = Nothing) As Range Implements _Application.Union
 			Dim rs = New Object() {Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15, Arg16, Arg17, Arg18, Arg19, Arg20, Arg21, Arg22, Arg23, Arg24, Arg25, Arg26, Arg27, Arg28, Arg29, Arg30}.OfType(Of RangeObj)().ToList()
 			If rs.Any(Function(r) r.S IsNot rs(0).S) Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
-			' As Excel does, an area that continues the last one below or to the right joins it into one rectangle.
-			Dim l As New List(Of Area)
-			For Each a In rs.SelectMany(Function(r) r.A)
-				Dim p = If(l.Count > 0, l(l.Count - 1), a)
-				If l.Count > 0 AndAlso ((p.C1 = a.C1 AndAlso p.C2 = a.C2 AndAlso a.R1 = p.R2 + 1) OrElse (p.R1 = a.R1 AndAlso p.R2 = a.R2 AndAlso a.C1 = p.C2 + 1)) Then
-					l(l.Count - 1) = New Area(p.R1, p.C1, a.R2, a.C2)
-				Else
-					l.Add(a)
-				End If
-			Next
-			Return New RangeObj(rs(0).S, l)
+			Return New RangeObj(rs(0).S, rs.SelectMany(Function(r) r.A))
 		End Function
 		Public Property PrintCommunication As Boolean = True Implements _Application.PrintCommunication
 		Public Property DefaultFilePath As String = IO.Path.GetTempPath() Implements _Application.DefaultFilePath

@@ -588,7 +588,13 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			If Opt(Across) AndAlso CBool(Across) Then
 				For rr = F.R1 To F.R2 : S.Merges.Add(New Area(rr, F.C1, rr, F.C2)) : Next
 			Else
-				S.Merges.Add(F)
+				' Areas that together fill one rectangle (Excel joins such a Union into one area) merge as that rectangle.
+				Dim b = New Area(A.Min(Function(x) x.R1), A.Min(Function(x) x.C1), A.Max(Function(x) x.R2), A.Max(Function(x) x.C2))
+				If A.Count > 1 AndAlso A.Sum(Function(x) CLng(x.R2 - x.R1 + 1) * (x.C2 - x.C1 + 1)) = CLng(b.R2 - b.R1 + 1) * (b.C2 - b.C1 + 1) Then
+					S.Merges.RemoveAll(Function(m) m.Overlaps(b)) : S.Merges.Add(b)
+				Else
+					S.Merges.Add(F)
+				End If
 			End If
 		End Sub
 		Public Sub UnMerge() Implements Range.UnMerge
