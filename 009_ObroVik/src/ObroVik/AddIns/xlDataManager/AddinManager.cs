@@ -121,7 +121,7 @@ namespace ObroVik.AddIns.xlDataManager
                 if (logger == null)
                 {
                     logger = new ObroVik.AddIns.Common.Logger
-                        (strings.ProductName, Assembly.GetExecutingAssembly().GetName().Version.ToString(), IsCollection, true);
+                        (Localization.strings.ProductName, Assembly.GetExecutingAssembly().GetName().Version.ToString(), IsCollection, true);
                 }
                 return logger;
             }
@@ -136,7 +136,7 @@ namespace ObroVik.AddIns.xlDataManager
         {
             get
             {
-                return adxRegSettings.GetOptionsRegistryKey(strings.ProductName, _TalraRen.Localization.strings.UserSettingsRegistryName);
+                return adxRegSettings.GetOptionsRegistryKey(Localization.strings.ProductName, _TalraRen.Localization.strings.UserSettingsRegistryName);
             }
         }
 
@@ -1036,7 +1036,7 @@ namespace ObroVik.AddIns.xlDataManager
         /// </summary>
         internal AddinManager(IMainModule mainModule)
         {
-            strings.Culture = adxAddinUtils.AddinCulture;
+            Localization.strings.Culture = adxAddinUtils.AddinCulture;
             messages.Culture = adxAddinUtils.AddinCulture;
             ui.Culture = adxAddinUtils.AddinCulture;
             // Registering with EnableButtonsManager lets other parts of the add-in enable or

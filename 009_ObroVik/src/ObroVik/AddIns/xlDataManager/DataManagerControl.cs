@@ -354,7 +354,7 @@ namespace ObroVik.AddIns.xlDataManager
         internal string GetHelpLink()
         {
             // Falls back to the product help link when no tool is active.
-            string link = strings.ProductHelpLink;
+            string link = Localization.strings.ProductHelpLink;
             if (ActiveTab != null)
                 link = ActiveTab.HelpTopic;
             return link;

@@ -5,7 +5,7 @@ namespace ObroVik.AddIns.xlDataManager
 	using ObroVik.AddIns.AdxControls;
 	using System.Drawing;
 	using ObroVik.AddIns.XL;
-	using Common;
+	using ObroVik.AddIns.Common;
 	using System.Diagnostics.CodeAnalysis;
 	using Microsoft.Office.Interop.Excel;
 	using System.Linq;
@@ -159,7 +159,7 @@ namespace ObroVik.AddIns.xlDataManager
 			InitializeComponent();
 			// Backup is offered only when auto-backup is allowed both by the add-in and by the
 			// common settings.
-			checkBoxBackup.EnableWorkbookAutoBackup = AddinManager.IsAutoBackupEnabled && Common.AutoBackup.Settings.Enabled;
+			checkBoxBackup.EnableWorkbookAutoBackup = AddinManager.IsAutoBackupEnabled && ObroVik.AddIns.Common.AutoBackup.Settings.Enabled;
 
 			panelCountCharacters.Visible = false;
 			panelExtractString.Visible = false;
@@ -779,13 +779,13 @@ namespace ObroVik.AddIns.xlDataManager
 					}
 					catch
 					{
-						Common.Messages.ShowWarning(TabIcon, Templates.Localization.messages.WarningSelectValidRange, this.TabName);
+						ObroVik.AddIns.Common.Messages.ShowWarning(TabIcon, Templates.Localization.messages.WarningSelectValidRange, this.TabName);
 						return;
 					}
 
 					if (range == null)
 					{
-						Common.Messages.ShowWarning(TabIcon, Localization.messages.MakeSureThatFirstSelectedColumnContainsData, this.TabName);
+						ObroVik.AddIns.Common.Messages.ShowWarning(TabIcon, Localization.messages.MakeSureThatFirstSelectedColumnContainsData, this.TabName);
 						return;
 					}
 

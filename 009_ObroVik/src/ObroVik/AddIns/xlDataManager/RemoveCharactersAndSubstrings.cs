@@ -39,7 +39,7 @@ namespace ObroVik.AddIns.xlDataManager
         private AdxControls.CheckBox checkBoxCaseSensitive;
         private AdxControls.CheckBox checkBoxDisplayedText;
 
-        internal override string HelpTopic => strings.RemoveCharactersHelpTopic;
+        internal override string HelpTopic => Localization.strings.RemoveCharactersHelpTopic;
         internal override Icon TabIcon => new Icon(AddinImages.remove_characters_or_substrings_all_16_112, DPIUtils.GetDPISize(16, DPI), DPIUtils.GetDPISize(16, DPI));
 
         public RemoveCharactersAndSubstrings(DataManagerControl template)

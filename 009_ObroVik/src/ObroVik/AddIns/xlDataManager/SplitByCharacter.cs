@@ -20,7 +20,7 @@ namespace ObroVik.AddIns.xlDataManager
             get
             {
                 return new Icon(AddinImages.split_by_characters_all_16_112,
-                    Common.DPIUtils.GetDPISize(16, DPI), Common.DPIUtils.GetDPISize(16, DPI));
+                    ObroVik.AddIns.Common.DPIUtils.GetDPISize(16, DPI), ObroVik.AddIns.Common.DPIUtils.GetDPISize(16, DPI));
             }
         }
 
@@ -38,27 +38,27 @@ namespace ObroVik.AddIns.xlDataManager
 
             // Workbook auto-backup is offered only when both the add-in and the backup settings
             // allow it.
-            checkBoxBackup.EnableWorkbookAutoBackup = AddinManager.IsAutoBackupEnabled && Common.AutoBackup.Settings.Enabled;
+            checkBoxBackup.EnableWorkbookAutoBackup = AddinManager.IsAutoBackupEnabled && ObroVik.AddIns.Common.AutoBackup.Settings.Enabled;
 
             infoTip.SuperTipImageSprite = AddinDPISprites.Choose_how_to_split_cells;
 
             applyLanguage();
-            Common.DPIUtils.RelocateDPIManually(this, true);
+            ObroVik.AddIns.Common.DPIUtils.RelocateDPIManually(this, true);
 
             LoadSettings(owner.RegOptions);
             // Keeps the backup checkbox in step with later changes to the auto-backup settings.
-            Common.AutoBackup.OnAutoBackupSettingsChanged += OnAutoBackupSettingsChanged;
+            ObroVik.AddIns.Common.AutoBackup.OnAutoBackupSettingsChanged += OnAutoBackupSettingsChanged;
         }
 
         private void OnAutoBackupSettingsChanged()
         {
-            checkBoxBackup.EnableWorkbookAutoBackup = Common.AutoBackup.Enabled ;
+            checkBoxBackup.EnableWorkbookAutoBackup = ObroVik.AddIns.Common.AutoBackup.Enabled ;
             checkBoxBackup.Action = owner.RegOptions.AddTextBackupAction;
         }
 
         internal override System.Drawing.Size DpiDefaultSize
         {
-            get { return new Size(Common.DPIUtils.GetDPISize(DPI, 338), Common.DPIUtils.GetDPISize(DPI, 349)); }
+            get { return new Size(ObroVik.AddIns.Common.DPIUtils.GetDPISize(DPI, 338), ObroVik.AddIns.Common.DPIUtils.GetDPISize(DPI, 349)); }
         }
 
         private void applyLanguage()

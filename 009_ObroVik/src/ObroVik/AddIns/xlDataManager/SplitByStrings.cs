@@ -53,7 +53,7 @@ namespace ObroVik.AddIns.xlDataManager
 
             // Workbook auto-backup from the backup checkbox is offered only when the add-in allows
             // it and the global auto-backup setting is on.
-            checkBoxBackup.EnableWorkbookAutoBackup = AddinManager.IsAutoBackupEnabled && Common.AutoBackup.Settings.Enabled;
+            checkBoxBackup.EnableWorkbookAutoBackup = AddinManager.IsAutoBackupEnabled && ObroVik.AddIns.Common.AutoBackup.Settings.Enabled;
 
             infoTip.SuperTipImageSprite = AddinDPISprites.Choose_how_to_split_cells;
             infoTipEnterStrings.SuperTipImageSprite = AddinDPISprites.Split_by_strings;
