@@ -13,7 +13,7 @@ using ObroVik.AddIns.xlDataManager;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.Controllers;
 using Microsoft.Office.Interop.Excel;
-using ObroVik.AddIns.XL.LaunchConditions;
+using static ObroVik.AddIns.XL.LaunchConditions;
 using global::AddIns.Templates.IdleDetection;
 using global::AddIns.Templates.Statistic;
 

@@ -250,7 +250,7 @@ namespace ObroVik.AddIns.xlDataManager
 
             operation.Mask = splitStringAsMask;
 
-            operation.Direction = (radioColumns.Checked) ? SplitTextOperation.SplitDirection.ByColumns : SplitTextOperation.SplitDirection.ByRows;
+            operation.Direction = (radioColumns.Checked) ? SplitTextOperation.SplitDirection.Columns : SplitTextOperation.SplitDirection.Rows;
             operation.isHandleDisplayedText = checkBoxDisplayedText.Checked;
             operation.CaseSensitive = checkBoxCaseSensitive.Checked;
 

@@ -6,9 +6,7 @@ using ObroVik.AddIns.Common;
 using static ObroVik.AddIns.Common.AutoBackup;
 using static ObroVik.AddIns.Common.Extensions;
 using ObroVik.AddIns.Common.RegEx;
-using ObroVik.AddIns.Controls;
 using ObroVik.AddIns.Templates;
-using ObroVik.AddIns.Utils;
 using ObroVik.AddIns.xlDataManager.Localization;
 using System;
 using System.ComponentModel;
@@ -196,7 +194,7 @@ namespace ObroVik.AddIns.xlDataManager
             // Each line of the text box becomes one delimiter string. Blank lines are dropped, so
             // "a\r\n\r\nb" gives ["a", "b"]. Lines holding only spaces are kept as delimiters.
             operation.Strings = textBoxStrings.Text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-            operation.Direction = radioColumns.Checked ? SplitTextOperation.SplitDirection.ToColumns : SplitTextOperation.SplitDirection.ToRows;
+            operation.Direction = radioColumns.Checked ? SplitTextOperation.SplitDirection.Columns : SplitTextOperation.SplitDirection.Rows;
             operation.KeepDelimiters = KeepDelimeters;
             operation.isHandleDisplayedText = checkBoxDisplayedText.Checked;
             operation.CaseSensitive = checkBoxCaseSensitive.Checked;

@@ -14,13 +14,20 @@ namespace ObroVik.AddIns.xlDataManager
     {
         internal DataManagerControl owner;
 
+        public TabPanel() { }
+
         public TabPanel(DataManagerControl template, ProcessAction processAction)
         {
             owner = template;
             ProcessAction = processAction;
         }
 
-        internal ProcessAction ProcessAction { get; private set; }
+        internal ProcessAction ProcessAction { get; set; }
+        /// <summary>Set while the page runs its operation, so a second click waits.</summary>
+        internal bool inProgress;
+        /// <summary>The message a page posts to the pane's window (thisHandle) when its run is over; the pane hands it to OnPostMessage.</summary>
+        internal const uint msgId = 0x400 + 0x23E;
+        internal IntPtr thisHandle { get { return owner.owner.Handle; } }
         /// <summary>The engine the page runs (the manager's, through the pane's control).</summary>
         internal DataManager dataManager { get { return owner.DataManager; } }
         internal int DPI { get { return owner != null ? owner.DPI : 96; } }
