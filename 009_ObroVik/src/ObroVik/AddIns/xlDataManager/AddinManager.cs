@@ -1080,7 +1080,7 @@ namespace ObroVik.AddIns.xlDataManager
                 return;
             if (!IsCollection)
             {
-                adxExcelUtils.Initialize(module.HostApplication as Excel._Application, module);
+                adxExcelUtils.Initialize(module.HostApplication as Excel._Application, module, null);
                 ExcelHelper.SetCurrentCultureToExcelCulture();
             }
         }

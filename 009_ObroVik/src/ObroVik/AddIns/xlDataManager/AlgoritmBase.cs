@@ -31,6 +31,9 @@ namespace ObroVik.AddIns.xlDataManager
         /// <summary>With this set, rows hidden by a filter give no result (null).</summary>
         public bool ProcessOnlyVisibleRows { get; set; }
 
+        /// <summary>Whether the formula this gives calls one of the suite's own worksheet functions; none does.</summary>
+        public virtual bool IsIxnenexUDF() { return false; }
+
         public abstract object ProcessToValue(object value, bool visible);
         public abstract object ProcessToFormula(object value, bool visible);
         public abstract string GetDestinationNumberFormat(bool isFormula);

@@ -250,7 +250,7 @@ namespace ObroVik.AddIns.xlDataManager
                     messageTitle,
                     new[] { lcKind.RemoveFormulaErrors },
                     dataManager.dataRange,
-                    MessageType.OkCancel,
+                    LaunchConditions.MessageType.OkCancel,
                     ref dontDisplayMessage);
 
                 AddinManager.Getinstance().Reg.AlwaysAskAboutFormulasRemoveCharacters = !dontDisplayMessage;
