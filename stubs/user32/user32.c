@@ -15,6 +15,20 @@ int GetDpiForWindow(intptr_t hWnd) { return 96; }
 #include <string.h>
 static char names[256][128]; static unsigned count;
 unsigned RegisterWindowMessage(const char *name) { for (unsigned i = 0; i < count; i++) if (!strcmp(names[i], name)) return 0xC000 + i; if (count == 256) return 0; strncpy(names[count], name, 127); return 0xC000 + count++; }
+/* PostMessage and SendMessage (Compare Worksheets' backup and progress window): Mono's Windows Forms windows have no native queue; the
+   message goes through Mono's own XplatUI, which queues it for (or hands it to) the window's thread and so to the window's WndProc. */
+void *mono_image_loaded(const char *name); void *mono_class_from_name(void *image, const char *ns, const char *name);
+void *mono_class_get_method_from_name(void *klass, const char *name, int count); void *mono_runtime_invoke(void *method, void *obj, void **args, void **exc);
+void *mono_object_unbox(void *obj);
+static void *XplatUI(void **method, const char *name, intptr_t hWnd, int msg, intptr_t wParam, intptr_t lParam)
+{
+	if (!*method) *method = mono_class_get_method_from_name(mono_class_from_name(mono_image_loaded("System.Windows.Forms"), "System.Windows.Forms", "XplatUI"), name, 4);
+	void *args[] = { &hWnd, &msg, &wParam, &lParam };
+	return mono_object_unbox(mono_runtime_invoke(*method, 0, args, 0));
+}
+int IsWindowUnicode(intptr_t hWnd) { return 1; }
+int PostMessageW(intptr_t hWnd, int msg, intptr_t wParam, intptr_t lParam) { static void *m; return *(char *)XplatUI(&m, "PostMessage", hWnd, msg, wParam, lParam); }
+intptr_t SendMessage(intptr_t hWnd, int msg, intptr_t wParam, intptr_t lParam) { static void *m; return *(intptr_t *)XplatUI(&m, "SendMessage", hWnd, msg, wParam, lParam); }
 /* GetForegroundWindow, GetClassName (Split Table's wizard starts only over Excel's main window): Excel's stand-in is the
    foreground application and its main window is handle 0 (its Application.Hwnd), of class XLMAIN; no other native window is known. */
 intptr_t GetForegroundWindow(void) { return 0; }
@@ -48,23 +62,5 @@ intptr_t CallNextHookEx(intptr_t hook, int code, intptr_t w, intptr_t l) { retur
 #include <sys/syscall.h>
 unsigned GetCurrentThreadId(void) { return (unsigned)syscall(SYS_gettid); }
 intptr_t GetModuleHandle(const char *name) { return 0; }
-/* PostMessage: the message goes to the window through the host's window system, Mono's Windows Forms
-   (System.Windows.Forms.XplatUI.PostMessage, reached through Mono's embedding API in this process). */
-#include <dlfcn.h>
-typedef void *(*fn)();
-static void *post;
-int PostMessage(intptr_t hWnd, int msg, intptr_t w, intptr_t l)
-{
-	fn sym = (fn)dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
-	if (!sym) return 0;
-	if (!post)
-	{
-		void *image = ((fn)dlsym(RTLD_DEFAULT, "mono_image_loaded"))("System.Windows.Forms");
-		void *klass = image ? ((fn)dlsym(RTLD_DEFAULT, "mono_class_from_name"))(image, "System.Windows.Forms", "XplatUI") : 0;
-		post = klass ? ((fn)dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name"))(klass, "PostMessage", 4) : 0;
-		if (!post) return 0;
-	}
-	void *args[] = { &hWnd, &msg, &w, &l }, *exc = 0;
-	void *result = sym(post, (void *)0, args, &exc);
-	return !exc && result && *(char *)((fn)dlsym(RTLD_DEFAULT, "mono_object_unbox"))(result);
-}
+/* PostMessage (the Date Picker's popup): as PostMessageW above. */
+int PostMessage(intptr_t hWnd, int msg, intptr_t w, intptr_t l) { return PostMessageW(hWnd, msg, w, l); }
