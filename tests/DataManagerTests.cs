@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using ObroVik.AddIns.xlDataManager;
+using Excel = Microsoft.Office.Interop.Excel;
+
+// Data Manager (joins with the module): its buttons, behind the licence check, open DataManagerPane on the tool's page
+// (startForm: SetActiveTab); the page's run button hands its options to DataManager, which runs the operations on the range.
+[Collection("Serial")]
+public class DataManagerTests
+{
+	static _TalraRen.AddinModule module;
+
+	static Excel.Range Cell(string a) => ((Excel._Worksheet)ObroVik.AddIns.XL.adxExcelUtils.Application.excelApp.ActiveSheet).get_Range(a, Type.Missing);
+
+	/// <summary>A sheet of the column's values, and the pane on the action's page as the button opens it once the licence check lets it (the stand-in refuses).</summary>
+	static T Open<T>(ProcessAction action, string address, params object[] column) where T : TabPanel
+	{
+		if (module == null)
+		{
+			module = new _TalraRen.AddinModule();
+			module.ConnectToHost(ObroVikHost.Program.CreateExcel(""));
+		}
+		var sheet = (Excel._Worksheet)ObroVik.AddIns.XL.adxExcelUtils.Application.excelApp.Workbooks.Add(Type.Missing).ActiveSheet;
+		for (int i = 0; i < column.Length; i++)
+			((Excel.Range)sheet.Cells[i + 1, 1]).Formula = column[i];
+		var manager = AddinManager.Getinstance();
+		manager.enableTaskPane = true;
+		ObroVik.AddIns.Common.XlTaskPanesManager.ShowTaskPane(manager.TaskPaneItem, true);
+		var pane = (DataManagerPane)manager.TaskPaneItem.TaskPaneInstance;
+		pane.SetActiveTab(action);
+		pane.MainControl.selectRangeControllerItem.SetAddress(address, false, false);
+		return (T)pane.MainControl.ActiveTab;
+	}
+
+	/// <summary>Runs the page's button; closes the messages it shows and returns their texts.</summary>
+	static string Run(OperationPanel page)
+	{
+		string texts = "";
+		using (var timer = new Timer { Interval = 200 })
+		{
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+					if (f.GetType().Name == "MessageBoxForm") { texts += string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + "|"; f.Close(); }
+			};
+			timer.Start();
+			page.buttonRun.PerformClick();
+		}
+		return texts;
+	}
+
+	static object[] Values(string range) => ((object[,])Cell(range).Formula).Cast<object>().ToArray();
+
+	[Fact]
+	public void TrimSpaces_LeadingTrailingExtraAndNonBreakingSpaces()
+	{
+		var page = Open<TrimSpaces>(ProcessAction.TrimSpaces, "A1:A4", "  a   b  ", "x\u00A0 y", "=\" a \"", "ok");
+		page.checkLeading.Checked = page.checkBetween.Checked = page.checkNbsp.Checked = true;
+		Run(page);
+		Assert.Equal(new object[] { "a b", "x y", "=\" a \"", "ok" }, Values("A1:A4"));
+		Assert.Equal(2, page.dataManager.ChangedCellsCount);
+	}
+
+	[Theory]
+	[InlineData(0, "HELLO WORLD. AND MORE")]
+	[InlineData(1, "hello world. and more")]
+	[InlineData(2, "Hello World. And More")]
+	[InlineData(3, "Hello world. And more")]
+	public void ChangeCase_EachCase(int kind, string expected)
+	{
+		var page = Open<ChangeCasePanel>(ProcessAction.ChangeCase, "A1:A2", "hello WORLD. and more", "=A1");
+		new[] { page.radioUpper, page.radioLower, page.radioProper, page.radioSentence }[kind].Checked = true;
+		Run(page);
+		Assert.Equal(new object[] { expected, "=A1" }, Values("A1:A2"));
+	}
+
+	[Theory]
+	[InlineData("THIS IS IT. and more", "This is it. And more")]
+	[InlineData("One Two Three. Keep NASA here", "One two three. Keep NASA here")]
+	public void SentenceCase_LowersAllCapsAndTitleCasedSentencesOnly(string text, string expected)
+	{
+		object value = text;
+		new ChangeCase(null, ChangeCase.CaseType.CellCapital).Process(ref value);
+		Assert.Equal(expected, value);
+	}
+
+	[Fact]
+	public void ConvertText_NumbersStoredAsTextLineBreaksAndDiacritics()
+	{
+		var page = Open<ConvertTextPanel>(ProcessAction.ConvertText, "A1:A3", " 12.5 ", "a\nb", "café");
+		foreach (var box in new[] { page.checkTextToNumber, page.checkLineBreak, page.checkNbsp, page.checkCharSet, page.checkDiacritics })
+			box.Checked = false;
+		page.checkTextToNumber.Checked = page.checkLineBreak.Checked = page.checkDiacritics.Checked = true;
+		page.textLineBreak.Text = "; ";
+		Run(page);
+		Assert.Equal(new object[] { 12.5, "a; b", "cafe" }, ((object[,])Cell("A1:A3").Value2).Cast<object>());
+	}
+
+	[Fact]
+	public void ClearFormatting_OnlyTheKindsChecked()
+	{
+		var page = Open<ClearFormatting>(ProcessAction.ClearFormatting, "A1:A2", "x", "y");
+		Cell("A1:A2").Font.Bold = true;
+		Cell("A1:A2").Interior.Color = 255;
+		foreach (var box in new[] { page.checkNumberFormat, page.checkAlignment, page.checkFont, page.checkTextColor, page.checkBackground, page.checkBorders, page.checkConditional })
+			box.Checked = false;
+		page.checkFont.Checked = true;
+		Run(page);
+		Assert.False((bool)Cell("A2").Font.Bold);
+		Assert.Equal(255d, Convert.ToDouble(Cell("A2").Interior.Color));
+	}
+
+	[Fact]
+	public void EmptySelection_WarnsAndChangesNothing()
+	{
+		var page = Open<TrimSpaces>(ProcessAction.TrimSpaces, "C1:C3", " a ");
+		page.checkLeading.Checked = true;
+		Assert.NotEmpty(Run(page));
+		Assert.Equal(" a ", Cell("A1").Formula);
+	}
+}
