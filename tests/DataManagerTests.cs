@@ -31,11 +31,14 @@ public class DataManagerTests
 		var pane = (DataManagerPane)manager.TaskPaneItem.TaskPaneInstance;
 		pane.SetActiveTab(action);
 		pane.MainControl.selectRangeControllerItem.SetAddress(address, false, false);
+		Assert.True(pane.MainControl.ActiveTab is T, action + " " + pane.MainControl.ActiveTab);
 		return (T)pane.MainControl.ActiveTab;
 	}
 
-	/// <summary>Runs the page's button; closes the messages it shows and returns their texts.</summary>
-	static string Run(OperationPanel page)
+	static string Run(OperationPanel page) => Click(page.buttonRun);
+
+	/// <summary>Clicks the page's run button; closes the messages it shows and returns their texts.</summary>
+	static string Click(ButtonBase button)
 	{
 		string texts = "";
 		using (var timer = new Timer { Interval = 200 })
@@ -46,7 +49,7 @@ public class DataManagerTests
 					if (f.GetType().Name == "MessageBoxForm") { texts += string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + "|"; f.Close(); }
 			};
 			timer.Start();
-			page.buttonRun.PerformClick();
+			((IButtonControl)button).PerformClick();
 		}
 		return texts;
 	}
