@@ -13,7 +13,7 @@ using ObroVik.AddIns.xlDataManager;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.Controllers;
 using Microsoft.Office.Interop.Excel;
-using ObroVik.AddIns.XL.LaunchConditions;
+using static ObroVik.AddIns.XL.LaunchConditions;
 using global::AddIns.Templates.IdleDetection;
 using global::AddIns.Templates.Statistic;
 
@@ -39,7 +39,7 @@ namespace ObroVik.AddIns.xlDataManager
         private AdxControls.CheckBox checkBoxCaseSensitive;
         private AdxControls.CheckBox checkBoxDisplayedText;
 
-        internal override string HelpTopic => strings.RemoveCharactersHelpTopic;
+        internal override string HelpTopic => Localization.strings.RemoveCharactersHelpTopic;
         internal override Icon TabIcon => new Icon(AddinImages.remove_characters_or_substrings_all_16_112, DPIUtils.GetDPISize(16, DPI), DPIUtils.GetDPISize(16, DPI));
 
         public RemoveCharactersAndSubstrings(DataManagerControl template)
@@ -250,7 +250,7 @@ namespace ObroVik.AddIns.xlDataManager
                     messageTitle,
                     new[] { lcKind.RemoveFormulaErrors },
                     dataManager.dataRange,
-                    MessageType.OkCancel,
+                    LaunchConditions.MessageType.OkCancel,
                     ref dontDisplayMessage);
 
                 AddinManager.Getinstance().Reg.AlwaysAskAboutFormulasRemoveCharacters = !dontDisplayMessage;
