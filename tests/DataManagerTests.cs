@@ -37,7 +37,7 @@ public class DataManagerTests
 
 	static string Run(OperationPanel page) => Click(page.buttonRun);
 
-	/// <summary>Clicks the page's run button; closes the messages it shows and returns their texts.</summary>
+	/// <summary>Clicks the page's run button; closes the messages it shows (returning their texts) and the licence's trial window.</summary>
 	static string Click(ButtonBase button)
 	{
 		string texts = "";
@@ -47,12 +47,16 @@ public class DataManagerTests
 			{
 				foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
 					if (f.GetType().Name == "MessageBoxForm") { texts += string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + "|"; f.Close(); }
+					else if (f is ObroVik.AddIns.Templates.trialForm) f.Close();
 			};
 			timer.Start();
 			((IButtonControl)button).PerformClick();
 		}
 		return texts;
 	}
+
+	/// <summary>A page's designer field (they are private).</summary>
+	static T F<T>(object page, string name) => (T)page.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
 
 	static object[] Values(string range) => ((object[,])Cell(range).Formula).Cast<object>().ToArray();
 
@@ -122,5 +126,15 @@ public class DataManagerTests
 		page.checkLeading.Checked = true;
 		Assert.NotEmpty(Run(page));
 		Assert.Equal(" a ", Cell("A1").Formula);
+	}
+
+	[Fact]
+	public void AddText_AtTheEnd()
+	{
+		var page = Open<AddText>(ProcessAction.AddText, "A1:A2", "ab", "cd");
+		F<Control>(page, "comboBoxText").Text = "-x";
+		F<RadioButton>(page, "radioEnd").Checked = true;
+		Click(F<ButtonBase>(page, "buttonAddText"));
+		Assert.Equal(new object[] { "ab-x", "cd-x" }, Values("A1:A2"));
 	}
 }

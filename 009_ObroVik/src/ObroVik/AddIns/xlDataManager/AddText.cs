@@ -240,7 +240,7 @@ namespace ObroVik.AddIns.xlDataManager
         bool dontAsk = false;
         var res = LaunchConditions.Check(messageIcon, messageTitle, new LaunchConditions.lcKind[] { LaunchConditions.lcKind.RangeOnlyContainFormulas }, dataManager.dataRange, LaunchConditions.MessageType.OkCancel, ref dontAsk);
         AddinManager.Getinstance().Reg.AlwaysAskAboutFormulasAddText = !dontAsk;
-        if (res == LaunchConditions.CheckResult.Ok)
+        if (res != LaunchConditions.CheckResult.Ok)
           return true;
       }
       return false;
