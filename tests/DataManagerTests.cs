@@ -137,4 +137,26 @@ public class DataManagerTests
 		Click(F<ButtonBase>(page, "buttonAddText"));
 		Assert.Equal(new object[] { "ab-x", "cd-x" }, Values("A1:A2"));
 	}
+
+	[Fact]
+	public void SplitByCharacters_CommaIntoColumns()
+	{
+		var page = Open<SplitByCharacter>(ProcessAction.SplitByCharacters, "A1:A2", "a,b", "c,d");
+		foreach (var n in new[] { "checkBoxSpace", "checkBoxSemicolon", "checkBoxLineBreak", "checkBoxCustom" })
+			F<CheckBox>(page, n).Checked = false;
+		F<CheckBox>(page, "checkBoxComma").Checked = true;
+		F<RadioButton>(page, "radioColumns").Checked = true;
+		Click(F<ButtonBase>(page, "buttonSplit"));
+		Assert.Equal(new object[] { "a,b", "a", "b", "c,d", "c", "d" }, Values("A1:C2"));
+	}
+
+	[Fact]
+	public void RemoveCharactersAndSubstrings_Custom()
+	{
+		var page = Open<RemoveCharactersAndSubstrings>(ProcessAction.RemoveCharactersAndSubstrings, "A1:A2", "abcb", "xyz");
+		F<RadioButton>(page, "radioCustomCharacters").Checked = true;
+		F<Control>(page, "comboBoxCustomCharacters").Text = "b";
+		Click(F<ButtonBase>(page, "buttonRemove"));
+		Assert.Equal(new object[] { "ac", "xyz" }, Values("A1:A2"));
+	}
 }
