@@ -302,10 +302,7 @@ namespace ObroVik.AddIns.XL
 
 		public static bool BackupWorksheet(Excel._Worksheet sheet, string productName, object icon, out string backupSheetName)
 		{
-			string name = null;
-			bool done = BackupWorksheet(sheet, true, (copy, created) => { name = ((Excel._Worksheet)copy).Name; return true; });
-			backupSheetName = name;
-			return done;
+			return BackupWorksheet(sheet, productName, icon, true, out backupSheetName);
 		}
 
 		/// <summary>
