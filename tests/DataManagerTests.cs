@@ -51,12 +51,13 @@ public class DataManagerTests
 			};
 			timer.Start();
 			((IButtonControl)button).PerformClick();
+			Application.DoEvents();
 		}
 		return texts;
 	}
 
 	/// <summary>A page's designer field (they are private).</summary>
-	static T F<T>(object page, string name) => (T)page.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+	static T F<T>(object page, string name) => (T)page.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(page);
 
 	static object[] Values(string range) => ((object[,])Cell(range).Formula).Cast<object>().ToArray();
 
@@ -158,5 +159,57 @@ public class DataManagerTests
 		F<Control>(page, "comboBoxCustomCharacters").Text = "b";
 		Click(F<ButtonBase>(page, "buttonRemove"));
 		Assert.Equal(new object[] { "ac", "xyz" }, Values("A1:A2"));
+	}
+	[Fact]
+	public void SplitByMask_TextBetweenTheMaskParts()
+	{
+		var page = Open<SplitByMask>(ProcessAction.SplitByMask, "A1:A2", "x-y:z", "a-b:c");
+		F<Control>(page, "comboBoxMask").Text = "*-*:*";
+		F<RadioButton>(page, "radioColumns").Checked = true;
+		Click(F<ButtonBase>(page, "buttonSplit"));
+		Assert.Equal(new object[] { "x-y:z", "x", "y", "z", "a-b:c", "a", "b", "c" }, Values("A1:D2"));
+	}
+
+	[Fact]
+	public void SplitByStrings_EachLineIsADelimiter()
+	{
+		var page = Open<SplitByStrings>(ProcessAction.SplitByStrings, "A1:A2", "1 and 2 or 3", "4 or 5");
+		F<Control>(page, "textBoxStrings").Text = " and " + Environment.NewLine + " or ";
+		F<CheckBox>(page, "checkBoxKeepDelimiters").Checked = false;
+		F<RadioButton>(page, "radioColumns").Checked = true;
+		Click(F<ButtonBase>(page, "buttonSplit"));
+		Assert.Equal(new object[] { "1 and 2 or 3", "1", "2", "3", "4 or 5", "4", "5", null }, ((object[,])Cell("A1:D2").Value2).Cast<object>().Select(v => v is double ? v.ToString() : v));
+	}
+
+	[Fact]
+	public void RemoveByPosition_CharactersAtAPosition()
+	{
+		var page = Open<RemoveCharactersByPosition>(ProcessAction.RemoveCharactersByPositions, "A1:A2", "abcdef", "xyz");
+		F<RadioButton>(page, "radioDelete").Checked = true;
+		page.spinnerDelete.Value = 2;
+		page.spinnerDeletePosition.Value = 1;
+		Click(F<ButtonBase>(page, "buttonRemove"));
+		Assert.Equal(new object[] { "adef", "x" }, Values("A1:A2"));
+	}
+
+	[Fact]
+	public void ExtractText_FirstCharactersIntoANewColumn()
+	{
+		var page = Open<ExtractText>(ProcessAction.ExtractTextUs, "A1:A2", "abcdef", "xyz");
+		F<RadioButton>(page, "radioFirstCharactersStart").Checked = true;
+		F<NumericUpDown>(page, "spinnerFirstCharactersCount").Value = 2;
+		Click(F<ButtonBase>(page, "buttonExtract"));
+		Assert.Equal(new object[] { "abcdef", "ab", "xyz", "xy" }, Values("A1:B2"));
+	}
+
+	[Theory]
+	[InlineData(ProcessAction.CountCharacters, 9d, 1d)]
+	[InlineData(ProcessAction.CountWords, 3d, 1d)]
+	public void CountCharactersAndWords_IntoANewColumn(ProcessAction action, double first, double second)
+	{
+		var page = Open<ExtractText>(action, "A1:A2", "one two x", "y");
+		F<CheckBox>(page, "checkBoxInsertAsFormula").Checked = false;
+		Click(F<ButtonBase>(page, "buttonExtract"));
+		Assert.Equal(new object[] { "one two x", first, "y", second }, ((object[,])Cell("A1:B2").Value2).Cast<object>());
 	}
 }

@@ -25,7 +25,7 @@ namespace ObroVik.AddIns.xlDataManager
         internal ProcessAction ProcessAction { get; set; }
         /// <summary>Set while the page runs its operation, so a second click waits.</summary>
         internal bool inProgress;
-        /// <summary>The message a page posts to the pane's window (thisHandle) when its run is over; the pane hands it to OnPostMessage.</summary>
+        /// <summary>The message a page posts to the pane's window (thisHandle) when its run is over; the pane hands it to OnPostMessage, which lets the page run again.</summary>
         internal const uint msgId = 0x400 + 0x23E;
         internal IntPtr thisHandle { get { return owner.owner.Handle; } }
         /// <summary>The engine the page runs (the manager's, through the pane's control).</summary>
@@ -43,6 +43,6 @@ namespace ObroVik.AddIns.xlDataManager
         internal virtual void SetActionButton() { }
         internal virtual void SaveSettings(adxRegistry regOptions) { }
         internal virtual void LoadSettings(adxRegistry regOptions) { }
-        internal virtual void OnPostMessage(IntPtr wParam, IntPtr lParam) { }
+        internal virtual void OnPostMessage(IntPtr wParam, IntPtr lParam) { inProgress = false; }
     }
 }
