@@ -38,7 +38,9 @@ public class DataManagerTests
 	static string Run(OperationPanel page) => Click(page.buttonRun);
 
 	/// <summary>Clicks the page's run button; closes the messages it shows (returning their texts) and the licence's trial window.</summary>
-	static string Click(ButtonBase button)
+	static string Click(ButtonBase button) => Answer(() => ((IButtonControl)button).PerformClick());
+
+	static string Answer(Action act)
 	{
 		string texts = "";
 		using (var timer = new Timer { Interval = 200 })
@@ -50,7 +52,7 @@ public class DataManagerTests
 					else if (f is ObroVik.AddIns.Templates.trialForm) f.Close();
 			};
 			timer.Start();
-			((IButtonControl)button).PerformClick();
+			act();
 			Application.DoEvents();
 		}
 		return texts;
@@ -211,5 +213,23 @@ public class DataManagerTests
 		F<CheckBox>(page, "checkBoxInsertAsFormula").Checked = false;
 		Click(F<ButtonBase>(page, "buttonExtract"));
 		Assert.Equal(new object[] { "one two x", first, "y", second }, ((object[,])Cell("A1:B2").Value2).Cast<object>());
+	}
+
+	/// <summary>The ribbon's Change Case and Trim Spaces runs ask about formula cells (after the licence check, which the stand-in refuses); true stops the run.</summary>
+	[Theory]
+	[InlineData("CheckRangeHasFormulaCells")]
+	[InlineData("CheckRangeHasFormulaCells_TrimSpace")]
+	public void RibbonCaseAndTrim_FormulaQuestion_StopsOnlyWhenRefused(string check)
+	{
+		Open<ChangeCasePanel>(ProcessAction.ChangeCase, "A1:A2", "a", "=A1");
+		var manager = AddinManager.Getinstance();
+		manager.Reg.AlwaysAskAboutFormulasChangeCase = manager.Reg.AlwaysAskAboutFormulasTrimSpaces = true;
+		var method = typeof(AddinManager).GetMethod(check, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Func<string, bool> stops = a => { manager.DataManager.dataRange = Cell(a); return (bool)method.Invoke(manager, new object[] { null, "t", null }); };
+		bool stop = false;
+		Assert.NotEmpty(Answer(() => stop = stops("A1:A2")));
+		Assert.True(stop);
+		Assert.Empty(Answer(() => stop = stops("A1")));
+		Assert.False(stop);
 	}
 }

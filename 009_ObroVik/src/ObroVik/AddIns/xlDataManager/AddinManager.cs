@@ -1348,7 +1348,7 @@ namespace ObroVik.AddIns.xlDataManager
             // prompt on later runs.
             AddinManager.Getinstance().Reg.AlwaysAskAboutFormulasChangeCase = !doNotShowAgain;
             // true means the user did not choose Continue, and the caller aborts.
-            return rangeVal == LaunchConditions.CheckResult.Continue ? true : false;
+            return rangeVal != LaunchConditions.CheckResult.Continue ? true : false;
         }
 
         /// <summary>
@@ -1525,7 +1525,7 @@ namespace ObroVik.AddIns.xlDataManager
                 LaunchConditions.MessageType.CheckBox,
                 ref doNotShowAgain);
             AddinManager.Getinstance().Reg.AlwaysAskAboutFormulasTrimSpaces = !doNotShowAgain;
-            return rangeVal == LaunchConditions.CheckResult.Continue ? true : false;
+            return rangeVal != LaunchConditions.CheckResult.Continue ? true : false;
         }
 
         /// <summary>
