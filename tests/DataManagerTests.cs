@@ -175,12 +175,12 @@ public class DataManagerTests
 	[Fact]
 	public void SplitByStrings_EachLineIsADelimiter()
 	{
-		var page = Open<SplitByStrings>(ProcessAction.SplitByStrings, "A1:A2", "1 and 2 or 3", "4 or 5");
+		var page = Open<SplitByStrings>(ProcessAction.SplitByStrings, "A1:A2", "a and b or c", "d or e");
 		F<Control>(page, "textBoxStrings").Text = " and " + Environment.NewLine + " or ";
 		F<CheckBox>(page, "checkBoxKeepDelimiters").Checked = false;
 		F<RadioButton>(page, "radioColumns").Checked = true;
 		Click(F<ButtonBase>(page, "buttonSplit"));
-		Assert.Equal(new object[] { "1 and 2 or 3", "1", "2", "3", "4 or 5", "4", "5", null }, ((object[,])Cell("A1:D2").Value2).Cast<object>().Select(v => v is double ? v.ToString() : v));
+		Assert.Equal(new object[] { "a and b or c", "a", "b", "c", "d or e", "d", "e", "" }, Values("A1:D2"));
 	}
 
 	[Fact]
