@@ -38,7 +38,9 @@ public class DataManagerTests
 	static string Run(OperationPanel page) => Click(page.buttonRun);
 
 	/// <summary>Clicks the page's run button; closes the messages it shows (returning their texts) and the licence's trial window.</summary>
-	static string Click(ButtonBase button)
+	static string Click(ButtonBase button) => Answer(() => ((IButtonControl)button).PerformClick());
+
+	static string Answer(Action act)
 	{
 		string texts = "";
 		using (var timer = new Timer { Interval = 200 })
@@ -50,13 +52,14 @@ public class DataManagerTests
 					else if (f is ObroVik.AddIns.Templates.trialForm) f.Close();
 			};
 			timer.Start();
-			((IButtonControl)button).PerformClick();
+			act();
+			Application.DoEvents();
 		}
 		return texts;
 	}
 
 	/// <summary>A page's designer field (they are private).</summary>
-	static T F<T>(object page, string name) => (T)page.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+	static T F<T>(object page, string name) => (T)page.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(page);
 
 	static object[] Values(string range) => ((object[,])Cell(range).Formula).Cast<object>().ToArray();
 
@@ -158,5 +161,75 @@ public class DataManagerTests
 		F<Control>(page, "comboBoxCustomCharacters").Text = "b";
 		Click(F<ButtonBase>(page, "buttonRemove"));
 		Assert.Equal(new object[] { "ac", "xyz" }, Values("A1:A2"));
+	}
+	[Fact]
+	public void SplitByMask_TextBetweenTheMaskParts()
+	{
+		var page = Open<SplitByMask>(ProcessAction.SplitByMask, "A1:A2", "x-y:z", "a-b:c");
+		F<Control>(page, "comboBoxMask").Text = "*-*:*";
+		F<RadioButton>(page, "radioColumns").Checked = true;
+		Click(F<ButtonBase>(page, "buttonSplit"));
+		Assert.Equal(new object[] { "x-y:z", "x", "y", "z", "a-b:c", "a", "b", "c" }, Values("A1:D2"));
+	}
+
+	[Fact]
+	public void SplitByStrings_EachLineIsADelimiter()
+	{
+		var page = Open<SplitByStrings>(ProcessAction.SplitByStrings, "A1:A2", "a and b or c", "d or e");
+		F<Control>(page, "textBoxStrings").Text = " and " + Environment.NewLine + " or ";
+		F<CheckBox>(page, "checkBoxKeepDelimiters").Checked = false;
+		F<RadioButton>(page, "radioColumns").Checked = true;
+		Click(F<ButtonBase>(page, "buttonSplit"));
+		Assert.Equal(new object[] { "a and b or c", "a", "b", "c", "d or e", "d", "e", "" }, Values("A1:D2"));
+	}
+
+	[Fact]
+	public void RemoveByPosition_CharactersAtAPosition()
+	{
+		var page = Open<RemoveCharactersByPosition>(ProcessAction.RemoveCharactersByPositions, "A1:A2", "abcdef", "xyz");
+		F<RadioButton>(page, "radioDelete").Checked = true;
+		page.spinnerDelete.Value = 2;
+		page.spinnerDeletePosition.Value = 1;
+		Click(F<ButtonBase>(page, "buttonRemove"));
+		Assert.Equal(new object[] { "adef", "x" }, Values("A1:A2"));
+	}
+
+	[Fact]
+	public void ExtractText_FirstCharactersIntoANewColumn()
+	{
+		var page = Open<ExtractText>(ProcessAction.ExtractTextUs, "A1:A2", "abcdef", "xyz");
+		F<RadioButton>(page, "radioFirstCharactersStart").Checked = true;
+		F<NumericUpDown>(page, "spinnerFirstCharactersCount").Value = 2;
+		Click(F<ButtonBase>(page, "buttonExtract"));
+		Assert.Equal(new object[] { "abcdef", "ab", "xyz", "xy" }, Values("A1:B2"));
+	}
+
+	[Theory]
+	[InlineData(ProcessAction.CountCharacters, 9d, 1d)]
+	[InlineData(ProcessAction.CountWords, 3d, 1d)]
+	public void CountCharactersAndWords_IntoANewColumn(ProcessAction action, double first, double second)
+	{
+		var page = Open<ExtractText>(action, "A1:A2", "one two x", "y");
+		F<CheckBox>(page, "checkBoxInsertAsFormula").Checked = false;
+		Click(F<ButtonBase>(page, "buttonExtract"));
+		Assert.Equal(new object[] { "one two x", first, "y", second }, ((object[,])Cell("A1:B2").Value2).Cast<object>());
+	}
+
+	/// <summary>The ribbon's Change Case and Trim Spaces runs ask about formula cells (after the licence check, which the stand-in refuses); true stops the run.</summary>
+	[Theory]
+	[InlineData("CheckRangeHasFormulaCells")]
+	[InlineData("CheckRangeHasFormulaCells_TrimSpace")]
+	public void RibbonCaseAndTrim_FormulaQuestion_StopsOnlyWhenRefused(string check)
+	{
+		Open<ChangeCasePanel>(ProcessAction.ChangeCase, "A1:A2", "a", "=A1");
+		var manager = AddinManager.Getinstance();
+		manager.Reg.AlwaysAskAboutFormulasChangeCase = manager.Reg.AlwaysAskAboutFormulasTrimSpaces = true;
+		var method = typeof(AddinManager).GetMethod(check, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Func<string, bool> stops = a => { manager.DataManager.dataRange = Cell(a); return (bool)method.Invoke(manager, new object[] { null, "t", null }); };
+		bool stop = false;
+		Assert.NotEmpty(Answer(() => stop = stops("A1:A2")));
+		Assert.True(stop);
+		Assert.Empty(Answer(() => stop = stops("A1")));
+		Assert.False(stop);
 	}
 }
