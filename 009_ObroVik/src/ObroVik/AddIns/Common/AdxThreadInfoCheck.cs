@@ -55,7 +55,7 @@ namespace ObroVik.AddIns.Common
 	public class RoamingProfile { }
 
 	/// <summary>The licence component opened for a tool: activated, registered, trial days left.</summary>
-	public class AdxThreadInfo : IDisposable
+	public partial class AdxThreadInfo : IDisposable
 	{
 		private ProColThreadClass appObject;
 		public AdxThreadInfoProperties Properties { get; private set; }

@@ -7,10 +7,15 @@ using ObroVik.AddIns.Common.Network;
 using System.Runtime.InteropServices;
 using ObroVik.AddIns.Common.XL;
 using ObroVik.AddIns.Common.Windows;
+using ObroVik.AddIns.Common;
+#if XLSWOP_OLD_ADXTHREADINFO
 using ObroVik.Swop.Properties;
+#endif
 
 namespace ObroVik.AddIns.xlSwop
 {
+    // Only ThreadInfo (below) is built, over the library's AdxThreadInfo: this class is an older repeat of it.
+#if XLSWOP_OLD_ADXTHREADINFO
     /// <summary>
     /// Wraps the licensing COM object and exposes its trial, registration and activation state. A
     /// null appObject means creation failed, and the bool and int properties then report an
@@ -276,6 +281,7 @@ namespace ObroVik.AddIns.xlSwop
         }
 
     }
+#endif
 
     /// <summary>
     /// A plain value snapshot of the licensing state. It does not keep a reference to the COM

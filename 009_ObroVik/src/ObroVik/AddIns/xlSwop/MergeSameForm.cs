@@ -25,6 +25,11 @@ using DevExpress.LookAndFeel;
 using DevExpress.XtraBars.Commands;
 using ObroVik.AddIns.xlSwop;
 using ObroVik.AddIns.xlSwop.MergeSame;
+using adxExcelWarnings = ObroVik.AddIns.XL.adxExcelWarnings;
+using adxListObjectUtils = ObroVik.AddIns.XL.adxListObjectUtils;
+using EAdxExcelAddinException = ObroVik.AddIns.XL.EAdxExcelAddinException;
+using EAdxExcelAddinWarning = ObroVik.AddIns.XL.EAdxExcelAddinWarning;
+using EAdxExcelUtilsException = ObroVik.AddIns.XL.EAdxExcelUtilsException;
 
 namespace ObroVik.AddIns.xlSwop {
     public class MergeSameForm : XtraForm, ICommonForm {
@@ -212,7 +217,8 @@ namespace ObroVik.AddIns.xlSwop {
 
         adxRegistry Reg;
         private void RegistryLoad() {
-            Reg = new adxRegistry(@"Software\Add-in Express\Ultimate Suite for Microsoft Excel\Merge cells with same values for Excel");
+            // The MergeSame* values of xlSwop's settings (under the Swap tools' options key).
+            Reg = new adxRegistry();
             chCreateBackup.Checked = Reg.MergeSameCreateBackup;
         }
 
@@ -225,8 +231,8 @@ namespace ObroVik.AddIns.xlSwop {
             // global look and feel.
             switch (DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName) {
                 case "Ixnenex_MetroXL":
-                    PanelControl p = dialogTemplate1.InnerPanel;
-                    p.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+                    System.Windows.Forms.Panel p = dialogTemplate1.InnerPanel;
+                    p.BorderStyle = System.Windows.Forms.BorderStyle.None;
                     p.Padding = new Padding(0, p.Padding.Top, 0, p.Padding.Bottom);
                     p.Controls.Remove(AllClientPanel);
                     p.Controls.Add(AllClientPanel);
@@ -493,7 +499,7 @@ namespace ObroVik.AddIns.xlSwop {
                 hideFormTimer.SynchronizingObject = this;
                 hideFormTimer.Start();
                 // InputBox must be shown in the modal state
-                res = adxExcelUtils.Application.InputBox(
+                res = adxExcelUtils.Application.excelApp.InputBox(
                           Prompt: AMessageText,
                           Title: "Merge cells with same values for Microsoft Excel",
                           Default: ARangeAddress,
@@ -695,7 +701,7 @@ namespace ObroVik.AddIns.xlSwop {
         }
         private void chCreateBackup_CheckedChanged(object sender, EventArgs e)
         {
-            Reg.FlipCreateBackup = chCreateBackup.Checked;
+            Reg.MergeSameCreateBackup = chCreateBackup.Checked;
         }
 
         #region Windows Form Designer generated code
@@ -727,7 +733,6 @@ namespace ObroVik.AddIns.xlSwop {
             this.labelControl1 = new DevExpress.XtraEditors.LabelControl();
             this.cbFirstRange = new DevExpress.XtraEditors.ComboBoxEdit();
             this.toolTipController1 = new DevExpress.Utils.ToolTipController(this.components);
-            ((System.ComponentModel.ISupportInitialize)(this.dialogTemplate1.InnerPanel)).BeginInit();
             this.dialogTemplate1.InnerPanel.SuspendLayout();
             this.dialogTemplate1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.AllClientPanel)).BeginInit();
@@ -755,7 +760,7 @@ namespace ObroVik.AddIns.xlSwop {
             // 
             // 
             // 
-            this.dialogTemplate1.InnerPanel.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            this.dialogTemplate1.InnerPanel.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.dialogTemplate1.InnerPanel.Controls.Add(this.AllClientPanel);
             this.dialogTemplate1.InnerPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dialogTemplate1.InnerPanel.Location = new System.Drawing.Point(6, 6);
@@ -855,7 +860,6 @@ namespace ObroVik.AddIns.xlSwop {
             this.Text = "Merge The Same";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.xutMainForm_FormClosing);
             this.Shown += new System.EventHandler(this.xutMainForm_Shown);
-            ((System.ComponentModel.ISupportInitialize)(this.dialogTemplate1.InnerPanel)).EndInit();
             this.dialogTemplate1.InnerPanel.ResumeLayout(false);
             this.dialogTemplate1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.AllClientPanel)).EndInit();

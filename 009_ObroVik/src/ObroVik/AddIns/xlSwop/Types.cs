@@ -3,6 +3,9 @@ using System.Runtime.InteropServices;
 
 namespace ObroVik.AddIns.xlSwop
 {
+    // Merge Same's form and command bar build only ICommonForm of this file; the rest are older copies of
+    // Sum by Color's types (built in xlSumByColor) and a NativeMethods that would hide ObroVik.NativeMethods.
+#if SUMBYCOLOR_OLD_TYPES
     /// <summary>
     /// Tells a recalculation what started it, so selection changes can be told apart from explicit
     /// user actions.
@@ -22,6 +25,7 @@ namespace ObroVik.AddIns.xlSwop
         Font = 0,
         Background = 1,
     }
+#endif
 
     internal interface ICommonForm
     {
@@ -31,6 +35,7 @@ namespace ObroVik.AddIns.xlSwop
         void GenerateSupportMail();
         void ShowAboutForm();
     }
+#if SUMBYCOLOR_OLD_TYPES
 
     internal interface IProgressControl
     {
@@ -118,4 +123,5 @@ namespace ObroVik.AddIns.xlSwop
         Max = 3,
         Min = 4,
     }
+#endif
 }

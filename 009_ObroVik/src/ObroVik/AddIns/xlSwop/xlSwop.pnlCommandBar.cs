@@ -28,7 +28,7 @@ namespace ObroVik.AddIns.xlSwop
         private IContainer components;
         private object owner;
 
-        internal pnlCommandBar(object wizard, IxnenexSP.ThreadInfo info)
+        internal pnlCommandBar(object wizard, ThreadInfo info)
         {
             this.owner = wizard;
             this.InitializeComponent();
@@ -256,7 +256,7 @@ namespace ObroVik.AddIns.xlSwop
 
         internal void ShowAboutForm(string ProductFullName)
         {
-            using (IxnenexSP.AdxThreadInfo info = new IxnenexSP.AdxThreadInfo())
+            using (ObroVik.AddIns.Common.AdxThreadInfo info = new ObroVik.AddIns.Common.AdxThreadInfo())
             {
                 // Abort from the About dialog closes the hosting window. Any other result
                 // refreshes the Activation button and passes the new thread info to the owner.
@@ -268,7 +268,7 @@ namespace ObroVik.AddIns.xlSwop
                 {
                     // Rebuilt from the dialog's info so that registration done in the About dialog
                     // shows here.
-                    this.UpdateState(new IxnenexSP.ThreadInfo(info));
+                    this.UpdateState(new ThreadInfo(info));
                     ICommonForm form = this.owner as ICommonForm;
                     if (form != null)
                     {
@@ -278,7 +278,7 @@ namespace ObroVik.AddIns.xlSwop
             }
         }
 
-        internal void UpdateState(IxnenexSP.ThreadInfo info)
+        internal void UpdateState(ThreadInfo info)
         {
             // Activation stays visible unless the product is both registered and activated. Either
             // flag being false shows it.

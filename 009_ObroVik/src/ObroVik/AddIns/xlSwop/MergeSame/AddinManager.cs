@@ -24,6 +24,8 @@ using Templates;
 
 namespace ObroVik.AddIns.xlSwop.MergeSame
 {
+    using AddinImages = _TalraRen.Swop.AddinImages;
+
     internal class AddinManager : IModule
     {
         private static AddinManager instance;
@@ -55,7 +57,7 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
         /// </summary>
         private int WM_USERCOMMAND = 0x4C1;
 
-        private ApiUtils.CallWndProcHook messageHook;
+        private ObroVik.NativeMethods.CallWndProcHook messageHook;
         private Excel._Application xlApp = null;
         internal Excel._Workbook xlWorkbook = null;
 
@@ -505,7 +507,7 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
 					return (thr.ShowTrialForm(ProductFullName) == DialogResult.OK) ? true : false;
 				}
 
-				private void EnableButtons(bool enabled)
+				public void EnableButtons(bool enabled)
 				{
 					if (mergeSameRibbonButton != null)
 						mergeSameRibbonButton.Enabled = enabled;
@@ -574,7 +576,7 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
         private void module_AddinStartupComplete(object sender, EventArgs e)
         {
             // The hook is created only after startup completes and is disposed in AddinFinalize.
-            messageHook = new ApiUtils.CallWndProcHook();
+            messageHook = new ObroVik.NativeMethods.CallWndProcHook();
             messageHook.OnMessage += messageHook_OnMessage;
         }
 
@@ -677,7 +679,7 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
         {
             if (msg.Msg == 2)
             {
-                var excClass = ApiUtils.GetWindowClassName(msg.HWnd);
+                var excClass = WinAPI.GetWindowClassName(msg.HWnd);
                 if (excClass != null)
                 {
                     if (excClass == "EXCEL7") //EXCEL.EXE <= 2003, Excel 2004, EXCEL.EXE >= 2007   
@@ -688,7 +690,7 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
             }
             else if (msg.Msg == 1)//restore
             {
-                var excClass = ApiUtils.GetWindowClassName(msg.HWnd);
+                var excClass = WinAPI.GetWindowClassName(msg.HWnd);
                 if (excClass != null)
                 {
                     if (excClass == "EXCEL7") //EXCEL.EXE <= 2003, Excel 2004, EXCEL.EXE >= 2007   
@@ -746,18 +748,22 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
         }
 
         public void GetRibbonGroup(ADXRibbonGroup group)
-
         {
-            // The ribbonMergeCreated flag and the group Id check make this build the controls
-            // once, and only in the group created by GetRibbonTab.
-            if (!this.ribbonMergeCreated && (group != null) && group.Id == "TabIxnenex.GroupMerge")
+        }
+
+        /// <summary>
+        /// The module hands its ribbon boxes to every tool: the menu goes once into the second box of its Merge group.
+        /// </summary>
+        public void GetRibbonBox(ADXRibbonBox box)
+        {
+            if (!this.ribbonMergeCreated && (box != null) && box.Id == "TabIxnenexData_GroupMerge_Box2")
             {
                 // From 144 DPI upward the 48-pixel list is used for the large ribbon images,
                 // otherwise the 32-pixel list.
                 int DPI = WinAPI.GetSystemDpi;
 
                 MergeUnmergeRootRibbonMenu = new ADXRibbonMenu(module.GetContainer());
-                group.Controls.Add(MergeUnmergeRootRibbonMenu);
+                box.Controls.Add(MergeUnmergeRootRibbonMenu);
                 MergeUnmergeRootRibbonMenu.Id = "TabIxnenex.GroupMerge.MergeUnmergeSameButton";
                 MergeUnmergeRootRibbonMenu.ItemSize = ADXRibbonXItemSize.Large;
                 MergeUnmergeRootRibbonMenu.Size = ADXRibbonXControlSize.Large;
@@ -802,6 +808,14 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
 
                 this.ribbonMergeCreated = true;
             }
+        }
+
+        public void PopulateRibbonContextMenus(ADXAddinModule addinModule)
+        {
+        }
+
+        public void Undo(string operationId)
+        {
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
 
         public const ADXExcelTaskPanePosition SumAllColorsDefaultPosition = ADXExcelTaskPanePosition.xlPaneRight;
         public const ADXExcelTaskPanePosition SumOneColorDefaultPosition = ADXExcelTaskPanePosition.xlPaneRight;
-        public const ColorType DefaultColorType = ColorType.Background;
+        public const xlSumByColor.ColorType DefaultColorType = xlSumByColor.ColorType.Background;
         public const string ProductHostName = " for Microsoft Excel";
         public const string ProductHostNameShort = " for Excel";
         public const string ProductNameIxnenexPrefix = "IxneNex.com";
