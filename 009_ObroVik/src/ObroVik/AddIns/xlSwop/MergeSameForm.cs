@@ -373,6 +373,8 @@ namespace ObroVik.AddIns.xlSwop {
             Microsoft.Office.Interop.Excel.Range r = null;
             try {
                 r = GetExcelRange();
+                // The suite's RangeByAddressLocal gives null, not an error, for an address that is no range.
+                if (r == null) throw new EAdxExcelAddinException(MergeSame.Consts.msgInvalidRange);
             }
             catch {
                 XtraMessageBox.Show(MergeSame.Consts.msgInvalidRange, "Merge cells with same values for Microsoft Excel", MessageBoxButtons.OK, MessageBoxIcon.Warning);

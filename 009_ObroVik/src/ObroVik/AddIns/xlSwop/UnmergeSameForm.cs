@@ -64,7 +64,8 @@ namespace ObroVik.AddIns.xlSwop
 			}
 			Excel.Range r;
 			try { r = adxRangeUtils.RangeByAddressLocal(cbRange.Text); }
-			catch
+			catch { r = null; }
+			if (r == null)
 			{
 				XtraMessageBox.Show(MergeSame.Consts.msgInvalidRange, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return null;

@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ObroVik.AddIns.xlSwop;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+// Merge Same's dialogs, started behind the licence check (the manager's buttons meet the trial form: the licence
+// stand-in always refuses) as the manager opens them: the selection's address and the licence snapshot; OK pressed.
+public class MergeSameTests
+{
+	static _TalraRen.AddinModule module;
+	static Excel.Application excel;
+	const BindingFlags Flags = BindingFlags.NonPublic | BindingFlags.Instance;
+
+	static Excel._Worksheet NewSheet(params string[] rows)
+	{
+		if (module == null)
+		{
+			excel = ObroVikHost.Program.CreateExcel("");
+			module = new _TalraRen.AddinModule();
+			module.ConnectToHost(excel);
+		}
+		excel.Workbooks.Add(Type.Missing);
+		var sheet = (Excel._Worksheet)excel.ActiveSheet;
+		for (int r = 0; r < rows.Length; r++)
+		{
+			string[] cells = rows[r].Split(',');
+			for (int c = 0; c < cells.Length; c++)
+				((Excel.Range)sheet.Cells[r + 1, c + 1]).Formula = cells[c];
+		}
+		return sheet;
+	}
+
+	static string Merged(Excel._Worksheet sheet)
+	{
+		return string.Join(" ", sheet.UsedRange.Cells.Cast<Excel.Range>().Where(c => (bool)c.MergeCells)
+			.Select(c => c.MergeArea.get_Address(false, false, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing)).Distinct());
+	}
+
+	/// <summary>Presses the form's OK and closes the message boxes it shows; returns their texts.</summary>
+	static string Ok(Form form)
+	{
+		var shown = new StringWriter();
+		var timer = new Timer { Interval = 200 };
+		timer.Tick += (s, e) =>
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().GetField("msgbox_text", Flags) != null).ToArray())
+			{
+				shown.WriteLine(f.GetType().GetField("msgbox_text", Flags).GetValue(f));
+				f.Close();
+			}
+		};
+		timer.Start();
+		try { form.GetType().GetMethod("dialogTemplate1_AdxOkClick", Flags).Invoke(form, new object[] { null, EventArgs.Empty }); }
+		finally { timer.Stop(); }
+		return shown.ToString();
+	}
+
+	// Merge: each column's runs of equal adjacent values in the range become one merged block
+	[Fact]
+	public void MergeSameForm_MergesRunsOfEqualValues()
+	{
+		var sheet = NewSheet("a,x", "a,x", "a,y", "b,y");
+		using (var form = new MergeSameForm("$A$1:$B$4", new ThreadInfo()))
+		{
+			((CheckBox)typeof(MergeSameForm).GetField("chCreateBackup", Flags).GetValue(form)).Checked = true;
+			Assert.Equal("", Ok(form));
+			Assert.Equal(DialogResult.OK, form.DialogResult);
+		}
+		Assert.Equal("A1:A3 B1:B2 B3:B4", Merged(sheet));
+	}
+
+	// Unmerge: each merged block in the range is split and its cells get the block's value
+	[Fact]
+	public void UnmergeSameForm_SplitsBlocksAndFillsTheirCells()
+	{
+		var sheet = NewSheet("a,x", ",y", ",z");
+		sheet.get_Range("A1:A3", Type.Missing).Merge(Type.Missing);
+		using (var form = new UnmergeSameForm("$A$1:$B$3", new ThreadInfo()))
+			Assert.Equal("", Ok(form));
+		Assert.Equal("", Merged(sheet));
+		Assert.Equal("a,a,a", string.Join(",", sheet.get_Range("A1:A3", Type.Missing).Cells.Cast<Excel.Range>().Select(c => Convert.ToString(c.Formula))));
+	}
+
+	// The mistakes the dialogs check before they start: no range, an address that is no range. The dialog stays open, nothing is merged.
+	[Theory]
+	[InlineData("", "Please select range")]
+	[InlineData("A1:XYZ", "Please select a valid range!")]
+	public void MergeSameForm_RefusesAMissingOrInvalidRange(string address, string message)
+	{
+		var sheet = NewSheet("a", "a");
+		using (var form = new MergeSameForm(address, new ThreadInfo()))
+		{
+			Assert.Contains(message, Ok(form));
+			Assert.NotEqual(DialogResult.OK, form.DialogResult);
+		}
+		Assert.Equal("", Merged(sheet));
+	}
+}
