@@ -64,3 +64,5 @@ unsigned GetCurrentThreadId(void) { return (unsigned)syscall(SYS_gettid); }
 intptr_t GetModuleHandle(const char *name) { return 0; }
 /* PostMessage (the Date Picker's popup): as PostMessageW above. */
 int PostMessage(intptr_t hWnd, int msg, intptr_t w, intptr_t l) { return PostMessageW(hWnd, msg, w, l); }
+/* LockWindowUpdate (Compare Worksheets shows its task panes under it): no native window draws here, so nothing is locked; it succeeds. */
+int LockWindowUpdate(intptr_t hWnd) { return 1; }
