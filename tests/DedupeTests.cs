@@ -138,6 +138,9 @@ public class DedupeTests
 	static DrwWizard DupRemover(Excel._Worksheet sheet, string address)
 	{
 		var wizard = new DrwWizard(null, true, false, xdrWizardType.DuplicateRemover);
+		// The first step's posted first-show work (it takes the source from the range selector) is done before the range is given, as when the wizard opens.
+		for (DateTime end = DateTime.Now.AddMilliseconds(300); DateTime.Now < end; )
+			Application.DoEvents();
 		ActionProcess process = wizard.ActionProcess;
 		process.SourceSSR.Item = new RangeWrapper(sheet.get_Range(address, Type.Missing), true);
 		process.SourceSSR.RangeColumns = process.SourceSSR.Item.GetColumnsData(true);
@@ -151,7 +154,24 @@ public class DedupeTests
 		return sheet;
 	}
 
-	[Fact(Skip = "The search marks rows with worksheet formulas (joined keys, EXACT against the neighbouring rows after a sort, VLOOKUP of row numbers) and the Excel stand-in has no formula engine.")]
+	// Runs the search, closing the messages it shows (keeping their texts) and the licence's trial window, not its progress window.
+	static System.Collections.Generic.List<string> RunClosingMessages(ActionProcess process)
+	{
+		var shown = new System.Collections.Generic.List<string>();
+		var timer = new Timer { Interval = 200 };
+		timer.Tick += (s, e) =>
+		{
+			foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+				if (f.GetType().Name == "MessageBoxForm") { shown.Add(Convert.ToString(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f))); f.Close(); }
+				else if (f is trialForm) f.Close();
+		};
+		timer.Start();
+		process.Run(null);
+		timer.Stop();
+		return shown;
+	}
+
+	[Fact]
 	public void DuplicateRemover_AddsStatusToLaterOccurrencesIgnoringCase()
 	{
 		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "A", "x" }, { "a", "x" } });
@@ -161,7 +181,7 @@ public class DedupeTests
 			process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
 			process.Options.FindDataTypeSSR = FindDataTypeSSR.fdsDuplicates;
 			process.Options.ProcessAction = ProcessAction.daAddStatusColumn;
-			process.Run(null);
+			RunClosingMessages(process);
 			Assert.Equal(2, process.ActionResult.ResultRowsCount);
 			Assert.Equal(new[] { "", "", DupMessages.StatusColumnMarkersSSR_Duplicates, DupMessages.StatusColumnMarkersSSR_Duplicates }, Enumerable.Range(2, 4).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 3]).Value2)));
 		}
@@ -174,22 +194,14 @@ public class DedupeTests
 	public void DuplicateRemover_DoesNotRemoveUniques(ProcessAction action)
 	{
 		var sheet = NewTable(new object[,] { { "Name" }, { "a" }, { "b" }, { "a" } });
-		var shown = new System.Collections.Generic.List<string>();
-		var timer = new Timer { Interval = 200 };
-		timer.Tick += (s, e) =>
-		{
-			foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
-				if (f.Modal) { shown.Add(Convert.ToString(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f))); f.Close(); }
-		};
+		System.Collections.Generic.List<string> shown;
 		using (DrwWizard wizard = DupRemover(sheet, "A1:A4"))
 		{
 			ActionProcess process = wizard.ActionProcess;
 			process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
 			process.Options.FindDataTypeSSR = FindDataTypeSSR.fdsUniques;
 			process.Options.ProcessAction = action;
-			timer.Start();
-			process.Run(null);
-			timer.Stop();
+			shown = RunClosingMessages(process);
 		}
 		Assert.Equal(action == ProcessAction.daDelete ? DupMessages.msgErrorDeleteUniques : DupMessages.msgErrorMoveUniques, shown[0]);
 		Assert.Equal(string.Format(DupMessages.msgNoRowsFoundSSR, DupMessages.DataTypeNameSSR_Uniques), shown[1]);

@@ -1,4 +1,4 @@
-' Stands in for Excel's object model (Microsoft.Office.Interop.Excel): Range and Areas, kept in memory; no formula engine.
+' Stands in for Excel's object model (Microsoft.Office.Interop.Excel): Range and Areas, kept in memory; formulas are worked out by ClosedXML's calc engine where a value is read (Xlsx.vb).
 Imports System.Collections
 Imports Microsoft.Office.Interop.Excel.StandIn
 Imports System.Collections.Generic
@@ -290,12 +290,18 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			End Get
 		End Property
 
-		Private Function GetVals(pick As Func(Of CellData, Integer, Integer, Object)) As Object
-			If F.R1 = F.R2 AndAlso F.C1 = F.C2 Then Return pick(S.Peek(F.R1, F.C1), F.R1, F.C1)
+		''' <summary>Each cell of the first area as picked; with calc, a formula cell as holding what its formula gives.</summary>
+		Private Function GetVals(pick As Func(Of CellData, Integer, Integer, Object), Optional calc As Boolean = False) As Object
+			Dim got = If(calc, XlsxFile.Calc(S, F), Nothing)
+			Dim cell = Function(rr As Integer, cc As Integer) As CellData
+						   Dim v As Object = Nothing
+						   Return If(got IsNot Nothing AndAlso got.TryGetValue(S.Key(rr, cc), v), New CellData With {.V = v}, S.Peek(rr, cc))
+					   End Function
+			If F.R1 = F.R2 AndAlso F.C1 = F.C2 Then Return pick(cell(F.R1, F.C1), F.R1, F.C1)
 			Dim arr = Array.CreateInstance(GetType(Object), {F.R2 - F.R1 + 1, F.C2 - F.C1 + 1}, {1, 1})
 			For rr = F.R1 To F.R2
 				For cc = F.C1 To F.C2
-					arr.SetValue(pick(S.Peek(rr, cc), rr, cc), rr - F.R1 + 1, cc - F.C1 + 1)
+					arr.SetValue(pick(cell(rr, cc), rr, cc), rr - F.R1 + 1, cc - F.C1 + 1)
 				Next
 			Next
 			Return arr
@@ -355,7 +361,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		End Property
 		Private Property ValueOf(Optional RangeValueDataType As Object = Nothing) As Object Implements Range.Value
 			Get
-				Return GetVals(Function(c, r1, c1) If(c Is Nothing, Nothing, c.V))
+				Return GetVals(Function(c, r1, c1) If(c Is Nothing, Nothing, c.V), True)
 			End Get
 			Set(v As Object)
 				SetVals(v, AddressOf PutEntered)
@@ -363,7 +369,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		End Property
 		Public Property Value2 As Object Implements Range.Value2
 			Get
-				Return GetVals(Function(c, r1, c1) If(c Is Nothing, Nothing, If(TypeOf c.V Is DateTime, CObj(CDate(c.V).ToOADate()), c.V)))
+				Return GetVals(Function(c, r1, c1) If(c Is Nothing, Nothing, If(TypeOf c.V Is DateTime, CObj(CDate(c.V).ToOADate()), c.V)), True)
 			End Get
 			Set(v As Object)
 				SetVals(v, AddressOf PutValue)
@@ -387,10 +393,10 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		End Property
 		Public Property FormulaR1C1 As Object Implements Range.FormulaR1C1
 			Get
-				Return Formula
+				Return GetVals(Function(c, r1, c1) If(c Is Nothing, "", If(XlsxFile.ToA1(c.F, r1, c1, True), XlAddr.Text(c.V))))
 			End Get
 			Set(v As Object)
-				Formula = v
+				SetVals(v, Sub(r1, c1, x) PutValue(r1, c1, XlsxFile.ToA1(Norm(x), r1, c1)))
 			End Set
 		End Property
 		Public Sub SetFormulaR1C1(RHS As Object) Implements StandIn.IRangeSetters.set_FormulaR1C1
@@ -398,8 +404,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		End Sub
 		Public ReadOnly Property Text As Object Implements Range.Text
 			Get
-				Dim c = S.Peek(F.R1, F.C1)
-				Return If(c Is Nothing, "", XlAddr.Text(c.V))
+				Return XlAddr.Text(CType(Item(1, 1), RangeObj).ValueOf())
 			End Get
 		End Property
 		Private Function Same(pick As Func(Of CellData, Object)) As Object
@@ -606,13 +611,14 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			For Each x In A
 				Dim y As Area
 				If Not x.Intersect(used, y) Then Continue For
+				Dim got = If(Type = XlCellType.xlCellTypeFormulas AndAlso Opt(Value), XlsxFile.Calc(S, y), Nothing)
 				For rr = y.R1 To y.R2
 					For cc = y.C1 To y.C2
 						Dim c = S.Peek(rr, cc), ok = False
 						Select Case Type
 							Case XlCellType.xlCellTypeBlanks : ok = c Is Nothing OrElse c.IsEmpty
 							Case XlCellType.xlCellTypeConstants : ok = c IsNot Nothing AndAlso c.F Is Nothing AndAlso c.V IsNot Nothing AndAlso Kind(c.V, Value)
-							Case XlCellType.xlCellTypeFormulas : ok = c IsNot Nothing AndAlso c.F IsNot Nothing
+							Case XlCellType.xlCellTypeFormulas : ok = c IsNot Nothing AndAlso c.F IsNot Nothing AndAlso Kind(If(got Is Nothing, c.V, got(S.Key(rr, cc))), Value)
 							Case XlCellType.xlCellTypeVisible : ok = Not S.HiddenRows.Contains(rr) AndAlso Not S.HiddenCols.Contains(cc)
 							Case XlCellType.xlCellTypeComments : ok = c IsNot Nothing AndAlso c.Cm IsNot Nothing
 							Case Else : ok = c IsNot Nothing AndAlso Not c.IsEmpty

@@ -2,7 +2,11 @@
 ' written and read through ClosedXML, so that other programs (the compare engine, 001) read what the suite saved.
 Imports System.Globalization
 Imports System.IO
+Imports System.Collections.Generic
+Imports System.Linq
+Imports System.Text.RegularExpressions
 Imports ClosedXML.Excel
+Imports ClosedXML.Parser
 
 Namespace Microsoft.Office.Interop.Excel.StandIn
 	Friend Module XlsxFile
@@ -10,39 +14,88 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			Return Array.IndexOf({".xlsx", ".xlsm", ".xls", ".xltx", ".xltm"}, Path.GetExtension(file).ToLowerInvariant()) >= 0
 		End Function
 
-		''' <summary>Each sheet with its cells' values, formulas, number formats, bold, italic, fill and font colours, and its merges.</summary>
 		Public Sub Save(book As _Workbook, file As String)
-			Using wb As New XLWorkbook()
-				For Each s In book.SheetList
-					Dim ws = wb.Worksheets.Add(s.Name)
-					For Each p In s.CellStore
-						Dim d = p.Value, c = ws.Cell(CInt(p.Key >> 16), CInt(p.Key And &HFFFF))
-						If d.F IsNot Nothing Then
-							c.FormulaA1 = d.F.TrimStart("="c)
-						ElseIf TypeOf d.V Is Double Then
-							c.SetValue(CDbl(d.V))
-						ElseIf TypeOf d.V Is Boolean Then
-							c.SetValue(CBool(d.V))
-						ElseIf TypeOf d.V Is DateTime Then
-							c.SetValue(CDate(d.V))
-						ElseIf d.V IsNot Nothing Then
-							c.SetValue(Convert.ToString(d.V, CultureInfo.InvariantCulture))
-						End If
-						If CStr(d.NF) <> "General" Then c.Style.NumberFormat.Format = CStr(d.NF)
-						c.Style.Font.Bold = CBool(d.Bold) : c.Style.Font.Italic = CBool(d.Italic)
-						If CInt(d.FC) <> 0 Then c.Style.Font.FontColor = ToColor(CInt(d.FC))
-						If CInt(d.IC) <> &HFFFFFF Then c.Style.Fill.BackgroundColor = ToColor(CInt(d.IC))
-					Next
-					For Each m In s.Merges
-						ws.Range(m.R1, m.C1, m.R2, m.C2).Merge()
-					Next
-				Next
-				If book.SheetList.Count = 0 Then wb.Worksheets.Add("Sheet1")
+			Using wb = Mirror(book, False)
 				Using f = IO.File.Create(file)
 					wb.SaveAs(f)
 				End Using
 			End Using
 		End Sub
+
+		''' <summary>The book as a ClosedXML workbook: each sheet with its cells' values, formulas, number formats, bold, italic, fill and font colours, and its merges.
+		''' For calc, an OFFSET of one cell by fixed numbers (ClosedXML has no OFFSET) is put as the cell it points at.</summary>
+		Private Function Mirror(book As _Workbook, calc As Boolean) As XLWorkbook
+			Dim wb As New XLWorkbook()
+			For Each s In book.SheetList
+				Dim ws = wb.Worksheets.Add(s.Name)
+				For Each p In s.CellStore
+					Dim d = p.Value, c = ws.Cell(CInt(p.Key >> 16), CInt(p.Key And &HFFFF))
+					If d.F IsNot Nothing Then
+						c.FormulaA1 = If(calc, Regex.Replace(d.F, "OFFSET\(\$?([A-Z]{1,3})\$?(\d+),(-?\d+),(-?\d+)\)", AddressOf Offset), d.F).TrimStart("="c)
+					ElseIf TypeOf d.V Is Double Then
+						c.SetValue(CDbl(d.V))
+					ElseIf TypeOf d.V Is Boolean Then
+						c.SetValue(CBool(d.V))
+					ElseIf TypeOf d.V Is DateTime Then
+						c.SetValue(CDate(d.V))
+					ElseIf TypeOf d.V Is Integer AndAlso Array.IndexOf(Errs, d.V) >= 0 Then
+						c.SetValue(CType(Array.IndexOf(Errs, d.V), XLError))
+					ElseIf d.V IsNot Nothing Then
+						c.SetValue(Convert.ToString(d.V, CultureInfo.InvariantCulture))
+					End If
+					If calc Then Continue For
+					If CStr(d.NF) <> "General" Then c.Style.NumberFormat.Format = CStr(d.NF)
+					c.Style.Font.Bold = CBool(d.Bold) : c.Style.Font.Italic = CBool(d.Italic)
+					If CInt(d.FC) <> 0 Then c.Style.Font.FontColor = ToColor(CInt(d.FC))
+					If CInt(d.IC) <> &HFFFFFF Then c.Style.Fill.BackgroundColor = ToColor(CInt(d.IC))
+				Next
+				For Each m In s.Merges
+					ws.Range(m.R1, m.C1, m.R2, m.C2).Merge()
+				Next
+			Next
+			If book.SheetList.Count = 0 Then wb.Worksheets.Add("Sheet1")
+			Return wb
+		End Function
+
+		Private Function Offset(m As Match) As String
+			Dim r = CInt(m.Groups(2).Value) + CInt(m.Groups(3).Value), c = ColNumber(m.Groups(1).Value) + CInt(m.Groups(4).Value)
+			Return If(r < 1 OrElse c < 1, "#REF!", ColName(c) & r)
+		End Function
+
+		' Excel's error codes in the order of ClosedXML's XLError.
+		Private ReadOnly Errs As Integer() = {-2146826288, -2146826281, -2146826273, -2146826265, -2146826259, -2146826252, -2146826246}
+
+		''' <summary>What the formula cells of the sheet within the area give, worked out by ClosedXML's calc engine on a copy of the book; Nothing when the area holds no formula.
+		''' A formula the engine cannot take keeps the cell's stored value.</summary>
+		Public Function Calc(s As WorksheetObj, a As Area) As Dictionary(Of Long, Object)
+			Dim keys = s.CellStore.Where(Function(p) p.Value.F IsNot Nothing AndAlso a.Contains(CInt(p.Key >> 16), CInt(p.Key And &HFFFF))).Select(Function(p) p.Key).ToList()
+			If keys.Count = 0 Then Return Nothing
+			Dim res = keys.ToDictionary(Function(k) k, Function(k) s.CellStore(k).V)
+			Try
+				Using wb = Mirror(s.Book, True)
+					Dim ws = wb.Worksheet(s.Book.SheetList.IndexOf(s) + 1)
+					For Each k In keys
+						Try
+							Dim v = ws.Cell(CInt(k >> 16), CInt(k And &HFFFF)).Value
+							res(k) = If(v.IsError, CObj(Errs(CInt(v.GetError()))), If(v.IsNumber, CObj(v.GetNumber()), If(v.IsBoolean, CObj(v.GetBoolean()), If(v.IsText, CObj(v.GetText()), If(v.IsDateTime, CObj(v.GetDateTime()), If(v.IsTimeSpan, CObj(v.GetTimeSpan().TotalDays), Nothing))))))
+						Catch ex As Exception
+						End Try
+					Next
+				End Using
+			Catch ex As Exception
+			End Try
+			Return res
+		End Function
+
+		''' <summary>A formula in R1C1 style as Excel keeps it, in A1 style for the cell at r, c (and back); one that does not parse stays as given.</summary>
+		Public Function ToA1(f As Object, r As Integer, c As Integer, Optional back As Boolean = False) As Object
+			If Not TypeOf f Is String OrElse Not CStr(f).StartsWith("=") OrElse CStr(f).Length < 2 Then Return f
+			Try
+				Return "=" & If(back, FormulaConverter.ToR1C1(CStr(f).Substring(1), r, c), FormulaConverter.ToA1(CStr(f).Substring(1), r, c))
+			Catch ex As Exception
+				Return f
+			End Try
+		End Function
 
 		Public Sub Load(book As _Workbook, file As String)
 			Using f = IO.File.OpenRead(file), wb As New XLWorkbook(f)

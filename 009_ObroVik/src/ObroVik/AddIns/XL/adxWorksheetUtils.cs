@@ -86,9 +86,11 @@ namespace ObroVik.AddIns.XL
 		public static Excel.Range InsertEntireColumns(Excel.Range range, int count)
 		{
 			Excel.Range first = range.EntireColumn.get_Resize(Type.Missing, 1);
+			int column = first.Column;
 			Excel.Range columns = first.get_Resize(Type.Missing, count);
 			columns.Insert(Excel.XlInsertShiftDirection.xlShiftToRight, Type.Missing);
-			return ((Excel._Worksheet)range.Worksheet).get_Range(first.Cells[1, 1], first.Cells[1, 1]).EntireColumn.get_Resize(Type.Missing, count);
+			// first has moved on with the shifted cells: the new columns stand where it stood.
+			return ((Excel.Range)((Excel._Worksheet)range.Worksheet).Columns[column]).get_Resize(Type.Missing, count);
 		}
 
 		public static void SortFieldsClear(Excel._Worksheet sheet) { sheet.Sort.SortFields.Clear(); }
