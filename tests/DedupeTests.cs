@@ -187,6 +187,26 @@ public class DedupeTests
 		}
 	}
 
+	// Duplicates with their first occurrences, matching case: the rows equal to the row above or below after the sort are coloured.
+	[Fact]
+	public void DuplicateRemover_ColoursDuplicatesWithFirstOccurrencesMatchingCase()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "A", "x" }, { "c", "z" }, { "a", "x" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B6"))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
+			process.Options.FindDataTypeSSR = FindDataTypeSSR.fdsDuplicatesAnd1stOne;
+			process.Options.CaseSensitiveMatch = true;
+			process.Options.ProcessAction = ProcessAction.daColor;
+			process.Options.Color = System.Drawing.Color.Yellow;
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal(new[] { true, false, false, false, true }, Enumerable.Range(2, 5).Select(r => Convert.ToInt32(((Excel.Range)sheet.Cells[r, 2]).Interior.Color) == System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Yellow)));
+			Assert.Equal(new[] { "Name", "a", "b", "A", "c", "a" }, Column(sheet, 6));
+		}
+	}
+
 	// Uniques are never deleted or moved: the run says so and leaves the table as it is; its final message then finds nothing.
 	[Theory]
 	[InlineData(ProcessAction.daDelete)]
