@@ -240,6 +240,23 @@ public class MergeToolsTests
 			Assert.Equal(1, wizard.ActiveTab.ID);
 		}
 	}
+
+	// The wizard's steps: with a main table Next moves on to the lookup table's step, Back returns to the first.
+	[Fact]
+	public void MergeTablesWizardStepsForwardAndBack()
+	{
+		var (master, lookup) = MergeTablesBook();
+		MergeTablesProcess(master, "A1:C4", lookup, "A1:C4");
+		using (var wizard = new MT.MtwWizard(null))
+		{
+			wizard.selectRangeControllerItemMaster.SetRange(master.Range["A1:C4"], false);
+			foreach (var (step, id) in new[] { ("onButtonNext_Click", 2), ("onButtonBack_Click", 1) })
+			{
+				typeof(MT.MtwWizard).GetMethod(step, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
+				Assert.Equal(id, wizard.ActiveTab.ID);
+			}
+		}
+	}
 	// Multiple merge: the scenario the wizard's steps build (main table, lookup tables, key and update columns by name),
 	// run by the process its finish step hands on to.
 	private static MM.ActionProcess MultiMergeProcess(Excel._Worksheet main, params Excel._Worksheet[] lookups)
