@@ -88,7 +88,7 @@ public class CompareWorksheetsEngineTests
 		// apple/apples is marked in the colour of a modified cell in the reopened workbook.
 		var cell = ((Microsoft.Office.Interop.Excel.Worksheet)excel.Workbooks[Path.GetFileName(b)].Worksheets["S"]).Range["B2"];
 		Assert.Equal(System.Drawing.ColorTranslator.ToOle(engine.Options.Color3.Color), Convert.ToInt32(cell.Interior.Color));
-		// The compare session keeps the suite's other buttons off while it is open; the later tests get them back.
-		ObroVik.AddIns.Common.EnableButtonsManager.DisableIxnenexRibbon = false;
+		// Excel closes: the module finalizes and ends the compare session, which gives the suite's ribbon back.
+		module.Disconnect();
 	}
 }
