@@ -309,4 +309,65 @@ public class DedupeTests
 			Assert.Equal(string.Format(DupMessages.msgRowsFoundSSR, 3, DupMessages.DataTypeNameSSR_Uniques, done), process.GetFinalMessage());
 		}
 	}
+
+	static System.Collections.Generic.IEnumerable<string> Rows(Excel._Worksheet sheet, int rows)
+	{
+		return Enumerable.Range(1, rows).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 1]).Value2) + Convert.ToString((object)((Excel.Range)sheet.Cells[r, 2]).Value2));
+	}
+
+	static ActionProcess SetUp(DrwWizard wizard, FindDataTypeSSR mode, ProcessAction action)
+	{
+		ActionProcess process = wizard.ActionProcess;
+		process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
+		process.Options.FindDataTypeSSR = mode;
+		process.Options.ProcessAction = action;
+		return process;
+	}
+
+	// Deleting duplicates: the rows marked as later occurrences are sorted to the bottom and cleared; the first occurrences stay in order.
+	[Fact]
+	public void DuplicateRemover_DeletesLaterOccurrences()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "A", "x" }, { "c", "z" }, { "b", "y" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B6"))
+		{
+			ActionProcess process = SetUp(wizard, FindDataTypeSSR.fdsDuplicates, ProcessAction.daDelete);
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal(new[] { "NameCity", "ax", "by", "cz", "", "" }, Rows(sheet, 6));
+		}
+	}
+
+	// Selecting uniques: the union of the found rows within the table is selected; the table stays as it is.
+	[Fact]
+	public void DuplicateRemover_SelectsUniqueRows()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "a", "x" }, { "c", "z" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B5"))
+		{
+			ActionProcess process = SetUp(wizard, FindDataTypeSSR.fdsUniques, ProcessAction.daSelect);
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal("$A$3:$B$3,$A$5:$B$5", process.ActionResult.DataRange1.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+			Assert.Equal(new[] { "NameCity", "ax", "by", "ax", "cz" }, Rows(sheet, 5));
+		}
+	}
+
+	// Copying puts the found rows under the header on a new sheet; moving also takes them out of the table.
+	[Theory]
+	[InlineData(ProcessAction.daCopy, "NameCity|ax|by|ax|by|cz")]
+	[InlineData(ProcessAction.daMove, "NameCity|ax|by|cz||")]
+	public void DuplicateRemover_CopiesOrMovesDuplicatesToNewSheet(ProcessAction action, string source)
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "a", "x" }, { "b", "y" }, { "c", "z" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B6"))
+		{
+			ActionProcess process = SetUp(wizard, FindDataTypeSSR.fdsDuplicates, action);
+			process.Options.CopyOption = CopyOption.coNewWorksheet;
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal(source, string.Join("|", Rows(sheet, 6)));
+			Assert.Equal(new[] { "NameCity", "ax", "by", "" }, Rows((Excel._Worksheet)process.ActionResult.CopyDestRange.Worksheet, 4));
+		}
+	}
 }

@@ -510,6 +510,11 @@ Namespace Microsoft.Office.Interop.Excel
 			Next
 			Return n
 		End Function
+		''' <summary>Counts the cells of the range that hold numbers (dates too; not texts or logicals).</summary>
+		Public Function Count(Arg1 As Range) As Double
+			Dim r = CType(Arg1, StandIn.RangeObj)
+			Return r.S.CellStore.Where(Function(p) (TypeOf p.Value.V Is Double OrElse TypeOf p.Value.V Is DateTime) AndAlso r.A.Any(Function(x) x.Contains(CInt(p.Key >> 16), CInt(p.Key And &HFFFF)))).Count()
+		End Function
 		''' <summary>Counts the cells of the range whose text equals the criterion (compared without case).</summary>
 		Public Function CountIf(Arg1 As Range, Arg2 As Object) As Double
 			Dim r = CType(Arg1, StandIn.RangeObj), t = StandIn.XlAddr.Text(StandIn.XlAddr.Norm(Arg2))
