@@ -135,15 +135,18 @@ public class DedupeTests
 		}
 	}
 	// Duplicate Remover: the wizard's steps fill its ActionProcess, whose Run (behind the licence check) searches the table.
-	static DrwWizard DupRemover(Excel._Worksheet sheet, string address)
+	static DrwWizard DupRemover(Excel._Worksheet sheet, string address, xdrWizardType type = xdrWizardType.DuplicateRemover)
 	{
-		var wizard = new DrwWizard(null, true, false, xdrWizardType.DuplicateRemover);
+		if (type == xdrWizardType.QuickDedupeTable)
+			sheet.get_Range(address, Type.Missing).Select();
+		var wizard = new DrwWizard(null, type != xdrWizardType.CompareTwoTables, type == xdrWizardType.QuickDedupeTable, type);
 		// The first step's posted first-show work (it takes the source from the range selector) is done before the range is given, as when the wizard opens.
 		for (DateTime end = DateTime.Now.AddMilliseconds(300); DateTime.Now < end; )
 			Application.DoEvents();
 		ActionProcess process = wizard.ActionProcess;
-		process.SourceSSR.Item = new RangeWrapper(sheet.get_Range(address, Type.Missing), true);
-		process.SourceSSR.RangeColumns = process.SourceSSR.Item.GetColumnsData(true);
+		xlRange source = type == xdrWizardType.CompareTwoTables ? process.FirstSourceCTR : process.SourceSSR;
+		source.Item = new RangeWrapper(sheet.get_Range(address, Type.Missing), true);
+		source.RangeColumns = source.Item.GetColumnsData(true);
 		return wizard;
 	}
 
@@ -368,6 +371,55 @@ public class DedupeTests
 			Assert.Equal(2, process.ActionResult.ResultRowsCount);
 			Assert.Equal(source, string.Join("|", Rows(sheet, 6)));
 			Assert.Equal(new[] { "NameCity", "ax", "by", "" }, Rows((Excel._Worksheet)process.ActionResult.CopyDestRange.Worksheet, 4));
+		}
+	}
+
+	// Compare Two Tables: the first table's rows whose key is (or is not) in the second table get the status.
+	[Theory]
+	[InlineData(FindDataTypeCTR.fdCTRDuplicates, "1001")]
+	[InlineData(FindDataTypeCTR.fdCTRUniques, "0110")]
+	public void CompareTables_MarksRowsOfTheFirstTableFoundOrNotInTheSecond(FindDataTypeCTR mode, string marked)
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "c", "x" }, { "A", "x" } });
+		var second = (Excel._Worksheet)((Excel.Sheets)sheet.Application.ActiveWorkbook.Worksheets).Add(Type.Missing, Type.Missing, 1, Type.Missing);
+		second.get_Range("A1:C3", Type.Missing).Value2 = new object[,] { { "Town", "Who", "N" }, { "x", "a", 1 }, { "z", "c", 2 } };
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B5", xdrWizardType.CompareTwoTables))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.SecondSourceCTR.Item = new RangeWrapper(second.get_Range("A1:C3", Type.Missing), true);
+			process.SecondSourceCTR.RangeColumns = process.SecondSourceCTR.Item.GetColumnsData(true);
+			process.FirstSourceCTR.KeyColumns.AddRange(process.FirstSourceCTR.RangeColumns);
+			process.SecondSourceCTR.KeyColumns.AddRange(new[] { process.SecondSourceCTR.RangeColumns[1], process.SecondSourceCTR.RangeColumns[0] });
+			process.Options.FindDataTypeCTR = mode;
+			process.Options.ProcessAction = ProcessAction.daAddStatusColumn;
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			string marker = mode == FindDataTypeCTR.fdCTRDuplicates ? DupMessages.StatusColumnMarkersCTR_Duplicates : DupMessages.StatusColumnMarkersCTR_Uniques;
+			Assert.Equal(marked.Select(m => m == '1' ? marker : ""), Enumerable.Range(2, 4).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 3]).Value2)));
+			Assert.Equal(new[] { "Town", "x", "z" }, Column(second, 3));
+		}
+	}
+
+	// Quick Dedupe: the form's checked columns are the key, it looks for duplicates and colours them with its own colour.
+	[Fact]
+	public void QuickDedupe_ColoursDuplicatesOfTheCheckedColumns()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "A", "z" }, { "b", "y" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B5", xdrWizardType.QuickDedupeTable))
+		{
+			QuickDuplicatesFormTab tab = wizard.GetQuickDuplicatesFormTab();
+			tab.FillColumns(false);
+			var table = (Table)typeof(QuickDuplicatesFormTab).GetField("table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+			table.Nodes[0].Checked = true;
+			table.Nodes[1].Checked = false;
+			ActionProcess process = wizard.ActionProcess;
+			process.Options.FindDataTypeSSR = FindDataTypeSSR.fdsUniques;
+			tab.ProcessOptions();
+			process.Options.ProcessAction = process.Options.QuickRemove_ProcessAction;
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			int colour = System.Drawing.ColorTranslator.ToOle(process.Options.QuickColor);
+			Assert.Equal(new[] { false, false, true, true }, Enumerable.Range(2, 4).Select(r => Convert.ToInt32(((Excel.Range)sheet.Cells[r, 2]).Interior.Color) == colour));
 		}
 	}
 }

@@ -324,11 +324,15 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 				Next
 			Next
 		End Sub
+		''' <summary>A formula's references to its own book ("[Book1]Sheet2!A1", as an external address reads) are kept without the book, as Excel keeps them.</summary>
+		Private Function OwnBook(f As Object) As Object
+			Return If(TypeOf f Is String AndAlso CStr(f).StartsWith("="), CStr(f).Replace("[" & S.Book.Name & "]", ""), f)
+		End Function
 		Private Sub PutValue(rr As Integer, cc As Integer, v As Object)
 			v = Norm(v)
 			Dim str = TryCast(v, String)
 			If str IsNot Nothing AndAlso str.StartsWith("=") AndAlso str.Length > 1 Then
-				S.Cell(rr, cc).F = str : S.Cell(rr, cc).V = Nothing
+				S.Cell(rr, cc).F = OwnBook(str) : S.Cell(rr, cc).V = Nothing
 			ElseIf v Is Nothing OrElse (str IsNot Nothing AndAlso str = "") Then
 				Dim c = S.Peek(rr, cc)
 				If c IsNot Nothing Then c.V = Nothing : c.F = Nothing
@@ -396,7 +400,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 				Return GetVals(Function(c, r1, c1) If(c Is Nothing, "", If(XlsxFile.ToA1(c.F, r1, c1, True), XlAddr.Text(c.V))))
 			End Get
 			Set(v As Object)
-				SetVals(v, Sub(r1, c1, x) PutValue(r1, c1, XlsxFile.ToA1(Norm(x), r1, c1)))
+				SetVals(v, Sub(r1, c1, x) PutValue(r1, c1, XlsxFile.ToA1(OwnBook(Norm(x)), r1, c1)))
 			End Set
 		End Property
 		Public Sub SetFormulaR1C1(RHS As Object) Implements StandIn.IRangeSetters.set_FormulaR1C1
