@@ -137,9 +137,9 @@ public class DedupeTests
 	// Duplicate Remover: the wizard's steps fill its ActionProcess, whose Run (behind the licence check) searches the table.
 	static DrwWizard DupRemover(Excel._Worksheet sheet, string address, xdrWizardType type = xdrWizardType.DuplicateRemover)
 	{
-		if (type == xdrWizardType.QuickDedupeTable)
-			sheet.get_Range(address, Type.Missing).Select();
-		var wizard = new DrwWizard(null, type != xdrWizardType.CompareTwoTables, type == xdrWizardType.QuickDedupeTable, type);
+		DrwWizard wizard = null;
+		// The quick form checks its range as it opens (the range selector's Reset leaves it empty): its warning is closed.
+		ClosingMessages(() => wizard = new DrwWizard(null, type != xdrWizardType.CompareTwoTables, type == xdrWizardType.QuickDedupeTable, type));
 		// The first step's posted first-show work (it takes the source from the range selector) is done before the range is given, as when the wizard opens.
 		for (DateTime end = DateTime.Now.AddMilliseconds(300); DateTime.Now < end; )
 			Application.DoEvents();
@@ -160,6 +160,11 @@ public class DedupeTests
 	// Runs the search, closing the messages it shows (keeping their texts) and the licence's trial window, not its progress window.
 	static System.Collections.Generic.List<string> RunClosingMessages(ActionProcess process)
 	{
+		return ClosingMessages(() => process.Run(null));
+	}
+
+	static System.Collections.Generic.List<string> ClosingMessages(Action run)
+	{
 		var shown = new System.Collections.Generic.List<string>();
 		var timer = new Timer { Interval = 200 };
 		timer.Tick += (s, e) =>
@@ -169,7 +174,7 @@ public class DedupeTests
 				else if (f is trialForm) f.Close();
 		};
 		timer.Start();
-		process.Run(null);
+		run();
 		timer.Stop();
 		return shown;
 	}
@@ -420,6 +425,23 @@ public class DedupeTests
 			Assert.Equal(2, process.ActionResult.ResultRowsCount);
 			int colour = System.Drawing.ColorTranslator.ToOle(process.Options.QuickColor);
 			Assert.Equal(new[] { false, false, true, true }, Enumerable.Range(2, 4).Select(r => Convert.ToInt32(((Excel.Range)sheet.Cells[r, 2]).Interior.Color) == colour));
+		}
+	}
+
+	// A fast step opens the wizard with its search mode set: here uniques and first occurrences, each row's status telling which.
+	[Fact]
+	public void FastStep_MarksUniquesAndFirstOccurrences()
+	{
+		var sheet = NewTable(new object[,] { { "Name" }, { "a" }, { "b" }, { "A" }, { "c" }, { "a" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:A6", xdrWizardType.FastStepUniquesAnd1stOccurences))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
+			process.Options.ProcessAction = ProcessAction.daAddStatusColumn;
+			RunClosingMessages(process);
+			Assert.Equal(3, process.ActionResult.ResultRowsCount);
+			string first = DupMessages.StatusColumnMarkersSSR_1stOccurrenceOfDuplicate, unique = DupMessages.StatusColumnMarkersSSR_Uniques;
+			Assert.Equal(new[] { first, unique, "", unique, "" }, Enumerable.Range(2, 5).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 2]).Value2)));
 		}
 	}
 }
