@@ -379,7 +379,7 @@ public class DedupeTests
 		}
 	}
 
-	// Compare Two Tables: the first table's rows whose key is (or is not) in the second table get the status.
+	// Compare Two Tables: the first table's rows whose key is (or is not) in the second table get the status; the key columns pair up in the order chosen (Name-Who, City-Town).
 	[Theory]
 	[InlineData(FindDataTypeCTR.fdCTRDuplicates, "1001")]
 	[InlineData(FindDataTypeCTR.fdCTRUniques, "0110")]
@@ -405,7 +405,7 @@ public class DedupeTests
 		}
 	}
 
-	// Quick Dedupe: the form's checked columns are the key, it looks for duplicates and colours them with its own colour.
+	// Quick Dedupe: the form's checked columns are the key; it always looks for duplicates and colours them with its own colour.
 	[Fact]
 	public void QuickDedupe_ColoursDuplicatesOfTheCheckedColumns()
 	{
