@@ -135,15 +135,18 @@ public class DedupeTests
 		}
 	}
 	// Duplicate Remover: the wizard's steps fill its ActionProcess, whose Run (behind the licence check) searches the table.
-	static DrwWizard DupRemover(Excel._Worksheet sheet, string address)
+	static DrwWizard DupRemover(Excel._Worksheet sheet, string address, xdrWizardType type = xdrWizardType.DuplicateRemover)
 	{
-		var wizard = new DrwWizard(null, true, false, xdrWizardType.DuplicateRemover);
+		DrwWizard wizard = null;
+		// The quick form checks its range as it opens (the range selector's Reset leaves it empty): its warning is closed.
+		ClosingMessages(() => wizard = new DrwWizard(null, type != xdrWizardType.CompareTwoTables, type == xdrWizardType.QuickDedupeTable, type));
 		// The first step's posted first-show work (it takes the source from the range selector) is done before the range is given, as when the wizard opens.
 		for (DateTime end = DateTime.Now.AddMilliseconds(300); DateTime.Now < end; )
 			Application.DoEvents();
 		ActionProcess process = wizard.ActionProcess;
-		process.SourceSSR.Item = new RangeWrapper(sheet.get_Range(address, Type.Missing), true);
-		process.SourceSSR.RangeColumns = process.SourceSSR.Item.GetColumnsData(true);
+		xlRange source = type == xdrWizardType.CompareTwoTables ? process.FirstSourceCTR : process.SourceSSR;
+		source.Item = new RangeWrapper(sheet.get_Range(address, Type.Missing), true);
+		source.RangeColumns = source.Item.GetColumnsData(true);
 		return wizard;
 	}
 
@@ -157,6 +160,11 @@ public class DedupeTests
 	// Runs the search, closing the messages it shows (keeping their texts) and the licence's trial window, not its progress window.
 	static System.Collections.Generic.List<string> RunClosingMessages(ActionProcess process)
 	{
+		return ClosingMessages(() => process.Run(null));
+	}
+
+	static System.Collections.Generic.List<string> ClosingMessages(Action run)
+	{
 		var shown = new System.Collections.Generic.List<string>();
 		var timer = new Timer { Interval = 200 };
 		timer.Tick += (s, e) =>
@@ -166,7 +174,7 @@ public class DedupeTests
 				else if (f is trialForm) f.Close();
 		};
 		timer.Start();
-		process.Run(null);
+		run();
 		timer.Stop();
 		return shown;
 	}
@@ -307,6 +315,133 @@ public class DedupeTests
 			process.Options.CopyOption = CopyOption.coNewWorkbook;
 			string done = string.Format(DupMessages.msgFinalResult_CopyMoveToSelectedLocation, DupMessages.msgFinalResultCompletedAction_Copy, DupMessages.msgFinalResultCopyDestination_NewWorkbook);
 			Assert.Equal(string.Format(DupMessages.msgRowsFoundSSR, 3, DupMessages.DataTypeNameSSR_Uniques, done), process.GetFinalMessage());
+		}
+	}
+
+	static System.Collections.Generic.IEnumerable<string> Rows(Excel._Worksheet sheet, int rows)
+	{
+		return Enumerable.Range(1, rows).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 1]).Value2) + Convert.ToString((object)((Excel.Range)sheet.Cells[r, 2]).Value2));
+	}
+
+	static ActionProcess SetUp(DrwWizard wizard, FindDataTypeSSR mode, ProcessAction action)
+	{
+		ActionProcess process = wizard.ActionProcess;
+		process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
+		process.Options.FindDataTypeSSR = mode;
+		process.Options.ProcessAction = action;
+		return process;
+	}
+
+	// Deleting duplicates: the rows marked as later occurrences are sorted to the bottom and cleared; the first occurrences stay in order.
+	[Fact]
+	public void DuplicateRemover_DeletesLaterOccurrences()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "A", "x" }, { "c", "z" }, { "b", "y" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B6"))
+		{
+			ActionProcess process = SetUp(wizard, FindDataTypeSSR.fdsDuplicates, ProcessAction.daDelete);
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal(new[] { "NameCity", "ax", "by", "cz", "", "" }, Rows(sheet, 6));
+		}
+	}
+
+	// Selecting uniques: the union of the found rows within the table is selected; the table stays as it is.
+	[Fact]
+	public void DuplicateRemover_SelectsUniqueRows()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "a", "x" }, { "c", "z" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B5"))
+		{
+			ActionProcess process = SetUp(wizard, FindDataTypeSSR.fdsUniques, ProcessAction.daSelect);
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal("$A$3:$B$3,$A$5:$B$5", process.ActionResult.DataRange1.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+			Assert.Equal(new[] { "NameCity", "ax", "by", "ax", "cz" }, Rows(sheet, 5));
+		}
+	}
+
+	// Copying puts the found rows under the header on a new sheet; moving also takes them out of the table.
+	[Theory]
+	[InlineData(ProcessAction.daCopy, "NameCity|ax|by|ax|by|cz")]
+	[InlineData(ProcessAction.daMove, "NameCity|ax|by|cz||")]
+	public void DuplicateRemover_CopiesOrMovesDuplicatesToNewSheet(ProcessAction action, string source)
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "a", "x" }, { "b", "y" }, { "c", "z" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B6"))
+		{
+			ActionProcess process = SetUp(wizard, FindDataTypeSSR.fdsDuplicates, action);
+			process.Options.CopyOption = CopyOption.coNewWorksheet;
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal(source, string.Join("|", Rows(sheet, 6)));
+			Assert.Equal(new[] { "NameCity", "ax", "by", "" }, Rows((Excel._Worksheet)process.ActionResult.CopyDestRange.Worksheet, 4));
+		}
+	}
+
+	// Compare Two Tables: the first table's rows whose key is (or is not) in the second table get the status; the key columns pair up in the order chosen (Name-Who, City-Town).
+	[Theory]
+	[InlineData(FindDataTypeCTR.fdCTRDuplicates, "1001")]
+	[InlineData(FindDataTypeCTR.fdCTRUniques, "0110")]
+	public void CompareTables_MarksRowsOfTheFirstTableFoundOrNotInTheSecond(FindDataTypeCTR mode, string marked)
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "c", "x" }, { "A", "x" } });
+		var second = (Excel._Worksheet)((Excel.Sheets)sheet.Application.ActiveWorkbook.Worksheets).Add(Type.Missing, Type.Missing, 1, Type.Missing);
+		second.get_Range("A1:C3", Type.Missing).Value2 = new object[,] { { "Town", "Who", "N" }, { "x", "a", 1 }, { "z", "c", 2 } };
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B5", xdrWizardType.CompareTwoTables))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.SecondSourceCTR.Item = new RangeWrapper(second.get_Range("A1:C3", Type.Missing), true);
+			process.SecondSourceCTR.RangeColumns = process.SecondSourceCTR.Item.GetColumnsData(true);
+			process.FirstSourceCTR.KeyColumns.AddRange(process.FirstSourceCTR.RangeColumns);
+			process.SecondSourceCTR.KeyColumns.AddRange(new[] { process.SecondSourceCTR.RangeColumns[1], process.SecondSourceCTR.RangeColumns[0] });
+			process.Options.FindDataTypeCTR = mode;
+			process.Options.ProcessAction = ProcessAction.daAddStatusColumn;
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			string marker = mode == FindDataTypeCTR.fdCTRDuplicates ? DupMessages.StatusColumnMarkersCTR_Duplicates : DupMessages.StatusColumnMarkersCTR_Uniques;
+			Assert.Equal(marked.Select(m => m == '1' ? marker : ""), Enumerable.Range(2, 4).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 3]).Value2)));
+			Assert.Equal(new[] { "Town", "x", "z" }, Column(second, 3));
+		}
+	}
+
+	// Quick Dedupe: the form's checked columns are the key; it always looks for duplicates and colours them with its own colour.
+	[Fact]
+	public void QuickDedupe_ColoursDuplicatesOfTheCheckedColumns()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "A", "z" }, { "b", "y" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B5", xdrWizardType.QuickDedupeTable))
+		{
+			QuickDuplicatesFormTab tab = wizard.GetQuickDuplicatesFormTab();
+			tab.FillColumns(false);
+			var table = (Table)typeof(QuickDuplicatesFormTab).GetField("table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+			table.Nodes[0].Checked = true;
+			table.Nodes[1].Checked = false;
+			ActionProcess process = wizard.ActionProcess;
+			process.Options.FindDataTypeSSR = FindDataTypeSSR.fdsUniques;
+			tab.ProcessOptions();
+			process.Options.ProcessAction = process.Options.QuickRemove_ProcessAction;
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			int colour = System.Drawing.ColorTranslator.ToOle(process.Options.QuickColor);
+			Assert.Equal(new[] { false, false, true, true }, Enumerable.Range(2, 4).Select(r => Convert.ToInt32(((Excel.Range)sheet.Cells[r, 2]).Interior.Color) == colour));
+		}
+	}
+
+	// A fast step opens the wizard with its search mode set: here uniques and first occurrences, each row's status telling which.
+	[Fact]
+	public void FastStep_MarksUniquesAndFirstOccurrences()
+	{
+		var sheet = NewTable(new object[,] { { "Name" }, { "a" }, { "b" }, { "A" }, { "c" }, { "a" } });
+		using (DrwWizard wizard = DupRemover(sheet, "A1:A6", xdrWizardType.FastStepUniquesAnd1stOccurences))
+		{
+			ActionProcess process = wizard.ActionProcess;
+			process.SourceSSR.KeyColumns.AddRange(process.SourceSSR.RangeColumns);
+			process.Options.ProcessAction = ProcessAction.daAddStatusColumn;
+			RunClosingMessages(process);
+			Assert.Equal(3, process.ActionResult.ResultRowsCount);
+			string first = DupMessages.StatusColumnMarkersSSR_1stOccurrenceOfDuplicate, unique = DupMessages.StatusColumnMarkersSSR_Uniques;
+			Assert.Equal(new[] { first, unique, "", unique, "" }, Enumerable.Range(2, 5).Select(r => Convert.ToString((object)((Excel.Range)sheet.Cells[r, 2]).Value2)));
 		}
 	}
 }
