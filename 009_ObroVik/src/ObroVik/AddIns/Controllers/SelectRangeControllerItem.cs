@@ -205,7 +205,8 @@ namespace ObroVik.AddIns.Controllers
 			return valid;
 		}
 
-		public void Reset() { SetRange(null, false); }
+		/// <summary>Takes the range again from the selection, under the current options (one column, crop to used data).</summary>
+		public void Reset() { ResetFromSelection(); }
 		/// <summary>Takes the address; without one, the table around the active cell.</summary>
 		public void Reset(string address) { if (address == null) SetRange(ExcelAutoSelect.GetTableRange(), false); else SetAddress(address, false, false, false); }
 
