@@ -111,9 +111,7 @@ namespace ObroVik.AddIns.Common
 		/// <summary>The about form centred in a control (null: on the screen), with its help button when showHelp.</summary>
 		public DialogResult ShowAboutForm(bool firstStart, bool showHelp, Control centerInControl)
 		{
-			RegistratorInfo info = GetRegistratorInfo();
-			info = new RegistratorInfo(info.ProductName, GenerateSupportMail(info.ProductName), info.HomePage, info.BuyNowUrl, info.Version, info.HelpFile, appObject, info.Image);
-			using (var form = new aboutForm(info, centerInControl))
+			using (var form = new aboutForm(GetRegistratorInfo(Properties.ProductName), centerInControl))
 			{
 				form.btnHelp.Visibility = showHelp ? DevExpress.XtraBars.BarItemVisibility.Always : DevExpress.XtraBars.BarItemVisibility.Never;
 				return form.ShowDialog();

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using ObroVik.AddIns.Common.XL;
 using ObroVik.AddIns.Templates;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -62,9 +61,7 @@ namespace ObroVik.AddIns.xlSwop
 				XtraMessageBox.Show(MergeSame.Consts.msgPleaseSelectRange, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return null;
 			}
-			Excel.Range r;
-			try { r = adxRangeUtils.RangeByAddressLocal(cbRange.Text); }
-			catch { r = null; }
+			Excel.Range r = MergeSameForm.GetRangeByAddress(null, cbRange.Text, null);
 			if (r == null)
 			{
 				XtraMessageBox.Show(MergeSame.Consts.msgInvalidRange, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -84,14 +81,10 @@ namespace ObroVik.AddIns.xlSwop
 			Excel._Application xlApp = r.Application;
 			using (MergeSameParams param = new MergeSameParams(r, false))
 			{
-				Excel.Range range = (param.isEntireColumn || param.isEntireRow) ? xlApp.Intersect(param.range, param.sheetOfRange.UsedRange) : param.range;
-				if (range == null)
-					return;
 				try
 				{
 					xlApp.ScreenUpdating = false;
-					ProgressForm.DialogExecuteThread(pa => { using (UnMergeSameProcessor processor = new UnMergeSameProcessor(range, pa)) processor.Process(); },
-						param.ProgressCount > 1, param, Text);
+					ProgressForm.DialogExecuteThread(new ActionProcess(xlApp).UnmergeSameExecute, param.ProgressCount > 1, param, Text);
 				}
 				finally
 				{
