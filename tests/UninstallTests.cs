@@ -36,7 +36,7 @@ namespace Tests
 		[Fact]
 		public void PerUserHostRegistrationIsAddedAndRemoved()
 		{
-			string name = "test.addinmodule." + Guid.NewGuid().ToString("N");
+			string name = "Test.AddinModule." + Guid.NewGuid().ToString("N");
 			Registry.CurrentUser.CreateSubKey(Addins).Close();
 			Run.Exe("AddInsUninstallClearReg.exe", "/AddPerUserHostRegistration:" + name);
 			using (var key = Registry.CurrentUser.OpenSubKey(Addins + "\\" + name))
@@ -51,7 +51,7 @@ namespace Tests
 		[Fact]
 		public void PerMachineHostRegistrationIsRemoved()
 		{
-			string name = "test.addinmodule." + Guid.NewGuid().ToString("N");
+			string name = "Test.AddinModule." + Guid.NewGuid().ToString("N");
 			Registry.LocalMachine.CreateSubKey(Addins + "\\" + name).Close();
 			Run.Exe("AddInsUninstallClearReg.exe", "/RemovePerMachineHostRegistration:" + name);
 			Assert.Null(Registry.LocalMachine.OpenSubKey(Addins + "\\" + name));

@@ -62,9 +62,9 @@ namespace AddInsUninstallClearReg {
                                         }
                                         // DeleteSubKey throws when the key is absent. Checking
                                         // first keeps a miss in the 32-bit view from skipping the
-                                        // 64-bit view through the catch. The match uses ordinal,
-                                        // case-sensitive string equality.
-                                        if (names.Contains(keyName))
+                                        // 64-bit view through the catch. The match ignores case, as
+                                        // registry key names do.
+                                        if (names.Contains(keyName, StringComparer.OrdinalIgnoreCase))
                                         {
                                             Trace.WriteLine("@@@ RemovePerMachineHostRegistration remove");
                                             registryKey32.DeleteSubKey(keyName);
@@ -83,7 +83,7 @@ namespace AddInsUninstallClearReg {
                                         {
                                             Trace.WriteLine("@@@ RemovePerMachineHostRegistration key: " + item);
                                         }
-                                        if (names.Contains(keyName))
+                                        if (names.Contains(keyName, StringComparer.OrdinalIgnoreCase))
                                         {
                                             Trace.WriteLine("@@@ RemovePerMachineHostRegistration remove");
                                             registryKey64.DeleteSubKey(keyName);
@@ -171,7 +171,7 @@ namespace AddInsUninstallClearReg {
 										{
 											Trace.WriteLine("@@@ RemovePerUserHostRegistration key: " + item);
 										}
-										if (names.Contains(keyName))
+										if (names.Contains(keyName, StringComparer.OrdinalIgnoreCase))
 										{
 											Trace.WriteLine("@@@ RemovePerUserHostRegistration remove");
 											registryKey32.DeleteSubKey(keyName);
@@ -190,7 +190,7 @@ namespace AddInsUninstallClearReg {
 										{
 											Trace.WriteLine("@@@ RemovePerUserHostRegistration key: " + item);
 										}
-										if (names.Contains(keyName))
+										if (names.Contains(keyName, StringComparer.OrdinalIgnoreCase))
 										{
 											Trace.WriteLine("@@@ RemovePerUserHostRegistration remove");
 											registryKey64.DeleteSubKey(keyName);
