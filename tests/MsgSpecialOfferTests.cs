@@ -80,6 +80,13 @@ namespace Tests
         }
 
         [Fact]
+        public void UninstallOfAnAddinWithoutStatisticFileNameOpensThePageAndTurnsTheWorkbookAddinOff()
+        {
+            Assert.Contains("operation=uninstall&statistics=yes", Start("uninstall", "DataManager", "/opt/suite"));
+            Assert.Equal("0", Values(Suite + "Options")["enableXlamAddin"]);
+        }
+
+        [Fact]
         public void InstallOpensOfferPageAndKeepsTheUdfEntry()
         {
             string page = Start("install", "UlitmateSuite", "/opt/suite");

@@ -102,10 +102,14 @@ namespace AddIns.Templates.Statistic
 			return s;
 		}
 
-		/// <summary>Reads an add-in's file at uninstall; an absent or unreadable file gives an empty statistic.</summary>
+		/// <summary>
+		/// Reads an add-in's file at uninstall; an absent or unreadable file, or an add-in with no
+		/// file name of its own, gives an empty statistic.
+		/// </summary>
 		public static Statistic GetFromFileWhenDeinstall(Addin addin)
 		{
-			return Read(Path.Combine(Path.GetDirectoryName(FileName), (string)typeof(StatisticFileNames).GetField(addin.ToString()).GetValue(null)));
+			var field = typeof(StatisticFileNames).GetField(addin.ToString());
+			return field == null ? new Statistic() : Read(Path.Combine(Path.GetDirectoryName(FileName), (string)field.GetValue(null)));
 		}
 
 		static Statistic Read(string file)
