@@ -68,6 +68,27 @@ public class SumByColorTests
 		Assert.Equal(rows.Values.Select(d => d.Max).ToArray(), Enumerable.Range(1, 3).Select(r => Convert.ToDouble((object)excel.get_Range("D" + r, Type.Missing).Value2)).ToArray());
 	}
 
+	// The ribbon's button picks the colour type after the pane set its tab from the last one: the tab follows it,
+	// and the Fill tab clicked then lists the fill colours.
+	[Fact]
+	public void AllColors_PaneTabFollowsTheColourTypeTheButtonPicks()
+	{
+		var manager = Manager();
+		Sheet();
+		Init(manager, "sumAllColorsInitModelAndController");
+		var controller = manager.sumAllColorsController;
+		controller.DoSumAllColorsViaRibbon(SelectColorOptions.Background);
+		controller.DoSumAllColorsViaRibbon(SelectColorOptions.Font);
+		var view = controller.View;
+		Func<int[]> colors = () => view.TotalsTreeList.Nodes.Select(n => ((ColorData)n.GetValue(view.ValueColumn)).Color).ToArray();
+		Assert.Same(view.tabFont, view.tabControlColorType.ActiveTab);
+		Assert.Contains(Blue, colors());
+		view.tabControlColorType.ActiveTab = view.tabBackground;
+		Assert.Equal(ColorType.Background, controller.Model.CurrentColorType);
+		Assert.Contains(Green, colors());
+		Assert.DoesNotContain(Blue, colors());
+	}
+
 	[Fact]
 	public void OneColor_TotalsThePickedCellsColourAndPastesThem()
 	{

@@ -66,6 +66,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumAllColors
                 Model.CurrentColorType = ColorType.Font;
             else if (options == SelectColorOptions.Background)
                 Model.CurrentColorType = ColorType.Background;
+            View.InitControlsState();
             GetRangeForTotals(pane);
             Excel.Range range = pane.selectRangeControllerItem.GetDataRange();
             if (range == null)
