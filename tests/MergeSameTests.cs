@@ -73,6 +73,30 @@ public class MergeSameTests
 		Assert.Equal("A1:A3 B1:B2 B3:B4", Merged(sheet));
 	}
 
+	// The dialog shown: its command bar (About, Help, Support, Activation) comes in from the form's posted start
+	[Fact]
+	public void MergeSameForm_ShowsItsCommandBar()
+	{
+		NewSheet("a", "a");
+		using (var form = new MergeSameForm("$A$1:$A$2", new ThreadInfo()))
+		{
+			bool shown = false;
+			int ticks = 0;
+			var timer = new Timer { Interval = 200 };
+			timer.Tick += (s, e) =>
+			{
+				if (++ticks < 5) return;
+				timer.Stop();
+				var bar = (Control)typeof(MergeSameForm).GetField("bar1", Flags).GetValue(form);
+				shown = bar != null && bar.Visible;
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToArray()) f.Close();
+			};
+			timer.Start();
+			form.ShowDialog();
+			Assert.True(shown);
+		}
+	}
+
 	// Unmerge: each merged block in the range is split and its cells get the block's value
 	[Fact]
 	public void UnmergeSameForm_SplitsBlocksAndFillsTheirCells()
