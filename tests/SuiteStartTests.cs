@@ -88,6 +88,52 @@ public class SuiteStartTests : IDisposable
 		Assert.False(module.checkBoxAutoBackup.Pressed);
 	}
 
+	/// <summary>Runs the action; each dialog it opens gets the button with the text (Yes, OK), or the form's own step.</summary>
+	static void Answer(Action act, Action<System.Windows.Forms.Form> step)
+	{
+		using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+		{
+			timer.Tick += (s, e) => { foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray()) step(f); };
+			timer.Start();
+			act();
+		}
+	}
+
+	static void Press(System.Windows.Forms.Control parent, string text)
+	{
+		foreach (System.Windows.Forms.Control c in parent.Controls)
+			if (c is System.Windows.Forms.Button && c.Text.Replace("&", "") == text) ((System.Windows.Forms.Button)c).PerformClick();
+	}
+
+	[Fact]
+	public void RestoreFromBackupOpensItsPaneAndRestoresTheSelectedCopy()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "restore" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		AutoBackup.Settings.Folder = Path.Combine(dir, "backups");
+		AutoBackup.Settings.Enabled = true;
+		var excel = (Microsoft.Office.Interop.Excel.Application)module.HostApplication;
+		var book = excel.ActiveWorkbook;
+		book.SaveAs(Path.Combine(dir, "book.xlsx"));
+		AutoBackup.ClearBackupOwnerOperation();
+		Assert.True(AutoBackup.CreateBackup(null, "Swap", book, null, "Tests", false, true));
+		((Microsoft.Office.Interop.Excel.Range)((Microsoft.Office.Interop.Excel._Worksheet)book.ActiveSheet).Cells[2, 1]).Value2 = "changed";
+		// The Backups menu, opened, offers the last copy.
+		module.ribbonMenuBackupList.DoAction();
+		Assert.Equal(new[] { "Restore From Backup ...", "Restore last backup", "Open backup folder" }, module.ribbonMenuBackupList.Controls.Select(c => c.Caption));
+
+		Assert.Equal("", Click("Restore From Backup ..."));
+		var pane = (_TalraRen.AutoBackupTool.AutoBackupRestore)_TalraRen.AutoBackupTool.AddinManager.instance.AutoBackupRestoreTaskPaneItem.TaskPaneInstance;
+		Assert.True(pane.Visible);
+		Assert.Equal("Swap", pane.controlsPanel.table.Nodes.Single().GetValue("OperationName"));
+		pane.controlsPanel.table.Nodes[0].Selected = true;
+		Answer(pane.controlsPanel.buttonRestore.PerformClick, f => { Press(f, "Yes"); Press(f, "OK"); });
+
+		Assert.Equal(1.0, ((Microsoft.Office.Interop.Excel.Range)((Microsoft.Office.Interop.Excel._Worksheet)excel.ActiveSheet).Cells[2, 1]).Value2);
+		Assert.Equal(2, AutoBackup.GetBackupCopies(AutoBackup.GetBackupIdIfBookIsNotBackup(), true).Count);
+		Directory.Delete(dir, true);
+	}
+
 	[Fact]
 	public void HelpHandsThePageToTheShellWithoutADialog()
 	{

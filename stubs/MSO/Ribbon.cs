@@ -85,13 +85,13 @@ namespace ObroVik.MSO
 			return (T)e.Value;
 		}
 
-		/// <summary>The host's click on an enabled control: toggles a toggle control, then raises OnClick.</summary>
+		/// <summary>The host's click on an enabled control: toggles a toggle control, opens a menu (OnCreate), then raises OnClick.</summary>
 		public bool DoAction()
 		{
 			if (!Enabled) return false;
 			if (this is ADXRibbonCheckBox || (this as ADXRibbonButton)?.ToggleButton == true) Pressed = !Pressed;
 			// An exception of the handler goes to the add-in module's OnError, as the framework does.
-			try { OnClick?.Invoke(this, this, Pressed); }
+			try { (this as ADXRibbonMenu)?.DoCreate(); OnClick?.Invoke(this, this, Pressed); }
 			catch (Exception ex) { if (ADXAddinModule.CurrentInstance == null || !ADXAddinModule.CurrentInstance.RaiseError(ex)) throw; }
 			return true;
 		}

@@ -438,6 +438,22 @@ namespace _TalraRen
 
 
     private void ribbonMenuBackupList_OnCreate(object sender, ADXRibbonCreateMenuEventArgs e) {
+      // Built again at each opening from the active workbook's copies, after "Restore From Backup ...".
+      while (ribbonMenuBackupList.Controls.Count > 1) {
+        ribbonMenuBackupList.Controls[1].Dispose();
+        ribbonMenuBackupList.Controls.RemoveAt(1);
+      }
+      if (AutoBackup.ExistsBackupCopies(AutoBackup.GetBackupIdIfBookIsNotBackup())) {
+        addBackupListButton(AutoBackup.RestoreLastBackupButtonID, "Restore last backup");
+        addBackupListButton(AutoBackup.OpenBackupFolderButtonID, "Open backup folder");
+      } else
+        addBackupListButton(AutoBackup.ThereIsNoBackupsButtonID, "There are no backups");
+    }
+
+    private void addBackupListButton(string id, string caption) {
+      var button = new ADXRibbonButton(components) { Id = id, Caption = caption, Ribbons = ADXRibbons.msrExcelWorkbook };
+      button.OnClick += onButtonOpenBackupCopy_OnClick;
+      ribbonMenuBackupList.Controls.Add(button);
     }
 
     private void onButtonOpenBackupCopy_OnClick(object sender, IRibbonControl control, bool pressed) {

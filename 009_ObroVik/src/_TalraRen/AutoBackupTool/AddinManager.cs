@@ -108,6 +108,7 @@ namespace _TalraRen.AutoBackupTool
             instance = this;
             events = mainModule.GetEvents();
             module = mainModule.Instance;
+            ((AddinModule) module).buttonRestoreFromBackup.OnClick += ButtonAutoBackupRestoreOnClick;
             module.AddinInitialize += onModule_AddinInitialize;
             module.AddinStartupComplete += onModule_AddinStartupComplete;
             module.AddinFinalize += onModule_AddinFinalize;
