@@ -135,6 +135,25 @@ public class SuiteStartTests : IDisposable
 	}
 
 	[Fact]
+	public void NumberOfBackupCopiesSetInTheSettingsIsKeptForTheNextStart()
+	{
+		Answer(() => module.buttonAutoBackupSettings.DoAction(), f =>
+		{
+			foreach (var copies in f.Controls.OfType<System.Windows.Forms.NumericUpDown>()) copies.Value = 7;
+			Press(f, "OK");
+		});
+		Assert.Equal(7, AutoBackup.Settings.MaxCopies);
+		// A new start begins from the defaults and reads the kept settings.
+		AutoBackup.Settings.MaxCopies = 20;
+		var again = new _TalraRen.AddinModule();
+		again.ConnectToHost(ObroVikHost.Program.CreateExcel(""));
+		again.Disconnect();
+		Assert.Equal(7, AutoBackup.Settings.MaxCopies);
+		AutoBackup.Settings.MaxCopies = 20;
+		AutoBackup.SaveSettings();
+	}
+
+	[Fact]
 	public void HelpHandsThePageToTheShellWithoutADialog()
 	{
 		// Mono cannot shell-execute an address: the help helper takes the failure itself, no error reaches the user.
