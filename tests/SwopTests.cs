@@ -117,6 +117,34 @@ public class SwopTests
 		Assert.Equal("1,2,3,x,y,z", Text(sheet, "A1:A3") + "," + Text(sheet, "B1:B3"));
 	}
 
+	// Swap with formulas: adjusting moves a formula's relative references with it, keeping leaves them as written,
+	// values only puts what the formula gives.
+	[Theory]
+	[InlineData("radioMoveFormulaRefrences", "1,=E1*2")]
+	[InlineData("radioSaveFormulaRefrences", "1,=B1*2")]
+	[InlineData("radioOnlyValues", "1,10")]
+	public void SwapWithFormulas_AdjustsKeepsOrTakesTheValue(string formulaOption, string second)
+	{
+		var sheet = NewSheet("1,5,,x", "=B1*2,6,,y");
+		sheet.get_Range("A1", Type.Missing).Select();
+		Assert.Equal("", SwapOk("A1:A2", "D1:D2", formulaOption));
+		Assert.Equal("x,y", Text(sheet, "A1:A2"));
+		Assert.Equal(second, Text(sheet, "D1:D2"));
+	}
+
+	/// <summary>Flip's form with the range set and the formula option chosen; OK pressed.</summary>
+	static void FlipOk(string type, string address, string formulaOption = "radioMoveFormulaRefrences")
+	{
+		using (var info = new AdxThreadInfo(ObroVik.AddIns.xlSwop.Swop.Consts.GetThreadInfoProperties()))
+		using (var form = new FlipForm(address, (FlipFormType)Enum.Parse(typeof(FlipFormType), type), info))
+		{
+			((ObroVik.AddIns.Controllers.SelectRangeControllerItem)typeof(FlipForm).GetField("selectRangeControllerItem", Flags).GetValue(form)).Reset(address);
+			((CheckBox)typeof(FlipForm).GetField("checkBoxBackup", Flags).GetValue(form)).Checked = false;
+			((RadioButton)typeof(FlipForm).GetField(formulaOption, Flags).GetValue(form)).Checked = true;
+			Assert.Equal("", Answering(() => typeof(FlipForm).GetMethod("onButtonOK_Click", Flags).Invoke(form, new object[] { null, EventArgs.Empty })));
+		}
+	}
+
 	// Flip: the range is turned upside down (rows) or left to right (columns); the form hands the flip to the manager.
 	[Theory]
 	[InlineData("Vertical", "A1:B3", "3,c,2,b,1,a")]
@@ -125,14 +153,21 @@ public class SwopTests
 	{
 		var sheet = NewSheet("1,a", "2,b", "3,c");
 		sheet.get_Range("A1", Type.Missing).Select();
-		using (var info = new AdxThreadInfo(ObroVik.AddIns.xlSwop.Swop.Consts.GetThreadInfoProperties()))
-		using (var form = new FlipForm(address, (FlipFormType)Enum.Parse(typeof(FlipFormType), type), info))
-		{
-			((ObroVik.AddIns.Controllers.SelectRangeControllerItem)typeof(FlipForm).GetField("selectRangeControllerItem", Flags).GetValue(form)).Reset(address);
-			((CheckBox)typeof(FlipForm).GetField("checkBoxBackup", Flags).GetValue(form)).Checked = false;
-			Assert.Equal("", Answering(() => typeof(FlipForm).GetMethod("onButtonOK_Click", Flags).Invoke(form, new object[] { null, EventArgs.Empty })));
-		}
+		FlipOk(type, address);
 		Assert.Equal(flipped, Text(sheet, address));
+	}
+
+	// Flip with formulas, as Swap: a formula moved two rows down reads two rows further down, keeps what it read, or becomes its value.
+	[Theory]
+	[InlineData("radioMoveFormulaRefrences", "3,2,=B5*2")]
+	[InlineData("radioSaveFormulaRefrences", "3,2,=B3*2")]
+	[InlineData("radioOnlyValues", "3,2,14")]
+	public void FlipWithFormulas_AdjustsKeepsOrTakesTheValue(string formulaOption, string flipped)
+	{
+		var sheet = NewSheet("=B3*2,5", "2,6", "3,7");
+		sheet.get_Range("A1", Type.Missing).Select();
+		FlipOk("Vertical", "A1:A3", formulaOption);
+		Assert.Equal(flipped, Text(sheet, "A1:A3"));
 	}
 	static string MergeSame(Excel._Worksheet sheet, string address)
 	{

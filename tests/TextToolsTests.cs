@@ -235,12 +235,15 @@ public class TextToolsTests
 		Assert.Equal("red apple|green pear|Red plum", Column(sheet, "A", 3));
 	}
 
-	[Fact]
-	public void Substrings_RemoveRowsThatHoldASubstring()
+	// Every row that holds a substring goes: "red" is found in rows 1 and 3, which the suite deletes as one range of two areas.
+	[Theory]
+	[InlineData("D2", "red apple|Red plum|")]
+	[InlineData("D1", "green pear||")]
+	public void Substrings_RemoveRowsThatHoldASubstring(string substrings, string left)
 	{
 		var sheet = Fruit();
-		Substrings(sheet, SubstringOperation.RemoveRowsBySubstrings, "A1:A3", "D2");
-		Assert.Equal("red apple|Red plum|", Column(sheet, "A", 3));
+		Substrings(sheet, SubstringOperation.RemoveRowsBySubstrings, "A1:A3", substrings);
+		Assert.Equal(left, Column(sheet, "A", 3));
 		Assert.Null(Cell(sheet, "B1"));
 	}
 

@@ -92,6 +92,19 @@ public class CardViewTests
         Assert.Null(At(s, "A3"));
     }
 
+    // A hidden record gets no card; the records after it still do.
+    [Fact]
+    public void AHiddenRowIsLeftOut_TheRecordsAfterItStillBecomeCards()
+    {
+        var wizard = Wizard("Name,Age;Ann,30;Bob,41;Cid,52;Dan,63", "A1:B5");
+        ((Excel._Worksheet)ObroVik.AddIns.XL.adxExcelUtils.Application.excelApp.ActiveSheet).get_Range("A3", System.Type.Missing).EntireRow.Hidden = true;
+        wizard.Accept();
+        var view = new ObroVik.AddIns.xlCardView.CardView();
+        view.Execute(wizard.SelectRangeControllerItem);
+        var s = view.Result;
+        Assert.Equal(new object[] { "Ann", "Cid", "Dan", 63.0, null }, new[] { At(s, "B1"), At(s, "E1"), At(s, "B4"), At(s, "B5"), At(s, "E4") });
+    }
+
     [Fact]
     public void EmptyRange_KeepsTheWizardOpen()
     {

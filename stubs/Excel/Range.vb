@@ -583,7 +583,11 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			EachStored(Function(c) New CellData With {.V = c.V, .F = c.F, .NF = c.NF, .IC = c.IC, .FC = c.FC, .Bold = c.Bold, .Italic = c.Italic, .Locked = c.Locked, .HAlign = c.HAlign, .WrapText = c.WrapText, .Pattern = c.Pattern})
 		End Sub
 		Public Function Delete(Optional Shift As Object = Nothing) As Object Implements Range.Delete
-			S.Shift(F, If(Opt(Shift), CInt(Shift), If(Mode = 2 OrElse (F.R1 = 1 AndAlso F.R2 = MaxRows), XlDeleteShiftDirection.xlShiftToLeft, XlDeleteShiftDirection.xlShiftUp)), True)
+			Dim dir = If(Opt(Shift), CInt(Shift), If(Mode = 2 OrElse (F.R1 = 1 AndAlso F.R2 = MaxRows), XlDeleteShiftDirection.xlShiftToLeft, XlDeleteShiftDirection.xlShiftUp))
+			' Every area goes, the last first, so the areas before it have not moved yet.
+			For Each x In A.OrderByDescending(Function(y) If(dir = XlDeleteShiftDirection.xlShiftUp, y.R1, y.C1))
+				S.Shift(x, dir, True)
+			Next
 			Return True
 		End Function
 		Public Function AddComment(Optional Text As Object = Nothing) As Comment Implements Range.AddComment
@@ -732,16 +736,26 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			PasteFrom(S.App.Clipboard, Paste, Opt(SkipBlanks) AndAlso CBool(SkipBlanks), Opt(Transpose) AndAlso CBool(Transpose))
 			Return True
 		End Function
+		''' <summary>Pastes every area of the copied range, closed up as Excel pastes them (the rows and columns between areas left out);
+		''' a values paste takes what a formula gives, a formulas paste moves its relative references as far as the cell moves.</summary>
 		Friend Sub PasteFrom(src As RangeObj, what As XlPasteType, skipBlanks As Boolean, transpose As Boolean)
-			Dim a = src.A(0), cells As New List(Of Tuple(Of Integer, Integer, CellData))
-			For r1 = a.R1 To a.R2
-				For c1 = a.C1 To a.C2
-					Dim c = src.S.Peek(r1, c1)
-					cells.Add(Tuple.Create(If(transpose, c1 - a.C1, r1 - a.R1), If(transpose, r1 - a.R1, c1 - a.C1), If(c Is Nothing, Nothing, c.Clone())))
-				Next
-			Next
 			Dim vals = what = XlPasteType.xlPasteAll OrElse what = XlPasteType.xlPasteAllExceptBorders OrElse what = XlPasteType.xlPasteAllUsingSourceTheme OrElse what = XlPasteType.xlPasteAllMergingConditionalFormats OrElse what = XlPasteType.xlPasteValues OrElse what = XlPasteType.xlPasteValuesAndNumberFormats OrElse what = XlPasteType.xlPasteFormulas OrElse what = XlPasteType.xlPasteFormulasAndNumberFormats
 			Dim formulas = vals AndAlso what <> XlPasteType.xlPasteValues AndAlso what <> XlPasteType.xlPasteValuesAndNumberFormats
+			Dim cells As New List(Of Tuple(Of Integer, Integer, CellData))
+			Dim rs = src.A.SelectMany(Function(x) Enumerable.Range(x.R1, x.R2 - x.R1 + 1)).Distinct().OrderBy(Function(i) i).ToList()
+			Dim cs = src.A.SelectMany(Function(x) Enumerable.Range(x.C1, x.C2 - x.C1 + 1)).Distinct().OrderBy(Function(i) i).ToList()
+			For Each ar In src.A
+				Dim got = If(vals AndAlso Not formulas, XlsxFile.Calc(src.S, ar), Nothing)
+				For r1 = ar.R1 To ar.R2
+					For c1 = ar.C1 To ar.C2
+						Dim c = src.S.Peek(r1, c1), i = rs.BinarySearch(r1), j = cs.BinarySearch(c1)
+						If c IsNot Nothing Then c = c.Clone()
+						If c IsNot Nothing AndAlso got IsNot Nothing AndAlso got.ContainsKey(src.S.Key(r1, c1)) Then c.V = got(src.S.Key(r1, c1))
+						If c IsNot Nothing AndAlso formulas AndAlso c.F IsNot Nothing Then c.F = XlsxFile.ToA1(XlsxFile.ToA1(c.F, r1, c1, True), F.R1 + If(transpose, j, i), F.C1 + If(transpose, i, j))
+						cells.Add(Tuple.Create(If(transpose, j, i), If(transpose, i, j), c))
+					Next
+				Next
+			Next
 			Dim nf = vals AndAlso what <> XlPasteType.xlPasteValues AndAlso what <> XlPasteType.xlPasteFormulas
 			Dim fmt = what = XlPasteType.xlPasteAll OrElse what = XlPasteType.xlPasteAllExceptBorders OrElse what = XlPasteType.xlPasteAllUsingSourceTheme OrElse what = XlPasteType.xlPasteAllMergingConditionalFormats OrElse what = XlPasteType.xlPasteFormats
 			Dim comments = fmt AndAlso what <> XlPasteType.xlPasteFormats OrElse what = XlPasteType.xlPasteComments
