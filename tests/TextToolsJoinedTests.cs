@@ -56,8 +56,7 @@ public class TextToolsJoinedTests
 		Assert.Equal("", Spell(sheet, "A4", "B4", false));
 	}
 
-	// Leading Zeros: the button takes the selection's visible used cells; the dialog (after the licence check) gives the number of digits
-	// (it offers the longest length, which Excel's MAX/LEN measure: the stand-in has no formula engine); then the zeros are added.
+	// Leading Zeros: the button takes the selection's visible used cells; the dialog (after the licence check) gives the number of digits; then the zeros are added.
 	static FormatRunningParams AddZeros(Excel._Worksheet sheet, string address, int digits)
 	{
 		var prms = new FormatRunningParams(null);
@@ -78,6 +77,38 @@ public class TextToolsJoinedTests
 		Assert.True(AddZeros(sheet, "B1:B2", 6).RangeIsNumber);
 		Assert.Equal("000000", sheet.get_Range("B1", Type.Missing).NumberFormat);
 		Assert.Equal(42d, sheet.get_Range("B1", Type.Missing).Value2);
+		Assert.Equal("000042", sheet.get_Range("B1", Type.Missing).Text);
 		Assert.Null(AddZeros(sheet, "D5:D9", 4).Areas);
+	}
+
+	// The dialog as the button opens it on the measured selection: it offers the longest length (Excel's MAX(LEN(...))), to which the zeros
+	// are added after OK; with the range box emptied, OK warns and the dialog stays open.
+	[Fact]
+	public void LeadingZeros_TheDialogOffersTheLongestLength_AnEmptyRangeIsRefused()
+	{
+		var excel = ObroVikHost.Program.CreateExcel("");
+		new _TalraRen.AddinModule().ConnectToHost(excel);
+		var sheet = (Excel._Worksheet)excel.ActiveSheet;
+		sheet.get_Range("A1:A3", Type.Missing).Value2 = new object[,] { { "5" }, { "123" }, { "4567" } };
+		sheet.get_Range("A1:A3", Type.Missing).Select();
+		var prms = new FormatRunningParams(null);
+		prms.Init((Excel.Range)excel.Selection);
+		string warned = null;
+		using (var form = new LeadingZerroForm(prms))
+		using (var timer = new Timer { Interval = 200 })
+		{
+			timer.Tick += (s, e) => { foreach (Form f in new System.Collections.ArrayList(Application.OpenForms)) if (f != form) { warned = f.Text; f.Close(); } };
+			timer.Start();
+			form.Show();
+			for (int i = 0; i < 50 && Field<Control>(form, "edNumberOfDigits").Text != "4"; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+			Assert.Equal("4", Field<Control>(form, "edNumberOfDigits").Text);
+			FormatOperationsModule.addLeadingZerrosByMaxLength(new ProgressValueArgs { DataObj = prms });
+			Assert.Equal("0005,0123,4567", string.Join(",", new[] { "A1", "A2", "A3" }.Select(a => sheet.get_Range(a, Type.Missing).Value2)));
+			warned = null;
+			form.selectRangeControllerItem.SetText("", true);
+			typeof(LeadingZerroForm).GetMethod("on_ButtonOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+			Assert.Equal(DialogResult.None, form.DialogResult);
+			Assert.Equal(ObroVik.LeadingZeros.Localization.strings.ProductNameShort, warned);
+		}
 	}
 }

@@ -397,14 +397,15 @@ Namespace Microsoft.Office.Interop.Excel
 																						  Return CellRef(a.R1, a.C1, absR, absC, toStyle, rel)
 																					  End Function)
 		End Function
-		''' <summary>Works out no formula here (a cell's formula is worked out where its value is read, Xlsx.vb): a reference evaluates to its range, a call of a function the host registered in Macros (an add-in's worksheet function) runs it on its arguments (text in quotes, numbers, TRUE/FALSE, references), anything else is #NAME?.</summary>
+		''' <summary>A reference evaluates to its range, a call of a function the host registered in Macros (an add-in's worksheet function) runs it on its arguments (text in quotes, numbers, TRUE/FALSE, references);
+		''' any other formula is worked out on the active sheet by ClosedXML's calc engine (Xlsx.vb), and one it cannot take is #NAME?.</summary>
 		Public Function Evaluate(Name As Object) As Object Implements _Application.Evaluate
 			Dim c = RegularExpressions.Regex.Match(CStr(Name).TrimStart("="c), "^(\w+)\((.*)\)$"), f As Func(Of Object(), Object) = Nothing
 			If c.Success AndAlso Macros.TryGetValue(c.Groups(1).Value, f) Then Return f(RegularExpressions.Regex.Matches(c.Groups(2).Value, "\s*(""[^""]*""|[^,]*?)\s*(,|$)").Cast(Of RegularExpressions.Match)().Where(Function(a) a.Length > 0).Select(Function(a) EvaluateArgument(a.Groups(1).Value)).ToArray())
 			Try
 				Return Range(CStr(Name).TrimStart("="c))
 			Catch ex As COMException
-				Return -2146826259
+				Return XlsxFile.Evaluate(Sheet, CStr(Name).TrimStart("="c))
 			End Try
 		End Function
 		Private Function EvaluateArgument(a As String) As Object

@@ -406,9 +406,12 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		Public Sub SetFormulaR1C1(RHS As Object) Implements StandIn.IRangeSetters.set_FormulaR1C1
 			FormulaR1C1 = RHS
 		End Sub
+		''' <summary>The first cell's value as its number format shows it ("000000" shows 42 as 000042).</summary>
 		Public ReadOnly Property Text As Object Implements Range.Text
 			Get
-				Return XlAddr.Text(CType(Item(1, 1), RangeObj).ValueOf())
+				Dim v = CType(Item(1, 1), RangeObj).ValueOf(), fmt = CStr(If(S.Peek(F.R1, F.C1), S.Blank).NF), nf = New ExcelNumberFormat.NumberFormat(fmt)
+				If fmt <> "General" AndAlso nf.IsValid AndAlso (TypeOf v Is Double OrElse TypeOf v Is DateTime) Then Return nf.Format(v, Globalization.CultureInfo.CurrentCulture)
+				Return XlAddr.Text(v)
 			End Get
 		End Property
 		Private Function Same(pick As Func(Of CellData, Object)) As Object

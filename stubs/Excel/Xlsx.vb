@@ -76,8 +76,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 					Dim ws = wb.Worksheet(s.Book.SheetList.IndexOf(s) + 1)
 					For Each k In keys
 						Try
-							Dim v = ws.Cell(CInt(k >> 16), CInt(k And &HFFFF)).Value
-							res(k) = If(v.IsError, CObj(Errs(CInt(v.GetError()))), If(v.IsNumber, CObj(v.GetNumber()), If(v.IsBoolean, CObj(v.GetBoolean()), If(v.IsText, CObj(v.GetText()), If(v.IsDateTime, CObj(v.GetDateTime()), If(v.IsTimeSpan, CObj(v.GetTimeSpan().TotalDays), Nothing))))))
+							res(k) = Got(ws.Cell(CInt(k >> 16), CInt(k And &HFFFF)).Value)
 						Catch ex As Exception
 						End Try
 					Next
@@ -85,6 +84,39 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			Catch ex As Exception
 			End Try
 			Return res
+		End Function
+
+		''' <summary>What a formula (without "=") gives on the sheet, worked out by ClosedXML's calc engine on a copy of the book, as Excel's Evaluate gives it; #NAME? when the engine cannot take it.</summary>
+		Public Function Evaluate(s As WorksheetObj, formula As String) As Object
+			Try
+				Using wb = Mirror(s.Book, True)
+					Dim ws = wb.Worksheet(s.Book.SheetList.IndexOf(s) + 1)
+					Return Got(ws.Evaluate(Regex.Replace(formula, "(\w+)\((\$?[A-Za-z]{1,3}\$?\d+:\$?[A-Za-z]{1,3}\$?\d+)\)", Function(m) EachCell(ws, m))))
+				End Using
+			Catch ex As Exception
+				Return -2146826259
+			End Try
+		End Function
+
+		''' <summary>Excel works a function that takes one value out for each cell of a range it is given (MAX(LEN(A1:A3))); the engine, wanting one value, asks for the
+		''' formula's cell instead: such a call goes into helper cells, one for each cell of the range, in the sheet's last free column, which the formula then reads.</summary>
+		Private Function EachCell(ws As IXLWorksheet, m As Match) As String
+			Try
+				ws.Evaluate(m.Value)
+				Return m.Value
+			Catch ex As InvalidOperationException
+				Dim cells = ws.Range(m.Groups(2).Value).Cells().ToList(), col = XlAddr.MaxCols
+				While Not ws.Column(col).IsEmpty() : col -= 1 : End While
+				For i = 0 To cells.Count - 1
+					ws.Cell(i + 1, col).FormulaA1 = m.Groups(1).Value & "(" & cells(i).Address.ToStringRelative() & ")"
+				Next
+				Return ws.Range(1, col, cells.Count, col).RangeAddress.ToStringFixed(ClosedXML.Excel.XLReferenceStyle.A1)
+			End Try
+		End Function
+
+		''' <summary>A value of the engine as Excel gives it: a number, text, a logical, a date, or an error code.</summary>
+		Private Function Got(v As XLCellValue) As Object
+			Return If(v.IsError, CObj(Errs(CInt(v.GetError()))), If(v.IsNumber, CObj(v.GetNumber()), If(v.IsBoolean, CObj(v.GetBoolean()), If(v.IsText, CObj(v.GetText()), If(v.IsDateTime, CObj(v.GetDateTime()), If(v.IsTimeSpan, CObj(v.GetTimeSpan().TotalDays), Nothing))))))
 		End Function
 
 		''' <summary>A formula in R1C1 style as Excel keeps it, in A1 style for the cell at r, c (and back); one that does not parse stays as given.</summary>

@@ -217,6 +217,8 @@ namespace ObroVik.LeadingZeros {
       // Each new range recomputes prms, and the spinner then shows the digit count prms derives
       // from it.
       excel.Range sourceRange = e.Item.SelectedRange.GetRange();
+      // An emptied range box keeps the digits; OK then asks for a range.
+      if(sourceRange == null) return;
       prms.Init(sourceRange);
       edNumberOfDigits.Text = prms.FormatLength.ToString();
       System.Runtime.InteropServices.Marshal.ReleaseComObject(sourceRange);
