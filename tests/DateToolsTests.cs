@@ -205,6 +205,19 @@ public class DateToolsTests
 		Assert.Equal("abc", B2(sheet));
 	}
 
+	// A locked cell on a protected sheet: the popup says it is read-only, and a date picked in it does not go in (Excel refuses the write).
+	[Fact]
+	public void Picker_ALockedCellOfAProtectedSheetIsReadOnly()
+	{
+		Excel._Worksheet sheet;
+		var manager = NewPicker(out sheet);
+		sheet.Protect(Type.Missing);
+		string caption = null;
+		InPicker(manager, null, w => caption = w.Text, Click(new DateTime(DateTime.Today.Year, DateTime.Today.Month, 15), true));
+		Assert.EndsWith("(Read-only)", caption);
+		Assert.Equal("abc", B2(sheet));
+	}
+
 	// Excel's 1900 date system counts 29-Feb-1900, which never was: days before March shift by one each way.
 	[Theory]
 	[InlineData(false, "1900-01-15", "1900-01-16", "1900-01-14")]

@@ -121,10 +121,10 @@ public class SuiteCommonTests
 		Assert.Null(LaunchConditions.Failure(LaunchConditions.lcKind.lcWorkbook, two, out ask));
 		Assert.NotNull(LaunchConditions.Failure(LaunchConditions.lcKind.lcSingleCellSelection, two, out ask));
 		Assert.Null(LaunchConditions.Failure(LaunchConditions.lcKind.ckIsWorksheetProtected, two, out ask));
+		sheet.get_Range("A1", Type.Missing).Value2 = 1;
 		sheet.Protect(Type.Missing);
 		Assert.NotNull(LaunchConditions.Failure(LaunchConditions.lcKind.ckIsWorksheetProtected, two, out ask));
 		Assert.False(ask);
-		sheet.get_Range("A1", Type.Missing).Value2 = 1;
 		Assert.NotNull(LaunchConditions.Failure(LaunchConditions.lcKind.CellsToWrite, two, out ask));
 		Assert.True(ask);
 		Assert.Equal(LaunchConditions.CheckResult.Continue, LaunchConditions.Check(null, "t", LaunchConditions.lcKind.ToolButton));

@@ -307,6 +307,8 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			Return arr
 		End Function
 		Private Sub SetVals(v As Object, put As Action(Of Integer, Integer, Object))
+			' Excel refuses to write into a locked cell of a protected sheet, unless the sheet is protected for the user interface only.
+			If S.Protected_ AndAlso Not S.UserInterfaceOnly_ AndAlso AllCells().Any(Function(p) True.Equals(If(S.Peek(p(0), p(1)), S.Blank).Locked)) Then Throw New COMException("Exception from HRESULT: 0x800A03EC")
 			Dim arr = TryCast(v, Array)
 			For Each x In A
 				For rr = x.R1 To x.R2

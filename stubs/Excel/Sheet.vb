@@ -60,7 +60,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		Public ReadOnly CellStore As New Dictionary(Of Long, CellData), Merges As New List(Of Area), HiddenRows As New HashSet(Of Integer), HiddenCols As New HashSet(Of Integer)
 		Public ReadOnly ColWidths As New Dictionary(Of Integer, Double), RowHeights As New Dictionary(Of Integer, Double), Links As New List(Of Hyperlink), ShapeList As New List(Of Shape)
 		Public ReadOnly Blank As New CellData
-		Public Selection As RangeObj, ActiveCellPos As Integer() = {1, 1}, Protected_ As Boolean
+		Public Selection As RangeObj, ActiveCellPos As Integer() = {1, 1}, Protected_ As Boolean, UserInterfaceOnly_ As Boolean
 		Private _name As String
 
 		Public Sub New(book As _Workbook, name As String)
@@ -274,7 +274,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			End Get
 		End Property
 		Public Sub Protect(Optional Password As Object = Nothing, Optional DrawingObjects As Object = Nothing, Optional Contents As Object = Nothing, Optional Scenarios As Object = Nothing, Optional UserInterfaceOnly As Object = Nothing, Optional AllowFormattingCells As Object = Nothing, Optional AllowFormattingColumns As Object = Nothing, Optional AllowFormattingRows As Object = Nothing, Optional AllowInsertingColumns As Object = Nothing, Optional AllowInsertingRows As Object = Nothing, Optional AllowInsertingHyperlinks As Object = Nothing, Optional AllowDeletingColumns As Object = Nothing, Optional AllowDeletingRows As Object = Nothing, Optional AllowSorting As Object = Nothing, Optional AllowFiltering As Object = Nothing, Optional AllowUsingPivotTables As Object = Nothing) Implements _Worksheet.Protect
-			Protected_ = True
+			Protected_ = True : UserInterfaceOnly_ = Opt(UserInterfaceOnly) AndAlso CBool(UserInterfaceOnly)
 		End Sub
 		Public Filter As AutoFilter, LastFind As Object(), Tables As New List(Of ListObject)
 		Public ReadOnly Property AutoFilter As AutoFilter Implements _Worksheet.AutoFilter
