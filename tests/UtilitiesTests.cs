@@ -160,6 +160,30 @@ public class QuickToolsTests
         Assert.Equal(new object[] { 15.0, "x", 9.0, 7.0 }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
         Assert.Equal(150.0, ObroVik.AddIns.xlQuickTools.RangeOperationsModule.Compute(200, "-%", 25));
     }
+
+    // Convert to value (the button's doTransform): each formula of the selection becomes what it gives, through Excel's Paste Values.
+    [Fact]
+    public void ConvertToValue_FormulasBecomeWhatTheyGive()
+    {
+        var s = Sheet("1,2,x");
+        s.get_Range("C1", System.Type.Missing).Formula = "=A1+B1";
+        s.get_Range("A1:C1", System.Type.Missing).Select();
+        typeof(ObroVik.AddIns.xlQuickTools.FormulaToValueModule).GetMethod("doTransform", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new ObroVik.AddIns.xlQuickTools.FormulaToValueModule(), null);
+        Assert.Equal("3", s.get_Range("C1", System.Type.Missing).Formula);
+    }
+
+    // Insert picture into comment (the button's addPictureComment on the picked file): the comment's box takes the picture's size and the picture as its fill.
+    [Fact]
+    public void PictureComment_TheCommentBoxTakesThePictureAndItsSize()
+    {
+        var s = Sheet("a");
+        var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".png");
+        using (var picture = new System.Drawing.Bitmap(40, 30)) picture.Save(file);
+        typeof(ObroVik.AddIns.xlQuickTools.PictureCommentsModule).GetMethod("addPictureComment", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new ObroVik.AddIns.xlQuickTools.PictureCommentsModule(), new object[] { s.get_Range("A1", System.Type.Missing), file });
+        var box = s.get_Range("A1", System.Type.Missing).Comment.Shape;
+        Assert.Equal(new object[] { 40f, 30f, file }, new object[] { box.Width, box.Height, box.Fill.PictureFile });
+        System.IO.File.Delete(file);
+    }
 }
 
 // Cross Selection: the toggle hands on, behind the licence check, to showLayout: a WindowContext of the active window (its panes and
@@ -221,7 +245,7 @@ public class WatermarkTests
 
     static string Picture(int size)
     {
-        var file = System.IO.Path.GetTempFileName() + ".png";
+        var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".png");
         using (var b = new System.Drawing.Bitmap(size, size)) b.Save(file, System.Drawing.Imaging.ImageFormat.Png);
         return file;
     }
@@ -336,7 +360,7 @@ public class PictureToCellsTests
 
     static string Picture(int width, int height)
     {
-        var file = System.IO.Path.GetTempFileName() + ".png";
+        var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".png");
         using (var b = new System.Drawing.Bitmap(width, height)) b.Save(file, System.Drawing.Imaging.ImageFormat.Png);
         return file;
     }

@@ -373,7 +373,7 @@ Namespace Microsoft.Office.Interop.Excel
 				If TypeOf v Is Boolean AndAlso Not CBool(v) OrElse Not TypeOf v Is Boolean AndAlso CInt(v) = 0 Then Clipboard = Nothing
 			End Set
 		End Property
-		Public ReadOnly Property CommandBars As New Microsoft.Office.Core.CommandBars Implements _Application.CommandBars
+		Public ReadOnly Property CommandBars As New Microsoft.Office.Core.CommandBars(Me) Implements _Application.CommandBars
 		Public ReadOnly Property Dialogs As New Dialogs Implements _Application.Dialogs
 		Public ReadOnly Property WorksheetFunction As New WorksheetFunction Implements _Application.WorksheetFunction
 		''' <summary>The add-ins Excel knows (none until the host adds them).</summary>

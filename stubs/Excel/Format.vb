@@ -225,9 +225,12 @@ Namespace Microsoft.Office.Interop.Excel
 			End Get
 		End Property
 		Public Property Author As String = Environment.UserName
+		Private _shape As Shape
+		''' <summary>The comment's box: one shape, kept with the comment, so its size and fill stay as set.</summary>
 		Public ReadOnly Property Shape As Shape
 			Get
-				Return New Shape(CType(R, RangeObj).S) With {.Name = "Comment " & R.Address(False, False), .Type = Microsoft.Office.Core.MsoShapeType.msoComment}
+				If _shape Is Nothing Then _shape = New Shape(CType(R, RangeObj).S) With {.Name = "Comment " & R.Address(False, False), .Type = Microsoft.Office.Core.MsoShapeType.msoComment}
+				Return _shape
 			End Get
 		End Property
 		Public Property Visible As Boolean

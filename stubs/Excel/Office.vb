@@ -99,7 +99,10 @@ Namespace Microsoft.Office.Core
 	''' <summary>The application's command bars, created by name on first use (such as "Cell").</summary>
 	Public Class CommandBars
 		Implements Collections.IEnumerable
-		Private ReadOnly L As New Collections.Generic.List(Of CommandBar)
+		Private ReadOnly L As New Collections.Generic.List(Of CommandBar), App As Microsoft.Office.Interop.Excel._Application
+		Public Sub New(app As Microsoft.Office.Interop.Excel._Application)
+			Me.App = app
+		End Sub
 		Default Public ReadOnly Property Item(Index As Object) As CommandBar
 			Get
 				If Not TypeOf Index Is String Then Return L(CInt(Index) - 1)
@@ -121,6 +124,12 @@ Namespace Microsoft.Office.Core
 			Next
 			Return Nothing
 		End Function
+		''' <summary>Runs a built-in control by its id, as a click on it does: "PasteValues" pastes the values of the copied cells into the selection
+		''' (the only one the suite runs); a control that cannot run fails.</summary>
+		Public Sub ExecuteMso(idMso As String)
+			If idMso <> "PasteValues" Then Throw New COMException("Method 'ExecuteMso' of object '_CommandBars' failed")
+			CType(App.Selection, Microsoft.Office.Interop.Excel.Range).PasteSpecial(Microsoft.Office.Interop.Excel.XlPasteType.xlPasteValues)
+		End Sub
 		Public Function GetEnumerator() As Collections.IEnumerator Implements Collections.IEnumerable.GetEnumerator
 			Return L.GetEnumerator()
 		End Function
