@@ -373,7 +373,7 @@ Namespace Microsoft.Office.Interop.Excel
 				If TypeOf v Is Boolean AndAlso Not CBool(v) OrElse Not TypeOf v Is Boolean AndAlso CInt(v) = 0 Then Clipboard = Nothing
 			End Set
 		End Property
-		Public ReadOnly Property CommandBars As New Microsoft.Office.Core.CommandBars Implements _Application.CommandBars
+		Public ReadOnly Property CommandBars As New Microsoft.Office.Core.CommandBars(Me) Implements _Application.CommandBars
 		Public ReadOnly Property Dialogs As New Dialogs Implements _Application.Dialogs
 		Public ReadOnly Property WorksheetFunction As New WorksheetFunction Implements _Application.WorksheetFunction
 		''' <summary>The add-ins Excel knows (none until the host adds them).</summary>
@@ -397,14 +397,15 @@ Namespace Microsoft.Office.Interop.Excel
 																						  Return CellRef(a.R1, a.C1, absR, absC, toStyle, rel)
 																					  End Function)
 		End Function
-		''' <summary>Works out no formula here (a cell's formula is worked out where its value is read, Xlsx.vb): a reference evaluates to its range, a call of a function the host registered in Macros (an add-in's worksheet function) runs it on its arguments (text in quotes, numbers, TRUE/FALSE, references), anything else is #NAME?.</summary>
+		''' <summary>A reference evaluates to its range, a call of a function the host registered in Macros (an add-in's worksheet function) runs it on its arguments (text in quotes, numbers, TRUE/FALSE, references);
+		''' any other formula is worked out on the active sheet by ClosedXML's calc engine (Xlsx.vb), and one it cannot take is #NAME?.</summary>
 		Public Function Evaluate(Name As Object) As Object Implements _Application.Evaluate
 			Dim c = RegularExpressions.Regex.Match(CStr(Name).TrimStart("="c), "^(\w+)\((.*)\)$"), f As Func(Of Object(), Object) = Nothing
 			If c.Success AndAlso Macros.TryGetValue(c.Groups(1).Value, f) Then Return f(RegularExpressions.Regex.Matches(c.Groups(2).Value, "\s*(""[^""]*""|[^,]*?)\s*(,|$)").Cast(Of RegularExpressions.Match)().Where(Function(a) a.Length > 0).Select(Function(a) EvaluateArgument(a.Groups(1).Value)).ToArray())
 			Try
 				Return Range(CStr(Name).TrimStart("="c))
 			Catch ex As COMException
-				Return -2146826259
+				Return XlsxFile.Evaluate(Sheet, CStr(Name).TrimStart("="c))
 			End Try
 		End Function
 		Private Function EvaluateArgument(a As String) As Object
