@@ -73,7 +73,8 @@ public class MergeSameTests
 		Assert.Equal("A1:A3 B1:B2 B3:B4", Merged(sheet));
 	}
 
-	// The dialog shown: its command bar (About, Help, Support, Activation) comes in from the form's posted start
+	// The dialog shown: its command bar (About, Help, Support, Activation) comes in from the form's posted start; the
+	// bottom panel's controls (Help link, bar, OK, Cancel) each are the one found at their own place, none covered
 	[Fact]
 	public void MergeSameForm_ShowsItsCommandBar()
 	{
@@ -89,6 +90,9 @@ public class MergeSameTests
 				timer.Stop();
 				var bar = (Control)typeof(MergeSameForm).GetField("bar1", Flags).GetValue(form);
 				shown = bar != null && bar.Visible;
+				var panel = ((ObroVik.AddIns.Templates.OptionsTemplate)typeof(MergeSameForm).GetField("dialogTemplate1", Flags).GetValue(form)).ButtomPanel;
+				foreach (Control c in panel.Controls)
+					shown &= panel.GetChildAtPoint(c.Location + new System.Drawing.Size(1, 1)) == c;
 				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToArray()) f.Close();
 			};
 			timer.Start();

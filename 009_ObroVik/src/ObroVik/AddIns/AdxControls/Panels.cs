@@ -151,7 +151,7 @@ namespace ObroVik.AddIns.AdxControls
 	{
 		public delegate void ClickEventHandler(object sender, EventArgs e);
 
-		private readonly FlowLayoutPanel links = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, WrapContents = false };
+		private readonly FlowLayoutPanel links = new FlowLayoutPanel { Dock = DockStyle.Left, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlowDirection = FlowDirection.RightToLeft, WrapContents = false };
 		private readonly System.Windows.Forms.LinkLabel linkHelp = new System.Windows.Forms.LinkLabel { Text = "Help", AutoSize = true, Margin = new Padding(6) };
 		private readonly System.Windows.Forms.LinkLabel linkOptions = new System.Windows.Forms.LinkLabel { Text = "Options", AutoSize = true, Margin = new Padding(6) };
 
@@ -196,6 +196,14 @@ namespace ObroVik.AddIns.AdxControls
 				if (AdxOptionsClick != null)
 					AdxOptionsClick(this, EventArgs.Empty);
 			};
+		}
+
+		/// <summary>A control the owner puts at the panel's left edge (Merge Same's command bar) starts right of the links, so neither covers the other.</summary>
+		protected override void OnControlAdded(ControlEventArgs e)
+		{
+			base.OnControlAdded(e);
+			if (e.Control != links && e.Control.Left < links.Right)
+				e.Control.Left = links.Right;
 		}
 
 		public bool ShowHelpButton
