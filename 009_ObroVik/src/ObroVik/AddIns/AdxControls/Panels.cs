@@ -206,6 +206,13 @@ namespace ObroVik.AddIns.AdxControls
 				e.Control.Left = links.Right;
 		}
 
+		/// <summary>The custom controls listed before the panel is shown (Find and Replace's options button) join the links.</summary>
+		protected override void OnCreateControl()
+		{
+			base.OnCreateControl();
+			UpdateState();
+		}
+
 		public bool ShowHelpButton
 		{
 			get { return linkHelp.Visible; }
