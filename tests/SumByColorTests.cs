@@ -120,4 +120,27 @@ public class SumByColorTests
 		var sumRow = (_TalraRen.Sum_By_Color.CalculateItem)controller.View.GetType().GetField("calculateItemSum", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller.View);
 		Assert.Equal(string.Empty, sumRow.ItemValue);
 	}
+
+	// The worksheet functions by colour (the module's UDFModule) hand the workbook add-in's abGetByColor answer on: a total
+	// as it is (here the suite's own totals of the colour), an error as its error.
+	[Fact]
+	public void WorksheetFunctions_SumAndCountByColourGiveTheTotals()
+	{
+		Manager();
+		var sheet = Sheet();
+		var udf = (_TalraRen.UDFModule)typeof(_TalraRen.AddinModule).GetField("udfModule", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module);
+		var macros = ((Excel.ApplicationClass)excel).Macros;
+		macros["IxnenexSuite.abGetByColor"] = a =>
+		{
+			var model = new SbcModel { CalcResult = UDFUtil.GetTotals((Excel.Range)a[0]), CurrentColorType = ColorType.Background, TargetBackgroundExcelColor = Convert.ToInt32(a[1]) };
+			return Convert.ToInt32(a[3]) == 3 ? (object)model.CurrentData.Sum : model.CurrentData.Count;
+		};
+		object sum = null, count = null, error = null;
+		udf.IxnenexSumByColor(sheet.get_Range("A1:B4", Type.Missing), Red, ref sum);
+		udf.IxnenexCountByColor(sheet.get_Range("A1:B4", Type.Missing), Green, ref count);
+		Assert.Equal(new object[] { 15.0, 1.0 }, new[] { sum, count });
+		macros["IxnenexSuite.abGetByColor"] = a => ObroVik.AddIns.XL.CellValue.CVErr(ObroVik.AddIns.XL.ADXxlCVError.CvValue);
+		udf.IxnenexSumByColor(sheet.get_Range("A1:B4", Type.Missing), Red, ref error);
+		Assert.Equal(ObroVik.AddIns.XL.ADXxlCVError.CvValue, error);
+	}
 }

@@ -17,13 +17,13 @@ namespace ObroVik.AddIns.XL
 		public static object CVErr(ADXxlCVError error) { return ErrorBase + (int)error; }
 
 		/// <summary>
-		/// The error a cell value stands for, or null when it is not an error.
+		/// The error a cell value stands for, or the value itself when it is not an error.
 		/// </summary>
 		public static object GetError(object value)
 		{
-			if (!(value is int)) return null;
+			if (!(value is int)) return value;
 			int code = (int)value - ErrorBase;
-			return Enum.IsDefined(typeof(ADXxlCVError), code) ? (object)(ADXxlCVError)code : null;
+			return Enum.IsDefined(typeof(ADXxlCVError), code) ? (object)(ADXxlCVError)code : value;
 		}
 
 		/// <summary>The text Excel shows for an error value (#DIV/0! for xlErrDiv0); empty for a number that is no error.</summary>
