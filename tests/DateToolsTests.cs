@@ -181,6 +181,19 @@ public class DateToolsTests
 		Assert.Equal(date, manager.LastUsedDate);
 	}
 
+	// A cell holding a date opens the calendar on that date's month, not on today's.
+	[Fact]
+	public void Picker_OpensOnTheMonthOfTheCellsDate()
+	{
+		Excel._Worksheet sheet;
+		var manager = NewPicker(out sheet);
+		sheet.get_Range("B2", Type.Missing).set_Value(Type.Missing, new DateTime(2023, 3, 10));
+		DateTime shown = DateTime.MinValue;
+		InPicker(manager, null, w => shown = Field<DP.DatePickerControl>(w, "datePickerControl").MainView.CurrentDate, w => w.BeginInvoke((Action)(() => w.DialogResult = DialogResult.Cancel)));
+		Assert.Equal(new DateTime(2023, 3, 10), shown);
+		Assert.Equal(new DateTime(2023, 3, 10), B2(sheet));
+	}
+
 	// The context menu's Today item writes today's date to the active cell.
 	[Fact]
 	public void Picker_TodayItemWritesToday()

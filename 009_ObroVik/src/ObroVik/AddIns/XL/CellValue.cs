@@ -42,7 +42,7 @@ namespace ObroVik.AddIns.XL
 			}
 		}
 
-		public static object GetValue(Excel.Range range) { return range.Value2; }
+		public static object GetValue(Excel.Range range) { return range.get_Value(Type.Missing); }
 		public static object GetCellValue(Excel.Range range, int row, int column) { return adxRangeUtils.GetCellValue(range, row, column); }
 
 		/// <summary>
