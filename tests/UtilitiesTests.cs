@@ -147,6 +147,21 @@ public class QuickToolsTests
         Assert.Equal(new object[] { 15.0, "x", 9.0, 7.0 }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
         Assert.Equal(150.0, ObroVik.AddIns.xlQuickTools.RangeOperationsModule.Compute(200, "-%", 25));
     }
+
+    // Copy address: the split button and its menu items (past the licence check) copy the selection's address as Excel's AddressLocal gives it.
+    [Fact]
+    public void CopyAddress_EachItemCopiesTheAddressExcelGives()
+    {
+        var s = Sheet("a,b");
+        s.get_Range("B2:C4,E6", System.Type.Missing).Select();
+        var q = ObroVik.AddIns.xlQuickTools.IxneNexModule.ModuleInstance;
+        var m = new ObroVik.AddIns.xlQuickTools.SelectAddressToClipboardModule();
+        System.Func<object, string> copy = b => { m.OnRibbonButtonClick(b, null, false); return System.Windows.Forms.Clipboard.GetText(); };
+        Assert.Equal("B2:C4,E6", copy(q.rsbCopy));
+        Assert.Equal("$B$2:$C$4,$E$6", copy(q.rbRelativeReference));
+        Assert.Equal("[Book1]Sheet1!B2:C4,[Book1]Sheet1!E6", copy(q.rbFullPath));
+        Assert.Equal("[Book1]Sheet1!$B$2:$C$4,[Book1]Sheet1!$E$6", copy(q.rbFullPathAndRelativeReference));
+    }
 }
 
 // Cross Selection: the toggle hands on, behind the licence check, to showLayout: a WindowContext of the active window (its panes and

@@ -99,7 +99,7 @@ namespace ObroVik.AddIns.XL
 
 		public static string AddressLocal(Excel.Range range, bool rowAbsolute, bool columnAbsolute, Excel.XlReferenceStyle style, bool external, object relativeTo)
 		{
-			return GetLocalAddress(range, style, external);
+			return range.get_AddressLocal(rowAbsolute, columnAbsolute, style, external, relativeTo ?? Type.Missing);
 		}
 
 		public static string AddressA1(Excel.Range range, bool rowAbsolute, bool columnAbsolute, bool external, object relativeTo)
