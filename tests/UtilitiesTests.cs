@@ -375,6 +375,20 @@ public class PictureToCellsTests
         Assert.Equal($"=HYPERLINK(\"{files[1]}\",\"{System.IO.Path.GetFileName(files[1])}\")", sheet.get_Range("B2", System.Type.Missing).Formula);
         Assert.Equal(1.0, sheet.get_Range("A4", System.Type.Missing).Value2);
     }
+
+    [Fact]
+    public void Vertically_WithLinks_TheLinksGoIntoANewColumnRightOfTheSelection()
+    {
+        var o = ObroVik.AddIns.xlPictureToCells.Options.Instance;
+        o.PasteBy = ObroVik.AddIns.xlPictureToCells.PasteType.Vertically;
+        o.FitTo = ObroVik.AddIns.xlPictureToCells.FitType.Cell;
+        o.InsertLink = true;
+        o.CreateBackup = false;
+        var files = new[] { Picture(20, 10), Picture(10, 10) };
+        try { Manager("A1", files).Run(new ObroVik.AddIns.Templates.ProgressValueArgs()); } finally { o.InsertLink = false; }
+        Assert.Equal($"=HYPERLINK(\"{files[1]}\",\"{System.IO.Path.GetFileName(files[1])}\")", sheet.get_Range("B2", System.Type.Missing).Formula);
+        Assert.Equal(new object[] { "b", 2.0 }, new[] { sheet.get_Range("C1", System.Type.Missing).Value2, sheet.get_Range("C2", System.Type.Missing).Value2 });
+    }
 }
 
 // Formula Editor: the button hands on, behind the licence check, to showForm, which shows EditorTaskpane; its editor is a WebView2

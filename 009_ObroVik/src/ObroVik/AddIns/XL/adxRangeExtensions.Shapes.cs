@@ -53,7 +53,7 @@ namespace ObroVik.AddIns.XL
 		/// <summary>Inserts count whole columns right of the range.</summary>
 		public static void InsertColumns(this Excel.Range range, int count)
 		{
-			adxRangeUtils.InsertColumns((Excel.Range)range.Offset[0, range.ColumnsCount()], count);
+			adxRangeUtils.InsertColumns(range, count);
 		}
 
 		/// <summary>Sets the row height to height points, at most Excel's limit (with onlyGrow, never lower than it is); height comes back as set.</summary>
