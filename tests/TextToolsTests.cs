@@ -144,6 +144,40 @@ public class TextToolsTests
 		Assert.True(Warns(() => Assert.False(context.CheckSelection())));
 	}
 
+	// Text to Date's dialog (behind the licence check), once loaded and its start-up selection taken, offers the order the texts read; OK converts them.
+	[Fact]
+	public void TextToDate_DialogOffersTheOrderOfTheTexts_OkConvertsThem()
+	{
+		var excel = ObroVikHost.Program.CreateExcel("");
+		new _TalraRen.AddinModule().ConnectToHost(excel);
+		var sheet = (Excel._Worksheet)excel.ActiveSheet;
+		sheet.get_Range("A1:A3", Type.Missing).Value2 = new object[,] { { "25.12.2021" }, { "31/01/2022 08:15" }, { "7-4-2021" } };
+		sheet.get_Range("A1:A3", Type.Missing).Select();
+		var context = new ExecutionContext();
+		context.SetCurrentSelection(sheet.get_Range("A1:A3", Type.Missing));
+		bool dmy = false;
+		using (var form = new TextToDatetimeForm(context))
+		using (var timer = new Timer { Interval = 500 })
+		{
+			timer.Tick += (s, e) =>
+			{
+				// The trial notice the dialog shows first is closed, as the user does.
+				var notice = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f != form);
+				if (notice != null) { notice.Close(); return; }
+				timer.Stop();
+				// OK's handler is called behind the licence check, which disables the button.
+				dmy = ((RadioButton)typeof(TextToDatetimeForm).GetField("radio2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Checked;
+				typeof(TextToDatetimeForm).GetMethod("on_ButtonOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+			};
+			timer.Start();
+			Assert.Equal(DialogResult.OK, form.ShowDialog());
+		}
+		Assert.True(dmy);
+		typeof(TextToDateTimeOperationsModule).GetMethod("processCells", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new ProgressValueArgs { DataObj = context } });
+		Assert.Equal(new object[] { new DateTime(2021, 12, 25).ToOADate(), new DateTime(2022, 1, 31, 8, 15, 0).ToOADate(), new DateTime(2021, 4, 7).ToOADate() },
+			new[] { "B1", "B2", "B3" }.Select(a => Cell(sheet, a)));
+	}
+
 	// Regex Tools: the page of the pane builds the operation from its boxes (pattern, case option, method); the run (after the licence
 	// check and the range check) writes the results into a new column right of the range, as the page's Run hands on.
 	static RegexTools RunRegex(Excel._Worksheet sheet, string address, Action<RegexToolsTab, Func<string, object>> setUp)

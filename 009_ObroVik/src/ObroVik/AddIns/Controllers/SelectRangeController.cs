@@ -45,13 +45,25 @@ namespace ObroVik.AddIns.Controllers
 			}
 		}
 
-		/// <summary>The form opens: the initial items take the selection of the sheet.</summary>
+		/// <summary>The form opens: after InitialDelay, once the form has loaded, the initial items take the selection of the sheet
+		/// (the form hears of their header rows where the header is detected).</summary>
 		void OnParentFormLoad(object sender, EventArgs e)
 		{
 			if (adxExcelUtils.Application == null) return;
 			RememberStartRange();
-			foreach (SelectRangeControllerItem item in Items)
-				if (item.IsInitial && item.SelectOptions.AutoSelect) item.ResetFromSelection();
+			Timer timer = new Timer { Interval = Math.Max(InitialDelay, 1) };
+			timer.Tick += (s, a) =>
+			{
+				timer.Dispose();
+				if (parentForm == null || parentForm.IsDisposed) return;
+				foreach (SelectRangeControllerItem item in Items)
+					if (item.IsInitial && item.SelectOptions.AutoSelect)
+					{
+						item.ResetFromSelection();
+						if (item.SelectOptions.AutoDetectHeader) OnHeaderRowsCountChanged(new HeaderRowsCountChangedEventArgs(item.SelectedRange.HeaderRowsCount, item));
+					}
+			};
+			timer.Start();
 		}
 		public bool Enabled { get; set; } = true;
 		public int InitialDelay { get; set; }
