@@ -280,7 +280,7 @@ public class WatermarkTests
 [Collection("Serial")]
 public class CellInspectorTests
 {
-    static Excel._Workbook Book(params string[] values)
+    static Excel._Workbook Book(params object[] values)
     {
         var excel = ObroVikHost.Program.CreateExcel("");
         new _TalraRen.AddinModule().ConnectToHost(excel);
@@ -313,6 +313,40 @@ public class CellInspectorTests
         Assert.True((sheets[2].Tag as ObroVik.AddIns.xlCellInspector.CellWrapper).Protected);
         typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("commitCheckedNodes", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { "7" });
         Assert.Equal(new object[] { 7d, 7d, "z" }, new[] { B2(book, 1), B2(book, 2), B2(book, 3) });
+    }
+
+    // Pasting the SUM of the inspected cells (its menu item): the range dialog starts on the cell below, OK pastes the SUM there; Cancel ends the paste.
+    static string PasteSum(ObroVik.AddIns.xlCellInspector.ContentView view, string button)
+    {
+        string offered = null;
+        var item = new ObroVik.AddIns.AdxControls.ContextMenuItem { Tag = ObroVik.AddIns.xlCellInspector.Consts.AgregateFunctions[0] };
+        using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in System.Windows.Forms.Application.OpenForms.OfType<Excel.StandIn.InputBoxForm>().ToArray())
+                {
+                    offered = box.Field.Text;
+                    box.DialogResult = button == "OK" ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+            typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("onMenuFormulaItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { item, System.EventArgs.Empty });
+        }
+        return offered;
+    }
+
+    [Fact]
+    public void PasteSum_TheDialogStartsOnTheCellBelow_OkPastesThere_CancelEnds()
+    {
+        var book = Book(10d, 20d, 35d);
+        var view = Inspect();
+        var sheet = (Excel._Worksheet)book.Worksheets[1];
+        Assert.Equal("Sheet1!$B$3", PasteSum(view, "OK"));
+        Assert.Equal(65d, sheet.get_Range("B3", System.Type.Missing).Value2);
+        Assert.Equal(10d, B2(book, 1));
+        Assert.Equal("Sheet1!$B$4", PasteSum(view, "Cancel"));
+        Assert.Null(sheet.get_Range("B4", System.Type.Missing).Value2);
     }
 }
 

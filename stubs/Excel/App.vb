@@ -414,9 +414,12 @@ Namespace Microsoft.Office.Interop.Excel
 			If Boolean.TryParse(a, b) Then Return b
 			Return Range(a)
 		End Function
-		''' <summary>Nobody answers an input box here: it returns False, as when cancelled.</summary>
+		''' <summary>Shows the input box (InputBox.vb), its field holding the default: OK gives the text typed (Type 8: the range it names), Cancel or closing gives False.</summary>
 		Public Function InputBox(Prompt As String, Optional Title As Object = Nothing, Optional [Default] As Object = Nothing, Optional Left As Object = Nothing, Optional Top As Object = Nothing, Optional HelpFile As Object = Nothing, Optional HelpContextID As Object = Nothing, Optional Type As Object = Nothing) As Object Implements _Application.InputBox
-			Return False
+			Using box As New InputBoxForm(Prompt, If(Opt(Title), CStr(Title), "Input"), If(Opt([Default]), CStr([Default]), ""))
+				If box.ShowDialog() <> System.Windows.Forms.DialogResult.OK Then Return False
+				Return If(Opt(Type) AndAlso CInt(Type) = 8, CObj(Range(box.Field.Text)), box.Field.Text)
+			End Using
 		End Function
 		''' <summary>Runs a macro that the host registered in Macros.</summary>
 		Public Function Run(Optional Macro As Object = Nothing, Optional Arg1 As Object = Nothing, Optional Arg2 As Object = Nothing, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing) As Object Implements _Application.Run

@@ -241,10 +241,10 @@ namespace ObroVik.AddIns.Controllers
 			((Excel._Worksheet)book.Worksheets[SheetName]).Activate();
 		}
 
-		/// <summary>The user picks the range on the sheet: the selection becomes the range; false when nothing is selected.</summary>
+		/// <summary>The user picks the range in the range dialog, which starts on this range; false when cancelled.</summary>
 		public bool ShowSelectRangeDialog(SelectRangeOptions options)
 		{
-			Excel.Range range = adxRangeUtils.GetSelectionRange();
+			Excel.Range range = SelectRangeDialog.Show(GetRange(), options != null ? options.RangeDialogText : null, options != null ? options.RangeDialogTitle : null, IntPtr.Zero, SelectRangeDialog.Options.LocalAddress);
 			if (range == null || (options != null && !options.AllowMultiareas && range.Areas.Count > 1)) return false;
 			Set(range);
 			return true;
