@@ -184,6 +184,21 @@ public class QuickToolsTests
         Assert.Equal(new object[] { 40f, 30f, file }, new object[] { box.Width, box.Height, box.Fill.PictureFile });
         System.IO.File.Delete(file);
     }
+
+    // Copy address: the split button and its menu items (past the licence check) copy the selection's address as Excel's AddressLocal gives it.
+    [Fact]
+    public void CopyAddress_EachItemCopiesTheAddressExcelGives()
+    {
+        var s = Sheet("a,b");
+        s.get_Range("B2:C4,E6", System.Type.Missing).Select();
+        var q = ObroVik.AddIns.xlQuickTools.IxneNexModule.ModuleInstance;
+        var m = new ObroVik.AddIns.xlQuickTools.SelectAddressToClipboardModule();
+        System.Func<object, string> copy = b => { m.OnRibbonButtonClick(b, null, false); return System.Windows.Forms.Clipboard.GetText(); };
+        Assert.Equal("B2:C4,E6", copy(q.rsbCopy));
+        Assert.Equal("$B$2:$C$4,$E$6", copy(q.rbRelativeReference));
+        Assert.Equal("[Book1]Sheet1!B2:C4,[Book1]Sheet1!E6", copy(q.rbFullPath));
+        Assert.Equal("[Book1]Sheet1!$B$2:$C$4,[Book1]Sheet1!$E$6", copy(q.rbFullPathAndRelativeReference));
+    }
 }
 
 // Cross Selection: the toggle hands on, behind the licence check, to showLayout: a WindowContext of the active window (its panes and
@@ -302,7 +317,7 @@ public class WatermarkTests
 [Collection("Serial")]
 public class CellInspectorTests
 {
-    static Excel._Workbook Book(params string[] values)
+    static Excel._Workbook Book(params object[] values)
     {
         var excel = ObroVikHost.Program.CreateExcel("");
         new _TalraRen.AddinModule().ConnectToHost(excel);
@@ -335,6 +350,40 @@ public class CellInspectorTests
         Assert.True((sheets[2].Tag as ObroVik.AddIns.xlCellInspector.CellWrapper).Protected);
         typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("commitCheckedNodes", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { "7" });
         Assert.Equal(new object[] { 7d, 7d, "z" }, new[] { B2(book, 1), B2(book, 2), B2(book, 3) });
+    }
+
+    // Pasting the SUM of the inspected cells (its menu item): the range dialog starts on the cell below, OK pastes the SUM there; Cancel ends the paste.
+    static string PasteSum(ObroVik.AddIns.xlCellInspector.ContentView view, string button)
+    {
+        string offered = null;
+        var item = new ObroVik.AddIns.AdxControls.ContextMenuItem { Tag = ObroVik.AddIns.xlCellInspector.Consts.AgregateFunctions[0] };
+        using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in System.Windows.Forms.Application.OpenForms.OfType<Excel.StandIn.InputBoxForm>().ToArray())
+                {
+                    offered = box.Field.Text;
+                    box.DialogResult = button == "OK" ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+            typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("onMenuFormulaItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { item, System.EventArgs.Empty });
+        }
+        return offered;
+    }
+
+    [Fact]
+    public void PasteSum_TheDialogStartsOnTheCellBelow_OkPastesThere_CancelEnds()
+    {
+        var book = Book(10d, 20d, 35d);
+        var view = Inspect();
+        var sheet = (Excel._Worksheet)book.Worksheets[1];
+        Assert.Equal("Sheet1!$B$3", PasteSum(view, "OK"));
+        Assert.Equal(65d, sheet.get_Range("B3", System.Type.Missing).Value2);
+        Assert.Equal(10d, B2(book, 1));
+        Assert.Equal("Sheet1!$B$4", PasteSum(view, "Cancel"));
+        Assert.Null(sheet.get_Range("B4", System.Type.Missing).Value2);
     }
 }
 
@@ -396,6 +445,20 @@ public class PictureToCellsTests
         Assert.Equal(2, sheet.Shapes.Count);
         Assert.Equal($"=HYPERLINK(\"{files[1]}\",\"{System.IO.Path.GetFileName(files[1])}\")", sheet.get_Range("B2", System.Type.Missing).Formula);
         Assert.Equal(1.0, sheet.get_Range("A4", System.Type.Missing).Value2);
+    }
+
+    [Fact]
+    public void Vertically_WithLinks_TheLinksGoIntoANewColumnRightOfTheSelection()
+    {
+        var o = ObroVik.AddIns.xlPictureToCells.Options.Instance;
+        o.PasteBy = ObroVik.AddIns.xlPictureToCells.PasteType.Vertically;
+        o.FitTo = ObroVik.AddIns.xlPictureToCells.FitType.Cell;
+        o.InsertLink = true;
+        o.CreateBackup = false;
+        var files = new[] { Picture(20, 10), Picture(10, 10) };
+        try { Manager("A1", files).Run(new ObroVik.AddIns.Templates.ProgressValueArgs()); } finally { o.InsertLink = false; }
+        Assert.Equal($"=HYPERLINK(\"{files[1]}\",\"{System.IO.Path.GetFileName(files[1])}\")", sheet.get_Range("B2", System.Type.Missing).Formula);
+        Assert.Equal(new object[] { "b", 2.0 }, new[] { sheet.get_Range("C1", System.Type.Missing).Value2, sheet.get_Range("C2", System.Type.Missing).Value2 });
     }
 }
 
