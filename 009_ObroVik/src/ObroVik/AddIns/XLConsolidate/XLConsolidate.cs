@@ -40,6 +40,7 @@ namespace ObroVik.AddIns.XLConsolidate
             SetConsolidationMode(ConsolidationMode.ConsolidateToOneSheet);
 
             ActiveTab = GetSelectSheetsTab();
+            ActiveTab.Initialize();
         }
 
         /// <summary>
@@ -243,6 +244,7 @@ namespace ObroVik.AddIns.XLConsolidate
             Options.CopyOnlyMatchingColumns = true;
 
             ActiveTab = GetSelectSheetsTab();
+            ActiveTab.Initialize();
         }
 
         /// <summary>
