@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using ObroVik.AddIns.XLConsolidate;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -105,5 +107,86 @@ public class ConsolidateTests
 		Assert.Null(AddinManager.Getinstance().Run(new Options { DataConsolidationMode = ConsolidationMode.CopyToOneSheet }));
 		Assert.Equal(books, app.Workbooks.Count + excel.Workbooks.Count);
 		module.Disconnect();
+	}
+
+	/// <summary>
+	/// The button's wizard over a host book of two sheets (no range chosen: each gives its used range), walked as a user
+	/// does it: both sheets ticked or not, then Next until it closes; warnings collects what it warns of. Returns the new
+	/// book's values of the wizard's choices, run as AddinManager.Run runs them behind the licence check.
+	/// </summary>
+	private static object[,] Walk(Func<CwwWizard> open, string sheet1Values, object[,] two, bool ticked, Action<CwwWizard> onPage, System.Text.StringBuilder warnings)
+	{
+		var excel = ObroVikHost.Program.CreateExcel(sheet1Values);
+		var module = new _TalraRen.AddinModule();
+		module.ConnectToHost(excel);
+		ActionProcess.Instance.WorkBooks.Clear();
+		var sheet1 = (Excel._Worksheet)excel.ActiveSheet;
+		var sheet = (Excel._Worksheet)excel.ActiveWorkbook.Worksheets.Add(Type.Missing, sheet1, Type.Missing, Type.Missing);
+		sheet.Name = "Two";
+		sheet.Range["A1:B2"].Value2 = two;
+		sheet1.Activate();
+		var timer = new Timer { Interval = 200 };
+		timer.Tick += (s, e) =>
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+			{
+				warnings.Append(f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f));
+				f.Close();
+			}
+		};
+		try
+		{
+			using (CwwWizard wizard = open())
+			{
+				wizard.Show();
+				var tree = wizard.GetSelectSheetsTab().tree;
+				Assert.Equal(new object[] { "Sheet1", "Two" }, tree.Nodes[0].Nodes.Select(n => n.GetValue(0)));
+				foreach (var node in tree.Nodes[0].Nodes)
+					node.Checked = ticked;
+				timer.Start();
+				for (int i = 0; i < 5 && wizard.Visible; i++)
+				{
+					onPage(wizard);
+					wizard.buttonNext.PerformClick();
+					Application.DoEvents();
+				}
+				if (wizard.DialogResult != DialogResult.OK)
+					return null;
+				var range = ActionProcess.Instance.Run(excel, wizard.Options).DestinationRange;
+				Assert.NotSame(sheet1.Parent, range.Worksheet.Parent);
+				return (object[,])((Excel._Worksheet)range.Worksheet).UsedRange.Value2;
+			}
+		}
+		finally
+		{
+			timer.Dispose();
+			module.Disconnect();
+		}
+	}
+
+	[Fact]
+	public void ConsolidateWizardListsTheSheetsAndSumsThemByTheLeftColumnIntoANewBook()
+	{
+		var warnings = new System.Text.StringBuilder();
+		Func<CwwWizard> open = () => new ConsolidateWizard(AddinManager.Getinstance(), WizardType.Consolidate);
+		var two = new object[,] { { "b", 20.0 }, { "c", 10.0 } };
+		// The options page: Sum, labels from the left column.
+		Action<CwwWizard> options = w =>
+		{
+			if (!(w.ActiveTab is ConsolidateOptionsTab)) return;
+			w.ActiveTab.Controls[0].Controls.OfType<ComboBox>().Single().SelectedItem = "Sum";
+			foreach (var box in w.ActiveTab.Controls[0].Controls.OfType<CheckBox>()) box.Checked = box.Text == "UseLeftColumnLabels";
+		};
+		Assert.Null(Walk(open, "a,1;b,2", two, false, options, warnings));
+		Assert.Contains(ObroVik.AddIns.XLConsolidate.Localization.messages.msgWarningNoSheetSelected, warnings.ToString());
+		var v = Walk(open, "a,1;b,2", two, true, options, warnings);
+		Assert.Equal(new object[] { "a", 1.0, "b", 22.0, "c", 10.0 }, v.Cast<object>());
+	}
+
+	[Fact]
+	public void CombineWizardPutsTheSheetsUnderOneHeaderInANewBook()
+	{
+		var v = Walk(() => new CombineWizard(AddinManager.Getinstance(), WizardType.Combine), "Name,Qty;a,1", new object[,] { { "Qty", "Name" }, { 5.0, "b" } }, true, w => { }, new System.Text.StringBuilder());
+		Assert.Equal(new object[] { "Name", "Qty", "a", 1.0, "b", 5.0 }, v.Cast<object>());
 	}
 }

@@ -41,7 +41,7 @@ namespace ObroVik.AddIns.XLConsolidate
 			ExcelHelper.CopyRange(srcRange, srcMask, dstRange, copyOption);
 		}
 
-		/// <summary>The chosen sheets with their ranges, in the order of the books and sheets.</summary>
+		/// <summary>The chosen sheets with their ranges, in the order of the books and sheets; a sheet without a range gives its default one (its used range), as its page shows.</summary>
 		internal List<KeyValuePair<SheetInfo, Range>> GetSourceRanges()
 		{
 			var result = new List<KeyValuePair<SheetInfo, Range>>();
@@ -50,6 +50,7 @@ namespace ObroVik.AddIns.XLConsolidate
 				if (!book.IsOpened) book.Open();
 				foreach (SheetInfo sheet in book.ProcessSheets)
 				{
+					sheet.CreateWrapper();
 					var range = sheet.GetRange();
 					if (range != null) result.Add(new KeyValuePair<SheetInfo, Range>(sheet, range));
 				}
