@@ -193,6 +193,8 @@ public class FindBrokenLinksTests
 // the folder, how to save) and runs it; here the two-sheet workbook is split as its Select Sheets tab sets it up.
 public class SplitWorkbookTests
 {
+    const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
     static Microsoft.Office.Interop.Excel.Workbook Book()
     {
         var app = new Microsoft.Office.Interop.Excel.ApplicationClass();
@@ -259,5 +261,91 @@ public class SplitWorkbookTests
         try { Assert.False(ObroVik.AddIns.SplitWorkbook.Common.CheckFolder(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-folder-splitwb"))); }
         finally { timer.Stop(); }
         Assert.Equal(ObroVik.AddIns.SplitWorkbook.Localization.messages.TabDestination_FolderPathError, shown);
+    }
+
+    static void Pump()
+    {
+        for (int i = 0; i < 30; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+    }
+
+    // The wizard as the button opens it behind the licence check, walked as a user does: Start, no sheet ticked keeps the
+    // step, three of four sheets ticked, Destination shows the default folder, Browse takes a folder, Finish; the run
+    // then writes one workbook per ticked sheet.
+    [Fact]
+    public void WizardWalkedToAFolderFromBrowse_WritesABookPerTickedSheet()
+    {
+        var excel = ObroVikHost.Program.CreateExcel("a,1");
+        var module = new _TalraRen.AddinModule();
+        module.ConnectToHost(excel);
+        var book = excel.ActiveWorkbook;
+        for (int i = 2; i <= 4; i++)
+        {
+            var ws = (Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets.Add(System.Type.Missing, book.Worksheets[book.Worksheets.Count], System.Type.Missing, System.Type.Missing);
+            ws.Name = "S" + i;
+            ws.get_Range("B2", System.Type.Missing).Value2 = "v" + i;
+        }
+        var name = "splitwb" + System.Guid.NewGuid().ToString("N");
+        var dir = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), name);
+        System.IO.Directory.CreateDirectory(dir);
+        // The licence's trial window closes; in the folder dialog (open on the Personal folder) the new folder is picked.
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
+                if (f is ObroVik.AddIns.Templates.trialForm)
+                    f.Close();
+                else if (f.Controls.OfType<System.Windows.Forms.TreeView>().Any())
+                {
+                    var tree = f.Controls.OfType<System.Windows.Forms.TreeView>().Single();
+                    tree.SelectedNode.Expand();
+                    tree.SelectedNode = tree.SelectedNode.Nodes.Cast<System.Windows.Forms.TreeNode>().Single(n => n.Text == name);
+                    f.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "OK").PerformClick();
+                }
+        };
+        timer.Start();
+        try
+        {
+            var options = ObroVik.AddIns.SplitWorkbook.AppOptions.Instance;
+            options.Load(ObroVik.AddIns.SplitWorkbook.AddinManager.OptionsKey);
+            using (var wizard = new ObroVik.AddIns.SplitWorkbook.SwwWizard(ObroVik.AddIns.SplitWorkbook.AddinManager.Getinstance(), book))
+            {
+                wizard.Show();
+                Pump();
+                ((System.Windows.Forms.RadioButton)wizard.ActiveTab.Controls["radioSelectedSheets"]).Checked = true;
+                wizard.buttonNext.PerformClick();
+                Pump();
+                var sheets = ((ObroVik.AddIns.SplitWorkbook.SelectSheetsTab)wizard.ActiveTab).tree.Nodes;
+                foreach (var node in sheets)
+                    node.Checked = false;
+                wizard.buttonNext.PerformClick();
+                Pump();
+                Assert.IsType<ObroVik.AddIns.SplitWorkbook.SelectSheetsTab>(wizard.ActiveTab);
+                for (int i = 0; i < 3; i++)
+                    sheets[i].Checked = true;
+                Pump();
+                wizard.buttonNext.PerformClick();
+                Pump();
+                var destination = (ObroVik.AddIns.SplitWorkbook.DestinationTab)wizard.ActiveTab;
+                var box = (System.Windows.Forms.ComboBox)typeof(ObroVik.AddIns.SplitWorkbook.DestinationTab).GetField("comboSaveTo", Flags).GetValue(destination);
+                Assert.Equal(options.ComboSaveToSettings.Value.Text, box.Text);
+                destination.buttonBrowse2.PerformClick();
+                Assert.Equal(dir, box.Text);
+                wizard.buttonNext.PerformClick();
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, wizard.DialogResult);
+            }
+            var error = new ObroVik.AddIns.SplitWorkbook.Wrapper<System.Exception>();
+            ObroVik.AddIns.SplitWorkbook.ActionProcess.Instance.Run(new ObroVik.AddIns.Templates.ProgressValueArgs { DataObj = error });
+            Assert.Null(error.Value);
+            Assert.Equal(new[] { "S2.xlsx", "S3.xlsx", "Sheet1.xlsx" }, System.IO.Directory.GetFiles(dir).Select(System.IO.Path.GetFileName).OrderBy(f => f));
+            var three = excel.Workbooks.Open(System.IO.Path.Combine(dir, "S3.xlsx"));
+            Assert.Equal(new object[] { 1, "S3", "v3" }, new object[] { three.Sheets.Count, ((Microsoft.Office.Interop.Excel._Worksheet)three.Sheets[1]).Name,
+                ((Microsoft.Office.Interop.Excel._Worksheet)three.Sheets[1]).get_Range("B2", System.Type.Missing).Value2 });
+        }
+        finally
+        {
+            timer.Dispose();
+            module.Disconnect();
+            System.IO.Directory.Delete(dir, true);
+        }
     }
 }

@@ -121,12 +121,8 @@ namespace ObroVik.AddIns.AdxControls
 		public bool AcceptsReturn { get; set; }
 		public bool Focused { get { return owner.Focused; } }
 
-		/// <summary>A read-only edit part lets the user only pick from the list.</summary>
-		public bool ReadOnly
-		{
-			get { return owner.DropDownStyle == ComboBoxStyle.DropDownList; }
-			set { owner.DropDownStyle = value ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
-		}
+		/// <summary>A read-only edit part takes no typing: the user picks from the list, the program sets its text.</summary>
+		public bool ReadOnly { get; set; }
 	}
 
 	/// <summary>Combo box of the suite, with the error marking and text rules of the TextBox.</summary>
@@ -254,9 +250,16 @@ namespace ObroVik.AddIns.AdxControls
 
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
-			if (AllowOnlyNumbers && !char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar))
+			if (AllowOnlyNumbers && !char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) || InnerTextBox.ReadOnly)
 				e.Handled = true;
 			base.OnKeyPress(e);
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			if (InnerTextBox.ReadOnly && e.KeyCode == Keys.Delete)
+				e.Handled = true;
+			base.OnKeyDown(e);
 		}
 
 		protected override void OnTextChanged(EventArgs e)
