@@ -330,6 +330,10 @@ public class SplitWorkbookTests
                 Assert.Equal(options.ComboSaveToSettings.Value.Text, box.Text);
                 destination.buttonBrowse2.PerformClick();
                 Assert.Equal(dir, box.Text);
+                // A key typed into the box is refused.
+                var key = new System.Windows.Forms.KeyPressEventArgs('x');
+                typeof(System.Windows.Forms.Control).GetMethod("OnKeyPress", Flags).Invoke(box, new object[] { key });
+                Assert.True(key.Handled);
                 wizard.buttonNext.PerformClick();
                 Assert.Equal(System.Windows.Forms.DialogResult.OK, wizard.DialogResult);
             }
