@@ -99,7 +99,7 @@ namespace ObroVik.AddIns.MultiMergeTables
             bool result = true;
             try
             {
-                if (this.tree.FocusedNode.Tag != null)
+                if (this.tree.FocusedNode != null && this.tree.FocusedNode.Tag != null)
                 {
                     if (this.tree.FocusedNode == null || !(tree.FocusedNode.Tag is Scenario))
                     {
