@@ -307,4 +307,81 @@ public class MergeToolsTests
 		Assert.Equal(9.0, Convert.ToDouble(main.Range["B4"].Value2));
 		Assert.Equal(b2 == null ? 1 : 0, ap.Statistic.AllIssues.Count(i => i.Contains("ID")));
 	}
+
+	// The multiple merge wizard as its button opens it behind the licence check (showWizard), walked as a user does:
+	// no saved settings, the main table from the selection, a lookup table on the main table's sheet (the mistake is
+	// reported), the lookup sheet's table, the columns to update; Cancel then closes it cleanly.
+	[Fact]
+	public void MultiMergeWizardWalksToTheColumnsToUpdateAndCancelsCleanly()
+	{
+		var excel = ObroVikHost.Program.CreateExcel("ID,Price;a1,;b2,;c3,9");
+		var module = new _TalraRen.AddinModule();
+		module.ConnectToHost(excel);
+		var main = (Excel._Worksheet)excel.ActiveSheet;
+		var lookup = (Excel._Worksheet)excel.ActiveWorkbook.Worksheets.Add(Type.Missing, main, Type.Missing, Type.Missing);
+		lookup.Range["A1:B2"].Value2 = new object[,] { { "ID", "Price" }, { "a1", 3 } };
+		main.Activate();
+		main.Range["A1:B4"].Select();
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		var seen = new System.Collections.Generic.List<string>();
+		Exception thrown = null;
+		System.Threading.ThreadExceptionEventHandler onError = (s, e) => thrown = e.Exception;
+		// Focusing a sheet in the lookup step's tree makes its table the lookup table; the range box then takes a range.
+		// (Each step runs after the timer's tick, as a message the step's warning can wait in.)
+		Action<MM.MtwWizard, int, string> lookupRange = (w, sheet, address) =>
+		{
+			var tree = (ObroVik.AddIns.AdxControls.Table)typeof(MM.SelectSecondRangeTab).GetField("tree", flags).GetValue(w.ActiveTab);
+			tree.FocusedNode = tree.Nodes[0].Nodes[sheet];
+			Application.DoEvents();
+			System.Threading.Thread.Sleep(100);
+			Application.DoEvents();
+			((MM.SelectSecondRangeTab)w.ActiveTab).textBoxRange.Text = address;
+			w.buttonNext.PerformClick();
+		};
+		var steps = new System.Collections.Generic.Queue<Action<MM.MtwWizard>>(new Action<MM.MtwWizard>[] {
+			w => w.buttonNext.PerformClick(),
+			w => { seen.Add(((MM.SelectFirstRangeTab)w.ActiveTab).textBoxRange.Text); w.buttonNext.PerformClick(); },
+			w => lookupRange(w, 0, "A1:B3"),
+			w => lookupRange(w, 1, "A1:B3"),
+			w =>
+			{
+				var table = (ObroVik.AddIns.AdxControls.Table)typeof(MM.UpdateColumnsTab).GetField("table", flags).GetValue(w.ActiveTab);
+				seen.Add(string.Join(",", table.Nodes.Select(n => ((MM.MergeSettingsItem)n.Tag).Master.Name)));
+				w.CancelButton.PerformClick();
+			} });
+		var timer = new Timer { Interval = 400 };
+		timer.Tick += (s, e) =>
+		{
+			var message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+			if (message != null)
+			{
+				seen.Add((string)message.GetType().GetField("msgbox_text", flags).GetValue(message));
+				message.Close();
+			}
+			else if (steps.Count > 0 && MM.MtwWizard.Instance != null)
+			{
+				var step = steps.Dequeue();
+				var wizard = MM.MtwWizard.Instance;
+				wizard.BeginInvoke(new Action(() => step(wizard)));
+			}
+			else if (MM.MtwWizard.Instance != null)
+				MM.MtwWizard.Instance.Close();
+		};
+		Application.ThreadException += onError;
+		timer.Start();
+		try
+		{
+			MM.AddinManager.Instance.ScenarioType = MM.ScenarioType.MergeMasterFromMultipleLookupTables;
+			typeof(MM.AddinManager).GetMethod("showWizard", flags).Invoke(MM.AddinManager.Instance, new object[] { MM.ScenarioType.MergeMasterFromMultipleLookupTables, IntPtr.Zero });
+		}
+		finally
+		{
+			timer.Dispose();
+			Application.ThreadException -= onError;
+			module.Disconnect();
+		}
+		Assert.Null(thrown);
+		Assert.Null(MM.MtwWizard.Instance);
+		Assert.Equal(new[] { "A1:B4", MM.Localization.messages.msgMasterIntersectsWithLookup, "ID,Price" }, seen);
+	}
 }

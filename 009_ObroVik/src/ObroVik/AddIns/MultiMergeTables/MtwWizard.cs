@@ -10,9 +10,9 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace ObroVik.AddIns.MultiMergeTables
 {
     /// <summary>
-    /// The wizard of the multiple merge: its steps in the order the scenario takes them (saved settings, the main
-    /// table(s), the lookup table(s), columns to update and to add, options), Back and Next between them, and the
-    /// two range items the table steps share. Next on the options step closes it with OK; the merge then runs.
+    /// The wizard of the multiple merge: its steps (saved settings, the main table, its lookup table, columns to update
+    /// and to add, the other tables, options), Back and Next between them, and the two range items the table steps
+    /// share. Next on the options step closes it with OK; the merge then runs.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     public class MtwWizard : AdxHelper.FloatingForm
@@ -25,6 +25,7 @@ namespace ObroVik.AddIns.MultiMergeTables
         internal SelectRangeControllerItem selectRangeControllerItemMaster;
         internal SelectRangeControllerItem selectRangeControllerItemLookup;
         private readonly List<CustomTab> steps = new List<CustomTab>();
+        private readonly List<Func<CustomTab>> newSteps = new List<Func<CustomTab>>();
         private CustomTab activeTab;
         private static MtwWizard instance;
 
@@ -58,26 +59,47 @@ namespace ObroVik.AddIns.MultiMergeTables
             Controls.Add(bottom);
             AcceptButton = buttonNext;
             CancelButton = buttonCancel;
-            selectRangeController = new SelectRangeController();
-            selectRangeControllerItemMaster = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = Options.Instance.MasterTableHasHeader } };
+            // The main table's item takes Excel's selection as the wizard opens (the saved-settings step starts from it).
+            selectRangeController = new SelectRangeController { ParentForm = this };
+            selectRangeControllerItemMaster = new SelectRangeControllerItem { IsInitial = true, HeaderEditor = new CheckBox { Checked = Options.Instance.MasterTableHasHeader } };
             selectRangeControllerItemLookup = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = Options.Instance.LookupTableHasHeader } };
+            selectRangeController.Items.Add(selectRangeControllerItemMaster);
+            selectRangeController.Items.Add(selectRangeControllerItemLookup);
+            // A single cell stands for the table around it (a lookup sheet's table is taken from its selected cell).
+            selectRangeControllerItemMaster.SelectOptions.AutoExpand = selectRangeControllerItemLookup.SelectOptions.AutoExpand = true;
+            // A table's range box changed: the table takes the range and its columns are read again.
+            selectRangeController.ItemAddressChanged += (s, e) =>
+            {
+                List<MergeTable> tables = e.Item == selectRangeControllerItemMaster ? ActionProcess.Instance.MasterTables : ActionProcess.Instance.LookupTables;
+                if (tables.Count > 0 && !e.Item.IsEmptyRange())
+                {
+                    tables[0].Selection = e.Item.GetRange();
+                    updateHeaderParams(e.Item, false, false);
+                }
+            };
 
-            steps.Add(new SavedSettingsTab(this));
             var first = new SelectFirstRangeTab(this);
             selectRangeControllerItemMaster.RangeEditor = first.textBoxRange;
-            var second = new SelectSecondRangeTab(this);
-            selectRangeControllerItemLookup.RangeEditor = second.textBoxRange;
-            var others = new SelectAnotherTablesTab(this);
-            // Master from multiple lookups: one main table, then its lookup tables; several tables from a single
-            // lookup: the tables to update, then the one lookup table.
-            if (scenario == ScenarioType.MergeMasterFromMultipleLookupTables)
-                steps.AddRange(new CustomTab[] { first, others });
-            else
-                steps.AddRange(new CustomTab[] { others, second });
-            steps.AddRange(new CustomTab[] { new UpdateColumnsTab(this), new AddColumnsTab(this), new OptionsTab(this) });
-            foreach (CustomTab tab in steps)
-                tab.Dock = DockStyle.Fill;
-            ActiveTab = steps[0];
+            // The other steps are built when the wizard first reaches them, as their set-up reads the tables of the
+            // steps before.
+            Func<CustomTab> second = () => { var tab = new SelectSecondRangeTab(this); selectRangeControllerItemLookup.RangeEditor = tab.textBoxRange; return tab; };
+            newSteps.Add(() => new SavedSettingsTab(this));
+            // In the order of the steps' numbers: the main table, its lookup table, the columns to update and to add,
+            // then the other tables (more lookup tables, or more main tables from a single lookup) and the options.
+            newSteps.AddRange(new[] { () => first, second, () => new UpdateColumnsTab(this), () => new AddColumnsTab(this), () => new SelectAnotherTablesTab(this), () => new OptionsTab(this) });
+            steps.AddRange(new CustomTab[newSteps.Count]);
+            ActiveTab = step(0);
+        }
+
+        /// <summary>The step at the index, built on the first call.</summary>
+        private CustomTab step(int index)
+        {
+            if (steps[index] == null)
+            {
+                steps[index] = newSteps[index]();
+                steps[index].Dock = DockStyle.Fill;
+            }
+            return steps[index];
         }
 
         internal CustomTab ActiveTab
@@ -119,7 +141,7 @@ namespace ObroVik.AddIns.MultiMergeTables
             if (!activeTab.Validate())
                 return;
             int index = steps.IndexOf(activeTab) + 1;
-            while (index < steps.Count && steps[index].Skip())
+            while (index < steps.Count && step(index).Skip())
                 index++;
             if (index >= steps.Count)
             {
@@ -128,7 +150,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                 return;
             }
             CustomTab prev = activeTab;
-            ActiveTab = steps[index];
+            ActiveTab = step(index);
             activeTab.PrevTab = prev;
             UpdateNextText();
         }
