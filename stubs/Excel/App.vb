@@ -103,6 +103,7 @@ Namespace Microsoft.Office.Interop.Excel
 		Function Evaluate(Name As Object) As <D> Object
 		Function InputBox(Prompt As String, Optional Title As Object = Nothing, Optional [Default] As Object = Nothing, Optional Left As Object = Nothing, Optional Top As Object = Nothing, Optional HelpFile As Object = Nothing, Optional HelpContextID As Object = Nothing, Optional Type As Object = Nothing) As <D> Object
 		Function Run(Optional Macro As Object = Nothing, Optional Arg1 As Object = Nothing, Optional Arg2 As Object = Nothing, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing) As <D> Object
+		Function RegisterXLL(Filename As String) As Boolean
 	End Interface
 
 	<ComImport, Guid("000208D5-0000-0000-C000-000000000047"), CoClass(GetType(ApplicationClass))>
@@ -400,19 +401,32 @@ Namespace Microsoft.Office.Interop.Excel
 		''' <summary>Works out no formula here (a cell's formula is worked out where its value is read, Xlsx.vb): a reference evaluates to its range, a call of a function the host registered in Macros (an add-in's worksheet function) runs it on its arguments (text in quotes, numbers, TRUE/FALSE, references), anything else is #NAME?.</summary>
 		Public Function Evaluate(Name As Object) As Object Implements _Application.Evaluate
 			Dim c = RegularExpressions.Regex.Match(CStr(Name).TrimStart("="c), "^(\w+)\((.*)\)$"), f As Func(Of Object(), Object) = Nothing
-			If c.Success AndAlso Macros.TryGetValue(c.Groups(1).Value, f) Then Return f(RegularExpressions.Regex.Matches(c.Groups(2).Value, "\s*(""[^""]*""|[^,]*?)\s*(,|$)").Cast(Of RegularExpressions.Match)().Where(Function(a) a.Length > 0).Select(Function(a) EvaluateArgument(a.Groups(1).Value)).ToArray())
+			If c.Success AndAlso Macros.TryGetValue(c.Groups(1).Value, f) Then Return f(Arguments(c.Groups(2).Value, Nothing))
 			Try
 				Return Range(CStr(Name).TrimStart("="c))
 			Catch ex As COMException
 				Return -2146826259
 			End Try
 		End Function
-		Private Function EvaluateArgument(a As String) As Object
+		Private Function Arguments(text As String, sheet As _Worksheet) As Object()
+			Return RegularExpressions.Regex.Matches(text, "\s*(""[^""]*""|[^,]*?)\s*(,|$)").Cast(Of RegularExpressions.Match)().Where(Function(a) a.Length > 0).Select(Function(a) EvaluateArgument(a.Groups(1).Value, sheet)).ToArray()
+		End Function
+		Private Function EvaluateArgument(a As String, sheet As _Worksheet) As Object
 			Dim d As Double, b As Boolean
 			If a.StartsWith("""") Then Return a.Trim(""""c)
 			If Double.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, d) Then Return d
 			If Boolean.TryParse(a, b) Then Return b
-			Return Range(a)
+			Return If(sheet Is Nothing, Range(a), sheet.Range(a))
+		End Function
+		''' <summary>For the calc engine, which knows no add-in's worksheet function: a call of one (in Macros) in a formula of the sheet as the
+		''' literal of what it gives (its references on that sheet); any other call stays as it is.</summary>
+		Friend Function WorksheetFunctionLiteral(m As RegularExpressions.Match, sheet As _Worksheet) As String
+			Dim f As Func(Of Object(), Object) = Nothing
+			If Not Macros.TryGetValue(m.Groups(1).Value, f) Then Return m.Value
+			Dim v = f(Arguments(m.Groups(2).Value, sheet))
+			If TypeOf v Is Integer AndAlso CInt(v) < 0 Then Return ErrText(CInt(v))
+			If TypeOf v Is Boolean OrElse TypeOf v Is Double Then Return Convert.ToString(If(TypeOf v Is Boolean, Text(v), v), CultureInfo.InvariantCulture)
+			Return """" & Convert.ToString(v).Replace("""", """""") & """"
 		End Function
 		''' <summary>Nobody answers an input box here: it returns False, as when cancelled.</summary>
 		Public Function InputBox(Prompt As String, Optional Title As Object = Nothing, Optional [Default] As Object = Nothing, Optional Left As Object = Nothing, Optional Top As Object = Nothing, Optional HelpFile As Object = Nothing, Optional HelpContextID As Object = Nothing, Optional Type As Object = Nothing) As Object Implements _Application.InputBox
@@ -423,6 +437,42 @@ Namespace Microsoft.Office.Interop.Excel
 			Dim m As Func(Of Object(), Object) = Nothing
 			If Not Macros.TryGetValue(CStr(Macro), m) Then Throw New COMException("Cannot run the macro '" & CStr(Macro) & "'. The macro may not be available in this workbook or all macros may be disabled.")
 			Return m({Arg1, Arg2, Arg3, Arg4, Arg5})
+		End Function
+		''' <summary>Loads a worksheet-function add-in; False when there is no such file. The stand-in's .xll (stubs/IxnenexUDF) names, one a line,
+		''' the functions whose pointers its macro abSetupFunctions takes, in that order, the status block last; once set up, each name is a
+		''' worksheet function (in Macros) that calls the function at its pointer.</summary>
+		Public Function RegisterXLL(Filename As String) As Boolean Implements _Application.RegisterXLL
+			If Not File.Exists(Filename) Then Return False
+			Dim names = File.ReadAllLines(Filename).Where(Function(l) l.Length > 0 AndAlso Not l.StartsWith(";")).ToArray()
+			Macros("abTestConnection") = Function(a) "OK"
+			Macros("abSetupFunctions") = Function(a)
+											 Dim p = CType(a(0), Object()), status = CType(p(names.Length), IntPtr)
+											 For i = 0 To names.Length - 1
+												 Dim f = Marshal.GetDelegateForFunctionPointer(CType(p(i), IntPtr), GetType(Action))
+												 Macros(names(i)) = Function(args) CallWorksheetFunction(f, status, args)
+											 Next
+											 Return 1
+										 End Function
+			Return True
+		End Function
+		''' <summary>Calls an add-in's worksheet function while its status block reads 4 (available), else #NAME?: the arguments are turned into
+		''' the types it takes (a reference into its value; one that does not turn is #VALUE!; an empty one or one left out is Nothing, the type's default), its last one gives the result.</summary>
+		Private Shared Function CallWorksheetFunction(f As [Delegate], status As IntPtr, args As Object()) As Object
+			If Marshal.ReadInt32(status) <> 4 Then Return -2146826259
+			Dim ps = f.GetType().GetMethod("Invoke").GetParameters(), all(ps.Length - 1) As Object
+			For i = 0 To ps.Length - 2
+				all(i) = If(i < args.Length, args(i), Nothing)
+				If ps(i).ParameterType Is GetType(Object) Then Continue For
+				If TypeOf all(i) Is Range Then all(i) = CType(all(i), Range).Value2
+				If all(i) Is Nothing Then Continue For
+				Try
+					all(i) = Convert.ChangeType(all(i), ps(i).ParameterType, CultureInfo.InvariantCulture)
+				Catch ex As Exception When TypeOf ex Is InvalidCastException OrElse TypeOf ex Is FormatException
+					Return -2146826273
+				End Try
+			Next
+			f.DynamicInvoke(all)
+			Return all(ps.Length - 1)
 		End Function
 		Public Sub Quit() Implements _Application.Quit
 			Books.Clear() : ActiveBook = Nothing

@@ -23,7 +23,8 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 		End Sub
 
 		''' <summary>The book as a ClosedXML workbook: each sheet with its cells' values, formulas, number formats, bold, italic, fill and font colours, and its merges.
-		''' For calc, an OFFSET of one cell by fixed numbers (ClosedXML has no OFFSET) is put as the cell it points at.</summary>
+		''' For calc, an OFFSET of one cell by fixed numbers (ClosedXML has no OFFSET) is put as the cell it points at, and a call of an add-in's
+		''' worksheet function (which ClosedXML doesn't know) as the literal of what it gives.</summary>
 		Private Function Mirror(book As _Workbook, calc As Boolean) As XLWorkbook
 			Dim wb As New XLWorkbook()
 			For Each s In book.SheetList
@@ -31,7 +32,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 				For Each p In s.CellStore
 					Dim d = p.Value, c = ws.Cell(CInt(p.Key >> 16), CInt(p.Key And &HFFFF))
 					If d.F IsNot Nothing Then
-						c.FormulaA1 = If(calc, Regex.Replace(d.F, "OFFSET\(\$?([A-Z]{1,3})\$?(\d+),(-?\d+),(-?\d+)\)", AddressOf Offset), d.F).TrimStart("="c)
+						c.FormulaA1 = If(calc, Regex.Replace(Regex.Replace(d.F, "OFFSET\(\$?([A-Z]{1,3})\$?(\d+),(-?\d+),(-?\d+)\)", AddressOf Offset), "\b(\w+)\(([^()]*)\)", Function(m) book.App.WorksheetFunctionLiteral(m, s)), d.F).TrimStart("="c)
 					ElseIf TypeOf d.V Is Double Then
 						c.SetValue(CDbl(d.V))
 					ElseIf TypeOf d.V Is Boolean Then
