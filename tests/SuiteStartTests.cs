@@ -4,6 +4,7 @@ using System.Linq;
 using ObroVik.AddIns.Common;
 using ObroVik.MSO;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 
 // The suite's start through the example host.
 public class SuiteStartTests : IDisposable
@@ -12,21 +13,16 @@ public class SuiteStartTests : IDisposable
 
 	public SuiteStartTests()
 	{
-		// The suite's native worksheet functions (an .xll beside the assembly) are installed: the tools that need them go on.
-		File.WriteAllBytes(Xll, new byte[0]);
 		// The test runner loads the suite from a shadow copy: its user32 stand-in goes beside it there.
 		string shadow = Path.Combine(Path.GetDirectoryName(typeof(_TalraRen.AddinModule).Assembly.Location), "libuser32stub.so");
-		if (!File.Exists(shadow)) File.Copy(Path.Combine(Path.GetDirectoryName(Xll), "libuser32stub.so"), shadow);
+		if (!File.Exists(shadow)) File.Copy(Path.Combine(adxUtils.GetAssemblyDirectory(typeof(_TalraRen.AddinModule).Assembly), "libuser32stub.so"), shadow);
 		module = new _TalraRen.AddinModule();
 		module.ConnectToHost(ObroVikHost.Program.CreateExcel(",b;1,2"));
 	}
 
-	static string Xll { get { return Path.Combine(adxUtils.GetAssemblyDirectory(typeof(_TalraRen.AddinModule).Assembly), "IxnenexUDF" + (IntPtr.Size == 8 ? "64" : "32") + ".xll"); } }
-
 	public void Dispose()
 	{
 		module.Disconnect();
-		File.Delete(Xll);
 	}
 
 	/// <summary>Clicks the ribbon control; the dialogs it opens are printed and closed (no answer given).</summary>
@@ -59,10 +55,13 @@ public class SuiteStartTests : IDisposable
 		Assert.Contains(ObroVik.AddIns.Templates.Localization.messages.TrialExpired, Click("Activate License"));
 	}
 
-	[Fact]
-	public void ToolButtonMeetsTheLicenceRefusal()
+	// The worksheet-function add-in the build puts beside the suite is there: the tools that need it go on to the licence check.
+	[Theory]
+	[InlineData("Number to Words")]
+	[InlineData("TabIxnenexData_GroupMerge_MenuMergeCells_Merge1")]
+	public void ToolButtonMeetsTheLicenceRefusal(string button)
 	{
-		string dialogs = Click("Number to Words");
+		string dialogs = Click(button);
 		Assert.Contains(ObroVik.AddIns.Templates.Localization.messages.TrialExpired, dialogs);
 		Assert.Equal(1, dialogs.Split('\n').Count(l => l.StartsWith("Dialog:")));
 	}
@@ -93,5 +92,19 @@ public class SuiteStartTests : IDisposable
 	{
 		// Mono cannot shell-execute an address: the help helper takes the failure itself, no error reaches the user.
 		Assert.Equal("", Click("Go to Online Help"));
+	}
+
+	[Fact]
+	public void SelectionChangeReachesQuickTools_UseTheSameSelectionSelectsItOnTheNextSheet()
+	{
+		// The toggle's notice and the licence refusal are closed; the toggle stays pressed.
+		Click("TabIxnenexTools_GroupSearch_ButtonSyncSelection");
+		var excel = (Excel.Application)module.HostApplication;
+		var first = (Excel._Worksheet)excel.ActiveSheet;
+		var second = (Excel._Worksheet)excel.Worksheets.Add(Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+		first.Activate();
+		first.get_Range("B2:C3", Type.Missing).Select();
+		second.Activate();
+		Assert.Equal("$B$2:$C$3", ((Excel.Range)excel.Selection).get_Address(true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
 	}
 }

@@ -15,12 +15,10 @@ public class TextToolsJoinedTests
 {
 	static Excel._Worksheet NewSheet(params object[] values)
 	{
-		var app = new Excel.ApplicationClass();
+		// Excel with the suite's worksheet-function add-in loaded; the module's handshake hands it the functions (NumberToWords).
+		var app = ObroVikHost.Program.CreateExcel("");
 		adxExcelUtils.Initialize(app, null, null);
-		app.Workbooks.Add(Type.Missing);
-		// The suite's workbook add-in serves NumberToWords to the host by calling the module's function.
-		var udf = new _TalraRen.UDFModule();
-		app.Macros["NumberToWords"] = a => { object r = null; udf.IxnenexSpellNumber(a[0], (string)a[1], Convert.ToInt32(a[2]), Convert.ToInt32(a[3]), (bool)a[4], ref r); return r; };
+		new _TalraRen.UDFModule(app).SetupFunctions(_TalraRen.UDFModule.Logger);
 		var sheet = (Excel._Worksheet)app.ActiveSheet;
 		for (int i = 0; i < values.Length; i++)
 			((Excel.Range)sheet.Cells[i + 1, 1]).Value2 = values[i];

@@ -8,8 +8,8 @@ namespace ObroVikHost
 {
 	/// <summary>
 	/// The host's part, as Excel would do it: an application with one workbook (from a CSV file or from
-	/// values "a,b;c,d"), the suite's module created and connected, the ribbon printed, the buttons
-	/// named by --click (caption or id) clicked, the active sheet printed.
+	/// values "a,b;c,d") and the suite's worksheet-function add-in loaded, the suite's module created and connected,
+	/// the ribbon printed, the shown and enabled buttons named by --click (caption or id) clicked, the active sheet printed.
 	/// Usage: ObroVikHost [--csv file.csv | --values "a,b;c,d"] [--click "caption or id" ...]
 	/// </summary>
 	public static class Program
@@ -26,6 +26,7 @@ namespace ObroVikHost
 				else { Console.Error.WriteLine("Usage: ObroVikHost [--csv file.csv | --values \"a,b;c,d\"] [--click \"caption or id\" ...]"); return 2; }
 
 			Application excel = CreateExcel(rows);
+			excel.UserControl = true; // Excel started by the user
 			var module = new _TalraRen.AddinModule();
 			module.ConnectToHost(excel);
 			PrintRibbon(module, Console.Out);
@@ -34,11 +35,7 @@ namespace ObroVikHost
 			answer.Tick += (s, e) => CloseDialogs(Console.Out);
 			answer.Start();
 			foreach (string name in clicks)
-			{
-				ADXRibbonCustomControl control = Find(module, name);
-				Console.WriteLine(control == null ? "No button: " + name : "Click: " + control.Caption);
-				control?.DoAction();
-			}
+				Click(module, name, Console.Out);
 			PrintSheet((Worksheet)excel.ActiveSheet, Console.Out);
 			module.Disconnect();
 			return 0;
@@ -70,7 +67,10 @@ namespace ObroVikHost
 		public static Application CreateExcel(string rows)
 		{
 			Application excel = new ApplicationClass();
-			excel.UserControl = true;
+			// Started by a program, as Excel reports it (no user prompts at workbook activation); Main marks it the user's.
+			excel.UserControl = false;
+			// Excel loads the suite's worksheet-function add-in, which the install puts beside the add-in.
+			excel.RegisterXLL(Path.Combine(ObroVik.AddIns.Common.adxUtils.GetAssemblyDirectory(typeof(_TalraRen.AddinModule).Assembly), "IxnenexUDF" + (IntPtr.Size == 8 ? "64" : "32") + ".xll"));
 			var sheet = (Worksheet)excel.Workbooks.Add().ActiveSheet;
 			string[] lines = rows.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 			for (int r = 0; r < lines.Length; r++)
@@ -99,6 +99,16 @@ namespace ObroVikHost
 				w.WriteLine("{0}{1}: {2}", new string(' ', 2 * depth), c.GetType().Name.Replace("ADXRibbon", ""), c.Caption);
 			foreach (ADXRibbonCustomControl child in c.Controls)
 				Print(child, string.IsNullOrEmpty(c.Caption) ? depth : depth + 1, w);
+		}
+
+		/// <summary>Clicks the control as a user can: only when it is shown (it and the tab, group or menu it sits in) and enabled.</summary>
+		public static void Click(ADXAddinModule module, string name, TextWriter w)
+		{
+			ADXRibbonCustomControl control = Find(module, name);
+			bool shown = control != null && control.Enabled;
+			for (ADXRibbonCustomControl c = control; c != null; c = c.Parent) shown &= c.Visible;
+			w.WriteLine(control == null ? "No button: " + name : (shown ? "Click: " : "Not shown or disabled, not clicked: ") + control.Caption);
+			if (shown) control.DoAction();
 		}
 
 		public static ADXRibbonCustomControl Find(ADXAddinModule module, string name)

@@ -29,5 +29,7 @@ namespace AdxProColThread
 	/// <summary>The per-product component's interface (its ProgID is the interface's name).</summary>
 	public interface ProColPersonalThread25 { }
 
+	/// <summary>The component's COM class; its CLSID is the one the loader's registration (008) names.</summary>
+	[System.Runtime.InteropServices.Guid("3D617CE6-C7CF-4B1D-86B4-000000000025")]
 	public class ProColPersonalThread25Class : ProColThreadClass, ProColPersonalThread25 { }
 }

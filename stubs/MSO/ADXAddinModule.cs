@@ -1,11 +1,13 @@
 // Stand-in for the add-in framework's module (ObroVik.MSO.ADXAddinModule): the component that ties
 // an add-in to its Office host. The host calls ConnectToHost / Disconnect; the module raises its
-// start-up and shut-down events, and passes SendMessage / PostMessage on to OnSendMessage.
+// start-up and shut-down events, relays the host application's events to its Excel events components
+// while it is connected, and passes SendMessage / PostMessage on to OnSendMessage.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace ObroVik.MSO
 {
@@ -25,6 +27,9 @@ namespace ObroVik.MSO
 		public static ADXAddinModule CurrentInstance { get; private set; }
 
 		Control messageWindow; // created on the UI thread at ConnectToHost
+		/// <summary>The Excel events components of the module and of its panes (those made while it is the current module).</summary>
+		internal readonly List<ADXExcelAppEvents> ExcelEvents = new List<ADXExcelAppEvents>();
+		Action disconnectExcelEvents;
 
 		public ADXAddinModule() { if (!(this is ADXExcelAddinModule)) CurrentInstance = this; }
 
@@ -96,6 +101,38 @@ namespace ObroVik.MSO
 				AddinStartupComplete?.Invoke(this, EventArgs.Empty);
 			}
 			catch (Exception ex) { if (!RaiseError(ex)) throw; }
+			ConnectExcelEvents(hostApplication as Excel.AppEvents_Event);
+		}
+
+		/// <summary>Relays the host application's events to the Excel events components until the module disconnects.</summary>
+		void ConnectExcelEvents(Excel.AppEvents_Event app)
+		{
+			if (app == null) return;
+			On<Excel.AppEvents_NewWorkbookEventHandler>(h => app.NewWorkbook += h, h => app.NewWorkbook -= h, wb => Relay("NewWorkbook", wb));
+			On<Excel.AppEvents_WorkbookOpenEventHandler>(h => app.WorkbookOpen += h, h => app.WorkbookOpen -= h, wb => Relay("WorkbookOpen", wb));
+			On<Excel.AppEvents_WorkbookActivateEventHandler>(h => app.WorkbookActivate += h, h => app.WorkbookActivate -= h, wb => Relay("WorkbookActivate", wb));
+			On<Excel.AppEvents_WorkbookDeactivateEventHandler>(h => app.WorkbookDeactivate += h, h => app.WorkbookDeactivate -= h, wb => Relay("WorkbookDeactivate", wb));
+			On<Excel.AppEvents_WorkbookBeforeCloseEventHandler>(h => app.WorkbookBeforeClose += h, h => app.WorkbookBeforeClose -= h,
+				(Excel.Workbook wb, ref bool cancel) => { var e = new ADXHostBeforeActionEventArgs(wb); Relay("WorkbookBeforeClose", e); cancel |= e.Cancel; });
+			On<Excel.AppEvents_WorkbookBeforeSaveEventHandler>(h => app.WorkbookBeforeSave += h, h => app.WorkbookBeforeSave -= h,
+				(Excel.Workbook wb, bool saveAsUI, ref bool cancel) => { var e = new ADXHostBeforeSaveEventArgs(wb); Relay("WorkbookBeforeSave", e); cancel |= e.Cancel; });
+			On<Excel.AppEvents_WorkbookNewSheetEventHandler>(h => app.WorkbookNewSheet += h, h => app.WorkbookNewSheet -= h, (wb, sh) => Relay("WorkbookNewSheet", wb, sh));
+			On<Excel.AppEvents_SheetActivateEventHandler>(h => app.SheetActivate += h, h => app.SheetActivate -= h, sh => Relay("SheetActivate", sh));
+			On<Excel.AppEvents_SheetDeactivateEventHandler>(h => app.SheetDeactivate += h, h => app.SheetDeactivate -= h, sh => Relay("SheetDeactivate", sh));
+			On<Excel.AppEvents_SheetSelectionChangeEventHandler>(h => app.SheetSelectionChange += h, h => app.SheetSelectionChange -= h, (sh, target) => Relay("SheetSelectionChange", sh, target));
+			On<Excel.AppEvents_SheetChangeEventHandler>(h => app.SheetChange += h, h => app.SheetChange -= h, (sh, target) => Relay("SheetChange", sh, target));
+			On<Excel.AppEvents_WindowActivateEventHandler>(h => app.WindowActivate += h, h => app.WindowActivate -= h, (wb, wn) => Relay("WindowActivate", wb, wn));
+			On<Excel.AppEvents_WindowDeactivateEventHandler>(h => app.WindowDeactivate += h, h => app.WindowDeactivate -= h, (wb, wn) => Relay("WindowDeactivate", wb, wn));
+		}
+
+		void On<T>(Action<T> add, Action<T> remove, T handler) { add(handler); disconnectExcelEvents += () => remove(handler); }
+
+		/// <summary>Raises the event on each Excel events component; an exception of a handler goes to OnError.</summary>
+		void Relay(string eventName, params object[] args)
+		{
+			foreach (ADXExcelAppEvents events in ExcelEvents.ToArray())
+				try { events.Raise(eventName, args); }
+				catch (Exception ex) { if (!RaiseError(ex)) throw; }
 		}
 
 		object HostProperty(string name)
@@ -107,6 +144,8 @@ namespace ObroVik.MSO
 		/// <summary>The host unloads the add-in.</summary>
 		public void Disconnect()
 		{
+			disconnectExcelEvents?.Invoke();
+			disconnectExcelEvents = null;
 			try
 			{
 				AddinBeginShutdown?.Invoke(this, EventArgs.Empty);

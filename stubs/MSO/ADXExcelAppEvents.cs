@@ -1,5 +1,6 @@
 // Stand-in for the add-in framework's Excel application events component (ObroVik.MSO.ADXExcelAppEvents).
-// The host raises an event through Raise(name, args); nothing is raised while Enabled is false.
+// It belongs to the module that is current when it is made; the module relays the host application's
+// events to it (Raise(name, args)) while connected; nothing is raised while Enabled is false.
 using System;
 using System.ComponentModel;
 using System.Reflection;
@@ -25,8 +26,10 @@ namespace ObroVik.MSO
 
 	public class ADXExcelAppEvents : ADXBaseAppEvents
 	{
-		public ADXExcelAppEvents() { }
-		public ADXExcelAppEvents(IContainer container) { container?.Add(this); }
+		readonly ADXAddinModule module;
+
+		public ADXExcelAppEvents() { (module = ADXAddinModule.CurrentInstance)?.ExcelEvents.Add(this); }
+		public ADXExcelAppEvents(IContainer container) : this() { container?.Add(this); }
 
 		public event ADXHostActiveObject_EventHandler NewWorkbook, WorkbookOpen, WorkbookActivate, WorkbookDeactivate, SheetActivate, SheetDeactivate;
 		public event ADXHostWindow_EventHandler WindowActivate, WindowDeactivate, WindowResize;
@@ -53,6 +56,8 @@ namespace ObroVik.MSO
 			try { handler.DynamicInvoke(all); }
 			catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); }
 		}
+
+		protected override void Dispose(bool disposing) { if (disposing) module?.ExcelEvents.Remove(this); base.Dispose(disposing); }
 	}
 
 	public class ADXHostBeforeActionEventArgs : EventArgs

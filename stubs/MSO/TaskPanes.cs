@@ -167,7 +167,9 @@ namespace ObroVik.XL
 				foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
 					if ((t = a.GetType(TaskPaneClassName, false)) != null) break;
 			var pane = (ADXExcelTaskPane)Activator.CreateInstance(t, true);
-			pane.Item = this; pane.ExcelAppObj = excelApp; pane.HostHandle = hostHandle;
+			// The pane's host is the application and window of the connected module unless given.
+			ObroVik.MSO.ADXAddinModule module = ObroVik.MSO.ADXAddinModule.CurrentInstance;
+			pane.Item = this; pane.ExcelAppObj = excelApp ?? module?.HostApplication; pane.HostHandle = hostHandle != IntPtr.Zero ? hostHandle : module?.NativeWindowHandle ?? IntPtr.Zero;
 			instances.Add(pane);
 			return pane;
 		}
