@@ -138,54 +138,75 @@ public class WorkbookManagerTests
         Assert.Equal(2, book1.Sheets.Count);
     }
 }
-// Find Broken Links: the button opens the task pane behind the licence check (StartForm); its Find button runs showAllLinks
+// Find Broken Links: the button opens the task pane behind the licence check (StartForm: ShowTaskPane); its Find button runs showAllLinks
 // (on the progress window's worker) over the workbook's formulas and hyperlinks, then marks each link valid or broken.
 public class FindBrokenLinksTests
 {
-    static List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem> Scan(System.Action<Microsoft.Office.Interop.Excel._Worksheet, string> fill)
+    const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+    /// <summary>Shows the pane as StartForm does and presses its Find button; the messages it shows are closed and returned in shown.</summary>
+    static List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem> Scan(System.Action<Microsoft.Office.Interop.Excel.Workbook, string> fill, out string shown)
     {
         var excel = ObroVikHost.Program.CreateExcel("");
         var module = new _TalraRen.AddinModule();
         module.ConnectToHost(excel);
-        // As Excel 2010 (one window for all workbooks): the pane takes the active workbook (later versions match its window
-        // handle through IDispatch, which a managed stand-in's non-public lookup doesn't find).
-        module.HostMajorVersion = 14;
-        var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbl" + System.Guid.NewGuid().ToString("N"));
+        // The linked files' folder: its name holds a space and a "-".
+        var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbl " + System.Guid.NewGuid().ToString("N") + " - links") + System.IO.Path.DirectorySeparatorChar;
         System.IO.Directory.CreateDirectory(dir);
-        var sheet = (Microsoft.Office.Interop.Excel._Worksheet)excel.ActiveSheet;
-        fill(sheet, dir + System.IO.Path.DirectorySeparatorChar);
+        fill(excel.ActiveWorkbook, dir);
         var manager = ObroVik.AddIns.xlFindBrokenLinks.AddinManager.Getinstance();
-        // The pane StartForm shows (showing it sets the window's DPI context through user32, which is not here).
-        var pane = new ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1();
-        typeof(ObroVik.XL.ADXExcelTaskPane).GetProperty("ExcelAppObj").SetValue(pane, excel);
-        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(e => typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetMethod("showAllLinks", flags).Invoke(pane, new object[] { e }), true, null, "");
-        var references = (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)typeof(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1).GetField("references", flags).GetValue(pane);
-        pane.Dispose();
+        ObroVik.AddIns.Common.XlTaskPanesManager.ShowTaskPane(manager.TaskPaneItem, true);
+        var pane = (ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1)manager.TaskPaneItem.TaskPaneInstance;
+        var messages = new System.IO.StringWriter();
+        var answer = new System.Windows.Forms.Timer { Interval = 200 };
+        answer.Tick += (s, e) => ObroVikHost.Program.CloseDialogs(messages);
+        answer.Start();
+        try { ((System.Windows.Forms.Button)pane.GetType().GetField("butonFindLinks", Flags).GetValue(pane)).PerformClick(); }
+        finally { answer.Stop(); }
+        shown = messages.ToString();
+        var references = (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)pane.GetType().GetField("references", Flags).GetValue(pane);
         module.Disconnect();
         return references;
+    }
+
+    static void Set(Microsoft.Office.Interop.Excel.Workbook book, int sheet, string cell, string formula)
+    {
+        ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[sheet]).get_Range(cell, System.Type.Missing).Formula = formula;
     }
 
     [Fact]
     public void FindsReferencesAndHyperlinks_MarksTheBrokenOnes()
     {
-        var links = Scan((sheet, dir) =>
+        string shown;
+        var links = Scan((book, dir) =>
         {
+            var other = new Microsoft.Office.Interop.Excel.ApplicationClass().Workbooks.Add(System.Type.Missing);
+            ((Microsoft.Office.Interop.Excel._Worksheet)other.Worksheets[1]).Name = "Data";
+            other.SaveAs(dir + "there.xlsx");
             System.IO.File.WriteAllText(dir + "there.txt", "x");
-            sheet.get_Range("A1", System.Type.Missing).Formula = @"='C:\gone\[gone.xlsx]Data'!B2*2";
-            sheet.Hyperlinks.Add(sheet.get_Range("A2", System.Type.Missing), dir + "there.txt");
-            sheet.Hyperlinks.Add(sheet.get_Range("A3", System.Type.Missing), dir + "missing.txt");
-            sheet.Hyperlinks.Add(sheet.get_Range("A4", System.Type.Missing), null, "Sheet1!C1");
-            sheet.Hyperlinks.Add(sheet.get_Range("A5", System.Type.Missing), null, "Nowhere!C1");
-        });
-        Assert.Equal(new[] { "A2 xlLinkToFile Valid", "A3 xlLinkToFile WrongFile", "A4 xlLinkToCell Valid", "A5 xlLinkToCell WrongSheet", "A1 xlReference WrongDir" },
-            links.Select(l => l.CellAddress.Replace("$", "") + " " + l.LinkType + " " + l.State));
+            Set(book, 1, "A1", "='" + dir + "[there.xlsx]Data'!B2*2");
+            Set(book, 1, "A2", "='" + dir + "[there.xlsx]Nope'!B2");
+            Set(book, 1, "A3", "='" + dir + "[gone.xlsx]Data'!B2");
+            Set(book, 1, "A4", "='" + dir + "gone" + System.IO.Path.DirectorySeparatorChar + "[there.xlsx]Data'!B2");
+            var sheet = (Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[1];
+            sheet.Hyperlinks.Add(sheet.get_Range("A5", System.Type.Missing), dir + "there.txt");
+            sheet.Hyperlinks.Add(sheet.get_Range("A6", System.Type.Missing), dir + "missing.txt");
+            sheet.Hyperlinks.Add(sheet.get_Range("A7", System.Type.Missing), null, "Sheet1!C1");
+            sheet.Hyperlinks.Add(sheet.get_Range("A8", System.Type.Missing), null, "Nowhere!C1");
+            ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets.Add(System.Type.Missing, sheet, System.Type.Missing, System.Type.Missing)).Name = "Two";
+            Set(book, 2, "B1", "='" + dir + "[there.xlsx]Data'!A1");
+        }, out shown);
+        Assert.Equal(new[] { "Sheet1 A5 xlLinkToFile Valid", "Sheet1 A6 xlLinkToFile WrongFile", "Sheet1 A7 xlLinkToCell Valid", "Sheet1 A8 xlLinkToCell WrongSheet",
+            "Sheet1 A1 xlReference Valid", "Sheet1 A2 xlReference WrongSheet", "Sheet1 A3 xlReference WrongFile", "Sheet1 A4 xlReference WrongDir", "Two B1 xlReference Valid" },
+            links.Select(l => l.SheetName + " " + l.CellAddress.Replace("$", "") + " " + l.LinkType + " " + l.State));
     }
 
     [Fact]
-    public void NoLinks_FindsNothing()
+    public void NoLinks_FindsNothingAndSaysSo()
     {
-        Assert.Empty(Scan((sheet, dir) => sheet.get_Range("A1", System.Type.Missing).Value2 = "plain"));
+        string shown;
+        Assert.Empty(Scan((book, dir) => Set(book, 1, "A1", "plain"), out shown));
+        Assert.Contains(ObroVik.AddIns.xlFindBrokenLinks.Localization.messages.msgNotFound, shown);
     }
 }
 

@@ -652,14 +652,14 @@ Namespace Microsoft.Office.Interop.Excel
 		Public ReadOnly Property ProtectStructure As Boolean
 
 		Public Property Final As Boolean
-		''' <summary>The workbooks the formulas name ([Book.xlsx]Sheet!A1, with their folder when they give one), as a 1-based array; Nothing when there are none.</summary>
+		''' <summary>The workbooks the formulas name ([Book.xlsx]Sheet!A1, with their folder when they give one: a quoted one whole, whatever it holds), as a 1-based array; Nothing when there are none.</summary>
 		Public Function LinkSources(Optional Type As Object = Nothing) As Object
 			Dim found As New List(Of String)
 			For Each s In SheetList
 				For Each cd In s.CellStore.Values
 					If cd.F Is Nothing Then Continue For
-					For Each m As RegularExpressions.Match In RegularExpressions.Regex.Matches(cd.F, "'?([^'\[=(,;+\-*/&^<> ]*)\[([^\]]+)\]")
-						Dim full = m.Groups(1).Value & m.Groups(2).Value
+					For Each m As RegularExpressions.Match In RegularExpressions.Regex.Matches(cd.F, "(?:'([^'\[]*)|([^'\[=(,;+\-*/&^<> ]*))\[([^\]]+)\]")
+						Dim full = m.Groups(1).Value & m.Groups(2).Value & m.Groups(3).Value
 						If Not found.Contains(full, StringComparer.OrdinalIgnoreCase) Then found.Add(full)
 					Next
 				Next

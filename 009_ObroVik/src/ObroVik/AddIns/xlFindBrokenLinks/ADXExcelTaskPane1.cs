@@ -539,7 +539,7 @@ namespace ObroVik.AddIns.xlFindBrokenLinks {
             else {
                 ExcelHelper.EnumWindows(ExcelApp, (Window w) => {
                     // Hwnd is read through late binding and compared as 64-bit values.
-                    if(System.Convert.ToInt64(w.GetType().InvokeMember("Hwnd", BindingFlags.Instance | BindingFlags.GetProperty, null, w, null)) == this.HostHandle.ToInt64()) {
+                    if(System.Convert.ToInt64(w.GetType().InvokeMember("Hwnd", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, w, null)) == this.HostHandle.ToInt64()) {
                         book = w.Parent as _Workbook;
                     }
                 });
