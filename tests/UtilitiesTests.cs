@@ -147,6 +147,27 @@ public class QuickToolsTests
         Assert.Equal(new object[] { 15.0, "x", 9.0, 7.0 }, new[] { At(s, "A1"), At(s, "B1"), At(s, "A2"), At(s, "B2") });
         Assert.Equal(150.0, ObroVik.AddIns.xlQuickTools.RangeOperationsModule.Compute(200, "-%", 25));
     }
+
+    // Column Assistant: the button shows the pane behind the licence check (ShowTaskPane); it lists the used range's headers, marks the
+    // selection's column and follows the selection.
+    [Fact]
+    public void ColumnAssistant_ListsTheHeadersAndFollowsTheSelection()
+    {
+        var excel = ObroVikHost.Program.CreateExcel("Name,Phone,City;Ann,11,Rome");
+        var module = new _TalraRen.AddinModule();
+        module.ConnectToHost(excel);
+        var s = (Excel._Worksheet)excel.ActiveSheet;
+        s.get_Range("B2", System.Type.Missing).Select();
+        var manager = ObroVik.AddIns.xlQuickTools.AddinManager.Getinstance();
+        manager.enableTaskPane = true;
+        ObroVik.AddIns.Common.XlTaskPanesManager.ShowTaskPane(manager.TaskPaneItem, true);
+        var list = (System.Windows.Forms.ListBox)((ObroVik.AddIns.xlQuickTools.Column.ColumnAssistantPane)manager.TaskPaneItem.TaskPaneInstance).Controls[0];
+        Assert.Equal(new[] { "Name", "Phone", "City" }, list.Items.Cast<object>().Select(System.Convert.ToString));
+        Assert.Equal(1, list.SelectedIndex);
+        s.get_Range("C1", System.Type.Missing).Select();
+        Assert.Equal(2, list.SelectedIndex);
+        module.Disconnect();
+    }
 }
 
 // Cross Selection: the toggle hands on, behind the licence check, to showLayout: a WindowContext of the active window (its panes and

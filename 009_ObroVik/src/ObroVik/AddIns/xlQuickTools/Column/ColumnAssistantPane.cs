@@ -7,7 +7,12 @@ namespace ObroVik.AddIns.xlQuickTools.Column {
   public class ColumnAssistantPane : ADXExcelTaskPane {
     readonly ListBox list = new ListBox { Dock = DockStyle.Fill };
     public bool localSelection;
-    public ColumnAssistantPane() { Controls.Add(list); }
+    public ColumnAssistantPane() {
+      Controls.Add(list);
+      // Shown, the pane lists the columns and the module keeps it up to date with the selection (taskColumnAssistantVisible).
+      ADXAfterTaskPaneShow += (s, e) => { AddinManager.Getinstance().taskColumnAssistantVisible = true; UpdateColumnAssistant(); };
+      ADXAfterTaskPaneHide += (s, e) => AddinManager.Getinstance().taskColumnAssistantVisible = false;
+    }
     public bool Active { get { return Visible; } }
     public void ClearContent() { list.Items.Clear(); }
     public void UpdateColumnAssistant() {
