@@ -129,8 +129,7 @@ namespace ObroVik.AddIns.Controllers
 			if (!SelectOptions.AllowMultiareas && range.Areas.Count > 1) return SelectRangeContentType.None;
 			if (SelectOptions.OneCell && adxRangeUtils.AllAreasCellCount(range) > 1) return SelectRangeContentType.None;
 			foreach (Excel.Range area in range.Areas)
-				if ((SelectOptions.OneColumn && area.Columns.Count > 1) || (SelectOptions.TwoColumns && area.Columns.Count != 2)
-					|| (!SelectOptions.RangeSize.IsEmpty && (area.Rows.Count != SelectOptions.RangeSize.Width || area.Columns.Count != SelectOptions.RangeSize.Height)))
+				if ((SelectOptions.OneColumn && area.Columns.Count > 1) || (SelectOptions.TwoColumns && area.Columns.Count != 2))
 					return SelectRangeContentType.None;
 			Excel._Worksheet sheet = (Excel._Worksheet)range.Worksheet;
 			Excel._Application app = adxExcelUtils.Application.excelApp;
@@ -207,8 +206,8 @@ namespace ObroVik.AddIns.Controllers
 
 		/// <summary>Takes the range again from the selection, under the current options (one column, crop to used data).</summary>
 		public void Reset() { ResetFromSelection(); }
-		/// <summary>Takes the address; without one, the table around the active cell.</summary>
-		public void Reset(string address) { if (address == null) SetRange(ExcelAutoSelect.GetTableRange(), false); else SetAddress(address, false, false, false); }
+		/// <summary>Takes the address (without one, the table around the active cell) as a typed address: the controller hears of it.</summary>
+		public void Reset(string address) { if (address == null) SetRange(ExcelAutoSelect.GetTableRange(), true); else SetAddress(address, false, true, false); }
 
 		public void ResetFromSelection()
 		{
