@@ -66,3 +66,6 @@ intptr_t GetModuleHandle(const char *name) { return 0; }
 int PostMessage(intptr_t hWnd, int msg, intptr_t w, intptr_t l) { return PostMessageW(hWnd, msg, w, l); }
 /* LockWindowUpdate (Compare Worksheets shows its task panes under it): no native window draws here, so nothing is locked; it succeeds. */
 int LockWindowUpdate(intptr_t hWnd) { return 1; }
+/* SetForegroundWindow (Merge Tables gives the focus back to the window it was opened over): no native window can be brought
+   forward here; Excel's main window (0, see GetForegroundWindow) stays in the foreground, so only that one succeeds. */
+int SetForegroundWindow(intptr_t hWnd) { return hWnd == GetForegroundWindow(); }
