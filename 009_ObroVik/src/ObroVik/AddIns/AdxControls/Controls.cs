@@ -216,11 +216,12 @@ namespace ObroVik.AddIns.AdxControls
 
 		protected override void OnCheckedChanged(EventArgs e)
 		{
-			base.OnCheckedChanged(e);
+			// The count is set first, so the handlers of CheckedChanged read it.
 			if (Checked && rowsCount == 0)
 				RowsCount = 1;
 			else if (!Checked)
 				RowsCount = 0;
+			base.OnCheckedChanged(e);
 		}
 	}
 
