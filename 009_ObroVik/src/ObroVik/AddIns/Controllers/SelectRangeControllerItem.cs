@@ -153,7 +153,7 @@ namespace ObroVik.AddIns.Controllers
 			SelectedRange.Set(range);
 			SelectedRange.HeaderRowsCount = HeaderRowsCount;
 			if (rangeEditor is AdxControls.TextBox)
-				((AdxControls.TextBox)rangeEditor).ErrorMode = Valid || text.Trim().Length == 0 ? AdxControls.TextBoxErrorMode.None : AdxControls.TextBoxErrorMode.Highlight;
+				((AdxControls.TextBox)rangeEditor).ErrorMode = Valid || string.IsNullOrWhiteSpace(text) ? AdxControls.TextBoxErrorMode.None : AdxControls.TextBoxErrorMode.Highlight;
 			if (ParentController != null)
 			{
 				ParentController.OnAfterValidate(this);
