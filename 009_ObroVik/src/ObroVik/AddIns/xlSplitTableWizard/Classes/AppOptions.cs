@@ -62,10 +62,10 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Classes
 			if (max > 0) Post(() => { bar.Maximum = max; bar.Value = System.Math.Min(position, max); });
 		}
 
-		/// <summary>Runs the action on the wizard's thread (the operation runs on the progress window's); nothing once the bar is gone.</summary>
+		/// <summary>Runs the action on the wizard's thread (the operation runs on the progress window's); nothing once the bar is gone (the wizard closed).</summary>
 		public void Post(System.Action action)
 		{
-			if (bar.IsDisposed) return;
+			if (bar.IsDisposed || !bar.IsHandleCreated) return;
 			if (bar.InvokeRequired) bar.BeginInvoke(action); else action();
 		}
 	}
