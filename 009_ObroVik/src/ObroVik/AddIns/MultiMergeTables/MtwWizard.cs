@@ -10,9 +10,9 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace ObroVik.AddIns.MultiMergeTables
 {
     /// <summary>
-    /// The wizard of the multiple merge: its steps (saved settings, the main table, its lookup table, columns to update
-    /// and to add, the other tables, options), Back and Next between them, and the two range items the table steps
-    /// share. Next on the options step closes it with OK; the merge then runs.
+    /// The wizard of the multiple merge: its steps (saved settings, the main table, its lookup table, key columns, columns
+    /// to update and to add, the other tables, options), Back and Next between them, and the two range items the table
+    /// steps share. Next on the options step closes it with OK; the merge then runs.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     public class MtwWizard : AdxHelper.FloatingForm
@@ -84,9 +84,9 @@ namespace ObroVik.AddIns.MultiMergeTables
             // steps before.
             Func<CustomTab> second = () => { var tab = new SelectSecondRangeTab(this); selectRangeControllerItemLookup.RangeEditor = tab.textBoxRange; return tab; };
             newSteps.Add(() => new SavedSettingsTab(this));
-            // In the order of the steps' numbers: the main table, its lookup table, the columns to update and to add,
-            // then the other tables (more lookup tables, or more main tables from a single lookup) and the options.
-            newSteps.AddRange(new[] { () => first, second, () => new UpdateColumnsTab(this), () => new AddColumnsTab(this), () => new SelectAnotherTablesTab(this), () => new OptionsTab(this) });
+            // In the order of the steps' numbers: the main table, its lookup table, the key columns, the columns to update
+            // and to add, then the other tables (more lookup tables, or more main tables from a single lookup) and the options.
+            newSteps.AddRange(new[] { () => first, second, () => new KeyColumnsTab(this), () => new UpdateColumnsTab(this), () => new AddColumnsTab(this), () => new SelectAnotherTablesTab(this), () => new OptionsTab(this) });
             steps.AddRange(new CustomTab[newSteps.Count]);
             ActiveTab = step(0);
         }
