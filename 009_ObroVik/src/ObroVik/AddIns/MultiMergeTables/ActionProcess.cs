@@ -30,7 +30,7 @@ namespace ObroVik.AddIns.MultiMergeTables
         internal string cellA1LocalAddress = "$A$1";
         // Like the WizardScenario describes the last Scenario used we need a 
         // TOC entry specifically for the Scenario NOT passing through the wizard ( the simple merge command )
-        private Scenario tempWizardScenario;
+        private Scenario tempWizardScenario = new Scenario();
         private _Application xlApp;
         private List<WorkbookInfo> books;
         private MergeSettings mergeSettings;
