@@ -179,6 +179,9 @@ namespace ObroVik.AddIns.MultiMergeTables
             DialogResult result = ShowDialogEx(activeWindow, true);
             if (result == DialogResult.OK)
             {
+                // The merge takes the scenario's first table from the active sheet: the main table, or the single lookup
+                // table of several main tables.
+                (scenarioType == ScenarioType.MergeMasterFromMultipleLookupTables ? selectRangeControllerItemMaster : selectRangeControllerItemLookup).SelectedRange.Select(false);
                 ActionProcess.Instance.Run();
                 ActionProcess.Instance.RunCompleted();
             }

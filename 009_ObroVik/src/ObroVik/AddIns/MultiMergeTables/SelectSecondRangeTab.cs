@@ -203,6 +203,18 @@ namespace ObroVik.AddIns.MultiMergeTables
 
                 if (result)
                     result = validateIntersect();
+                if (result)
+                {
+                    // The main table and this lookup table are the scenario's first tables (the other tables' step adds
+                    // the rest): the merge reads its tables from the scenario, in the workbook open now (one not saved
+                    // yet has no path to be found by).
+                    Scenario scenario = ActionProcess.Instance.WizardScenario;
+                    scenario.MasterBooks.Clear();
+                    scenario.LookupBooks.Clear();
+                    scenario.AddMaster(owner.selectRangeControllerItemMaster.SelectedRange);
+                    scenario.AddLookup(owner.selectRangeControllerItemLookup.SelectedRange);
+                    scenario.UseCurrentWorkbook = true;
+                }
             }
             return result;
         }
