@@ -381,9 +381,12 @@ public class MergeToolsTests
 
 	// The multiple merge wizard as its button opens it behind the licence check (showWizard), walked as a user does:
 	// no saved settings, the main table from the selection, a lookup table on the main table's sheet (the mistake is
-	// reported), the lookup sheet's table, the columns to update; Cancel then closes it cleanly.
-	[Fact]
-	public void MultiMergeWizardWalksToTheColumnsToUpdateAndCancelsCleanly()
+	// reported), the lookup sheet's table, the key column, the column to update, a second lookup table with its
+	// columns in another order; then either Finish merges the three tables, or Cancel closes the wizard cleanly.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void MultiMergeWizardWalksToTheMergeOfTwoLookupTablesOrCancelsCleanly(bool finish)
 	{
 		var excel = ObroVikHost.Program.CreateExcel("ID,Price;a1,;b2,;c3,9");
 		var module = new _TalraRen.AddinModule();
@@ -391,35 +394,48 @@ public class MergeToolsTests
 		var main = (Excel._Worksheet)excel.ActiveSheet;
 		var lookup = (Excel._Worksheet)excel.ActiveWorkbook.Worksheets.Add(Type.Missing, main, Type.Missing, Type.Missing);
 		lookup.Range["A1:B2"].Value2 = new object[,] { { "ID", "Price" }, { "a1", 3 } };
+		var lookup2 = (Excel._Worksheet)excel.ActiveWorkbook.Worksheets.Add(Type.Missing, lookup, Type.Missing, Type.Missing);
+		lookup2.Range["A1:B2"].Value2 = new object[,] { { "Price", "ID" }, { 7, "b2" } };
 		main.Activate();
 		main.Range["A1:B4"].Select();
 		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 		var seen = new System.Collections.Generic.List<string>();
 		Exception thrown = null;
 		System.Threading.ThreadExceptionEventHandler onError = (s, e) => thrown = e.Exception;
-		// Focusing a sheet in the lookup step's tree makes its table the lookup table; the range box then takes a range.
+		// Focusing a sheet in the lookup step's tree makes the table around its active cell the lookup table.
 		// (Each step runs after the timer's tick, as a message the step's warning can wait in.)
-		Action<MM.MtwWizard, int, string> lookupRange = (w, sheet, address) =>
+		Action<MM.MtwWizard, int> lookupSheet = (w, sheet) =>
 		{
 			var tree = (ObroVik.AddIns.AdxControls.Table)typeof(MM.SelectSecondRangeTab).GetField("tree", flags).GetValue(w.ActiveTab);
 			tree.FocusedNode = tree.Nodes[0].Nodes[sheet];
 			Application.DoEvents();
 			System.Threading.Thread.Sleep(100);
 			Application.DoEvents();
-			((MM.SelectSecondRangeTab)w.ActiveTab).textBoxRange.Text = address;
+			seen.Add(((MM.SelectSecondRangeTab)w.ActiveTab).textBoxRange.Text);
 			w.buttonNext.PerformClick();
 		};
 		var steps = new System.Collections.Generic.Queue<Action<MM.MtwWizard>>(new Action<MM.MtwWizard>[] {
 			w => w.buttonNext.PerformClick(),
 			w => { seen.Add(((MM.SelectFirstRangeTab)w.ActiveTab).textBoxRange.Text); w.buttonNext.PerformClick(); },
-			w => lookupRange(w, 0, "A1:B3"),
-			w => lookupRange(w, 1, "A1:B3"),
+			w => lookupSheet(w, 0),
+			w => lookupSheet(w, 1),
+			w =>
+			{
+				var keys = ((MM.KeyColumnsTab)w.ActiveTab).listColumns;
+				seen.Add(string.Join(",", keys.Items.Cast<MM.MergeSettingsItem>().Select(i => i.Master.Name)));
+				keys.SetItemChecked(0, true);
+				w.buttonNext.PerformClick();
+			},
 			w =>
 			{
 				var table = (ObroVik.AddIns.AdxControls.Table)typeof(MM.UpdateColumnsTab).GetField("table", flags).GetValue(w.ActiveTab);
 				seen.Add(string.Join(",", table.Nodes.Select(n => ((MM.MergeSettingsItem)n.Tag).Master.Name)));
-				w.CancelButton.PerformClick();
-			} });
+				table.Nodes[0].Checked = true;
+				w.buttonNext.PerformClick();
+			},
+			w => ((MM.SelectAnotherTablesTab)w.ActiveTab).tree.Nodes[0].Nodes[2].Checked = true,
+			w => { seen.Add(w.ActiveTab.GetType().Name); (finish ? w.buttonNext : (Button)w.CancelButton).PerformClick(); },
+			w => { seen.Add(w.ActiveTab.GetType().Name); w.buttonNext.PerformClick(); } });
 		var timer = new Timer { Interval = 400 };
 		timer.Tick += (s, e) =>
 		{
@@ -429,14 +445,19 @@ public class MergeToolsTests
 				seen.Add((string)message.GetType().GetField("msgbox_text", flags).GetValue(message));
 				message.Close();
 			}
-			else if (steps.Count > 0 && MM.MtwWizard.Instance != null)
+			else if (steps.Count > 0 && MM.MtwWizard.Instance != null && MM.MtwWizard.Instance.Visible)
 			{
 				var step = steps.Dequeue();
 				var wizard = MM.MtwWizard.Instance;
 				wizard.BeginInvoke(new Action(() => step(wizard)));
 			}
-			else if (MM.MtwWizard.Instance != null)
-				MM.MtwWizard.Instance.Close();
+			else
+			{
+				var log = new System.IO.StringWriter();
+				ObroVikHost.Program.CloseDialogs(log);
+				if (log.ToString().Length > 0)
+					seen.Add(log.ToString());
+			}
 		};
 		Application.ThreadException += onError;
 		timer.Start();
@@ -453,6 +474,11 @@ public class MergeToolsTests
 		}
 		Assert.Null(thrown);
 		Assert.Null(MM.MtwWizard.Instance);
-		Assert.Equal(new[] { "A1:B4", MM.Localization.messages.msgMasterIntersectsWithLookup, "ID,Price" }, seen);
+		Assert.Equal(new[] { "A1:B4", "A1:B4", MM.Localization.messages.msgMasterIntersectsWithLookup, "A1:B2", "ID,Price", "Price", "SelectAnotherTablesTab" }, seen.Take(7));
+		// The first lookup table fills a1, the second (Price after ID) b2; c3 has no match and keeps its price.
+		Assert.Equal(finish ? 3.0 : (double?)null, (double?)main.Range["B2"].Value2);
+		Assert.Equal(finish ? 7.0 : (double?)null, (double?)main.Range["B3"].Value2);
+		Assert.Equal(9.0, (double?)main.Range["B4"].Value2);
+		Assert.Equal(finish, seen.Any(x => x.Contains(MM.Localization.ui.lablelNoIssuesFinalDialog)));
 	}
 }
