@@ -420,11 +420,19 @@ Namespace Microsoft.Office.Interop.Excel
 			Return If(sheet Is Nothing, Range(a), sheet.Range(a))
 		End Function
 		''' <summary>For the calc engine, which knows no add-in's worksheet function: a call of one (in Macros) in a formula of the sheet as the
-		''' literal of what it gives (its references on that sheet); any other call stays as it is.</summary>
+		''' literal of what it gives (its references on that sheet); any other call stays as it is, as do all while one is worked out (it may read
+		''' a formula cell, whose value is worked out on its own).</summary>
+		Private InFunction As Boolean
 		Friend Function WorksheetFunctionLiteral(m As RegularExpressions.Match, sheet As _Worksheet) As String
 			Dim f As Func(Of Object(), Object) = Nothing
-			If Not Macros.TryGetValue(m.Groups(1).Value, f) Then Return m.Value
-			Dim v = f(Arguments(m.Groups(2).Value, sheet))
+			If InFunction OrElse Not Macros.TryGetValue(m.Groups(1).Value, f) Then Return m.Value
+			Dim v As Object
+			InFunction = True
+			Try
+				v = f(Arguments(m.Groups(2).Value, sheet))
+			Finally
+				InFunction = False
+			End Try
 			If TypeOf v Is Integer AndAlso CInt(v) < 0 Then Return ErrText(CInt(v))
 			If TypeOf v Is Boolean OrElse TypeOf v Is Double Then Return Convert.ToString(If(TypeOf v Is Boolean, Text(v), v), CultureInfo.InvariantCulture)
 			Return """" & Convert.ToString(v).Replace("""", """""") & """"
@@ -460,7 +468,8 @@ Namespace Microsoft.Office.Interop.Excel
 			Return True
 		End Function
 		''' <summary>Calls an add-in's worksheet function while its status block reads 4 (available), else #NAME?: the arguments are turned into
-		''' the types it takes (a reference into its value; one that does not turn is #VALUE!; an empty one or one left out is Nothing, the type's default), its last one gives the result.</summary>
+		''' the types it takes (a reference into its value; one that does not turn is #VALUE!; an empty one or one left out is Nothing, the type's default), its last one gives the result
+		''' (an error value of the add-in's framework, numbered as Excel's XlCVError, the Excel error).</summary>
 		Private Shared Function CallWorksheetFunction(f As [Delegate], status As IntPtr, args As Object()) As Object
 			If Marshal.ReadInt32(status) <> 4 Then Return -2146826259
 			Dim ps = f.GetType().GetMethod("Invoke").GetParameters(), all(ps.Length - 1) As Object
@@ -476,6 +485,7 @@ Namespace Microsoft.Office.Interop.Excel
 				End Try
 			Next
 			f.DynamicInvoke(all)
+			If TypeOf all(ps.Length - 1) Is [Enum] Then Return -2146828288 + CInt(all(ps.Length - 1))
 			Return all(ps.Length - 1)
 		End Function
 		Public Sub Quit() Implements _Application.Quit
