@@ -104,6 +104,7 @@ Namespace Microsoft.Office.Interop.Excel
 		Function InputBox(Prompt As String, Optional Title As Object = Nothing, Optional [Default] As Object = Nothing, Optional Left As Object = Nothing, Optional Top As Object = Nothing, Optional HelpFile As Object = Nothing, Optional HelpContextID As Object = Nothing, Optional Type As Object = Nothing) As <D> Object
 		Function Run(Optional Macro As Object = Nothing, Optional Arg1 As Object = Nothing, Optional Arg2 As Object = Nothing, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing) As <D> Object
 		Function RegisterXLL(Filename As String) As Boolean
+		Sub OnUndo(Text As String, Procedure As String)
 	End Interface
 
 	<ComImport, Guid("000208D5-0000-0000-C000-000000000047"), CoClass(GetType(ApplicationClass))>
@@ -118,8 +119,16 @@ Namespace Microsoft.Office.Interop.Excel
 		Public ActiveBook As Workbook
 		Private ReadOnly _wbs As WorkbooksObj
 
+		''' <summary>Starts as Excel does: opens the add-in workbooks of the OPEN entries of Excel's options (switches such as /R, then the path, quoted or not).</summary>
 		Public Sub New()
 			_wbs = New WorkbooksObj(Me)
+			Using key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\Microsoft\Office\" & Version & "\Excel\Options")
+				Dim i = 0
+				Do While key IsNot Nothing AndAlso TypeOf key.GetValue(If(i = 0, "OPEN", "OPEN" & i)) Is String
+					OpenAddinWorkbook(RegularExpressions.Regex.Match(CStr(key.GetValue(If(i = 0, "OPEN", "OPEN" & i))), "^(/\w+\s+)*""?(.*?)""?$").Groups(2).Value)
+					i += 1
+				Loop
+			End Using
 		End Sub
 
 		Public Event NewWorkbook As AppEvents_NewWorkbookEventHandler Implements AppEvents_Event.NewWorkbook
@@ -444,7 +453,7 @@ Namespace Microsoft.Office.Interop.Excel
 				Return If(Opt(Type) AndAlso CInt(Type) = 8, CObj(Range(box.Field.Text)), box.Field.Text)
 			End Using
 		End Function
-		''' <summary>Runs a macro that the host registered in Macros.</summary>
+		''' <summary>Runs a macro of Macros: one the host registered, a loaded .xll's or an opened add-in workbook's.</summary>
 		Public Function Run(Optional Macro As Object = Nothing, Optional Arg1 As Object = Nothing, Optional Arg2 As Object = Nothing, Optional Arg3 As Object = Nothing, Optional Arg4 As Object = Nothing, Optional Arg5 As Object = Nothing) As Object Implements _Application.Run
 			Dim m As Func(Of Object(), Object) = Nothing
 			If Not Macros.TryGetValue(CStr(Macro), m) Then Throw New COMException("Cannot run the macro '" & CStr(Macro) & "'. The macro may not be available in this workbook or all macros may be disabled.")
@@ -467,6 +476,23 @@ Namespace Microsoft.Office.Interop.Excel
 										 End Function
 			Return True
 		End Function
+		''' <summary>Opens an add-in workbook (not one of Workbooks); nothing when there is no such file. The stand-in's .xlam (stubs/IxnenexUDF) is an
+		''' assembly: each public class is a module, made with the application, and each public method a macro (in Macros) as Module.Macro and Book!Macro.</summary>
+		Private Sub OpenAddinWorkbook(Filename As String)
+			If Not File.Exists(Filename) Then Return
+			For Each t In System.Reflection.Assembly.Load(File.ReadAllBytes(Filename)).GetExportedTypes()
+				Dim m = Activator.CreateInstance(t, Me)
+				For Each mi In t.GetMethods(System.Reflection.BindingFlags.Public Or System.Reflection.BindingFlags.Instance Or System.Reflection.BindingFlags.DeclaredOnly)
+					Macros(t.Name & "." & mi.Name) = Function(a) mi.Invoke(m, a.Take(mi.GetParameters().Length).ToArray())
+					Macros(System.IO.Path.GetFileName(Filename) & "!" & mi.Name) = Macros(t.Name & "." & mi.Name)
+				Next
+			Next
+		End Sub
+		''' <summary>Excel's Undo command as OnUndo last set it: the text it shows and the procedure it runs (nothing chooses it on this host).</summary>
+		Public UndoText As String, UndoProcedure As String
+		Public Sub OnUndo(Text As String, Procedure As String) Implements _Application.OnUndo
+			UndoText = Text : UndoProcedure = Procedure
+		End Sub
 		''' <summary>Calls an add-in's worksheet function while its status block reads 4 (available), else #NAME?: the arguments are turned into
 		''' the types it takes (a reference into its value; one that does not turn is #VALUE!; an empty one or one left out is Nothing, the type's default), its last one gives the result
 		''' (an error value of the add-in's framework, numbered as Excel's XlCVError, the Excel error).</summary>
