@@ -142,26 +142,27 @@ public class SumByColorTests
 		Assert.Equal(string.Empty, sumRow.ItemValue);
 	}
 
-	// The worksheet functions by colour (the module's UDFModule) hand the workbook add-in's abGetByColor answer on: a total
-	// as it is (here the suite's own totals of the colour), an error as its error.
+	// The worksheet functions by colour (the module's UDFModule, served by the worksheet-function add-in) run the suite's macro
+	// workbook: installed as the module installs it, Excel opens it at its next start. Cell formulas give the colour's sum and
+	// count as the suite totals them; an error in a cell of the colour is the sum's error.
 	[Fact]
 	public void WorksheetFunctions_SumAndCountByColourGiveTheTotals()
 	{
-		Manager();
-		var sheet = Sheet();
-		var udf = (_TalraRen.UDFModule)typeof(_TalraRen.AddinModule).GetField("udfModule", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module);
-		var macros = ((Excel.ApplicationClass)excel).Macros;
-		macros["IxnenexSuite.abGetByColor"] = a =>
+		Assert.True(ObroVik.AddIns.XlamAddinUtils.InstallXlamAddin(_TalraRen.AddinImages.xl_suite, "Tests", _TalraRen.AddinModule.GetProgIDWithTimeStamp(), false));
+		try
 		{
-			var model = new SbcModel { CalcResult = UDFUtil.GetTotals((Excel.Range)a[0]), CurrentColorType = ColorType.Background, TargetBackgroundExcelColor = Convert.ToInt32(a[1]) };
-			return Convert.ToInt32(a[3]) == 3 ? (object)model.CurrentData.Sum : model.CurrentData.Count;
-		};
-		object sum = null, count = null, error = null;
-		udf.IxnenexSumByColor(sheet.get_Range("A1:B4", Type.Missing), Red, ref sum);
-		udf.IxnenexCountByColor(sheet.get_Range("A1:B4", Type.Missing), Green, ref count);
-		Assert.Equal(new object[] { 15.0, 1.0 }, new[] { sum, count });
-		macros["IxnenexSuite.abGetByColor"] = a => ObroVik.AddIns.XL.CellValue.CVErr(ObroVik.AddIns.XL.ADXxlCVError.CvValue);
-		udf.IxnenexSumByColor(sheet.get_Range("A1:B4", Type.Missing), Red, ref error);
-		Assert.Equal(ObroVik.AddIns.XL.ADXxlCVError.CvValue, error);
+			module?.Disconnect();
+			module = null;
+			Manager();
+		}
+		finally { ObroVik.AddIns.XlamAddinUtils.UnregisterXlamAddin(); }
+		var sheet = Sheet();
+		Func<string, Excel.Range> cell = a => sheet.get_Range(a, Type.Missing);
+		cell("D1").Formula = "=IxnenexSumByColor(A1:B4,A2)";
+		cell("D2").Formula = "=IxnenexCountByColor(A1:B4,B1)";
+		Assert.Equal(new object[] { 15.0, 1.0 }, new[] { cell("D1").Value2, cell("D2").Value2 });
+		cell("B2").Formula = "=1/0";
+		cell("D3").Formula = "=IxnenexSumByColor(A1:B4,B1)";
+		Assert.Equal("#DIV/0!", cell("D3").Text);
 	}
 }
