@@ -146,17 +146,16 @@ public class ManageToolsTests
 		Excel._Worksheet ws = NewSheet(Orders);
 		adxExcelUtils.Initialize((Excel.Application)ws.Application, null, null);
 		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-		string shown = "";
+		Tests.WizardWalk walk = null;
 		using (var info = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties()))
 		using (var wizard = new swwWizard(info))
-		using (var timer = new Timer { Interval = 150 })
 		{
 			Func<string, dynamic> field = name => typeof(swwWizard).GetField(name, flags).GetValue(wizard);
 			// Next behind the licence check (which leaves the button disabled at the start); true when the page changed.
 			Func<bool> next = () => { var page = wizard.tabControl.ActiveTab; typeof(swwWizard).GetMethod("onButtonNext_Click", flags).Invoke(wizard, new object[] { null, EventArgs.Empty }); return wizard.tabControl.ActiveTab != page; };
-			var steps = new System.Collections.Generic.Queue<Func<bool>>(new Func<bool>[] {
+			var steps = new Func<bool>[] {
 				() => { field("textBoxRange").Text = "A1:C5"; field("radioByKeyColumns").Checked = true; return next(); },
-				() => { field("checkBoxHasHeader").Checked = true; field("checkBoxHasHeader").Checked = false; field("checkBoxHasHeader").Checked = true; return !next() && shown.Contains(ObroVik.AddIns.xlSplitTableWizard.Localization.messages.msgWarningNoKeyColumnsSelect); },
+				() => { field("checkBoxHasHeader").Checked = true; field("checkBoxHasHeader").Checked = false; field("checkBoxHasHeader").Checked = true; return !next() && walk.Shown.Contains(ObroVik.AddIns.xlSplitTableWizard.Localization.messages.msgWarningNoKeyColumnsSelect); },
 				() =>
 				{
 					foreach (ObroVik.AddIns.AdxControls.TableNode node in field("table").Nodes)
@@ -171,31 +170,18 @@ public class ManageToolsTests
 					field("buttonFinish").PerformClick();
 					return true;
 				},
-			});
-			bool busy = false;
-			DateTime until = DateTime.Now.AddSeconds(60);
-			timer.Tick += (s, e) =>
-			{
-				// Message boxes are read and closed, as is the licence's trial window; a step runs once no other modal window is up.
-				if (DateTime.Now > until) wizard.Close();
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().GetField("msgbox_text", flags) != null || f is ObroVik.AddIns.Templates.trialForm).ToArray())
-				{
-					if (!(f is ObroVik.AddIns.Templates.trialForm)) shown += f.GetType().GetField("msgbox_text", flags).GetValue(f) + "|";
-					f.Close();
-				}
-				if (busy || steps.Count == 0 || !wizard.Visible || Application.OpenForms.Cast<Form>().Any(f => f.Modal && f != wizard)) return;
-				busy = true;
-				wizard.BeginInvoke(new Action(() => { try { if (steps.Peek()()) steps.Dequeue(); } catch (Exception ex) { shown += ex; wizard.Close(); } finally { busy = false; } }));
 			};
-			timer.Start();
-			Assert.True(wizard.ShowDialogEx(IntPtr.Zero, true) == DialogResult.OK, shown);
-			ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(wizard.ActionProcess.Run, true, null, ObroVik.AddIns.xlSplitTableWizard.Localization.strings.ProductNameShort);
+			using (walk = new Tests.WizardWalk(wizard, steps))
+			{
+				Assert.True(wizard.ShowDialogEx(IntPtr.Zero, true) == DialogResult.OK, walk.Shown);
+				ObroVik.AddIns.Templates.ProgressForm.DialogExecuteThread(wizard.ActionProcess.Run, true, null, ObroVik.AddIns.xlSplitTableWizard.Localization.strings.ProductNameShort);
+			}
 		}
 		var book = (Excel.Workbook)ws.Parent;
 		Assert.Equal(new[] { "Sheet1", "North", "South", "West" }, book.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name));
 		Assert.Equal(new object[] { "Region", "Item", "Qty", "North", "pen", 2.0, "North", "cap", 3.0 }, ((object[,])((Excel._Worksheet)book.Worksheets["North"]).Range["A1:C3"].Value2).Cast<object>());
 		Assert.Equal(new object[] { "Region", "Item", "Qty", "West", "pad", 4.0 }, ((object[,])((Excel._Worksheet)book.Worksheets["West"]).Range["A1:C2"].Value2).Cast<object>());
-		Assert.Equal(ObroVik.AddIns.xlSplitTableWizard.Localization.messages.msgWarningNoKeyColumnsSelect + "|", shown);
+		Assert.Equal(ObroVik.AddIns.xlSplitTableWizard.Localization.messages.msgWarningNoKeyColumnsSelect + "|", walk.Shown);
 	}
 
 	[Fact]

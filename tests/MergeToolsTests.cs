@@ -271,18 +271,17 @@ public class MergeToolsTests
 		ap.Dispose();
 		master.Range["A1"].Select();
 		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-		string shown = "";
+		Tests.WizardWalk walk = null;
 		using (var wizard = new MT.MtwWizard(null))
-		using (var timer = new Timer { Interval = 150 })
 		{
 			// Next on the given step; true when the wizard moved on.
 			Func<int, bool> next = id => { wizard.buttonNext.PerformClick(); return wizard.ActiveTab.ID != id; };
 			Func<string, CheckedListBox> list = name => (CheckedListBox)wizard.ActiveTab.GetType().GetField(name, flags).GetValue(wizard.ActiveTab);
 			Action<CheckedListBox, Predicate<MT.MergeSettingsItem>> tick = (box, which) => box.SetItemChecked(box.Items.Cast<MT.MergeSettingsItem>().ToList().FindIndex(which), true);
-			var steps = new System.Collections.Generic.Queue<Func<bool>>(new Func<bool>[] {
+			var steps = new Func<bool>[] {
 				() => wizard.selectRangeControllerItemMaster.Text == "A1:C4" && ap.MasterTable?.Selection != null && next(1),
 				() => wizard.selectRangeControllerItemLookup.Text == "A1:C4" && ap.LookupTable?.Selection != null && next(2),
-				() => !next(3) && shown.Contains(MT.Localization.messages.msgNoMatchFieldsSelected),
+				() => !next(3) && walk.Shown.Contains(MT.Localization.messages.msgNoMatchFieldsSelected),
 				() =>
 				{
 					Assert.True(wizard.GetKeyColumnsTab().checkBoxMasterHeader.Checked && wizard.GetKeyColumnsTab().checkBoxLookupHeader.Checked);
@@ -302,28 +301,15 @@ public class MergeToolsTests
 					wizard.ActiveTab.Controls.OfType<CheckBox>().First(c => c.Text == ObroVik.AddIns.Templates.Localization.ui.CheckBoxBackup).Checked = false;
 					return next(6);
 				},
-			});
-			bool busy = false;
-			DateTime until = DateTime.Now.AddSeconds(60);
-			timer.Tick += (s, e) =>
-			{
-				// Message boxes are read and closed, as is the licence's trial window; a step runs once no other modal window is up.
-				if (DateTime.Now > until) wizard.Close();
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().GetField("msgbox_text", flags) != null || f is ObroVik.AddIns.Templates.trialForm).ToArray())
-				{
-					if (!(f is ObroVik.AddIns.Templates.trialForm)) shown += f.GetType().GetField("msgbox_text", flags).GetValue(f) + "|";
-					f.Close();
-				}
-				if (busy || steps.Count == 0 || !wizard.Visible || Application.OpenForms.Cast<Form>().Any(f => f.Modal && f != wizard)) return;
-				busy = true;
-				wizard.BeginInvoke(new Action(() => { try { if (steps.Peek()()) steps.Dequeue(); } catch (Exception ex) { shown += ex; wizard.Close(); } finally { busy = false; } }));
 			};
-			timer.Start();
-			Assert.True(wizard.Execute(IntPtr.Zero) == DialogResult.OK, shown);
-			for (int i = 0; i < 100 && !shown.Contains("processed"); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+			using (walk = new Tests.WizardWalk(wizard, steps))
+			{
+				Assert.True(wizard.Execute(IntPtr.Zero) == DialogResult.OK, walk.Shown);
+				for (int i = 0; i < 100 && !walk.Shown.Contains("processed"); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+			}
 		}
 		MT.Options.Instance.BackupChecked = true;
-		Assert.Equal(MT.Localization.messages.msgNoMatchFieldsSelected + "|2 of 3 rows processed.\n1 column is updated.\n2 new columns are added.\n1 new row is added.|", shown);
+		Assert.Equal(MT.Localization.messages.msgNoMatchFieldsSelected + "|2 of 3 rows processed.\n1 column is updated.\n2 new columns are added.\n1 new row is added.|", walk.Shown);
 		Assert.Equal(new object[] { "ID", "Name", "Price", "Stock", "a1", "pen", 3.0, "no", "B2 ", "ink", 7.0, "yes", "c3", "pad", 9.0, null, "z9", null, 1.0, "yes" },
 			((object[,])master.Range["A1:D5"].Value2).Cast<object>());
 	}
