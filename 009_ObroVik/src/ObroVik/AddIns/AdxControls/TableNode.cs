@@ -361,7 +361,7 @@ namespace ObroVik.AddIns.AdxControls
 			if (Table != null)
 				Table.OnNodeRemoved(node);
 			node.ParentNode = null;
-			node.table = null;
+			// The node keeps its table: a caller moves it with Remove, then ParentTable.Nodes.Insert.
 			return true;
 		}
 
