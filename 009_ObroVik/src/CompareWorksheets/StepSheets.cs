@@ -269,7 +269,7 @@ namespace CompareWorksheets
 			{
                 // The first free slot is filled, with slot one before slot two. Because unticking
                 // shifts slot two into slot one, a new tick fills slot two only when slot one
-                // already holds a sheet.
+                // already holds another sheet (the active sheet is ticked after it fills slot one).
                 if (string.IsNullOrEmpty(owner.Workbook1Info.WorkbookFullName))
                 {
                     owner.Workbook1Info.WorkbookFullName = e.Node.ParentNode.Tag.ToString(); ;
@@ -319,7 +319,7 @@ namespace CompareWorksheets
                         }
                     }
                 }
-                else if (string.IsNullOrEmpty(owner.Workbook2Info.WorkbookFullName))
+                else if (string.IsNullOrEmpty(owner.Workbook2Info.WorkbookFullName) && !(e.Node.ParentNode.Tag.ToString() == owner.Workbook1Info.WorkbookFullName && e.Node.GetText(this.tcWorksheet) == owner.Workbook1Info.Sheet))
                 {
                     owner.Workbook2Info.WorkbookFullName = e.Node.ParentNode.Tag.ToString(); ;
                     owner.Workbook2Info.WorkbookName = e.Node.ParentNode.GetText(this.tcWorksheet);
