@@ -25,6 +25,7 @@ namespace CompareWorksheets
 			Worksheet = worksheet;
 			_address = address;
 			Options = options;
+			ResetAreas();
 		}
 
 		internal CompareDirection Direction { get; }
