@@ -69,3 +69,7 @@ int LockWindowUpdate(intptr_t hWnd) { return 1; }
 /* SetForegroundWindow (Merge Tables gives the focus back to the window it was opened over): no native window can be brought
    forward here; Excel's main window (0, see GetForegroundWindow) stays in the foreground, so only that one succeeds. */
 int SetForegroundWindow(intptr_t hWnd) { return hWnd == GetForegroundWindow(); }
+/* SetFocus, SetActiveWindow (Compare Worksheets' review panes hand the keyboard back to the sheet's window): the stand-in host's
+   windows are not native, so none takes the focus or becomes active; no window had it before (0). */
+intptr_t SetFocus(intptr_t hWnd) { return 0; }
+intptr_t SetActiveWindow(intptr_t hWnd) { return 0; }
