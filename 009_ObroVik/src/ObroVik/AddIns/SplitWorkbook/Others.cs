@@ -56,7 +56,7 @@ namespace ObroVik.AddIns.SplitWorkbook
 
         public void Dispose()
         {
-            DestroyHandle();
+            try { DestroyHandle(); } catch (InvalidCastException) { ReleaseHandle(); } // Mono's window system destroys only controls' windows: this one is let go
         }
 
         protected override void WndProc(ref Message m)
