@@ -645,7 +645,7 @@ namespace ObroVik.AddIns.xlSwop {
         }
 
         void ICommonForm.ShowHelp() {
-            Process.Start("http://www.vendor-site.example/merge-cells-same-value/howto.php");
+            adxHtmlHelp.ShowHelpWithHostVersion("http://www.vendor-site.example/merge-cells-same-value/howto.php");
         }
 
         void ICommonForm.ActivateProduct() {
