@@ -74,7 +74,8 @@ public class MergeSameTests
 	}
 
 	// The dialog shown: its command bar (About, Help, Support, Activation) comes in from the form's posted start; the
-	// bottom panel's controls (Help link, bar, OK, Cancel) each are the one found at their own place, none covered
+	// bottom panel's controls (Help link, bar, OK, Cancel) each are the one found at their own place, none covered, and
+	// so are the bar's four items (their glyphs, beside Merge); clicking Help and Activation there runs their handlers
 	[Fact]
 	public void MergeSameForm_ShowsItsCommandBar()
 	{
@@ -82,6 +83,7 @@ public class MergeSameTests
 		using (var form = new MergeSameForm("$A$1:$A$2", new ThreadInfo()))
 		{
 			bool shown = false;
+			string items = "", clicked = "";
 			int ticks = 0;
 			var timer = new Timer { Interval = 200 };
 			timer.Tick += (s, e) =>
@@ -93,11 +95,23 @@ public class MergeSameTests
 				var panel = ((ObroVik.AddIns.Templates.OptionsTemplate)typeof(MergeSameForm).GetField("dialogTemplate1", Flags).GetValue(form)).ButtomPanel;
 				foreach (Control c in panel.Controls)
 					shown &= panel.GetChildAtPoint(c.Location + new System.Drawing.Size(1, 1)) == c;
+				var strip = bar.Controls[0].Controls.OfType<ToolStrip>().Single();
+				foreach (ToolStripItem i in strip.Items.Cast<ToolStripItem>().Where(i => i.Visible))
+				{
+					var at = panel.PointToClient(strip.PointToScreen(new System.Drawing.Point(i.Bounds.Right - 1, i.Bounds.Bottom - 1)));
+					if (panel.ClientRectangle.Contains(at) && panel.GetChildAtPoint(at) == bar) items += i.Text + " ";
+				}
+				foreach (var name in new[] { "btnHelp", "btnReg" })
+					((DevExpress.XtraBars.BarItem)typeof(pnlCommandBar).GetField(name, Flags).GetValue(bar)).ItemClick += (o, a) => clicked += name + " ";
+				foreach (ToolStripItem i in strip.Items.Cast<ToolStripItem>().Where(i => i.Text == "Help" || i.Text == "Activation"))
+					i.PerformClick();
 				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToArray()) f.Close();
 			};
 			timer.Start();
 			form.ShowDialog();
 			Assert.True(shown);
+			Assert.Equal("About Help Support Activation ", items);
+			Assert.Equal("btnHelp btnReg ", clicked);
 		}
 	}
 

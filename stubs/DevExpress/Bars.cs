@@ -1,4 +1,4 @@
-// Stands in for DevExpress.XtraBars: a bar manager whose standalone bars show their items as tool strip buttons in their dock control, raising ItemClick.
+// Stands in for DevExpress.XtraBars: a bar manager whose standalone bars show their items as tool strip buttons in their dock control (an item's glyph at its own size, its hint as tooltip; its caption when it has no glyph), raising ItemClick.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -80,7 +80,7 @@ namespace DevExpress.XtraBars
 	/// <summary>A strip that holds the buttons of the bars docked in it.</summary>
 	public class BarDockControl : Control
 	{
-		readonly ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Fill, RenderMode = ToolStripRenderMode.System };
+		readonly ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Fill, RenderMode = ToolStripRenderMode.System, LayoutStyle = ToolStripLayoutStyle.Flow };
 		public BarDockControl() { Controls.Add(strip); Appearance.Changed += (s, e) => { if (Appearance.BackColor.A == 255) strip.BackColor = BackColor = Appearance.BackColor; }; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		internal void Show(Bar bar)
@@ -88,8 +88,8 @@ namespace DevExpress.XtraBars
 			foreach (var link in bar.LinksPersistInfo)
 			{
 				var item = link.Item;
-				var button = new ToolStripButton { DisplayStyle = ToolStripItemDisplayStyle.ImageAndText };
-				EventHandler update = (s, e) => { button.Text = item.Caption; button.Image = item.Glyph; button.ToolTipText = item.Hint; button.Visible = bar.Visible && item.Visibility != BarItemVisibility.Never; };
+				var button = new ToolStripButton();
+				EventHandler update = (s, e) => { button.Text = item.Caption; button.Image = item.Glyph; button.DisplayStyle = item.Glyph != null ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.Text; button.AutoSize = item.Glyph == null; button.Size = item.Glyph?.Size ?? button.Size; button.ToolTipText = item.Hint; button.Visible = bar.Visible && item.Visibility != BarItemVisibility.Never; };
 				update(null, null);
 				button.Click += (s, e) => item.PerformClick();
 				item.Changed += update;
