@@ -138,14 +138,16 @@ public class WorkbookManagerTests
         Assert.Equal(2, book1.Sheets.Count);
     }
 }
-// Find Broken Links: the button opens the task pane behind the licence check (StartForm: ShowTaskPane); its Find button runs showAllLinks
-// (on the progress window's worker) over the workbook's formulas and hyperlinks, then marks each link valid or broken.
+// Find Broken Links: the button opens the task pane behind the licence check (StartForm: ShowTaskPane), which starts its scan
+// itself; its Find button runs showAllLinks again (on the progress window's worker) over the workbook's formulas and hyperlinks,
+// marks each link valid or broken, and gives the keyboard to the first link.
 public class FindBrokenLinksTests
 {
     const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
-    /// <summary>Shows the pane as StartForm does and presses its Find button; the messages it shows are closed and returned in shown.</summary>
-    static List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem> Scan(System.Action<Microsoft.Office.Interop.Excel.Workbook, string> fill, out string shown)
+    /// <summary>Shows the pane as StartForm does from the button (its own scan), then presses Find on each book of finds (0: the one
+    /// filled, 1: a second one without links), activated first. Returns each scan's links, or "not found" when the pane said so.</summary>
+    static List<string> Scan(System.Action<Microsoft.Office.Interop.Excel.Workbook, string> fill, params int[] finds)
     {
         var excel = ObroVikHost.Program.CreateExcel("");
         var module = new _TalraRen.AddinModule();
@@ -153,20 +155,51 @@ public class FindBrokenLinksTests
         // The linked files' folder: its name holds a space and a "-".
         var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbl " + System.Guid.NewGuid().ToString("N") + " - links") + System.IO.Path.DirectorySeparatorChar;
         System.IO.Directory.CreateDirectory(dir);
-        fill(excel.ActiveWorkbook, dir);
+        var books = new[] { excel.ActiveWorkbook, excel.Workbooks.Add(System.Type.Missing) };
+        books[0].Activate();
+        fill(books[0], dir);
         var manager = ObroVik.AddIns.xlFindBrokenLinks.AddinManager.Getinstance();
-        ObroVik.AddIns.Common.XlTaskPanesManager.ShowTaskPane(manager.TaskPaneItem, true);
-        var pane = (ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1)manager.TaskPaneItem.TaskPaneInstance;
         var messages = new System.IO.StringWriter();
         var answer = new System.Windows.Forms.Timer { Interval = 200 };
         answer.Tick += (s, e) => ObroVikHost.Program.CloseDialogs(messages);
         answer.Start();
-        try { ((System.Windows.Forms.Button)pane.GetType().GetField("butonFindLinks", Flags).GetValue(pane)).PerformClick(); }
-        finally { answer.Stop(); }
-        shown = messages.ToString();
-        var references = (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)pane.GetType().GetField("references", Flags).GetValue(pane);
-        module.Disconnect();
-        return references;
+        var scans = new List<string>();
+        string notFound = ObroVik.AddIns.xlFindBrokenLinks.Localization.messages.msgNotFound;
+        try
+        {
+            // StartForm as the button's doClick calls it once the licence check lets it (the stand-in refuses).
+            manager.RibbonClicked = manager.enableTaskPane = true;
+            ObroVik.AddIns.Common.XlTaskPanesManager.ShowTaskPane(manager.TaskPaneItem, true);
+            manager.RibbonClicked = false;
+            var pane = (ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1)manager.TaskPaneItem.TaskPaneInstance;
+            var references = (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)pane.GetType().GetField("references", Flags).GetValue(pane);
+            for (int i = -1; i < finds.Length; i++)
+            {
+                if (i >= 0)
+                {
+                    books[finds[i]].Activate();
+                    ((System.Windows.Forms.Button)pane.GetType().GetField("butonFindLinks", Flags).GetValue(pane)).PerformClick();
+                }
+                // The scan is over once the pane takes clicks again and has focused its first link or said it found none.
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while ((bool)pane.GetType().GetField("inProgress", Flags).GetValue(pane) || !messages.ToString().Contains(notFound)
+                    && (pane.tree.Nodes.Count == 0 || pane.tree.FocusedNode != pane.tree.Nodes[0].FirstNode))
+                {
+                    Assert.True(watch.ElapsedMilliseconds < 20000, "scan " + (i + 1) + " not over");
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+                scans.Add(messages.ToString().Contains(notFound) ? "not found"
+                    : string.Join(", ", references.Select(l => l.SheetName + " " + l.CellAddress.Replace("$", "") + " " + l.LinkType + " " + l.State)));
+                messages.GetStringBuilder().Clear();
+            }
+        }
+        finally
+        {
+            answer.Stop();
+            module.Disconnect();
+        }
+        return scans;
     }
 
     static void Set(Microsoft.Office.Interop.Excel.Workbook book, int sheet, string cell, string formula)
@@ -174,11 +207,11 @@ public class FindBrokenLinksTests
         ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[sheet]).get_Range(cell, System.Type.Missing).Formula = formula;
     }
 
+    // The pane's own scan, then Find again on the same book, on a book without links and on the first book again.
     [Fact]
     public void FindsReferencesAndHyperlinks_MarksTheBrokenOnes()
     {
-        string shown;
-        var links = Scan((book, dir) =>
+        var scans = Scan((book, dir) =>
         {
             var other = new Microsoft.Office.Interop.Excel.ApplicationClass().Workbooks.Add(System.Type.Missing);
             ((Microsoft.Office.Interop.Excel._Worksheet)other.Worksheets[1]).Name = "Data";
@@ -195,18 +228,16 @@ public class FindBrokenLinksTests
             sheet.Hyperlinks.Add(sheet.get_Range("A8", System.Type.Missing), null, "Nowhere!C1");
             ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets.Add(System.Type.Missing, sheet, System.Type.Missing, System.Type.Missing)).Name = "Two";
             Set(book, 2, "B1", "='" + dir + "[there.xlsx]Data'!A1");
-        }, out shown);
-        Assert.Equal(new[] { "Sheet1 A5 xlLinkToFile Valid", "Sheet1 A6 xlLinkToFile WrongFile", "Sheet1 A7 xlLinkToCell Valid", "Sheet1 A8 xlLinkToCell WrongSheet",
-            "Sheet1 A1 xlReference Valid", "Sheet1 A2 xlReference WrongSheet", "Sheet1 A3 xlReference WrongFile", "Sheet1 A4 xlReference WrongDir", "Two B1 xlReference Valid" },
-            links.Select(l => l.SheetName + " " + l.CellAddress.Replace("$", "") + " " + l.LinkType + " " + l.State));
+        }, 0, 1, 0);
+        const string links = "Sheet1 A5 xlLinkToFile Valid, Sheet1 A6 xlLinkToFile WrongFile, Sheet1 A7 xlLinkToCell Valid, Sheet1 A8 xlLinkToCell WrongSheet, " +
+            "Sheet1 A1 xlReference Valid, Sheet1 A2 xlReference WrongSheet, Sheet1 A3 xlReference WrongFile, Sheet1 A4 xlReference WrongDir, Two B1 xlReference Valid";
+        Assert.Equal(new[] { links, links, "not found", links }, scans);
     }
 
     [Fact]
     public void NoLinks_FindsNothingAndSaysSo()
     {
-        string shown;
-        Assert.Empty(Scan((book, dir) => Set(book, 1, "A1", "plain"), out shown));
-        Assert.Contains(ObroVik.AddIns.xlFindBrokenLinks.Localization.messages.msgNotFound, shown);
+        Assert.Equal(new[] { "not found" }, Scan((book, dir) => Set(book, 1, "A1", "plain")));
     }
 }
 

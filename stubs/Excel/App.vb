@@ -988,7 +988,12 @@ Namespace Microsoft.Office.Interop.Excel
 		Public Property Zoom As Object = 100
 		Public Property FreezePanes As Boolean
 		Public Property DisplayGridlines As Boolean = True
+		''' <summary>The host's one window shows the active workbook: that workbook's window is the application's (its Hwnd), another workbook's has a handle of its own.</summary>
 		Public ReadOnly Property Hwnd As Integer
+			Get
+				Return If(B.App.ActiveBook Is B, B.App.Hwnd, B.GetHashCode())
+			End Get
+		End Property
 		Public Property DisplayHeadings As Boolean = True
 		Public Property DisplayHorizontalScrollBar As Boolean = True
 		Public Property DisplayVerticalScrollBar As Boolean = True

@@ -8,8 +8,9 @@ namespace AdxHelper
 	public delegate void AsyncHandler(object param);
 
 	/// <summary>
-	/// Runs callbacks later on the thread that created it, after the given delay in milliseconds.
-	/// The name only labels a callback. With UseThreadPool the callbacks run on a pool thread instead.
+	/// Runs callbacks later on the thread that posts them, after the given delay in milliseconds.
+	/// The name only labels a callback. With UseThreadPool, or posted from a thread without windows (a worker,
+	/// whose timer no message loop would tick), the callbacks run on a pool thread instead.
 	/// </summary>
 	[ComVisible(false)]
 	public class AsyncDispatcher : IDisposable
@@ -23,7 +24,7 @@ namespace AdxHelper
 
 		public void PostCallback(string name, AsyncHandler callback, object param = null, int delay = 0)
 		{
-			if (UseThreadPool)
+			if (UseThreadPool || !(System.Threading.SynchronizationContext.Current is WindowsFormsSynchronizationContext))
 			{
 				System.Threading.ThreadPool.QueueUserWorkItem(_ => { System.Threading.Thread.Sleep(delay); callback(param); });
 				return;
