@@ -8,11 +8,13 @@ namespace Tests
 	/// <summary>
 	/// Walks a wizard as a user does, while it is shown: a step runs once no other modal window is up and is done when it
 	/// returns true; message boxes are read into Shown and closed, as is the licence's trial window; after 60 s the wizard closes.
+	/// An exception out of the message loop while the walk lasts is read into Shown too.
 	/// </summary>
 	sealed class WizardWalk : IDisposable
 	{
 		const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 		readonly Timer timer = new Timer { Interval = 150 };
+		readonly System.Threading.ThreadExceptionEventHandler onError;
 		public string Shown = "";
 
 		public WizardWalk(Form wizard, params Func<bool>[] steps)
@@ -33,8 +35,9 @@ namespace Tests
 				wizard.BeginInvoke(new Action(() => { try { if (queue.Peek()()) queue.Dequeue(); } catch (Exception ex) { Shown += ex; wizard.Close(); } finally { busy = false; } }));
 			};
 			timer.Start();
+			Application.ThreadException += onError = (s, e) => Shown += e.Exception + "|";
 		}
 
-		public void Dispose() { timer.Dispose(); }
+		public void Dispose() { timer.Dispose(); Application.ThreadException -= onError; }
 	}
 }

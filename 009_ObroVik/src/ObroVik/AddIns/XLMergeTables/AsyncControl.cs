@@ -38,7 +38,7 @@ namespace ObroVik.AddIns.XLMergeTables {
 		}
 
 		internal void Dispose() {
-			DestroyHandle();
+			try { DestroyHandle(); } catch (InvalidCastException) { ReleaseHandle(); } // Mono's window system destroys only controls' windows: this one is let go
 		}
 
 		private void ExecuteCallback(int id) {

@@ -43,7 +43,7 @@ namespace  ObroVik.AddIns.xlSelectByColor {
         }
 
         internal void Dispose() {
-            this.DestroyHandle();
+            try { this.DestroyHandle(); } catch (InvalidCastException) { this.ReleaseHandle(); } // Mono's window system destroys only controls' windows: this one is let go
         }
 
         /// <summary>
