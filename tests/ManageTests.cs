@@ -146,8 +146,9 @@ public class FindBrokenLinksTests
     const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
     /// <summary>Shows the pane as StartForm does from the button (its own scan), then presses Find on each book of finds (0: the one
-    /// filled, 1: a second one without links), activated first. Returns each scan's links, or "not found" when the pane said so.</summary>
-    static List<string> Scan(System.Action<Microsoft.Office.Interop.Excel.Workbook, string> fill, params int[] finds)
+    /// filled, 1: a second one without links, 2 on: those the fill adds), activated first. Returns each scan's links, or "not found" or
+    /// the message when the pane said it found none or no broken one, each followed by what look, if given, saw after that scan.</summary>
+    static List<string> Scan(System.Action<Microsoft.Office.Interop.Excel.Workbook, string> fill, System.Func<int, ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1, string> look, params int[] finds)
     {
         var excel = ObroVikHost.Program.CreateExcel("");
         var module = new _TalraRen.AddinModule();
@@ -165,6 +166,7 @@ public class FindBrokenLinksTests
         answer.Start();
         var scans = new List<string>();
         string notFound = ObroVik.AddIns.xlFindBrokenLinks.Localization.messages.msgNotFound;
+        System.Func<string> said = () => new[] { notFound, ObroVik.AddIns.xlFindBrokenLinks.Localization.messages.msgNotFoundBrokenLinks }.FirstOrDefault(messages.ToString().Contains);
         try
         {
             // StartForm as the button's doClick calls it once the licence check lets it (the stand-in refuses).
@@ -177,21 +179,23 @@ public class FindBrokenLinksTests
             {
                 if (i >= 0)
                 {
-                    books[finds[i]].Activate();
+                    excel.Workbooks[finds[i] + 1].Activate();
                     ((System.Windows.Forms.Button)pane.GetType().GetField("butonFindLinks", Flags).GetValue(pane)).PerformClick();
                 }
-                // The scan is over once the pane takes clicks again and has focused its first link or said it found none.
+                // The scan is over once the pane takes clicks again and has focused its first link or said it found none (or no broken one).
                 var watch = System.Diagnostics.Stopwatch.StartNew();
-                while ((bool)pane.GetType().GetField("inProgress", Flags).GetValue(pane) || !messages.ToString().Contains(notFound)
+                while ((bool)pane.GetType().GetField("inProgress", Flags).GetValue(pane) || said() == null
                     && (pane.tree.Nodes.Count == 0 || pane.tree.FocusedNode != pane.tree.Nodes[0].FirstNode))
                 {
                     Assert.True(watch.ElapsedMilliseconds < 20000, "scan " + (i + 1) + " not over");
                     System.Windows.Forms.Application.DoEvents();
                     System.Threading.Thread.Sleep(10);
                 }
-                scans.Add(messages.ToString().Contains(notFound) ? "not found"
-                    : string.Join(", ", references.Select(l => l.SheetName + " " + l.CellAddress.Replace("$", "") + " " + l.LinkType + " " + l.State)));
+                scans.Add(said() == notFound ? "not found" : said()
+                    ?? string.Join(", ", references.Select(l => l.SheetName + " " + l.CellAddress.Replace("$", "") + " " + l.LinkType + " " + l.State)));
                 messages.GetStringBuilder().Clear();
+                if (look?.Invoke(i + 1, pane) is string seen)
+                    scans.Add(seen);
             }
         }
         finally
@@ -207,7 +211,40 @@ public class FindBrokenLinksTests
         ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets[sheet]).get_Range(cell, System.Type.Missing).Formula = formula;
     }
 
-    // The pane's own scan, then Find again on the same book, on a book without links and on the first book again.
+    /// <summary>The pane's tree drawn as it is on screen: the links in view, top down, by cell ("*": its row in the broken links' tint), and each one's row.</summary>
+    static List<(string Cell, int Y)> Rows(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1 pane, out string drawn)
+    {
+        var references = (List<ObroVik.AddIns.xlFindBrokenLinks.LinkItem>)pane.GetType().GetField("references", Flags).GetValue(pane);
+        var picture = new System.Drawing.Bitmap(pane.tree.Width, pane.tree.Height);
+        pane.tree.DrawToBitmap(picture, new System.Drawing.Rectangle(0, 0, picture.Width, picture.Height));
+        var rows = new List<(string Cell, int Y)>();
+        drawn = "";
+        for (int y = 0; y < picture.Height; y++)
+        {
+            var node = pane.tree.HitTest(new System.Drawing.Point(0, y)).Node;
+            if (node == null || node.Level != 1 || node == pane.tree.HitTest(new System.Drawing.Point(0, y - 1)).Node)
+                continue;
+            rows.Add((references[(int)node.Tag].CellAddress.Replace("$", ""), y));
+            drawn += " " + rows.Last().Cell + (picture.GetPixel(pane.tree.Columns[0].Width - 1, y + 2).ToArgb() == System.Drawing.Color.FromArgb(0xFF, 0xE1, 0xD9).ToArgb() ? "*" : "");
+        }
+        return rows;
+    }
+
+    /// <summary>Right-clicks the link in the cell's row as the user does and clicks Open source if the menu has it enabled; says whether it had.</summary>
+    static bool OpenSource(ObroVik.AddIns.xlFindBrokenLinks.ADXExcelTaskPane1 pane, string cell)
+    {
+        pane.tree.GetType().GetMethod("OnMouseDown", Flags).Invoke(pane.tree, new object[] {
+            new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, 1, Rows(pane, out _).First(r => r.Cell == cell).Y + 2, 0) });
+        var item = (System.Windows.Forms.ToolStripMenuItem)pane.GetType().GetField("menuOpenSource", Flags).GetValue(pane);
+        bool enabled = item.Enabled;
+        item.PerformClick();
+        ((System.Windows.Forms.ToolStripDropDown)pane.GetType().GetField("contextMenu", Flags).GetValue(pane)).Close();
+        return enabled;
+    }
+
+    // The pane's own scan, then Find again on the same book, on a book without links, on the first book again and, with "Show broken
+    // links only" ticked, on a book whose links all work. After the first scan: the tree's tint, the links in view with the box ticked
+    // and Open source on a broken and on a working reference.
     [Fact]
     public void FindsReferencesAndHyperlinks_MarksTheBrokenOnes()
     {
@@ -228,16 +265,36 @@ public class FindBrokenLinksTests
             sheet.Hyperlinks.Add(sheet.get_Range("A8", System.Type.Missing), null, "Nowhere!C1");
             ((Microsoft.Office.Interop.Excel._Worksheet)book.Worksheets.Add(System.Type.Missing, sheet, System.Type.Missing, System.Type.Missing)).Name = "Two";
             Set(book, 2, "B1", "='" + dir + "[there.xlsx]Data'!A1");
-        }, 0, 1, 0);
+            var working = book.Application.Workbooks.Add(System.Type.Missing);
+            Set(working, 1, "A1", "='" + dir + "[there.xlsx]Data'!B2");
+            ((Microsoft.Office.Interop.Excel._Worksheet)working.Worksheets[1]).Hyperlinks.Add(((Microsoft.Office.Interop.Excel._Worksheet)working.Worksheets[1]).get_Range("A2", System.Type.Missing), dir + "there.txt");
+            book.Activate();
+        }, (scan, pane) =>
+        {
+            var box = (System.Windows.Forms.CheckBox)pane.GetType().GetField("checkBoxEditBrokenOnly", Flags).GetValue(pane);
+            if (scan != 0)
+            {
+                box.Checked = scan == 3; // ticked for the last scan only
+                return null;
+            }
+            Rows(pane, out string drawn);
+            box.Checked = true;
+            Rows(pane, out string brokenOnly);
+            box.Checked = false;
+            string opened = OpenSource(pane, "A2") + " " + OpenSource(pane, "A1");
+            var excel = (Microsoft.Office.Interop.Excel._Application)pane.ExcelAppObj;
+            return drawn + ";" + brokenOnly + "; " + opened + " " + excel.ActiveWorkbook.Name + " " + ((Microsoft.Office.Interop.Excel._Worksheet)excel.ActiveSheet).Name
+                + "!" + ((Microsoft.Office.Interop.Excel.Range)excel.Selection).get_Address(System.Type.Missing, System.Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, System.Type.Missing, System.Type.Missing);
+        }, 0, 1, 0, 2);
         const string links = "Sheet1 A5 xlLinkToFile Valid, Sheet1 A6 xlLinkToFile WrongFile, Sheet1 A7 xlLinkToCell Valid, Sheet1 A8 xlLinkToCell WrongSheet, " +
             "Sheet1 A1 xlReference Valid, Sheet1 A2 xlReference WrongSheet, Sheet1 A3 xlReference WrongFile, Sheet1 A4 xlReference WrongDir, Two B1 xlReference Valid";
-        Assert.Equal(new[] { links, links, "not found", links }, scans);
+        Assert.Equal(new[] { links, " A5 A6* A7 A8* A1 A2* A3* A4* B1; A6* A8* A2* A3* A4*; False True there.xlsx Data!$B$2", links, "not found", links, ObroVik.AddIns.xlFindBrokenLinks.Localization.messages.msgNotFoundBrokenLinks }, scans);
     }
 
     [Fact]
     public void NoLinks_FindsNothingAndSaysSo()
     {
-        Assert.Equal(new[] { "not found" }, Scan((book, dir) => Set(book, 1, "A1", "plain")));
+        Assert.Equal(new[] { "not found" }, Scan((book, dir) => Set(book, 1, "A1", "plain"), null));
     }
 }
 

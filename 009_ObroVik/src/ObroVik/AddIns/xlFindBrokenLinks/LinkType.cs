@@ -10,11 +10,11 @@ namespace ObroVik.AddIns.xlFindBrokenLinks
     xlLinkToEmail
   }
 
-  /// <summary>The state a link check gives: Ok/Valid the target exists, WrongDir/WrongFile/WrongSheet the part that is missing, NotSupported a target the tool can't check (web address, e-mail).</summary>
+  /// <summary>The state a link check gives: Valid (also named Ok, one value) the target exists, WrongDir/WrongFile/WrongSheet the part that is missing, NotSupported a target the tool can't check (web address, e-mail).</summary>
   public enum LinkState
   {
     Valid,
-    Ok,
+    Ok = Valid,
     WrongDir,
     WrongFile,
     WrongSheet,
