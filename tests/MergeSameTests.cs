@@ -75,14 +75,16 @@ public class MergeSameTests
 
 	// The dialog shown: its command bar (About, Help, Support, Activation) comes in from the form's posted start; the
 	// bottom panel's controls (Help link, bar, OK, Cancel) each are the one found at their own place, none covered, and
-	// so are the bar's four items (their glyphs, beside Merge); clicking Help and Activation there runs their handlers
+	// so are the bar's four items (their glyphs, beside Merge); clicking Help and Activation there runs their handlers, and
+	// Support hands the support mail to the browser (xdg-open starts $BROWSER) with the dialog staying open
 	[Fact]
 	public void MergeSameForm_ShowsItsCommandBar()
 	{
 		NewSheet("a", "a");
+		var pages = Tests.Run.Browser();
 		using (var form = new MergeSameForm("$A$1:$A$2", new ThreadInfo()))
 		{
-			bool shown = false;
+			bool shown = false, open = false;
 			string items = "", clicked = "";
 			int ticks = 0;
 			var timer = new Timer { Interval = 200 };
@@ -103,8 +105,9 @@ public class MergeSameTests
 				}
 				foreach (var name in new[] { "btnHelp", "btnReg" })
 					((DevExpress.XtraBars.BarItem)typeof(pnlCommandBar).GetField(name, Flags).GetValue(bar)).ItemClick += (o, a) => clicked += name + " ";
-				foreach (ToolStripItem i in strip.Items.Cast<ToolStripItem>().Where(i => i.Text == "Help" || i.Text == "Activation"))
+				foreach (ToolStripItem i in strip.Items.Cast<ToolStripItem>().Where(i => i.Text == "Help" || i.Text == "Support" || i.Text == "Activation"))
 					i.PerformClick();
+				open = form.Visible;
 				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToArray()) f.Close();
 			};
 			timer.Start();
@@ -112,6 +115,8 @@ public class MergeSameTests
 			Assert.True(shown);
 			Assert.Equal("About Help Support Activation ", items);
 			Assert.Equal("btnHelp btnReg ", clicked);
+			Assert.True(open);
+			Assert.Contains(pages(2), p => p.StartsWith("mailto:" + ObroVik.AddIns.Templates.Localization.strings.SupportMailAddress + "?subject="));
 		}
 	}
 

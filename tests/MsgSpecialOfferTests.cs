@@ -21,7 +21,7 @@ namespace Tests
         public MsgSpecialOfferTests()
         {
             File.WriteAllText(Path.Combine(Home, "browser.sh"), "#!/bin/sh\necho \"$1\" >> \"$HOME/pages.txt\"\n");
-            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(Home, "browser.sh") + "\"").WaitForExit();
+            Process.Start("chmod", "+x \"" + Path.Combine(Home, "browser.sh") + "\"").WaitForExit();
             Reg(Excel + "Options", "OPEN", "/x/IxnenexSuiteForExcel.xlam", "OPEN1", "/x/Other.xlam", "OPEN2", "/x/IxnenexUDF.xlam", "OPEN3", "/x/Last.xla");
             Reg(Excel + "Add-in Manager", "/x/IxnenexSuiteForExcel.xlam", "", "/x/Keep.xlam", "");
             Reg(Suite + "Options", "enableXlamAddin", 1);

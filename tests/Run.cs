@@ -1,3 +1,6 @@
+// The suite compiles a Process of its own (stubs/Shell/ShellProcess.cs), which the tests see: theirs is System's.
+extern alias system;
+global using Process = system::System.Diagnostics.Process;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -25,6 +28,20 @@ namespace Tests
 				p.WaitForExit();
 				return (p.ExitCode, output + err.Result);
 			}
+		}
+
+		/// <summary>Sets $BROWSER, which xdg-open starts, to a script that records what it is given; gives what it got once it has count.</summary>
+		public static Func<int, string[]> Browser()
+		{
+			string dir = Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "browser" + Guid.NewGuid().ToString("N"))).FullName, pages = dir + "/pages.txt";
+			File.WriteAllText(dir + "/browser.sh", "#!/bin/sh\necho \"$1\" >> \"" + pages + "\"\n");
+			Process.Start("chmod", "+x \"" + dir + "/browser.sh\"").WaitForExit();
+			Environment.SetEnvironmentVariable("BROWSER", dir + "/browser.sh");
+			return count =>
+			{
+				for (int i = 0; i < 100 && (!File.Exists(pages) || File.ReadAllLines(pages).Length < count); i++) System.Threading.Thread.Sleep(100);
+				return File.Exists(pages) ? File.ReadAllLines(pages) : new string[0];
+			};
 		}
 	}
 }

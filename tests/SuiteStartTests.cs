@@ -155,8 +155,13 @@ public class SuiteStartTests : IDisposable
 	[Fact]
 	public void HelpHandsThePageToTheShellWithoutADialog()
 	{
-		// Mono cannot shell-execute an address: the help helper takes the failure itself, no error reaches the user.
-		Assert.Equal("", Click("Go to Online Help"));
+		// The help page, the forum and the support mail reach the browser (xdg-open starts $BROWSER), no dialog shows.
+		var pages = Tests.Run.Browser();
+		Assert.Equal("", Click("Go to Online Help") + Click("Ask Us on Forums") + Click("Get Help via E-mail"));
+		var got = pages(3);
+		Assert.Equal(3, got.Length);
+		Assert.Contains(_TalraRen.Localization.strings.ProductForumsLink, got);
+		Assert.Contains(got, p => p.StartsWith("mailto:" + ObroVik.AddIns.Templates.Localization.strings.SupportMailAddress + "?subject="));
 	}
 
 	[Fact]

@@ -15,7 +15,7 @@ namespace Tests
 			using (var home = new Home())
 			{
 				File.WriteAllText(Path.Combine(home.Home, "browser.sh"), "#!/bin/sh\necho \"$1\" >> \"$HOME/pages.txt\"\n");
-				System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(home.Home, "browser.sh") + "\"").WaitForExit();
+				Process.Start("chmod", "+x \"" + Path.Combine(home.Home, "browser.sh") + "\"").WaitForExit();
 				MonoTry.Run(home.Home, "UnInstallConsoleApplication.exe", out _, "CellTools", "2.5");
 				string pages = Path.Combine(home.Home, "pages.txt");
 				for (int i = 0; i < 50 && !File.Exists(pages); i++) System.Threading.Thread.Sleep(100);
