@@ -20,8 +20,7 @@ namespace ObroVik.AddIns.Common
 		{
 			if (string.IsNullOrEmpty(url)) return;
 			if (!string.IsNullOrEmpty(hostVersion)) url += (url.Contains("?") ? "&" : "?") + "office=" + Uri.EscapeDataString(hostVersion);
-			// The machine's opener (xdg-open, which starts $BROWSER): Mono here cannot shell-execute an address.
-			try { Process.Start(new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false }).Dispose(); }
+			try { Process.Start(url); }
 			catch (Exception x) { Logger.Instance?.AddException("ShowHelpWithHostVersion", x); }
 		}
 	}
