@@ -117,9 +117,9 @@ namespace MsgSpecialOfferNET
             foreach (var arg in args2)
                 Logger.AddMessage("Input args: " + arg);
 
+            Operation operation = Operation.uninstall;
             try
             {
-                Operation operation = Operation.uninstall;
                 Addin addin = Addin.UlitmateSuite;
                 Edition edition = Edition.personal;
 
@@ -353,6 +353,15 @@ namespace MsgSpecialOfferNET
                     }
                 }
 
+            }
+            catch (Exception ex)
+            {
+                adxUtils.WriteLine("@@@ Main: " + ex.Message);
+                Logger.AddException("Main", ex);
+            }
+
+            try
+            {
                 // Runs for every operation, including install, after the page is handled.
                 UnregisterExcelXLAMAddin(operation);
 
@@ -363,9 +372,10 @@ namespace MsgSpecialOfferNET
                     regAbl.EnableXlamAddin = false;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                adxUtils.WriteLine("@@@ Main: " + ex.Message);
+                Logger.AddException("Main", ex);
             }
         }
 
