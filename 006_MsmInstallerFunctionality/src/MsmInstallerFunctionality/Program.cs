@@ -49,9 +49,9 @@ namespace MsmInstallerFunctionality
             }
             catch (Exception e)
             {
-                // An exception here is only shown. Execution then continues into the branches
-                // below, which index args and may throw again.
+                // An exception here is only shown, and the program then exits.
                 MessageBox.Show("!!! " + e.Message);
+                return;
             }
 
             var actionUISequence = true;
