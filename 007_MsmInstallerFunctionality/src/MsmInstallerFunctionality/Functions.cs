@@ -107,7 +107,7 @@ namespace MsmInstallerFunctionality
                 string[] FileList = Directory.GetFiles(TargetPath);
                 foreach (string FileName in FileList)
                 {
-                    if (!ExceptFiles.Contains(FileName) && FileName.CompareTo("MsiInstaller.exe") != 0)
+                    if (!ExceptFiles.Contains(FileName) && Path.GetFileName(FileName).CompareTo("MsiInstaller.exe") != 0)
                     {
                         try
                         {
