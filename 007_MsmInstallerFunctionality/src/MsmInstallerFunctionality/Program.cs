@@ -38,9 +38,10 @@ namespace MsmInstallerFunctionality
             }
             catch (Exception e)
             {
-                // Errors in argument checking are reported but do not stop execution; the branches
-                // below still run.
+                // Errors in argument checking are reported and stop execution; the branches
+                // below do not run.
                 MessageBox.Show("!!! " + e.Message);
+                return;
             }
             // Form: folder holding the .msi, registration name, and optional registration key
             // (empty if omitted).
