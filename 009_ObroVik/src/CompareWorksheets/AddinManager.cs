@@ -381,6 +381,8 @@ namespace CompareWorksheets {
         _options.Save();
       if (_optionsBatch != null)
         _optionsBatch.Save();
+      if (_optionsSameName != null)
+        _optionsSameName.Save();
     }
     /// <summary>
     /// With two or more workbooks open, the forms manager is notified. The Workbooks COM object is
