@@ -41,8 +41,7 @@ namespace CompareWorksheets
             this.fileIndex = fileIndex;
 
             // The header order is path, direction, status line index, mark type, row count, then
-            // the hidden-column and empty-column flags. Save writes the same order up to the row
-            // count.
+            // the hidden-column and empty-column flags. Save writes the same order.
             filePath = stream.ReadString();
             direction = (MakeDiffs.CompareDirection)stream.ReadInt32();
             statusLineIndex = stream.ReadInt32();
@@ -831,6 +830,8 @@ namespace CompareWorksheets
                         binaryWriter.Write(statusLineIndex);
                         binaryWriter.Write((int)markDiffType);
                         binaryWriter.Write(Rows);
+                        binaryWriter.Write(hasHiddenColumns);
+                        binaryWriter.Write(hasEmptyColumns);
 
                         byte status;
 
@@ -883,6 +884,7 @@ namespace CompareWorksheets
 
                                         cellStatus = cellList[rowIndex, columnIndex];
 
+                                        binaryWriter.Write(cellStatus.Reference);
                                         binaryWriter.Write(cellStatus.PreviousColor1);
                                         binaryWriter.Write(cellStatus.PreviousColor2);
                                         binaryWriter.Write(cellStatus.PreviousPattern);
