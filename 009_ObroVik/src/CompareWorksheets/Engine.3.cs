@@ -690,7 +690,7 @@ namespace CompareWorksheets
                         if (!IsTheSameBook)
                         {
                             // When _workbook2 is unreachable, it is looked up again by path. If no
-                            // workbook has that path, _workbook1 is closed again.
+                            // workbook has that path, it is treated as already closed.
                             try
                             { _workbook2.Close(true); }
                             catch
@@ -701,8 +701,7 @@ namespace CompareWorksheets
                                     _workbook2.Close(true);
                                 }
                                 else
-                                {
-                                    _workbook1.Close(true);
+                                {//wb2 is already closed, nothing left to close
                                 }
                             }
                         }
