@@ -91,6 +91,8 @@ namespace CompareWorksheets
                             if (r2 >= 0)
                             {
                                 List<UndoRedoDeleteDiff> undoRedoList = new List<UndoRedoDeleteDiff>();
+                                try
+                                {
                                 for (int c = area.left; c <= area.right; c++)
                                 {
                                     if ((workAppRange.CellsStatus[r, c] & MakeDiffs.CellDiffStatus.Added) > 0)
@@ -154,9 +156,9 @@ namespace CompareWorksheets
                                                             operationFailed = true;
                                                             // Throwing here leaves through the outer finally.
                                                             // Undo entries already gathered for this row in
-                                                            // undoRedoList are lost because they are never
-                                                            // inserted into block, while entries from earlier
-                                                            // rows are still committed.
+                                                            // undoRedoList are still inserted into block by
+                                                            // the row's finally, so they are committed along
+                                                            // with entries from earlier rows.
                                                             throw new Exception(Localization.messages.msgErrorExcelArray);
                                                         }
                                                         // A cell in a table header cannot be emptied,
@@ -240,6 +242,9 @@ namespace CompareWorksheets
                                         oppositeAppRange.CellsStatus[r2, c2] = MakeDiffs.CellDiffStatus.Unchanged;
                                     }
                                 }
+                                }
+                                finally
+                                {
                                 // Entries are reversed and then each is inserted at position 0, so
                                 // inside the block this row's cells end up in their original
                                 // left-to-right order. They also come ahead of entries from rows
@@ -248,6 +253,7 @@ namespace CompareWorksheets
                                 undoRedoList.Reverse();
                                 for (int i = 0; i < undoRedoList.Count; i++)
                                     block.Insert(0, undoRedoList[i]);
+                                }
 
                                 workAppRange.CleanStatusColumn(r);
                                 oppositeAppRange.CleanStatusColumn(r2);
