@@ -773,6 +773,7 @@ namespace CompareWorksheets
             }
             finally
             {
+                Manager.ExcelApp.DisplayAlerts = true;
                 AllowCloseWorkbooks = false;
             }
 
