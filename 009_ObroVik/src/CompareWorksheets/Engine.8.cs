@@ -29,8 +29,8 @@ namespace CompareWorksheets
             // onward inherit 55 for A and 10 for B.
             range.EntireColumn.ColumnWidth = 55;
             range.EntireRow.RowHeight = 30;
-            // The label says "Ignore" but the value written beside it is ShowDiffInFormulas, so
-            // TRUE here reports the raw option value as stored.
+            // The label says "Ignore", so the value written beside it is the inverse of
+            // ShowDiffInFormulas.
             range.Value2 = "Ignore differences in formulas";
             System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
 
@@ -38,7 +38,7 @@ namespace CompareWorksheets
             range.EntireColumn.ColumnWidth = 10;
             // Booleans are written as the text "TRUE"/"FALSE" rather than as bool values, so Excel
             // stores them as strings and not as logical cells.
-            range.Value2 = options.ShowDiffInFormulas ? "TRUE" : "FALSE";
+            range.Value2 = options.ShowDiffInFormulas ? "FALSE" : "TRUE";
             System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
 
             range = (Range)sheet.Cells[2, 1];
@@ -49,7 +49,7 @@ namespace CompareWorksheets
 
             range = (Range)sheet.Cells[2, 2];
             range.EntireColumn.ColumnWidth = 10;
-            range.Value2 = options.ShowDiffInFormatting ? "TRUE" : "FALSE";
+            range.Value2 = options.ShowDiffInFormatting ? "FALSE" : "TRUE";
             System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
 
             range = (Range)sheet.Cells[3, 1];
