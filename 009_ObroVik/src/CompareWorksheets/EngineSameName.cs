@@ -126,6 +126,8 @@ namespace CompareWorksheets
 
 			_selectRangeOptions = null;
 
+			_isNoDifferences = true;
+
 			adxExcelUtils.ReleaseMemory();
 
 			base.Reset();
