@@ -69,6 +69,8 @@ namespace CompareWorksheets
             // Line style goes first because setting it can reset the weight and color, which are
             // applied after it.
             border.LineStyle = LineStyle;
+            if (LineStyle == Excel.XlLineStyle.xlLineStyleNone)
+                return;
             border.Weight = Weight;
             if (_colorType == ColorType.ctThemed)
             {
