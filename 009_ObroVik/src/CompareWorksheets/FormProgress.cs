@@ -153,9 +153,9 @@ namespace CompareWorksheets
 			FormProgress._mutex.ReleaseMutex();
 			AddinManager.Logger.AddMessage("FormProgress. OnThreadStart end");
 
-			// _thread is cleared only after the mutex is released; DialogExecuteThread refuses to
-			// start while it is non-null.
-			FormProgress._thread = null;
+			// _thread is cleared only after the mutex is released, and only while it still refers
+			// to this thread; DialogExecuteThread refuses to start while it is non-null.
+			Interlocked.CompareExchange(ref FormProgress._thread, null, Thread.CurrentThread);
 		}
 
 		internal static DialogResult DialogExecuteThread(RunMethod runMethod, object ADataObj, string AFormTitle, string ALabelText, string ACancelText, 
@@ -185,10 +185,9 @@ namespace CompareWorksheets
 			FormProgress._ew.Reset();
 			FormProgress._thread.Start();
 
-			// The fixed 500 ms pause gives the progress thread time to create its window and
-			// publish CurrentHandle before runMethod starts posting to it; _ew is reset and set
-			// but is not waited on here.
-			Thread.Sleep(500);
+			// Waiting on _ew lets the progress thread create its window and publish
+			// CurrentHandle before runMethod starts posting to it.
+			FormProgress._ew.WaitOne();
 
 			if (runMethod != null)
 			{
@@ -623,7 +622,7 @@ namespace CompareWorksheets
 
 				CreateNewOutputFile = false,
 
-				ExistsOnlyIn1Color = eng.OptionsSameName.Color3,
+				ExistsOnlyIn1Color = new StatusColor() { Color = Consts.ColorExists1, Label = StatusColor.Unique },
 				ExistsOnlyIn2Color = new StatusColor() { Color = Consts.ColorExists2, Label = StatusColor.Unique },
 				ModifiedColor = eng.OptionsSameName.Color3,
 
@@ -871,6 +870,8 @@ namespace CompareWorksheets
 						this.DialogResult = DialogResult.Cancel;
 						Cancel = true;
 						this.Close();
+						DisconnectAppEvents(sender as MakeDiffsApp);
+						return;
 					}
 				}
 
