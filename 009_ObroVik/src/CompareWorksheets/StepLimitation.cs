@@ -63,8 +63,8 @@ namespace CompareWorksheets
                 panelLineL3.ColumnStyles[0].Width =
                 panelRequirements.ColumnStyles[0].Width = Common.DPIUtils.GetDPISize(bulletColumnSize, DPI);
 
-            // Line 3 gets room for two text lines.
-            panelLine3.Height = Common.DPIUtils.GetDPISize(doubleLinePanelHeight, DPI);
+            // Line L3 gets room for two text lines.
+            panelLineL3.Height = Common.DPIUtils.GetDPISize(doubleLinePanelHeight, DPI);
             // All lines share one font derived from labelLine1. For example, a factor of 1.5 turns
             // 9pt into 13.5pt.
             labelLine1.Font = labelLine2.Font = labelLine3.Font = labelLine4.Font = labelLine5.Font =
