@@ -564,7 +564,7 @@ namespace CompareWorksheets
                 // Re-reads the range by address on the sheet itself, so the wrapper stored for
                 // this entry belongs to that sheet. If the sheet cannot be found, no wrapper is
                 // made here.
-                Microsoft.Office.Interop.Excel._Worksheet worksheet = WorksheetUtils.GetWorksheet(AddinManager.GetInstance().ExcelApp, workbookFullName, sheetName);
+                Microsoft.Office.Interop.Excel._Worksheet worksheet = newinfo != null ? WorksheetUtils.GetWorksheet(AddinManager.GetInstance().ExcelApp, workbookFullName, sheetName) : null;
                 if (worksheet != null)
                 {
                     try
@@ -581,6 +581,12 @@ namespace CompareWorksheets
                     {
                         Marshal.ReleaseComObject(worksheet);
                     }
+                }
+
+                if (newinfo?.RangeWrapper == null)
+                {
+                    e.Node.Checked = false;
+                    return;
                 }
 
                 // The entry is found again later by workbook full name, workbook name and sheet
