@@ -121,9 +121,9 @@ namespace MsmInstallerFunctionality
                 foreach (String f in directoryFiles)
                 {
                     // ExceptFiles is matched against full paths from GetFiles. The
-                    // "MsiInstaller.exe" check is also against a full path, so it matches only if
-                    // the path is exactly that text. Delete failures are ignored.
-                    if (ExceptFiles.Contains(f) == false && f.CompareTo(@"MsiInstaller.exe") != 0)
+                    // "MsiInstaller.exe" check is against the file name alone. Delete failures
+                    // are ignored.
+                    if (ExceptFiles.Contains(f) == false && Path.GetFileName(f).CompareTo(@"MsiInstaller.exe") != 0)
                     {
                         fileName = f;
                         try
