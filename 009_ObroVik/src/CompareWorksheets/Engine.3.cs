@@ -729,8 +729,7 @@ namespace CompareWorksheets
                                     _workbook2.Close(false);
                                 }
                                 else
-                                {
-                                    _workbook1.Close(false);
+                                {//wb2 is already closed, nothing left to close
                                 }
                             }
                         }
