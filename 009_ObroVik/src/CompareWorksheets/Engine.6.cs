@@ -750,11 +750,6 @@ namespace CompareWorksheets
                         {
                             _workbook2.Close(false);
                         }
-                        else
-                        {
-                            if (_workbook1 != null)
-                                _workbook1.Close(false);
-                        }
                     }
                 }
 
