@@ -1036,7 +1036,7 @@ namespace CompareWorksheets
             this.panelSheets.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.panelSheets.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.panelSheets.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 32F));
-            this.panelSheets.Controls.Add(this.buttonSwapSheets, 2, 0);
+            this.panelSheets.Controls.Add(this.buttonSwapSheets, 3, 0);
             this.panelSheets.Controls.Add(this.labelSheet2Text, 2, 2);
             this.panelSheets.Controls.Add(this.labelSheet2Name, 1, 2);
             this.panelSheets.Controls.Add(this.labelSheet1Name, 1, 0);
