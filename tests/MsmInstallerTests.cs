@@ -138,6 +138,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UninstallKeepsTheInstallerExecutable()
+		{
+			string prog = Path.Combine(Home, "prog"), addin = Path.Combine(prog, "CellTools");
+			Directory.CreateDirectory(addin);
+			File.WriteAllText(Path.Combine(addin, "MsiInstaller.exe"), "x");
+			File.WriteAllText(Path.Combine(addin, "CellTools.dll"), "x");
+			File.WriteAllText(Path.Combine(addin, "settings.xml"), "<InstallerSettings><AddinAssemblyName>CellTools.dll</AddinAssemblyName>"
+				+ "<ExceptDirectories /><ExceptFiles><string>" + addin + "\\/settings.xml</string></ExceptFiles><CommonAssemblies /></InstallerSettings>");
+			WithBoxes.Exe(Home, Exe, "0", "0", "0", "/src/CellTools", "settings.xml", prog + "/");
+			Assert.False(File.Exists(Path.Combine(addin, "CellTools.dll")));
+			Assert.True(File.Exists(Path.Combine(addin, "MsiInstaller.exe")));
+		}
+
+		[Fact]
 		public void SixArgumentsWithoutSettingsFileDoNothing()
 		{
 			Directory.CreateDirectory(Path.Combine(Home, "prog", "CellTools"));
