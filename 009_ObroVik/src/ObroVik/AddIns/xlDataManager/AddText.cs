@@ -545,16 +545,17 @@ namespace ObroVik.AddIns.xlDataManager
           rangeValues = CellValue.GetDisplayedText(range, true);
         timer.Stop();
         adxUtils.WriteLine("!!! adxRangeUtils.fillAreaRange. getting values: " + timer.Elapsed.TotalSeconds.ToString(), null);
-        changedCellsCount += ProcessData(e, range, ref rangeValues);
-        // changedCellsCount is cumulative across every block and area of the run. Once any earlier
-        // block changed a cell, every later block is written back too, even if nothing in it
-        // changed.
-        if (changedCellsCount > 0)
+        int blockChangedCount = ProcessData(e, range, ref rangeValues);
+        // changedCellsCount is cumulative across every block and area of the run. A block is
+        // written back only when something in it changed.
+        if (blockChangedCount > 0)
           PutDataInRange(range, rangeValues, adxRangeUtils.HasTableStyle(range));
+        changedCellsCount += blockChangedCount;
         adxUtils.WriteLine("!!! adxRangeUtils.fillAreaRange. Done", null);
       }
       catch (Exception ex)
       {
+        throw;
       }
     }
 
