@@ -386,9 +386,9 @@ namespace ObroVik.AddIns.xlDataManager
                     break;
                 case ProcessAction.ClearFormatting:
                     ActiveTab = GetClearFormatting();
-                    // Assumes SelectedRange is not null here. An empty address skips the push, so
-                    // the panel keeps whatever range it had before.
-                    if (!string.IsNullOrEmpty(selectRangeControllerItem.SelectedRange.FullAddress))
+                    // A missing range or an empty address skips the push, so the panel keeps
+                    // whatever range it had before.
+                    if (selectRangeControllerItem.SelectedRange != null && !string.IsNullOrEmpty(selectRangeControllerItem.SelectedRange.FullAddress))
                     {
                         pnlClearFormatting.SelectedRangeChanged(selectRangeControllerItem.SelectedRange.FullAddress);
                     }
