@@ -60,7 +60,7 @@ namespace ObroVik.AddIns.xlDataManager
 
 			// SEARCH is 1-based, so subtracting 1 gives the length of the prefix. For "abc-def"
 			// with "-", LEFT takes 3 characters, "abc".
-			return string.Format("=IFERROR(LEFT(RC[-1],SEARCH(\"{0}\",RC[-1])-1),\"\")", _substring);
+			return string.Format("=IFERROR(LEFT(RC[-1],{1}(\"{0}\",RC[-1])-1),\"\")", _substring, _caseSensitive ? "FIND" : "SEARCH");
 		}
 
         public object ProcessToFormulaNew(object value, bool visible)
@@ -68,8 +68,8 @@ namespace ObroVik.AddIns.xlDataManager
             if (this.ProcessOnlyVisibleRows && !visible)
                 return null;
 
-            // Arguments 1,1 mean the first occurrence with case-insensitive matching.
-            return string.Format("=IFERROR(TEXTBEFORE({0},\"{1}\",1,1),\"\")", "RC[-1]", _substring);
+            // Argument 1 means the first occurrence; match mode 0 is case-sensitive and 1 case-insensitive.
+            return string.Format("=IFERROR(TEXTBEFORE({0},\"{1}\",1,{2}),\"\")", "RC[-1]", _substring, _caseSensitive ? 0 : 1);
         }
 
 		/// <summary>
@@ -146,14 +146,14 @@ namespace ObroVik.AddIns.xlDataManager
 
             // For "key=value" with "=", SEARCH gives 4, so RIGHT takes 9-4-1+1 = 5 characters,
             // "value". IFERROR turns a missing match into "".
-            return string.Format("=IFERROR(RIGHT({0}, LEN({1})- SEARCH(\"{2}\",{3}) - LEN(\"{4}\") + 1),\"\")", "RC[-1]", "RC[-1]", _substring, "RC[-1]", _substring);
+            return string.Format("=IFERROR(RIGHT({0}, LEN({1})- {5}(\"{2}\",{3}) - LEN(\"{4}\") + 1),\"\")", "RC[-1]", "RC[-1]", _substring, "RC[-1]", _substring, _caseSensitive ? "FIND" : "SEARCH");
         }
         public object ProcessToFormulaNew(object value, bool visible)
         {
             if (this.ProcessOnlyVisibleRows && !visible)
                 return null;
 
-            return string.Format("=IFERROR(TEXTAFTER({0},\"{1}\",,1,0),\"\")", "RC[-1]", _substring);
+            return string.Format("=IFERROR(TEXTAFTER({0},\"{1}\",,{2},0),\"\")", "RC[-1]", _substring, _caseSensitive ? 0 : 1);
         }
 
         public override string GetDestinationNumberFormat(bool isFormula)
