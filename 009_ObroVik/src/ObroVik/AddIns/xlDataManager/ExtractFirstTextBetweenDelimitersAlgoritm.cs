@@ -32,13 +32,13 @@ namespace ObroVik.AddIns.xlDataManager
 			{
 				return string.Empty;
 			}
-			// Finds the first opening marker, then the first closing marker at or after it.
+			// Finds the first opening marker, then the first closing marker after it.
 			int beginIndex = text.IndexOf(this._delimiterBegin, 0);
 			if (beginIndex < 0)
 			{
 				return string.Empty;
 			}
-			int endIndex = text.IndexOf(this._delimiterEnd, beginIndex);
+			int endIndex = text.IndexOf(this._delimiterEnd, beginIndex + this._delimiterBegin.Length);
 			if (endIndex < 0)
 			{
 				return string.Empty;
@@ -46,7 +46,7 @@ namespace ObroVik.AddIns.xlDataManager
 			// Steps back from that closing marker to the nearest opening marker, so nested pairs
 			// give the innermost piece. Example: "a[b[c]d]" with "[" and "]": first "[" at 1,
 			// first "]" at 5, nearest "[" before it at 3, result "c".
-			beginIndex = text.LastIndexOf(this._delimiterBegin, endIndex);
+			beginIndex = text.LastIndexOf(this._delimiterBegin, endIndex - 1);
 			if (beginIndex < 0)
 			{
 				return string.Empty;
