@@ -41,7 +41,7 @@ namespace ObroVik.AddIns.xlDataManager
 			}
 			// Example for separate pairs: "x[a]y[b]z" gives last "]" at 7 and "[" at 5, so the
 			// result is "b".
-			int beginIndex = text.LastIndexOf(this._delimiterBegin, endIndex);
+			int beginIndex = endIndex > 0 ? text.LastIndexOf(this._delimiterBegin, endIndex - 1) : -1;
 			if (beginIndex < 0)
 			{
 				return string.Empty;
@@ -49,7 +49,7 @@ namespace ObroVik.AddIns.xlDataManager
 			// Searches forward again from that opening marker, so the pair found is the innermost
 			// one. Example: "[a[b]c]" gives last "]" at 6 and nearest "[" before it at 2. The
 			// first "]" from 2 is at 4, so the result is "b", not "b]c".
-			endIndex = text.IndexOf(this._delimiterEnd, beginIndex);
+			endIndex = text.IndexOf(this._delimiterEnd, beginIndex + this._delimiterBegin.Length);
 			if (endIndex < 0)
 			{
 				return string.Empty;
@@ -79,7 +79,7 @@ namespace ObroVik.AddIns.xlDataManager
 			}
 			// LOOKUP with the text length as key returns the last closing-marker position in the
 			// array, which is used to size the MID that keeps the markers.
-			return string.Format("=IFERROR(IF(FIND(\"{0}\", RC[-1]) < FIND(\"{1}\", RC[-1]), MID(RC[-1], MAX((IFERROR(FIND(\"{0}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0) < MAX(IFERROR(FIND(\"{1}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0))) * IFERROR(FIND(\"{0}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0)) + LEN(\"{0}\"), LOOKUP(LEN(RC[-1]), FIND(\"{1}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1]))))) - (MAX((IFERROR(FIND(\"{0}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0) < MAX(IFERROR(FIND(\"{1}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0))) * IFERROR(FIND(\"{0}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0)) + LEN(\"{0}\"))), \"\"), \"\")", this._delimiterBegin, this._delimiterEnd);
+			return string.Format("=IFERROR(IF(FIND(\"{0}\", RC[-1]) < FIND(\"{1}\", RC[-1]), MID(RC[-1], MAX((IFERROR(FIND(\"{0}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0) < MAX(IFERROR(FIND(\"{1}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0))) * IFERROR(FIND(\"{0}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0)), LOOKUP(LEN(RC[-1]), FIND(\"{1}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1]))))) + LEN(\"{1}\") - MAX((IFERROR(FIND(\"{0}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0) < MAX(IFERROR(FIND(\"{1}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0))) * IFERROR(FIND(\"{0}\", RC[-1], ROW(INDIRECT(\"1:\"&LEN(RC[-1])))), 0))), \"\"), \"\")", this._delimiterBegin, this._delimiterEnd);
 		}
 
 		public override string GetDestinationNumberFormat(bool isFormula)
