@@ -111,7 +111,7 @@ namespace ObroVik.AddIns.xlDataManager
         private void OnAutoBackupSettingsChanged()
         {
             checkBoxBackup.EnableWorkbookAutoBackup = ObroVik.AddIns.Common.AutoBackup.Enabled;
-            checkBoxBackup.Action = owner.RegOptions.AddTextBackupAction;
+            checkBoxBackup.Action = owner.RegOptions.RemoveCharactersBackupAction;
         }
 
         internal override System.Drawing.Size DpiDefaultSize
