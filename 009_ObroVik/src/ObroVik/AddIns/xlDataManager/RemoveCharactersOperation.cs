@@ -452,6 +452,9 @@ namespace ObroVik.AddIns.xlDataManager
                         oAreaRange = oAreas[nArrOffset];
 
                         object oValue = null;
+                        object oFormulas = null;
+                        List<object[]> oFormulaCells = new List<object[]>();
+                        int nAreaStartCount = opRC.ChangedCellsCount;
                         try
                         {
                             if (!this.isHandleDisplayedText) {
@@ -459,6 +462,7 @@ namespace ObroVik.AddIns.xlDataManager
                             }
                             else {
                                 oValue = CellValue.GetDisplayedText(oAreaRange, false);
+                                oFormulas = ExcelHelper.GetFormulas(oAreaRange);
                             }
                          
                         }
@@ -474,11 +478,19 @@ namespace ObroVik.AddIns.xlDataManager
                                 object[,] oArr = (object[,])oValue;
                                 int nRowCount = oArr.GetLength(0);
                                 int nColCount = oArr.GetLength(1);
+                                object[,] oFormulaArr = oFormulas as object[,];
                                 for (int nRow = 1; nRow <= nRowCount; nRow++)
                                 {
                                     for (int nCol = 1; nCol <= nColCount; nCol++)
                                     {
                                         object oItem = oArr[nRow, nCol];
+                                        if (oFormulaArr != null && Convert.ToString(oFormulaArr[nRow, nCol]).StartsWith("="))
+                                        {
+                                            Range oCell = (Range)oAreaRange.Cells[nRow, nCol];
+                                            oFormulaCells.Add(new object[] { nRow, nCol, oFormulaArr[nRow, nCol], oCell.NumberFormat });
+                                            Marshal.ReleaseComObject(oCell);
+                                            continue;
+                                        }
                                         if (oItem != null)
                                         {
                                             // Cells holding formulas are skipped, so they are
@@ -518,9 +530,8 @@ namespace ObroVik.AddIns.xlDataManager
                             }
                         }
 
-                        // The counter covers all areas so far, so once any cell has changed, every
-                        // later area is written back as well.
-                        if (opRC.ChangedCellsCount> 0)
+                        // Only areas in which at least one cell changed are written back.
+                        if (opRC.ChangedCellsCount > nAreaStartCount)
                         {
                             if (this.isHandleDisplayedText) {
                                 // Text format keeps displayed text from being parsed again into
@@ -528,6 +539,13 @@ namespace ObroVik.AddIns.xlDataManager
                                 oAreaRange.NumberFormat = "@";
                             }
                             oAreaRange.Value = oValue;
+                            foreach (object[] oFormulaCell in oFormulaCells)
+                            {
+                                Range oCell = (Range)oAreaRange.Cells[(int)oFormulaCell[0], (int)oFormulaCell[1]];
+                                oCell.NumberFormat = oFormulaCell[3];
+                                oCell.Formula = oFormulaCell[2];
+                                Marshal.ReleaseComObject(oCell);
+                            }
                         }
                     }
                     finally
