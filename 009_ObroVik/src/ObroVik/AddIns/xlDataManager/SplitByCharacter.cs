@@ -317,8 +317,8 @@ namespace ObroVik.AddIns.xlDataManager
             // overwritten by a half-loaded form.
             this.loadSettingsInProgress = true;
 
-            radioColumns.Checked = regOptions.splitDirectionMethod == 0;
-            radioRows.Checked = regOptions.splitDirectionMethod == 1;
+            radioColumns.Checked = regOptions.splitDirectionMethodByCharacters == 0;
+            radioRows.Checked = regOptions.splitDirectionMethodByCharacters == 1;
             checkBoxComma.Checked = regOptions.cbComma ;
             checkBoxSpace.Checked = regOptions.cbSpace;
             checkBoxSemicolon.Checked = regOptions.cbSemicolon;
