@@ -64,7 +64,7 @@ namespace ObroVik.AddIns.xlDataManager
         private void OnAutoBackupSettingsChanged()
         {
             checkBoxBackup.EnableWorkbookAutoBackup = AutoBackup.Enabled;
-            checkBoxBackup.Action = owner.RegOptions.AddTextBackupAction;
+            checkBoxBackup.Action = owner.RegOptions.SplitTextBackupAction;
         }
         internal override System.Drawing.Size DpiDefaultSize
         {
