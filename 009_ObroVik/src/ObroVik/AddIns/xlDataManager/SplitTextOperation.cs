@@ -473,7 +473,10 @@ namespace ObroVik.AddIns.xlDataManager
                         if (startColumn == -1)
                             startColumn = firstColumnCellRetainer.Resource.Column;
                         else if (startColumn != firstColumnCellRetainer.Resource.Column)
+                        {
+                            result.Add(areaResult);
                             continue;
+                        }
 
 
                         object value = null;
