@@ -79,7 +79,7 @@ namespace ObroVik.AddIns.xlDataManager
                         else
                         {
                             // Each CR/LF sequence becomes one LF, so "\r\n" turns into "\n".
-                            if (m.Value != null && (m.Value).Length > 1)
+                            if (ExtraLB && m.Value != null && (m.Value).Length > 1)
                                 return rxLineBreaks.Replace(m.Value, "\n");
                             else
                             {
