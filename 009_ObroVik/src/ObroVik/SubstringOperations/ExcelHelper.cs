@@ -328,7 +328,13 @@ namespace ObroVik.SubstringOperations {
 					// A one-cell column skips SpecialCells for the same reason as in the column
 					// mask.
 					if (totalRows > 1) {
-						Excel.Range visible = column.SpecialCells(Excel.XlCellType.xlCellTypeVisible, Type.Missing);
+						Excel.Range visible = null;
+						try {
+							visible = column.SpecialCells(Excel.XlCellType.xlCellTypeVisible, Type.Missing);
+						}
+						catch (System.Runtime.InteropServices.COMException) {
+							// No visible cells: the mask stays all false.
+						}
 						if (visible != null) {
 							EnumAreas(visible, delegate(Excel.Range area) {
 								int areaStart = area.Row - column.Row;
