@@ -364,7 +364,7 @@ namespace ObroVik.SubstringOperations
 			{
 				adxExcelUtils.Application.excelApp.ScreenUpdating = screenUpdating;
 				adxExcelUtils.Application.excelApp.Calculation = (XlCalculation)calculation;
-				if ((this.ChangedCellsCount == 0) && (operationType != OperationType.RemoveRowsBySubstrings))
+				if ((this.ChangedCellsCount == 0) && !ResultToSelectedRange && (operationType != OperationType.RemoveRowsBySubstrings))
 				{
 					RemoveEmptyResultColumn();
 				}
