@@ -465,7 +465,6 @@ namespace ObroVik.SubstringOperations
 
                 context.Delimiters = delimeters.ToArray();
                 context.WithDelimeters = checkBoxExtractWithDelimeters.Checked && context.Delimiters.Length > 0;
-                context.WithDelimeters = false;
                 // The output separator is resolved from display names to the real delimiter text.
                 context.Delimeter = getSeparator();
             }
