@@ -29,6 +29,7 @@ namespace ObroVik.SubstringOperations
             // Insertions run from the highest index down so lower positions are not shifted by
             // text already added.
             this.indexes = indexes.Distinct(new PositionComparerByIntersection()).OrderByDescending(x => x.index).ToList();
+            var addedAtEdges = new HashSet<string>();
             for (int i = 0; i < this.indexes.Count; i++)
             {
                 switch (context.addPlace)
@@ -41,12 +42,14 @@ namespace ObroVik.SubstringOperations
                         retVal = retVal.Insert(this.indexes[i].index + this.indexes[i].length, this.indexes[i].replace);
                         break;
                     case AddPlace.AtTheBeginning:
-                        // The start and end placements insert once per match, so two matches add
-                        // the text twice.
-                        retVal = retVal.Insert(0, this.indexes[i].replace);
+                        // The start and end placements insert each find string's text once per
+                        // cell, however many times it matches.
+                        if (addedAtEdges.Add(this.indexes[i].value))
+                            retVal = retVal.Insert(0, this.indexes[i].replace);
                         break;
                     case AddPlace.AtTheEnd:
-                        retVal = retVal.Insert(retVal.Length, this.indexes[i].replace);
+                        if (addedAtEdges.Add(this.indexes[i].value))
+                            retVal = retVal.Insert(retVal.Length, this.indexes[i].replace);
                         break;
                 }
             }
