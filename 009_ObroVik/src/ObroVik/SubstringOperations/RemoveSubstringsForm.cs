@@ -422,6 +422,7 @@ namespace ObroVik.SubstringOperations
                 // not applied.
                 var delimiters = new string[] { };
                 this.context.Delimiters = delimiters;
+                this.context.WithDelimeters = false;
 
             }
         }
