@@ -322,8 +322,8 @@ namespace ObroVik.SubstringOperations
 
 		/// <summary>
 		/// Reads the block as one array, transforms the visible cells, and writes the block back in
-		/// one call. Hidden cells are written as null. Any exception is swallowed, so a failed
-		/// block is silently left unwritten.
+		/// one call. Hidden cells are written as null, except in place, where they keep their values.
+		/// Any exception is logged and marks the context as failed.
 		/// </summary>
 		private static void processRange(ProgressValueArgs e, Microsoft.Office.Interop.Excel.Range range, RangeBounds bounds, ExecutionContext context)
 		{
@@ -394,7 +394,8 @@ namespace ObroVik.SubstringOperations
                             }
                             else
                             {
-                                values[di, dj] = null;
+                                if (!context.ResultToSelectedRange)
+                                    values[di, dj] = null;
                                 mask[di, dj] = null;
                             }
 						}
@@ -441,8 +442,11 @@ namespace ObroVik.SubstringOperations
 					Marshal.ReleaseComObject(resultRange);
 				}
 			}
-			catch(Exception)
-			{}
+			catch(Exception ex)
+			{
+				context.IsError = true;
+				Logger.Instance.AddException("SubstringOperationsModule.processRange", ex);
+			}
 		}
 
 		/// <summary>
