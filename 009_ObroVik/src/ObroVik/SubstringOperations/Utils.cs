@@ -56,7 +56,7 @@ namespace ObroVik.SubstringOperations
                   string pattern;
                   if (replaceWholeWordsOnly)
                   {
-                      pattern = string.Format(@"\b{0}\b", curentVal + delimiter);
+                      pattern = string.Format(@"\b{0}\b{1}", curentVal, delimiter);
                   }
                   else
                   {
@@ -77,7 +77,7 @@ namespace ObroVik.SubstringOperations
                               for (int j = 0; j < cc.Count; j++)
                               {
                                   Capture c = cc[j];
-                                  indexes.Add(new Position(curentVal, delimiter, c.Index, c.Value.Length, replace));
+                                  indexes.Add(new Position(curentVal, delimiter, c.Index, group == m[mIdx].Groups[0] ? c.Value.Length - (delimiter ?? "").Length : c.Value.Length, replace));
                               }
                           }
                       }
