@@ -177,7 +177,7 @@ namespace ObroVik.AddIns.xlDataManager
 		private void OnAutoBackupSettingsChanged()
 		{
 			checkBoxBackup.EnableWorkbookAutoBackup = AutoBackup.Enabled;
-			checkBoxBackup.Action = owner.RegOptions.AddTextBackupAction;
+			checkBoxBackup.Action = new adxExtractTextRegistry().ExtractTextBackupAction;
 		}
 
 		#region " TabPanel override "
