@@ -71,7 +71,7 @@ namespace ObroVik.AddIns.xlDataManager
         void OnAutoBackupSettingsChanged()
         {
             this.checkBoxBackup.EnableWorkbookAutoBackup = AutoBackup.Enabled;
-            this.checkBoxBackup.Action = owner.RegOptions.AddTextBackupAction;
+            this.checkBoxBackup.Action = owner.RegOptions.RemoveCharactersBackupAction;
         }
         internal override Size DpiDefaultSize =>
             new Size(DPIUtils.GetDPISize(DPI, 338), DPIUtils.GetDPISize(DPI, 180));
