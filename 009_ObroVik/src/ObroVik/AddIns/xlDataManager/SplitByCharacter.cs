@@ -53,7 +53,7 @@ namespace ObroVik.AddIns.xlDataManager
         private void OnAutoBackupSettingsChanged()
         {
             checkBoxBackup.EnableWorkbookAutoBackup = ObroVik.AddIns.Common.AutoBackup.Enabled ;
-            checkBoxBackup.Action = owner.RegOptions.AddTextBackupAction;
+            checkBoxBackup.Action = owner.RegOptions.SplitTextBackupAction;
         }
 
         internal override System.Drawing.Size DpiDefaultSize
