@@ -288,7 +288,13 @@ namespace ObroVik.SubstringOperations {
 					// SpecialCells on a single cell would search beyond that cell, so a one-cell
 					// row is marked visible without calling it.
 					if (totalColumns > 1) {
-						Excel.Range visible = row.SpecialCells(Excel.XlCellType.xlCellTypeVisible, Type.Missing);
+						Excel.Range visible = null;
+						try {
+							visible = row.SpecialCells(Excel.XlCellType.xlCellTypeVisible, Type.Missing);
+						}
+						catch (System.Runtime.InteropServices.COMException) {
+							// No visible cells: the mask stays all false.
+						}
 						if (visible != null) {
 							EnumAreas(visible, delegate(Excel.Range area) {
 								int areaStart = area.Column - row.Column;
