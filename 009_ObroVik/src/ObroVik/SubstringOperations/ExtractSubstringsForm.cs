@@ -473,6 +473,7 @@ namespace ObroVik.SubstringOperations
                 // An empty array rather than null, so readers of Delimiters can always take its
                 // Length.
                 context.Delimiters = new string[0];
+                context.WithDelimeters = false;
             }
         }
 
