@@ -162,6 +162,23 @@ public class DataManagerTests
 		Click(F<ButtonBase>(page, "buttonRemove"));
 		Assert.Equal(new object[] { "ac", "xyz" }, Values("A1:A2"));
 	}
+
+	// Displayed text: a formula cell keeps its formula, and an area in which nothing changes (a hidden row splits the range) is not
+	// rewritten as text.
+	[Fact]
+	public void RemoveCharactersAndSubstrings_DisplayedTextKeepsFormulasAndUnchangedAreas()
+	{
+		var page = Open<RemoveCharactersAndSubstrings>(ProcessAction.RemoveCharactersAndSubstrings, "A1:A4", "abcb", "=\"b\"&\"x\"", "hidden", 42);
+		Cell("A3").EntireRow.Hidden = true;
+		F<CheckBox>(page, "checkBoxDisplayedText").Checked = true;
+		F<RadioButton>(page, "radioCustomCharacters").Checked = true;
+		F<Control>(page, "comboBoxCustomCharacters").Text = "b";
+		Click(F<ButtonBase>(page, "buttonRemove"));
+		Assert.Equal(new object[] { "ac", "=\"b\"&\"x\"" }, Values("A1:A2"));
+		Assert.Equal<object>(42d, Cell("A4").Value2);
+		Assert.NotEqual<object>("@", Cell("A4").NumberFormat);
+	}
+
 	[Fact]
 	public void SplitByMask_TextBetweenTheMaskParts()
 	{
@@ -202,6 +219,21 @@ public class DataManagerTests
 		F<NumericUpDown>(page, "spinnerFirstCharactersCount").Value = 2;
 		Click(F<ButtonBase>(page, "buttonExtract"));
 		Assert.Equal(new object[] { "abcdef", "ab", "xyz", "xy" }, Values("A1:B2"));
+	}
+
+	// Text before a substring, as a formula: the case-sensitive option holds there as it does for values.
+	[Fact]
+	public void ExtractText_BeforeTextAsFormulaIsCaseSensitive()
+	{
+		var page = Open<ExtractText>(ProcessAction.ExtractTextUs, "A1:A2", "aXbxc", "x1X2");
+		F<RadioButton>(page, "radioBeforeText").Checked = true;
+		F<Control>(page, "comboBoxBeforeText").Text = "x";
+		F<CheckBox>(page, "checkBoxCaseSensitive").Checked = true;
+		F<CheckBox>(page, "checkBoxInsertAsFormula").Checked = true;
+		Click(F<ButtonBase>(page, "buttonExtract"));
+		// The tool writes R1C1 formulas through Formula, which Excel takes as such; the stand-in reads them only through FormulaR1C1.
+		Cell("B1:B2").FormulaR1C1 = Cell("B1:B2").Formula;
+		Assert.Equal(new object[] { "aXbxc", "aXb", "x1X2", "" }, ((object[,])Cell("A1:B2").Value2).Cast<object>());
 	}
 
 	[Theory]
