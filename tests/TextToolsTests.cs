@@ -303,4 +303,20 @@ public class TextToolsTests
 		Assert.Equal(0, Substrings(sheet, SubstringOperation.ExtractSubstrings, "A1:A2", "D1").ChangedCellsCount);
 		Assert.Equal("kiwi|lime||pear", string.Join("|", new[] { "A1", "A2", "B1", "D1" }.Select(a => System.Convert.ToString(Cell(sheet, a)))));
 	}
+
+	// Whole words with delimiters: a word goes with the one delimiter after it. Text added at the start of a cell goes there
+	// once, however often the substring is found.
+	[Fact]
+	public void Substrings_WholeWordGoesWithItsDelimiter_AndStartTextIsAddedOnce()
+	{
+		var sheet = Sheet("red,apple", "a red,b");
+		sheet.get_Range("D1", Type.Missing).Value2 = "red";
+		Substrings(sheet, SubstringOperation.RemoveSubstrings, "A1:A2", "D1", c => { c.ReplaceWholeWordsOnly = true; c.WithDelimeters = true; c.Delimiters = new[] { "," }; });
+		Assert.Equal("apple|a b", Column(sheet, "B", 2));
+		sheet = Sheet("red and red", "blue");
+		sheet.get_Range("D1", Type.Missing).Value2 = "red";
+		sheet.get_Range("E1", Type.Missing).Value2 = "dark ";
+		Substrings(sheet, SubstringOperation.AddSubstrings, "A1:A2", "D1:E1", c => c.addPlace = ObroVik.SubstringOperations.AddPlace.AtTheBeginning);
+		Assert.Equal("dark red and red|blue", Column(sheet, "B", 2));
+	}
 }
