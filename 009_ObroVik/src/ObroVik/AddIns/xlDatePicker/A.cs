@@ -389,8 +389,8 @@ namespace ObroVik.AddIns.xlDatePicker {
       }
       var img = Image != null ? Image.GetImage(State, Owner.DPI) : null;
       if (img != null) {
-        // The image is drawn into the hot area rather than the full element bounds.
-        Painter.Instance.DrawImage(e.Graphics, hotArea, img, (Enabled ? alpha : 0.5f) * e.Opacity / 100f);
+        // The image is drawn into the element bounds, shifted by the clip origin.
+        Painter.Instance.DrawImage(e.Graphics, itemRect, img, (Enabled ? alpha : 0.5f) * e.Opacity / 100f);
       }
       if (!string.IsNullOrEmpty(Text)) {
         var textRect = new System.Drawing.RectangleF(itemRect.Left + Margin.Left, itemRect.Top + Margin.Top, itemRect.Width - Margin.Horizontal, itemRect.Height - Margin.Vertical);
