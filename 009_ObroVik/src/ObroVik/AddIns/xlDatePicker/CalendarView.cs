@@ -819,7 +819,7 @@ namespace ObroVik.AddIns.xlDatePicker
                     // DEV-5216 
                     while (startYear + 3 < BeginDate.Year)
                         startYear += 4;
-                    return new DateTime(startYear, date.Month, date.Day);
+                    return new DateTime(startYear, date.Month, Math.Min(date.Day, DateTime.DaysInMonth(startYear, date.Month)));
                 default:
                     return DateTime.MinValue;
             }
