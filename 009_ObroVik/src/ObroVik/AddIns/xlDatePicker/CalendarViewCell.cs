@@ -174,7 +174,7 @@ namespace ObroVik.AddIns.xlDatePicker
 
         protected virtual void DrawFrame(Graphics dc, Rectangle rect)
         { 
-            Boolean isEnabled = Enabled && State != ControlState.Hidden;
+            Boolean isEnabled = Enabled && State != ControlState.Hidden && State != ControlState.isUp;
             Boolean isSelected = IsSelected();
             Boolean isToday = IsToday();
             // 2 scaled pixels, or 1 for today in day mode. The frame is drawn as nested 1-pixel
