@@ -43,6 +43,8 @@ namespace ObroVik.AddIns.xlDatePicker
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				CalendarSyncEvents.Instance.Expanded -= this.OnExpanded;
 			base.Dispose(disposing);
 		}
 
