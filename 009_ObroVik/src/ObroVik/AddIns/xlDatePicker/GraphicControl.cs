@@ -654,13 +654,13 @@ namespace ObroVik.AddIns.xlDatePicker
 
         /// <summary>
         /// Renders lazily into a bitmap cached until ReleaseImage. An empty size yields null, and
-        /// PaintTo passes that on to DrawImage.
+        /// PaintTo then draws nothing.
         /// </summary>
         public virtual Bitmap GetImage()
         {
             if (bitmap == null)
             {
-                if (!Bounds.Size.IsEmpty)
+                if (Bounds.Width > 0 && Bounds.Height > 0)
                 {
                     bitmap = new Bitmap(Bounds.Width, Bounds.Height);
                     Graphics g = Graphics.FromImage(bitmap);
@@ -1137,7 +1137,8 @@ namespace ObroVik.AddIns.xlDatePicker
         {
             Bitmap bmp = GetImage();
 
-            graphics.DrawImage(bmp, rect.Left, rect.Top);
+            if (bmp != null)
+                graphics.DrawImage(bmp, rect.Left, rect.Top);
         }
 
         /// <summary>
