@@ -51,7 +51,7 @@ namespace ObroVik.AddIns.xlDatePicker {
       return System.Drawing.Size.Empty;
     }
     public System.Drawing.Size GetTextSize(int defWidth) {
-      return GetTextSize(text, defWidth);
+      return GetTextSize(Text, defWidth);
     }
     public string PlaceHolder {
       get { return placeHolder; }
