@@ -887,7 +887,7 @@ namespace ObroVik.AddIns.xlDatePicker
 		{
 			if (ThisControl != null)
 			{
-				((IUIAutomationControl)ThisControl).GetFocus();
+				return ((IUIAutomationControl)ThisControl).GetFocus();
 			}
 			return null;
 		}
