@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ObroVik.AddIns.Controllers;
@@ -48,14 +49,14 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         public static bool UseLambdas { get; set; }
 
         /// <summary>
-        /// Splits the text between the first "(" and the last ")" on every comma, so an argument
-        /// that itself contains a comma is split across slots. Eight arguments are expected: start
+        /// Splits the text between the first "(" and the last ")" on commas outside nested
+        /// parentheses and quoted text. Eight arguments are expected: start
         /// date, then years, months, weeks, days, hours, minutes and seconds. Fewer throws
         /// IndexOutOfRangeException. Validation results are ignored, so this always returns true.
         /// </summary>
         private static bool getParamLambdaDateAddSub()
         {
-            string[] prm = Regex.Match(input, @"\((.*)\)").Groups[1].Value.Split(',');
+            string[] prm = splitTopLevelArgs(Regex.Match(input, @"\((.*)\)").Groups[1].Value);
             for (int i = 0; i < prm.Length; i++) prm[i] = prm[i].Trim();
 
             CellData data = new CellData();
@@ -93,6 +94,28 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             return true;
         }
 
+        private static string[] splitTopLevelArgs(string text)
+        {
+            List<string> parts = new List<string>();
+            int depth = 0;
+            bool quoted = false;
+            int start = 0;
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '"') quoted = !quoted;
+                else if (!quoted && c == '(') depth++;
+                else if (!quoted && c == ')') depth--;
+                else if (!quoted && depth == 0 && c == ',')
+                {
+                    parts.Add(text.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            parts.Add(text.Substring(start));
+            return parts.ToArray();
+        }
+
         /// <summary>
         /// Reopens a lambda-style add/subtract call. The operation comes from which lambda name
         /// appears in Parse.InputFormula, not in the formula argument. Returns false if neither
@@ -114,18 +137,19 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             if (Parse.InputFormula.Contains(LambdaFunction.abDateAdd.Name))
             {
                 Parse.StartOperation = Parse.Operations.Add;
+                Symb = "+";
             }
             else if (Parse.InputFormula.Contains(LambdaFunction.abDateSub.Name))
             {
                 Parse.StartOperation = Parse.Operations.Subtract;
+                Symb = "-";
             }
             else
             {
                 return false;
             }
 
-            // Symb is not set by the lambda path, so the sign keeps whatever value the previous
-            // parse left.
+            // Symb is set above from the lambda name that was found.
             CalcData.Sign = Symb;
             CalcData.Result = "0";
             CalcData.StartDate = startdate;
