@@ -326,7 +326,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
                         // These cases handle a Y-format when months are removed but years are
                         // kept. For example, YMD becomes YD.
                         case EnumFormats.YMWD:
-                            resultFormat = EnumFormats.MWD;
+                            resultFormat = EnumFormats.YWD;
                             break;
                         case EnumFormats.YMD:
                             resultFormat = EnumFormats.YD;
@@ -801,11 +801,11 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
                     addNegative(12) + ifYearsMonthsDays(false, Labels.Week, true, "m", true),
                     addNegative(13) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Month, true, "ym", false) + "&" + ifWeeks(Labels.Week, true, "md", false) + "&" + ifDays_mod(Labels.Day, true, "md", true),
                     addNegative(14) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifWeeks(Labels.Week, true, "yd", false) + "&" + ifDays_mod(Labels.Day, true, "yd", true),
-                    addNegative(15) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Year, true, "ym", false) + "&" + ifYearsMonthsDays(false, Labels.Day, true, "md", true),
-                    addNegative(16) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Year, true, "ym", false) + "&" + ifWeeks(Labels.Week, true, "md", true),
+                    addNegative(15) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Month, true, "ym", false) + "&" + ifYearsMonthsDays(false, Labels.Day, true, "md", true),
+                    addNegative(16) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Month, true, "ym", false) + "&" + ifWeeks(Labels.Week, true, "md", true),
                     addNegative(17) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(false, Labels.Day, true, "yd", true),
                     addNegative(18) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifWeeks(Labels.Week, true, "yd", true),
-                    addNegative(19) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Year, false, "ym", false),
+                    addNegative(19) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Month, true, "ym", true),
                     addNegative(20) + ifYearsMonthsDays(false, Labels.Year, true, "y", true)
                 };
             }
@@ -825,9 +825,9 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
                     addNegative(6) + hours_min_secs(true, false, false, DiffDataItems.TimeParts.Hours, false, false) + "&" + hours_min_secs(true, false, false, DiffDataItems.TimeParts.Minutes, false, false) + "&" + hours_min_secs(true, false, false, DiffDataItems.TimeParts.Seconds, false, false),
                     addNegative(7) + weeks(Labels.Week, true, "d", false) + "&" + days_mod(Labels.Day, true, "d", true),
                     addNegative(8) + weeks(Labels.Week, true, "d", true),
-                    addNegative(9) + years_month_days(exclMonth, Labels.Year, true, "m", false) + "&" + weeks(Labels.Week, true, "md", false) + "&" + days_mod(Labels.Day, true, "md", true),
-                    addNegative(10) + years_month_days(exclMonth, Labels.Year, true, "m", false) + "&" + years_month_days(false, Labels.Day, true, "md", true),
-                    addNegative(11) + years_month_days(exclMonth, Labels.Year, true, "m", false) + "&" + weeks(Labels.Week, true, "md", true),
+                    addNegative(9) + years_month_days(exclMonth, Labels.Month, true, "m", false) + "&" + weeks(Labels.Week, true, "md", false) + "&" + days_mod(Labels.Day, true, "md", true),
+                    addNegative(10) + years_month_days(exclMonth, Labels.Month, true, "m", false) + "&" + years_month_days(false, Labels.Day, true, "md", true),
+                    addNegative(11) + years_month_days(exclMonth, Labels.Month, true, "m", false) + "&" + weeks(Labels.Week, true, "md", true),
                     addNegative(12) + years_month_days(false, Labels.Month, true, "m", true),
                     addNegative(13) + years_month_days(exclYears, Labels.Year, true, "y", false) + "&" + years_month_days(exclMonth, Labels.Month, true, "ym", false) + "&" + weeks(Labels.Week, true, "md", false) + "&" + days_mod(Labels.Day, true, "md", true),
                     addNegative(14) + years_month_days(exclYears, Labels.Year, true, "y", false) + "&" + weeks(Labels.Week, true, "yd", false) + "&" + days_mod(Labels.Day, true, "yd", true),
