@@ -102,7 +102,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             AgeData.Date2 = new CellData("=TODAY()");
             UseLambdas = false;
             setReturnAsParsed(Parse.StartOperation);
-            return true;
+            return !isError;
         }
 
         private static void setReturnAsParsed(Parse.Operations startOperation)
@@ -435,6 +435,10 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             {
                 prms[i] = prms[i].Trim();
             }
+            if (prms.Length < 9)
+            {
+                return false;
+            }
             // The format argument arrives as a quoted string, so the quotes are removed before it
             // is compared with the enum strings.
             prms[0] = prms[0].Replace("\"", "");
@@ -459,7 +463,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             isValidParam(prms[2], out r2);
             date2 = r2;
             // Positions 3 to 8 are fixed: label, hide zero, negative, common plural, exclude
-            // years, exclude months. A call with fewer than nine arguments throws here.
+            // years, exclude months. A call with fewer than nine arguments was refused above.
             AddTextLabelCheck = (string.Compare(prms[3].Trim().ToUpper(), "TRUE", true) == 0);
             DoNotShowZeroCheck = (string.Compare(prms[4].Trim().ToUpper(), "TRUE", true) == 0);
             NegativeResultCheck = (string.Compare(prms[5].Trim().ToUpper(), "TRUE", true) == 0);
@@ -468,7 +472,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             ExcludeMonthCheck = (string.Compare(prms[8].Trim().ToUpper(), "TRUE", true) == 0);
             UseLambdas = true;
             setReturnAsParsed(Parse.StartOperation);
-            return true;
+            return !isError;
         }
 
         private static bool getParam()
