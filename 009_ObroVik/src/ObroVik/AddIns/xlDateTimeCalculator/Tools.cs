@@ -397,7 +397,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 
             }
             // A fraction in the serial means a time part, so the long format is chosen.
-            CalcData.DateFormat = val.ToString().IndexOf(".") == -1 ? Consts.ShortDateFormat : Consts.LongDateFormat;
+            CalcData.DateFormat = Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture).IndexOf(".") == -1 ? Consts.ShortDateFormat : Consts.LongDateFormat;
           }
           if (cellValue is int)
           {
@@ -411,14 +411,14 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
           if (cellValue is double)
           {
             dt = Consts.StartDate;
-            string tmpStr = cellValue.ToString();
+            string tmpStr = Convert.ToString(cellValue, System.Globalization.CultureInfo.InvariantCulture);
             double cnt1 = 0;
             double cnt2 = 0;
             if (tmpStr.Contains("."))
             {
               cnt1 = Convert.ToInt32(tmpStr.Substring(0, tmpStr.IndexOf(".")));
               // The fraction of a day becomes seconds: 0.5 gives 43200.
-              cnt2 = Convert.ToInt32(86400 * Convert.ToDouble(tmpStr.Substring(tmpStr.IndexOf("."))));
+              cnt2 = Convert.ToInt32(86400 * Convert.ToDouble(tmpStr.Substring(tmpStr.IndexOf(".")), System.Globalization.CultureInfo.InvariantCulture));
               CalcData.DateFormat = Consts.LongDateFormat;
             }
             else
@@ -739,6 +739,12 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         else 
           if (Convert.ToInt32(tmpResult) == -2146826273) 
             result = "#VALUE!";
+        else if (Convert.ToInt32(tmpResult) == -2146826246)
+          result = "#N/A";
+        else if (Convert.ToInt32(tmpResult) == -2146826281)
+          result = "#DIV/0!";
+        else if (Convert.ToInt32(tmpResult) == -2146826265)
+          result = "#REF!";
         else
           result = tmpResult.ToString();
       }
