@@ -637,10 +637,11 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         private void onCopyAllMenuItem_Click(object sender, System.EventArgs e)
         {
             string copy = this.textBoxResult.Text;
+            if (string.IsNullOrEmpty(copy))
+                return;
 
             // Only the first character is tested: a result that starts with "=" is the formula,
-            // and the last character is dropped when copied. An empty result throws here, because
-            // Substring(0, 1) needs at least one character.
+            // and the last character is dropped when copied. An empty result copies nothing.
             if (copy.Substring(0, 1) == "=")
             {
                 System.Windows.Forms.Clipboard.SetText(copy.Substring(0, copy.Length - 1));
@@ -660,6 +661,8 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         private void onCopyResultMenuItem_Click(object sender, System.EventArgs e)
         {
             string copy = this.textBoxResult.Text;
+            if (string.IsNullOrEmpty(copy))
+                return;
 
             // In formula form the first and last characters are both stripped (Substring(1, Length
             // - 2)), so "=X;" would copy as "X". Otherwise only the first line is copied.
