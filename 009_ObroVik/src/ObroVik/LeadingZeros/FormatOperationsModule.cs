@@ -307,7 +307,7 @@ namespace ObroVik.LeadingZeros
                     scanAreaRange(rng,
                         v =>
                         {
-                            int length = v.ToString().Length;
+                            int length = v != null ? v.ToString().Length : 0;
                             if (length > maxLength)
                                 maxLength = length;
                             return maxLength;
@@ -330,12 +330,12 @@ namespace ObroVik.LeadingZeros
             string lax = ObroVik.AddIns.XL.adxRangeUtils.GetLocalAddress(range);
             string result1 = EvaluateText(string.Format("INT(MAX({0}))", lax));
             // If the integer part of the maximum is not above zero, for example with text or
-            // negative values, the length of the longest LEN result is used instead.
-            if(Convert.ToInt32(result1)>0)
+            // negative values, the longest LEN result is used instead.
+            if(Convert.ToDouble(result1)>0)
                 return result1.Length;
 
             string result = EvaluateText(string.Format("MAX(LEN({0}))", lax));
-            return result.Length;
+            return Convert.ToInt32(result);
         }
         /// <summary>
         /// Measures the text of INT(MAX(range)) as Excel returns it. For example, 12345.6 gives 5.
