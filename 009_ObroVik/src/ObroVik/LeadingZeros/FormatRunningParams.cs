@@ -48,10 +48,18 @@ namespace ObroVik.LeadingZeros
                 intersectRng = ObroVik.AddIns.XL.adxExcelUtils.Application.excelApp.Intersect(range, usedRange);
                 if (intersectRng != null)
                 {
-                    entireAreasCells = intersectRng.SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible, Type.Missing);
-                    // Released right after SpecialCells; the null checks in finally still see the
-                    // old reference, so the rest of this path must not use it again.
+                    try
+                    {
+                        entireAreasCells = intersectRng.SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible, Type.Missing);
+                    }
+                    catch (System.Runtime.InteropServices.COMException)
+                    {
+                        entireAreasCells = null;
+                    }
+                    // Released right after SpecialCells and cleared, so the finally block does not
+                    // release it again and the rest of this path must not use it.
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(intersectRng);
+                    intersectRng = null;
                     if(entireAreasCells !=null){
                         areas = entireAreasCells.Areas;
 
