@@ -280,7 +280,7 @@ namespace ObroVik.TextToDatetime
         }
         private void SetDayMonthYearOrder()
         {
-            int mIdx = format.IndexOf("m", StringComparison.InvariantCultureIgnoreCase);
+            int mIdx = format.IndexOf("M", StringComparison.Ordinal);
             int dIdx = format.IndexOf("d", StringComparison.InvariantCultureIgnoreCase);
             int yIdx = format.IndexOf("y", StringComparison.InvariantCultureIgnoreCase);
             if (mIdx >=0 && dIdx >= 0)
@@ -375,6 +375,7 @@ namespace ObroVik.TextToDatetime
                 - (cMMM*3) + (cMMM*cultureAdv.minLengthShortMonth) //MMM
                 - (cMMMM*4) + (cMMMM*cultureAdv.minLengthFullMonth) //MMMM
                 - (cDddd*4) + (cDddd*cultureAdv.minLengthFullDay) //dddd
+                - (cDdd*3) + (cDdd*cultureAdv.minLengthShortDay) //ddd
                 - (cZzz*3) + (cZzz*cultureAdv.minLengthGMT)//zzz
                 + ((cZzz==0) ? cZ : 0);//z
             maxValueLength = format.Length - cApstr
@@ -384,7 +385,7 @@ namespace ObroVik.TextToDatetime
                 - (cMM*1) + (cMM*2) //MM
                 - (cM*1) + (cM*2) //M
                 - (cDddd*4) + (cDddd*cultureAdv.maxLengthFullDay) //dddd
-                - (cDdd*3) + (cDdd*3) //ddd
+                - (cDdd*3) + (cDdd*(cultureAdv.maxLengthShortDay + (cultureAdv.ShortDayHasPoint ? 1 : 0))) //ddd
                 - (cDd*2) + (cDd*2) //dd
                 - (cD*1) + (cD*2) //d
                 - (cZzz*3) + (cZzz*cultureAdv.maxLengthGMT)//zzz
@@ -625,7 +626,7 @@ namespace ObroVik.TextToDatetime
                                             || strDate.Length < minValueLength;
                 }
             }
-            return true;
+            return false;
         }
         public override string ToString()
         {
