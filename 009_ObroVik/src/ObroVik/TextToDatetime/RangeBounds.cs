@@ -65,6 +65,7 @@ namespace ObroVik.TextToDatetime {
 				{
 					column += columnSize;
 					if (column >= GetRight()) break;
+					row = Row;
 				}
 			} while (true);
 
