@@ -220,7 +220,8 @@ namespace ObroVik.TextToDatetime
                                 }
                                 else
                                 {
-                                    values[x, y] = null;
+                                    if (!context.ResultToSelectedRange)
+                                        values[x, y] = null;
                                     arrFontTemplate[x, y] = null;
                                 }
                             }
@@ -290,8 +291,10 @@ namespace ObroVik.TextToDatetime
 
 
                 }
-                catch
+                catch (Exception exc)
                 {
+                    context.IsError = true;
+                    Logger.Instance.AddException("TextToDateTimeOperationsModule.processRange", exc);
                 }
             
 
