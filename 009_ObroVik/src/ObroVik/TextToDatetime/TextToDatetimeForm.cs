@@ -262,11 +262,11 @@ namespace ObroVik.TextToDatetime
                             break;
                         }
                     }
-                    Marshal.ReleaseComObject(columns);
                     if (!isColumsEmpty)
                     {
                         columnsCount = columns.Count;
                     }
+                    Marshal.ReleaseComObject(columns);
                 }
                 if (isColumsEmpty && columnsCount > 0)
                 {
@@ -535,7 +535,10 @@ namespace ObroVik.TextToDatetime
             if (!this.checkBoxUseDefaultDateFormat.Checked)
             {
                 adxUtils.WriteLine("@@@UpdateCurrentSelection");
-                Range range = selectRangeControllerItem.SelectedRange.GetDataRange();
+                ObroVik.AddIns.Controllers.RangeWrapper wrapper = selectRangeControllerItem.SelectedRange;
+                Range range = wrapper != null ? wrapper.GetDataRange() : null;
+                if (range == null)
+                    return;
                 adxUtils.WriteLine("@@@UpdateCurrentSelection " + range.get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
                 context.SetCurrentSelection(range);
                 // A detected order is applied only while the user has not clicked a radio. Once
