@@ -115,13 +115,16 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			{
 				input = "=" + input;
 			}
-			// Arguments are split on every comma without regard to nesting, so an argument
-			// containing a comma shifts all later positions; positions 0 to 8 are read below and
-			// fewer arguments throw.
-			string[] prms = Regex.Match(input, "\\((.*)\\)").Groups[1].Value.Split(new char[] { ',' });
+			// Arguments are split only at commas outside nested parentheses and quotes; positions
+			// 0 to 8 are read below, so a call with fewer arguments is refused.
+			string[] prms = splitTopLevel(Regex.Match(input, "\\((.*)\\)").Groups[1].Value);
 			for (int i = 0; i < prms.Length; i++)
 			{
 				prms[i] = prms[i].Trim();
+			}
+			if (prms.Length < 9)
+			{
+				return false;
 			}
 			// The format argument is a quoted string; its quotes are removed so it can match an
 			// enum caption either as written or with all spaces removed, e.g. "D+h+m" matches "D +
@@ -153,7 +156,29 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			ExcludeMonthCheck = string.Compare(prms[8].ToUpper(), "TRUE", true) == 0;
 			setReturnAsParsed(Parse.StartOperation);
 			UseLambdas = true;
-			return true;
+			return !isError;
+		}
+
+		private static string[] splitTopLevel(string s)
+		{
+			List<string> parts = new List<string>();
+			int depth = 0;
+			int start = 0;
+			bool inQuote = false;
+			for (int j = 0; j < s.Length; j++)
+			{
+				if (s[j] == '"') inQuote = !inQuote;
+				else if (inQuote) continue;
+				else if (s[j] == '(') depth++;
+				else if (s[j] == ')') depth--;
+				else if (s[j] == ',' && depth == 0)
+				{
+					parts.Add(s.Substring(start, j - start));
+					start = j + 1;
+				}
+			}
+			parts.Add(s.Substring(start));
+			return parts.ToArray();
 		}
 		#endregion
 		#region No-space
