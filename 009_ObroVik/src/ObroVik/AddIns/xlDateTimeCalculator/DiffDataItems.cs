@@ -798,7 +798,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
                     addNegative(9) + ifYearsMonthsDays(exclMonth, Labels.Month, true, "m", false) + "&" + ifWeeks(Labels.Week, true, "md", false) + "&" + ifDays_mod(Labels.Day, false, "md", true),
                     addNegative(10) + ifYearsMonthsDays(exclMonth, Labels.Month, true, "m", false) + "&" + ifYearsMonthsDays(false, Labels.Day, true, "md", true),
                     addNegative(11) + ifYearsMonthsDays(exclMonth, Labels.Month, true, "m", false) + "&" + ifWeeks(Labels.Week, true, "md", true),
-                    addNegative(12) + ifYearsMonthsDays(false, Labels.Week, true, "m", true),
+                    addNegative(12) + ifYearsMonthsDays(false, Labels.Month, true, "m", true),
                     addNegative(13) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Month, true, "ym", false) + "&" + ifWeeks(Labels.Week, true, "md", false) + "&" + ifDays_mod(Labels.Day, true, "md", true),
                     addNegative(14) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifWeeks(Labels.Week, true, "yd", false) + "&" + ifDays_mod(Labels.Day, true, "yd", true),
                     addNegative(15) + ifYearsMonthsDays(exclYears, Labels.Year, true, "y", false) + "&" + ifYearsMonthsDays(exclMonth, Labels.Month, true, "ym", false) + "&" + ifYearsMonthsDays(false, Labels.Day, true, "md", true),
@@ -835,7 +835,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
                     addNegative(16) + years_month_days(exclYears, Labels.Year, true, "y", false) + "&" + years_month_days(exclMonth, Labels.Month, true, "ym", false) + "&" + weeks(Labels.Week, true, "md", true),
                     addNegative(17) + years_month_days(exclYears, Labels.Year, true, "y", false) + "&" + years_month_days(false, Labels.Day, true, "yd", true),
                     addNegative(18) + years_month_days(exclYears, Labels.Year, true, "y", false) + "&" + weeks(Labels.Week, true, "yd", true),
-                    addNegative(19) + years_month_days(exclYears, Labels.Year, true, "y", false) + "&" + years_month_days(exclMonth, Labels.Year, true, "ym", true),
+                    addNegative(19) + years_month_days(exclYears, Labels.Year, true, "y", false) + "&" + years_month_days(exclMonth, Labels.Month, true, "ym", true),
                     addNegative(20) + years_month_days(false, Labels.Year, true, "y", true)
                 };
             }
