@@ -109,6 +109,32 @@ public class DateToolsTests
 		Assert.False(Parse.Check());
 	}
 
+	// A lambda call opens again with each argument in its own slot, also where a typed date holds a comma;
+	// a subtraction keeps its sign after another formula was opened; a call short of arguments is not taken.
+	[Fact]
+	public void Calculator_ParsesLambdaCallsBack()
+	{
+		NewBook();
+		Parse.InputFormula = "=EDATE(A1,+2)";
+		Assert.True(Parse.Check());
+		Parse.InputFormula = "=abDateSub(DATEVALUE(\"Jan 15, 2020\"),4,5,0,6,0,0,0)";
+		Assert.True(Parse.Check());
+		Assert.Equal(Parse.Operations.Subtract, Parse.StartOperation);
+		Assert.Equal("-", CalcData.Sign);
+		Assert.Equal(new[] { "Jan 15, 2020", "4", "5", "6" }, new[] { CalcData.StartDate.Value, CalcData.Years.Value, CalcData.Months.Value, CalcData.Days.Value });
+		Parse.InputFormula = "=abDateAge(\"Y + M + D\",DATEVALUE(\"May 17, 1990\"),TODAY(),TRUE,FALSE,FALSE)";
+		Assert.True(Parse.Check());
+		Assert.Equal(Parse.Operations.Age, Parse.StartOperation);
+		Assert.Equal("May 17, 1990", AgeData.Date1.Value);
+		Assert.True(AgeParser.AddTextLabelCheck);
+		Parse.InputFormula = "=abDateDiff(\"Y + M + D\",DATEVALUE(\"May 17, 1990\"),DATEVALUE(\"Jan 15, 2020\"),TRUE,FALSE,FALSE,FALSE,FALSE,FALSE)";
+		Assert.True(Parse.Check());
+		Assert.Equal(new[] { "May 17, 1990", "Jan 15, 2020" }, new[] { DiffData.Date1.Value, DiffData.Date2.Value });
+		Assert.True(DiffTimeParse.AddTextLabelCheck);
+		Parse.InputFormula = "=abDateDiff(\"Y + M + D\",A1,A2,TRUE)";
+		Assert.False(Parse.Check());
+	}
+
 	// Date Picker: a workbook whose active cell is B2 holding "abc", the picker's manager joined to it as the module does
 	// and switched on as its ribbon button does once the licence check passes (EnablePicker).
 	static DP.AddinManager NewPicker(out Excel._Worksheet sheet)
