@@ -220,6 +220,25 @@ public class DateToolsTests
 		Assert.Equal(new DateTime(2023, 3, 10), B2(sheet));
 	}
 
+	// Switching the calendar to years while it shows 29 February shows the decade.
+	[Fact]
+	public void Picker_YearsViewOnALeapDay()
+	{
+		Excel._Worksheet sheet;
+		var manager = NewPicker(out sheet);
+		sheet.get_Range("B2", Type.Missing).set_Value(Type.Missing, new DateTime(2024, 2, 29));
+		Exception error = null;
+		DateTime start = DateTime.MinValue;
+		InPicker(manager, null, w =>
+		{
+			var view = Field<DP.DatePickerControl>(w, "datePickerControl").MainView;
+			try { view.PreviewMode = DP.CalendarPreviewMode.Years; start = view.StartDate; }
+			catch (Exception e) { error = e; }
+		}, w => w.BeginInvoke((Action)(() => w.DialogResult = DialogResult.Cancel)));
+		Assert.Null(error);
+		Assert.Equal(2017, start.Year);
+	}
+
 	// The context menu's Today item writes today's date to the active cell.
 	[Fact]
 	public void Picker_TodayItemWritesToday()
