@@ -115,6 +115,19 @@ public class TextToolsTests
 		Assert.Equal(context.ExcelDateTimeFormatOnlyDate, sheet.get_Range("B1", Type.Missing).NumberFormat);
 	}
 
+	// Results written over the texts themselves leave hidden rows as they were.
+	[Fact]
+	public void TextToDate_IntoTheSelectedRange_HiddenRowsKeepTheirText()
+	{
+		var sheet = Sheet("1/2/2020", "3/4/2021", "5/6/2022");
+		sheet.get_Range("A2", Type.Missing).EntireRow.Hidden = true;
+		var context = new ExecutionContext { Sequence = FormatDayMonthYearOrder.MDY, ResultToSelectedRange = true };
+		context.SetCurrentSelection(sheet.get_Range("A1:A3", Type.Missing));
+		Assert.True(context.CheckSelection());
+		typeof(TextToDateTimeOperationsModule).GetMethod("processCells", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new ProgressValueArgs { DataObj = context } });
+		Assert.Equal(new object[] { 43832d, "3/4/2021", new DateTime(2022, 5, 6).ToOADate() }, new[] { "A1", "A2", "A3" }.Select(a => Cell(sheet, a)));
+	}
+
 	[Theory]
 	[InlineData("15/03/2021", FormatDayMonthYearOrder.DMY, "2021-03-15 00:00")]
 	[InlineData("15.03.21 9:05", FormatDayMonthYearOrder.DMY, "2021-03-15 09:05")]
