@@ -589,9 +589,9 @@ namespace ObroVik.AddIns.SplitWorkbook
                     "GetDetailedItemStatus", 
                     System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.InvokeMethod,
                     null, client, args, parModifier, null, null);
-                if (args[1] != null)
+                if (args[2] != null)
                 {
-                    status = Convert.ToInt32(args[1]);
+                    status = Convert.ToInt32(args[2]);
                     return status;
                 }
             }
