@@ -218,7 +218,7 @@ namespace ObroVik.AddIns.SplitWorkbook {
             // InvalidCastException.
             string message = (string)param;
             if (!string.IsNullOrEmpty(message))
-                Messages.ShowInformation((System.Windows.Forms.IWin32Window)null, this.wizard.getIcon(), message, LocalizationSplitWorkbook.strings.ProductNameShort, "");
+                Messages.ShowInformation((System.Windows.Forms.IWin32Window)null, this.wizard?.getIcon(), message, LocalizationSplitWorkbook.strings.ProductNameShort, "");
             if (this.wizard != null)
                 this.wizard.Dispose();
             this.wizard = (SwwWizard)null;
