@@ -650,7 +650,8 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
                                     do
                                     {
                                         Excel.Range cel = lookupColumn.FindNext(firstRow);
-                                        adxUtils.ReleaseComObject(firstRow);
+                                        if (firstRow != found)
+                                            adxUtils.ReleaseComObject(firstRow);
                                         firstRow = cel;
                                         if (e.Cancel)
                                             return;
