@@ -240,6 +240,8 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
 
                     var rowBlocks = new adxExcelRowBlocks(sourceColKeys, MAX_BLOCK_ROWS_COUNT);
                     Range myBlock = null;
+					try
+					{
 					for (int idx = rowBlocks.LowerBound; idx <= rowBlocks.UpperBound; idx++)
 					{
 						myBlock = rowBlocks[idx];
@@ -289,7 +291,11 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
 						}
 					}
 					
-					adxExcelUtils.Application.DisplayAlerts = displayAlerts;
+					}
+					finally
+					{
+						adxExcelUtils.Application.DisplayAlerts = displayAlerts;
+					}
 					#endregion
 
 					#region fill column for search range
