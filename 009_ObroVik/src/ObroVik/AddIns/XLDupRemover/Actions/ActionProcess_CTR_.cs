@@ -142,10 +142,10 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
                                 for (int i = resultMarkerBlockedRange.LowerBound; i <= resultMarkerBlockedRange.UpperBound; ++i)
                                 {
                                     if (_actionProcess.Options.FindDuplicatesMode)
-                                        resultRowsRange = resultMarkerBlockedRange[i].SpecialCells(
+                                        resultRowsRange = adxRangeUtils.SpecialCells(resultMarkerBlockedRange[i],
                                             DuplicateRowsMarker.SpecialCellsType, DuplicateRowsMarker.SpecialCellsValue);
                                     else
-                                        resultRowsRange = resultMarkerBlockedRange[i].SpecialCells(
+                                        resultRowsRange = adxRangeUtils.SpecialCells(resultMarkerBlockedRange[i],
                                             UniqueRowsMarker.SpecialCellsType, UniqueRowsMarker.SpecialCellsValue);
 
                                     if (e.Cancel) return;
@@ -446,6 +446,7 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
                                 // The reported destination is ResultRowsCount rows by the table's
                                 // column count, counted from the first data cell and not from the
                                 // header.
+                                if (_actionProcess.ActionResult.ResultRowsCount > 0)
                                 _actionProcess.ActionResult.CopyDestRange = copyDestNewRange.get_Resize(
                                     _actionProcess.ActionResult.ResultRowsCount,
                                     adxRangeUtils.ColumnsCount(tableRange));
@@ -484,7 +485,6 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
                                             Excel.Range sortrange = null;
 
                                             listobject = adxRangeUtils.GetListObject(tableRange);
-                                            listrange = adxListObjectUtils.Get_Range(listobject);
 
                                             // The list object is grown to take in the marker
                                             // columns before sorting, then shrunk back after the
@@ -492,6 +492,7 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
                                             adxListObjectUtils.Resize(listobject,
                                                 adxListObjectUtils.GetListRowsCount(listobject),
                                                 adxListObjectUtils.GetListColumnsCount(listobject) + statusColumnOffset);
+                                            listrange = adxListObjectUtils.Get_Range(listobject);
 
                                             if (e.Cancel) return;
 
