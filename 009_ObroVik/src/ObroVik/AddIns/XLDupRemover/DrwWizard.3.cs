@@ -9,7 +9,7 @@ using ObroVik.XL;
 
 namespace ObroVik.AddIns.XLDupRemover {
     [ComVisible(false)]
-    public class DrwWizard : AdxHelper.FloatingForm {
+    public partial class DrwWizard : AdxHelper.FloatingForm {
         /// <summary>
         /// Internal so other types in the assembly can pass the selected range around; the struct
         /// only stores the Range reference.
