@@ -1862,7 +1862,7 @@ namespace ObroVik.AddIns.XLDupRemover
 				else
 				{
 					this.ActionProcess.FirstSourceCTR.RangeColumns =
-						 this.ActionProcess.SourceSSR.Item.GetColumnsData();
+						 this.ActionProcess.FirstSourceCTR.Item.GetColumnsData();
 					this.GetKeyColumnsCTTTab().FillColumns(onlyRefreshText);
 					this.UpdateSameColumns();
 				}
