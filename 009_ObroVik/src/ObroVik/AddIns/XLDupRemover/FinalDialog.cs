@@ -142,7 +142,10 @@ namespace ObroVik.AddIns.XLDupRemover
     /// </summary>
     private void buttonCopyToClipboard_Click(object sender, EventArgs e)
     {
-      Clipboard.SetText(textBoxIssues.Text);
+      if (string.IsNullOrEmpty(textBoxIssues.Text))
+        Clipboard.Clear();
+      else
+        Clipboard.SetText(textBoxIssues.Text);
       Messages.ShowInformation(ActionProcess.Instance.GetIcon(), XLDupRemover.Localization.messages.msgIssuesIsCopiedToClipboard, ObroVik.AddIns.XLDupRemover.AddinManager.CaptionProductNameShort, "");
 
     }
