@@ -623,10 +623,9 @@ namespace ObroVik.AddIns.XLFindDuplicates
                     {
                         foreach (RangeBounds processArea in processAreas)
                         {
-                            // Only the first table crossing each area is taken, and only its
+                            // Every table crossing each area is taken, and only its
                             // overlap with that area is added.
-                            RangeBounds tableArea = tableParts.Find(ta => ta.IntersectsWith(processArea));
-                            if (tableArea != null)
+                            foreach (RangeBounds tableArea in tableParts.FindAll(ta => ta.IntersectsWith(processArea)))
                             {
                                 if (conditionParts == null)
                                 {
