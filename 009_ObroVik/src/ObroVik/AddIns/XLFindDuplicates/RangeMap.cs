@@ -155,7 +155,7 @@ namespace ObroVik.AddIns.XLFindDuplicates
                         flag = Items[i + dr][j + dc];
                         // Visited cells also count as found here, because any non-zero byte gives
                         // "_".
-                        output[i + 1, j + 1] = flag > 0 ? "_" : null;
+                        output[i + 1 + intersect.Row - range.Row, j + 1 + intersect.Column - range.Column] = flag > 0 ? "_" : null;
                     }
                 }
             }
@@ -178,11 +178,11 @@ namespace ObroVik.AddIns.XLFindDuplicates
                 {
                     for (int j = 0; j < intersect.ColumnCount; j++)
                     {
-                        // values must be a 1-based array with at least the intersect's size, as
+                        // values must be a 1-based array with at least the range's size, as
                         // returned for the same range.
                         if (Items[i + dr][j + dc] > 0)
                         {
-                            values[i + 1, j + 1] = newValue;
+                            values[i + 1 + intersect.Row - range.Row, j + 1 + intersect.Column - range.Column] = newValue;
                         }
                     }
                 }
