@@ -37,9 +37,11 @@ namespace ObroVik.AddIns.XLFindDuplicates
                 temp = string.Compare(this.Formula, other.Formula);
             if (temp == 0)
             {
-                // Only other.Appearance is checked; if this.Appearance is null while other's is
-                // not, the next line dereferences null.
-                if (other.Appearance == null)
+                // A cell without Appearance sorts before one with it, and two without are equal on
+                // appearance.
+                if (this.Appearance == null)
+                    temp = other.Appearance == null ? 0 : -1;
+                else if (other.Appearance == null)
                     temp = 1;
                 else
                 {
