@@ -54,10 +54,11 @@ namespace ObroVik.AddIns.xlSplitTableWizard
       if (deserializedObject is System.Runtime.Serialization.IDeserializationCallback deserializationCallback)
         deserializationCallback.OnDeserialization(deserializedObject);
 
-      // The walk goes through every public property not marked XmlIgnore; a cycle among such
-      // properties would recurse without end.
+      // The walk goes through every public property without index parameters not marked XmlIgnore,
+      // except a value type's property of its own type; a cycle among such properties would recurse
+      // without end.
       foreach (var prop in deserializedObject.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
-        .Where(prop => !Attribute.IsDefined(prop, typeof(XmlIgnoreAttribute))))
+        .Where(prop => !Attribute.IsDefined(prop, typeof(XmlIgnoreAttribute)) && prop.GetIndexParameters().Length == 0))
       {
         // Collections are walked item by item, so each element gets its own callback check.
         if (prop.PropertyType.GetInterface(typeof(System.Collections.Generic.IEnumerable<>).FullName) != null)
@@ -66,7 +67,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
             foreach (var item in collection)
               CheckForDeserializationCallbacks(item);
         }
-        else
+        else if (!(prop.PropertyType.IsValueType && prop.PropertyType == deserializedObject.GetType()))
           CheckForDeserializationCallbacks(prop.GetValue(deserializedObject, null));
       }
     }
