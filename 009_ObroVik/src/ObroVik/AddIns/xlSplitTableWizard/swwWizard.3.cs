@@ -116,11 +116,11 @@ namespace ObroVik.AddIns.xlSplitTableWizard
                         Localization.messages.msgReplaceFileExistsFormat, outpath), Localization.ui.WizardTitle,
                         System.Windows.Forms.MessageBoxButtons.OKCancel, "") == System.Windows.Forms.DialogResult.OK)
                     {
-                      this.textBoxSaveTo.Text = newWorkbookName;
-                      ActionProcess.SourceSSR.FolderToSave = newWorkbookName;
+                      this.textBoxSaveTo.Text = outpath;
+                      ActionProcess.SourceSSR.FolderToSave = outpath;
                       try
                       {
-                        System.IO.File.Delete(newWorkbookName);
+                        System.IO.File.Delete(outpath);
                       }
                       catch (System.Exception ex)
                       {
