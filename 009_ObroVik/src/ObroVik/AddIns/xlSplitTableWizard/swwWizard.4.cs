@@ -662,14 +662,15 @@ namespace ObroVik.AddIns.xlSplitTableWizard
       // Overwrites the CopyHeader value set above with the same source flag.
       ActionProcess.WizardScenario.Options.CopyHeader = ActionProcess.SourceSSR.HeaderCopy;
       ActionProcess.WizardScenario.Options.UseTheFirstRowToPreserveFormatting = Options.CopyFormats;
-      // Only the active split mode is written. The other mode's field keeps whatever value the
-      // scenario already held.
+      // The split mode flag is always written. The row count is written only when splitting every
+      // N rows, otherwise it keeps whatever value the scenario already held.
       if(Options.ByKeyColumns)
       {
         ActionProcess.WizardScenario.Options.SplitByKeyColumns = Options.ByKeyColumns;
       }
       else
       {
+        ActionProcess.WizardScenario.Options.SplitByKeyColumns = Options.ByKeyColumns;
         ActionProcess.WizardScenario.Options.SplitEveryRows = Options.RowsPerSegment;
       }
 
