@@ -62,8 +62,9 @@ namespace ObroVik.AddIns.xlSplitTableWizard
             this.currentCheckBoxKeyRowsState = this.checkBoxKeyRows.Checked;
             this.spinnerKeyRows.Enabled = this.checkBoxKeyRows.Checked;
             // Math.Abs restores the magnitude saved while the row limit was off, so -50 shows as
-            // 50; the spinner's ValueChanged then re-applies the sign from the new checkbox state.
+            // 50; the spinner's ValueChanged handler then re-applies the sign from the new checkbox state.
             this.spinnerKeyRows.Value = Math.Abs(this.currentSpinnerKeyRowsValue);
+            spinnerKeyRows_ValueChanged(this.spinnerKeyRows, EventArgs.Empty);
             setDontBreakKeyValuesCheckbox();
         }
 
