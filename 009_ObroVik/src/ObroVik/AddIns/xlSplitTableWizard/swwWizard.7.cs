@@ -15,8 +15,8 @@ namespace ObroVik.AddIns.xlSplitTableWizard {
     /// Holds one selected cell range. As a struct, copies share the same COM Range reference, so
     /// changing one copy's Range never affects another copy.
     /// </summary>
-    public class swwWizard : AdxHelper.FloatingForm {
-        private struct RangeRec {
+    public partial class swwWizard : AdxHelper.FloatingForm {
+        private partial struct RangeRec {
             public Range Range { get; set; }
         }
     }
