@@ -178,6 +178,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
 			this.buttonStop.Size = new System.Drawing.Size(78, 24);
 			this.buttonStop.TabIndex = 2;
 			this.buttonStop.Text = "Stop";
+			this.buttonStop.Visible = false;
 			this.buttonStop.WithArrow = false;
 			this.buttonStop.Click += new System.EventHandler(this.onButtonStop_Click);
 			// 
