@@ -554,11 +554,11 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
 										{
 											listObjectResultRange = null;
 											listObject = adxRangeUtils.GetListObject(dataRange);
-											listObjectResultRange = adxListObjectUtils.Get_Range(listObject);
 											// The table is first widened to include the marker
 											// columns so its sort reorders the markers too. After
 											// the clear it is shrunk by the same cols.
 											adxListObjectUtils.Resize(listObject, adxListObjectUtils.GetListRowsCount(listObject), adxListObjectUtils.GetListColumnsCount(listObject) + cols);
+											listObjectResultRange = adxListObjectUtils.Get_Range(listObject);
 											Excel.Range sortRange = adxRangeUtils.GetCells(rowBlocks.Range, 1, 1);
 											// Sorting ascending on the marker column groups the
 											// flagged rows into one run. The following clear then
