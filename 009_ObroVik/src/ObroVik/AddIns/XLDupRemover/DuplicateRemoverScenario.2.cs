@@ -287,7 +287,7 @@ namespace ObroVik.AddIns.XLDupRemover
                 deserializationCallback.OnDeserialization(deserializedObject);
             }
             foreach (PropertyInfo property in deserializedObject.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
-                .Where(prop => !Attribute.IsDefined(prop, typeof(System.Xml.Serialization.XmlIgnoreAttribute))))
+                .Where(prop => !Attribute.IsDefined(prop, typeof(System.Xml.Serialization.XmlIgnoreAttribute)) && prop.GetIndexParameters().Length == 0))
             {
                 if (property.PropertyType.GetInterface(typeof(System.Collections.Generic.IEnumerable<>).FullName) != null)
                 {
@@ -300,7 +300,7 @@ namespace ObroVik.AddIns.XLDupRemover
                         }
                     }
                 }
-                else
+                else if (!(property.PropertyType.IsValueType && property.PropertyType == deserializedObject.GetType()))
                 {
                     CheckForDeserializationCallbacks(property.GetValue(deserializedObject, null));
                 }
