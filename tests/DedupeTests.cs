@@ -379,6 +379,23 @@ public class DedupeTests
 		}
 	}
 
+	// Deleting from an Excel table: the table takes in the marker column, is sorted on it so that the later occurrences go to
+	// the bottom, and then loses those rows.
+	[Fact]
+	public void DuplicateRemover_DeletesLaterOccurrencesFromAnExcelTable()
+	{
+		var sheet = NewTable(new object[,] { { "Name", "City" }, { "a", "x" }, { "b", "y" }, { "A", "x" }, { "c", "z" }, { "b", "y" } });
+		var table = sheet.ListObjects.Add(Excel.XlListObjectSourceType.xlSrcRange, sheet.get_Range("A1:B6", Type.Missing), Type.Missing, Excel.XlYesNoGuess.xlYes, Type.Missing, Type.Missing);
+		using (DrwWizard wizard = DupRemover(sheet, "A1:B6"))
+		{
+			ActionProcess process = SetUp(wizard, FindDataTypeSSR.fdsDuplicates, ProcessAction.daDelete);
+			RunClosingMessages(process);
+			Assert.Equal(2, process.ActionResult.ResultRowsCount);
+			Assert.Equal(new[] { "NameCity", "ax", "by", "cz", "", "" }, Rows(sheet, 6));
+			Assert.Equal("$A$1:$B$4", table.Range.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+		}
+	}
+
 	// Compare Two Tables: the first table's rows whose key is (or is not) in the second table get the status; the key columns pair up in the order chosen (Name-Who, City-Town).
 	[Theory]
 	[InlineData(FindDataTypeCTR.fdCTRDuplicates, "1001")]
