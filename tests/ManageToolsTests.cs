@@ -184,6 +184,36 @@ public class ManageToolsTests
 		Assert.Equal(ObroVik.AddIns.xlSplitTableWizard.Localization.messages.msgWarningNoKeyColumnsSelect + "|", walk.Shown);
 	}
 
+	// A scenario that split by key columns, changed to every N rows and saved again: the saved scenario splits every N rows
+	// (the table's five rows, no header row being kept, into three sheets).
+	[Fact]
+	public void SplitTableScenarioSavedAfterSwitchingToEveryNRowsSplitsEveryNRows()
+	{
+		Excel._Worksheet ws = NewSheet(Orders);
+		adxExcelUtils.Initialize((Excel.Application)ws.Application, null, null);
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		string name = "Every two " + Guid.NewGuid().ToString("N");
+		using (var info = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties()))
+		using (var wizard = new swwWizard(info))
+		{
+			((Control)typeof(swwWizard).GetField("textBoxRange", flags).GetValue(wizard)).Text = "A1:C5";
+			wizard.ActionProcess.WizardScenario.Options.SplitByKeyColumns = true;
+			wizard.Options.ByKeyColumns = false;
+			wizard.Options.RowsPerSegment = 2;
+			typeof(swwWizard).GetMethod("FillWizardScenario", flags).Invoke(wizard, null);
+			wizard.ActionProcess.SaveWizardScenarioSettings(name);
+		}
+		var saved = (SplitTableScenario)new SplitTableScenario().LoadAllJsonFiles().Single(s => s.Name == name);
+		ActionProcess process = SplitProcess(ws, "A1:A1");
+		process.WizardScenario = saved;
+		process.WizardScenario.UseCurrentWorkbook = true;
+		try { process.Run(null); }
+		finally { saved.Delete(); }
+		var book = (Excel.Workbook)ws.Parent;
+		Assert.Equal(new[] { "Sheet1", "1", "2", "3" }, book.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name));
+		Assert.Equal("West", ((Excel._Worksheet)book.Worksheets["3"]).Range["A1"].Value2);
+	}
+
 	[Fact]
 	public void SplitTableWithoutKeyColumnsIsRefusedAndAddsNoSheet()
 	{
