@@ -185,6 +185,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
       DataChanged = false;
       errorText = null;
       cancelByUser = false;
+      processInNewSheet = false;
     }
 
     /// <summary>
@@ -355,9 +356,9 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
         {
           if(visibleMask[i] == 0)
           {
-            // The mask index is relative to the table, so the offset is added back to compare
-            // against the table-relative option columns.
-            int column = i + offset + 1;
+            // The mask index is relative to the table, so it is compared directly against the
+            // table-relative option columns.
+            int column = i + 1;
             foreach(var opt in list)
             {
               if(opt.Column >= column)
