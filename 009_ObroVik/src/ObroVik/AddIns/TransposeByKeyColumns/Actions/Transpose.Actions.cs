@@ -83,6 +83,16 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
                 DuplicateRowsCount = searchIndex.Items.Count(item => item.State == SearchItemState.Duplicate);
                 UniqueRowsCount = searchIndex.Items.Count(item => item.State == SearchItemState.Unique);
 
+                // Worst-case width check. For example, 3 duplicates times 2 transpose columns
+                // plus the index column needs 7 new columns. Nothing is transposed or removed
+                // if the sheet cannot take them.
+                if (transposeColumns != null && transposeColumns.Count > 0
+                    && Table.IsOverflow(maxDublicatesCount * transposeColumns.Count + 1))
+                {
+                    ErrorText = messages.msgCannotAddNewColumns;
+                    return;
+                }
+
                 // The temporary index column is needed because SortByValues sorts the table by
                 // values written into it. It is added at most once and deleted after
                 // RemoveDuplicates.
@@ -103,14 +113,6 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
                 pe.UpdateText(ui.prTransposingColumns);
                 if (transposeColumns != null && transposeColumns.Count > 0)
                 {
-                    // Worst-case width check. For example, 3 duplicates times 2 transpose columns
-                    // plus the index column needs 7 new columns. Nothing is transposed or removed
-                    // if the sheet cannot take them.
-                    if (Table.IsOverflow(maxDublicatesCount * transposeColumns.Count + 1))
-                    {
-                        ErrorText = messages.msgCannotAddNewColumns;
-                        return;
-                    }
                     this.TranposeColumns(pe.GetChild(), transposeColumns, maxDublicatesCount, !TransposeDuplicates, !ColumnsEmpty);
                 }
 
