@@ -30,6 +30,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns
         {
             T ret = Value;
             BinaryTreeNode<T> node = this;
+            BinaryTreeNode<T> parent = null;
 
             int cmp = Value.CompareTo(value);
             while (cmp != 0)
@@ -38,6 +39,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns
                 {//current > value
                     if (node.Right != null)
                     {
+                        parent = node;
                         node = node.Right;
                         ret = node.Value;
 
@@ -53,6 +55,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns
                 {//current < value
                     if (node.Left != null)
                     {
+                        parent = node;
                         node = node.Left;
                         ret = node.Value;
 
@@ -69,9 +72,11 @@ namespace ObroVik.AddIns.TransposeByKeyColumns
                 break;
             }
 
-            // Only the parent of the new node is rebalanced. Any rotated subtree that balance
-            // returns is not re-linked into the tree.
-            balance(node);
+            // Only the parent of the new node is rebalanced. The subtree that balance returns is
+            // re-linked into its parent; the root itself is never rotated.
+            if (parent == null) fixHeight(node);
+            else if (parent.Right == node) parent.Right = balance(node);
+            else parent.Left = balance(node);
 
             return ret;
         }
