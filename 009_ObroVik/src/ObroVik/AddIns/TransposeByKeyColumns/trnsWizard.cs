@@ -319,7 +319,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns
                     ObroVik.AddIns.Common.ExcelHelper.GetListObject(e.Item.GetRange(), (table, tableRange) =>
                     {
                         if (tableRange.get_Address(Type.Missing, Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing) ==
-                            tableRange.get_Address(Type.Missing, Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing))
+                            range.get_Address(Type.Missing, Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing))
                             enableEditor = false;
                     });
                     // The range is a COM object and is released by hand so that Excel does not
