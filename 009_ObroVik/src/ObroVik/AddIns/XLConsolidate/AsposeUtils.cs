@@ -76,9 +76,9 @@ namespace ObroVik.AddIns.XLConsolidate
             int sourceMaxColumn = wsSource.Cells.MaxColumn;
             int sourceMaxRow = wsSource.Cells.MaxRow;
             int hiddenRowCount = 0;
-            // The bound uses <=, so one row past dest.RowCount is visited as well; the same holds
+            // The bound uses <, so exactly dest.RowCount rows are visited; the same holds
             // for columns below.
-            for (int index = dest.FirstRow; index <= dest.FirstRow + dest.RowCount; index++)
+            for (int index = dest.FirstRow; index < dest.FirstRow + dest.RowCount; index++)
             {
                 int startColumn = source.FirstColumn;
                 // The source row index moves on its own counter, separate from the destination
@@ -91,7 +91,7 @@ namespace ObroVik.AddIns.XLConsolidate
                 }
                 int hiddenColumnCount = 0;
 
-                for (int j = dest.FirstColumn; j <= dest.FirstColumn + dest.ColumnCount; j++)
+                for (int j = dest.FirstColumn; j < dest.FirstColumn + dest.ColumnCount; j++)
                 {
                     // Hidden columns are checked per row, so hiddenColumnCount restarts at zero
                     // for every row.
@@ -104,7 +104,7 @@ namespace ObroVik.AddIns.XLConsolidate
                     // The display style is taken so conditional and visible formatting carry over
                     // along with the linked formula.
                     var cell0Style = wsSource.Cells[startRowForSource, startColumn].GetDisplayStyle();
-                    wsDest.Cells[index, j].SetStyle(cell0Style);
+                    wsDest.Cells[index - hiddenRowCount, j - hiddenColumnCount].SetStyle(cell0Style);
                     //it is important to CUT string after !, otherwise links in formulas will not work
                     string name = wsSource.Cells[startRowForSource, startColumn].Name;
                     int ind = name.IndexOf('!');
@@ -114,7 +114,7 @@ namespace ObroVik.AddIns.XLConsolidate
                     string strFormula = string.Format("'[{0}]{1}'!", System.IO.Path.GetFileName(wsSource.Workbook.FileName), wsSource.Name) + (ind >= 0 ? name.Substring(ind + 1) : name);
                     // The write position is shifted back by the hidden rows and columns skipped so
                     // far, so visible cells pack together with no gaps; the style set just above
-                    // goes to the unshifted cell.
+                    // goes to the same shifted cell.
                     wsDest.Cells[index - hiddenRowCount, j - hiddenColumnCount].SetFormula(strFormula, wsSource.Cells[startRowForSource, startColumn].Value);
                     startColumn++;
                 }
@@ -177,12 +177,12 @@ namespace ObroVik.AddIns.XLConsolidate
             int row = 0;
             int maxColumn = ws1.Cells.MaxColumn;
             int maxRow = ws1.Cells.MaxRow;
-            // MaxRow and MaxColumn are indexes of the last used cell, and the bounds use <, so the
-            // last row and column are not copied.
-            for (int i = 0; i < maxRow; i++)
+            // MaxRow and MaxColumn are indexes of the last used cell, and the bounds use <=, so the
+            // last row and column are copied too.
+            for (int i = 0; i <= maxRow; i++)
             {
                 row++;
-                for (int j = 0; j < maxColumn; j++)
+                for (int j = 0; j <= maxColumn; j++)
                 {
                     var cell0Style = ws1.Cells[i, j].GetDisplayStyle();
                     worksheet.Cells[i + offset, j].Value = ws1.Cells[i, j].Value;
@@ -196,10 +196,10 @@ namespace ObroVik.AddIns.XLConsolidate
 
             maxColumn = ws2.Cells.MaxColumn;
             maxRow = ws2.Cells.MaxRow;
-            for (int i = 0; i < maxRow; i++)
+            for (int i = 0; i <= maxRow; i++)
             {
                 row++;
-                for (int j = 0; j < maxColumn; j++)
+                for (int j = 0; j <= maxColumn; j++)
                 {
                     worksheet.Cells[i + offset, j].Value = ws2.Cells[i, j].Value;
                 }
@@ -234,10 +234,10 @@ namespace ObroVik.AddIns.XLConsolidate
             int row = 0;
             int maxColumn = ws1.Cells.MaxColumn;
             int maxRow = ws1.Cells.MaxRow;
-            for (int i = 0; i < maxRow; i++)
+            for (int i = 0; i <= maxRow; i++)
             {
                 row++;
-                for (int j = 0; j < maxColumn; j++)
+                for (int j = 0; j <= maxColumn; j++)
                 {
                     var cell0Style = ws1.Cells[i, j].GetDisplayStyle();
                     worksheet.Cells[i + offset, j].Value = ws1.Cells[i, j].Value;
@@ -249,10 +249,10 @@ namespace ObroVik.AddIns.XLConsolidate
 
             maxColumn = ws2.Cells.MaxColumn;
             maxRow = ws2.Cells.MaxRow;
-            for (int i = 0; i < maxRow; i++)
+            for (int i = 0; i <= maxRow; i++)
             {
                 row++;
-                for (int j = 0; j < maxColumn; j++)
+                for (int j = 0; j <= maxColumn; j++)
                 {
                     worksheet.Cells[i + offset, j].Value = ws2.Cells[i, j].Value;
                 }
