@@ -166,14 +166,14 @@ namespace ObroVik.AddIns.XLConsolidate
 						}
 
 						bool found = false;
-						// When a last cell is found, the counts are taken from its absolute row
-						// and column, so they track the sheet position rather than the rows added
+						// When a last cell is found, the counts are taken from its row and column
+						// relative to the base cell, so they track the rows and columns used
 						// since the base cell.
 						ExcelHelper.FindLastCell(copyRangeTo, delegate(Range lastCell)
 						{
 							found = true;
-							this.rangeRowsCount = lastCell.Row;
-							this.rangeColumnsCount = lastCell.Column;
+							this.rangeRowsCount = lastCell.Row - this.baseTopLeftCell.Row + 1;
+							this.rangeColumnsCount = lastCell.Column - this.baseTopLeftCell.Column + 1;
 						});
 						if (!found)
 						{
