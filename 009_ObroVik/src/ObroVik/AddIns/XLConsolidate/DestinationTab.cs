@@ -134,6 +134,11 @@ namespace ObroVik.AddIns.XLConsolidate
                 // A custom location must pass the protection check before anything is stored. If
                 // the sheet is protected, the step stays open.
                 var destRange = adxRangeUtils.GetRangeByAddressLocal(textBoxDestRange.Text);
+                if (destRange == null)
+                {
+                    Messages.ShowWarning(owner.getIcon(), Messages2.msgWarningSelectDestinationTopLeftCell, AddinManager.CurrentMessageCaption);
+                    return false;
+                }
 
                 if (!CheckIsProtectedSheet(destRange))
                 {
