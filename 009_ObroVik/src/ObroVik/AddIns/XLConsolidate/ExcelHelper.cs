@@ -16,9 +16,9 @@ namespace ObroVik.AddIns.XLConsolidate
     {
         #region static methods
         /// <summary>
-        /// In R1C1 mode the address is first converted to A1 and then resolved through the
-        /// application, not the given sheet. It therefore only lands on that sheet if the address
-        /// names it or the sheet is active. Failures return null and are passed to errorHandler.
+        /// In R1C1 mode the address is first converted to A1 and then resolved on the given
+        /// sheet, whether or not that sheet is active. Failures return null and are passed to
+        /// errorHandler.
         /// </summary>
         internal static Excel.Range GetRangeByAddress(Excel._Application xlApp, Excel._Worksheet sheet, string address, Action<string> errorHandler)
         {
@@ -31,7 +31,7 @@ namespace ObroVik.AddIns.XLConsolidate
                 }
                 else
                 {
-                    range = xlApp.get_Range(ADXXLUtils.Application.ConvertFormulaLocal(address,
+                    range = sheet.get_Range(ADXXLUtils.Application.ConvertFormulaLocal(address,
                         Excel.XlReferenceStyle.xlR1C1, Excel.XlReferenceStyle.xlA1, System.Type.Missing, System.Type.Missing), System.Type.Missing);
                 }
             }
@@ -1014,12 +1014,10 @@ namespace ObroVik.AddIns.XLConsolidate
 
                         XlReferenceStyle refStyle = ADXXLUtils.Application.ReferenceStyle;
 
-                        // The source address is built from the destination origin plus the area
-                        // offset, not from the area's own sheet position. It is then resolved on
-                        // the source sheet, so it matches the area only when dstRange starts at
-                        // the same cell as MainArea.
-                        string sourceRange = ADXXLRangeUtils.GetRangeAddress(refStyle, dstRange.Row + area.Row - srcMask.MainArea.Row,
-                            dstRange.Column + area.Column - srcMask.MainArea.Column, area.RowCount, area.ColumnCount);
+                        // The source address is the area's own sheet position, resolved on the
+                        // source sheet.
+                        string sourceRange = ADXXLRangeUtils.GetRangeAddress(refStyle, area.Row,
+                            area.Column, area.RowCount, area.ColumnCount);
                         string destRange = ADXXLRangeUtils.GetRangeAddress(refStyle, dstRange.Row + area.Row - srcMask.MainArea.Row - rowsBefore,
                             dstRange.Column + area.Column - srcMask.MainArea.Column - columnsBefore, area.RowCount, area.ColumnCount);
 
