@@ -107,6 +107,7 @@ namespace ObroVik.AddIns.XLConsolidate
 							// minus 1, so it ends on the row the first call returned.
 							Range temp3 = temp4.get_Offset(1 - headerRows, 0);
 							Marshal.ReleaseComObject(this.HeaderRowRange);
+							this.headerRowRange = null;
 							Marshal.ReleaseComObject(temp4);
 							this.HeaderRowRange = temp3;
 						}
