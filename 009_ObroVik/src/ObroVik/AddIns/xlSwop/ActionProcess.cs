@@ -719,10 +719,6 @@ namespace ObroVik.AddIns.xlSwop
                 {
                     swpExcelUtils.AddSheetToRange(e, swopParams.firstRange, swopParams.sheetOfSecondRange.Name, swopParams.bookOfSecondRange.Name);
                 }
-                if (swopParams.Behaviour == FormulaBehaviour.SaveFormulaRefrences && !swopParams.rangesOnTheSame_BOOK)
-                {
-                    swpExcelUtils.AddSheetToRange(e, swopParams.secondRange, swopParams.sheetOfFirstRange.Name, swopParams.bookOfFirstRange.Name);
-                }
                 e.UpdatePosition(progressMaxValue);
                 if (that != null)
                 {
