@@ -59,8 +59,18 @@ namespace ObroVik.AddIns.xlSwop.FormulaParser
                 // f equals i here, because the name holds only letters and digits.
                 int f = s.IndexOf('(');
                 int openBackets = 0;
+                bool inQuotes = false;
                 for (i = f + 1; i < s.Length; i++)
                 {
+                    // Brackets inside a quoted string are text, not nesting.
+                    if (s[i] == '"')
+                    {
+                        inQuotes = !inQuotes;
+                    }
+                    if (inQuotes)
+                    {
+                        continue;
+                    }
                     if (s[i] == '(')
                     {
                         openBackets++;
