@@ -333,6 +333,7 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
                         // closes.
                         xlWorkbook.Activate();
                         Marshal.ReleaseComObject(xlWorkbook);
+                        xlWorkbook = null;
                     }
                 }
             }
@@ -439,6 +440,7 @@ namespace ObroVik.AddIns.xlSwop.MergeSame
                     {
                         xlWorkbook.Activate();
                         Marshal.ReleaseComObject(xlWorkbook);
+                        xlWorkbook = null;
                     }
                 }
             }
