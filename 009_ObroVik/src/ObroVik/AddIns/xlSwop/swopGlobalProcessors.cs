@@ -86,7 +86,7 @@ namespace ObroVik.AddIns.xlSwop
 												// resumes at 7. Its top cell stays as CurrentCell
 												// and becomes the next PriorCell, and that cell
 												// holds the block's value.
-												j += CurrentCell.MergeArea.Rows.Count - 1;
+												j += CurrentCell.MergeArea.Row + CurrentCell.MergeArea.Rows.Count - CurrentCell.Row - 1;
 												// A run that reaches the last row has no later
 												// mismatch to close it, so it is merged here.
 												if (j == rowCount)
@@ -99,7 +99,7 @@ namespace ObroVik.AddIns.xlSwop
 											}
 											else
 											{
-												j += CurrentCell.MergeArea.Rows.Count - 1;
+												j += CurrentCell.MergeArea.Row + CurrentCell.MergeArea.Rows.Count - CurrentCell.Row - 1;
 												if (UnionRange != null)
 													this.MergeUnionRange();
 											}
