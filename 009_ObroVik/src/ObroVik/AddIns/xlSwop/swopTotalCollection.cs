@@ -151,11 +151,13 @@ namespace ObroVik.AddIns.xlSwop
         public new void Clear()
         {
             
-            // Disposing an item removes it from its owning collection, which shrinks List and ends
-            // this loop.
+            // Disposing an item removes it from its owning collection, which may be a copy, so the
+            // item is also removed from this list, which shrinks List and ends this loop.
             while (this.List.Count > 0)
             {
-                this[0].Dispose();
+                TotalCollectionItem item = this[0];
+                item.Dispose();
+                this.Remove(item);
             }
             base.Clear();
         }
