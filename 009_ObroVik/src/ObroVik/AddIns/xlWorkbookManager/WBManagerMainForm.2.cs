@@ -79,6 +79,9 @@ namespace ObroVik.AddIns.xlWorkbookManager
                 if (wbStatusTarget != null)
                 {
                     e.Cancel = true;
+                    if (dragNode.Tag == hiddenVery)
+                        sourceSheet.GetType().InvokeMember("Visible", BindingFlags.SetProperty, null, sourceSheet,
+                            new object[] { (Excel.XlSheetVisibility)Excel.XlSheetVisibility.xlSheetVeryHidden });
 
                     MessageBox.Show(string.Format(xlWorkbookManager.Localization.messages.msgOperationCancelled,
                         "destination", wbStatusTarget, xlWorkbookManager.Localization.strings.ProductNameShort));
