@@ -101,7 +101,7 @@ namespace ObroVik.AddIns.xlWorkbookManager {
                             // SaveAs can take focus away from the pane, so the form is asked to
                             // come back to the front.
                             AdxHelper.FormsManager.Notify( new IntPtr( (Int32)adxMessages.adxMSG_BRING_TO_FRONT ), Handle );
-                            if ( File.Exists( newValue ) && File.Exists( tempFile ) ) {
+                            if ( File.Exists( newValue ) && File.Exists( tempFile ) && !string.Equals( newValue, tempFile, StringComparison.OrdinalIgnoreCase ) ) {
                                 File.Delete( tempFile );
                             }
                         } catch ( COMException exc ) {
@@ -142,6 +142,8 @@ namespace ObroVik.AddIns.xlWorkbookManager {
                                 } else {
                                     e.NewValue = newValue + " [VeryHidden]";
                                 }
+                            } else {
+                                e.NewValue = newValue;
                             }
 
                             AdxHelper.FormsManager.Notify( new IntPtr( (Int32)adxMessages.adxMSG_BRING_TO_FRONT ), IntPtr.Zero );
@@ -310,7 +312,7 @@ namespace ObroVik.AddIns.xlWorkbookManager {
                         // A failure on one node is logged and shown, and the loop goes on with the
                         // remaining nodes.
                         AddinManager.Logger.AddException( "onTree_NodesDragDrop()", exc );
-                        Messages.ShowWarning( getMessageOwner(), AddinImages.workbook_manager_all_16_64, exc.InnerException.Message, strings.ProductNameShort );
+                        Messages.ShowWarning( getMessageOwner(), AddinImages.workbook_manager_all_16_64, ( exc.InnerException ?? exc ).Message, strings.ProductNameShort );
                     }
                 }
             } finally {
