@@ -46,7 +46,8 @@ namespace ObroVik.AddIns.xlWorkbookManager
                         IntPtr handle = GetWindowHandle(appWnd);
                         if (handle != IntPtr.Zero)
                             WinAPI.SetFocus(handle);
-                        Marshal.ReleaseComObject(appWnd);
+                        // GetWindowHandle has already released the window object.
+                        appWnd = null;
                     }
                     Marshal.ReleaseComObject(wins);
                     // The parent form is activated again after focus has gone to the workbook
