@@ -366,8 +366,8 @@ namespace ObroVik.AddIns.xlWorkbookManager
         }
 
         /// <summary>
-        /// Marks the workbook node with a localized "protected" text in column 3 and a Tag of 1,
-        /// and moves the focus to it.
+        /// Moves the focus to the workbook node and, when the workbook's structure or windows are
+        /// protected, marks it with a localized "protected" text in column 3 and a Tag of 1.
         /// </summary>
         private void getWorkbookProperties(_Workbook workbook)
         {
@@ -381,8 +381,11 @@ namespace ObroVik.AddIns.xlWorkbookManager
                 {
                     tree.FocusedNode = foundNode;
 
-                    foundNode.SetValue(3, Localization.strings.hProtected);
-                    foundNode.Tag = 1;
+                    if (workbook.ProtectStructure || workbook.ProtectWindows)
+                    {
+                        foundNode.SetValue(3, Localization.strings.hProtected);
+                        foundNode.Tag = 1;
+                    }
                 }
             }
             finally
