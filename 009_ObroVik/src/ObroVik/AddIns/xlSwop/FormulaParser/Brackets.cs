@@ -58,8 +58,18 @@ namespace ObroVik.AddIns.xlSwop.FormulaParser
                     // f is always 0 here.
                     int f = s.IndexOf('(');
                     int openBackets = 0;
+                    bool inQuotes = false;
                     for (i = f + 1; i < s.Length; i++)
                     {
+                        // Brackets inside a quoted string are text, not nesting.
+                        if (s[i] == '"')
+                        {
+                            inQuotes = !inQuotes;
+                        }
+                        if (inQuotes)
+                        {
+                            continue;
+                        }
                         if (s[i] == '(')
                         {
                             openBackets++;
