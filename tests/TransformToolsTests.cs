@@ -177,6 +177,36 @@ public class TransformToolsTests
 		Assert.Contains(string.Format(ObroVik.AddIns.TransposeByKeyColumns.Localization.messages.msgFinalDuplicateRowsCombined, 1), process.GetFinalMessage());
 	}
 
+	// Visible cells only, on a table that does not start in column A and has a hidden column: the roles stay on their columns.
+	[Fact]
+	public void TransposeByKeyColumns_VisibleOnlySkipsAHiddenColumnOfATableRightOfColumnA()
+	{
+		Manager<ObroVik.AddIns.TransposeByKeyColumns.AddinManager>();
+		var sheet = Sheet("C1", "Name", "D1", "Note", "E1", "Phone", "F1", "City", "C2", "Ann", "D2", "n", "E2", "11", "F2", "Rome", "C3", "Bob", "D3", "n", "E3", "22", "F3", "Oslo", "C4", "Ann", "D4", "n", "E4", "33", "F4", "Rome");
+		Cell(sheet, "D1").EntireColumn.Hidden = true;
+		var process = Transposing(sheet, "C1:F4", true, TransposeSet.Key, null, TransposeSet.Transpose, TransposeSet.Merge);
+		Assert.Equal(DialogResult.OK, process.Run());
+		Assert.Equal("Name,Phone,Phone,City;Ann,11,33,Rome;Bob,22,,Oslo;,,,", Rows((Excel._Worksheet)excel.ActiveSheet, "A1:D4"));
+	}
+
+	// A run in place after a visible-only run of the same process, with no duplicate rows: the table's own sheet stays.
+	[Fact]
+	public void TransposeByKeyColumns_InPlaceRunAfterAVisibleOnlyRunKeepsTheTablesSheet()
+	{
+		Manager<ObroVik.AddIns.TransposeByKeyColumns.AddinManager>();
+		var sheet = Sheet("A1", "Name", "B1", "Phone", "A2", "Ann", "B2", "11", "A3", "Ann", "B3", "22");
+		var book = (Excel._Workbook)sheet.Parent;
+		var process = Transposing(sheet, "A1:B3", true, TransposeSet.Key, TransposeSet.Transpose);
+		Assert.Equal(DialogResult.OK, process.Run());
+		int sheets = book.Worksheets.Count;
+		Cell(sheet, "A3").Value2 = "Bob";
+		((ObroVik.AddIns.TransposeByKeyColumns.Classes.AppOptions)typeof(TransposeProcess).GetField("options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(process)).VisibleOnly = false;
+		Assert.Equal(DialogResult.OK, process.Run());
+		Assert.Equal(sheets, book.Worksheets.Count);
+		Assert.Contains(sheet, book.Worksheets.Cast<Excel._Worksheet>());
+		Assert.Equal("Name,Phone;Ann,11;Bob,22", Rows(sheet, "A1:B3"));
+	}
+
 	[Fact]
 	public void TransposeByKeyColumns_TableWithMergedCellsIsRefused()
 	{
