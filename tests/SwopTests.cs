@@ -90,6 +90,8 @@ public class SwopTests
 	[InlineData("=SUM(B1:B2)*2", "=SUM(Data!B1:B2)*2")]
 	[InlineData("=Other!B1+$C$2", "=Other!B1+Data!$C$2")]
 	[InlineData("=IF(B1>1,\"B1\",#REF!)", "=IF(Data!B1>1,\"B1\",#REF!)")]
+	[InlineData("=IF(B1>1,\"B1)\",C1)", "=IF(Data!B1>1,\"B1)\",Data!C1)")]
+	[InlineData("=(\"B1)\"&C1)&B2", "=(\"B1)\"&Data!C1)&Data!B2")]
 	public void SwapKeepingReferences_AddsTheSheetToMovedFormulas(string formula, string moved)
 	{
 		var data = NewSheet();
@@ -196,6 +198,15 @@ public class SwopTests
 		var sheet = NewSheet();
 		sheet.get_Range("A1:A2", Type.Missing).Value2 = new object[,] { { first }, { second } };
 		Assert.Equal(merged, MergeSame(sheet, "A1:A2"));
+	}
+
+	// A block merged down the column at the range's top is stepped over as a whole; the runs below it are still merged
+	[Fact]
+	public void MergeSameMergesTheRunsBelowABlockAtTheTop()
+	{
+		var sheet = NewSheet("a", "", "b", "b");
+		sheet.get_Range("A1:A2", Type.Missing).Merge(Type.Missing);
+		Assert.Equal("A1:A2 A3:A4", MergeSame(sheet, "A1:A4"));
 	}
 
 	// A harmless mistake it checks: a block merged across two columns is neither joined to the run above nor extended
