@@ -54,6 +54,17 @@ public class ConsolidateTests
 		Assert.Equal(3.0, v[3, 2]);
 	}
 
+	// A destination that does not start at A1: each block goes right below the one before it.
+	[Fact]
+	public void CopySeveralToACellBelowAndRightOfA1PutsTheBlocksOneUnderAnother()
+	{
+		var process = Prepare(new object[,] { { "x", 1.0 }, { "y", 2.0 } }, new object[,] { { "z", 3.0 } });
+		var options = new Options { DataConsolidationMode = ConsolidationMode.CopyToOneSheet, DataCopyMode = CopyPasteMode.PasteValues, Destination = CopyDestination.coNewWorksheet, DestinationTopLeftCellShortAddress = "C5" };
+		var result = process.Run(app, options);
+		Assert.Equal("$C$5:$D$7", result.DestinationRange.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+		Assert.Equal(new object[] { "x", 1.0, "y", 2.0, "z", 3.0 }, ((object[,])result.DestinationRange.Value2).Cast<object>());
+	}
+
 	[Fact]
 	public void CombineMatchesColumnsByTheirHeaders()
 	{
