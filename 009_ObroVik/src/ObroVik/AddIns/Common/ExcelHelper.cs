@@ -70,14 +70,14 @@ namespace ObroVik.AddIns.Common
             try
             {
                 // In R1C1 mode the address is converted to A1 before lookup. The result is
-                // resolved through the application rather than the given sheet.
+                // resolved on the given sheet.
                 if (xlApp.ReferenceStyle == ExcelApp.XlReferenceStyle.xlA1)
                 {
                     range = sheet.get_Range(address);
                 }
                 else
                 {
-                    range = xlApp.get_Range(adxExcelUtils.Application.ConvertFormulaLocal(address,
+                    range = sheet.get_Range(adxExcelUtils.Application.ConvertFormulaLocal(address,
                         ExcelApp.XlReferenceStyle.xlR1C1, ExcelApp.XlReferenceStyle.xlA1));
                 }
             }
@@ -1676,9 +1676,9 @@ namespace ObroVik.AddIns.Common
                     var areas = specials.Areas;
                     if (areas != null)
                     {
-                        // The range is treated as empty when the blanks form at most one area.
-                        // When no blanks exist, SpecialCells throws and the result is also true.
-                        result = areas.Count <= 1;
+                        // The range is treated as empty when the blanks cover every cell.
+                        // When no blanks exist, SpecialCells throws and the result is false.
+                        result = Convert.ToDouble(specials.CountLarge) == Convert.ToDouble(range.CountLarge);
                         Marshal.ReleaseComObject(areas);
                     }
                     Marshal.ReleaseComObject(specials);
@@ -1687,7 +1687,7 @@ namespace ObroVik.AddIns.Common
             catch (Exception)
             {
                 // This path handles the "no blank cells" exception.
-                result = true;
+                result = false;
             }
             return result;
         }
