@@ -358,7 +358,7 @@ namespace ObroVik.AddIns.Common
             double result = 0;
             // Any '.' is replaced by the culture's decimal separator before parsing, so "1.5"
             // parses under a comma culture as well; no parse gives 0.
-            if (double.TryParse(value.Replace(".", culture.NumberFormat.NumberDecimalSeparator), out result))
+            if (double.TryParse(value.Replace(".", culture.NumberFormat.NumberDecimalSeparator), NumberStyles.Float | NumberStyles.AllowThousands, culture, out result))
                 return result;
             else
                 return 0;
