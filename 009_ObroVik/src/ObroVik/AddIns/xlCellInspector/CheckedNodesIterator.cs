@@ -115,8 +115,8 @@ namespace ObroVik.AddIns.xlCellInspector
                         //Do not add undo to protected cells!
                         if (!((node.Tag as CellWrapper)).Protected)
                         {
-                            // ToString throws when the value column holds null.
-                            string text = node.GetValue(1).ToString();
+                            // An empty (null) value column is saved as an empty string.
+                            string text = System.Convert.ToString(node.GetValue(1));
                             node.SetValue(2, text);
                         }
                     }
