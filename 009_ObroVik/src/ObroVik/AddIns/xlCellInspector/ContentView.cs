@@ -1724,7 +1724,7 @@ namespace ObroVik.AddIns.xlCellInspector
                     });
                 }
                 else if (dialogRes == DialogResult.Cancel)
-                    doPasteAgregateFunction(function, pasteAsValue);
+                    doPasteAgregateFunctionByRange(function, direction, pasteAsValue);
 
                 if (rangeResult != null)
                 {
@@ -1870,7 +1870,7 @@ namespace ObroVik.AddIns.xlCellInspector
                         dialogRes = Messages.ShowWarning(getMessageOwner(), Utilites.GetIcon(firstCellOnly), Templates.Localization.messages.WarningDestinationRangeHasData, Utilites.GetProductNameShort(firstCellOnly), MessageBoxButtons.OKCancel);
                     // For a value paste, merged cells in the destination strip are split first, so
                     // the pasted values are not forced into merged areas.
-                    if (pasteType == (int)(XlPasteType.xlPasteValues) && rangeData != null)
+                    if (dialogRes == DialogResult.OK && pasteType == (int)(XlPasteType.xlPasteValues) && rangeData != null)
                     {
                         adxRangeUtils.SelectRange(rangeData, true);
                         rangeData.UnMerge();
