@@ -104,12 +104,12 @@ namespace ObroVik.AddIns.xlCellInspector
 
         #region Public Method Clear
         /// <summary>
-        /// The position is not reset here; the next Back, Forward or StackPosition assignment
-        /// clamps it.
+        /// Removes all items and resets the position to the start of the history.
         /// </summary>
         public void Clear()
         {
             this.stack.Clear();
+            this.StackPosition = -1;
             if (this.ItemsChanged != null)
                 this.ItemsChanged(this, new EventArgs());
         }
