@@ -137,6 +137,8 @@ namespace ObroVik.AddIns.xlCellInspector
         }
         private void enableButtons(bool enabled)
         {
+            if (contentView == null)
+                return;
             contentView.EnableToolbarPanel(enabled);
             // The tree is disabled at the window level during a cell edit, so it gets no input
             // until the edit ends.
