@@ -678,7 +678,6 @@ namespace ObroVik.AddIns.xlFindBrokenLinks {
                     finally {
                         ExcelApp.DisplayAlerts = true;
                         ExcelApp.ScreenUpdating = true;
-                        Marshal.ReleaseComObject(workBook);
                         workBook = null;
                         tickStop = WinAPI.GetTickCount();
                     }
@@ -1234,7 +1233,7 @@ namespace ObroVik.AddIns.xlFindBrokenLinks {
         /// </summary>
         private bool isNonexistentWorksheet(int pos, string formula) {
             bool result = false;
-            string[] symbolsPatterns = { "=", "-", "+", "*", "/", "\\", "?", "~", "`", "'", "[", "]", "(", ")", ";", ":", "!", "\"", "@", "#", "$", "%", "^" };
+            string[] symbolsPatterns = { "=", "-", "+", "*", "/", "\\", "?", "~", "`", "'", "[", "]", "(", ")", ";", ":", "!", "\"", "@", "#", "$", "%", "^", ",", " ", "&" };
             if(pos >= 1) {
                 string str = formula.Substring(pos - 1, 1);
                 // Every pattern is a single character, so Contains here amounts to an equality
