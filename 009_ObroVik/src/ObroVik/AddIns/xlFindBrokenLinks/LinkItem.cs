@@ -439,12 +439,13 @@ namespace ObroVik.AddIns.xlFindBrokenLinks
                             {
                                 range.Formula = formula;
                                 // The formula is read back so that the change is judged by what
-                                // Excel stored. A rejected write is only logged.
+                                // Excel stored. A rejected write is logged and counts as no change.
                                 formula = range.Formula.ToString();
                             }
                             catch(Exception exc)
                             {
                                 Common.adxUtils.WriteLine("@@@changeCellValue error: " + exc.Message);
+                                formula = oldFormula;
                             }
                             changed = string.Compare(formula, oldFormula, true) != 0;
                         }
@@ -460,8 +461,8 @@ namespace ObroVik.AddIns.xlFindBrokenLinks
         private static Regex markEscapes = new Regex(@"([\\\[\]\(\)\{\}\?\^\$\'])");
 
         /// <summary>
-        /// Every occurrence of the old sheet name in the sub-address and display text is replaced
-        /// as plain text. Any hyperlink visited counts as changed.
+        /// The sub-address is rebuilt from the new sheet and cell. Every occurrence of the old sheet
+        /// name in the display text is replaced as plain text. Any hyperlink visited counts as changed.
         /// </summary>
         private bool changeLinkSheet(_Workbook workbookObj)
         {
@@ -473,9 +474,10 @@ namespace ObroVik.AddIns.xlFindBrokenLinks
                     {
                         string hlStr = hl.SubAddress;
                         if (hlStr != null)
-                            hl.SubAddress = hlStr.Replace(oldReferenseSheet, ReferenseSheet);
+                            hl.SubAddress = string.IsNullOrEmpty(ReferenseSheet) ? ReferenseCell :
+                                string.Format("'{0}'!{1}", ReferenseSheet, ReferenseCell);
                         hlStr = hl.TextToDisplay;
-                        if (hlStr != null)
+                        if (hlStr != null && !string.IsNullOrEmpty(oldReferenseSheet))
                             hl.TextToDisplay = hlStr.Replace(oldReferenseSheet, ReferenseSheet);
                         changed = true;
                     });
