@@ -73,7 +73,7 @@ namespace ObroVik.AddIns.xlRandomFill
                 // start at the back but disregard last character
                 for (uint i = m - 2; i >= 0; i--)
                 {
-                    if (counter[i] < n - m + 1)
+                    if (counter[i] < n - m + i)
                     {
                         counter[i]++;
                         // reset every character that followed to last used +1
