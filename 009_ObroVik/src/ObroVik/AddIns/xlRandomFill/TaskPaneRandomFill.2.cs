@@ -79,7 +79,7 @@ namespace ObroVik.AddIns.xlRandomFill
                 {
                     int num = 0;
                     range = selectRangeControllerItem1.GetDataRange();
-                    if (range != null && !checkIsEmptyRange(range))
+                    if (range != null && checkIsEmptyRange(range))
                     {
                         cells = range.Cells;
                         string[] tmpcustomList = new string[] { };
@@ -278,13 +278,13 @@ namespace ObroVik.AddIns.xlRandomFill
                     }
                     else
                     {
-                        // Tells the reload below that itemId may be 0 rather than a real node ID
-                        // when no previous sibling exists.
+                        // Tells the reload below that itemId is the position of the entry to
+                        // focus in the re-added list, 0 when no previous sibling exists.
                         realId = false;
                         FocusItem = collapsedItem.PrevNode;
                         if (FocusItem != null)
                         {
-                            itemId = Convert.ToInt32(FocusItem.GetValue(tableColumnID));
+                            itemId = FocusItem.Index;
                         }
                         else
                         {
@@ -304,6 +304,9 @@ namespace ObroVik.AddIns.xlRandomFill
                             newArray[i] = parentItem.Nodes[i].GetValue(0).ToString();
                         }
                         ExcelApp.AddCustomList(newArray, Type.Missing);
+                        // The reload focuses the entry, so the old nodes are not focused below.
+                        getCustomListContent(itemId, realId);
+                        FocusItem = parentItem = null;
                     }
                     _changed = true;
                     if (FocusItem != null)
@@ -395,7 +398,7 @@ namespace ObroVik.AddIns.xlRandomFill
 
         /// <summary>
         /// First checks every entry that would become a sheet name. Over 31 characters or
-        /// containing / \ ? * [ ] shows one message and creates nothing. Otherwise one sheet is
+        /// containing / \ ? * [ ] : shows one message and creates nothing. Otherwise one sheet is
         /// added per entry of a focused list, or for a single focused entry.
         /// </summary>
         void doCreateWSheets()
@@ -419,7 +422,7 @@ namespace ObroVik.AddIns.xlRandomFill
                             // but NameMore stays true, so nothing is created.
                             break;
                         }
-                        else if (NameS.Contains("/") || NameS.Contains("\\") || NameS.Contains("?") || NameS.Contains("*") || NameS.Contains("[") || NameS.Contains("]"))
+                        else if (NameS.Contains("/") || NameS.Contains("\\") || NameS.Contains("?") || NameS.Contains("*") || NameS.Contains("[") || NameS.Contains("]") || NameS.Contains(":"))
                         {
                             NameMore = true;
                             break;
@@ -440,7 +443,7 @@ namespace ObroVik.AddIns.xlRandomFill
                                 NameMore = true;
                                 break;
                             }
-                            else if (NameS.Contains("/") || NameS.Contains("\\") || NameS.Contains("?") || NameS.Contains("*") || NameS.Contains("[") || NameS.Contains("]"))
+                            else if (NameS.Contains("/") || NameS.Contains("\\") || NameS.Contains("?") || NameS.Contains("*") || NameS.Contains("[") || NameS.Contains("]") || NameS.Contains(":"))
                             {
                                 NameMore = true;
                                 break;
