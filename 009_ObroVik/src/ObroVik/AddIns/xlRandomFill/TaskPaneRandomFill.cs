@@ -223,6 +223,15 @@ namespace ObroVik.AddIns.xlRandomFill {
             return result;
         }
 
+        private static void shuffleList<T>(List<T> list, MersenneTwister rnd) {
+            for (int i = list.Count - 1; i > 0; i--) {
+                int j = rnd.Next(i);
+                T tmp = list[i];
+                list[i] = list[j];
+                list[j] = tmp;
+            }
+        }
+
         /// <summary>
         /// Appends cellCount integers between min and max, inclusive, to valuesList. The bounds may
         /// be passed in either order.
@@ -287,10 +296,8 @@ namespace ObroVik.AddIns.xlRandomFill {
                     if (e.Cancel)
                         break;
                 }
-                // The comparer returns a random sign to put the list in random order.
-                lst.Sort(delegate(int a1, int a2) {
-                    return 50 - rnd.Next(0, 100);
-                });
+                // The list is put in random order.
+                shuffleList(lst, rnd);
 
                 // Unique values are taken from the front of the list in its random order;
                 // cellCount has already been clamped to the list length.
@@ -419,9 +426,7 @@ namespace ObroVik.AddIns.xlRandomFill {
                         break;
                 }
 
-                lst.Sort(delegate(DateTime a1, DateTime a2) {
-                    return 50 - rndSort.Next(0, 100);
-                });
+                shuffleList(lst, rndSort);
 
                 if (unique) {
                     int i = 0;
@@ -460,7 +465,7 @@ namespace ObroVik.AddIns.xlRandomFill {
                 BinarySearchTree<DateTime> tr = new BinarySearchTree<DateTime>();
                 int nC = 0;
                 MersenneTwister rnd = new MersenneTwister((int)System.DateTime.Now.Ticks);
-                while (valuesList.Count < cellCount || nC > 1000) {
+                while (valuesList.Count < cellCount && nC <= 1000) {
                     // Draws a random OLE Automation date. Draws that fail the day filter are
                     // discarded and drawn again.
                     dt = DateTime.FromOADate(rndRangeDate(MinDate.ToOADate(), MaxDate.ToOADate(), rnd));
@@ -590,9 +595,7 @@ namespace ObroVik.AddIns.xlRandomFill {
                 }
             }
 
-            lst.Sort(delegate(string a1, string a2) {
-                return 50 - rnd.Next(0, 100);
-            });
+            shuffleList(lst, rnd);
 
             // In unique mode each item is written once regardless of cellCount, and cells beyond
             // the list length stay empty.
@@ -601,7 +604,7 @@ namespace ObroVik.AddIns.xlRandomFill {
                     valuesList.Add(lst[i]);
             else {
                 int n;
-                while (valuesList.Count < cellCount) {
+                while (lst.Count > 0 && valuesList.Count < cellCount) {
                     n = rnd.Next(lst.Count - 1);
                     valuesList.Add(lst[n]);
                 }
