@@ -78,9 +78,10 @@ namespace ObroVik.AddIns.xlWatermark {
                 }
             }
             else {
-                // Collapsing saves the watermark; a panel built with a null watermark would throw
-                // here.
-                watermark.Save();
+                // Collapsing saves the watermark; a panel built with a null watermark has nothing
+                // to save.
+                if (watermark != null)
+                    watermark.Save();
                 viewManager.ForgetCurrentPanel(this);
             }
         }
