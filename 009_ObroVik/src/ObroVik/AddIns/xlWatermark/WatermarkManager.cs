@@ -75,7 +75,7 @@ namespace ObroVik.AddIns.xlWatermark
             System.Drawing.Image image = null;
             try
             {
-                // A failure is only logged. image is then null and is used unchecked further down.
+                // A failure is only logged. image then stays null and the check below returns.
                 image = wtr.GetImage();
             }
             catch (Exception ex)
@@ -84,7 +84,7 @@ namespace ObroVik.AddIns.xlWatermark
             }
 
             // Checked before any Excel object is touched, so returning here needs no cleanup.
-            if (!File.Exists(wtr.FileName))
+            if (image == null || !File.Exists(wtr.FileName))
             {
                 Messages.ShowWarning(AddinImages.watermark_all_16_64,
                                     Localization.messages.PleaseMakeSureAllSettingsIsSet,
@@ -153,6 +153,7 @@ namespace ObroVik.AddIns.xlWatermark
 
                 double pageWorkWidth = 0;
                 double pageWorkHeight = 0;
+                string pictureFileName = wtr.FileName;
 
                 // All values are in millimetres, with margins converted from points. In portrait,
                 // pageWorkWidth holds the paper height minus the top, bottom, header and footer
@@ -188,7 +189,8 @@ namespace ObroVik.AddIns.xlWatermark
                     AddinManager.Logger.AddMessage("InsertWatermark before GetFileNameOfScaledImage");
                     // The scaled copy is written to a file and removed by DeleteFile in the
                     // finally block.
-                    graphic.Filename = wtr.GetFileNameOfScaledImage(Convert.ToInt32(image.Width * scabeFactor), Convert.ToInt32(image.Height * scabeFactor));
+                    pictureFileName = wtr.GetFileNameOfScaledImage(Convert.ToInt32(image.Width * scabeFactor), Convert.ToInt32(image.Height * scabeFactor));
+                    graphic.Filename = pictureFileName;
                 }
                 else
                 {
@@ -253,7 +255,7 @@ namespace ObroVik.AddIns.xlWatermark
                                 Excel.Graphic firstPageCenterHeaderPicture = firstPageCenterHeader.Picture;
                                 if (firstPageCenterHeaderPicture != null)
                                 {
-                                    firstPageCenterHeaderPicture.Filename = wtr.FileName;
+                                    firstPageCenterHeaderPicture.Filename = pictureFileName;
 
                                     if (wtr.Transparency)
                                     {
@@ -365,6 +367,21 @@ namespace ObroVik.AddIns.xlWatermark
             Excel.PageSetup pageSetup = (ObroVik.AddIns.XL.adxExcelUtils.Application.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet).PageSetup;
             string cleanHeader = pageSetup.CenterHeader.Replace("\n", string.Empty).Replace("&11", string.Empty).Replace("&11\n", string.Empty).Replace(WatermarkManager.ImageCode, string.Empty).Replace(Environment.NewLine, string.Empty);
             pageSetup.CenterHeader = cleanHeader;
+            try
+            {
+                if (pageSetup.DifferentFirstPageHeaderFooter)
+                {
+                    Excel.Page firstPage = pageSetup.FirstPage;
+                    Excel.HeaderFooter firstPageCenterHeader = firstPage.CenterHeader;
+                    firstPageCenterHeader.Text = firstPageCenterHeader.Text.Replace("\n", string.Empty).Replace("&11", string.Empty).Replace("&11\n", string.Empty).Replace(WatermarkManager.ImageCode, string.Empty).Replace(Environment.NewLine, string.Empty);
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(firstPageCenterHeader);
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(firstPage);
+                }
+            }
+            catch (Exception ex)
+            {
+                AddinManager.Logger.AddException("ClearWatermark", ex);
+            }
             ObroVik.AddIns.XL.adxExcelUtils.Application.ActiveWindow.View = Excel.XlWindowView.xlNormalView;
         }
 
