@@ -169,6 +169,8 @@ public partial class AddinModule : ADXAddinModule, ObroVik.AddIns.Common.IMainMo
             if (matches != null && matches.Count > 0)
             {
                 string s = value;
+                string rep = replacement ?? string.Empty;
+                int offset = 0;
                 foreach (System.Text.RegularExpressions.Match m in matches)
                 {
                     if (m.Success)
@@ -178,17 +180,20 @@ public partial class AddinModule : ADXAddinModule, ObroVik.AddIns.Common.IMainMo
                         {
                             for (int i = 1; i < groups.Count; ++i)
                             {
-                                // string.Replace swaps every occurrence of the captured text
-                                // anywhere in the working string, not just at the match position.
-                                // With groups, only group text is replaced and the rest of the
-                                // match stays. For example, pattern "a(b)" on "abb" with "" gives
-                                // "a".
-                                s = s.Replace(groups[i].Value, replacement);
+                                // The captured text is replaced only at its own position in the
+                                // match. With groups, only group text is replaced and the rest of
+                                // the match stays. For example, pattern "a(b)" on "abb" with ""
+                                // gives "ab".
+                                if (!groups[i].Success)
+                                    continue;
+                                s = s.Remove(groups[i].Index + offset, groups[i].Length).Insert(groups[i].Index + offset, rep);
+                                offset += rep.Length - groups[i].Length;
                             }
                         }
                         else
                         {
-                            s = s.Replace(m.Value, replacement);
+                            s = s.Remove(m.Index + offset, m.Length).Insert(m.Index + offset, rep);
+                            offset += rep.Length - m.Length;
                         }
                     }
                 }
