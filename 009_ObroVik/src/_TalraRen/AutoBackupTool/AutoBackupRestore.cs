@@ -179,8 +179,9 @@ namespace _TalraRen.AutoBackupTool
 
         private void OpenSelectedBackup()
         {
-            // SelectedNode is not checked here, unlike in buttonRestore_Click, so opening with no
-            // selection fails on this line.
+            // Nothing is opened when no row is selected.
+            if (controlsPanel.table.SelectedNode == null)
+                return;
             string ID = Convert.ToString(controlsPanel.table.SelectedNode.GetValue("ID"));
             BackupCopy foundBackupCopy = controlsPanel.backupList.FirstOrDefault(i => i.CheckButtonID(ID));
             if (foundBackupCopy != null)
