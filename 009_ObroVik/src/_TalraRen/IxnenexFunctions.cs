@@ -95,11 +95,11 @@ namespace _TalraRen
             int totalLength = 0, wholesCount = 0;
             foreach (var item in strings)
             {
-                // Counts how many whole strings fit. Separator lengths are not included in this
+                // Counts how many whole strings fit. Separator lengths are included in this
                 // running total.
                 if (totalLength + item.Length >= xlCellCharLimit) 
                     break;
-                totalLength += item.Length;
+                totalLength += item.Length + separator.Length;
                 wholesCount++;
             }
             string nextString = wholesCount < strings.Count ? strings[wholesCount] : null;
