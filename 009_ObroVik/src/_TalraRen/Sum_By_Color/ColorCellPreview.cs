@@ -131,7 +131,8 @@ namespace _TalraRen.Sum_By_Color {
             SolidBrush whiteBrush = new SolidBrush(Color.White);
             // The 2x pattern is chosen from the label's DPI, not this control's DPI property.
             Image backgroundFor = labelItem.DPI >= 192 ? AddinImages.pattern_2x : AddinImages.pattern;
-            TextureBrush tBrush = new TextureBrush(new Bitmap(backgroundFor));
+            Bitmap patternBitmap = new Bitmap(backgroundFor);
+            TextureBrush tBrush = new TextureBrush(patternBitmap);
             // The inset is indent plus pen width, 7 pixels: on a 72 x 60 panel this gives a
             // rectangle at (7, 7) of 59 x 47.
             Rectangle rectangle = new Rectangle(DrawLinesIndent + DrawPenSize, DrawLinesIndent + DrawPenSize, itemPanel.Width - (DrawLinesIndent + DrawPenSize) * 2 + 1, itemPanel.Height - (DrawLinesIndent + DrawPenSize) * 2 + 1);
@@ -160,6 +161,11 @@ namespace _TalraRen.Sum_By_Color {
             startPoint = new Point(0, itemPanel.Height - DrawLinesIndent - DrawPenSize);
             endPoint = new Point(itemPanel.Width + 1, itemPanel.Height - DrawLinesIndent - DrawPenSize);
             e.Graphics.DrawLine(penOutline, startPoint, endPoint);
+            penOutline.Dispose();
+            tBrush.Dispose();
+            patternBitmap.Dispose();
+            whiteBrush.Dispose();
+            brush.Dispose();
         }
 
         private void ColorCellPreview_SizeChanged(object sender, EventArgs e) {
