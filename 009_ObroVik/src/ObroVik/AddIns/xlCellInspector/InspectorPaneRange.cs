@@ -138,6 +138,8 @@ namespace ObroVik.AddIns.xlCellInspector
         /// </summary>
         private void enableButtons(bool enabled)
         {
+            if (contentView == null)
+                return;
             contentView.EnableToolbarPanel(enabled);
             WinAPI.EnableWindow(contentView.treeContent.Handle, enabled);
         }
