@@ -773,7 +773,7 @@ namespace _TalraRen
 
 			int textLength = 0;
 			int parts = 0;
-			// Only the lengths of the parts are counted here, not the separators. For example,
+			// The lengths of the parts and their separators are counted here. For example,
 			// with parts of 30000 and 5000 characters, the loop stops after the first part: 30000
 			// + 5000 is at least 32767, so parts = 1.
 			foreach (string part in valuesList)
@@ -782,7 +782,7 @@ namespace _TalraRen
 				{
 					break;
 				}
-				textLength += part.Length;
+				textLength += part.Length + separator.Length;
 				parts++;
 			}
 
@@ -826,7 +826,7 @@ namespace _TalraRen
 				{
 					break;
 				}
-				textLength += part.Length;
+				textLength += part.Length + separator.Length;
 				parts++;
 			}
 
