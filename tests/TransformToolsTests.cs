@@ -286,4 +286,46 @@ public class TransformToolsTests
 		Assert.Contains(ObroVik.AddIns.xlRandomFill.Localization.messages.msgEmptyString, shown);
 		Assert.Equal(";", Rows(sheet, "A1:A2"));
 	}
+
+	// Deleting an entry (the context menu's or the pane's Delete on the focused entry) takes the list out of Excel and adds it back
+	// without the entry; a later delete in another list takes out that list, not the one added back.
+	[Fact]
+	public void RandomFill_DeletingEntriesOfTwoCustomListsKeepsTheirOtherEntries()
+	{
+		NewSheet();
+		Manager<ObroVik.AddIns.xlRandomFill.AddinManager>();
+		var app = (Excel.ApplicationClass)excel;
+		int builtIn = app.CustomListCount;
+		app.AddCustomList(new object[] { "a1", "a2", "a3" }, Type.Missing);
+		app.AddCustomList(new object[] { "b1", "b2", "b3" }, Type.Missing);
+		try
+		{
+			using (var pane = new ObroVik.AddIns.xlRandomFill.TaskPaneRandomFill())
+			{
+				var tree = (ObroVik.AddIns.AdxControls.Table)pane.GetType().GetField("treeCustomList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane);
+				pane.GetType().GetMethod("getCustomListContent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane, new object[] { 0, true });
+				string shown = Answering(() =>
+				{
+					foreach (string entry in new[] { "a2", "b2" })
+					{
+						tree.FocusedNode = tree.Nodes.SelectMany(list => list.Nodes).Single(node => (string)node.GetValue(0) == entry);
+						pane.GetType().GetMethod("doDeleteCustomList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane, null);
+					}
+				});
+				Assert.Equal("", shown);
+			}
+			var lists = new List<string>();
+			for (int i = builtIn + 1; i <= app.CustomListCount; i++)
+			{
+				var items = (Array)app.GetCustomListContents(i);
+				lists.Add(string.Join(",", Enumerable.Range(1, items.Length).Select(k => items.GetValue(k))));
+			}
+			Assert.Equal(new[] { "a1,a3", "b1,b3" }, lists);
+		}
+		finally
+		{
+			while (app.CustomListCount > builtIn)
+				app.DeleteCustomList(app.CustomListCount);
+		}
+	}
 }
