@@ -165,4 +165,20 @@ public class SumByColorTests
 		cell("D3").Formula = "=IxnenexSumByColor(A1:B4,B1)";
 		Assert.Equal("#DIV/0!", cell("D3").Text);
 	}
+
+	// The module's text-joining worksheet function (UDFModule's abGetText, served by the worksheet-function add-in) cuts what it joins
+	// to what a cell holds, the separators counted: of two texts just under the limit together, the second comes cut.
+	[Fact]
+	public void WorksheetFunctions_JoinedTextStaysWithinWhatACellHolds()
+	{
+		Manager();
+		excel.Workbooks.Add(Type.Missing);
+		var sheet = (Excel._Worksheet)excel.ActiveSheet;
+		Func<string, Excel.Range> cell = a => sheet.get_Range(a, Type.Missing);
+		cell("A1").Value2 = new string('a', 20000);
+		cell("A2").Value2 = new string('b', 12766);
+		cell("A3").Value2 = "; ";
+		cell("B1").Formula = "=abGetText(A3,TRUE,A1,A2)";
+		Assert.Equal(new string('a', 20000) + "; " + new string('b', 12764), cell("B1").Value2);
+	}
 }
