@@ -406,6 +406,45 @@ public class CellInspectorTests
         Assert.Equal("Sheet1!$B$4", PasteSum(view, "Cancel"));
         Assert.Null(sheet.get_Range("B4", System.Type.Missing).Value2);
     }
+
+    // The range inspector's "results vertically" SUM: each sheet's cell gets its own SUM, a row a sheet. Cancel on the warning that the
+    // destination holds data asks for the destination again, and the paste there is still one SUM a sheet.
+    [Fact]
+    public void PasteSumVertically_CancelOnTheOverwriteWarningAsksAgain_AndPastesASumASheet()
+    {
+        var book = Book(10d, 20d, 35d);
+        var sheet = (Excel._Worksheet)book.Worksheets[1];
+        sheet.get_Range("B3", System.Type.Missing).Value2 = "x";
+        // The view sits in its pane, which owns the warning.
+        var view = new ObroVik.AddIns.xlCellInspector.ContentView(false) { Parent = new System.Windows.Forms.Form() };
+        view.UpdateCellAddress();
+        typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("UpdateContentTree", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, null);
+        typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("onContextMenuItemResultsVertical_DropDownOpened", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, System.EventArgs.Empty });
+        var destinations = new Queue<string>(new[] { "Sheet1!$B$3", "Sheet1!$D$5" });
+        int warnings = 0;
+        var item = new ObroVik.AddIns.AdxControls.ContextMenuItem { Tag = ObroVik.AddIns.xlCellInspector.Consts.AgregateFunctions[0] };
+        using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in System.Windows.Forms.Application.OpenForms.OfType<Excel.StandIn.InputBoxForm>().ToArray())
+                {
+                    box.Field.Text = destinations.Dequeue();
+                    box.DialogResult = System.Windows.Forms.DialogResult.OK;
+                }
+                foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal && f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) != null).ToArray())
+                {
+                    warnings++;
+                    f.Close();
+                }
+            };
+            timer.Start();
+            typeof(ObroVik.AddIns.xlCellInspector.ContentView).GetMethod("onMenuFormulaItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { item, System.EventArgs.Empty });
+        }
+        Assert.Equal(1, warnings);
+        Assert.Equal("x", sheet.get_Range("B3", System.Type.Missing).Value2);
+        Assert.Equal(new object[] { 10d, 20d, 35d }, new[] { "D5", "D6", "D7" }.Select(a => sheet.get_Range(a, System.Type.Missing).Value2));
+    }
 }
 
 // Picture to Cells: each menu button hands on, behind the licence check, to Execute, which (after the file dialog) runs Run with the
