@@ -61,10 +61,10 @@ namespace Ixnenex.NameParser
             endDelimiter = EscapeClassChar(delimiter[1]) + endDelimiter;
         }
 
-        // With one pair "()", "Bob (Bobby) Smith" gives "[\S\s]+[(]([\S\s]+)[)][\S\s]+", capturing
-        // "Bobby"; text is required on both sides of the brackets.
+        // With one pair "()", "Bob (Bobby) Smith" gives "[\S\s]*[(]([\S\s]+)[)][\S\s]*", capturing
+        // "Bobby"; text on either side of the brackets is optional.
         pattern = string.Format(@"{0}[{1}]({2})[{3}]{4}",
-        baseRegexp, startDelimiter, baseRegexp, endDelimiter, baseRegexp);
+        @"[\S\s]*", startDelimiter, baseRegexp, endDelimiter, @"[\S\s]*");
       }
       return pattern;
     }
