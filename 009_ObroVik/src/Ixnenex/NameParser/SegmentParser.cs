@@ -96,7 +96,7 @@ namespace Ixnenex.NameParser
 						foreach (var mapper in mappers)
 							mapper.Map(parts);
 
-						result = (parts == null) ? new Name(parts) : null;
+						result = (parts != null) ? new Name(parts) : null;
 					}
 				}
 			}
