@@ -444,6 +444,11 @@ namespace ObroVik.AddIns.FindAndReplace {
 							if (!pe.Cancel)
 								buildResultsTree(pe);
 						}, true, null, Localization.strings.ProductNameShort);
+
+						if (0 == FindLogic.Results.Count) {
+							tabPageResults.Text = ui.lblTabResults;
+							Messages.ShowInformation((IWin32Window)getMessageOwner(), AddinImages.find_replace_all_16_64, ui.msgNotFound, Localization.strings.ProductNameShort, "");
+						}
 					}
 				}
 		}
