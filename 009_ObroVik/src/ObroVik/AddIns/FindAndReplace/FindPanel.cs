@@ -235,10 +235,9 @@ namespace ObroVik.AddIns.FindAndReplace {
 					if (bookNode1.HasChilds) {
 						for (int j = bookNode1.Nodes.Count - 1; j >= 0; j--) {
 							TableNode sheetNode1 = bookNode1.Nodes[j];
-							// This lookup uses the sheet name alone, so the first matching node
-							// anywhere in the search tree is found. If that node belongs to
-							// another book, the result is dropped.
-							TableNode sheetNode2 = this.treeSearchIn.FindNode(0, sheetNode1.GetValue(0));
+							// This lookup is limited to the direct children of the matching book
+							// node, so a sheet with the same name in another book is not found.
+							TableNode sheetNode2 = bookNode2 == null ? null : bookNode2.FindNode(tableColumnNames, sheetNode1.GetValue(0), 1);
 							if (sheetNode2 == null) {
 								bookNode1.Nodes.Remove(sheetNode1);
 							} else if (sheetNode2.Level != 1) {
