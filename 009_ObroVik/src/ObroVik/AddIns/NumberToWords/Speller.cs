@@ -371,11 +371,14 @@ namespace ObroVik.AddIns.NumberToWords
             // ToString uses the number decimal separator of the same culture; both must agree for
             // amountArray[1] to exist.
             string[] amountArray = amount.ToString("0.00").Split(new String[] { Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator }, StringSplitOptions.RemoveEmptyEntries);
+            string requestedCurrency = currency;
             Speller instSpeller = get(language, LetterCaseOption.titlecase, ref currency);
             Int64 major = Convert.ToInt64(amountArray[0]);
             Int64 minor = Convert.ToInt64(amountArray[1]);
             // Short form keeps the currency code and numeric cents, e.g. "Twelve USD 35/100".
-            String text = instSpeller.parseInt(major, false, currency).Trim() + " " + currency + " " + minor + "/100";
+            // A custom currency string shows its major currency name instead of a code.
+            string currencyText = currency == requestedCurrency ? currency : instSpeller.getCurrencyNameMajor(major, currency);
+            String text = instSpeller.parseInt(major, false, currency).Trim() + " " + currencyText + " " + minor + "/100";
             return text;
         }
 
