@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using System.Linq;
@@ -307,9 +308,9 @@ namespace ObroVik.AddIns.OpenXml {
         public static double ParseDouble(string value) {
             if (!string.IsNullOrEmpty(value)) {
                 var d = 0.0;
-                // Parsing uses the current culture, so a decimal comma or point in the XML is
-                // accepted only when it matches the culture. Text that fails to parse yields 0.0.
-                if (double.TryParse(value, out d))
+                // Parsing uses the invariant culture, so a decimal point in the XML is read the
+                // same on every machine. Text that fails to parse yields 0.0.
+                if (double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
                     return d;
             }
             return 0.0;
