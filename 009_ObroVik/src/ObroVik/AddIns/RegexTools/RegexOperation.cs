@@ -40,10 +40,12 @@ namespace ObroVik.AddIns.RegexTools
             if (RegexInstance != null)
             {
                 string text = Convert.ToString(value);
-                // In formula mode the pattern and replacement go into the formula text as they
-                // are, so a double quote in either one breaks the formula. RC[-1] points at the
+                // In formula mode the pattern and replacement go into the formula text with each
+                // double quote doubled. RC[-1] points at the
                 // source cell to the left of the inserted result column.
                 if (InsertAsFormula) {
+                    string pattern = (Pattern ?? string.Empty).Replace("\"", "\"\"");
+                    string replacement = (Replacement ?? string.Empty).Replace("\"", "\"\"");
                     AddinModule instance = ADXAddinModule.CurrentInstance as AddinModule;
                     // Uses Excel's built-in REGEX functions when they are available. They take the
                     // case flag as 1 or 0. The fallback functions take TRUE or FALSE.
@@ -51,19 +53,19 @@ namespace ObroVik.AddIns.RegexTools
                         switch (Method) {
                             case RegexOperation.RegexMethod.Extract:
                                 text = string.Format(
-                                    "=REGEXEXTRACT(RC[-1], \"{0}\", , {1})", Pattern, IgnoreCase ? "1" : "0");
+                                    "=REGEXEXTRACT(RC[-1], \"{0}\", , {1})", pattern, IgnoreCase ? "1" : "0");
                                 break;
                             case RegexOperation.RegexMethod.Match:
                                 text = string.Format(
-                                    "=REGEXTEST(RC[-1], \"{0}\", {1})", Pattern, IgnoreCase ? "1" : "0");
+                                    "=REGEXTEST(RC[-1], \"{0}\", {1})", pattern, IgnoreCase ? "1" : "0");
                                 break;
                             case RegexOperation.RegexMethod.Remove:
                                 text = string.Format(
-                                    "=REGEXREPLACE(RC[-1], \"{0}\", \"\", , {1})", Pattern, IgnoreCase ? "1" : "0");
+                                    "=REGEXREPLACE(RC[-1], \"{0}\", \"\", , {1})", pattern, IgnoreCase ? "1" : "0");
                                 break;
                             case RegexOperation.RegexMethod.Replace:
                                 text = string.Format(
-                                    "=REGEXREPLACE(RC[-1], \"{0}\", \"{1}\", , {2})", Pattern, Replacement, IgnoreCase ? "1" : "0");
+                                    "=REGEXREPLACE(RC[-1], \"{0}\", \"{1}\", , {2})", pattern, replacement, IgnoreCase ? "1" : "0");
                                 break;
                         }
                     }
@@ -71,19 +73,19 @@ namespace ObroVik.AddIns.RegexTools
                         switch (Method) {
                             case RegexOperation.RegexMethod.Extract:
                                 text = string.Format(
-                                    "=IxnenexRegexExtract2(RC[-1], \"{0}\", {1})", Pattern, IgnoreCase ? "TRUE" : "FALSE");
+                                    "=IxnenexRegexExtract2(RC[-1], \"{0}\", {1})", pattern, IgnoreCase ? "TRUE" : "FALSE");
                                 break;
                             case RegexOperation.RegexMethod.Match:
                                 text = string.Format(
-                                    "=IxnenexRegexMatch2(RC[-1], \"{0}\", {1})", Pattern, IgnoreCase ? "TRUE" : "FALSE");
+                                    "=IxnenexRegexMatch2(RC[-1], \"{0}\", {1})", pattern, IgnoreCase ? "TRUE" : "FALSE");
                                 break;
                             case RegexOperation.RegexMethod.Remove:
                                 text = string.Format(
-                                    "=IxnenexRegexRemove2(RC[-1], \"{0}\", {1})", Pattern, IgnoreCase ? "TRUE" : "FALSE");
+                                    "=IxnenexRegexRemove2(RC[-1], \"{0}\", {1})", pattern, IgnoreCase ? "TRUE" : "FALSE");
                                 break;
                             case RegexOperation.RegexMethod.Replace:
                                 text = string.Format(
-                                    "=IxnenexRegexReplace2(RC[-1], \"{0}\", \"{1}\", {2})", Pattern, Replacement, IgnoreCase ? "TRUE" : "FALSE");
+                                    "=IxnenexRegexReplace2(RC[-1], \"{0}\", \"{1}\", {2})", pattern, replacement, IgnoreCase ? "TRUE" : "FALSE");
                                 break;
                         }
                     }
