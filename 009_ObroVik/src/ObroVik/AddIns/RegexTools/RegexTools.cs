@@ -319,6 +319,8 @@ namespace ObroVik.AddIns.RegexTools
                                     return false;
                                 }
                             }
+                            BackupSheetName = string.Empty;
+                            return true;
                         }
                     }
                 }
