@@ -18,7 +18,8 @@ namespace ObroVik.AddIns.ValuesConverter
             // With no start delimiter, IndexOf returns -1 and Substring throws.
             int c = AFullUnitName.IndexOf(Consts.classDelimiterStart);
             aUnitName = AFullUnitName.Substring(0, c);
-            aUnitType = AFullUnitName.Substring(c, AFullUnitName.IndexOf(Consts.classDelimiterEnd));
+            int s = c + Consts.classDelimiterStart.ToString().Length;
+            aUnitType = AFullUnitName.Substring(s, AFullUnitName.IndexOf(Consts.classDelimiterEnd, s) - s);
         }
 
 
