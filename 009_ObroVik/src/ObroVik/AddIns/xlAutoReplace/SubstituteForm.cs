@@ -1330,6 +1330,7 @@ namespace ObroVik.AddIns.xlAutoReplace
         #region CommandsPanel
         private void onDialogTemplateAdx_CancelClick(object sender, EventArgs e)
         {
+            this.skipClosing = false;
             base.Close();
         }
 
@@ -1384,22 +1385,28 @@ namespace ObroVik.AddIns.xlAutoReplace
                 // the saved value.
                 Boolean oldScreenUpdating = xlApp.ScreenUpdating;
                 xlApp.ScreenUpdating = false;
+                try
+                {
+                    // When the backup fails or is declined, nothing is changed.
+                    if (!Tools.BackUpWorkSheet(checkBoxBackup, selectRangeControllerItemSource))
+                        return;
 
-                // When the backup fails or is declined, nothing is changed.
-                if (!Tools.BackUpWorkSheet(checkBoxBackup, selectRangeControllerItemSource))
-                    return;
+                    // The mode is read here, just before doFormula runs on the progress thread.
+                    doReplace = checkBoxInsertFormula.Checked;
+                    CrashControl.MarkAddin(global::AddIns.Templates.Statistic.Addin.VlookupWizard); // Начало долгой команды
 
-                // The mode is read here, just before doFormula runs on the progress thread.
-                doReplace = checkBoxInsertFormula.Checked;
-                CrashControl.MarkAddin(global::AddIns.Templates.Statistic.Addin.VlookupWizard); // Начало долгой команды
+                    // A progress window is shown only when the source has more than 1,000 rows.
+                    ProgressForm.DialogExecuteThread(doFormula, adxRangeUtils.RowsCount(rangeSource) > 1000, null, ObroVik.AddIns.xlAutoReplace.Localization.strings.ProductNameShort);
 
-                // A progress window is shown only when the source has more than 1,000 rows.
-                ProgressForm.DialogExecuteThread(doFormula, adxRangeUtils.RowsCount(rangeSource) > 1000, null, ObroVik.AddIns.xlAutoReplace.Localization.strings.ProductNameShort);
-
-                CrashControl.ClearAddinMarker(global::AddIns.Templates.Statistic.Addin.VlookupWizard); // Конец долгой команды
-                xlApp.ScreenUpdating = oldScreenUpdating;
+                    CrashControl.ClearAddinMarker(global::AddIns.Templates.Statistic.Addin.VlookupWizard); // Конец долгой команды
+                }
+                finally
+                {
+                    xlApp.ScreenUpdating = oldScreenUpdating;
+                }
                 // Setting DialogResult closes the form. The OK button itself has
                 // DialogResult.None, so validation failures keep the dialog open.
+                this.skipClosing = false;
                 this.DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
