@@ -139,11 +139,14 @@ namespace ObroVik.AddIns.xlCrossSelection
             Zoom = Convert.ToInt32(window.Zoom);
 
             var sheet = Window.ActiveSheet as _Worksheet;
-            var bounds = Common.ExcelHelper.GetSheetMetric(sheet);
-            RowsCount = bounds.RowCount;
-            ColumnsCount = bounds.ColumnCount;
+            if (sheet != null)
+            {
+                var bounds = Common.ExcelHelper.GetSheetMetric(sheet);
+                RowsCount = bounds.RowCount;
+                ColumnsCount = bounds.ColumnCount;
 
-            Marshal.ReleaseComObject(sheet);
+                Marshal.ReleaseComObject(sheet);
+            }
 
             initScrollBars();
             initPanes();
