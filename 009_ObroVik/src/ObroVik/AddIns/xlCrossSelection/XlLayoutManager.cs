@@ -164,7 +164,7 @@ namespace ObroVik.AddIns.xlCrossSelection
                 case WinAPI.WM_SIZE:
                     // wParam 0 is SIZE_RESTORED. The low word of lParam holds the new client width
                     // and the high word the height.
-                    if (showMessageInfo.wParam == IntPtr.Zero && showMessageInfo.hWnd == hDesk)
+                    if (showMessageInfo.wParam == IntPtr.Zero && showMessageInfo.hWnd == hDesk && layoutView != null)
                     {
                         // do not use workbook.Window.WindowState = WindowState.xlMaximized - excel send the message only once, not per sheet
 
@@ -187,7 +187,7 @@ namespace ObroVik.AddIns.xlCrossSelection
                     }
                     break;
                 case WinAPI.WM_MOVE:
-                    if (showMessageInfo.hWnd == hDesk || showMessageInfo.hWnd == hMain)
+                    if ((showMessageInfo.hWnd == hDesk || showMessageInfo.hWnd == hMain) && layoutView != null)
                     {
                         // The location is taken from the desk's screen rectangle, not from the
                         // message, because a move of the main frame also shifts the desk.
