@@ -973,7 +973,10 @@ namespace ObroVik.AddIns.xlFormulaEditor
             }
             else if (cmd == (int)AsyncCommand.acEditorSetFocus)
             {
-                editor.Focus();
+                if (editor != null)
+                {
+                    editor.Focus();
+                }
             }
             else if (cmd == (int)AsyncCommand.acShowUndo)
             {
@@ -1121,9 +1124,12 @@ namespace ObroVik.AddIns.xlFormulaEditor
                 this.backupFormula = null;
                 // The editor still holds the edited text while the cell now holds the old content,
                 // so the edit counts as unsaved and Update is enabled again.
-                editContext.Changed = true;
+                if (editContext != null)
+                {
+                    editContext.Changed = true;
+                }
                 this.btnUndo.Enabled = false;
-                this.btnUpdate.Enabled = editContext.Changed;
+                this.btnUpdate.Enabled = editContext != null && editContext.Changed;
                 sendCommand(AsyncCommand.acEditorSetFocus);
             }, false);
         }
