@@ -75,6 +75,7 @@ namespace ObroVik.AddIns.xlMergeCellsWizard.Classes
                 if (startRow >= GetBottom())
                 {
                     startColumn += columnSize;
+                    startRow = Row;
                     if (startColumn >= GetRight())
                     {
                         break;
