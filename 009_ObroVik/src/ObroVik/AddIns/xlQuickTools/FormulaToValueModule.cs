@@ -136,6 +136,7 @@ namespace ObroVik.AddIns.xlQuickTools {
           // when no formula cells exist, which is logged.
           specialCellsPrc = intersectedRange.SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeFormulas);
           System.Runtime.InteropServices.Marshal.ReleaseComObject(intersectedRange);
+          intersectedRange = null;
           if (specialCellsPrc != null) {
             excelAreas = specialCellsPrc.Areas;
 
