@@ -46,8 +46,8 @@ namespace ObroVik.AddIns.xlSelectByColor
         internal static Options Instance { get { return instance; } }
 
         /// <summary>
-        /// Load writes the defaults into the registry. Each time the singleton is created, stored
-        /// values are replaced by empty area, ByValue false and ByColor true.
+        /// Load writes the stored values back into the registry, or the defaults (empty area,
+        /// ByValue false and ByColor true) when nothing is stored yet.
         /// </summary>
         private Options() { this.Load(); }
         ~Options() { this.Save(); }
@@ -56,9 +56,9 @@ namespace ObroVik.AddIns.xlSelectByColor
         #region Load & Save
         public void Load()
         {
-            this.SearchArea = string.Empty;
-            this.ByValue = false;
-            this.ByColor = true;
+            this.SearchArea = this.SearchArea;
+            this.ByValue = this.ByValue;
+            this.ByColor = this.ByColor;
         }
 
         public void Save()
