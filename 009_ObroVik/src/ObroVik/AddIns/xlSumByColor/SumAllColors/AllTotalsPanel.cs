@@ -83,8 +83,8 @@ namespace ObroVik.AddIns.xlSumByColor.SumAllColors
 
                 // The layout is recalculated when the DPI changes. Equal values return early and
                 // skip it.
-                changeSizes();
                 dpi = value;
+                changeSizes();
             }
         }
 
@@ -227,7 +227,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumAllColors
                 {
                     // The value column takes whatever width is left after the indent column and
                     // the colour column.
-                    this.tableColumnValue.Width = this.table.Width - this.tableColumnIndent.Width - 60 - 12;
+                    this.tableColumnValue.Width = this.table.Width - this.tableColumnIndent.Width - this.tableColumnColor.Width - 12;
                 }
             }
             finally
