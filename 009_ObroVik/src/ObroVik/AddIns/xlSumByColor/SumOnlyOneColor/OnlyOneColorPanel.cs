@@ -42,8 +42,8 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
             {
                 if (dpi == value)
                     return;
-				changeSizes();
                 dpi = value;
+				changeSizes();
             }
             get
             {
