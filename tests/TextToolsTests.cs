@@ -43,6 +43,16 @@ public class TextToolsTests
 		Assert.Null(new SegmentParser().Parse("   "));
 	}
 
+	[Fact]
+	public void SplitNames_NicknameInBracketsIsItsOwnPart()
+	{
+		var name = new SegmentParser().Parse("Robert (Bob) Smith");
+		Assert.Equal("Bob", name.NickName);
+		Assert.Equal("Robert", name.FirstName);
+		Assert.Equal("Smith", name.LastName);
+		Assert.Null(name.MiddleName);
+	}
+
 	// Number to Words: the speller its formula and the NumberToWords function call.
 	[Fact]
 	public void NumberToWords_SpellsCurrency()
