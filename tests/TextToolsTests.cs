@@ -72,6 +72,13 @@ public class TextToolsTests
 		Assert.Throws<System.ArgumentException>(() => Speller.spellNumber(1, "xx"));
 	}
 
+	[Fact]
+	public void NumberToWords_ShortFormNamesACustomCurrency()
+	{
+		// The short form shows a custom currency by its major name, as the long form does.
+		Assert.Equal("five crowns 7/100", Speller.spellCurrencyShort(5.07, "en", "crown,crowns;penny,pennies"));
+	}
+
 	static Excel._Worksheet Sheet(params object[] column)
 	{
 		var app = new Excel.ApplicationClass();
