@@ -253,6 +253,21 @@ public class TextToolsTests
 	}
 
 	[Fact]
+	public void RegexTools_AsFormulaDoublesTheQuotesOfThePatternAndReplacement()
+	{
+		var sheet = Sheet("say \"hi\"");
+		new _TalraRen.AddinModule().ConnectToHost(sheet.Application);
+		RunRegex(sheet, "A1", (tab, field) =>
+		{
+			((Control)field("comboBoxText")).Text = "\"(\\w+)\"";
+			((RadioButton)field("radioReplaceWith")).Checked = true;
+			((Control)field("comboBoxReplaceWith")).Text = "<$1>\"";
+			((RadioButton)field("radioCellValuesResultAsFormula")).Checked = true;
+		});
+		Assert.Equal("=IxnenexRegexReplace2(RC[-1], \"\"\"(\\w+)\"\"\", \"<$1>\"\"\", TRUE)", sheet.get_Range("B1", Type.Missing).FormulaR1C1);
+	}
+
+	[Fact]
 	public void RegexTools_AnEmptyRangeIsRefused()
 	{
 		var sheet = Sheet("ab12");
