@@ -86,6 +86,28 @@ public class FindAndReplaceTests
         Assert.Contains(ObroVik.AddIns.FindAndReplace.Localization.ui.msgNotFound, Click(panel, "onButtonFind_Click", ""));
         Assert.Empty(panel.FindLogic.Results);
     }
+
+    [Fact]
+    public void SheetNamedAlikeInTwoBooks_KeptResultsOfBothBooksAreExported()
+    {
+        var panel = OpenPanel("Sheet1!A1", "apple", "Two!B3", "apple");
+        var excel = ObroVik.AddIns.XL.adxExcelUtils.Application.excelApp;
+        var first = excel.ActiveWorkbook;
+        var second = excel.Workbooks.Add(System.Type.Missing);
+        ((Microsoft.Office.Interop.Excel._Worksheet)second.Worksheets["Sheet1"]).get_Range("A1", System.Type.Missing).Value2 = "apple";
+        panel.BuildSearchInTree();
+        Assert.Equal("", Click(panel, "onButtonFind_Click", "apple"));
+        Assert.Equal(3, panel.FindLogic.Results.Count);
+
+        // A searched sheet goes away; Export asks to search again and, not told to, exports the results whose sheets still stand.
+        excel.DisplayAlerts = false;
+        ((Microsoft.Office.Interop.Excel._Worksheet)first.Worksheets["Two"]).Delete();
+        panel.BuildSearchInTree();
+        Assert.Contains(ObroVik.AddIns.FindAndReplace.Localization.messages.msgRefreshContent, Click(panel, "onButtonExport_Click"));
+        var exported = (Microsoft.Office.Interop.Excel._Worksheet)excel.ActiveSheet;
+        Assert.Equal(new object[] { first.Name, second.Name, null }, new[] { "A1", "A2", "A3" }.Select(a => exported.get_Range(a, System.Type.Missing).Value2));
+        Assert.Equal(new object[] { "Sheet1", "$A$1", "apple" }, new[] { "B2", "C2", "D2" }.Select(a => exported.get_Range(a, System.Type.Missing).Value2));
+    }
 }
 
 // Workbook Manager: the pane the button opens behind the licence check (WBManagerForm hosts WBManagerMainForm),
