@@ -165,6 +165,7 @@ namespace ObroVik.AddIns.MultiMergeTables
     internal void InitFilter()
     {
       filterRows = null;
+      filterLength = 0;
       visibleRows = 0;
 
       // Builds a per-row visibility map of the selection from its visible cells.
