@@ -144,6 +144,7 @@ namespace ObroVik.AddIns.MultiMergeTables {
         {
             owner = table;
             text = caption;
+            ID = id;
             RowsCount = rowsCount;
             IsNew = true;
             released = false;
