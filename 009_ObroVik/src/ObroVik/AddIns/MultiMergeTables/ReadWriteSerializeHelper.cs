@@ -90,6 +90,9 @@ public class ReadWriteSerializeHelper
             callback.OnDeserialization(deserializedObject);
         }
 
+        if (deserializedObject is ValueType)
+            return;
+
         // iterate over public, non-ignored properties
         foreach (var prop in deserializedObject.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
             .Where(prop => !Attribute.IsDefined(prop, typeof(XmlIgnoreAttribute))))
