@@ -380,7 +380,7 @@ public class Scenario
     }
     /// <summary>
     /// A sheet that is already a lookup table is never added as a master too. A new master sheet
-    /// takes the lookup header row count, not the master one.
+    /// takes the master header row count.
     /// </summary>
     public void AddMasterTable(string workBookFilePath, string sheetName)
     {
@@ -416,7 +416,7 @@ public class Scenario
         sh1 = b.Sheets.FirstOrDefault(sheet => sheet.Name == sheetName);
         if (sh1 == null)
         {
-            sh1 = new MultiMergeSheet(b, sheetName, GetLookupHeaderRowsCount());
+            sh1 = new MultiMergeSheet(b, sheetName, GetMasterHeaderRowsCount());
             b.Sheets.Add(sh1);
         }
     }
