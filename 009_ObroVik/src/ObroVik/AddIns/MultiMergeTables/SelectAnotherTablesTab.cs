@@ -1673,7 +1673,9 @@ namespace ObroVik.AddIns.MultiMergeTables
                 if (e.KeyCode == Keys.Space)
                 {
                     // if opened editor - do nothing
-                    if (!tree.IsEditorActive && tree.ShowCheckboxes && tree.CheckNodeOnSpaceKey)
+                    // A checked sheet is matched by sheetNodeChecked after its column check, so
+                    // only an uncheck is spread to namesakes here.
+                    if (!tree.IsEditorActive && tree.ShowCheckboxes && tree.CheckNodeOnSpaceKey && !tree.FocusedNode.Checked)
                     { checkSheetsTheSameName(tree.FocusedNode as TableNode); }
 
                 }
