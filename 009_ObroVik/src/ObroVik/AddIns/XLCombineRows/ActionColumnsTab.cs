@@ -163,10 +163,16 @@ namespace ObroVik.AddIns.XLCombineRows
 
 					foreach (ColumnData data in action.RangeColumns)
 					{
-						// Columns whose ColumnData.Tag is already set get no row here.
+						// Columns whose ColumnData.Tag is already set get a hidden row here.
 						if (data.Tag == null)
 						{
 							table.Nodes.Add(false, data, null).Tag = data;
+						}
+						else
+						{
+							var hiddenNode = table.Nodes.Add(false, data, null);
+							hiddenNode.Tag = data;
+							hiddenNode.Visible = false;
 						}
 					}
 				}
