@@ -66,7 +66,8 @@ public class ReadWriteSerializeHelper
             callback.OnDeserialization(deserializedObject);
 
         var props = deserializedObject.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                                .Where(prop => !Attribute.IsDefined(prop, typeof(XmlIgnoreAttribute)));
+                                .Where(prop => !Attribute.IsDefined(prop, typeof(XmlIgnoreAttribute)))
+                                .Where(prop => !(prop.PropertyType.IsValueType && prop.PropertyType == prop.DeclaringType));
         foreach (var prop in props)
         {
             // Strings are IEnumerable<char>, so they take this branch and their chars are walked
