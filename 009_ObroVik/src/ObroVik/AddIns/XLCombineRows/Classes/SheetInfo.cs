@@ -396,9 +396,8 @@ namespace ObroVik.AddIns.XLCombineRows.Classes
             : this(bookInfo, string.Empty)
         {
             
-            // Built from the workbook FullName, unlike SetSelectedRange and SetPrefferedRange
-            // which use Name.
-            string fullAddress = string.Format("'[{0}]{1}'!{2}", new object[]{bookInfo.FullName, xlSheet.Name,rangeAddress });
+            // Built from the workbook Name, like SetSelectedRange and SetPrefferedRange.
+            string fullAddress = string.Format("'[{0}]{1}'!{2}", new object[]{bookInfo.Name, xlSheet.Name,rangeAddress });
             this.selectedRange = new ObroVik.AddIns.Controllers.RangeWrapper();
             this.selectedRange.Set(fullAddress, false);
             
