@@ -466,23 +466,23 @@ namespace ObroVik.AddIns.XLMergeTables {
 
         internal MergeExpression MatchColumnExpression {
             get {
-                // Reads the field, not the property, so no settings are created here; null items
-                // give a null expression.
-                MergeSettingsItems items = mergeSettings.MatchingItems;
+                // Reads the field, not the property, so no settings are created here; null
+                // settings or null items give a null expression.
+                MergeSettingsItems items = mergeSettings == null ? null : mergeSettings.MatchingItems;
                 return items == null ? null : items.Expression;
             }
         }
 
         internal MergeExpression UpdateColumnExpression {
             get {
-                MergeSettingsItems items = mergeSettings.UpdatingItems;
+                MergeSettingsItems items = mergeSettings == null ? null : mergeSettings.UpdatingItems;
                 return items == null ? null : items.Expression;
             }
         }
 
         internal MergeExpression AddColumnExpression {
             get {
-                MergeSettingsItems items = mergeSettings.AddItems;
+                MergeSettingsItems items = mergeSettings == null ? null : mergeSettings.AddItems;
                 return items == null ? null : items.Expression;
             }
         }
