@@ -8,7 +8,7 @@ namespace ObroVik.AddIns.XLMergeTables
     class MergeDataColumn
     {
         /// <summary>
-        /// Excel's #VALUE! error code, used for Int32 values as in SetValue.
+        /// Excel's #VALUE! error code.
         /// </summary>
         private const int CVErrValue = -2146826273;
 
@@ -258,7 +258,7 @@ namespace ObroVik.AddIns.XLMergeTables
             }
             if (value is Int32)
             {
-                values[row, col] = ExcelHelper.CreateCVErr(CVErrValue);
+                values[row, col] = ExcelHelper.CreateCVErr((int)value);
             }
             else
             {
