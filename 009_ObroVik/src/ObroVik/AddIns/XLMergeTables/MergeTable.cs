@@ -146,14 +146,14 @@ namespace ObroVik.AddIns.XLMergeTables
             // Setting the properties to null releases their COM objects through the setters.
             HeaderRange = null;
             ListObject = null;
-            // Clearing the selection last also resets columns to null, so the column loop below
-            // only sees columns built before this point.
-            Selection = null;
             if (columns != null)
             {
                 foreach (var column in columns)
                     column.Dispose();
             }
+            // Clearing the selection last also resets columns to null, after they were disposed
+            // above.
+            Selection = null;
             if (dataRows != null)
             {
                 dataRows.Clear();
