@@ -214,7 +214,7 @@ namespace ObroVik.AddIns.XLMergeTables
                         var r1 = row1 + rowCount1;
                         var c2 = col2 + colCount2;
                         var r2 = row2 + rowCount2;
-                        if ((col2 < c1 && c2 > c1) || (row2 < r1 && r2 > row1))
+                        if ((col2 < c1 && c2 > col1) || (row2 < r1 && r2 > row1))
                         {
                             // Touching ranges are allowed only when the user confirms. Any answer
                             // other than OK rejects the step.
