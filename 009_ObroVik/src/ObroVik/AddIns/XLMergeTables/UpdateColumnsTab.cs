@@ -335,9 +335,12 @@ namespace ObroVik.AddIns.XLMergeTables
 					{
 						node.Checked = true;
 						MergeSettingsItem item = node.Tag as MergeSettingsItem;
+						if(item == null)
+							continue;
 						// Lookups are assigned by name, so with missing headers rows may stay
 						// without a lookup and are shown unchecked by updateNode.
-						checkNode(item, node.Checked);
+						if(item.Master != null)
+							checkNode(item, node.Checked);
 						if(item.Lookup != null)
 						{
 							allNotChecked = false;
