@@ -68,7 +68,7 @@ namespace ObroVik.AddIns.XLMergeTables
 						// Integer values are replaced with a worksheet error value instead of
 						// being written as they are.
 						if (value is int)
-							values[row, masterID] = ExcelHelper.CreateCVErr(-2146826273);
+							values[row, masterID] = ExcelHelper.CreateCVErr((int)value);
 						else
 							values[row, masterID] = value;
 
