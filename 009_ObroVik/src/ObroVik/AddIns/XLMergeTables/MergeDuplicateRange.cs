@@ -10,8 +10,7 @@ namespace ObroVik.AddIns.XLMergeTables
     class MergeDuplicateRange
     {
         /// <summary>
-        /// Excel's #VALUE! error code; any Int32 cell value is written back as this error rather
-        /// than as a number.
+        /// Excel's #VALUE! error code.
         /// </summary>
         private const int CVErrValue = -2146826273;
 
@@ -78,11 +77,11 @@ namespace ObroVik.AddIns.XLMergeTables
                     for (int c = 1; c <= values.GetLength(1); c++)
                     {
                         val = values[r, c];
-                        // Int32 values stand for error cells, so they are written out as #VALUE!
-                        // rather than as numbers.
+                        // Int32 values stand for error cells, so they are written out as the same
+                        // error rather than as numbers.
                         if (val is Int32)
                         {
-                            dest[startRow, c] = ExcelHelper.CreateCVErr(CVErrValue);
+                            dest[startRow, c] = ExcelHelper.CreateCVErr((int)val);
                         }
                         else
                         {
@@ -109,7 +108,7 @@ namespace ObroVik.AddIns.XLMergeTables
                 val = lookupColumn.Values[lrow.ID, 1];
                 if (val is int)
                 {
-                    values[index, masterID] = ExcelHelper.CreateCVErr(CVErrValue);
+                    values[index, masterID] = ExcelHelper.CreateCVErr((int)val);
                 }
                 else
                 {
