@@ -85,7 +85,7 @@ namespace ObroVik.AddIns.MultiMergeTables {
                 // A boxed int in cell data is written out as a cell error value instead of a
                 // number.
                 if (value is int) {
-                    values[row, masterID] = ExcelHelperLocal.CreateCVErr(CVErrValue);
+                    values[row, masterID] = ExcelHelperLocal.CreateCVErr((int)value);
                 } else
                 values[row, masterID] = value;
 
@@ -115,7 +115,7 @@ namespace ObroVik.AddIns.MultiMergeTables {
                     {
                         value = values[row, col];
                         if (value is int) {
-                            dest[startRow, col] = ExcelHelperLocal.CreateCVErr(CVErrValue);
+                            dest[startRow, col] = ExcelHelperLocal.CreateCVErr((int)value);
                         }
                         else
                             dest[startRow, col] = value;
