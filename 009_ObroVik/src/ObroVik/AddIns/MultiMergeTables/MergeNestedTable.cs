@@ -74,7 +74,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                         // is written back instead of the number.
                         if (value is int)
                         {
-                            values[row, masterID] = ExcelHelperLocal.CreateCVErr(-2146826273);
+                            values[row, masterID] = ExcelHelperLocal.CreateCVErr((int)value);
                         }
                         else
                         {
