@@ -273,7 +273,7 @@ namespace ObroVik.AddIns.MultiMergeTables {
             // A boxed int is stored as a cell error value instead of a number.
             if (value is int)
             {
-                values[row, col] = ExcelHelperLocal.CreateCVErr(CVErrValue);
+                values[row, col] = ExcelHelperLocal.CreateCVErr((int)value);
             }
             else
                 values[row, col] = value;
