@@ -116,6 +116,7 @@ namespace ObroVik.AddIns.XLMergeTables
         {
             owner = table;
             text = caption;
+            ID = id;
             RowsCount = rowsCount;
             IsNew = true;
             released = false;
