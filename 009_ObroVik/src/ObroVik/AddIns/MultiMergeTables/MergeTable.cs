@@ -49,7 +49,6 @@ namespace ObroVik.AddIns.MultiMergeTables
         {
             this.HeaderRange = null;
             this.ListObject = null;
-            this.Selection = null;
             if (this.columns != null)
             {
                 foreach (MergeDataColumn column in this.columns)
@@ -57,6 +56,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                     column.Dispose();
                 }
             }
+            this.Selection = null;
             if (this.dataRows != null)
             {
                 this.dataRows.Clear();
