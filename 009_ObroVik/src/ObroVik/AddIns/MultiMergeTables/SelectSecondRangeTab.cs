@@ -254,10 +254,9 @@ namespace ObroVik.AddIns.MultiMergeTables
                             int masterBottom = row1 + rowCount1;
                             int slave_right = col2 + colCount2;
                             int slave_bottom = row2 + rowCount2;
-                            // Without overlap, a lookup that extends past the master's right edge
-                            // or starts above the master's bottom while ending below its top only
-                            // needs confirmation. Cancel rejects the range, OK keeps it.
-                            if (col2 < masterRight && slave_right > masterRight
+                            // Without overlap, a lookup that shares columns or rows with the master
+                            // only needs confirmation. Cancel rejects the range, OK keeps it.
+                            if (col2 < masterRight && slave_right > col1
                                 || row2 < masterBottom && slave_bottom > row1)
                             {
                                 DialogResult dr = Messages.ShowInformation(this,
