@@ -371,7 +371,10 @@ namespace ObroVik.AddIns.MultiMergeTables
 				{
 					node.Checked = true;
 					MergeSettingsItem item = node.Tag as MergeSettingsItem;
-                    checkNode(item, node.Checked);
+					if (item == null)
+						continue;
+					if (item.Master != null)
+						checkNode(item, node.Checked);
 
 					if (item.Lookup != null)
 					{
