@@ -500,8 +500,8 @@ namespace ObroVik.AddIns.MultiMergeTables {
 		}
 		internal SheetInfo(WorkbookInfo bookInfo, Microsoft.Office.Interop.Excel.Worksheet xlSheet, string rangeAddress)
 			: this(bookInfo, string.Empty) {
-			// Unlike SetSelectedRange, this address uses the book's full path, not its bare name.
-			string reng = string.Format("'[{0}]{1}'!{2}", bookInfo.FullName, xlSheet.Name, rangeAddress);
+			// Like SetSelectedRange, this address uses the book's bare name.
+			string reng = string.Format("'[{0}]{1}'!{2}", bookInfo.Name, xlSheet.Name, rangeAddress);
 			this.selectedRange = new Controllers.RangeWrapper();
 			this.selectedRange.Set(reng);
 			this.worksheet = xlSheet;
