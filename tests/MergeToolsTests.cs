@@ -227,6 +227,23 @@ public class MergeToolsTests
 		}
 	}
 
+	// A lookup cell holding an error (#N/A, #DIV/0!) reaches the main table as that same error: in an updated cell and in an added row.
+	[Fact]
+	public void MergeTablesKeepsTheKindOfAnErrorItCopies()
+	{
+		var (master, lookup) = MergeTablesBook();
+		lookup.Range["B2"].Value2 = "=NA()";
+		lookup.Range["B4"].Value2 = "=1/0";
+		MT.ActionProcess ap = MergeTablesProcess(master, "A1:C4", lookup, "A1:C4");
+		Tick(ap.MergeSettings.MatchingItems, "ID");
+		Tick(ap.MergeSettings.UpdatingItems, "Price");
+		ap.Run(new ObroVik.AddIns.Templates.ProgressValueArgs());
+		Assert.False(ap.IsError());
+		Assert.Equal(-2146826246, Assert.IsType<System.Runtime.InteropServices.ErrorWrapper>(master.Range["C3"].Value2).ErrorCode);
+		Assert.Equal("z9", master.Range["A5"].Value2);
+		Assert.Equal(-2146826281, Assert.IsType<System.Runtime.InteropServices.ErrorWrapper>(master.Range["C5"].Value2).ErrorCode);
+	}
+
 	[Fact]
 	public void MergeTablesWizardStaysOnItsFirstStepWithoutAMainTable()
 	{
