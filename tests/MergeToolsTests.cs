@@ -382,6 +382,50 @@ public class MergeToolsTests
 		Assert.Equal(b2 == null ? 1 : 0, ap.Statistic.AllIssues.Count(i => i.Contains("ID")));
 	}
 
+	// Several main tables from one lookup table (with two header rows): a main table added on the tables step reads its
+	// header rows as the main table does, so its first data row is updated too.
+	[Fact]
+	public void MultiMergeUpdatesEachMainTableFromOneLookupTable()
+	{
+		Excel._Worksheet main = NewSheet(new object[,] { { "ID", "Price" }, { "a1", null }, { "b2", null } }, "A1:B3");
+		Excel.Sheets sheets = main.Parent.Worksheets;
+		var main2 = (Excel._Worksheet)sheets.Add(Type.Missing, main, Type.Missing, Type.Missing);
+		main2.Range["A1:B3"].Value2 = new object[,] { { "ID", "Price" }, { "b2", null }, { "a1", null } };
+		var lookup = (Excel._Worksheet)sheets.Add(Type.Missing, main2, Type.Missing, Type.Missing);
+		lookup.Range["A1:B4"].Value2 = new object[,] { { "ID", "Price" }, { "key", "euro" }, { "A1", 3 }, { "b2", 7 } };
+		adxExcelUtils.Initialize((Excel.Application)main.Application, null, null);
+		MM.ActionProcess ap = MM.ActionProcess.Instance;
+		ap.ExcelApp = main.Application;
+		ap.Initialize();
+		var s = new MM.Scenario { ScenarioType = MM.ScenarioType.MergeSeveralTablesFromSingleLookupTable, UseCurrentWorkbook = true, Name = "try" };
+		var item = new SelectRangeControllerItem { HeaderEditor = new CheckBox { Checked = true } };
+		item.SetRange(main.UsedRange, false);
+		ap.InitializeMasterTable(item);
+		ap.MasterTables[0].updateHeaderParams(item.SelectedRange, item.SelectOptions);
+		s.AddMaster(item.SelectedRange);
+		item.SetRange(lookup.UsedRange, false);
+		item.SelectedRange.HeaderRowsCount = 2;
+		s.AddLookup(item.SelectedRange);
+		s.AddMasterTable(((Excel._Workbook)main.Parent).FullName, main2.Name);
+		s.MatchingColumns.Add(new MM.MatchingColumn { MainTableColumn = new MM.Column { Name = "ID" }, LookupTableColumn = new MM.Column { Name = "ID" } });
+		s.UpdatedColumns.Add(new MM.UpdateColumn { MainTableColumn = new MM.Column { Name = "Price" }, LookupTableColumn = new MM.Column { Name = "Price" } });
+		ap.WizardScenario = s;
+		// The wizard works on the active workbook with the lookup table's sheet active.
+		lookup.Activate();
+		try
+		{
+			ap.InitializeMasterLookupTables(s);
+			ap.Run(new ObroVik.AddIns.Templates.ProgressValueArgs());
+			Assert.False(ap.IsError());
+			Assert.Equal(new object[] { "ID", "Price", "a1", 3.0, "b2", 7.0 }, ((object[,])main.Range["A1:B3"].Value2).Cast<object>());
+			Assert.Equal(new object[] { "ID", "Price", "b2", 7.0, "a1", 3.0 }, ((object[,])main2.Range["A1:B3"].Value2).Cast<object>());
+		}
+		finally
+		{
+			ap.Dispose();
+		}
+	}
+
 	// The multiple merge wizard as its button opens it behind the licence check (showWizard), walked as a user does:
 	// no saved settings, the main table from the selection, a lookup table on the main table's sheet (the mistake is
 	// reported), the lookup sheet's table, the key column, the column to update, a second lookup table with its
