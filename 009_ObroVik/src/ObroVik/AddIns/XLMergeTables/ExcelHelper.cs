@@ -65,7 +65,7 @@ namespace ObroVik.AddIns.XLMergeTables
 
         /// <summary>
         /// In A1 mode the address is resolved on the given sheet. In R1C1 mode it is first
-        /// converted to A1 and then resolved through the application. Any failure returns null and
+        /// converted to A1 and then resolved on the same sheet. Any failure returns null and
         /// passes the message to errorHandler.
         /// </summary>
         internal static Range GetRangeByAddress(_Application xlApp, _Worksheet sheet, string address, Action<string> errorHandler)
@@ -83,7 +83,7 @@ namespace ObroVik.AddIns.XLMergeTables
                     // Range[] can accept it.
                     var converted = adxExcelUtils.Application.ConvertFormulaLocal(
                         address, XlReferenceStyle.xlR1C1, XlReferenceStyle.xlA1, Missing.Value, Missing.Value);
-                    result = xlApp.Range[converted];
+                    result = sheet.Range[converted];
                 }
             }
             catch (Exception ex)
