@@ -82,8 +82,7 @@ namespace ObroVik.AddIns.MultiMergeTables
             try
             {
                 // In A1 mode the address is resolved against the given sheet. In R1C1 mode it is
-                // first converted to A1 and then resolved through the application, so it must name
-                // the sheet if it is not on the active one.
+                // first converted to A1 and then resolved against the same sheet.
                 if (xlApp.ReferenceStyle == Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1)
                 {
                     range = sheet.get_Range(address);
@@ -92,7 +91,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                 {
                     var localAddress = adxExcelUtils.Application.ConvertFormulaLocal(address,
                         Microsoft.Office.Interop.Excel.XlReferenceStyle.xlR1C1, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1);
-                    range = xlApp.get_Range(localAddress);
+                    range = sheet.get_Range(localAddress);
                 }
             }
             catch (Exception ex)
