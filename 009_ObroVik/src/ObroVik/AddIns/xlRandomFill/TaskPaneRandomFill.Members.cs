@@ -13,7 +13,7 @@ namespace ObroVik.AddIns.xlRandomFill
 {
     /// <summary>
     /// The pane's start, its state and the button's job: the members its other pieces
-    /// (TaskPaneRandomFill.cs, .2.cs, .3.cs) call.
+    /// (TaskPaneRandomFill.cs, .ListsAndInputs.cs, .WndProcAndKeys.cs) call.
     /// </summary>
     public partial class TaskPaneRandomFill
     {
