@@ -91,5 +91,5 @@ namespace ObroVik.AddIns.xlWorkbookManager
 	}
 }
 
-// Named in a using line of WBManagerMainForm.7.cs; the files call no type of it.
+// Named in a using line of WBManagerMainForm.HelpersAndInputDialog.cs; the files call no type of it.
 namespace Helpers.Excel { }
