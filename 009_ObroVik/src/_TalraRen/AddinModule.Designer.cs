@@ -1,6 +1,6 @@
 namespace _TalraRen
 {
-    // The designer's fields of the module: the components that InitializeComponent (AddinModule.2.cs) creates.
+    // The designer's fields of the module: the components that InitializeComponent (AddinModule.InitializeComponent.cs) creates.
     public partial class AddinModule
     {
         private System.ComponentModel.IContainer components;
