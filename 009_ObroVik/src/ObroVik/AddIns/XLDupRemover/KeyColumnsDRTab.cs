@@ -117,7 +117,7 @@ namespace ObroVik.AddIns.XLDupRemover
 			if (selectedCount < 1)
 				throw new EAdxExcelAddinWarning(ObroVik.AddIns.XLDupRemover.Localization.messages.msgWarningNoKeyColumnsSelect);
 			int maxColumns, maxColumnsIgnoreExtraSpaces;
-			if ((int)adxExcelUtils.Application.appVersion >= 12)     // Excel 2007 and later
+			if (adxExcelUtils.Application.appVersion >= ExcelVersion.Excel2007)     // Excel 2007 and later
 			{
 				maxColumns = 400;
 				maxColumnsIgnoreExtraSpaces = 200;

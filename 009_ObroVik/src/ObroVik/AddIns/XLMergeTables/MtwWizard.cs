@@ -236,7 +236,7 @@ namespace ObroVik.AddIns.XLMergeTables
         /// </summary>
         private void setTopMost(bool active)
         {
-            if ((int)adxExcelUtils.Application.appVersion >= 15)//is Excel 2013 and greater
+            if (adxExcelUtils.Application.appVersion >= ExcelVersion.Excel2013)//is Excel 2013 and greater
             {
                 if (ActionProcess.Instance.Workbooks.Count > 1)
                 {
@@ -256,7 +256,7 @@ namespace ObroVik.AddIns.XLMergeTables
         /// </summary>
         private void setOwner()
         {
-            if ((int)adxExcelUtils.Application.appVersion >= 15)//is Excel 2013 and greater
+            if (adxExcelUtils.Application.appVersion >= ExcelVersion.Excel2013)//is Excel 2013 and greater
             {
                 adxExcelUtils.ChangeFormOwner(this);
             }

@@ -50,7 +50,7 @@ namespace ObroVik.AddIns.xlSelectByColor
 			object displayFormat = null;
 			_Excel.Interior interior;
 			_Excel.Font font;
-			if ((int)adxExcelUtils.Application.appVersion > 12) {
+			if (adxExcelUtils.Application.appVersion > ExcelVersion.Excel2007) {
 				displayFormat = firstCell.GetType().InvokeMember("DisplayFormat", BindingFlags.Instance | BindingFlags.GetProperty | BindingFlags.Public, null, firstCell, new object[] { });
 				interior = (_Excel.Interior)displayFormat.GetType().InvokeMember("Interior", BindingFlags.Instance | BindingFlags.GetProperty | BindingFlags.Public, null, displayFormat, new object[] { });
 				font = (_Excel.Font)displayFormat.GetType().InvokeMember("Font", BindingFlags.Instance | BindingFlags.GetProperty | BindingFlags.Public, null, displayFormat, new object[] { });

@@ -280,7 +280,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
                             // handed to the module through a posted window message and shown from
                             // there. The folder path is blanked when the user did not ask to open
                             // it, so that handler will not open it.
-                            if (activeForm.ActionProcess.ActionResult.WorkBookCount > 0 && (int)adxExcelUtils.Application.appVersion > 14)
+                            if (activeForm.ActionProcess.ActionResult.WorkBookCount > 0 && adxExcelUtils.Application.appVersion > ExcelVersion.Excel2010)
                             {
                                 AddinManager.Getinstance().stResultMessage = message;
                                 if (!activeForm.Options.OpenFolder) {
@@ -492,7 +492,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
                 if (ws.ProtectContents)
                 {
                     // The protected-sheet message text differs for Excel versions before 12.
-                    throw new EAdxExcelAddinWarning(((int)adxExcelUtils.Application.appVersion >= 12) ? ObroVik.AddIns.Templates.Localization.messages.ProtectedSheet : ObroVik.AddIns.Templates.Localization.messages.ProtectedSheetExcel2000);
+                    throw new EAdxExcelAddinWarning((adxExcelUtils.Application.appVersion >= ExcelVersion.Excel2007) ? ObroVik.AddIns.Templates.Localization.messages.ProtectedSheet : ObroVik.AddIns.Templates.Localization.messages.ProtectedSheetExcel2000);
                 }
 
                 try
@@ -700,7 +700,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
 
             // The key-column limit depends on the Excel version: 400 for version 12 and later, 80
             // for earlier ones. Count 410 on a newer Excel reports 10 over the limit.
-            if ((int)adxExcelUtils.Application.appVersion >= 12)
+            if (adxExcelUtils.Application.appVersion >= ExcelVersion.Excel2007)
             {
                 max_key_columns = 400;
             }

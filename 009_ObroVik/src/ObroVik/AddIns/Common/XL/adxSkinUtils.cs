@@ -11,7 +11,7 @@ namespace ObroVik.AddIns.Common.XL
 		/// <summary>Excel 2013 and later take the suite's Metro skin; older versions the Office skin of the scheme.</summary>
 		public static void SetSkinStyle(OfficeColorScheme theme)
 		{
-			if ((int)adxExcelUtils.Application.appVersion > 14)
+			if (adxExcelUtils.Application.appVersion > ExcelVersion.Excel2010)
 				UserLookAndFeel.Default.SetSkinStyle("Ixnenex_MetroXL");
 			else
 				UserLookAndFeel.Default.SetSkinStyle(theme == OfficeColorScheme.Black ? "Office 2010 Black" : theme == OfficeColorScheme.DarkGray ? "Office 2010 Silver" : "Office 2010 Blue");

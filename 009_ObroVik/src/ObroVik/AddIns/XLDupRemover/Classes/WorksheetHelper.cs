@@ -9,7 +9,7 @@ namespace ObroVik.AddIns.XLDupRemover.Classes
 		public static void CheckWorksheetIsProtected(Excel.Worksheet worksheet)
 		{
 			if (worksheet != null && worksheet.ProtectContents)
-				throw new EAdxExcelAddinWarning((int)adxExcelUtils.Application.appVersion >= 12 ? Templates.Localization.messages.ProtectedSheet : Templates.Localization.messages.ProtectedSheetExcel2000);
+				throw new EAdxExcelAddinWarning(adxExcelUtils.Application.appVersion >= ExcelVersion.Excel2007 ? Templates.Localization.messages.ProtectedSheet : Templates.Localization.messages.ProtectedSheetExcel2000);
 		}
 	}
 }
