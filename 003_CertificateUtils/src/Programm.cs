@@ -191,8 +191,8 @@ namespace CertificateUtils
                                     RegistryKey excel = officeVersionKey.OpenSubKey("Excel");
                                     if (excel != null)
                                     {
-                                        RegistryKey excelInstallEoot = excel.OpenSubKey("InstallRoot");
-                                        if (excelInstallEoot != null)
+                                        RegistryKey excelInstallRoot = excel.OpenSubKey("InstallRoot");
+                                        if (excelInstallRoot != null)
                                         {
                                             System.Diagnostics.Trace.WriteLine("GetInstalledExcelVersion = " + ver);
                                             return ver;

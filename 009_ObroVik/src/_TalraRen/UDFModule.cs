@@ -786,14 +786,14 @@ namespace _TalraRen
 				parts++;
 			}
 
-			var partToTrucate = parts < valuesList.Count ? valuesList[parts] : null;
+			var partToTruncate = parts < valuesList.Count ? valuesList[parts] : null;
 			var confinementText = string.Join(separator, valuesList.ToArray(), 0, parts);
 			// In the example above, with the separator ", ", 30000 + 2 is less than 32766. The
 			// second part is therefore cut to 32767 - 30000 - 2 - 1 = 2764 characters, and the
 			// result has 32766 characters.
-			if ((confinementText.Length + separator.Length) < xlCellCharLimit - 1 && partToTrucate != null)
+			if ((confinementText.Length + separator.Length) < xlCellCharLimit - 1 && partToTruncate != null)
 			{
-				result = string.Join(separator, confinementText, partToTrucate.Substring(0, xlCellCharLimit - confinementText.Length - separator.Length - 1));
+				result = string.Join(separator, confinementText, partToTruncate.Substring(0, xlCellCharLimit - confinementText.Length - separator.Length - 1));
 				return;
 			}
 
@@ -830,11 +830,11 @@ namespace _TalraRen
 				parts++;
 			}
 
-			var partToTrucate = parts < valuesList.Count ? valuesList[parts] : null;
+			var partToTruncate = parts < valuesList.Count ? valuesList[parts] : null;
 			var confinementText = string.Join(separator, valuesList.ToArray(), 0, parts);
-			if ((confinementText.Length + separator.Length) < xlCellCharLimit - 1 && partToTrucate != null)
+			if ((confinementText.Length + separator.Length) < xlCellCharLimit - 1 && partToTruncate != null)
 			{
-				result = string.Join(separator, confinementText, partToTrucate.Substring(0, xlCellCharLimit - confinementText.Length - separator.Length - 1));
+				result = string.Join(separator, confinementText, partToTruncate.Substring(0, xlCellCharLimit - confinementText.Length - separator.Length - 1));
 				return;
 			}
 

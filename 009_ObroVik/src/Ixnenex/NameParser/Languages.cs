@@ -37,7 +37,7 @@ namespace Ixnenex.NameParser
 			return pair.Key != null ? pair.Value : null;
 		}
 
-		public static string FindLastnamePreffix(string key)
+		public static string FindLastnamePrefix(string key)
 		{
 			var pair = language.LastnamePrefixes.FirstOrDefault(k => k.Key == key);
 			return pair.Key != null ? pair.Value : null;

@@ -406,8 +406,8 @@ namespace _TalraRen.AutoBackupTool
 		private void buttonShowProperties_Click(object sender, EventArgs e)
 		{
 			string backupId = AutoBackup.GetBackupId();
-			string orignalFileName = AutoBackup.GetOriginalFileName();
-			MessageBox.Show(backupId + Environment.NewLine + orignalFileName);
+			string originalFileName = AutoBackup.GetOriginalFileName();
+			MessageBox.Show(backupId + Environment.NewLine + originalFileName);
 		}
 
 		private void AutoBackupAlert_SizeChanged(object sender, EventArgs e)

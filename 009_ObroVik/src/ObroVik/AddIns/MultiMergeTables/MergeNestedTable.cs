@@ -100,7 +100,7 @@ namespace ObroVik.AddIns.MultiMergeTables
             if (values != null)
             {
                 // проверяем какие-то ячейки были не пустые
-                var colsCout = masterTable.Columns.Count;
+                var colsCount = masterTable.Columns.Count;
                 var emptyCount = isEmpty.Count(item => item == 1);
                 // If every row has data the array is used as is; if none has, nothing is inserted.
                 if (emptyCount < rowsCount)
@@ -108,13 +108,13 @@ namespace ObroVik.AddIns.MultiMergeTables
                     if (emptyCount > 0)
                     {
                         // удаляем пустые строки
-                        var v = (object[,])Array.CreateInstance(typeof(object), new int[] { emptyCount, colsCout }, new int[] { 1, 1 });
+                        var v = (object[,])Array.CreateInstance(typeof(object), new int[] { emptyCount, colsCount }, new int[] { 1, 1 });
                         var count = 1;
                         for (var i = 1; i <= rowsCount; i++)
                         {
                             if (isEmpty[i - 1] == 1)
                             {
-                                for (var c = 1; c <= colsCout; c++)
+                                for (var c = 1; c <= colsCount; c++)
                                 {
                                     v[count, c] = values[i, c];
                                 }

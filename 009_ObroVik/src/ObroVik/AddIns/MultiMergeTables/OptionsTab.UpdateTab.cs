@@ -112,10 +112,10 @@ namespace ObroVik.AddIns.MultiMergeTables
             // The scenario is prepared before the backup check so that check and the outside-data
             // check both see the current wizard choices.
             ActionProcess.Instance.PrepareWizardScenario(ActionProcess.Instance.WizardScenario);
-            var dalogResult = ActionProcess.Instance.CheckBackupCopy();
+            var dialogResult = ActionProcess.Instance.CheckBackupCopy();
             // Only Yes or No from the backup prompt lets the wizard go on; any other result, such
             // as Cancel, stops on this step.
-            bool cont = dalogResult == System.Windows.Forms.DialogResult.Yes || dalogResult == System.Windows.Forms.DialogResult.No;
+            bool cont = dialogResult == System.Windows.Forms.DialogResult.Yes || dialogResult == System.Windows.Forms.DialogResult.No;
             if (cont)
             {
                 // Data outside the table is only checked when rows or a column will be added,

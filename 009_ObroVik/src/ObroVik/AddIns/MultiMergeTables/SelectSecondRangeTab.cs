@@ -137,7 +137,7 @@ namespace ObroVik.AddIns.MultiMergeTables
             setSelectedSheetNode(masterSheet);
         }
 
-        private void UpdateSheetNodeSates(TableNodesList nodes)
+        private void UpdateSheetNodeStates(TableNodesList nodes)
         {
             if (nodes != null)
             {
@@ -146,7 +146,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                     SheetInfo si = node.Tag as SheetInfo;
                     if (si != null)
                         node.State = ActionProcess.Instance.IsMaster(si) ? ControlState.Checked : ControlState.Default;
-                    UpdateSheetNodeSates(node.Nodes);
+                    UpdateSheetNodeStates(node.Nodes);
                 }
             }
         }

@@ -919,7 +919,7 @@ namespace ObroVik.AddIns.XLConsolidate
               AddinManager.Logger.AddMessage("Ixnenex: ExcelWorkbook.Open error: " + exc.Message);
               AddinManager.Logger.AddMessage("Ixnenex: ExcelWorkbook.Open.Log error: " + log);
             }
-            bool openingFileSucceded = false;
+            bool openingFileSucceeded = false;
             if (excelFile != null)
             {
               AddinManager.Logger.AddMessage("Ixnenex: (excelFile != null)");
@@ -946,7 +946,7 @@ namespace ObroVik.AddIns.XLConsolidate
                     AddinManager.Logger.AddMessage("Ixnenex: ExcelWorkbook.Open hidden sheet: ...");
                   }
                 }
-                openingFileSucceded = true;
+                openingFileSucceeded = true;
               }
               else
               {
@@ -955,7 +955,7 @@ namespace ObroVik.AddIns.XLConsolidate
 
               excelFile.Dispose();
             }
-            if (!openingFileSucceded)
+            if (!openingFileSucceeded)
             {
               AddinManager.Logger.AddMessage("Ixnenex: ExcelWorkbook.Open (excelFile == null)");
               // In this fallback Excel opens the file, so afterwards its main windows are disabled

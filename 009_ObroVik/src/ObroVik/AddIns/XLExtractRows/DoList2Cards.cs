@@ -312,11 +312,11 @@ namespace ObroVik.AddIns.XLExtractRows
                     // fewer sheets will actually be made.
                     if (_boToMultipleSheets && SourceRows.Count > 10)
                     {
-                        DialogResult drMessageAnsver = Messages.ShowInformation(hwndWizard,
+                        DialogResult drMessageAnswer = Messages.ShowInformation(hwndWizard,
                             "You have selected to create more than 10 new worksheets.\n" +
                             "Please note that it will take some time for the add-in to transpose data.",
                             "Extract Data");
-                        if (drMessageAnsver == DialogResult.Cancel)
+                        if (drMessageAnswer == DialogResult.Cancel)
                         {
                             largeSheetCount = true;
                             return;
@@ -417,11 +417,11 @@ namespace ObroVik.AddIns.XLExtractRows
                     // equals the number of data rows.
                     if (_boToMultipleSheets && (_inSourceRows - _inHeaderRows) > 10)
                     {
-                        DialogResult drMessageAnsver = Messages.ShowInformation(hwndWizard,
+                        DialogResult drMessageAnswer = Messages.ShowInformation(hwndWizard,
                             "You have selected to create more than 10 new worksheets.\n" +
                             "Please note that it will take some time for the add-in to transpose data.",
                             "Extract Data");
-                        if (drMessageAnsver == DialogResult.Cancel)
+                        if (drMessageAnswer == DialogResult.Cancel)
                         {
                             largeSheetCount = true;
                             return;
@@ -604,7 +604,7 @@ namespace ObroVik.AddIns.XLExtractRows
         private Microsoft.Office.Interop.Excel.Worksheet CreateSheet(Microsoft.Office.Interop.Excel.Workbook book,
             Microsoft.Office.Interop.Excel.Worksheet sheetAfter,
             string stName,
-            bool boReleaceSheetAfter,
+            bool boReleaseSheetAfter,
             bool boNotCreateSheetIfNewBook)
         {
             Microsoft.Office.Interop.Excel.Worksheet worksheetTarget =
@@ -653,7 +653,7 @@ namespace ObroVik.AddIns.XLExtractRows
                 }
             } while (boCanBreak == false);
 
-            if (boReleaceSheetAfter)
+            if (boReleaseSheetAfter)
             {
                 adxUtils.ReleaseComObject(sheetAfter);
             }

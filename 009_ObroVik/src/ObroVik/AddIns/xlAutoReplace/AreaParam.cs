@@ -51,7 +51,7 @@ namespace ObroVik.AddIns.xlAutoReplace
         /// <summary>
         /// Area in square units; the default -1 by -1 rectangle gives 1, not 0 or a negative.
         /// </summary>
-        public int Squad
+        public int Area
         {
             get
             {

@@ -102,18 +102,18 @@ namespace ObroVik.AddIns.xlAutoReplace
 
         public static String MessagePromptByTag(String tag)
         {
-            String mesage = String.Empty;
+            String message = String.Empty;
             // Unknown tags return an empty string.
             switch (tag)
             {
                 case "1":
-                    mesage = messages.msgSelectSourceMessage;
+                    message = messages.msgSelectSourceMessage;
                     break;
                 case "2":
-                    mesage = messages.msgSelectKeywordMessage;
+                    message = messages.msgSelectKeywordMessage;
                     break;
             }
-            return mesage;
+            return message;
         }
 
         /// <summary>

@@ -290,9 +290,9 @@ namespace ObroVik.AddIns.xlCardView
         /// </summary>
         internal static void ProcessVisibleRange(Range selection, bool newWorkbook, Action<_Workbook, Range> action)
         {
-            var visialbleCells = selection.SpecialCells(XlCellType.xlCellTypeVisible);
+            var visibleCells = selection.SpecialCells(XlCellType.xlCellTypeVisible);
 
-            if (visialbleCells != null)
+            if (visibleCells != null)
             {
                 // With newWorkbook set, the scratch sheet goes into a fresh workbook instead of
                 // the source one.
@@ -304,7 +304,7 @@ namespace ObroVik.AddIns.xlCardView
                     {
                         try
                         {
-                            visialbleCells.Copy();
+                            visibleCells.Copy();
                             Range destination = XL.adxWorksheetUtils.GetCells(sheet, 1, 1);
 
                             destination.PasteSpecial(XlPasteType.xlPasteAll,
@@ -346,7 +346,7 @@ namespace ObroVik.AddIns.xlCardView
                             XL.adxExcelUtils.Application.DisplayAlerts = true;
                             Marshal.ReleaseComObject(sheet);
                             Marshal.ReleaseComObject(wb);
-                            Marshal.ReleaseComObject(visialbleCells);
+                            Marshal.ReleaseComObject(visibleCells);
                         }
                     }
                 }

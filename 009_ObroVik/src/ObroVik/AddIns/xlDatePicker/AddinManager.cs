@@ -25,7 +25,7 @@ namespace ObroVik.AddIns.xlDatePicker
 	{
 		private bool ribbonCreated;
 		private bool pickerEnabledInfo;
-		private AsyncDispatcher asyncDispather;
+		private AsyncDispatcher asyncDispatcher;
 		private xlSmartTagController smartTagController;
 		private ExcelHelper.CellWrapper sourceCellObj;
 
@@ -94,7 +94,7 @@ namespace ObroVik.AddIns.xlDatePicker
 			module.AddinInitialize += OnAddinInitialize;
 			module.AddinStartupComplete += OnAddinStartupComplete;
 			module.AddinFinalize += OnAddinFinalize;
-			asyncDispather = new AsyncDispatcher();
+			asyncDispatcher = new AsyncDispatcher();
 		}
 
 		private void OnAddinInitialize(object sender, EventArgs e)
@@ -131,9 +131,9 @@ namespace ObroVik.AddIns.xlDatePicker
 			if (adxExcelUtils.Application == null)
 				return;
 
-			if (asyncDispather != null)
-				asyncDispather.Dispose();
-			asyncDispather = null;
+			if (asyncDispatcher != null)
+				asyncDispatcher.Dispose();
+			asyncDispatcher = null;
 
 			if (smartTagController != null)
 				smartTagController.Dispose();
@@ -337,7 +337,7 @@ namespace ObroVik.AddIns.xlDatePicker
 
 		public void PostCallback(AsyncHandler callback, object param, int delay = 0)
 		{
-			asyncDispather.PostCallback(callback, param, delay);
+			asyncDispatcher.PostCallback(callback, param, delay);
 		}
 		
 		private void DoShowPicker()

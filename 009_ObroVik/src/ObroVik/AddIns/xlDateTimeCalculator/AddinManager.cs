@@ -100,7 +100,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
       Microsoft.Office.Interop.Excel.Range oldSelection = null;
       Microsoft.Office.Interop.Excel.Range workingRange = null;
       string oldSelectionAddress = String.Empty;
-      object currFromat = null;
+      object currFormat = null;
       object currFormula = null;
 
       CultureInfo origCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
@@ -149,8 +149,8 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         // The address, format and formula are captured before any dialog opens. The cancel branch
         // later writes them back.
         Work_adress = ObroVik.AddIns.XL.adxRangeUtils.GetLocalAddress(workingRange, true);
-        currFromat = workingRange.NumberFormat;
-        object fromula = CellValue.GetValue(workingRange);
+        currFormat = workingRange.NumberFormat;
+        object formula = CellValue.GetValue(workingRange);
         currFormula = workingRange.Formula;
 
         // ADDIN-1153
@@ -198,7 +198,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             bIsParsable = true;
           }
         }
-        else if (fromula != null)
+        else if (formula != null)
         {
           startCellValueResult = Messages.ShowQuestion(AddinIcon, Localization.messages.msgStartCellHaveValue, Localization.strings.ProductNameShort, MessageBoxButtons.YesNo, "");
         }
@@ -214,7 +214,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         {
           // The form runs under en-US, and finally resets the culture even if the form throws.
           System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
-          frm = new xutMainForm(Work_adress, currFormula, currFromat, bIsParsable);
+          frm = new xutMainForm(Work_adress, currFormula, currFormat, bIsParsable);
           frm.CurrentSheetName = currentSheetName;
           frm.CurrentBookName = currentBookName;
 
@@ -234,7 +234,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
           workingRange = ObroVik.AddIns.XL.adxRangeUtils.GetRangeByAddressLocal(Work_adress);
           workingRange.NumberFormat = "General";
           workingRange.Formula = currFormula;
-          workingRange.NumberFormat = currFromat;
+          workingRange.NumberFormat = currFormat;
           workingRange.Formula = currFormula;
           oldSelection = ObroVik.AddIns.XL.adxRangeUtils.GetRangeByAddressLocal(oldSelectionAddress);
           // The original selection is reselected only if it covered more than one cell.

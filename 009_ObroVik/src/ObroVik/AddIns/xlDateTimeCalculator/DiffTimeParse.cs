@@ -372,7 +372,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			try
 			{
 				var countDD = Regex.Matches(input, abs.Replace("(", ""), RegexOptions.None).Count;
-				var lenghOF = abs.Length;
+				var lengthOf = abs.Length;
 				int start = 0, stop = 0;
 				int open = 0, close = 0;
 				int quot = 0;
@@ -380,7 +380,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 				{
 					open = 1; close = 0;
 					start = input.IndexOf(abs, start);
-					stop = start = start + lenghOF;
+					stop = start = start + lengthOf;
 					do
 					{
 						if (quot == 0 && input[stop] == '\'') { ++quot; }

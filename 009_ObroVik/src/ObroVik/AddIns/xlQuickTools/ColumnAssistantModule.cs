@@ -89,7 +89,7 @@ namespace ObroVik.AddIns.xlQuickTools {
 
     public override void OnRibbonButtonClick(object sender, IRibbonControl control, bool pressed) {
       if (sender == rbColumnAssistant) {
-        showColumnAssinstantForm();
+        showColumnAssistantForm();
       }
       base.OnRibbonButtonClick(sender, control, pressed);
     }
@@ -120,7 +120,7 @@ namespace ObroVik.AddIns.xlQuickTools {
     /// Returns at once if an active pane already exists, so repeated clicks do not reopen it or
     /// create another backup.
     /// </summary>
-    private void showColumnAssinstantForm() {
+    private void showColumnAssistantForm() {
       if (AddinManager.Getinstance().TaskPaneItem.TaskPaneInstance != null && (AddinManager.Getinstance().TaskPaneItem.TaskPaneInstance as ColumnAssistantPane).Active)
         return;
 

@@ -79,7 +79,7 @@ namespace ObroVik.AddIns.xlQuickTools {
 
         public override void OnAddinModuleAddinBeginShutdown(object sender, EventArgs e) {
             base.OnAddinModuleAddinBeginShutdown(sender, e);
-            EnadleTracking(false);
+            EnableTracking(false);
         }
 
         public override void OnRibbonButtonClick(object sender, IRibbonControl control, bool pressed) {
@@ -101,7 +101,7 @@ namespace ObroVik.AddIns.xlQuickTools {
                         cbUseTracker.State = ADXMsoButtonState.adxMsoButtonUp;
                         mbUseTracker.State = ADXMsoButtonState.adxMsoButtonUp;
                     }
-                    EnadleTracking(false);
+                    EnableTracking(false);
                 }
                 else {
                     if(Reg != null)
@@ -197,13 +197,13 @@ namespace ObroVik.AddIns.xlQuickTools {
                 cbUseTracker.State = ADXMsoButtonState.adxMsoButtonUp;
                 mbUseTracker.State = ADXMsoButtonState.adxMsoButtonUp;
             }
-            EnadleTracking(APressed);
+            EnableTracking(APressed);
             if(adxRibbonTab.Visible) {
                 Reg.TrackerActivated = APressed;
             }
         }
 
-        private void EnadleTracking(bool AEnabled) {
+        private void EnableTracking(bool AEnabled) {
             if(AEnabled) {
                 // The hook is created once and reused; a new popup and CellInfo are created on
                 // every enable.

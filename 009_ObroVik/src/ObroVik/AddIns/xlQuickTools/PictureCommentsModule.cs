@@ -46,7 +46,7 @@ namespace ObroVik.AddIns.xlQuickTools {
     private void addPictureComment(Microsoft.Office.Interop.Excel.Range commentedCell, string imagePath) {
       AddinManager.Logger.AddMessage(" #### PictureCommentsModule.AddPictureComment");
       Microsoft.Office.Interop.Excel.Comment commentToUpdate = null;
-      Microsoft.Office.Interop.Excel.Shape commentShapeToUpadte = null;
+      Microsoft.Office.Interop.Excel.Shape commentShapeToUpdate = null;
       Microsoft.Office.Interop.Excel.FillFormat commentFillFormat = null;
       try {
         commentToUpdate = commentedCell.Comment;
@@ -57,15 +57,15 @@ namespace ObroVik.AddIns.xlQuickTools {
           commentToUpdate = commentedCell.Comment;
         }
         if (commentToUpdate != null) {
-          commentShapeToUpadte = commentToUpdate.Shape;
-          if (commentShapeToUpadte != null) {
-            commentFillFormat = commentShapeToUpadte.Fill;
+          commentShapeToUpdate = commentToUpdate.Shape;
+          if (commentShapeToUpdate != null) {
+            commentFillFormat = commentShapeToUpdate.Fill;
             if (commentFillFormat != null) {
               // The image is opened only to read its size and is disposed before Excel reads the
               // file, so the file is not left locked.
               System.Drawing.Image img = System.Drawing.Image.FromFile(imagePath);
-              commentShapeToUpadte.Width = img.Width;
-              commentShapeToUpadte.Height = img.Height;
+              commentShapeToUpdate.Width = img.Width;
+              commentShapeToUpdate.Height = img.Height;
               img.Dispose();
               commentFillFormat.UserPicture(imagePath);
               if(!encloseWithSpace) commentToUpdate.Text(" ");
@@ -81,8 +81,8 @@ namespace ObroVik.AddIns.xlQuickTools {
       finally {
         if (commentToUpdate != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(commentToUpdate);
         commentToUpdate = null;
-        if (commentShapeToUpadte != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(commentShapeToUpadte);
-        commentShapeToUpadte = null;
+        if (commentShapeToUpdate != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(commentShapeToUpdate);
+        commentShapeToUpdate = null;
         if (commentFillFormat != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(commentFillFormat);
         commentFillFormat = null;
       }

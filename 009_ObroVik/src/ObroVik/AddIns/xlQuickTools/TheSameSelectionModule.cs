@@ -14,7 +14,7 @@ namespace ObroVik.AddIns.xlQuickTools
         /// This holds the last saved selection address in the local format. It is empty until a
         /// range is first saved, and while it is empty nothing is restored.
         /// </summary>
-        private string resotredRangeAddress = string.Empty;
+        private string restoredRangeAddress = string.Empty;
 
         public ADXRibbonButton rbUseTheSameSelection
         {
@@ -126,7 +126,7 @@ namespace ObroVik.AddIns.xlQuickTools
                 // selected is still the one restored.
                 if (selectedRange != null)
                 {
-                    resotredRangeAddress = adxRangeUtils.GetLocalAddress(selectedRange);
+                    restoredRangeAddress = adxRangeUtils.GetLocalAddress(selectedRange);
                 }
             }
             catch (Exception ex)
@@ -150,7 +150,7 @@ namespace ObroVik.AddIns.xlQuickTools
                 return;
             }
             AddinManager.Logger.AddMessage(" #### TheSameSelectionModule.RestoreSelection");
-            if (resotredRangeAddress == string.Empty)
+            if (restoredRangeAddress == string.Empty)
             {
                 return;
             }
@@ -159,7 +159,7 @@ namespace ObroVik.AddIns.xlQuickTools
             {
                 // The address can fail to resolve on the sheet being activated. Any exception is
                 // logged, and the activation goes on without a selection change.
-                range = adxRangeUtils.GetRangeByAddressLocal(resotredRangeAddress);
+                range = adxRangeUtils.GetRangeByAddressLocal(restoredRangeAddress);
                 if (range != null)
                 {
                     adxRangeUtils.SelectRange(range);

@@ -717,7 +717,7 @@ namespace ObroVik.AddIns.xlSumByColor
 	[System.Runtime.InteropServices.ComVisible(false)]
 	internal class sbcExcelUtils
 	{
-		internal static Microsoft.Office.Interop.Excel.Range GetSeletedDataColumn()
+		internal static Microsoft.Office.Interop.Excel.Range GetSelectedDataColumn()
 		{
 			Microsoft.Office.Interop.Excel.Range range = null;
 			Microsoft.Office.Interop.Excel.Range range2 = null;
@@ -733,7 +733,7 @@ namespace ObroVik.AddIns.xlSumByColor
 			}
 			catch (Exception e)
 			{
-				AddinManager.Logger.AddException("GetSeletedDataColumn()", e);
+				AddinManager.Logger.AddException("GetSelectedDataColumn()", e);
 			}
 			finally
 			{
@@ -769,7 +769,7 @@ namespace ObroVik.AddIns.xlSumByColor
 			}
 			catch (Exception e)
 			{
-				AddinManager.Logger.AddException("GetSeletedDataColumn()", e);
+				AddinManager.Logger.AddException("GetSelectedDataColumn()", e);
 			}
 			// The plain selection is also the fallback here when auto-expansion throws.
 			if (range == null)

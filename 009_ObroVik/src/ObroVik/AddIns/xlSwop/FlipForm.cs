@@ -24,7 +24,7 @@ namespace ObroVik.AddIns.xlSwop {
             get { return formType; }
         }
 
-        internal FlipForm(string rirstRangeLocalAddress, FlipFormType flipFormType, AdxThreadInfo info) {
+        internal FlipForm(string firstRangeLocalAddress, FlipFormType flipFormType, AdxThreadInfo info) {
             this.formType = flipFormType;
             InitializeComponent();
 

@@ -276,7 +276,7 @@ namespace ObroVik.AddIns.xlSwop
         /// Dimension check whose warning also lists each range's address with its row and column
         /// counts.
         /// </summary>
-        private bool compareRangeDemension()
+        private bool compareRangeDimension()
         {
             Excel.Range firstRange = null;
             Excel.Range secondRange = null;

@@ -64,7 +64,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
     {
         private bool trimSpaces;
         private bool skipEmpty;
-        private string keySeaparator;
+        private string keySeparator;
         private SearchIndexSort sortState;
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
         {
             this.trimSpaces = trimSpaces;
             this.skipEmpty = skipEmpty;
-            this.keySeaparator = keySeparator;
+            this.keySeparator = keySeparator;
             Items = new List<SearchItem>();
         }
         public SearchItem AddKey(int rowIndex, object[] keyData)
@@ -102,7 +102,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
             {
                 // Cells {"a", null, "b"} with separator ";" give "a;;b" when skipEmpty is off, and
                 // "a;b" when it is on.
-                string key = string.Join(keySeaparator, keys);
+                string key = string.Join(keySeparator, keys);
                 SearchItem item = new SearchItem() { Row = rowIndex, Content = key };
                 Items.Add(item);
                 return item;
@@ -252,10 +252,10 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
                     {
                         if (d1 == null || d2 == null)
                             return 1;
-                        int comareResult = d1.State.CompareTo(d2.State);
-                        if (comareResult == 0)
-                            comareResult = d1.Row.CompareTo(d2.Row);
-                        return comareResult;
+                        int compareResult = d1.State.CompareTo(d2.State);
+                        if (compareResult == 0)
+                            compareResult = d1.Row.CompareTo(d2.Row);
+                        return compareResult;
                     });
                     break;
             }

@@ -558,7 +558,7 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
                         // Both arguments receive the same comparison column, so only the second is
                         // read. The two key column lists are filled in step, which keeps index i
                         // in the first table paired with index i in the second.
-                        Func<СomparisonColumn, СomparisonColumn, bool> assigColumn = (caseSensitiveMatch, caseInsensitiveMatch) =>
+                        Func<СomparisonColumn, СomparisonColumn, bool> assignColumn = (caseSensitiveMatch, caseInsensitiveMatch) =>
                         {
                             masterColumnData = new ColumnData { Name = caseInsensitiveMatch.Table1Column.Name, Index = caseInsensitiveMatch.Table1Column.NumberInOrder };
                             this._actionProcess.FirstSourceCTR.KeyColumns.Add(masterColumnData);
@@ -568,7 +568,7 @@ namespace ObroVik.AddIns.XLDupRemover.Actions
                         };
                         foreach (СomparisonColumn column in this.scenario.СomparisonColumns)
                         {
-                            assigColumn(column, column);
+                            assignColumn(column, column);
                         }
                     }
                     firstSourceDataRange = this._actionProcess.FirstSourceCTR.Item.GetDataRange();

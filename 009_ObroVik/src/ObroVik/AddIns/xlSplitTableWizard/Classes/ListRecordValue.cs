@@ -13,6 +13,6 @@ namespace ObroVik.AddIns.xlSplitTableWizard.Classes
     {
         public Range ConditionRange { get; set; }
         public Workbook ConditionWorkBook { get; set; }
-        public Worksheet ConditonWorkSheet { get; set; }
+        public Worksheet ConditionWorkSheet { get; set; }
     }
 }

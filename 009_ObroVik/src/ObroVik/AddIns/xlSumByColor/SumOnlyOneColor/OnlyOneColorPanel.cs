@@ -283,21 +283,21 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
                 // Result rows stretch from their own left edge to the preview's inner line on the
                 // right. Width minus left, minus the right margin, minus the line indent gives the
                 // usable width.
-                int resutWidth = this.Width
+                int resultWidth = this.Width
                     - calculateItemSum.Left
                     - (this.Width - colorCellPreview.Left - colorCellPreview.Width)         /* Indent with window Right margin */
                     - colorCellPreview.DrawLinesIndent                                      /* To be on the same level with Color preview lines */
                     ;
 
-                calculateItemSum.Size=new Size(resutWidth,calculateItemSum.Height);
-                calculateItemCount.Size=new Size(resutWidth,calculateItemCount.Height);
-                calculateItemCountA.Size=new Size(resutWidth,calculateItemCountA.Height);
-                calculateItemCountColor.Size=new Size(resutWidth,calculateItemCountColor.Height);
-                calculateItemAverage.Size=new Size(resutWidth,calculateItemAverage.Height);
-                calculateItemAverageA.Size=new Size(resutWidth,calculateItemAverageA.Height);
-                calculateItemAverageColor.Size=new Size(resutWidth,calculateItemAverageColor.Height);
-                calculateItemMax.Size=new Size(resutWidth,calculateItemMax.Height);
-                calculateItemMin.Size=new Size(resutWidth,calculateItemMin.Height);
+                calculateItemSum.Size=new Size(resultWidth,calculateItemSum.Height);
+                calculateItemCount.Size=new Size(resultWidth,calculateItemCount.Height);
+                calculateItemCountA.Size=new Size(resultWidth,calculateItemCountA.Height);
+                calculateItemCountColor.Size=new Size(resultWidth,calculateItemCountColor.Height);
+                calculateItemAverage.Size=new Size(resultWidth,calculateItemAverage.Height);
+                calculateItemAverageA.Size=new Size(resultWidth,calculateItemAverageA.Height);
+                calculateItemAverageColor.Size=new Size(resultWidth,calculateItemAverageColor.Height);
+                calculateItemMax.Size=new Size(resultWidth,calculateItemMax.Height);
+                calculateItemMin.Size=new Size(resultWidth,calculateItemMin.Height);
 
                 // make Paste buttons location depending on CalulateItem width
                 calculateItemSum.PasteBottonWidth = resultWidth0;
