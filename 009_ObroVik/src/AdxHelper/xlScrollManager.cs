@@ -10,9 +10,9 @@ namespace AdxHelper
 	[ComVisible(false)]
 	public class ScrollInfo : EventArgs
 	{
-		public ScrollInfo(IntPtr mainWindow, SyteRen orientaion, int position) { MainWindow = mainWindow; Orientaion = orientaion; Position = position; }
+		public ScrollInfo(IntPtr mainWindow, SyteRen orientation, int position) { MainWindow = mainWindow; Orientation = orientation; Position = position; }
 		public IntPtr MainWindow { get; private set; }
-		public SyteRen Orientaion { get; private set; }
+		public SyteRen Orientation { get; private set; }
 		public int Position { get; private set; }
 	}
 

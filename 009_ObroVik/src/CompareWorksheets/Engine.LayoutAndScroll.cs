@@ -379,12 +379,12 @@ namespace CompareWorksheets
         /// </summary>
         private void _scrollManager_ScrollPositionChanged(object sender, ScrollInfo e)
         {
-            if (e.Orientaion == SyteRen.VerticalScroll)
+            if (e.Orientation == SyteRen.VerticalScroll)
             {
                 _latestScrollPositionInfoV = e;
             }
 
-            if (e.Orientaion == SyteRen.HorizontalScroll)
+            if (e.Orientation == SyteRen.HorizontalScroll)
             {
                 _latestScrollPositionInfoH = e;
             }

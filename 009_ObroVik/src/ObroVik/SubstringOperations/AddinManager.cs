@@ -131,7 +131,7 @@ namespace ObroVik.SubstringOperations
 			this.module = mainModule.Instance;
 
 			this.module.AddinInitialize += new ADXEvents_EventHandler(this.onModule_AddinInitialize);
-			this.module.AddinFinalize += new ADXEvents_EventHandler(this.module_AddinFinilize);
+			this.module.AddinFinalize += new ADXEvents_EventHandler(this.module_AddinFinalize);
 
 			this.module.AddinStartupComplete += new ObroVik.MSO.ADXEvents_EventHandler(this.onModule_AddinStartupComplete);
 
@@ -147,7 +147,7 @@ namespace ObroVik.SubstringOperations
         {
             bool creatingUserControl = (this.module as IMainModule).GetUserControl();
         }
-        private void module_AddinFinilize(object sender, EventArgs e)
+        private void module_AddinFinalize(object sender, EventArgs e)
         {
         }
 

@@ -57,7 +57,7 @@ namespace ObroVik.SubstringOperations
             {
                 // Each removal takes the match plus its delimiter; for "a,b" with match "a" and
                 // delimiter ",", two characters go.
-                retVal = retVal.Remove(listWithoutDuplicates[k].index, listWithoutDuplicates[k].length + listWithoutDuplicates[k].dilimiter.Length);
+                retVal = retVal.Remove(listWithoutDuplicates[k].index, listWithoutDuplicates[k].length + listWithoutDuplicates[k].delimiter.Length);
             }
 
             // A cell counts once as changed, however many matches it had.

@@ -10,12 +10,12 @@ namespace ObroVik.SubstringOperations
         public int index;
         public int length;
         public string replace;
-        public string dilimiter;
+        public string delimiter;
 
-        internal Position(string value, string dilimiter, int index, int length, string replace) 
+        internal Position(string value, string delimiter, int index, int length, string replace) 
         {
             this.value = value;
-            this.dilimiter = dilimiter;
+            this.delimiter = delimiter;
             this.index = index;
             this.length = length;
             this.replace = replace;

@@ -40,7 +40,7 @@ namespace ObroVik.AddIns.FindAndReplace {
     internal bool enableTaskPane = false;
     private bool ribbonCreated;
     internal int inRibbon = -1;
-    private bool isOfficce2013;
+    private bool isOffice2013;
     private bool fEditMode;
 
     /// <summary>Gets an object containing all the application settings.</summary>
@@ -398,7 +398,7 @@ namespace ObroVik.AddIns.FindAndReplace {
       // Only Excel 2010 and earlier listen for workbook close, which hides the pane. Later
       // versions only enable the focus-based edit-mode tracking in OnHookMessage.
       if (adxExcelUtils.Application.appVersion > ExcelVersion.Excel2010) {
-        isOfficce2013 = true;
+        isOffice2013 = true;
       }
       else {
         connectExcelEvents();
@@ -545,8 +545,8 @@ namespace ObroVik.AddIns.FindAndReplace {
           }
         }
 
-        if (isOfficce2013) {
-          // Runs only for Excel later than 2010 (isOfficce2013). A focus move from a workbook
+        if (isOffice2013) {
+          // Runs only for Excel later than 2010 (isOffice2013). A focus move from a workbook
           // window (class EXCEL7) to one of these edit-related windows marks the start of in-cell
           // editing. While editing, the find form's controls are disabled.
           if ((msg.Msg == WinAPI.WM_SETFOCUS) && !fEditMode && NativeMethods.WinAPI.GetWindowClassName(msg.WParam) == "EXCEL7") {

@@ -32,7 +32,7 @@ namespace ObroVik.AddIns.FindAndReplace {
         /// True when the Excel version is above 14. Edit-mode tracking and closing the form with
         /// the last workbook depend on it.
         /// </summary>
-        private bool isOfficce2013;
+        private bool isOffice2013;
 
         private ObroVik.MSO.ADXRibbonTab adxRibbonTab;
         private ObroVik.MSO.ADXRibbonGroup adxRibbonGroup1;
@@ -757,7 +757,7 @@ namespace ObroVik.AddIns.FindAndReplace {
             }
 
             if ((int)adxExcelUtils.Application.appVersion > 14) {
-                this.isOfficce2013 = true;
+                this.isOffice2013 = true;
             }
             // The shortcut starts disabled, so the stored choice is applied only if it has already
             // been enabled.
@@ -776,7 +776,7 @@ namespace ObroVik.AddIns.FindAndReplace {
         /// <summary>
         /// Returns IntPtr.Zero for every message, so the hook only observes. WM_DESTROY of an
         /// "EXCEL7" window counts as a workbook window closing. The edit-mode tracking below runs
-        /// only when isOfficce2013 is set.
+        /// only when isOffice2013 is set.
         /// </summary>
         IntPtr OnHookMessage(Message msg) {
             if ((this.ExcelApp == null)) {
@@ -790,7 +790,7 @@ namespace ObroVik.AddIns.FindAndReplace {
                     this.WorkbookRefresh();
                 }
             }
-            if (this.isOfficce2013) {
+            if (this.isOffice2013) {
                 // fEditMode makes DoBeforeCellEdit run once per entry. Further messages 7 are
                 // ignored until a matching message 8 clears the flag.
                 if ((msg.Msg == 7) && (this.fEditMode == false)) {
@@ -834,7 +834,7 @@ namespace ObroVik.AddIns.FindAndReplace {
                 return;
             }
             // on Excel 2013
-            if (this.isOfficce2013) {
+            if (this.isOffice2013) {
                 if (this.singleForm == null || this.singleForm.Visible == false) {
                     return;
                 }

@@ -95,7 +95,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                         // this branch is skipped for every later book on both sides.
                         if (i == 0 && scenario.UseCurrentWorkbook && string.IsNullOrEmpty(scenario.UseActiveWorkbookForThisFilePath))
                         {
-                            adxWorkbookUtils.ProcessActiveWorbook(activeWorkbook =>
+                            adxWorkbookUtils.ProcessActiveWorkbook(activeWorkbook =>
                             {
                                 bookInfo = new WorkbookInfo(activeWorkbook);
                                 // The recorded value is the scenario's stored path, not the live
@@ -107,7 +107,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                         }
                         else if(book.FilePath == scenario.UseActiveWorkbookForThisFilePath)//user select not the first book
                         {
-                            adxWorkbookUtils.ProcessActiveWorbook(activeWorkbook =>
+                            adxWorkbookUtils.ProcessActiveWorkbook(activeWorkbook =>
                             {
                                 bookInfo = new WorkbookInfo(activeWorkbook);
                             });
@@ -158,7 +158,7 @@ namespace ObroVik.AddIns.MultiMergeTables
 
                         if (i == 0 && scenario.UseCurrentWorkbook && string.IsNullOrEmpty(scenario.UseActiveWorkbookForThisFilePath))
                         {
-                            adxWorkbookUtils.ProcessActiveWorbook(activeWorkbook =>
+                            adxWorkbookUtils.ProcessActiveWorkbook(activeWorkbook =>
                             {
                                 bookInfo = new WorkbookInfo(activeWorkbook);
                                 scenario.UseActiveWorkbookForThisFilePath = book.FilePath; //we do not know the full path yet, but the object is the same
@@ -166,7 +166,7 @@ namespace ObroVik.AddIns.MultiMergeTables
                         }
                         else if (book.FilePath == scenario.UseActiveWorkbookForThisFilePath)//user select not the first book
                         {
-                            adxWorkbookUtils.ProcessActiveWorbook(activeWorkbook =>
+                            adxWorkbookUtils.ProcessActiveWorkbook(activeWorkbook =>
                             {
                                 bookInfo = new WorkbookInfo(activeWorkbook);                                
                             });

@@ -42,7 +42,7 @@ namespace ObroVik.AddIns.MultiMergeTables {
         /// Only rows still marked Duplicated are taken, and each is switched to Joined, so a row
         /// handed to a second range is not added again.
         /// </summary>
-        internal MergeDuplicateRange(MergeDuplicateTable owner, List<MergeDataRow> duplicates, int columsCount)
+        internal MergeDuplicateRange(MergeDuplicateTable owner, List<MergeDataRow> duplicates, int columnsCount)
         {
             rows = new List<MergeDataRow>();
 
@@ -59,8 +59,8 @@ namespace ObroVik.AddIns.MultiMergeTables {
             {
                 // The buffer is 1-based in both dimensions to match the arrays Excel returns and
                 // accepts for a range value; with no duplicates it stays null.
-                values = (object[,])Array.CreateInstance(typeof(object), new int[2] { rows.Count, columsCount }, new int[2] { 1, 1 });
-                // The status mark goes in the last buffer column, so columsCount must already
+                values = (object[,])Array.CreateInstance(typeof(object), new int[2] { rows.Count, columnsCount }, new int[2] { 1, 1 });
+                // The status mark goes in the last buffer column, so columnsCount must already
                 // include room for it when the option is on.
                 statusColumn = Options.Instance.AddStatusColumn ? values.GetLength(1) : -1;
                 // All rows in the block share the master row they joined to; the first one's

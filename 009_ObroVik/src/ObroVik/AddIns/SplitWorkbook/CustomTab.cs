@@ -218,7 +218,7 @@ namespace ObroVik.AddIns.SplitWorkbook
                 else
                     node.Checked = newValue.Value;
                 if (tree is MyTable)
-                    (tree as MyTable).UpdateHaderCheckBoxState();
+                    (tree as MyTable).UpdateHeaderCheckBoxState();
             }
         }
       

@@ -49,7 +49,7 @@ namespace ObroVik.AddIns.SplitWorkbook
 
             // The header reflects only visible nodes, so it must be recomputed after the filter
             // changes.
-            tree.UpdateHaderCheckBoxState();
+            tree.UpdateHeaderCheckBoxState();
         }
 
         private void DoHandleSpacePressed()
@@ -314,7 +314,7 @@ namespace ObroVik.AddIns.SplitWorkbook
                 this.labelSelectedKeyColumnsCount.Text = string.Format(Localization.ui.TabSelectSheetsSelectedSheetsNumberLabel, checkedColumns);
                 this.wizard.buttonNext.Enabled = checkedColumns > 0;
 
-                tree.UpdateHaderCheckBoxState();
+                tree.UpdateHeaderCheckBoxState();
             }, e.Node, 100);
         }
 
@@ -593,7 +593,7 @@ namespace ObroVik.AddIns.SplitWorkbook
     }
     class MyTable : Table
     {
-        internal void UpdateHaderCheckBoxState()
+        internal void UpdateHeaderCheckBoxState()
         {
             // With no visible nodes both flags stay true and the header shows Checked.
             bool anyUnchecked = true;

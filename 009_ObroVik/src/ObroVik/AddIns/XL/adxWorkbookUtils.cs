@@ -37,7 +37,7 @@ namespace ObroVik.AddIns.XL
 		/// <summary>
 		/// Hands the active workbook to action; nothing happens when no book is open.
 		/// </summary>
-		public static void ProcessActiveWorbook(Action<Excel.Workbook> action)
+		public static void ProcessActiveWorkbook(Action<Excel.Workbook> action)
 		{
 			Excel.Workbook book = App.ActiveWorkbook;
 			if (book != null) action(book);

@@ -191,13 +191,13 @@ namespace ObroVik.AddIns.XLDupRemover
             {
                 this.owner.ActionProcess.BeforeStart += new ActionProcess.ActionProcessEvent(this.onActionProcess_BeforeStart);
                 this.owner.ActionProcess.ProcessRows += new ActionProcess.ActionProcessEvent(this.onActionProcess_ProcessRows);
-                initializeUserObjetcs();
+                initializeUserObjects();
                 this.comboBoxAction.SelectedIndex = processActionToComboBoxItemIndex(this.owner.Options.QuickRemove_ProcessAction);
                 this.table.Focus();
             }, null, 20);
         }
 
-        private void initializeUserObjetcs()
+        private void initializeUserObjects()
         {
          	// The active sheet is a COM object and is released in finally, even when the
          	// protection check throws.

@@ -34,7 +34,7 @@ namespace ObroVik.AddIns.XLMergeTables
         /// Takes only rows still marked Duplicated and flips them to Joined, so a row is claimed by
         /// at most one range. With none left, values stays null and the range writes nothing.
         /// </summary>
-        internal MergeDuplicateRange(MergeDuplicateTable owner, List<MergeDataRow> duplicates, int columsCount)
+        internal MergeDuplicateRange(MergeDuplicateTable owner, List<MergeDataRow> duplicates, int columnsCount)
         {
             rows = new List<MergeDataRow>();
 
@@ -51,7 +51,7 @@ namespace ObroVik.AddIns.XLMergeTables
             {
                 // One-based bounds match what Excel returns and expects from Range.Value, so
                 // indexes run 1..rows and 1..columns.
-                values = (Object[,])Array.CreateInstance(typeof(Object), new int[]{rows.Count, columsCount}, new int[]{1, 1});
+                values = (Object[,])Array.CreateInstance(typeof(Object), new int[]{rows.Count, columnsCount}, new int[]{1, 1});
                 // The status column is the last column of the block, e.g. 5 columns gives status
                 // at index 5; -1 means no status column.
                 statusColumn = Options.Instance.AddStatusColumn ? values.GetLength(1) : -1;

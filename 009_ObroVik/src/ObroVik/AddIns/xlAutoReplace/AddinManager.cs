@@ -87,7 +87,7 @@ namespace ObroVik.AddIns.xlAutoReplace {
 
             // add addin module level events handlers
             module.AddinInitialize += new ObroVik.MSO.ADXEvents_EventHandler(module_AddinInitialize);
-            module.AddinFinalize += new ObroVik.MSO.ADXEvents_EventHandler(module_AddinFinilize);
+            module.AddinFinalize += new ObroVik.MSO.ADXEvents_EventHandler(module_AddinFinalize);
             module.OnError += new ObroVik.MSO.ADXError_EventHandler(module_OnError);
         }
 
@@ -245,7 +245,7 @@ namespace ObroVik.AddIns.xlAutoReplace {
             }
         }
 
-        private void module_AddinFinilize(object sender, EventArgs e) {
+        private void module_AddinFinalize(object sender, EventArgs e) {
             if (adxExcelUtils.Application == null) return;
             if (!IsCollection) {
                 FormsManager.DisposeStatic();

@@ -1046,7 +1046,7 @@ namespace ObroVik.AddIns.xlDataManager
             events = mainModule.GetEvents();
             module = mainModule.Instance;
             this.module.AddinInitialize += new ADXEvents_EventHandler(onModule_AddinInitialize);
-            this.module.AddinFinalize += new ADXEvents_EventHandler(module_AddinFinilize);
+            this.module.AddinFinalize += new ADXEvents_EventHandler(module_AddinFinalize);
             this.module.AddinStartupComplete += new ADXEvents_EventHandler(onModule_AddinStartupComplete);
             this.module.AddinBeginShutdown += new ADXEvents_EventHandler(onModule_AddinBeginShutdown);
         }
@@ -1099,7 +1099,7 @@ namespace ObroVik.AddIns.xlDataManager
         /// The task panes are disposed only by the instance that created them, which is the
         /// standalone instance.
         /// </summary>
-        private void module_AddinFinilize(object finObj, EventArgs e)
+        private void module_AddinFinalize(object finObj, EventArgs e)
         {
             if (adxExcelUtils.Application == null)
                 return;            

@@ -22,8 +22,8 @@ namespace ObroVik.AddIns.xlDatePicker
 		/// <summary>
 		/// Fade distances in pixels, 300 outer and 150 inner; Show rescales both for DPI.
 		/// </summary>
-		private int alphaDistantion1 = 300;
-		private int alphaDistantion2 = 150;
+		private int alphaDistance1 = 300;
+		private int alphaDistance2 = 150;
 		private Color highlightColor = Color.FromArgb(211, 240, 224);
 		private Color backColor = Color.White;
 		private bool highlighted;
@@ -127,8 +127,8 @@ namespace ObroVik.AddIns.xlDatePicker
 
 			Context = context;
 			backColor = this.BackColor;
-			this.alphaDistantion1 = Context.GetDPISize(300);
-			this.alphaDistantion2 = Context.GetDPISize(150);
+			this.alphaDistance1 = Context.GetDPISize(300);
+			this.alphaDistance2 = Context.GetDPISize(150);
 
 			this.Size = new Size(Context.GetDPISize(SideSize), Context.GetDPISize(SideSize));
 
@@ -202,7 +202,7 @@ namespace ObroVik.AddIns.xlDatePicker
 			DPIAwareAPI.SetThreadDPIContext(this.ParentHandle);
 
 			Point p = this.Location;
-			double dist = ObroVik.AddIns.xlDatePicker.Utils.GetDistantion(
+			double dist = ObroVik.AddIns.xlDatePicker.Utils.GetDistance(
 				new Point(p.X + this.Width / 2, p.Y + this.Height / 2), Control.MousePosition);
 
 			if (reset)
@@ -210,17 +210,17 @@ namespace ObroVik.AddIns.xlDatePicker
 				this.Alpha = 100;
 				// A reset restores full opacity and latches fading only if the mouse is already
 				// near.
-				this.controlAlpha = dist < this.alphaDistantion2;
+				this.controlAlpha = dist < this.alphaDistance2;
 				return;
 			}
 
-			if (dist < this.alphaDistantion2)
+			if (dist < this.alphaDistance2)
 			{
 				this.controlAlpha = true;
 			}
 			if (this.controlAlpha)
 			{
-				double d = ((dist - alphaDistantion2) * 100) / (alphaDistantion1 - alphaDistantion2);
+				double d = ((dist - alphaDistance2) * 100) / (alphaDistance1 - alphaDistance2);
 				if (d < 0)
 				{
 					d = 0;

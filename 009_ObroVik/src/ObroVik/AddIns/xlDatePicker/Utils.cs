@@ -147,7 +147,7 @@ namespace ObroVik.AddIns.xlDatePicker
 		}
 		#endregion
 
-		public static double GetDistantion(Point p1, Point p2)
+		public static double GetDistance(Point p1, Point p2)
 		{
 			return Math.Sqrt(
 				(p2.X - p1.X) * (p2.X - p1.X) +

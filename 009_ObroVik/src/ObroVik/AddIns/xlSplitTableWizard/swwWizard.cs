@@ -176,7 +176,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
             connectButtonHandlers();
 
             // Options must exist before ActionProcess, which takes it. The process events are
-            // hooked before initializeUserObjetcs so the starting tab sees a fully wired process.
+            // hooked before initializeUserObjects so the starting tab sees a fully wired process.
             Options = new Classes.AppOptions();
 
             // The key-rows option counts as on when KeyRowsPerSegment is positive. For example, 0
@@ -191,7 +191,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
             ActionProcess.AfterFinish += onActionProcess_AfterFinish;
             ActionProcess.ProcessRows += onActionProcess_ProcessRows;
             
-            initializeUserObjetcs();
+            initializeUserObjects();
 
             UpdateState(threadInfo);
 
@@ -363,7 +363,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
             }
 
             // This is posted with a delay so it runs after the constructor's call to
-            // initializeUserObjetcs, which sets SelectionManager.Enabled to true. The deferred
+            // initializeUserObjects, which sets SelectionManager.Enabled to true. The deferred
             // false therefore wins. AsyncDispatcher is null after DestroyHandle, so this method
             // must not run after that.
             AsyncDispatcher.PostCallback("Disable_SelectionManager", new AdxHelper.AsyncHandler(delegate (object param)
@@ -396,7 +396,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
             return 0;
         }
        
-        private void initializeUserObjetcs()
+        private void initializeUserObjects()
         {
             // The wizard opens on the scenarios tab only when saved scenarios exist; otherwise it
             // starts at table selection.

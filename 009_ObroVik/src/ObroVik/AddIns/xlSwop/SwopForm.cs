@@ -290,14 +290,14 @@ namespace ObroVik.AddIns.xlSwop
                 }
 
                 int rowCount1;
-                int colunmCount1;
+                int columnCount1;
                 int rowCount2;
-                int colunmCount2;
-                if (!swpExcelUtils.CompareRangeDimensions(firstRange, secondRange, out rowCount1, out colunmCount1, out rowCount2, out colunmCount2))
+                int columnCount2;
+                if (!swpExcelUtils.CompareRangeDimensions(firstRange, secondRange, out rowCount1, out columnCount1, out rowCount2, out columnCount2))
                 {
                     Messages.ShowWarning(AddinImages.swap_all_16_64, messages.msgWarningCompareRanges + Environment.NewLine +
-                        string.Format("{0}:rows={1},columns={2}", firstRange.get_Address(), rowCount1, colunmCount1) + Environment.NewLine +
-                        string.Format("{0}:rows={1},columns={2}", secondRange.get_Address(), rowCount2, colunmCount2),
+                        string.Format("{0}:rows={1},columns={2}", firstRange.get_Address(), rowCount1, columnCount1) + Environment.NewLine +
+                        string.Format("{0}:rows={1},columns={2}", secondRange.get_Address(), rowCount2, columnCount2),
                         stringsSwap.ProductName);
                     return false;
                 }
@@ -376,10 +376,10 @@ namespace ObroVik.AddIns.xlSwop
             }
 
             int rowCount1;
-            int colunmCount1;
+            int columnCount1;
             int rowCount2;
-            int colunmCount2;
-            if (!swpExcelUtils.CompareRangeDimensions(firstRange, secondRange, out rowCount1, out colunmCount1, out rowCount2, out colunmCount2))
+            int columnCount2;
+            if (!swpExcelUtils.CompareRangeDimensions(firstRange, secondRange, out rowCount1, out columnCount1, out rowCount2, out columnCount2))
             {
                 Messages.ShowWarning(AddinImages.swap_all_16_64, messages.msgWarningCompareRanges, stringsSwap.ProductName);
                 return false;

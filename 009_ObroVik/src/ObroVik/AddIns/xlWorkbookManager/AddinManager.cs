@@ -35,7 +35,7 @@ namespace ObroVik.AddIns.xlWorkbookManager
         internal bool enableTaskPane;
         internal WBManagerForm singleForm;
         private bool fEditMode;
-        private bool isOfficce2013;
+        private bool isOffice2013;
         private CallWndProcHook messageHook;
         /// <summary>
         /// While true, the protected-view handlers leave the ribbon button untouched.
@@ -167,7 +167,7 @@ namespace ObroVik.AddIns.xlWorkbookManager
                 // Edit-mode tracking is done only when the Excel version is above 2010. fEditMode
                 // ensures before/after edit each fire once per transition rather than on every
                 // repeated focus message.
-                if (isOfficce2013)
+                if (isOffice2013)
                 {
                     if (msg.Msg == WinAPI.WM_SETFOCUS && !fEditMode)
                     {
@@ -260,7 +260,7 @@ namespace ObroVik.AddIns.xlWorkbookManager
         }
 
         /// <summary>
-        /// Sets isOfficce2013 for versions above 2010, which switches StartForm to the floating
+        /// Sets isOffice2013 for versions above 2010, which switches StartForm to the floating
         /// form and turns on edit-mode tracking in the hook. Skipped when Excel is not under user
         /// control, leaving the flag false.
         /// </summary>
@@ -284,7 +284,7 @@ namespace ObroVik.AddIns.xlWorkbookManager
 
                 if (adxExcelUtils.Application.appVersion > ExcelVersion.adxExcel2010)
                 {
-                    isOfficce2013 = true;
+                    isOffice2013 = true;
                 }
             }
         }

@@ -124,7 +124,7 @@ namespace ObroVik.AddIns.XLExtractRows.Forms
 				this.StartingRange = (Range)ObroVik.AddIns.Common.XL.adxExcelUtils.Application.Selection;
 				this.LoadFormOptions();
 
-				this.InitializeUserObjetcs(threadInfo);
+				this.InitializeUserObjects(threadInfo);
 				this.SetDpiScaling();
 			}
 			finally
@@ -253,7 +253,7 @@ namespace ObroVik.AddIns.XLExtractRows.Forms
 			base.WndProc(ref msg);
 		}
 
-		private void InitializeUserObjetcs(AdxThreadInfo threadInfo)
+		private void InitializeUserObjects(AdxThreadInfo threadInfo)
 		{
 			this.pcMain.ShowTabHeader = DevExpress.Utils.DefaultBoolean.False;
 			this.pcMain.SelectedTabPage = this.tsWelcome;

@@ -696,7 +696,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
                         // Target colors are read again from the picked cell before every
                         // calculation, so a cell that was recolored since it was picked is used
                         // with its current colors.
-                        DoCollorChange();
+                        DoColorChange();
                         _controller.DoSumByColorWithProgress(CallSource.TaskPaneButton, dataRange);
                         // The data range is reselected after the calculation, and the COM
                         // reference is then released in finally even if the calculation throws.
@@ -765,7 +765,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
         /// Takes the target colors from the cell picked for color. A bad or unreadable pick is
         /// logged, the user is warned, and no exception escapes.
         /// </summary>
-        internal void DoCollorChange()
+        internal void DoColorChange()
         {
             if (AddinManager.LaunchConditionsCheck()) return;
             if (Controller != null)

@@ -530,7 +530,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
 
             if (e.Item == selectRangeControllerItemColor)
             {
-                onlyOneColorPanel.DoCollorChange();
+                onlyOneColorPanel.DoColorChange();
             }
 
             if (e.Item == selectRangeControllerItem)
@@ -615,7 +615,7 @@ namespace ObroVik.AddIns.xlSumByColor.SumOnlyOneColor
                                     }
 
                                     selectRangeControllerItemColor.SetRange(rr, true);
-                                    onlyOneColorPanel.DoCollorChange();
+                                    onlyOneColorPanel.DoColorChange();
 
                                     // A non-automatic font color selects the Font tab and font
                                     // color type; otherwise the background tab is used, so a cell
