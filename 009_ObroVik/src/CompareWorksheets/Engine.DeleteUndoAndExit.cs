@@ -786,10 +786,10 @@ namespace CompareWorksheets
         }
 
         
-        internal void DoSaveCloseAndRemainChanges(ITaskPaneBase parentTaskPane, bool isWorkboookClosed = false)
+        internal void DoSaveCloseAndRemainChanges(ITaskPaneBase parentTaskPane, bool isWorkbookClosed = false)
         {
             DisableScrollManager();
-            _isWorkbookClosed = isWorkboookClosed;
+            _isWorkbookClosed = isWorkbookClosed;
 
             // The panes are hidden and CanShowTaskpanes is cleared first, so that window events
             // during saving do not bring them back.
@@ -826,10 +826,10 @@ namespace CompareWorksheets
 
             Reset();
         }
-        internal void DoSaveCloseAndRollbackChanges(ITaskPaneBase parentTaskPane, bool isWorkboookClosed = false)
+        internal void DoSaveCloseAndRollbackChanges(ITaskPaneBase parentTaskPane, bool isWorkbookClosed = false)
         {
             DisableScrollManager();
-            _isWorkbookClosed = isWorkboookClosed;
+            _isWorkbookClosed = isWorkbookClosed;
 
             // OneDrive-backed workbooks take a separate rollback path. Both paths run on a worker
             // thread behind a marquee progress dialog.
@@ -838,13 +838,13 @@ namespace CompareWorksheets
             else
                 FormProgress.DialogExecuteThread(RunRollbackChanges, parentTaskPane, Localization.strings.ProductNameShort, Localization.ui.progressTextSaving, Localization.ui.progressTextCancelling, null, ProgressBarStyle.Marquee, false);
         }
-        internal void DoRestoreFromBackup(ITaskPaneBase parentTaskPane, bool isWorkboookClosed = false)
+        internal void DoRestoreFromBackup(ITaskPaneBase parentTaskPane, bool isWorkbookClosed = false)
         {
             // Restoring is only possible after a backup finished. Both files are checked before
             // anything else changes, so a missing file leaves the session open and intact.
             if (_backupCompleted)
             {
-                _isWorkbookClosed = isWorkboookClosed;
+                _isWorkbookClosed = isWorkbookClosed;
                 if (!File.Exists(_workbook1BackupPath))
                 {
                     Messages.ShowError(AddinImages.compare_worksheets_all_16_64, "Error: " + Environment.NewLine + Localization.messages.msgFileNotFound + " - " + _workbook1BackupPath, Localization.strings.ProductNameShort);

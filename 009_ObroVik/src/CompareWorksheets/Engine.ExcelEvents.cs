@@ -580,11 +580,11 @@ namespace CompareWorksheets
                                     {
                                         WindowUtils.LayoutWindow(newWindow, Options.Book2Position, false);
                                     }
-                                    Excel.Range targetReange = AppCurrentRange1.GetExcelRange();
-                                    if (targetReange != null)
+                                    Excel.Range targetRange = AppCurrentRange1.GetExcelRange();
+                                    if (targetRange != null)
                                     {
-                                        targetReange.Select();
-                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(targetReange);
+                                        targetRange.Select();
+                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(targetRange);
                                     }
                                     paneBase1 = FindTaskPaneInstance(TaskPaneItem1, (x) => { return ((x as ITaskPaneBase).ID == "1" && (x as ITaskPaneBase).Visible); });
                                     // The pane for the new window may not exist yet. The flag asks
@@ -631,11 +631,11 @@ namespace CompareWorksheets
                                         WindowUtils.LayoutWindow(newWindow, Options.Book2Position, true);
                                     }
                                     else { WindowUtils.LayoutWindow(newWindow, Options.Book1Position, true); }
-                                    Excel.Range targetReange = AppCurrentRange2.GetExcelRange();
-                                    if (targetReange != null)
+                                    Excel.Range targetRange = AppCurrentRange2.GetExcelRange();
+                                    if (targetRange != null)
                                     {
-                                        targetReange.Select();
-                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(targetReange);
+                                        targetRange.Select();
+                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(targetRange);
                                     }
                                     paneBase2 = FindTaskPaneInstance(TaskPaneItem2, (x) => { return ((x as ITaskPaneBase).ID == "2" && (x as ITaskPaneBase).Visible); });
                                     if (paneBase2 == null)

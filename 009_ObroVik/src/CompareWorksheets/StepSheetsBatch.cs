@@ -1130,19 +1130,19 @@ namespace CompareWorksheets
                             // and hidden sheets never appear.
                             if ((worksheet.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible) && (worksheet.Type == Microsoft.Office.Interop.Excel.XlSheetType.xlWorksheet))
                             {
-                                TableNode worsheetNode = workbookNode.Nodes.Add(new object[1] { worksheet.Name });
+                                TableNode worksheetNode = workbookNode.Nodes.Add(new object[1] { worksheet.Name });
                                 // A protected sheet is tagged -1, which the check and draw
                                 // handlers treat as disabled.
                                 if (adxWorksheetUtils.IsProtected(worksheet as Microsoft.Office.Interop.Excel.Worksheet))
                                 {
-                                    worsheetNode.Tag = -1;
-                                    worsheetNode.SetTooltip(this.tcWorksheet.FieldName, Localization.messages.msgWorksheetProtected);
-                                    worsheetNode.SetTooltip(this.tcRange.FieldName, Localization.messages.msgWorksheetProtected);
+                                    worksheetNode.Tag = -1;
+                                    worksheetNode.SetTooltip(this.tcWorksheet.FieldName, Localization.messages.msgWorksheetProtected);
+                                    worksheetNode.SetTooltip(this.tcRange.FieldName, Localization.messages.msgWorksheetProtected);
                                 }
-                                else if ((this.owner.WorkbookInfoMaster != null) && (this.owner.WorkbookInfoMaster.RangeWrapper != null) && (worsheetNode.ParentNode.Tag.ToString() == this.owner.WorkbookInfoMaster.WorkbookFullName) && (worksheet.Name == this.owner.WorkbookInfoMaster.Sheet))
+                                else if ((this.owner.WorkbookInfoMaster != null) && (this.owner.WorkbookInfoMaster.RangeWrapper != null) && (worksheetNode.ParentNode.Tag.ToString() == this.owner.WorkbookInfoMaster.WorkbookFullName) && (worksheet.Name == this.owner.WorkbookInfoMaster.Sheet))
                                 {
-                                    worsheetNode.SetTooltip(this.tcWorksheet.FieldName, Localization.messages.msgMasterSheet);
-                                    worsheetNode.SetTooltip(this.tcRange.FieldName, Localization.messages.msgMasterSheet);
+                                    worksheetNode.SetTooltip(this.tcWorksheet.FieldName, Localization.messages.msgMasterSheet);
+                                    worksheetNode.SetTooltip(this.tcRange.FieldName, Localization.messages.msgMasterSheet);
                                 }
                             }
                         }

@@ -309,7 +309,7 @@ namespace ObroVik.AddIns.FindAndReplace {
 		/// The error search cannot be combined with the other parts of a cell. Their checks are
 		/// saved and cleared when errors are turned on, and put back when errors are turned off.
 		/// </summary>
-		private void updateChecknState(bool checkErrors) {
+		private void updateCheckState(bool checkErrors) {
 			if (checkErrors) {
 				valueIsChecked = checkBoxValue.Checked;
 				formulaIsChecked = checkBoxFormula.Checked;
@@ -342,11 +342,11 @@ namespace ObroVik.AddIns.FindAndReplace {
 		}
 		
 		/// <summary>
-		/// updateChecknState runs first so the look-in state and the description see the checkboxes
+		/// updateCheckState runs first so the look-in state and the description see the checkboxes
 		/// after they were changed.
 		/// </summary>
 		private void onCheckBoxError_CheckedChanged(Object sender, EventArgs e) {
-			updateChecknState(checkBoxError.Checked);
+			updateCheckState(checkBoxError.Checked);
 
 			updateLookInState();
 			updateOptionsDescription();

@@ -277,9 +277,9 @@ public class Scenario
         }
         if (ScenarioType == ScenarioType.MergeSeveralTablesFromSingleLookupTable)
         {
-            foreach (var MastertBook in MasterBooks)
+            foreach (var masterBook in MasterBooks)
             {
-                MastertBook.Sheets.RemoveAll(sh => sh.IsAdditionalTable == true);
+                masterBook.Sheets.RemoveAll(sh => sh.IsAdditionalTable == true);
             }
             this.MasterBooks.RemoveAll(b => b.IsAdditionalTable == true);
         }
@@ -576,35 +576,35 @@ public class Scenario
     /// Compares only column names, position by position; order matters and NumberInOrder is
     /// ignored. Books and sheets are not compared.
     /// </summary>
-    public bool CompareChangeSettings(Scenario anotheScenario )
+    public bool CompareChangeSettings(Scenario anotherScenario )
     {
 
-        if (this.MatchingColumns.Count != anotheScenario.MatchingColumns.Count)
+        if (this.MatchingColumns.Count != anotherScenario.MatchingColumns.Count)
             return false;
-        if (this.UpdatedColumns.Count != anotheScenario.UpdatedColumns.Count)
+        if (this.UpdatedColumns.Count != anotherScenario.UpdatedColumns.Count)
             return false;
-        if (this.AddedColumns.Count != anotheScenario.AddedColumns.Count)
+        if (this.AddedColumns.Count != anotherScenario.AddedColumns.Count)
             return false;
 
         for (int i = 0; i < MatchingColumns.Count; i++)
         {
-            if (this.MatchingColumns[i].MainTableColumn.Name != anotheScenario.MatchingColumns[i].MainTableColumn.Name)
+            if (this.MatchingColumns[i].MainTableColumn.Name != anotherScenario.MatchingColumns[i].MainTableColumn.Name)
                 return false;
-            if (this.MatchingColumns[i].LookupTableColumn.Name != anotheScenario.MatchingColumns[i].LookupTableColumn.Name)
+            if (this.MatchingColumns[i].LookupTableColumn.Name != anotherScenario.MatchingColumns[i].LookupTableColumn.Name)
                 return false;
         }
             
         for (int i = 0; i < UpdatedColumns.Count; i++)
         {
-            if (this.UpdatedColumns[i].MainTableColumn.Name != anotheScenario.UpdatedColumns[i].MainTableColumn.Name)
+            if (this.UpdatedColumns[i].MainTableColumn.Name != anotherScenario.UpdatedColumns[i].MainTableColumn.Name)
                 return false;
-            if (this.UpdatedColumns[i].LookupTableColumn.Name != anotheScenario.UpdatedColumns[i].LookupTableColumn.Name)
+            if (this.UpdatedColumns[i].LookupTableColumn.Name != anotherScenario.UpdatedColumns[i].LookupTableColumn.Name)
                 return false;
         }
 
         for (int i = 0; i < AddedColumns.Count; i++)
         {
-            if (this.AddedColumns[i].LookupTableColumn.Name != anotheScenario.AddedColumns[i].LookupTableColumn.Name)
+            if (this.AddedColumns[i].LookupTableColumn.Name != anotherScenario.AddedColumns[i].LookupTableColumn.Name)
                 return false;
         }
 

@@ -1270,7 +1270,7 @@ namespace ObroVik.AddIns.xlCellInspector
         /// Returns true when every window is minimized or when the workbook has no windows. The
         /// walk stops at the first window that is not minimized.
         /// </summary>
-        private bool IsWorkbookMininmized(_Workbook wb)
+        private bool IsWorkbookMinimized(_Workbook wb)
         {
             bool? minimized = null;
             EnumWorkbookWindows(wb, window =>
@@ -1332,7 +1332,7 @@ namespace ObroVik.AddIns.xlCellInspector
             // show that workbook.
             this.getWorkbookByNode(this.treeContent.FocusedNode, wb =>
             {
-                if (this.IsWorkbookMininmized(wb))
+                if (this.IsWorkbookMinimized(wb))
                     this.SetWorkbookState(wb, XlWindowState.xlNormal);
             });
                         
@@ -1503,7 +1503,7 @@ namespace ObroVik.AddIns.xlCellInspector
         {
             this.getWorkbookByNode(this.treeContent.FocusedNode, wb =>
              {
-                 if (this.IsWorkbookMininmized(wb))
+                 if (this.IsWorkbookMinimized(wb))
                      this.SetWorkbookState(wb, XlWindowState.xlNormal);
              });
             
@@ -1782,7 +1782,7 @@ namespace ObroVik.AddIns.xlCellInspector
         {
             this.getWorkbookByNode(this.treeContent.FocusedNode, wb =>
             {
-                if (this.IsWorkbookMininmized(wb))
+                if (this.IsWorkbookMinimized(wb))
                     this.SetWorkbookState(wb, XlWindowState.xlNormal);
             });
            

@@ -45,7 +45,7 @@ namespace ObroVik.AddIns.xlCrossSelection
                 // zooms the X and Y factors can differ slightly from each other.
                 ZoomScale = new PointF(
                     (float)Math.Truncate(DefaultColumnWidth * DPI / 72f * z) / (float)Math.Truncate(DefaultColumnWidth * DPI / 72f),
-                    (float)Math.Truncate(DefaultRowHeigt * DPI / 72f * z) / (float)Math.Truncate(DefaultRowHeigt * DPI / 72f)
+                    (float)Math.Truncate(DefaultRowHeight * DPI / 72f * z) / (float)Math.Truncate(DefaultRowHeight * DPI / 72f)
                 );
             }
         }
@@ -99,7 +99,7 @@ namespace ObroVik.AddIns.xlCrossSelection
             }
         }
 
-        public const float DefaultRowHeigt = 14.4f;
+        public const float DefaultRowHeight = 14.4f;
         public const float DefaultColumnWidth = 48f;
 
         private List<RectangleF> selectedAreas;

@@ -146,7 +146,7 @@ namespace ObroVik.AddIns.xlDataManager
                 SuspendLayout();
 
                 int buttonIndent = ObroVik.AddIns.Common.DPIUtils.GetDefaultPanelRightIndent(DPI);
-                int defaultEditorWidthDirrerence = DPIUtils.GetDPISize(defaultEditorWidthDiff, DPI);
+                int defaultEditorWidthDifference = DPIUtils.GetDPISize(defaultEditorWidthDiff, DPI);
 
                 int secondEditorLocation = DPIUtils.GetDPISize(defaultSecondEditorLocation, DPI);
                 int secondLabelLocation = DPIUtils.GetDPISize(defaultSecondLabelLocation, DPI);
@@ -157,8 +157,8 @@ namespace ObroVik.AddIns.xlDataManager
                 // leaves values unscaled and ContentWidth is 338, each box is 338/2 - 70 = 99
                 // wide. The "and" label then sits at 169 + 30 = 199 and the last-delimiter box at
                 // 169 + 58 = 227.
-                comboBoxFirstDelimiter.Size = new Size(owner.ContentWidth / 2 - defaultEditorWidthDirrerence, comboBoxFirstDelimiter.Height);
-                comboBoxLastDelimiter.Size = new Size(owner.ContentWidth / 2 - defaultEditorWidthDirrerence, comboBoxLastDelimiter.Height);
+                comboBoxFirstDelimiter.Size = new Size(owner.ContentWidth / 2 - defaultEditorWidthDifference, comboBoxFirstDelimiter.Height);
+                comboBoxLastDelimiter.Size = new Size(owner.ContentWidth / 2 - defaultEditorWidthDifference, comboBoxLastDelimiter.Height);
 
                 labelLastDelimiter.Location = new Point(owner.ContentWidth / 2 + secondLabelLocation, labelLastDelimiter.Location.Y);
                 comboBoxLastDelimiter.Location = new Point(owner.ContentWidth / 2 + secondEditorLocation, comboBoxLastDelimiter.Location.Y);

@@ -195,7 +195,7 @@ namespace ObroVik.AddIns.xlDataManager
 
             string splitStringByReplace = comboBoxMask.Text;
 
-            int splitStringLenght = splitStringByReplace.Length;
+            int splitStringLength = splitStringByReplace.Length;
 
             // True while the last element holds literal text that the next literal character
             // should be appended to. It is false after an asterisk or an escape, so the next
@@ -203,7 +203,7 @@ namespace ObroVik.AddIns.xlDataManager
             bool noAsterisk = true;
 
             bool esc = false;
-            for (int i = 0; i < splitStringLenght; i++)
+            for (int i = 0; i < splitStringLength; i++)
             {
                 char currentSymbol = splitStringByReplace[i];
 
@@ -217,7 +217,7 @@ namespace ObroVik.AddIns.xlDataManager
                     // A tilde directly before an asterisk escapes it. The tilde is dropped, and
                     // the asterisk becomes a literal that starts its own element. Example:
                     // "*a~*b*" gives ["", "a", "*b", ""].
-                    if (currentSymbol == '~' && i + 1 < splitStringLenght && splitStringByReplace[i + 1] == '*')
+                    if (currentSymbol == '~' && i + 1 < splitStringLength && splitStringByReplace[i + 1] == '*')
                     {
                         esc = true;
                         noAsterisk = false;

@@ -837,12 +837,12 @@ namespace ObroVik.AddIns.xlDatePicker
                     int freeArea = areaBounds.Width - margin.Horizontal - intervalSize;
                     int takenArea = visCtrls.Sum(p => p.Stretching ? 0 : p.DefaultWidth); //стретчеры не должны влиять на занятое место при расчёте
 
-                    int avaiableArea = freeArea - takenArea;
+                    int availableArea = freeArea - takenArea;
                     // If the fixed children already overflow the area, stretchers get zero size
                     // rather than a negative width. The fixed children still keep their
                     // DefaultWidth and extend past the area.
-                    if (avaiableArea < 0)
-                        avaiableArea = 0;
+                    if (availableArea < 0)
+                        availableArea = 0;
                     int x = areaBounds.Left + margin.Left;
                     // Far and Center alignment only apply when nothing stretches. With a
                     // stretcher, the row fills the width and always starts at the left margin.
@@ -865,7 +865,7 @@ namespace ObroVik.AddIns.xlDatePicker
                             // after fixed widths, margins and intervals. With 100 pixels free and
                             // 3 stretchers, each gets 33, and the 1 pixel remainder is left unused
                             // at the far end.
-                            int width = avaiableArea / stretchCount;
+                            int width = availableArea / stretchCount;
                             child.Bounds = new Rectangle(x, y, width, h);
                             x += width + interval.X; //устанавливаем x для позиции следующего контрола
                         }
@@ -885,9 +885,9 @@ namespace ObroVik.AddIns.xlDatePicker
                     int freeArea = areaBounds.Height - margin.Vertical - intervalSize;
                     int takenArea = visCtrls.Sum(p => p.Stretching ? 0 : p.DefaultHeight);
 
-                    int avaiableArea = freeArea - takenArea;
-                    if (avaiableArea < 0)
-                        avaiableArea = 0;
+                    int availableArea = freeArea - takenArea;
+                    if (availableArea < 0)
+                        availableArea = 0;
                     int y = areaBounds.Top + margin.Top;
                     foreach (GraphicControl child in visCtrls)
                     {
@@ -898,7 +898,7 @@ namespace ObroVik.AddIns.xlDatePicker
                         {
                             // Same integer split as the horizontal case. For 50 free pixels and 2
                             // stretchers, each is 25 high.
-                            int height = avaiableArea / stretchCount;
+                            int height = availableArea / stretchCount;
                             child.Bounds = new Rectangle(areaBounds.Left + margin.Left, y, w, height);
                             y += height + interval.Y; //устанавливаем y для позиции следующего контрола
                         }

@@ -151,7 +151,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
         // Remembers the last value that passed validation, so Leave can restore it when the new
         // entry is rejected.
         tempTextEdbtnSaveToFile = textBoxSaveTo.Text.Trim();
-        if(isValidPatchName(tempTextEdbtnSaveToFile, out finalPath))
+        if(isValidPathName(tempTextEdbtnSaveToFile, out finalPath))
         {
           tempTextEdbtnSaveToFile = finalPath;
         }
@@ -173,7 +173,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
     /// the result is false. An input with no backslash is treated as a bare file name and placed in
     /// Documents without making the result false.
     /// </summary>
-    private bool isValidPatchName(string textPath, out string finalPath)
+    private bool isValidPathName(string textPath, out string finalPath)
     {
       bool result = true;
       string text = textPath.Trim();
@@ -295,7 +295,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
         string finalPath = string.Empty;
         // On failure the previous good value is restored and focus is pulled back, so the user
         // cannot leave the box holding an invalid path.
-        if(isValidPatchName(textBoxSaveTo.Text.Trim(), out finalPath))
+        if(isValidPathName(textBoxSaveTo.Text.Trim(), out finalPath))
         {
           textBoxSaveTo.Text = finalPath;
           textBoxSaveTo.SetTooltip(finalPath);

@@ -277,10 +277,10 @@ namespace ObroVik.AddIns.xlSplitTableWizard
       }
       return listWBNames;
     }
-    private string getWorkbookNameFromFullName(string fullFathName)
+    private string getWorkbookNameFromFullName(string fullPathName)
     {
-      int pos = fullFathName.LastIndexOf(@"\");
-      var newWorkbookName = fullFathName.Substring(pos + 1);
+      int pos = fullPathName.LastIndexOf(@"\");
+      var newWorkbookName = fullPathName.Substring(pos + 1);
       return newWorkbookName;
     }
     private string selectWorkbookName
@@ -542,7 +542,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
         string nameWB = string.Empty;
         // The dialog opens only for a valid path. Otherwise the previous text is restored and a
         // warning is shown.
-        if (isValidPatchName(this.textBoxSaveTo.Text.Trim(), out nameWB))
+        if (isValidPathName(this.textBoxSaveTo.Text.Trim(), out nameWB))
         {
           string fileType = this.getCurrentWorkbookFileType();
           // The filter only offers the active workbook's extension, so the result matches the

@@ -113,7 +113,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
                 pe.UpdateText(ui.prTransposingColumns);
                 if (transposeColumns != null && transposeColumns.Count > 0)
                 {
-                    this.TranposeColumns(pe.GetChild(), transposeColumns, maxDublicatesCount, !TransposeDuplicates, !ColumnsEmpty);
+                    this.TransposeColumns(pe.GetChild(), transposeColumns, maxDublicatesCount, !TransposeDuplicates, !ColumnsEmpty);
                 }
 
                 pe.UpdateText("Finishing ...");
@@ -401,7 +401,7 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
         /// Returns the total number of columns inserted. Later parts are shifted right by that
         /// amount, because every insertion moves all columns after it.
         /// </summary>
-        private int TranposeColumns(ProgressEvent pe, List<int> transposeColumns, int duplicatesCount,
+        private int TransposeColumns(ProgressEvent pe, List<int> transposeColumns, int duplicatesCount,
             bool removeDuplicates, bool columnsEmpty)
         {
             if (this.searchIndex == null) return 0;
@@ -510,16 +510,16 @@ namespace ObroVik.AddIns.TransposeByKeyColumns.Actions
                                 {
                                     for (int mult = 0; mult < duplicatesCount; mult++)
                                     {
-                                        string hedaerText = Convert.ToString(headerValues[i, j]);
-                                        if (string.IsNullOrEmpty(hedaerText))
+                                        string headerText = Convert.ToString(headerValues[i, j]);
+                                        if (string.IsNullOrEmpty(headerText))
                                         {   // Enshure that new headers is not blank
-                                            hedaerText = ExcelHelper.GetColumnName(sheet.Application,
+                                            headerText = ExcelHelper.GetColumnName(sheet.Application,
                                                 startColumn + transposed + j - 1, "Column");
                                         }
                                         // Header j of the block mult lands at j + columnsCount *
                                         // mult. For example, with 2 columns, block 1 uses
                                         // positions 3 and 4.
-                                        headerDest[i, j + columnsCount * mult] = hedaerText;
+                                        headerDest[i, j + columnsCount * mult] = headerText;
                                     }
                                 }
                             }
