@@ -1,18 +1,16 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace AdxHelper
 {
-	/// <summary>The scroll bar a scroll notification is for (SB_HORZ, SB_VERT).</summary>
-	public enum SyteRen { HorizontalScroll = 0, VerticalScroll = 1 }
-
 	[ComVisible(false)]
 	public class ScrollInfo : EventArgs
 	{
-		public ScrollInfo(IntPtr mainWindow, SyteRen orientation, int position) { MainWindow = mainWindow; Orientation = orientation; Position = position; }
+		public ScrollInfo(IntPtr mainWindow, ScrollOrientation orientation, int position) { MainWindow = mainWindow; Orientation = orientation; Position = position; }
 		public IntPtr MainWindow { get; private set; }
-		public SyteRen Orientation { get; private set; }
+		public ScrollOrientation Orientation { get; private set; }
 		public int Position { get; private set; }
 	}
 

@@ -379,12 +379,12 @@ namespace CompareWorksheets
         /// </summary>
         private void _scrollManager_ScrollPositionChanged(object sender, ScrollInfo e)
         {
-            if (e.Orientation == SyteRen.VerticalScroll)
+            if (e.Orientation == ScrollOrientation.VerticalScroll)
             {
                 _latestScrollPositionInfoV = e;
             }
 
-            if (e.Orientation == SyteRen.HorizontalScroll)
+            if (e.Orientation == ScrollOrientation.HorizontalScroll)
             {
                 _latestScrollPositionInfoH = e;
             }
