@@ -104,7 +104,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
             Common.ExcelHelper.EnumWorksheets(this.workbook, sheet =>
             {
               this.sheets.Add(new SheetInfo(this, sheet));
-              // Returning false from the callback keeps the enumeration going over all sheets.
+              // Returning false from the callback keeps the sheet alive for the SheetInfo that holds it.
               return false;
             });
           }

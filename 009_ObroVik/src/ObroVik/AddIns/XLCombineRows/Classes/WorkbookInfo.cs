@@ -117,7 +117,7 @@ namespace ObroVik.AddIns.XLCombineRows.Classes
                         ExcelHelper.EnumWorksheets(workbook, sheet =>
                         {
                             this.sheets.Add(new SheetInfo(this, sheet));
-                            // Returning false lets the enumeration go on to the next sheet.
+                            // Returning false keeps the sheet alive for the SheetInfo that holds it.
                             return false;
                         });
                     }
@@ -205,8 +205,8 @@ namespace ObroVik.AddIns.XLCombineRows.Classes
                             if (currentSheet != null)
                             {
                                 currentSheet.Worksheet = sheet as Worksheet;
-                                // Returning false after a match continues; the lambda returns true
-                                // for sheets that are null, hidden or unmatched.
+                                // Returning false keeps the matched sheet alive; the lambda returns true,
+                                // releasing the sheet, for sheets that are null, hidden or unmatched.
                                 return false;
                             }
                         }

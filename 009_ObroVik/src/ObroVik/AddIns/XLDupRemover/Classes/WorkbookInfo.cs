@@ -111,8 +111,8 @@ namespace ObroVik.AddIns.XLDupRemover.Classes
                         {
                             sheets.Add(new SheetInfo(this, sheet));
 
-                            // Returning false from the callback continues the enumeration over all
-                            // sheets.
+                            // Returning false from the callback keeps the sheet alive for the
+                            // SheetInfo that holds it.
                             return false;
                         });
                     }
@@ -163,9 +163,8 @@ namespace ObroVik.AddIns.XLDupRemover.Classes
         #endregion
 
         /// <summary>
-        /// Binds visible worksheets to ProcessSheets entries by name. Returning true after a sheet
-        /// with no match stops the enumeration, so only the leading run of matched visible sheets
-        /// is bound.
+        /// Binds visible worksheets to ProcessSheets entries by name. Returning false keeps a
+        /// matched sheet alive for its entry; a sheet with no match is released (true).
         /// </summary>
         internal void SetOpenedWorksheets()
         {
