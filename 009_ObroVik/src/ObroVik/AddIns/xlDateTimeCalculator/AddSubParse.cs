@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ObroVik.AddIns.Controllers;
@@ -56,7 +55,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
         /// </summary>
         private static bool getParamLambdaDateAddSub()
         {
-            string[] prm = splitTopLevelArgs(Regex.Match(input, @"\((.*)\)").Groups[1].Value);
+            string[] prm = Tools.SplitTopLevelArgs(Regex.Match(input, @"\((.*)\)").Groups[1].Value);
             for (int i = 0; i < prm.Length; i++) prm[i] = prm[i].Trim();
 
             CellData data = new CellData();
@@ -92,28 +91,6 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             seconds = data7;
 
             return true;
-        }
-
-        private static string[] splitTopLevelArgs(string text)
-        {
-            List<string> parts = new List<string>();
-            int depth = 0;
-            bool quoted = false;
-            int start = 0;
-            for (int i = 0; i < text.Length; i++)
-            {
-                char c = text[i];
-                if (c == '"') quoted = !quoted;
-                else if (!quoted && c == '(') depth++;
-                else if (!quoted && c == ')') depth--;
-                else if (!quoted && depth == 0 && c == ',')
-                {
-                    parts.Add(text.Substring(start, i - start));
-                    start = i + 1;
-                }
-            }
-            parts.Add(text.Substring(start));
-            return parts.ToArray();
         }
 
         /// <summary>

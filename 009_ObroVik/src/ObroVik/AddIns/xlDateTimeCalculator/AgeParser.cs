@@ -73,7 +73,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 
             // Arguments are split only at commas outside nested parentheses and quotes. At least six
             // arguments are needed, or indexing throws.
-            string[] prm = splitTopLevel(Regex.Match(input, @"\((.*)\)").Groups[1].Value);
+            string[] prm = Tools.SplitTopLevelArgs(Regex.Match(input, @"\((.*)\)").Groups[1].Value);
             for (int i = 0; i < prm.Length; i++) prm[i] = prm[i].Trim();
             prm[0] = prm[0].Replace("\"", "");
 
@@ -105,28 +105,6 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
             setReturnAsParsed(Parse.StartOperation);
 
             return true;
-        }
-
-        private static string[] splitTopLevel(string s)
-        {
-            List<string> parts = new List<string>();
-            int depth = 0;
-            int start = 0;
-            bool inQuote = false;
-            for (int j = 0; j < s.Length; j++)
-            {
-                if (s[j] == '"') inQuote = !inQuote;
-                else if (inQuote) continue;
-                else if (s[j] == '(') depth++;
-                else if (s[j] == ')') depth--;
-                else if (s[j] == ',' && depth == 0)
-                {
-                    parts.Add(s.Substring(start, j - start));
-                    start = j + 1;
-                }
-            }
-            parts.Add(s.Substring(start));
-            return parts.ToArray();
         }
 
         /// <summary>

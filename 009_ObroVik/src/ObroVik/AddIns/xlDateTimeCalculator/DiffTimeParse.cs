@@ -117,7 +117,7 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			}
 			// Arguments are split only at commas outside nested parentheses and quotes; positions
 			// 0 to 8 are read below, so a call with fewer arguments is refused.
-			string[] prms = splitTopLevel(Regex.Match(input, "\\((.*)\\)").Groups[1].Value);
+			string[] prms = Tools.SplitTopLevelArgs(Regex.Match(input, "\\((.*)\\)").Groups[1].Value);
 			for (int i = 0; i < prms.Length; i++)
 			{
 				prms[i] = prms[i].Trim();
@@ -159,27 +159,6 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
 			return !isError;
 		}
 
-		private static string[] splitTopLevel(string s)
-		{
-			List<string> parts = new List<string>();
-			int depth = 0;
-			int start = 0;
-			bool inQuote = false;
-			for (int j = 0; j < s.Length; j++)
-			{
-				if (s[j] == '"') inQuote = !inQuote;
-				else if (inQuote) continue;
-				else if (s[j] == '(') depth++;
-				else if (s[j] == ')') depth--;
-				else if (s[j] == ',' && depth == 0)
-				{
-					parts.Add(s.Substring(start, j - start));
-					start = j + 1;
-				}
-			}
-			parts.Add(s.Substring(start));
-			return parts.ToArray();
-		}
 		#endregion
 		#region No-space
 

@@ -4,6 +4,7 @@ using ObroVik.AddIns.xlDateTimeCalculator.Localization;
 using ObroVik.XL;
 using Microsoft.Office.Interop.Excel;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -499,6 +500,31 @@ namespace ObroVik.AddIns.xlDateTimeCalculator
       if (func == "=NOW()") return true;
       if (func == "=TODAY()") return true;
       return false;
+    }
+    /// <summary>
+    /// Splits a function's argument text on commas outside nested parentheses and quoted text.
+    /// The pieces are returned untrimmed; text with no such comma comes back as one piece.
+    /// </summary>
+    internal static string[] SplitTopLevelArgs(string text)
+    {
+      List<string> parts = new List<string>();
+      int depth = 0;
+      bool quoted = false;
+      int start = 0;
+      for (int i = 0; i < text.Length; i++)
+      {
+        char c = text[i];
+        if (c == '"') quoted = !quoted;
+        else if (!quoted && c == '(') depth++;
+        else if (!quoted && c == ')') depth--;
+        else if (!quoted && depth == 0 && c == ',')
+        {
+          parts.Add(text.Substring(start, i - start));
+          start = i + 1;
+        }
+      }
+      parts.Add(text.Substring(start));
+      return parts.ToArray();
     }
     public static bool IsParamFunction(string func)
     {
