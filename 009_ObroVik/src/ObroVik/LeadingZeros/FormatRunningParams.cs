@@ -48,14 +48,7 @@ namespace ObroVik.LeadingZeros
                 intersectRng = ObroVik.AddIns.XL.adxExcelUtils.Application.excelApp.Intersect(range, usedRange);
                 if (intersectRng != null)
                 {
-                    try
-                    {
-                        entireAreasCells = intersectRng.SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible, Type.Missing);
-                    }
-                    catch (System.Runtime.InteropServices.COMException)
-                    {
-                        entireAreasCells = null;
-                    }
+                    entireAreasCells = ObroVik.AddIns.XL.adxRangeUtils.SpecialCells(intersectRng, Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible);
                     // Released right after SpecialCells and cleared, so the finally block does not
                     // release it again and the rest of this path must not use it.
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(intersectRng);

@@ -288,13 +288,8 @@ namespace ObroVik.SubstringOperations {
 					// SpecialCells on a single cell would search beyond that cell, so a one-cell
 					// row is marked visible without calling it.
 					if (totalColumns > 1) {
-						Excel.Range visible = null;
-						try {
-							visible = row.SpecialCells(Excel.XlCellType.xlCellTypeVisible, Type.Missing);
-						}
-						catch (System.Runtime.InteropServices.COMException) {
-							// No visible cells: the mask stays all false.
-						}
+						// Null when there are no visible cells: the mask stays all false.
+						Excel.Range visible = adxRangeUtils.SpecialCells(row, Excel.XlCellType.xlCellTypeVisible);
 						if (visible != null) {
 							EnumAreas(visible, delegate(Excel.Range area) {
 								int areaStart = area.Column - row.Column;
@@ -334,13 +329,8 @@ namespace ObroVik.SubstringOperations {
 					// A one-cell column skips SpecialCells for the same reason as in the column
 					// mask.
 					if (totalRows > 1) {
-						Excel.Range visible = null;
-						try {
-							visible = column.SpecialCells(Excel.XlCellType.xlCellTypeVisible, Type.Missing);
-						}
-						catch (System.Runtime.InteropServices.COMException) {
-							// No visible cells: the mask stays all false.
-						}
+						// Null when there are no visible cells: the mask stays all false.
+						Excel.Range visible = adxRangeUtils.SpecialCells(column, Excel.XlCellType.xlCellTypeVisible);
 						if (visible != null) {
 							EnumAreas(visible, delegate(Excel.Range area) {
 								int areaStart = area.Row - column.Row;
