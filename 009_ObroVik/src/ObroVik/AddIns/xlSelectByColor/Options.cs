@@ -46,8 +46,9 @@ namespace ObroVik.AddIns.xlSelectByColor
         internal static Options Instance { get { return instance; } }
 
         /// <summary>
-        /// Load writes the stored values back into the registry, or the defaults (empty area,
-        /// ByValue false and ByColor true) when nothing is stored yet.
+        /// Load and Save have nothing to do: each property reads and writes the registry itself,
+        /// and its getter gives the default (empty area, ByValue false, ByColor true) while
+        /// nothing is stored.
         /// </summary>
         private Options() { this.Load(); }
         ~Options() { this.Save(); }
@@ -56,9 +57,6 @@ namespace ObroVik.AddIns.xlSelectByColor
         #region Load & Save
         public void Load()
         {
-            this.SearchArea = this.SearchArea;
-            this.ByValue = this.ByValue;
-            this.ByColor = this.ByColor;
         }
 
         public void Save()
