@@ -12,8 +12,6 @@ namespace ObroVik.AddIns.MultiMergeTables {
     [ComVisible(false)]
     public class MergeDataColumn
     {
-        private const int CVErrValue = -2146826273;
-
         private string displayName = string.Empty;
         private string defaultName = string.Empty;
         private string firstRow = string.Empty;

@@ -16,8 +16,6 @@ namespace ObroVik.AddIns.MultiMergeTables {
     [ComVisible(false)]
     internal class MergeDuplicateRange
     {
-        private const int CVErrValue = -2146826273;
-
         private object[,] values;
         private List<MergeDataRow> rows;
         private bool updateStatus;

@@ -7,11 +7,6 @@ namespace ObroVik.AddIns.XLMergeTables
     [ComVisible(false)]
     class MergeDataColumn
     {
-        /// <summary>
-        /// Excel's #VALUE! error code.
-        /// </summary>
-        private const int CVErrValue = -2146826273;
-
         private string displayName = string.Empty;
         private string text;
 

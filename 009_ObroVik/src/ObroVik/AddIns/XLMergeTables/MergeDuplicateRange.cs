@@ -9,11 +9,6 @@ namespace ObroVik.AddIns.XLMergeTables
     [ComVisible(false)]
     class MergeDuplicateRange
     {
-        /// <summary>
-        /// Excel's #VALUE! error code.
-        /// </summary>
-        private const int CVErrValue = -2146826273;
-
         private Object[,] values;
         private List<MergeDataRow> rows;
         private int statusColumn = -1;
