@@ -534,29 +534,22 @@ namespace ObroVik.AddIns.xlDataManager
 
     private void fillAreaRange(ProgressValueArgs e, Range range)
     {
-      try
-      {
-        adxUtils.WriteLine("!!! adxRangeUtils.fillAreaRange. isHandleDisplayedText=" + isHandleDisplayedText.ToString() + " range = " + range.get_Address(), null);
-        object rangeValues = null;
-        var timer = System.Diagnostics.Stopwatch.StartNew();
-        if (!isHandleDisplayedText)
-          rangeValues = CellValue.GetValue(range);
-        else
-          rangeValues = CellValue.GetDisplayedText(range, true);
-        timer.Stop();
-        adxUtils.WriteLine("!!! adxRangeUtils.fillAreaRange. getting values: " + timer.Elapsed.TotalSeconds.ToString(), null);
-        int blockChangedCount = ProcessData(e, range, ref rangeValues);
-        // changedCellsCount is cumulative across every block and area of the run. A block is
-        // written back only when something in it changed.
-        if (blockChangedCount > 0)
-          PutDataInRange(range, rangeValues, adxRangeUtils.HasTableStyle(range));
-        changedCellsCount += blockChangedCount;
-        adxUtils.WriteLine("!!! adxRangeUtils.fillAreaRange. Done", null);
-      }
-      catch (Exception ex)
-      {
-        throw;
-      }
+      adxUtils.WriteLine("!!! adxRangeUtils.fillAreaRange. isHandleDisplayedText=" + isHandleDisplayedText.ToString() + " range = " + range.get_Address(), null);
+      object rangeValues = null;
+      var timer = System.Diagnostics.Stopwatch.StartNew();
+      if (!isHandleDisplayedText)
+        rangeValues = CellValue.GetValue(range);
+      else
+        rangeValues = CellValue.GetDisplayedText(range, true);
+      timer.Stop();
+      adxUtils.WriteLine("!!! adxRangeUtils.fillAreaRange. getting values: " + timer.Elapsed.TotalSeconds.ToString(), null);
+      int blockChangedCount = ProcessData(e, range, ref rangeValues);
+      // changedCellsCount is cumulative across every block and area of the run. A block is
+      // written back only when something in it changed.
+      if (blockChangedCount > 0)
+        PutDataInRange(range, rangeValues, adxRangeUtils.HasTableStyle(range));
+      changedCellsCount += blockChangedCount;
+      adxUtils.WriteLine("!!! adxRangeUtils.fillAreaRange. Done", null);
     }
 
     private int ProcessData(ProgressValueArgs e, Range range, ref object rangeValues)
