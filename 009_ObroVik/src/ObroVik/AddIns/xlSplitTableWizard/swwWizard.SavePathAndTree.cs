@@ -664,13 +664,9 @@ namespace ObroVik.AddIns.xlSplitTableWizard
       ActionProcess.WizardScenario.Options.UseTheFirstRowToPreserveFormatting = Options.CopyFormats;
       // The split mode flag is always written. The row count is written only when splitting every
       // N rows, otherwise it keeps whatever value the scenario already held.
-      if(Options.ByKeyColumns)
+      ActionProcess.WizardScenario.Options.SplitByKeyColumns = Options.ByKeyColumns;
+      if(!Options.ByKeyColumns)
       {
-        ActionProcess.WizardScenario.Options.SplitByKeyColumns = Options.ByKeyColumns;
-      }
-      else
-      {
-        ActionProcess.WizardScenario.Options.SplitByKeyColumns = Options.ByKeyColumns;
         ActionProcess.WizardScenario.Options.SplitEveryRows = Options.RowsPerSegment;
       }
 
