@@ -1673,14 +1673,9 @@ namespace ObroVik.AddIns.Common
                 var specials = range.SpecialCells(ExcelApp.XlCellType.xlCellTypeBlanks);
                 if (specials != null)
                 {
-                    var areas = specials.Areas;
-                    if (areas != null)
-                    {
-                        // The range is treated as empty when the blanks cover every cell.
-                        // When no blanks exist, SpecialCells throws and the result is false.
-                        result = Convert.ToDouble(specials.CountLarge) == Convert.ToDouble(range.CountLarge);
-                        Marshal.ReleaseComObject(areas);
-                    }
+                    // The range is treated as empty when the blanks cover every cell.
+                    // When no blanks exist, SpecialCells throws and the result is false.
+                    result = Convert.ToDouble(specials.CountLarge) == Convert.ToDouble(range.CountLarge);
                     Marshal.ReleaseComObject(specials);
                 }
             }
