@@ -75,8 +75,8 @@ namespace ObroVik.TextToDatetime {
             return result;
         }
         /// <summary>
-        /// SpecialCells throws when no cell matches the filter, so the catch turns "no blank cells"
-        /// into true. Otherwise the result is true when the blank cells form at most one area.
+        /// True when the blank cells cover the whole range. SpecialCells throws when no cell matches
+        /// the filter, so the catch turns "no blank cells" into false.
         /// </summary>
         public static bool CheckIsEmpty(Excel.Range range)
         {
@@ -86,18 +86,13 @@ namespace ObroVik.TextToDatetime {
                 Excel.Range cells = range.SpecialCells(Excel.XlCellType.xlCellTypeBlanks, Type.Missing);
                 if (cells != null)
                 {
-                    Excel.Areas cellsArea = cells.Areas;
-                    if (cellsArea != null)
-                    {
-                        result = cellsArea.Count <= 1;
-                        Marshal.ReleaseComObject(cellsArea);
-                    }
+                    result = Convert.ToDouble(cells.CountLarge) == Convert.ToDouble(range.CountLarge);
                     Marshal.ReleaseComObject(cells);
                 }
             }
             catch (Exception)
             {
-                result = true;
+                result = false;
             }
             return result;
         }
