@@ -68,24 +68,20 @@ namespace ObroVik.SubstringOperations {
 		}
 
 		/// <summary>
-		/// SpecialCells throws when it finds no blank cells, and that case counts as true.
-		/// Otherwise the result is true only when the blanks form at most one area.
+		/// True only when the blank cells cover the whole range. SpecialCells throws when it finds
+		/// no blank cells, and that case counts as false.
 		/// </summary>
 		public static bool CheckIsEmpty(Excel.Range range) {
 			bool result = false;
 			try {
 				Excel.Range cells = range.SpecialCells(Excel.XlCellType.xlCellTypeBlanks, Type.Missing);
 				if (cells != null) {
-					Excel.Areas areas = cells.Areas;
-					if (areas != null) {
-						result = areas.Count <= 1;
-						Marshal.ReleaseComObject(areas);
-					}
+					result = Convert.ToDouble(cells.CountLarge) == Convert.ToDouble(range.CountLarge);
 					Marshal.ReleaseComObject(cells);
 				}
 			}
 			catch (Exception) {
-				result = true;
+				result = false;
 			}
 			return result;
 		}
