@@ -106,32 +106,27 @@ namespace ObroVik.AddIns.xlMergeCellsWizard.Classes
         }
 
         /// <summary>
-        /// Check if the blank cells of the range form one area or less
+        /// Check if the blank cells cover the whole range
         /// </summary>
         /// <param name="range"></param>
         /// <returns></returns>
         public static bool CheckIsEmpty(Range range)
         {
-            // When SpecialCells finds no blank cells Excel throws, so the catch below treats "no
-            // blanks" the same as "at most one blank area" and returns true.
+            // The range is treated as empty when the blanks cover every cell. When SpecialCells
+            // finds no blank cells Excel throws, and the catch below returns false.
             bool result = false;
             try
             {
                 Range cells = range.SpecialCells(XlCellType.xlCellTypeBlanks);
                 if (cells != null)
                 {
-                    Areas areas = cells.Areas;
-                    if (areas != null)
-                    {
-                        result = areas.Count <= 1;
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(areas);
-                    }
+                    result = Convert.ToDouble(cells.CountLarge) == Convert.ToDouble(range.CountLarge);
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
                 }
             }
             catch (Exception)
             {
-                result = true;
+                result = false;
             }
 
             return result;
