@@ -1129,7 +1129,7 @@ namespace ObroVik.AddIns.xlFormulaEditor
                     editContext.Changed = true;
                 }
                 this.btnUndo.Enabled = false;
-                this.btnUpdate.Enabled = editContext != null && editContext.Changed;
+                this.btnUpdate.Enabled = editContext != null;
                 sendCommand(AsyncCommand.acEditorSetFocus);
             }, false);
         }
