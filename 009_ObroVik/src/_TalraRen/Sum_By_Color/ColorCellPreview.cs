@@ -127,45 +127,44 @@ namespace _TalraRen.Sum_By_Color {
         /// BackgroundColor.
         /// </summary>
         private void onItemPanel_Paint(object sender, PaintEventArgs e) {
-            SolidBrush brush = new SolidBrush(this.BackgroundColor);
-            SolidBrush whiteBrush = new SolidBrush(Color.White);
-            // The 2x pattern is chosen from the label's DPI, not this control's DPI property.
-            Image backgroundFor = labelItem.DPI >= 192 ? AddinImages.pattern_2x : AddinImages.pattern;
-            Bitmap patternBitmap = new Bitmap(backgroundFor);
-            TextureBrush tBrush = new TextureBrush(patternBitmap);
             // The inset is indent plus pen width, 7 pixels: on a 72 x 60 panel this gives a
             // rectangle at (7, 7) of 59 x 47.
             Rectangle rectangle = new Rectangle(DrawLinesIndent + DrawPenSize, DrawLinesIndent + DrawPenSize, itemPanel.Width - (DrawLinesIndent + DrawPenSize) * 2 + 1, itemPanel.Height - (DrawLinesIndent + DrawPenSize) * 2 + 1);
             if (ColorType == ColorType.Font) {
                 if (this.FontColor == Color.White) {
-                    e.Graphics.FillRectangle(tBrush, rectangle);
+                    // The 2x pattern is chosen from the label's DPI, not this control's DPI property.
+                    // Each read of the resource gives a new image, and the brush keeps its own copy.
+                    using (Image backgroundFor = labelItem.DPI >= 192 ? AddinImages.pattern_2x : AddinImages.pattern)
+                    using (TextureBrush tBrush = new TextureBrush(backgroundFor)) {
+                        e.Graphics.FillRectangle(tBrush, rectangle);
+                    }
                 }
                 else {
-                    e.Graphics.FillRectangle(whiteBrush, rectangle);
+                    using (SolidBrush whiteBrush = new SolidBrush(Color.White)) {
+                        e.Graphics.FillRectangle(whiteBrush, rectangle);
+                    }
                 }
             }
             else {
-                e.Graphics.FillRectangle(brush, rectangle);
+                using (SolidBrush brush = new SolidBrush(this.BackgroundColor)) {
+                    e.Graphics.FillRectangle(brush, rectangle);
+                }
             }
-            Pen penOutline = new Pen(Color.FromArgb(212, 212, 212), DrawPenSize);
-            Point startPoint = new Point(DrawLinesIndent, 0);
-            // Lines run 1 pixel past the panel edge so they reach the border fully.
-            Point endPoint = new Point(DrawLinesIndent, itemPanel.Height + 1);
-            e.Graphics.DrawLine(penOutline, startPoint, endPoint);
-            startPoint = new Point(itemPanel.Width - DrawLinesIndent - DrawPenSize, 0);
-            endPoint = new Point(itemPanel.Width - DrawLinesIndent - DrawPenSize, itemPanel.Height + 1);
-            e.Graphics.DrawLine(penOutline, startPoint, endPoint);
-            startPoint = new Point(0, DrawLinesIndent);
-            endPoint = new Point(itemPanel.Width + 1, DrawLinesIndent);
-            e.Graphics.DrawLine(penOutline, startPoint, endPoint);
-            startPoint = new Point(0, itemPanel.Height - DrawLinesIndent - DrawPenSize);
-            endPoint = new Point(itemPanel.Width + 1, itemPanel.Height - DrawLinesIndent - DrawPenSize);
-            e.Graphics.DrawLine(penOutline, startPoint, endPoint);
-            penOutline.Dispose();
-            tBrush.Dispose();
-            patternBitmap.Dispose();
-            whiteBrush.Dispose();
-            brush.Dispose();
+            using (Pen penOutline = new Pen(Color.FromArgb(212, 212, 212), DrawPenSize)) {
+                Point startPoint = new Point(DrawLinesIndent, 0);
+                // Lines run 1 pixel past the panel edge so they reach the border fully.
+                Point endPoint = new Point(DrawLinesIndent, itemPanel.Height + 1);
+                e.Graphics.DrawLine(penOutline, startPoint, endPoint);
+                startPoint = new Point(itemPanel.Width - DrawLinesIndent - DrawPenSize, 0);
+                endPoint = new Point(itemPanel.Width - DrawLinesIndent - DrawPenSize, itemPanel.Height + 1);
+                e.Graphics.DrawLine(penOutline, startPoint, endPoint);
+                startPoint = new Point(0, DrawLinesIndent);
+                endPoint = new Point(itemPanel.Width + 1, DrawLinesIndent);
+                e.Graphics.DrawLine(penOutline, startPoint, endPoint);
+                startPoint = new Point(0, itemPanel.Height - DrawLinesIndent - DrawPenSize);
+                endPoint = new Point(itemPanel.Width + 1, itemPanel.Height - DrawLinesIndent - DrawPenSize);
+                e.Graphics.DrawLine(penOutline, startPoint, endPoint);
+            }
         }
 
         private void ColorCellPreview_SizeChanged(object sender, EventArgs e) {
