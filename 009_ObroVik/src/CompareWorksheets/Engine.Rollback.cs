@@ -753,8 +753,6 @@ namespace CompareWorksheets
                     }
                 }
 
-                Manager.ExcelApp.DisplayAlerts = true;
-                
                 // Null checks are needed because a previous rollback may already have released and
                 // cleared these fields.
                 if (_worksheet1 != null)
