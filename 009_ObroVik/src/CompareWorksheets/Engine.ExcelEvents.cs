@@ -700,9 +700,6 @@ namespace CompareWorksheets
                                 {
                                     _workbook2.Close(true);
                                 }
-                                else
-                                {//wb2 is already closed, nothing left to close
-                                }
                             }
                         }
                         // Reset runs after the closes, so the comparison state is dropped only
@@ -727,9 +724,6 @@ namespace CompareWorksheets
                                 if (_workbook2 != null)
                                 {
                                     _workbook2.Close(false);
-                                }
-                                else
-                                {//wb2 is already closed, nothing left to close
                                 }
                             }
                         }
