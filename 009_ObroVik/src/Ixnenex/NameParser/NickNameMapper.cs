@@ -61,10 +61,12 @@ namespace Ixnenex.NameParser
             endDelimiter = EscapeClassChar(delimiter[1]) + endDelimiter;
         }
 
-        // With one pair "()", "Bob (Bobby) Smith" gives "[\S\s]*[(]([\S\s]+)[)][\S\s]*", capturing
-        // "Bobby"; text on either side of the brackets is optional.
-        pattern = string.Format(@"{0}[{1}]({2})[{3}]{4}",
-        @"[\S\s]*", startDelimiter, baseRegexp, endDelimiter, @"[\S\s]*");
+        // With one pair "()", "Bob (Bobby) Smith" gives "[\S\s]*[(]([\S\s]+)[)]", capturing
+        // "Bobby"; text on either side of the brackets is optional. The greedy leading run makes
+        // the last opening bracket with a closing one after it the one matched, so "A (x) B (y)"
+        // gives "y".
+        pattern = string.Format(@"{0}[{1}]({2})[{3}]",
+        @"[\S\s]*", startDelimiter, baseRegexp, endDelimiter);
       }
       return pattern;
     }
