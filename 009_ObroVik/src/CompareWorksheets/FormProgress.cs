@@ -112,23 +112,26 @@ namespace CompareWorksheets
 
 		private static void OnThreadStart(object data)
 		{
-			// If the caller has already cleared _thread, for example after a cancelled run, no
-			// window is created.
-			if (FormProgress.CurrentThread == null)
-				return;
-			
 			AddinManager.Logger.AddMessage("FormProgress. OnThreadStart");
 
 			// The progress thread holds _mutex for the whole life of its dialog, so the WaitOne in
 			// DialogExecuteThread blocks until any earlier dialog thread has released it.
 			FormProgress._mutex.WaitOne();
 
-			FormProgress frm = new FormProgress(FormProgress.Caption, FormProgress.LabelText, FormProgress.BarStyle, FormProgress.InfoCountVisible);
-			FormProgress.Cancel = false;
-			// CurrentHandle is the handle runMethod posts MsgProgressCommand to; it is zero before
-			// this line and again once the dialog closes.
-			FormProgress._currentHandle = frm.Handle;
-			FormProgress._ew.Set();
+			FormProgress frm;
+			try
+			{
+				frm = new FormProgress(FormProgress.Caption, FormProgress.LabelText, FormProgress.BarStyle, FormProgress.InfoCountVisible);
+				FormProgress.Cancel = false;
+				// CurrentHandle is the handle runMethod posts MsgProgressCommand to; it is zero before
+				// this line and again once the dialog closes.
+				FormProgress._currentHandle = frm.Handle;
+			}
+			finally
+			{
+				// Set even when the dialog cannot be created, so the caller waiting on _ew goes on.
+				FormProgress._ew.Set();
+			}
 
 			if (FormProgress.CurrentThread != null)
 			{
