@@ -1,9 +1,9 @@
 // Stand-in for the Windows shell opening a page, a mail or a folder (Process.Start with shell execute of a file that
 // is not a program). Mono 6.8 here throws "Cannot find the specified file" for an address, a mailto: or a folder: it
-// means to hand such a file to xdg-open but returns before it does. Compiled into the suite, this class takes the place
-// of System's Process for the suite's code (a type declared in the compilation wins over an imported one): a shell
-// start of a file that is not a program (.exe), or of explorer.exe with a folder, hands the file (the folder) to
-// xdg-open, which starts the browser named by $BROWSER; every other start and member is System's Process.
+// means to hand such a file to xdg-open but returns before it does. Compiled into the suite, 002 and 004, this class
+// takes the place of System's Process for their code (a type declared in the compilation wins over an imported one):
+// a shell start of a file that is not a program (.exe), or of explorer.exe with a folder, hands the file (the
+// folder) to xdg-open, which starts the browser named by $BROWSER; every other start and member is System's Process.
 extern alias system;
 using System.IO;
 
