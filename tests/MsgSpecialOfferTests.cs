@@ -83,15 +83,7 @@ namespace Tests
         public void UninstallWhoseBrowserCannotStartStillRemovesWorkbookAddinsAndTurnsThemOff()
         {
             // No xdg-open on the PATH: opening the page throws.
-            var (code, output) = Tests.Run.Exe("MsgSpecialOfferNET.exe", psi =>
-            {
-                psi.EnvironmentVariables["HOME"] = Home;
-                psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Home, ".config");
-                psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Home, "machine");
-                psi.EnvironmentVariables["PATH"] = Home;
-            }, "uninstall", "UlitmateSuite", "/opt/suite");
-
-            Assert.Equal(0, code);
+            Assert.Equal(0, Run(Home, "MsgSpecialOfferNET.exe", psi => psi.EnvironmentVariables["PATH"] = Home, out _, "uninstall", "UlitmateSuite", "/opt/suite"));
             Assert.Equal(new[] { "OPEN", "OPEN1" }, Values(Excel + "Options").Keys.OrderBy(k => k));
             Assert.Equal(new[] { "/x/Keep.xlam" }, Values(Excel + "Add-in Manager").Keys);
             Assert.Equal("0", Values(Suite + "Options")["enableXlamAddin"]);

@@ -23,7 +23,10 @@ namespace Tests
             Directory.Delete(Home, true);
         }
 
-        internal static int Run(string home, string exe, out string output, params string[] args)
+        internal static int Run(string home, string exe, out string output, params string[] args) => Run(home, exe, null, out output, args);
+
+        /// <summary>As above; setup then changes the start (e.g. the PATH).</summary>
+        internal static int Run(string home, string exe, Action<ProcessStartInfo> setup, out string output, params string[] args)
         {
             int code;
             (code, output) = Tests.Run.Exe(exe, psi =>
@@ -32,6 +35,7 @@ namespace Tests
                 psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
                 psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(home, "machine");
                 psi.EnvironmentVariables["BROWSER"] = Path.Combine(home, "browser.sh");
+                setup?.Invoke(psi);
             }, args);
             return code;
         }
