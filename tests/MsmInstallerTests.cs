@@ -108,7 +108,7 @@ namespace Tests
 			Assert.True(Directory.Exists(Path.Combine(Home, "AddIn")));
 		}
 
-		/// <summary>Install and modify copy the common assemblies, uninstall removes the files; the remove flag turns each round.</summary>
+		/// <summary>Install and modify copy the common assemblies, uninstall removes the files but the installer (MsiInstaller.exe); the remove flag turns each round.</summary>
 		[Theory]
 		[InlineData("1", "0", "0", true)]
 		[InlineData("0", "1", "0", true)]
@@ -124,6 +124,7 @@ namespace Tests
 			File.WriteAllText(Path.Combine(prog, "Common Assemblies", "Shared.dll"), "x");
 			File.WriteAllText(Path.Combine(addin, "keep", "user.cfg"), "x");
 			File.WriteAllText(Path.Combine(addin, "lib", "CellTools.dll"), "x");
+			File.WriteAllText(Path.Combine(addin, "MsiInstaller.exe"), "x");
 			// Directory.GetFiles gives "<target>\/name" here, so the kept file is named that way.
 			File.WriteAllText(Path.Combine(addin, "settings.xml"), "<InstallerSettings><AddinAssemblyName>CellTools.dll</AddinAssemblyName>"
 				+ "<ExceptDirectories><string>" + addin + "\\/keep</string></ExceptDirectories><ExceptFiles><string>" + addin + "\\/settings.xml</string></ExceptFiles>"
@@ -135,19 +136,6 @@ namespace Tests
 			Assert.Equal(copies, Directory.Exists(Path.Combine(addin, "lib")));
 			Assert.True(File.Exists(Path.Combine(addin, "keep", "user.cfg")));
 			Assert.True(File.Exists(Path.Combine(addin, "settings.xml")));
-		}
-
-		[Fact]
-		public void UninstallKeepsTheInstallerExecutable()
-		{
-			string prog = Path.Combine(Home, "prog"), addin = Path.Combine(prog, "CellTools");
-			Directory.CreateDirectory(addin);
-			File.WriteAllText(Path.Combine(addin, "MsiInstaller.exe"), "x");
-			File.WriteAllText(Path.Combine(addin, "CellTools.dll"), "x");
-			File.WriteAllText(Path.Combine(addin, "settings.xml"), "<InstallerSettings><AddinAssemblyName>CellTools.dll</AddinAssemblyName>"
-				+ "<ExceptDirectories /><ExceptFiles><string>" + addin + "\\/settings.xml</string></ExceptFiles><CommonAssemblies /></InstallerSettings>");
-			WithBoxes.Exe(Home, Exe, "0", "0", "0", "/src/CellTools", "settings.xml", prog + "/");
-			Assert.False(File.Exists(Path.Combine(addin, "CellTools.dll")));
 			Assert.True(File.Exists(Path.Combine(addin, "MsiInstaller.exe")));
 		}
 
