@@ -42,26 +42,20 @@ public class ConsolidateTests
 		return (object[,])sheet.UsedRange.Value2;
 	}
 
-	[Fact]
-	public void CopySeveralPutsTheSheetsOfSeveralBooksOnOneSheet()
+	// A new book's A1, or a cell of a new sheet below and right of A1: each block goes right below the one before it.
+	[Theory]
+	[InlineData(CopyDestination.coNewWorkbook, "A1", "$A$1:$B$3")]
+	[InlineData(CopyDestination.coNewWorksheet, "C5", "$C$5:$D$7")]
+	public void CopySeveralPutsTheSheetsOfSeveralBooksOnOneSheet(CopyDestination destination, string topLeft, string expected)
 	{
 		var process = Prepare(new object[,] { { "x", 1.0 }, { "y", 2.0 } }, new object[,] { { "z", 3.0 } });
-		var options = new Options { DataConsolidationMode = ConsolidationMode.CopyToOneSheet, DataCopyMode = CopyPasteMode.PasteValues };
+		var options = new Options { DataConsolidationMode = ConsolidationMode.CopyToOneSheet, DataCopyMode = CopyPasteMode.PasteValues, Destination = destination, DestinationTopLeftCellShortAddress = topLeft };
 		var result = process.Run(app, options);
 		Assert.Equal(2, result.ProcessedSheetsCount);
 		var v = Values(result);
 		Assert.Equal(new object[] { "x", "y", "z" }, new[] { v[1, 1], v[2, 1], v[3, 1] });
 		Assert.Equal(3.0, v[3, 2]);
-	}
-
-	// A destination that does not start at A1: each block goes right below the one before it.
-	[Fact]
-	public void CopySeveralToACellBelowAndRightOfA1PutsTheBlocksOneUnderAnother()
-	{
-		var process = Prepare(new object[,] { { "x", 1.0 }, { "y", 2.0 } }, new object[,] { { "z", 3.0 } });
-		var options = new Options { DataConsolidationMode = ConsolidationMode.CopyToOneSheet, DataCopyMode = CopyPasteMode.PasteValues, Destination = CopyDestination.coNewWorksheet, DestinationTopLeftCellShortAddress = "C5" };
-		var result = process.Run(app, options);
-		Assert.Equal("$C$5:$D$7", result.DestinationRange.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+		Assert.Equal(expected, result.DestinationRange.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
 		Assert.Equal(new object[] { "x", 1.0, "y", 2.0, "z", 3.0 }, ((object[,])result.DestinationRange.Value2).Cast<object>());
 	}
 
