@@ -394,7 +394,7 @@ public class SplitWorkbookTests
         Assert.Equal(ObroVik.AddIns.SplitWorkbook.Localization.messages.TabDestination_FolderPathError, shown);
     }
 
-    static void Pump()
+    internal static void Pump()
     {
         for (int i = 0; i < 30; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(20); }
     }

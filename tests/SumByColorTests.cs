@@ -97,6 +97,9 @@ public class SumByColorTests
 		Init(manager, "sumOnlyOneColorInitModelAndController");
 		var controller = manager.sumOnlyOneColorController;
 		controller.ShowPane(true);
+		// The user looks at the pane a moment: 100 ms after it shows, its worker thread hands it the focus through Invoke,
+		// which must find the pane still open and this thread taking messages.
+		SplitWorkbookTests.Pump();
 		var model = controller.Model;
 		model.SetTargetColors(sheet.get_Range("A2", Type.Missing));
 		model.CurrentColorType = ColorType.Font;
@@ -133,6 +136,9 @@ public class SumByColorTests
 		Init(manager, "sumOnlyOneColorInitModelAndController");
 		var controller = manager.sumOnlyOneColorController;
 		controller.ShowPane(true);
+		// The user looks at the pane a moment: 100 ms after it shows, its worker thread hands it the focus through Invoke,
+		// which must find the pane still open and this thread taking messages.
+		SplitWorkbookTests.Pump();
 		sheet.get_Range("C5", Type.Missing).Interior.Color = 12345;
 		controller.Model.CurrentColorType = ColorType.Background;
 		controller.Model.SetTargetColors(sheet.get_Range("C5", Type.Missing));
