@@ -98,11 +98,8 @@ namespace _TalraRen.AutoBackupTool
 			{
 				// Assigning the same DPI again is ignored and triggers no layout pass.
 				if (this.dpi == value) return;
-				// changeSizes runs before the new value is stored, so every size it computes here
-				// uses the old DPI (or the system DPI while dpi is still -1); the stored value
-				// only takes effect on the next layout pass.
-				this.changeSizes();
 				this.dpi = value;
+				this.changeSizes();
 			}
 		}
 
