@@ -64,9 +64,9 @@ namespace _TalraRen.AutoBackupTool
                 if (dpi == value)
                     return;
 
-                changeSizes();
-
                 dpi = value;
+
+                changeSizes();
             }
         }
 
