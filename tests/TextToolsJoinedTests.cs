@@ -109,4 +109,13 @@ public class TextToolsJoinedTests
 			Assert.Equal(ObroVik.LeadingZeros.Localization.strings.ProductNameShort, warned);
 		}
 	}
+
+	// Auto Replace: the new column takes the return column's name, made unique against the source table's headers. A name cut
+	// to "... (1)" by an earlier run, whose cut ends in a dot, goes on to "... (2)".
+	[Fact]
+	public void AutoReplace_NewColumnNameIsNumberedPastTheTakenOnes()
+	{
+		var headers = new System.Collections.Generic.List<string> { "ID", "Unit price in EUR, excl. VAT", "Unit price in EUR, excl.... (1)" };
+		Assert.Equal("Unit price in EUR, excl... (2)", ObroVik.AddIns.xlAutoReplace.Tools.GetNewColName(headers, "Unit price in EUR, excl. VAT", false, 1));
+	}
 }

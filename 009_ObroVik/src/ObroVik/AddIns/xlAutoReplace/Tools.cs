@@ -73,9 +73,9 @@ namespace ObroVik.AddIns.xlAutoReplace
                         }
                     }
                 }
-                len = tempName.Length;
                 if (ellipsis)
                     tempName = tempName.TrimEnd().TrimEnd('.');
+                len = tempName.Length;
                 String add = ellipsis ? String.Format("... ({0})", num) : String.Format(" ({0})", num);
                 Int32 addLength = add.Length;
                 // Example without ellipsis: a 30-character base plus " (1)" is 34, so the base is
