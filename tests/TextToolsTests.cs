@@ -358,6 +358,11 @@ public class TextToolsTests
 		sheet.get_Range("D1", Type.Missing).Value2 = "red";
 		Substrings(sheet, SubstringOperation.RemoveSubstrings, "A1:A2", "D1", c => { c.ReplaceWholeWordsOnly = true; c.WithDelimeters = true; c.Delimiters = new[] { "," }; });
 		Assert.Equal("apple|a b", Column(sheet, "B", 2));
+		// The delimiter is taken as it is written: a dot is no other character.
+		sheet = Sheet("red.apple", "red apple");
+		sheet.get_Range("D1", Type.Missing).Value2 = "red";
+		Substrings(sheet, SubstringOperation.RemoveSubstrings, "A1:A2", "D1", c => { c.ReplaceWholeWordsOnly = true; c.WithDelimeters = true; c.Delimiters = new[] { "." }; });
+		Assert.Equal("apple|red apple", Column(sheet, "B", 2));
 		sheet = Sheet("red and red", "blue");
 		sheet.get_Range("D1", Type.Missing).Value2 = "red";
 		sheet.get_Range("E1", Type.Missing).Value2 = "dark ";

@@ -36,8 +36,8 @@ namespace ObroVik.SubstringOperations
         }
 
          /// <summary>
-         /// Whole-word mode matches through a regex built from find+delimiter. Only backslash and
-         /// square brackets are escaped, so other regex metacharacters in find keep their meaning.
+         /// Whole-word mode matches through a regex built from find+delimiter. Both are escaped,
+         /// so regex metacharacters in them match literally.
          /// Other modes use a plain IndexOf over find+delimiter. The recorded length is only
          /// find's, so the delimiter is not included.
          /// </summary>
@@ -52,11 +52,11 @@ namespace ObroVik.SubstringOperations
              }
               if (replaceWholeWordsOnly)
               {
-                  var curentVal = find.Replace(@"\", @"\\").Replace("[", @"\[").Replace("]", @"\]");
+                  var curentVal = Regex.Escape(find);
                   string pattern;
                   if (replaceWholeWordsOnly)
                   {
-                      pattern = string.Format(@"\b{0}\b{1}", curentVal, delimiter);
+                      pattern = string.Format(@"\b{0}\b{1}", curentVal, Regex.Escape(delimiter ?? string.Empty));
                   }
                   else
                   {
@@ -68,8 +68,7 @@ namespace ObroVik.SubstringOperations
                   {
                       for (int mIdx = 0; mIdx < m.Count; mIdx++)
                       {
-                          // Group 0 is the whole match. Any groups created by parentheses in find
-                          // are added as extra positions.
+                          // Group 0 is the whole match; the escaped pattern makes no other groups.
                           foreach (var groupObj in m[mIdx].Groups)
                           {
                               var group = (Group)groupObj;
