@@ -81,6 +81,10 @@ public class DedupeTests
 		Assert.Equal(2, RemoveSubstrings(sheet, "A1:A2", new[] { ";", " " }, false, true));
 		Assert.Equal(new[] { "x;y;X", "a b" }, Column(sheet, 2));
 		Assert.Equal(0, RemoveSubstrings(sheet, null, new[] { "," }, false, false));
+		// Numbers with no repeat are no change: they stay numbers.
+		sheet.get_Range("A3:A4", Type.Missing).Value2 = new object[,] { { 2.5 }, { 10d } };
+		Assert.Equal(0, RemoveSubstrings(sheet, "A3:A4", new[] { ",", " " }, false, false));
+		Assert.Equal(new object[] { 2.5, 10d }, ((object[,])sheet.get_Range("A3:A4", Type.Missing).Value2).Cast<object>());
 	}
 
 	// Fuzzy Duplicate Finder: the ribbon button opens the finder pane, whose search and apply do the job.

@@ -408,10 +408,11 @@ namespace ObroVik.AddIns.RemoveDuplicateSubstrings
                 return value;
             }
 
-            // Every value goes through ToString, so a number or boolean cell comes back as a
-            // string; if that string differs from the original object, Equals reports a change.
-            value = SplitAndLostDelimiters(value.ToString(), operation.Delimiters, operation.TreatDelimiters ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None, operation.CaseSensitive);
-            return value;
+            // Every value is split as its text; a text that comes back the same returns the
+            // original object, so a number, date or boolean cell with no repeats is not changed.
+            string text = value.ToString();
+            string result = SplitAndLostDelimiters(text, operation.Delimiters, operation.TreatDelimiters ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None, operation.CaseSensitive);
+            return result == text ? value : result;
         }
 
         private static string SplitAndLostDelimiters(string value, string[] delimeters, StringSplitOptions stringSplitOptions, bool caseSensitive)
