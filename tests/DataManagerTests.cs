@@ -245,6 +245,12 @@ public class DataManagerTests
 		F<CheckBox>(page, "checkBoxInsertAsFormula").Checked = false;
 		Click(F<ButtonBase>(page, "buttonExtract"));
 		Assert.Equal(new object[] { "one two x", first, "y", second }, ((object[,])Cell("A1:B2").Value2).Cast<object>());
+		// The plain Extract Text button then opens the shared page in its extract mode.
+		page = Open<ExtractText>(ProcessAction.ExtractText, "A1:A2", "abcdef", "xyz");
+		F<RadioButton>(page, "radioFirstCharactersStart").Checked = true;
+		F<NumericUpDown>(page, "spinnerFirstCharactersCount").Value = 2;
+		Click(F<ButtonBase>(page, "buttonExtract"));
+		Assert.Equal(new object[] { "abcdef", "ab", "xyz", "xy" }, Values("A1:B2"));
 	}
 
 	/// <summary>The ribbon's Change Case and Trim Spaces runs ask about formula cells (after the licence check, which the stand-in refuses); true stops the run.</summary>

@@ -410,13 +410,13 @@ namespace ObroVik.AddIns.xlDataManager
                     break;
                 case ProcessAction.ExtractText:
                     ActiveTab = GetExtractText();
+                    GetExtractText().SetFastForm(1);
                     break;
                 case ProcessAction.ExtractTextUs:
                     ActiveTab = GetExtractText();
                     // The same ExtractText panel serves four actions. SetFastForm picks its mode
-                    // after it becomes active: 1 for ExtractTextUs, 2 for CountCharacters, 3 for
-                    // CountWords. Plain ExtractText does not call it, so it keeps the last mode
-                    // set.
+                    // after it becomes active: 1 for ExtractText and ExtractTextUs, 2 for
+                    // CountCharacters, 3 for CountWords.
                     GetExtractText().SetFastForm(1);
                     break;
                 case ProcessAction.CountCharacters:
