@@ -135,6 +135,16 @@ public class MergeToolsTests
 		Assert.Throws<EAdxExcelAddinWarning>(() => process.Run());
 		Assert.Equal("y", ws.Range["B3"].Value2);
 	}
+
+	// Combine Rows' settings helper: saving without overwrite onto a file already there fails and leaves that file as it was.
+	[Fact]
+	public void CombineRowsSaveWithoutOverwriteKeepsAnExistingFile()
+	{
+		string path = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllText(path, "kept");
+		Assert.Throws<System.IO.IOException>(() => ReadWriteSerializeHelper.SaveToFile(path, false, new System.Collections.Generic.List<string> { "new" }));
+		Assert.Equal("kept", System.IO.File.ReadAllText(path));
+	}
 	// Merge Tables: the process the wizard's finish step runs (behind the licence check), with the tables and column
 	// choices its range items and steps hand on: key columns matched, update columns ticked, add columns ticked.
 	private static MT.ActionProcess MergeTablesProcess(Excel._Worksheet master, string masterAddress, Excel._Worksheet lookup, string lookupAddress)

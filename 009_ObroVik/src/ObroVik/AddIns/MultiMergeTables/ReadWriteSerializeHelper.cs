@@ -27,8 +27,9 @@ namespace ObroVik.AddIns.MultiMergeTables
 public class ReadWriteSerializeHelper
 {
     /// <summary>
-    /// The bitwise &amp; evaluates both sides, so File.Exists always runs. StreamWriter would
-    /// overwrite the file anyway; the delete only changes what happens when overwrite is false.
+    /// The bitwise &amp; evaluates both sides, so File.Exists always runs. When overwrite is
+    /// false, an existing file is kept and the StreamWriter throws an IOException rather than
+    /// replace it.
     /// </summary>
     internal static void SaveToFile(string filePath, bool overwrite, object sender)
     {
@@ -42,7 +43,7 @@ public class ReadWriteSerializeHelper
         ns.Add("", "");
 
         System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(sender.GetType());
-        using (TextWriter tw = new StreamWriter(filePath))
+        using (TextWriter tw = new StreamWriter(new FileStream(filePath, FileMode.CreateNew)))
         {
             xs.Serialize(tw, sender, ns);
         }

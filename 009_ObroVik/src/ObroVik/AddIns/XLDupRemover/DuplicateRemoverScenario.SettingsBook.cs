@@ -228,8 +228,8 @@ namespace ObroVik.AddIns.XLDupRemover
         /// <param name="sender">An object to save</param>
         internal static void SaveToFile(string filePath, bool overwrite, object sender)
         {
-            // With overwrite false the file is not deleted, and StreamWriter still replaces its
-            // contents.
+            // With overwrite false the file is not deleted, and StreamWriter throws an IOException
+            // rather than replace its contents.
             if (File.Exists(filePath) & overwrite)
             {
                 File.Delete(filePath);
@@ -239,7 +239,7 @@ namespace ObroVik.AddIns.XLDupRemover
             System.Xml.Serialization.XmlSerializerNamespaces ns = new System.Xml.Serialization.XmlSerializerNamespaces();
             ns.Add(string.Empty, string.Empty);
             System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(sender.GetType());
-            using (TextWriter writer = new StreamWriter(filePath))
+            using (TextWriter writer = new StreamWriter(new FileStream(filePath, FileMode.CreateNew)))
             {
                 serializer.Serialize(writer, sender, ns);
             }

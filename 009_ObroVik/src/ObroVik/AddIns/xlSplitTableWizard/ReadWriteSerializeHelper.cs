@@ -14,15 +14,15 @@ namespace ObroVik.AddIns.xlSplitTableWizard
   {
     internal static void     SaveToFile(string filePath, bool overwrite, object sender) 
     {
-      // Without overwrite an existing file is not deleted, and the StreamWriter below still
-      // replaces its content.
+      // Without overwrite an existing file is not deleted, and the StreamWriter below throws an
+      // IOException rather than replace its content.
       if (File.Exists(filePath) & overwrite)
         File.Delete(filePath);
       var ns = new XmlSerializerNamespaces();
       // An empty prefix and namespace keep the xsi and xsd declarations out of the root element.
       ns.Add(string.Empty, string.Empty);
       var serializer = new XmlSerializer(sender.GetType());
-      using (System.IO.TextWriter writer = new StreamWriter(filePath))
+      using (System.IO.TextWriter writer = new StreamWriter(new FileStream(filePath, FileMode.CreateNew)))
       {
         serializer.Serialize(writer, sender, ns);
       }

@@ -15,15 +15,15 @@ public class ReadWriteSerializeHelper
 {
     internal static void SaveToFile(string filePath, bool overwrite, object sender)
     {
-        // Uses a non-short-circuit AND. When overwrite is false, StreamWriter still replaces the
-        // file anyway.
+        // Uses a non-short-circuit AND. When overwrite is false, an existing file is kept and the
+        // writer below throws an IOException rather than replace it.
         if (File.Exists(filePath) & overwrite) File.Delete(filePath);
 
         var ns = new XmlSerializerNamespaces();
         // An empty prefix and namespace keep the xmlns attributes out of the root element.
         ns.Add("", "");
         var x = new XmlSerializer(sender.GetType());
-        using (TextWriter writer = new StreamWriter(filePath))
+        using (TextWriter writer = new StreamWriter(new FileStream(filePath, FileMode.CreateNew)))
         {
             x.Serialize(writer, sender, ns);
         }
