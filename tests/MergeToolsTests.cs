@@ -282,6 +282,21 @@ public class MergeToolsTests
 				typeof(MT.MtwWizard).GetMethod(step, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
 				Assert.Equal(id, wizard.ActiveTab.ID);
 			}
+			// The range dialog asked for without a table: the range picked in it goes to the lookup range box.
+			using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+			{
+				timer.Tick += (s, e) =>
+				{
+					foreach (var box in Application.OpenForms.OfType<Excel.StandIn.InputBoxForm>().ToArray())
+					{
+						box.Field.Text = "A2:B3";
+						box.DialogResult = DialogResult.OK;
+					}
+				};
+				timer.Start();
+				MT.ActionProcess.Instance.SelectRange(null, "", IntPtr.Zero);
+			}
+			Assert.Equal("A2:B3", wizard.selectRangeControllerItemLookup.Text);
 		}
 	}
 

@@ -541,9 +541,9 @@ namespace ObroVik.AddIns.MultiMergeTables
                 ownerHandle, SelectRangeDialog.Options.A1ReferenceStyle | SelectRangeDialog.Options.LocalAddress);
             if (result != null)
             {
-                // table is dereferenced here even though the dialog above accepts null. A null
-                // table therefore only works while the dialog returns nothing.
-                TryUpdateSelection(ExcelHelper.GetAddressLocal(ExcelApp, result, true), table.IsMaster, null, false);
+                // Like the dialog above, this accepts a null table: the address then goes to the
+                // lookup range.
+                TryUpdateSelection(ExcelHelper.GetAddressLocal(ExcelApp, result, true), table != null && table.IsMaster, null, false);
                 Marshal.ReleaseComObject(result);
             }
         }

@@ -161,9 +161,9 @@ namespace ObroVik.AddIns.XLMergeTables {
                 SelectRangeDialog.Options.OnlyVisibleCells | SelectRangeDialog.Options.AllowEmptySelection);
 
             // A null result leaves the table's selection unchanged; the returned range is released
-            // after its address is taken.
+            // after its address is taken. Without a table the address goes to the lookup range.
             if (rngTable != null) {
-                TryUpdateSelection(ExcelHelper.GetAddressLocal(ExcelApp, rngTable, true), table.IsMaster, null, false);
+                TryUpdateSelection(ExcelHelper.GetAddressLocal(ExcelApp, rngTable, true), table != null && table.IsMaster, null, false);
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(rngTable);
             }
         }
