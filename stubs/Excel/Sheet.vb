@@ -155,7 +155,17 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 				Return Book.SheetList.IndexOf(Me) + 1
 			End Get
 		End Property
-		Public Property Visibility As XlSheetVisibility = XlSheetVisibility.xlSheetVisible Implements _Worksheet.Visible
+		Private _visibility As XlSheetVisibility = XlSheetVisibility.xlSheetVisible
+		''' <summary>The sheet's visibility; as Excel does, it refuses to hide the workbook's last visible sheet.</summary>
+		Public Property Visibility As XlSheetVisibility Implements _Worksheet.Visible
+			Get
+				Return _visibility
+			End Get
+			Set(value As XlSheetVisibility)
+				If value <> XlSheetVisibility.xlSheetVisible AndAlso _visibility = XlSheetVisibility.xlSheetVisible AndAlso Book.SheetList.Where(Function(s) s.Visibility = XlSheetVisibility.xlSheetVisible).Count() <= 1 Then Throw New COMException("Unable to set the Visible property of the Worksheet class")
+				_visibility = value
+			End Set
+		End Property
 		''' <summary>The sheet's visibility as a late-bound caller sees it: like Excel's, it takes True/False as well as an XlSheetVisibility.</summary>
 		Public Property Visible As Object
 			Get

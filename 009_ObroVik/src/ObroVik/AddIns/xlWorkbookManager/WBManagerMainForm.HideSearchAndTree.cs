@@ -54,23 +54,23 @@ namespace ObroVik.AddIns.xlWorkbookManager
 									object sheetObject = null;
 									try
 									{
-										// The tag and the " [Hidden]" suffix are set before the
-										// Excel call. The draw handler greys the node by this tag.
-										sheetNode.Tag = hidden;
+										// The tag and the " [Hidden]" suffix are set after the
+										// Excel call, so a sheet Excel refuses to hide keeps them
+										// as they were. The draw handler greys the node by this tag.
 										string sheetName = getSheetNameFromNode(sheetNode);
-										sheetNode.SetValue(0, sheetName + " [Hidden]");
 										sheetObject = sheets.Item[sheetName];
 										// The sheet object is set late-bound, so worksheets, chart
 										// sheets and other sheet types all go through the same
 										// Visible setter.
 										sheetObject.GetType().InvokeMember("Visible", BindingFlags.SetProperty, null, sheetObject, new object[] { false });
+										sheetNode.Tag = hidden;
+										sheetNode.SetValue(0, sheetName + " [Hidden]");
 									}
 									catch (Exception)
 									{
 										{
 											// The catch reports the failure and goes on to the
-											// next sheet node. The tag and text already set above
-											// are left as they are.
+											// next sheet node.
 											Messages.ShowInformation(getMessageOwner(), AddinImages.workbook_manager_all_16_64, messages.msgLastSheet, strings.ProductNameShort, "");
 										}
 
@@ -97,11 +97,11 @@ namespace ObroVik.AddIns.xlWorkbookManager
 										continue;
 									// The workbook is taken from the parent node, because a
 									// level-1 node is a sheet of that workbook.
-									node.Tag = hidden;
 									string sheetName = getSheetNameFromNode(node);
-									node.SetValue(0, sheetName + " [Hidden]");
 									sheetObject = sheets.Item[sheetName];
 									sheetObject.GetType().InvokeMember("Visible", BindingFlags.SetProperty, null, sheetObject, new object[] { false });
+									node.Tag = hidden;
+									node.SetValue(0, sheetName + " [Hidden]");
 								}
 								catch (Exception)
 								{

@@ -791,17 +791,14 @@ namespace ObroVik.AddIns.xlWorkbookManager
                                     // suffix is never added twice.
                                     if (sheetNode.Tag != hidden && sheetNode.Tag != hiddenVery)
                                     {
-                                        // The tag and caption are set before the COM call, so that
-                                        // sheets[...] below still looks up the original name. If
-                                        // the call fails, the node keeps its very hidden mark even
-                                        // though Excel did not change the sheet.
-                                        sheetNode.Tag = hiddenVery;
-                                        // The name is read before the suffix is written; for
-                                        // example "Data" becomes "Data [VeryHidden]" in the tree
-                                        // while the lookup uses "Data".
-                                        sheetNode.SetValue(0, getSheetNameFromNode(sheetNode) + " [VeryHidden]");
+                                        // The tag and caption are set after the COM call, so a
+                                        // sheet Excel refuses to hide keeps them as they were.
                                         sheet = sheets[getSheetNameFromNode(sheetNode)];
                                         sheet.GetType().InvokeMember("Visible", System.Reflection.BindingFlags.SetProperty, null, sheet, new object[] { Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden });
+                                        sheetNode.Tag = hiddenVery;
+                                        // The name is read before the suffix is written; for
+                                        // example "Data" becomes "Data [VeryHidden]" in the tree.
+                                        sheetNode.SetValue(0, getSheetNameFromNode(sheetNode) + " [VeryHidden]");
                                     }
                                 }
                                 catch (Exception)
@@ -829,12 +826,13 @@ namespace ObroVik.AddIns.xlWorkbookManager
                                     if (sheets == null)
                                         continue;
                                     // The key is read before the caption gets its suffix, so the
-                                    // sheets[key] lookup uses the plain sheet name.
-                                    node.Tag = hiddenVery;
+                                    // sheets[key] lookup uses the plain sheet name; tag and caption
+                                    // change only once Excel has hidden the sheet.
                                     string key = getSheetNameFromNode(node);
-                                    node.SetValue(0, key + " [VeryHidden]");
                                     sheet = sheets[key];
                                     sheet.GetType().InvokeMember("Visible", System.Reflection.BindingFlags.SetProperty, null, sheet, new object[] { Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden });
+                                    node.Tag = hiddenVery;
+                                    node.SetValue(0, key + " [VeryHidden]");
                                 }
                                 catch (Exception)
                                 {
