@@ -138,8 +138,8 @@ public class ManageToolsTests
 
 	// The wizard page by page behind the licence check, as Execute shows it: the table typed in, "My table has headers" ticked,
 	// unticked and ticked again, Next without a key column (a warning, the page stays), the Region column, the current workbook,
-	// "Copy header" ticked with the header row; Finish, then its ActionProcess.Run in the progress window: one sheet per region,
-	// each with the header.
+	// Back from the next page and Next again, "Copy header" ticked with the header row; Finish, then its ActionProcess.Run in the
+	// progress window: one sheet per region, each with the header.
 	[Fact]
 	public void SplitTableWizardSplitsATableWithHeadersByItsKeyColumn()
 	{
@@ -163,6 +163,8 @@ public class ManageToolsTests
 					return next();
 				},
 				() => { field("radioCurrentWB").Checked = true; return next(); },
+				// Back to the action page, whose step the step marks show, and on again.
+				() => { typeof(swwWizard).GetMethod("onButtonBack_Click", flags).Invoke(wizard, new object[] { null, EventArgs.Empty }); Assert.Equal(wizard.tabControl.ActiveTabIndex, (int)field("stepsPainter").LineStep); return next(); },
 				() =>
 				{
 					Assert.True(field("chechBoxActionCopyHeader").Checked);

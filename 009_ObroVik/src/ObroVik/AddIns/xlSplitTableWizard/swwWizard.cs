@@ -508,7 +508,7 @@ namespace ObroVik.AddIns.xlSplitTableWizard
                 int jmpCounter = (!Options.ByKeyColumns && activeTabIndex == 3) ? 2 : 1;
                 activeTabPage = tabControl.TabPages[activeTabIndex - jmpCounter];
 
-                stepsPainter.LineStep = tabControl.ActiveTabIndex;
+                stepsPainter.LineStep = activeTabIndex - jmpCounter;
                 stepsPainter.PaintControl = activeTabPage;
 
                 tabControl.ActiveTab = activeTabPage;
