@@ -759,11 +759,8 @@ namespace ObroVik.AddIns.FindAndReplace {
             if ((int)adxExcelUtils.Application.appVersion > 14) {
                 this.isOffice2013 = true;
             }
-            // The shortcut starts disabled, so the stored choice is applied only if it has already
-            // been enabled.
-            if (this.adxKeyboardShortcut1.Enabled == true) {
-                this.ActivateShortCut(this.Reg.chUseShortCut);
-            }
+            // The shortcut starts disabled; the stored choice turns it on or leaves it off.
+            this.ActivateShortCut((short)this.Reg.chUseShortCut);
             this.ChangeButtonsState(this.Reg.PanelVisible);
             this.ShowHelpAbout();
 
