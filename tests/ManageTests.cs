@@ -420,8 +420,8 @@ public class SplitWorkbookTests
     }
 
     // The wizard as the button opens it behind the licence check, walked as a user does: Start, no sheet ticked keeps the
-    // step, three of four sheets ticked, Destination shows the default folder, Browse takes a folder, Finish; the run
-    // then writes one workbook per ticked sheet.
+    // step, three of four sheets ticked, Destination shows the default folder, the arrow keys go through the folders chosen
+    // before, Browse takes a folder, Finish; the run then writes one workbook per ticked sheet.
     [Fact]
     public void WizardWalkedToAFolderFromBrowse_WritesABookPerTickedSheet()
     {
@@ -458,6 +458,10 @@ public class SplitWorkbookTests
         {
             var options = ObroVik.AddIns.SplitWorkbook.AppOptions.Instance;
             options.Load(ObroVik.AddIns.SplitWorkbook.AddinManager.OptionsKey);
+            // The folders chosen before: the one shown, then two more.
+            var history = new[] { options.ComboSaveToSettings.Value.Text, System.IO.Path.GetTempPath(), System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) };
+            options.ComboSaveToSettings.Value.Items = history;
+            options.ComboSaveToSettings.Value.SelectedIndex = 0;
             using (var wizard = new ObroVik.AddIns.SplitWorkbook.SwwWizard(ObroVik.AddIns.SplitWorkbook.AddinManager.Getinstance(), book))
             {
                 wizard.Show();
@@ -479,6 +483,10 @@ public class SplitWorkbookTests
                 var destination = (ObroVik.AddIns.SplitWorkbook.DestinationTab)wizard.ActiveTab;
                 var box = (System.Windows.Forms.ComboBox)typeof(ObroVik.AddIns.SplitWorkbook.DestinationTab).GetField("comboSaveTo", Flags).GetValue(destination);
                 Assert.Equal(options.ComboSaveToSettings.Value.Text, box.Text);
+                // The arrow keys go down the folders chosen before, to the last.
+                for (int i = 0; i < 3; i++)
+                    typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", Flags).Invoke(box, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Down) });
+                Assert.Equal(history[2], box.Text);
                 destination.buttonBrowse2.PerformClick();
                 Assert.Equal(dir, box.Text);
                 // A key typed into the box is refused.

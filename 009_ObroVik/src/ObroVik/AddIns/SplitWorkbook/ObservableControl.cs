@@ -119,9 +119,9 @@ namespace ObroVik.AddIns.SplitWorkbook
 
         private void ComboBox_TextChanged(object sender, EventArgs e)
         {
-            // This runs on every keystroke, so the typed text is reordered into history as it
-            // changes.
-            SaveHistory();
+            // The history is saved on Return, on Leave and when the tab keeps its data, not on each
+            // change of the text, which would put each typed prefix, or each entry the arrow keys
+            // pass over, at its top.
         }
 
         protected virtual void ComboBox_Leave(object sender, EventArgs e)
