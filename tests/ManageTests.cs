@@ -161,20 +161,19 @@ public class WorkbookManagerTests
 
         // Hide on the workbook, then Very Hidden on its sheet: Excel refuses to hide the last visible sheet (the pane says so),
         // and the tree keeps showing that sheet as it is. The pane's messages take the window holding it (the task pane's) for owner.
-        new System.Windows.Forms.Form().Controls.Add(pane);
-        SplitWorkbookTests.Pump();
         var messages = new System.IO.StringWriter();
-        var answer = new System.Windows.Forms.Timer { Interval = 200 };
-        answer.Tick += (s, e) => ObroVikHost.Program.CloseDialogs(messages);
-        answer.Start();
-        try
+        using (var window = new System.Windows.Forms.Form())
+        using (var answer = new System.Windows.Forms.Timer { Interval = 200 })
         {
+            window.Controls.Add(pane);
+            SplitWorkbookTests.Pump();
+            answer.Tick += (s, e) => ObroVikHost.Program.CloseDialogs(messages);
+            answer.Start();
             Select(tree, tree.Nodes[0]);
             Call(pane, "hide");
             Select(tree, tree.Nodes[0].Nodes[0]);
             Call(pane, "veryHidden");
         }
-        finally { answer.Stop(); }
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(messages.ToString(), System.Text.RegularExpressions.Regex.Escape(ObroVik.AddIns.xlWorkbookManager.Localization.messages.msgLastSheet)).Count);
         Assert.Equal(Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible, ((Microsoft.Office.Interop.Excel._Worksheet)book1.Sheets[1]).Visible);
         Assert.Equal(new object[] { "Sheet1", "Totals [Hidden]" }, tree.Nodes[0].Nodes.Select(s => s.GetValue(0)).ToArray());
