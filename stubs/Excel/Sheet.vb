@@ -162,9 +162,15 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 				Return _visibility
 			End Get
 			Set(value As XlSheetVisibility)
-				If value <> XlSheetVisibility.xlSheetVisible AndAlso _visibility = XlSheetVisibility.xlSheetVisible AndAlso Book.SheetList.Where(Function(s) s.Visibility = XlSheetVisibility.xlSheetVisible).Count() <= 1 Then Throw New COMException("Unable to set the Visible property of the Worksheet class")
+				If value <> XlSheetVisibility.xlSheetVisible AndAlso IsLastVisible Then Throw New COMException("Unable to set the Visible property of the Worksheet class")
 				_visibility = value
 			End Set
+		End Property
+		''' <summary>True for the workbook's one visible sheet, which Excel neither hides nor deletes.</summary>
+		Private ReadOnly Property IsLastVisible As Boolean
+			Get
+				Return _visibility = XlSheetVisibility.xlSheetVisible AndAlso Book.SheetList.Where(Function(s) s.Visibility = XlSheetVisibility.xlSheetVisible).Count() <= 1
+			End Get
 		End Property
 		''' <summary>The sheet's visibility as a late-bound caller sees it: like Excel's, it takes True/False as well as an XlSheetVisibility.</summary>
 		Public Property Visible As Object
@@ -258,7 +264,7 @@ Namespace Microsoft.Office.Interop.Excel.StandIn
 			Activate()
 		End Sub
 		Public Sub Delete() Implements _Worksheet.Delete
-			If Book.SheetList.Where(Function(s) s.Visibility = XlSheetVisibility.xlSheetVisible).Count() <= 1 AndAlso Visibility = XlSheetVisibility.xlSheetVisible Then Throw New COMException("A workbook must contain at least one visible worksheet.")
+			If IsLastVisible Then Throw New COMException("A workbook must contain at least one visible worksheet.")
 			Dim i = Book.SheetList.IndexOf(Me)
 			Book.SheetList.Remove(Me)
 			If Book.ActiveSheetObj Is Me Then Book.ActiveSheetObj = Book.SheetList(Math.Min(i, Book.SheetList.Count - 1))
